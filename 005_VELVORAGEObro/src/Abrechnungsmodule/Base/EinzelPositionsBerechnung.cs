@@ -1,0 +1,9 @@
+namespace VELVORA.GEObüro.Abrechnungsmodule.Base
+{
+	/// <summary>
+	/// Has no members in this file.
+	/// </summary>
+	public class EinzelPositionsBerechnung : AufteilbareBerechnung
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace VELVORA.GEObüro.Abrechnungsmodule.Base
+{
+	public class ÖRFModul : KostenordnungsModul
+	{
+	}
+}

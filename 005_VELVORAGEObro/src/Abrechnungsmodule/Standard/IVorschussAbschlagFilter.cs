@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
+{
+	interface IVorschussAbschlagFilter
+	{
+		Dictionary<VorschussAbschlag, IList<VorschussAbschlag>> Filter(IEnumerable<VorschussAbschlag> rows);
+	}
+}

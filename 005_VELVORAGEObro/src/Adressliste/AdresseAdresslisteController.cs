@@ -1,0 +1,16 @@
+using Autofac;
+
+using VELVORA.GEObüro.Dock;
+
+namespace VELVORA.GEObüro.Adressliste;
+
+/// <summary>
+/// List controller for the members of one address list.
+/// </summary>
+public class AdresseAdresslisteController : BaseListenController
+{
+    public AdresseAdresslisteController(AdresseAdresslisteRepository repository)
+        : base(repository)
+    {
+    }
+}

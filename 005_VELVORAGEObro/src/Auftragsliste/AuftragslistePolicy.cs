@@ -1,0 +1,32 @@
+using VELVORA.Core.Contracts;
+
+namespace VELVORA.GEObüro.Auftragsliste
+{
+    /// <summary>
+    /// Editing, deleting and adding are all tied to the single ReadOnly flag of the view model.
+    /// </summary>
+    public class AuftragslistePolicy : IPolicy
+    {
+        private readonly AuftragslisteViewModel viewModel;
+
+        public AuftragslistePolicy(AuftragslisteViewModel viewModel)
+        {
+            this.viewModel = viewModel;
+        }
+
+        public bool IsEditable(object value, string name, bool isNewRow)
+        {
+            return !viewModel.ReadOnly;
+        }
+
+        public bool IsDeletable(object value)
+        {
+            return !viewModel.ReadOnly;
+        }
+
+        public bool AllowAdd()
+        {
+            return !viewModel.ReadOnly;
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using VELVORA.Core.ComponentModel;
+using VELVORA.GEObüro.BwEnaioREST.Json.BwPortal;
+using VELVORA.GEObüro.Domain;
+using VELVORA.GEObüro.Forms.Contracts.Dokument;
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+
+namespace VELVORA.GEObüro.BwPortal
+{
+    /// <summary>
+    /// One fee-notice row shown for selection. Auswahl marks it for sending, and the address fields
+    /// become the payer data.
+    /// </summary>
+    public class RechnungsAuswahl : IRechnungsAuswahl
+    {
+        public bool Auswahl { get; set; }
+
+        public int RechnungId { get; set; }
+        public int AuftragId { get; set; }
+        public int AdresseId { get; set; }
+
+        public long Rechnungsnummer { get; set; }
+        public string Buchungszeichen { get; set; }
+
+        public int? EnaioId { get; set; }
+
+        public int? DokumentId { get; set; }
+
+        public string Firma { get; set; }
+        public string Familienname { get; set; }
+        public string Vorname { get; set; }
+        public string Strasse { get; set; }
+        public string Hausnummer { get; set; }
+        public string Postleitzahl { get; set; }
+        public string Ort { get; set; }
+
+        public decimal Gebuehr { get; set; }
+
+    }
+
+    public class RechnungsAuswahlRepository
+    {
+        public List<IRechnungsAuswahl> RechnungsAuswahlen { get; private set; } = new List<IRechnungsAuswahl>();
+
+        private readonly GEObueroModel context;
+
+        public RechnungsAuswahlRepository(GEObueroModel context)
+        {
+            this.context = context;
+        }
+
+        private decimal GetGebührForRechnung(int rechnungId)
+        {
+            // Only bookings with C_Buchungsart above zero count. For example, amounts 100 (type 1)
+            // and 40 (type 0) give 100.
+            return context.GBBuchung.Where(buchung => buchung.C_Rechnung == rechnungId && buchung.C_Buchungsart > 0).Select(buchung => buchung.Betrag).Sum();
+        }
+
+        private int? GetEnaioIdForAuftrag(int auftragId)
+        {
+            // The order id is passed as a SQL parameter. The result is the first matching
+            // BwEnaioId, or null when the order has none.
+            return context.Database.SqlQuery<int?>("Select BwEnaioId FROM BwEnaioAuftrag where [#Auftrag] = @AuftragId", new System.Data.SqlClient.SqlParameter("@AuftragId", auftragId) ).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Lazy depth-first walk that yields each item before its children. The selector must
+        /// return an empty sequence for leaves, not null, and recursion depth grows with tree
+        /// depth.
+        /// </summary>
+        public IEnumerable<T> SelectRecursive<T>( IEnumerable<T> source, Func<T, IEnumerable<T>> selector)
+        {
+            foreach (var item in source)
+            {
+                yield return item;
+
+                var children = selector(item);
+                foreach (var child in (SelectRecursive(children, selector)))
+                {
+                    yield return child;
+                }
+
+            }
+        }
+
+    }
+
+
+}

@@ -1,0 +1,15 @@
+using VELVORA.Core.Repositories;
+using VELVORA.GEObüro.ML;
+
+namespace VELVORA.GEObüro.Data
+{
+    /// <summary>
+    /// Moves values between an edit control and the job data adapter.
+    /// </summary>
+    public interface IAuftragDataProvider
+    {
+        object GetValueFromControl();
+
+        void SetValueToControl(AuftragDataAdapter.ValidFields spaltenName, object value);
+    }
+}

@@ -1,0 +1,15 @@
+using Autofac;
+using VELVORA.Core.Config;
+using VELVORA.GEObüro.Contracts;
+
+namespace VELVORA.GEObüro.DatabaseDocumentExport;
+
+public class DocumentExportViewModule : ViewModule
+{
+	protected override void Load(ContainerBuilder builder)
+	{
+		base.Load(builder);
+		// Registers the export form as the view for Datenbankdokument_auslagern.
+		RegisterFormView<DatabaseDocumentExportForm, ViewTypes>(builder, ViewTypes.Datenbankdokument_auslagern, true, true);
+	}
+}

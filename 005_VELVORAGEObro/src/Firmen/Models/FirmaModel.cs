@@ -1,0 +1,17 @@
+using VELVORA.Core.Data;
+using VELVORA.GEObüro.Data.Models;
+using System.Data.OleDb;
+
+namespace VELVORA.GEObüro.Firmen.Models
+{
+    /// <summary>
+    /// Creates a FirmaItem for each row of the reader.
+    /// </summary>
+    public class FirmaModel : DataReaderModel<FirmaItem>
+    {
+        protected override FirmaItem CreateItem(OleDbDataReader reader)
+        {
+            return new FirmaItem(reader);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using VELVORA.Core.Collections;
+using VELVORA.Core.Utils;
+using VELVORA.GEObüro.Data;
+using VELVORA.GEObüro.ML;
+using System.Data;
+
+namespace VELVORA.GEObüro.GeldTransfer.Data
+{
+    /// <summary>
+    /// Supplies the table of SEPA entries.
+    /// </summary>
+    public interface ISepaTableModel
+    {
+        DataTable GetSepaTable();
+    }
+}

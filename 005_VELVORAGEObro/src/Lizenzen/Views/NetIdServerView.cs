@@ -1,0 +1,9 @@
+namespace VELVORA.GEObüro.Lizenzen.Views
+{
+    internal class NetIdServerView
+    {
+        public NetIdServerView()
+        {
+        }
+    }
+}

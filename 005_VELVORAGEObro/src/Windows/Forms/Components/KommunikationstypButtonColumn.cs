@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using VELVORA.GEObüro.Contracts.Data;
+using System.Data;
+
+using VELVORA.Core.Forms.Controls;
+using VELVORA.Core.Forms.Components;
+using KontaktRow = System.Data.DataRowView;
+using DevExpress.XtraEditors;
+
+namespace VELVORA.GEObüro.Windows.Forms.Components
+{
+    /// <summary>
+    /// Grid column whose button calls, faxes, mails or opens the contact value that matches its
+    /// communication type.
+    /// </summary>
+    public class KommunikationstypButtonColumn : DataGridEnumButtonColumn
+    {
+        private Controls.EmailEdit emailEdit;
+        private Controls.FaxEdit faxEdit;
+        private Controls.TelefonEdit telefonEdit;
+        private Controls.WebEdit webEdit;
+        private Controls.HandyEdit handyEdit;
+
+        private Button button;
+
+        private Control Parent { get; set; }
+
+        public KommunikationstypButtonColumn(Control parent = null)
+            : base(typeof(Kommunikationstyp), new Hashtable())
+        {
+            imageHash.Add((int)Kommunikationstyp.Telefon, telefonEdit.Image);
+            imageHash.Add((int)Kommunikationstyp.Handy, handyEdit.Image);
+            imageHash.Add((int)Kommunikationstyp.Fax, faxEdit.Image);
+            imageHash.Add((int)Kommunikationstyp.EMail, emailEdit.Image);
+            imageHash.Add((int)Kommunikationstyp.WebAdresse, webEdit.Image);
+
+            this.Parent = parent;
+            button = (Button)edit;
+            button.Click += button_Click;
+        }
+        void button_Click(object sender, EventArgs e)
+        {
+            KontaktRow row = button.Tag as KontaktRow;
+
+            if (row != null)
+            {
+                // New, unsaved rows are ignored; editing is ended first so the current value is
+                // used.
+                if (!row.IsNew)
+                {
+                    row.EndEdit();
+
+                    string value = row["Wert"].ToString();
+
+                    switch ((Kommunikationstyp)row["Typ"])
+                    {
+                        case Kommunikationstyp.Telefon:
+                        // Mobile numbers are dialled through the same editor as phone numbers.
+                        case Kommunikationstyp.Handy:
+                            telefonEdit.Text = value;
+                            telefonEdit.PerformClick();
+                            break;
+                        case Kommunikationstyp.Fax:
+                            faxEdit.Text = value;
+                            faxEdit.PerformClick();
+                            break;
+                        case Kommunikationstyp.EMail:
+                            emailEdit.Text = value;
+                            emailEdit.PerformClick();
+                            break;
+                        case Kommunikationstyp.WebAdresse:
+                            webEdit.Text = value;
+                            webEdit.PerformClick();
+                            break;
+                        default:
+                            break;
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VELVORA.GEObüro.Windows.Forms.Controls;
+public class GBComboBoxBenutzer : GBComboBoxUniversal
+{
+	public GBComboBoxBenutzer()
+		: base("Benutzer")
+	{
+	}
+}

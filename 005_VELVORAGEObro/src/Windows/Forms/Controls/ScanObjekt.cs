@@ -1,0 +1,51 @@
+using System;
+using System.Windows.Forms;
+
+using NLog;
+
+using VELVORA.Core;
+using VELVORA.Core.Forms.Controls;
+
+using VELVORA.GEObüro.ML;
+
+namespace VELVORA.GEObüro.Windows.Forms.Controls
+{
+    /// <summary>
+    /// Besitzt die Fähigkeit einzuscannen. Kann en einen Scanner-Button angehängt werden.
+    /// </summary>
+    public class ScanObjekt:GBObjekt
+    {
+        private static Logger Logger = LogManager.GetCurrentClassLogger();
+
+        public ScanObjekt()
+        {
+        }
+
+        protected string scan(GBButton scannen)
+        {
+            string tmp = null;
+            scannen.Enabled = false;
+
+            FormDetail fd = null;
+            try
+            {
+                fd = FormDetail.CreateFormDetail("Scan", null, null, "Scan");
+            }
+            catch (Exception ex)
+            {
+                //lassen wir dann halt und ignorieren es
+                LogWriter.Debug(Logger, this, null, ex, "scan");
+            }
+            if (fd != null)
+            {
+                GBScan gbscan = (GBScan)fd.ObjektControl;
+                if (gbscan.FileName != null)
+                {
+                    tmp = gbscan.FileName;
+                }
+            }
+            scannen.Enabled = true;
+            return tmp;
+        }
+    }
+}

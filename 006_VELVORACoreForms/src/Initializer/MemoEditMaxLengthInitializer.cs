@@ -1,0 +1,37 @@
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+
+namespace VELVORA.Core.Forms.Initializer
+{
+    /// <summary>
+    /// Cancels edits of a memo editor once its text is longer than maxLength.
+    /// </summary>
+    public class MemoEditMaxLengthInitializer
+    {
+        private readonly int maxLength;
+
+        public MemoEditMaxLengthInitializer(MemoEdit memoEdit, int maxLength)
+        {
+            this.maxLength = maxLength;
+            memoEdit.EditValueChanging += BookmarkTextMemoEdit_EditValueChanging;
+        }
+
+        private void BookmarkTextMemoEdit_EditValueChanging(object sender, ChangingEventArgs e)
+        {
+            // A null new value always passes.
+            if (e.NewValue == null)
+            {
+                return;
+            }
+            var memoEdit = (sender as MemoEdit);
+            // This measures the text before this change. Changes pass while that text is within
+            // maxLength.
+            if (memoEdit.Text.Length > maxLength)
+            {
+                e.Cancel = true;
+                return;
+            }
+        }
+    }
+}

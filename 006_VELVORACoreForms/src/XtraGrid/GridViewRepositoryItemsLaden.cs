@@ -1,0 +1,89 @@
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using VELVORA.Core.Data;
+using VELVORA.Core.Forms.Views.WaitView;
+using System;
+
+namespace VELVORA.Core.Forms.XtraGrid
+{
+    public class GridViewRepositoryItemsLaden
+    {
+        private AutoGridColumnManager autoGridColumnManager;
+
+        public GridViewRepositoryItemsLaden(AutoGridColumnManager autoGridColumnManager)
+        {
+            this.autoGridColumnManager = autoGridColumnManager;
+        }
+
+        /// <summary>
+        /// Removing the handler before adding it keeps a repeated Subscribe on the same view from
+        /// attaching it twice, so data loads once per editor shown.
+        /// </summary>
+        public void Subscribe(GridView view)
+        {
+            // remove & add ist korrekt
+            view.ShownEditor -= View_ShownEditor_LadenDerDatenDesRepositoryItems;
+            view.ShownEditor += View_ShownEditor_LadenDerDatenDesRepositoryItems;
+        }
+
+        private void View_ShownEditor_LadenDerDatenDesRepositoryItems(object sender, EventArgs e)
+        {
+            GridView view = sender as GridView;
+            if (view != null)
+            {
+                LadenDesRepositoryItemsInDerFocussiertenSpalte(view);
+            }
+        }
+
+        private void LadenDesRepositoryItemsInDerFocussiertenSpalte(GridView view)
+        {
+            // Read-only columns never load lookup data, even when their editor is a lookup.
+            if (!view.FocusedColumn.OptionsColumn.AllowEdit)
+            {
+                return;
+            }
+
+            LookUpEditBase editor = view.ActiveEditor as LookUpEditBase;
+            if (editor == null)
+            {
+                return;
+            }
+
+            // The repository item name is the key passed to the column manager; an empty name
+            // skips loading entirely.
+            string repositoryItemName = view.ActiveEditor.Properties.Name;
+            LoadAllData(view, repositoryItemName);
+
+            // when config is set to ui then on each query popup reload repository item data to make it possible to select new added rows 
+            if (DataLoadTimestamp.UserForceReloadByConfig == DataLoadTimestamp.ForceReload.Ui)
+            {
+                // A new handler is attached every time an editor is shown, and nothing here
+                // detaches it, so the lambda keeps the view and the name alive as long as the
+                // editor does.
+                editor.QueryPopUp += (_, __) => LoadAllData(view, repositoryItemName);
+            }
+        }
+
+        private void LoadAllData(GridView view, string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return;
+            }
+
+            try
+            {
+                // Hide runs in finally so the wait view closes even when loading or setting the
+                // appearance throws.
+                WaitController.Show("Lade Daten für Auswahl", "Bitte warten ...", null);
+                autoGridColumnManager.LoadAllData(name);
+                autoGridColumnManager.SetAppearance(view.ActiveEditor.Properties);
+            }
+            finally
+            {
+                WaitController.Hide();
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace VELVORA.Core.Contracts
+{
+    public interface IMainViewRunner
+    {
+        /// <summary>
+        /// This starts the main view.
+        /// </summary>
+        void Run();
+    }
+}

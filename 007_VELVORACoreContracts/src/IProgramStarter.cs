@@ -1,0 +1,8 @@
+namespace VELVORA.Core.Contracts
+{
+    public interface IProgramStarter
+    {
+        void Run();
+        void Finish();
+    }
+}

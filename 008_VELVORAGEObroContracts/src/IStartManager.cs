@@ -1,0 +1,7 @@
+namespace VELVORA.GEObüro.Contracts
+{
+    public interface IStartManager
+    {
+        void Startup();
+    }
+}

@@ -1,0 +1,10 @@
+namespace VELVORA.GEObüro.Data
+{
+	public interface ILizenzModul
+	{
+		/// <summary>
+		/// Reports whether the module is licensed.
+		/// </summary>
+		bool IsLizensiert { get ; }
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Data;
+
+using VELVORA.Core.Contracts;
+using VELVORA.Core.Contracts.Data;
+
+namespace VELVORA.GEObüro.Data.Tooltip
+{
+    public class MitarbeiterToolTipText : IToolTipText
+    {
+        private readonly AdresseToolTipText toolTipText;
+        private readonly Func<bool> mitarbeiterSperren;
+
+        public MitarbeiterToolTipText(IDbConnector connector, Func<bool> mitarbeiterSperren, Func<DataRow, string> getAdressTextFromRow)
+        {
+            this.mitarbeiterSperren = mitarbeiterSperren;
+            toolTipText = new AdresseToolTipText(connector, getAdressTextFromRow)
+            {
+                Select = "select GBAdresse.* from GBMitarbeiter inner join GBAdresse on GBMitarbeiter.#Adresse=GBAdresse.ID where GBMitarbeiter.ID="
+            };
+        }
+
+        public string GetText(object id)
+        {
+            if (mitarbeiterSperren.Invoke())
+            {
+                return null;
+            }
+
+            return toolTipText.GetText(id);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VELVORA.GEObüro.Data
+{
+    public class UpdateInfo
+    {
+        public ProduktInfo Produkt { get; set; }
+    }
+}

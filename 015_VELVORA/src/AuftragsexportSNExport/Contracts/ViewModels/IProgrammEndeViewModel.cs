@@ -1,0 +1,7 @@
+namespace VELVORA.AuftragsexportSNExport.Contracts.ViewModels
+{
+    internal interface IProgrammEndeViewModel
+    {
+        void InitProgrammEnde();
+    }
+}

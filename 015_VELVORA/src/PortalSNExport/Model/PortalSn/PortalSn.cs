@@ -1,0 +1,5 @@
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace PortalSNExport.Model.PortalSn {
+}

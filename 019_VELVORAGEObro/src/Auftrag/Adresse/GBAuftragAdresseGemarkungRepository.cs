@@ -1,0 +1,23 @@
+using VELVORA.Core.Contracts.Data;
+using VELVORA.GEObüro.AuftragAdresse.Dal;
+using 		VELVORA.GEObüro.Contracts.Data;
+using System;
+
+namespace VELVORA.GEObüro.Auftrag.Adresse
+{
+    /// <summary>
+    /// Repository for addresses reached through land districts, keyed by the given foreign-key
+    /// column.
+    /// </summary>
+    public class GBAuftragAdresseGemarkungRepository : FkColumnRepository
+    {
+
+        public static string AuftragAdresseGemarkungTableName { get;} = "AuftragAdresseGemarkung";
+
+
+        public GBAuftragAdresseGemarkungRepository(IDbConnector connector, GBAuftragAdresseGemarkungQuery query, string fkColumnName, Lazy<IIdSelections> idSelections) : base(connector, query, fkColumnName, idSelections)
+        {
+
+        }
+    }
+}

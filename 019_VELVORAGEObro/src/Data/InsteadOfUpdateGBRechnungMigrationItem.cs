@@ -1,0 +1,57 @@
+using System;
+
+namespace VELVORA.GEObüro.Data
+{
+	internal class InsteadOfUpdateGBRechnungMigrationItem : GBRechnungsTriggerItem
+	{
+		/// <summary>
+		/// The trigger aborts an update that changes #Firma, including null to value and back.
+		/// _Nummer keeps its own value only while Nummer is unchanged, else it is reset to Nummer
+		/// as nvarchar.
+		/// </summary>
+		public InsteadOfUpdateGBRechnungMigrationItem(Guid guid, string name)
+			: base(guid, name,
+				  new[]
+				  {
+						@"
+IF OBJECT_ID ('InsteadOfUpdateGBRechnung', 'TR') IS NOT NULL
+	 DROP TRIGGER InsteadOfUpdateGBRechnung;
+",
+						@"
+				CREATE TRIGGER dbo.InsteadOfUpdateGBRechnung
+						ON  dbo.GBRechnung
+						INSTEAD OF UPDATE
+				AS 
+				BEGIN
+					SET NOCOUNT ON;
+
+					declare @firma int
+					declare @formerFirma int
+					declare @id int
+					select @firma = inserted.#Firma, @id = inserted.ID from inserted
+				
+					set @formerFirma = (select #Firma from GBRechnung where GBRechnung.ID = @id)				
+
+					/* Das Update muss zum einen gewährleisten, dass ein Update auf das Feld ""Firma"" fehl schlägt
+					und zum anderen, dass die _Nummer eine Kopie von Nummer bleibt    */
+
+					IF (@firma != @formerFirma) OR (@firma is null AND @formerFirma is not null) OR (@firma is not null AND @formerFirma is null)
+					BEGIN
+						RAISERROR (N'GBRechnung: Es wird versucht die Firmen-Zuordnung einer bestehenden Rechnung zu ändern. Vorgang abgebrochen.',15,1)
+					END						
+					
+				UPDATE GBRechnung
+				set 
+					Nummer = inserted.Nummer
+					,{0}
+					, _Nummer = CASE WHEN (inserted.Nummer = GBRechnung.Nummer) 
+									THEN inserted._Nummer 
+									ELSE cast(inserted.Nummer as nvarchar) END
+					from inserted	
+					where GBRechnung.ID = inserted.ID
+				END"
+				  }, false)
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace VELVORA.GEObüro.DAL.Enums
+{
+	/// <summary>
+	/// GenericEnumConverter lets the Description texts, not the member names, appear in lists.
+	/// </summary>
+	[TypeConverter(typeof(VELVORA.Core.ComponentModel.GenericEnumConverter))]
+	public enum BemerkungenLöschenTyp : int
+	{
+		[Description("<alle Bemerkungsfelder>")]
+		alleBemerkungsfelder,
+		[Description("<nur Registerkarte>")]
+		nurRegisterkarte
+	}
+}

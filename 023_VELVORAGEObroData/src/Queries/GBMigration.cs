@@ -1,0 +1,15 @@
+namespace VELVORA.GEObüro.Data.Queries
+{
+    public class GBMigration
+    {
+        public static string RecreateDatenFsDatenTransfer()
+        {
+            return @"
+declare @db Varchar(255);
+set @db = (select db_name());
+
+IF exists(select * from Information_schema.columns where TABLE_CATALOG = @db and TABLE_NAME = 'GBDOKUMENT' and COLUMN_NAME = 'Daten')
+	delete from GBMigration where Guid = 'F61C70FE-CE57-46D2-8F92-0348E1DB6EAA';";
+        }
+    }
+}

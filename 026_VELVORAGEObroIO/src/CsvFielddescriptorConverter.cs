@@ -1,0 +1,9 @@
+namespace VELVORA.GEObüro.IO
+{
+    public class CsvFieldDescriptorConverter<T> : FieldDescriptorConverter<T>
+    {
+        public CsvFieldDescriptorConverter() : base(";")
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.IO;
+
+namespace VELVORA.GEObüro.IO
+{
+    public class KividNasImporter
+    {
+        public static string RelativePath => @"ADR2GEObüro\ADR2GEObuero.exe";
+        public static bool Exist()
+        {
+            return File.Exists(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, RelativePath));
+        }
+    }
+}
