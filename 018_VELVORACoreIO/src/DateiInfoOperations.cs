@@ -31,7 +31,7 @@ namespace VELVORA.Core.IO
         private bool QuestionFileDelete(IEnumerable<string> pfade)
         {
             var question = pfade.Count() == 1 ? $"Möchten Sie die Datei \"{pfade.First()}\" wirklich löschen?" : $"Möchten Sie die {pfade.Count()} ausgewählten Dateien wirklich löschen?";
-            return userCommunicator.Value.Question("Dateien löschen", question, allowCancel: true);
+            return userCommunicator.Value.QuestionCancel("Dateien löschen", question) == true;
         }
         public static bool ExistPath(string path) => !string.IsNullOrWhiteSpace(path) && (Directory.Exists(path) || File.Exists(path));
         public bool Execute(IDateiInfo dateiInfo)

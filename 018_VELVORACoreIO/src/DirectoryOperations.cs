@@ -25,7 +25,7 @@ namespace VELVORA.Core.IO
         private bool QuestionDirectoryDelete(string pfad)
         {
             var question = $"Möchten Sie das Verzeichnis \"{pfad}\" und enthaltene Dateien und Unterordner wirklich löschen?";
-            return userCommunicator.Value.Question("Verzeichnis löschen", question, allowCancel: true);
+            return userCommunicator.Value.QuestionCancel("Verzeichnis löschen", question) == true;
         }
         
         public static bool CopyDirectoryFromTo(string sourceDirectory, string destinationDirectory)

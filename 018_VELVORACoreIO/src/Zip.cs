@@ -65,6 +65,7 @@ namespace VELVORA.Core.IO
             this.zipArchive.MemoryBlockSize = info.FileSize;
             this.zipArchive.MemoryBlockSizeH = info.FileSizeH;
             this.zipArchive.MemoryBlock = memory;
+            this.ItemList = new string[] { info.FileName };
             Perform(DZACTION.DZ_MEMORY);
         }
 
@@ -248,8 +249,8 @@ this.GetErrorMessage(this.zipArchive.ErrorCode)));
             // after the archive is complete.
             var archiveName = Path.Combine(tempFolder, Guid.NewGuid().ToString());
 
-            using (var inputStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (var outputStream = new FileStream(archiveName, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            using (var inputStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, System.IO.FileShare.ReadWrite))
+            using (var outputStream = new FileStream(archiveName, FileMode.Create, FileAccess.ReadWrite, System.IO.FileShare.None))
 
             using (var archive = new ZipArchive(outputStream, ZipArchiveMode.Create))
             using (var outputEntryStream = archive.CreateEntry(STR_Daten, CompressionLevel.Optimal).Open())

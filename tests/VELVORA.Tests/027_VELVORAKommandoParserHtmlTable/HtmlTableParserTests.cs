@@ -23,10 +23,10 @@ namespace VELVORA.Tests.KommandoParser
         [Fact]
         public void Parse_TurnsTableIntoRowsOfCells()
         {
-            Parser parser = Parse("<table>\r\n <tr><td>Pos 1</td><td>12,50 €</td></tr>\r\n <tr><td>Summe</td><td></td></tr>\r\n</table>");
+            Parser parser = Parse("<table>\r\n <tr><td>Pos 1</td><td>12,50 EUR</td></tr>\r\n <tr><td>Summe</td><td></td></tr>\r\n</table>");
 
             Assert.Equal(2, parser.ZeilenListe.Count);
-            Assert.Equal(new[] { "Pos 1", "12,50 €" }, ((ArrayList)parser.ZeilenListe[0]).ToArray());
+            Assert.Equal(new[] { "Pos 1", "12,50 EUR" }, ((ArrayList)parser.ZeilenListe[0]).ToArray());
             Assert.Equal(new[] { "Summe", "" }, ((ArrayList)parser.ZeilenListe[1]).ToArray());
         }
 
