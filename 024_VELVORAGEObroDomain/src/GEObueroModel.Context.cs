@@ -342,12 +342,18 @@ namespace VELVORA.GEObüro.Domain
                 .HasForeignKey(e => e.C_Adresse)
                 .WillCascadeOnDelete(false);
 
-            // Orders reference an address only through the optional C_AdresseSchätzung. The
+            // The representative's address has no collection on the address side.
+            modelBuilder.Entity<GBAuftragAdresseInfo>()
+                .HasOptional(e => e.GBAdresse1)
+                .WithMany()
+                .HasForeignKey(e => e.C_Adresse_Vertreter);
+
+            // Orders reference an address only through the optional C_Adresse_Schätzung. The
             // order's other address links run through GBAuftragAdresse.
             modelBuilder.Entity<GBAdresse>()
                 .HasMany(e => e.GBAuftrag)
                 .WithOptional(e => e.GBAdresse)
-                .HasForeignKey(e => e.C_AdresseSchätzung);
+                .HasForeignKey(e => e.C_Adresse_Schätzung);
 
             modelBuilder.Entity<GBAdresseKommunikation>()
                 .Property(e => e.Wert)
@@ -489,6 +495,40 @@ namespace VELVORA.GEObüro.Domain
                 .Map(m => m.ToTable("GBArtikelstammLinks").MapLeftKey("#Artikelstamm")
                 .MapRightKey("#Artikelstamm#Unter"));
 
+            // Task group and status own the task collections; the three user keys (editor,
+            // creator, last editor) and the company have no collection on the other side.
+            modelBuilder.Entity<GBAufgabenGruppe>()
+                .HasMany(e => e.GBAufgabe)
+                .WithRequired(e => e.GBAufgabenGruppe)
+                .HasForeignKey(e => e.C_AufgabenGruppe)
+                .WillCascadeOnDelete(false);
+
+            modelBuilder.Entity<GBAufgabenStatus>()
+                .HasMany(e => e.GBAufgabe)
+                .WithOptional(e => e.GBAufgabenStatus)
+                .HasForeignKey(e => e.C_AufgabenStatus);
+
+            modelBuilder.Entity<GBAufgabe>()
+                .HasOptional(e => e.GBBenutzer)
+                .WithMany()
+                .HasForeignKey(e => e.C_Benutzer_Bearbeiter);
+
+            modelBuilder.Entity<GBAufgabe>()
+                .HasRequired(e => e.GBBenutzer1)
+                .WithMany()
+                .HasForeignKey(e => e.C_Benutzer_Erstellt_von)
+                .WillCascadeOnDelete(false);
+
+            modelBuilder.Entity<GBAufgabe>()
+                .HasOptional(e => e.GBBenutzer2)
+                .WithMany()
+                .HasForeignKey(e => e.C_Benutzer_Bearbeitet_von);
+
+            modelBuilder.Entity<GBAufgabe>()
+                .HasOptional(e => e.GBFirma)
+                .WithMany()
+                .HasForeignKey(e => e.C_Firma);
+
             modelBuilder.Entity<GBAuftrag>()
                 .Property(e => e.Nummer)
                 .IsUnicode(false);
@@ -560,6 +600,13 @@ namespace VELVORA.GEObüro.Domain
             modelBuilder.Entity<GBAuftrag>()
                 .HasMany(e => e.C_GBKaufartikel)
                 .WithRequired(e => e.GBAuftrag)
+                .HasForeignKey(e => e.C_Auftrag)
+                .WillCascadeOnDelete(false);
+
+            // Offers keep only the order key, without a navigation back to the order.
+            modelBuilder.Entity<GBAuftrag>()
+                .HasMany(e => e.GBAngebot)
+                .WithRequired()
                 .HasForeignKey(e => e.C_Auftrag)
                 .WillCascadeOnDelete(false);
 
