@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using VELVORA.Core.Contracts;
+using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.Contracts.Data;
 
 namespace VELVORA.GEObüro.Contracts

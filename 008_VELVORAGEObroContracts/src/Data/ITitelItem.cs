@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Windows.Forms;
 
 namespace VELVORA.GEObüro.Contracts.Data
 {
