@@ -24,6 +24,14 @@ namespace VELVORA.Core.BL
 
 		public IDataTableRepository DataTableRepository => Repository as IDataTableRepository;
 
+		/// <summary>
+		/// Assigns a changed value; the change notification is woven into the calling setter.
+		/// </summary>
+		private void Set<T>(ref T field, T value)
+		{
+			if(!Equals(field, value)) field = value;
+		}
+
 
 		public virtual bool IsDeletable()
 		{

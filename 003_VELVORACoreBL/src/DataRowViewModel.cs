@@ -194,6 +194,17 @@ namespace VELVORA.Core.BL
 			PropertyChanged?.Invoke(this, handler);
 		}
 
+		/// <summary>
+		/// Sets the field of the calling property and notifies when the value changed.
+		/// </summary>
+		protected void OnPropertyChanged<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+		{
+			if(Equals(field, value)) return;
+			var before = field;
+			field = value;
+			OnPropertyChanged(propertyName, before, value);
+		}
+
 		public virtual void InitAfterBinding()
 		{
 		}

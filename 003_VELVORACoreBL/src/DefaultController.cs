@@ -5,6 +5,8 @@ using JetBrains.Annotations;
 using PropertyChanged;
 using System;
 using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 
 namespace VELVORA.Core.BL
 {
@@ -16,7 +18,7 @@ namespace VELVORA.Core.BL
     /// - der Darstellung (Maske, Bericht, etc.)
     /// </summary>
     [AddINotifyPropertyChangedInterface]
-    public class DefaultController : IDefaultController
+    public class DefaultController : IDefaultController, INotifyPropertyChanged
     {
         /// <summary>
         /// Tracks the update state read by IsUpdating. Load and Save open it before their work and
@@ -319,6 +321,23 @@ namespace VELVORA.Core.BL
         public void ResetErrors()
         {
             Repository.ResetErrors();
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void OnPropertyChanged(string propertyName, object before, object after)
+        {
+            OnPropertyChanged(propertyName);
+        }
+
+        protected void OnPropertyChanged<T>(Expression<Func<T>> property)
+        {
+            OnPropertyChanged(((MemberExpression)property.Body).Member.Name);
         }
     }
 }

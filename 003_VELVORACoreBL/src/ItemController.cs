@@ -127,7 +127,7 @@ namespace VELVORA.Core.BL
             }
         }
 
-        public ItemController(IItemRepository<TIDataRow> repository, TId newIdValue, TIDataRow defaultItem = default(TIDataRow), Lazy<IReportGenerator> reportGenerator = null)
+        public ItemController(IItemRepository<TIDataRow> repository, TId newIdValue = default(TId), TIDataRow defaultItem = default(TIDataRow), Lazy<IReportGenerator> reportGenerator = null)
             : base(repository, reportGenerator)
         {
             this.defaultItem = defaultItem;
@@ -424,6 +424,11 @@ namespace VELVORA.Core.BL
         {
             return IsNewItem();
         }
+
+        /// <summary>
+        /// The record is new while Id still holds the value for a new record.
+        /// </summary>
+        private bool IsNewItem() => Equals(Id, newIdValue);
 
         /// <summary>
         /// Trys the set new identifier.

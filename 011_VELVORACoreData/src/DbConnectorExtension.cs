@@ -130,7 +130,7 @@ WHERE {fkColumnName}={oldId}
 		public static int ExecuteNonQuery(this IDbConnector connector, string sql,
 			Action<OleDbCommand> initCommand, OleDbConnection connection,
 			params object[] args) {
-			Logger.Trace(typeof(DbConnectorExtension), $"SQL: {sql}, Args:{{@args}}", null,
+			LogWriter.Trace(Logger, typeof(DbConnectorExtension), $"SQL: {sql}, Args:{{@args}}", null,
 				nameof(ExecuteNonQuery), args);
 			using (var cmd = connector.CreateCommand(sql, connection)) {
 				// args must not be null here, unlike in ExecuteScalar.
@@ -143,7 +143,7 @@ WHERE {fkColumnName}={oldId}
 		}
 
 		public static T ExecuteScalar<T>(this IDbConnector connector, string select, Action<OleDbCommand> initCommand, OleDbConnection connection, params object[] args) {
-			Logger.Trace(typeof(DbConnectorExtension), $"{select}, {{@args}}", null,
+			LogWriter.Trace(Logger, typeof(DbConnectorExtension), $"{select}, {{@args}}", null,
 				nameof(ExecuteScalar), args);
 			using (OleDbCommand cmd = connector.CreateCommand(select, connection)) {
 				if (args != null) {

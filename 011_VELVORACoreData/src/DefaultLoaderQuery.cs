@@ -40,7 +40,7 @@ namespace VELVORA.Core.Data {
 		/// <summary>
 		/// Passes a null fixed where so the dynamic where takes effect.
 		/// </summary>
-		public DefaultLoaderQuery(string tabellenName, string idName, OrderedDictionary<string, string> spaltenOhneID, string joins, Func<string> dynamicWhere, string order = "") : this(tabellenName, idName, spaltenOhneID, joins, null, order) {
+		public DefaultLoaderQuery(string tabellenName, string idName, OrderedDictionary<string, string> spaltenOhneID, string joins, Func<string> dynamicWhere, string order = "") : this(tabellenName, idName, spaltenOhneID, joins, (string)null, order) {
 			this.dynamicWhere = dynamicWhere;
 		}
 

@@ -1,5 +1,4 @@
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Data.Builder;
 using VELVORA.Core.Data.Extensions;
 using System;
 using System.Data;
