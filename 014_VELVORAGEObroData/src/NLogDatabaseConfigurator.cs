@@ -96,7 +96,7 @@ namespace VELVORA.GEObüro.Data
 
             // Messages starting with the analytics log name are dropped for this rule only; all
             // others pass unchanged.
-            var filter = new WhenMethodFilter(logEvent => logEvent.FormattedMessage.StartsWith(TrimbleAnalyticsLogData.Name) ? FilterResult.Ignore : FilterResult.Neutral);
+            var filter = new WhenMethodFilter(logEvent => logEvent.FormattedMessage.StartsWith(BrimetoAnalyticsLogData.Name) ? FilterResult.Ignore : FilterResult.Neutral);
             rule.Filters.Add(filter);
         }
 

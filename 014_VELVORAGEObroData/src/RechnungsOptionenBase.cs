@@ -304,7 +304,7 @@ namespace VELVORA.GEObüro.Data
         }
 
         /// <summary>
-        /// Only Nebenrechnung, Abschlagsrechnung and BAR have a service date; every other kind
+        /// Only Nebenrechnung, Abschlagsrechnung and Schlußrechnung have a service date; every other kind
         /// gives null. The configured LeistungsdatumSource must be in the dictionary, or the lookup
         /// throws. The time part is cut off.
         /// </summary>
@@ -314,8 +314,8 @@ namespace VELVORA.GEObüro.Data
             {
                 case RechnungsArten.Nebenrechnung:
                 case RechnungsArten.Abschlagsrechnung:
-                case RechnungsArten.BAR:
-                    return leistungsdatumDict[einstellungen.Leistungsdatum].Value.GetDateFrom(auftragID).Date;
+                case RechnungsArten.Schlußrechnung:
+                    return leistungsdatumDict[einstellungen.Leistungsdatum].Value.GetDateFrom(auftragID, -1).Date;
             }
 
             return null;
@@ -636,7 +636,7 @@ namespace VELVORA.GEObüro.Data
                     AddBuchung(betrag, ustsatz, usedKontoId, buchungsart, ustPflichtig);
 				}
 			}
-			else if ((buchungsart != BuchungsArt_V2.Anrechnung_VA) && (buchungsart != BuchungsArt_V2.Verlängerungsanrechnung_VVAN) && (buchungsart != BuchungsArt_V2.VerlängerungsanrechnungUST_VVAU))
+			else if ((buchungsart != BuchungsArt_V2.Abschlag_angerechnet) && (buchungsart != BuchungsArt_V2.Abschlag_angerechnet_netto) && (buchungsart != BuchungsArt_V2.Umsatzsteuer_angerechnet))
 			{
 				throw new ApplicationException(fehlerMeldungKeinKonto.Value);
 			}
@@ -717,12 +717,12 @@ namespace VELVORA.GEObüro.Data
 				var geoErlösart = Convert.ToInt32(vb[0]);
 				var betrag = decimal.Parse(vb[1].Replace("EUR", string.Empty), CultureInfo.InvariantCulture);
 				object konto = null;
-				BuchungsArt_V2 buchungsArt = BuchungsArt_V2.Unknown;
+				BuchungsArt_V2 buchungsArt = BuchungsArt_V2.Invalid;
 				// For "HO" the kind starts as revenue, so an Erlösart without a row does not reach
 				// the undefined-group error.
 				if (this.KoLand.ToUpper() == "HO")
 				{
-					buchungsArt = BuchungsArt_V2.Erlös_EG;
+					buchungsArt = BuchungsArt_V2.Erlös;
 				}
 
 				// Percent used for posting. For example, UstSatz 0.19 gives 19, and the tax-free
@@ -742,7 +742,7 @@ namespace VELVORA.GEObüro.Data
 						{
 							case ("ERL"):
 							{
-									buchungsArt = BuchungsArt_V2.Erlös_EG;
+									buchungsArt = BuchungsArt_V2.Erlös;
 									// Only revenue shown with 0 % tax moves to the tax-free
 									// account. ERLF forces 0 % but keeps its own account.
 									if (ausweisUmsatzsteuer == 0 && steuerfreiKonto != null) // sonderfall: da die Steuern dem Kunden rückerstattet werden, werden die Erlöse auf Steuerkonto verbucht 
@@ -754,25 +754,25 @@ namespace VELVORA.GEObüro.Data
 							}
 							case ("ERLF"):
 							{
-									buchungsArt = BuchungsArt_V2.Erlös_EG;
+									buchungsArt = BuchungsArt_V2.Erlös;
 									ausweisUmsatzsteuer = 0d;
 									break;
 							}
 							case ("AUSP"):
 							{
-									buchungsArt = BuchungsArt_V2.TagespauschaleZuschlag_NP;
+									buchungsArt = BuchungsArt_V2.Auslagen;
 									zeilenUstPflichtig = true;
 									break;
 							}
 							case ("AUSF"):
 							{
-									buchungsArt = BuchungsArt_V2.TagespauschaleZuschlag_NP;
+									buchungsArt = BuchungsArt_V2.Auslagen;
 									ausweisUmsatzsteuer = 0d;
 									break;
 							}
 							case ("VNAN"):
                             {
-									buchungsArt = BuchungsArt_V2.Verlängerungsanrechnung_VVAN;
+									buchungsArt = BuchungsArt_V2.Abschlag_angerechnet_netto;
 									ausweisUmsatzsteuer = 0d;
 									break;
 							}
@@ -783,23 +783,23 @@ namespace VELVORA.GEObüro.Data
 							}
 							case ("NUST"):
 							{
-									buchungsArt = BuchungsArt_V2.SummeNettobetrag_NUST;
+									buchungsArt = BuchungsArt_V2.Umsatzsteuer_nachgefordert;
 									break;
 							}
 							case ("VUST"):
 							{
-									buchungsArt = BuchungsArt_V2.VerlängerungsanrechnungUST_VVAU;
+									buchungsArt = BuchungsArt_V2.Umsatzsteuer_angerechnet;
 									break;
 							}
 							case ("VAN"):
 							{
-									buchungsArt = BuchungsArt_V2.Anrechnung_VA;
+									buchungsArt = BuchungsArt_V2.Abschlag_angerechnet;
 									zeilenUstPflichtig = true;
 									break;
 							}
 							case ("MAHN"):
                             {
-									buchungsArt = BuchungsArt_V2.Mahngebühren_MAH;
+									buchungsArt = BuchungsArt_V2.Mahngebühren;
 									ausweisUmsatzsteuer = 0d;
 									break;
 							}
@@ -819,7 +819,7 @@ namespace VELVORA.GEObüro.Data
 					throw new ApplicationException(string.Format("Erlösgruppe {0} ist nicht definiert !", geoErlösart));
 				}
 				// Modulkonto für spezielle Belegung verwenden 
-				if ((this.Rechnungsart == RechnungsArten.Abschlagsrechnung) && (buchungsArt == BuchungsArt_V2.Erlös_EG) && (modulKornto != null))
+				if ((this.Rechnungsart == RechnungsArten.Abschlagsrechnung) && (buchungsArt == BuchungsArt_V2.Erlös) && (modulKornto != null))
 				{
 					konto = modulKornto;
 					geoErlösart = -2;
@@ -863,7 +863,7 @@ namespace VELVORA.GEObüro.Data
 		protected int GetKontoId(int? kontoId, BuchungsArt_V2? buchungsart)
         {
             return kontoId
-                ?? ((buchungsart == BuchungsArt_V2.Erlös_EG) || IsAngerechnet(buchungsart) ? AuftragsartErlöskonto : -1);
+                ?? ((buchungsart == BuchungsArt_V2.Erlös) || IsAngerechnet(buchungsart) ? AuftragsartErlöskonto : -1);
         }
 
         public void LeseBuchungsFile()
@@ -900,7 +900,7 @@ namespace VELVORA.GEObüro.Data
 				}
 			}
 
-			// "Schlußrechnung" maps to BAR. A missing "art" or any other text throws.
+			// A missing "art" or any other text throws.
 			var rechnungsart = (string)VariablenHash["art"];
 			if (rechnungsart == "Angebot")
 			{
@@ -916,7 +916,7 @@ namespace VELVORA.GEObüro.Data
 			}
 			else if (rechnungsart == "Schlußrechnung")
 			{
-				Rechnungsart = RechnungsArten.BAR;
+				Rechnungsart = RechnungsArten.Schlußrechnung;
 			}
 			else if (rechnungsart == "Nebenrechnung")
 			{
@@ -962,7 +962,7 @@ namespace VELVORA.GEObüro.Data
         {
             foreach (Buchung buchung in this.Buchungen)
             {
-                if (buchung.Buchungsart == BuchungsArt_V2.Erlös_EG)
+                if (buchung.Buchungsart == BuchungsArt_V2.Erlös)
                 {
                     buchung.KontoID = abschlagskontoId;
                 }
@@ -974,7 +974,7 @@ namespace VELVORA.GEObüro.Data
         /// </summary>
         protected bool IsAngerechnet(BuchungsArt_V2? buchungsart)
         {
-            return (buchungsart == BuchungsArt_V2.VerlängerungsanrechnungUST_VVAU) || (buchungsart == BuchungsArt_V2.Anrechnung_VA) || (buchungsart == BuchungsArt_V2.Verlängerungsanrechnung_VVAN);
+            return (buchungsart == BuchungsArt_V2.Umsatzsteuer_angerechnet) || (buchungsart == BuchungsArt_V2.Abschlag_angerechnet) || (buchungsart == BuchungsArt_V2.Abschlag_angerechnet_netto);
         }
     }
 }

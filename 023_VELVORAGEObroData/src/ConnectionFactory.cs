@@ -120,7 +120,7 @@ namespace VELVORA.GEObüro.Data
 
         public void SetLizenzPasswordOrNewPassword(OleDbConnection connection, string newPassword = null)
         {
-            if (ConnectionStringBuilder.IsAzureConnection(connection.ConnectionString))
+            if (GbConnectionStringBuilder.IsAzureConnection(connection.ConnectionString))
             {
                 ChangePasswordInAzureSql(connection, newPassword);
             }
@@ -132,7 +132,7 @@ namespace VELVORA.GEObüro.Data
 
         public void ResetUser(OleDbConnection connection)
         {
-            if (ConnectionStringBuilder.IsAzureConnection(connection.ConnectionString))
+            if (GbConnectionStringBuilder.IsAzureConnection(connection.ConnectionString))
             {
                 return;
             }

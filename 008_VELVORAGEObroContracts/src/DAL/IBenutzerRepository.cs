@@ -21,7 +21,7 @@ namespace VELVORA.GEObüro.Contracts.DAL
         /// GetFeedback returns both, null when unset.
         /// </summary>
         void SetFeedback(int benutzerId, int waitDaysForFeedback, DateTime lastFeedback);
-        (DateTime?, int?) GetFeedback(int benutzerId);
+        (DateTime? lastFeedback, int? waitDays) GetFeedback(int benutzerId);
         IEnumerable<IBenutzer> GetAktiveBenutzer();
         void GetBenutzerDaten(string name, out int id, out string userName, out string password);
         IBenutzer GetBenutzerFromId(int benutzerId);

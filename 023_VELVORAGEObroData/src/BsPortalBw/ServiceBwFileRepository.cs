@@ -101,10 +101,10 @@ public class ServiceBwFileRepository : IServiceBwFileRepository
         bestellung.Berechtigung.AuszugInteresse = GetGründe(berechtigtesInteresseOderVollmacht.ItemElementName);
         switch (bestellung.Berechtigung.AuszugInteresse)
         {
-            case Gründe.Geschäftsvorfall:
-            case Gründe.Fachaufgabe:
-            case Gründe.Kaufinteresse:
-            case Gründe.WeitergabeAnDrittePerson:
+            case Gründe.Eigentümer:
+            case Gründe.Recht:
+            case Gründe.Erbbauberechtigt:
+            case Gründe.Gefahr:
                 return;
             case Gründe.Vollmacht:
                 // The cast assumes the vollmacht choice always carries a Vollmacht item.
@@ -122,24 +122,24 @@ public class ServiceBwFileRepository : IServiceBwFileRepository
     }
 
     /// <summary>
-    /// Maps the XML choice element to a reason; note that the element "sonstiges" yields
-    /// Fachaufgabe while "sonstigeBegruendung" yields Sonstiges. Unknown elements give null.
+    /// Maps the XML choice element to a reason; "vorhandenerEintrag" yields Recht. Unknown
+    /// elements give null.
     /// </summary>
     private Gründe? GetGründe(XFall.ItemChoiceType gründe)
     {
         switch (gründe)
         {
-            case XFall.ItemChoiceType.geschaeftsvorfall :
-                return Gründe.Geschäftsvorfall;
-            case XFall.ItemChoiceType.sonstiges:
-                return Gründe.Fachaufgabe;
-            case XFall.ItemChoiceType.weitergabeAnDritte:
-                return Gründe.WeitergabeAnDrittePerson;
-            case XFall.ItemChoiceType.kaufinteresse:
-                return Gründe.Kaufinteresse;
+            case XFall.ItemChoiceType.eigentuemer :
+                return Gründe.Eigentümer;
+            case XFall.ItemChoiceType.vorhandenerEintrag:
+                return Gründe.Recht;
+            case XFall.ItemChoiceType.erbbauberechtigt:
+                return Gründe.Erbbauberechtigt;
+            case XFall.ItemChoiceType.gefahrFuerGrundstueck:
+                return Gründe.Gefahr;
             case XFall.ItemChoiceType.vollmacht:
                 return Gründe.Vollmacht;
-            case XFall.ItemChoiceType.sonstigeBegruendung :
+            case XFall.ItemChoiceType.sonstiges :
                 return Gründe.Sonstiges;
             default:
                 return null;
@@ -171,12 +171,12 @@ public class ServiceBwFileRepository : IServiceBwFileRepository
     {
         switch (massstab)
         {
-            case XFall.LiegenschaftsKarteMassstab.TausendMinus : 
-                return Maßstäbe.Maßstab1000;
-            case XFall.LiegenschaftsKarteMassstab.FünfhundertMinus: 
-                return Maßstäbe.Maßstab500;
-            case XFall.LiegenschaftsKarteMassstab.DreihundertMinus:
-                return Maßstäbe.Maßstab300;
+            case XFall.LiegenschaftsKarteMassstab.Item1000 : 
+                return Maßstäbe._1_1000;
+            case XFall.LiegenschaftsKarteMassstab.Item500: 
+                return Maßstäbe._1_500;
+            case XFall.LiegenschaftsKarteMassstab.Item2500:
+                return Maßstäbe._1_2500;
             default:
                 return null;
         }
@@ -195,21 +195,21 @@ public class ServiceBwFileRepository : IServiceBwFileRepository
     }
 
     /// <summary>
-    /// Both A1 element variants map to A1; unknown ones give null.
+    /// Both NAS element variants map to Nas; unknown ones give null.
     /// </summary>
     private KartenFormate? GetKartenFormat(XFall.ItemChoiceType1 format)
     {
         switch (format)
         {
-            case XFall.ItemChoiceType1.A0Format:
-                return KartenFormate.A0;
-            case XFall.ItemChoiceType1.A1Format:
-            case XFall.ItemChoiceType1.A1Format2:
-                return KartenFormate.A1;
-            case XFall.ItemChoiceType1.A2Format:
-                return KartenFormate.A2;
-            case XFall.ItemChoiceType1.A4Format:
-                return KartenFormate.A4;
+            case XFall.ItemChoiceType1.pdf:
+                return KartenFormate.Pdf;
+            case XFall.ItemChoiceType1.nas:
+            case XFall.ItemChoiceType1.nasMitEigentuemerDaten:
+                return KartenFormate.Nas;
+            case XFall.ItemChoiceType1.dxf:
+                return KartenFormate.Dxf;
+            case XFall.ItemChoiceType1.papier:
+                return KartenFormate.Papier;
             default:
                 return null;
         }

@@ -20,9 +20,9 @@ namespace VELVORA.GEObüro.Data.ERechnung
         public int? Bemerkungsart => GetValue<int?>("XRechnungBemerkungsart");
         public string Bemerkung => GetValue<string>("XRechnungBemerkung");
         /// <summary>
-        /// A null remark kind falls back to Weiteres, so callers always get a defined enum value.
+        /// A null remark kind falls back to Unbekannt, so callers always get a defined enum value.
         /// </summary>
-        public XRechnungBemerkungsart BemerkungsartEnum => Bemerkungsart != null ? (XRechnungBemerkungsart) Bemerkungsart : XRechnungBemerkungsart.Weiteres;
+        public XRechnungBemerkungsart BemerkungsartEnum => Bemerkungsart != null ? (XRechnungBemerkungsart) Bemerkungsart : XRechnungBemerkungsart.Unbekannt;
 
         public string Vertragsnummer => GetValue<string>("XRechnungVertragsnummer");
         public string Auftragsnummer => GetValue<string>("XRechnungAuftragsnummer");

@@ -39,7 +39,8 @@ namespace VELVORA.GEObüro.Data.ERechnung
         public DateTime Rechnungsdatum { get; set; }
         public string? Bestellnummer { get; set; }
         public string Bemerkung { get; set; } = null!;
-        public XRechnungBemerkungsart Bemerkungsart { get; set; } = XRechnungBemerkungsart.Weiteres;
+        public XRechnungBemerkungsart Bemerkungsart { get; set; } = XRechnungBemerkungsart.Unbekannt;
+        public string? Zahlungsbedingungen { get; set; }
         public string Verwendungszweck { get; set; } = null!;
         public DateTime? AbrechnungszeitraumVon { get; set; }
         public DateTime? AbrechnungszeitraumBis { get; set; }

@@ -128,7 +128,7 @@ namespace VELVORA.GEObüro.Data.Models
                                 .WhereRaw("coalesce(cast(Daten as nvarchar(max)),'') = Coalesce(?,'')", message.Daten)
                                 .Where("#Benutzer#Sender", message.SenderUserId)
                                 .Where("Text", message.Text)
-                                .AsCount("ID")
+                                .AsCount(new[] { "ID" })
                                 .Compile(false);
 
             return connector.ExecuteScalar<int>(sqlCompile.RawSql, sqlCompile.Bindings) > 0;

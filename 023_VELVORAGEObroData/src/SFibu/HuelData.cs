@@ -26,11 +26,11 @@ namespace VELVORA.GEObüro.Data.SFibu
         {
             // The settings decide whether Rechnungsdatum and Paragraph carry data or are NULL. The
             // columns stay in the result either way, so readers can rely on them being there.
-            var rechnungsdatum = einstellungen.Kassentext3 == HUEL_Kassentext3.Rechnungsdatum ? "gbvorgang.Datum" : "NULL";
+            var rechnungsdatum = einstellungen.Kassentext3 == HUEL_Kassentext3.Datum_Rechnungsvorgang ? "gbvorgang.Datum" : "NULL";
             // Uses the first non-null paragraph found in the order's invoice article data. Since
             // TOP 1 has no ORDER BY, which paragraph it returns is not fixed when there are
             // several.
-            var paragraph = einstellungen.Kostenart == HUEL_Kostenart.Paragraph
+            var paragraph = einstellungen.Kostenart == HUEL_Kostenart.Leistungsparagraph
                 ? "SELECT TOP 1 Paragraph\r\n" +
                   "	 FROM GBRechnungsdaten\r\n" +
                   "	 JOIN GBRechnungsdatenArtikelstamm on GBRechnungsdaten.ID=GBRechnungsdatenArtikelstamm.#Rechnungsdaten\r\n" +

@@ -23,7 +23,7 @@ namespace VELVORA.GEObüro.Data.SFibu
             // Accounts are assigned per booking only under double-entry booking assignment. In
             // that case the sums are also grouped by account, and the account comes from the
             // booking rather than from the address.
-            bool kontierungAufBuchung = kirp.Kontierung == DoppikKontierung.Buchung && !kirp.Kameral;
+            bool kontierungAufBuchung = kirp.Kontierung == DoppikKontierung.Schnittstelle && !kirp.Kameral;
             // The account join only matches names containing '/'; otherwise Finanzposition falls
             // back to the order type's value. When no change-record process type is configured,
             // the ID -1 is used, so vn_datum stays NULL.

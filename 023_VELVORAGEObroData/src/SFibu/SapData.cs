@@ -52,13 +52,13 @@ namespace VELVORA.GEObüro.Data.SFibu
 			query.Append("ustSatz, sum(Betrag) Betrag");
 			// The account name column, the join on GBKonto and the group-by on GBKonto.Name must
 			// be switched together, or the grouped select becomes invalid.
-			if (sap.KontonamenAusgeben != KontonamenAusgabe.Nicht)
+			if (sap.KontonamenAusgeben != KontonamenAusgabe.aus)
 			{
 				query.Append(", GBKonto.Name Kontoname");
 			}
 
 			query.Append(" from GBBuchung ");
-			if (sap.KontonamenAusgeben != KontonamenAusgabe.Nicht)
+			if (sap.KontonamenAusgeben != KontonamenAusgabe.aus)
 			{
 				query.Append(" join GBKonto on GBKonto.ID = GBBuchung.#Konto ");
 			}
@@ -70,7 +70,7 @@ namespace VELVORA.GEObüro.Data.SFibu
 			{
 				query.Append(", ustSatz");
 			}
-			if (sap.KontonamenAusgeben != KontonamenAusgabe.Nicht)
+			if (sap.KontonamenAusgeben != KontonamenAusgabe.aus)
 			{
 				query.Append(", GBKonto.Name");
 			}

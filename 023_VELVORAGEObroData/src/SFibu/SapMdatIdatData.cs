@@ -56,7 +56,7 @@ join (
 			}
 			// The account name column and its group-by entry must be switched together for the
 			// same reason.
-			if (sap.KontonamenAusgeben != KontonamenAusgabe1.Nicht)
+			if (sap.KontonamenAusgeben != KontonamenAusgabe1.aus)
 			{
 				query.Append($",GBKonto.Name Kontoname ");
 			}
@@ -70,7 +70,7 @@ join (
 			{
 				query.Append(",GBKonto.Kontonummer");
 			}
-			if (sap.KontonamenAusgeben != KontonamenAusgabe1.Nicht)
+			if (sap.KontonamenAusgeben != KontonamenAusgabe1.aus)
 			{
 				query.Append(",GBKonto.Name");
 			}
