@@ -13,7 +13,7 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Forms.Behaviors;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Initializer;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using System;
 using System.Collections;
 using System.Collections.Generic;

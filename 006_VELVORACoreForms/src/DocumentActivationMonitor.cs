@@ -28,7 +28,7 @@ namespace VELVORA.Core.Forms {
         }
 
         private void MdiParent_Activated(object sender, EventArgs e) {
-            LogWriter.Trace(Logger, this, null, null, nameof(MdiParent_Activated));
+            LogWriter.Trace(Logger, this, (string)null, null, nameof(MdiParent_Activated));
         }
 
         private void DocumentManager_DocumentActivate(object sender, DocumentEventArgs e) {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
-using VELVORA.Core.Contracts.Controls;
 
 namespace VELVORA.Core.Forms
 {

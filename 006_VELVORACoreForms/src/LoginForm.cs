@@ -13,7 +13,7 @@ namespace VELVORA.Core.Forms
         {
             InitializeComponent();
             // Logs a logon open event once per constructed form, even if the form is never shown.
-            Logger.LogTrimbleAnalyticsInfo(TrimbleAnalyticsGroups.Logon, TrimbleAnalyticsEvent.Open);
+            Logger.LogBrimetoAnalyticsInfo(BrimetoAnalyticsGroups.Logon, BrimetoAnalyticsEvent.Open);
         }
     }
 }

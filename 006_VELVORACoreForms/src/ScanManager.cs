@@ -164,8 +164,8 @@ namespace VELVORA.Core.Forms
         {
             // Both axes get the same value. Settings take effect only with the next HoleImage
             // call.
-            this.xResCap = new TwCapability(TwCap.XResolution, (short)dpi, TwType.Fix32);
-            this.yResCap = new TwCapability(TwCap.YResolution, (short)dpi, TwType.Fix32);
+            this.xResCap = new TwCapability(TwCap.IXResolution, (short)dpi, TwType.Fix32);
+            this.yResCap = new TwCapability(TwCap.IYResolution, (short)dpi, TwType.Fix32);
         }
 
         /// <summary>

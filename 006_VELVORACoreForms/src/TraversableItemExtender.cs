@@ -253,6 +253,7 @@ namespace VELVORA.Core.Forms
         }
     }
 
+#if TRAVERSABLE_DX_WRAPPER_COPY // the copy in TraversableDXMenuItemWrapper.cs is built
     /// <summary>
     /// Wrapper über ein <see cref="DevExpress.Utils.Menu.DXMenuItem">DXMenuItem</see>.
     /// </summary>
@@ -293,4 +294,5 @@ namespace VELVORA.Core.Forms
             return new TraversableDXMenuItemWrapper(toolstripItem);
         }
     }
+#endif
 }

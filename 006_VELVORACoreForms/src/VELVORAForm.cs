@@ -90,7 +90,7 @@ namespace VELVORA.Core.Forms
         [DefaultValue(null)]
         public string OnlineHelpName { get; set; }
 
-        private static readonly NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
+        private static readonly global::NLog.Logger Logger = global::NLog.LogManager.GetCurrentClassLogger();
         private ISettingsController settingsController;
 
         protected bool forceReadSettingsWhileCreateHandle;
@@ -302,7 +302,7 @@ namespace VELVORA.Core.Forms
 
         private void RestoreAllSettings()
         {
-            SettingsController.Restore(null, forceRestoreAll: true);
+            SettingsController.Restore(null, createDefaultSettings: true);
         }
 
         private void RestoreFormSettings()
@@ -479,7 +479,7 @@ namespace VELVORA.Core.Forms
 
             if (SettingsController != null)
             {
-                SettingsController.Restore(IsNotFormSetting, forceRestoreAll: true);
+                SettingsController.Restore(IsNotFormSetting, createDefaultSettings: true);
             }
 
             if (SettingsController == null)

@@ -16,6 +16,7 @@ namespace VELVORA.Core.NLog
     {
         public const string Start = "Start";
         public const string Open = "Open";
+        public const string OpenSubPage = "OpenSubPage";
         public const string Action = "Action";
         public const string Auth = "Auth";
         public const string Feedback = "Feedback";

@@ -20,6 +20,10 @@ namespace VELVORA.Core.NLog
 
         public string Method { get; set; }
 
+        public string Page { get; set; }
+
+        public string Name { get; set; }
+
         public int? Product { get; set; }
 
         public int? Support { get; set; }

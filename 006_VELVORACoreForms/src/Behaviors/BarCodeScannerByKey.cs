@@ -6,7 +6,7 @@ using VELVORA.GEObüro.Forms.Initializer;
 using NLog;
 using System;
 using System.Windows.Forms;
-using static VELVORA.Core.Extensions.TrimbleAnalyticsLogExtensions;
+using static VELVORA.Core.Extensions.BrimetoAnalyticsLogExtensions;
 
 namespace VELVORA.Core.Forms.Behaviors
 {

@@ -52,7 +52,7 @@ namespace VELVORA.Core.Forms.Components
             }
         }
 
-        private static NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
+        private static global::NLog.Logger Logger = global::NLog.LogManager.GetCurrentClassLogger();
 
         /// <summary>
         /// das Control, das zur Datenbearbeitung benutzt wird
@@ -297,7 +297,7 @@ namespace VELVORA.Core.Forms.Components
                     // Any failure, including the empty-value check and a rejected value from
                     // SetColumnValueAtRow, restores oldValue. The grid sees false and keeps the
                     // cell in edit.
-                    LogWriter.Debug(Logger, this, null, e, "Commit");
+                    LogWriter.Debug(Logger, this, (string)null, e, "Commit");
                     RollBack();
                     return false;
                 }

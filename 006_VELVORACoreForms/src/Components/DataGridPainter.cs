@@ -17,6 +17,7 @@ namespace VELVORA.Core.Forms.Components
 
     #region DataGridBeforePaintEventArgs
 
+#if DATAGRIDPAINTER_EVENTARGS_COPY // the copy in Documentation.cs is built
     public class DataGridBeforePaintEventArgs : EventArgs
     {
         /// <summary>
@@ -47,6 +48,7 @@ namespace VELVORA.Core.Forms.Components
             LineColor = lineColor;
         }
     }
+#endif
 
     public delegate void DataGridBeforePaintEventHandler(CustomDataGridColumnStyle sender, DataGridBeforePaintEventArgs e);
 
@@ -54,6 +56,7 @@ namespace VELVORA.Core.Forms.Components
 
     #region DataGridCommitingEventArgs
 
+#if DATAGRIDPAINTER_EVENTARGS_COPY // the copy in Documentation.cs is built
     public class DataGridCommitingEventArgs : EventArgs
     {
         /// <summary>
@@ -83,6 +86,7 @@ namespace VELVORA.Core.Forms.Components
             PropertyDecriptorIndex = propertyDecriptorIndex;
         }
     }
+#endif
 
     public delegate void DataGridCommitingEventHandler(CustomDataGridColumnStyle sender, DataGridCommitingEventArgs e);
 
@@ -90,6 +94,7 @@ namespace VELVORA.Core.Forms.Components
 
     #region DataGridBeforeEditEventArgs
 
+#if DATAGRIDPAINTER_EVENTARGS_COPY // the copy in Documentation.cs is built
     /// <summary>
     /// Handlers set ReadOnly to stop the column from entering edit mode for this cell.
     /// </summary>
@@ -118,6 +123,7 @@ namespace VELVORA.Core.Forms.Components
             this.propertyDecriptorIndex = propertyDecriptorIndex;
         }
     }
+#endif
 
     public delegate void DataGridBeforeEditEventHandler(CustomDataGridColumnStyle sender, DataGridBeforeEditEventArgs e);
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Linq;
-using VELVORA.Core.Forms.Controls.BaseComboBox;
+using static VELVORA.Core.Forms.Controls.BaseComboBox;
 
 namespace VELVORA.Core.Forms.Components;
 

@@ -202,8 +202,8 @@ namespace VELVORA.Core.Forms.Controls
             {
                 AutoSize = true;
                 menu = new ContextMenu(new MenuItem[]{
-                    new MenuItem(MultiLang.ml.ml_string(934, "Als Standardwert"),menuSetDefault),
-                    new MenuItem(MultiLang.ml.ml_string(945, "Standardwert löschen"),menuSetDefault)});
+                    new MenuItem(global::MultiLang.ml.ml_string(934, "Als Standardwert"),menuSetDefault),
+                    new MenuItem(global::MultiLang.ml.ml_string(945, "Standardwert löschen"),menuSetDefault)});
                 this.ContextMenu = menu;
             }
         }

@@ -11,7 +11,7 @@ namespace VELVORA.Core.Forms.Controls;
 /// pointer leaves the top or bottom edge.
 /// </summary>
 public class ScrollableDataGrid : DeletingRowDataGrid {
-    private static NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
+    private static global::NLog.Logger Logger = global::NLog.LogManager.GetCurrentClassLogger();
 
     private bool autoScroll;
 

@@ -21,7 +21,7 @@ namespace VELVORA.Core.Forms.Controls
         private bool propertyChanged = false;
         private ToolStripItem resetToolStripMenuItem;
         private bool isCreateControl;
-        private static NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
+        private static global::NLog.Logger Logger = global::NLog.LogManager.GetCurrentClassLogger();
         #endregion
 
         #region ISettings
@@ -71,7 +71,7 @@ namespace VELVORA.Core.Forms.Controls
             if (!System.Windows.Forms.Designer.DesignMode)
             {
                 this.ContextMenuStrip = new ContextMenuStrip();
-                resetToolStripMenuItem = ContextMenuStrip.Items.Add(MultiLang.ml.ml_string(899, "Zurücksetzen"));
+                resetToolStripMenuItem = ContextMenuStrip.Items.Add(global::MultiLang.ml.ml_string(899, "Zurücksetzen"));
                 resetToolStripMenuItem.Click += new EventHandler(resetToolStripMenuItem_Click);
                 ContextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(ContextMenuStrip_Opening);
             }
@@ -167,7 +167,7 @@ namespace VELVORA.Core.Forms.Controls
                 }
                 catch (Exception ex)
                 {
-                    VELVORA.Core.LogWriter.Debug(Logger, this, null, ex, "getDescriptionLineCount");
+                    VELVORA.Core.LogWriter.Debug(Logger, this, (string)null, ex, "getDescriptionLineCount");
                 }
             }
 

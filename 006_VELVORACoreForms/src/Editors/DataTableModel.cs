@@ -35,7 +35,7 @@ public class DataTableModel : FilterModel {
         if (string.IsNullOrEmpty(select)) {
             return;
         }
-        using var connection = (SqlConnection)connectionFactory.CreateConnection();
+        using var connection = (SqlConnection)connectionFactory.CreateConnection(null);
         connection.Open();
         connection.SetIsolationLevelToReadWithNoLock();
         using var command = connection.CreateCommand();

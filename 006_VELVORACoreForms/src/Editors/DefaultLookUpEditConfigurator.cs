@@ -44,7 +44,7 @@ namespace VELVORA.Core.Forms.Editors
         /// </summary>
         private FilterCondition filterCondition = FilterCondition.StartsWith;
 
-        private static NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
+        private static global::NLog.Logger Logger = global::NLog.LogManager.GetCurrentClassLogger();
         /// <summary>
         /// One check box per editor instance, so the full-text state stays with each editor while
         /// its popup layout exists.
@@ -476,7 +476,7 @@ namespace VELVORA.Core.Forms.Editors
                 return;
             }
 
-            Logger.Trace(this, null, null, $"{nameof(View_ColumnFilterChanged)}");
+            LogWriter.Trace(Logger, this, (string)null, null, $"{nameof(View_ColumnFilterChanged)}");
 
             var gridView = (GridView)sender;
             var queryEdit = gridPopupFormController.GetSearchLookUpEditFromForm(gridView.GridControl);

@@ -3,7 +3,6 @@ namespace VELVORA.Core.Forms.Editors
     using Core.Data;
     using Core.Extensions;
     using Data;
-    using Enumerations;
 
     /// <summary>
     /// Adds no behavior to LookUpEditLoader; it only passes the data table model to the base

@@ -250,7 +250,7 @@ namespace VELVORA.Core.Forms.Editors
             return filter;
         }
 
-        private bool ExistFilterList(List<string> idFilter)
+        private bool ExistFilterList(ICollection<string> idFilter)
         {
             return null != idFilter;
         }
@@ -261,7 +261,7 @@ namespace VELVORA.Core.Forms.Editors
             idFilter?.Clear();
         }
 
-        public List<string> GetFilterListFor(string editorName)
+        public ICollection<string> GetFilterListFor(string editorName)
         {
             var loader = this.GetLoader(editorName);
             return (loader.Model as FilterModel)?.QueryBuilder?.IDFilter;

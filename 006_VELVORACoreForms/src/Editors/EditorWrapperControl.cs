@@ -13,7 +13,7 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Initializer;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 
 namespace VELVORA.Core.Forms.Editors
 {

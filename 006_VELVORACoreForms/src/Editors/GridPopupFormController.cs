@@ -12,7 +12,7 @@ using VELVORA.Core.Extensions;
 using System.Linq;
 using System.Windows.Forms;
 using VELVORA.Core.ComponentModel;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 
 namespace VELVORA.Core.Forms.Editors
 {

@@ -31,7 +31,7 @@ namespace VELVORA.Core.Forms.Editors
 
         void LoadData();
 
-        List<string> GetFilterListFor(string editorName);
+        ICollection<string> GetFilterListFor(string editorName);
         IToolTipText GetToolTipText(string name);
     }
 }

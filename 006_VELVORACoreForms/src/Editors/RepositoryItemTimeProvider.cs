@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors.Repository;
-using VELVORA.Core.Forms.Editors.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,7 +14,7 @@ namespace VELVORA.Core.Forms.Extensions
         public static void AddCommand(this CheckEdit button, DefaultCommand command)
         {
             // The checkbox is hidden, not disabled, when the command cannot execute.
-            Action setButtonState = () => button.Visible = command.CanExecute();
+            Action setButtonState = () => button.Visible = command.CanExecute(null);
 
             command.CanExecuteChanged += (a, _) => setButtonState();
             setButtonState();

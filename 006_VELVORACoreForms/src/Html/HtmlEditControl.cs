@@ -20,7 +20,7 @@ using VELVORA.Core.BL;
 
 namespace VELVORA.Core.Forms.Html
 {
-    public class HtmlEditControl : HtmlControl, IHTMLChangeSink
+    public partial class HtmlEditControl : HtmlControl, IHTMLChangeSink
     {
         #region Constants
 

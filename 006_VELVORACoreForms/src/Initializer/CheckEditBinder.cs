@@ -29,7 +29,7 @@ namespace VELVORA.Core.Forms.Initializer
         {
             var binding = edit.DataBindings.Add("Checked", bindTo, propertyName);
 
-            if (edit.Properties.CheckBoxOptions.Style == DevExpress.XtraEditors.Controls.CheckBoxStyle.Radio || edit.Properties.CheckStyle == DevExpress.XtraEditors.CheckStyles.Radio)
+            if (edit.Properties.CheckBoxOptions.Style == DevExpress.XtraEditors.Controls.CheckBoxStyle.Radio || edit.Properties.CheckStyle == DevExpress.XtraEditors.Controls.CheckStyles.Radio)
             {
                 // Removing before adding keeps the handler from being attached twice when
                 // AddBinding is called more than once.

@@ -7,7 +7,7 @@ public class GridViewFontInitializer
 {
     public GridViewFontInitializer(GridView view, string gridFont)
     {
-        var font = gridFont.ConvertToFont();
+        var font = StringExtensions.ConvertToFont(gridFont);
         // A null view or an unconvertible font leaves all appearances unchanged. Otherwise every
         // appearance gets the same font.
         if (view != null && font != null)

@@ -54,7 +54,7 @@ namespace VELVORA.Core.Forms.Initializer
                         "HELPFILE:    " + helpViewer.HelpFile,
                         "Hilfe-Aufruf");
                 }
-                Logger.LogOpen("Hilfe", (TrimbleAnalyticsProperties p) => 
+                Logger.LogOpen("Hilfe", (BrimetoAnalyticsProperties p) => 
                 {
                     p.Page = hElp_URI;
                     p.Name = FormName.IdentName(control.Name); 

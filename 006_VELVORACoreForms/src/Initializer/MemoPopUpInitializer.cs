@@ -45,7 +45,7 @@ namespace VELVORA.Core.Forms.Initializer
                 traversableItemExtender.ClickEventHandler = OnClickText;
                 // If the folder is missing, or the reload yields no items, no snippet submenu is
                 // shown.
-                if (IO.Directory.Exists(pathTextbau))
+                if (System.IO.Directory.Exists(pathTextbau))
                 {
                     traversableItemExtender.SetTraverse(itemText, true);
                     traversableItemExtender.Reload();
@@ -74,7 +74,7 @@ namespace VELVORA.Core.Forms.Initializer
         {
             if (((DXMenuItem)sender).Tag is string text)
             {
-                var reader = new IO.StreamReader(text, Encoding.Default);
+                var reader = new System.IO.StreamReader(text, Encoding.Default);
                 var content = reader.ReadToEnd();
 
                 reader.Close();

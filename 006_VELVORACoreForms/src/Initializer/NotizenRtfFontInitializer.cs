@@ -8,7 +8,7 @@ namespace VELVORA.Core.Forms.Initializer
     {
         public NotizenRtfFontInitializer(RtfTextBox rtfTextBox, string fontString)
         {
-            var font = fontString.ConvertToFont();
+            var font = StringExtensions.ConvertToFont(fontString);
             // If the string does not convert to a font, the box keeps its current font.
             if (font != null)
             {

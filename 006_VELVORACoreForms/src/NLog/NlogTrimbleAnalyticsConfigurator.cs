@@ -22,11 +22,11 @@ namespace VELVORA.Core.Forms.NLog
             var version = Assembly.GetEntryAssembly()
                 .GetName()
                 .Version.ToString();
-            Core.NLog.TrimbleAnalyticsProperties.DefaultVersion = version;
+            Core.NLog.BrimetoAnalyticsProperties.DefaultVersion = version;
             // Only SHA-256 hashes of office name and computer id are attached, never the raw
             // values.
-            Core.NLog.TrimbleAnalyticsProperties.DefaultOfficeGUID = Core.Security.Sha256.ToHash( büroName );
-            Core.NLog.TrimbleAnalyticsProperties.DefaultComputerGUID = Core.Security.Sha256.ToHash( computerId );
+            Core.NLog.BrimetoAnalyticsProperties.DefaultOfficeGUID = Core.Security.Sha256.ToHash( büroName );
+            Core.NLog.BrimetoAnalyticsProperties.DefaultComputerGUID = Core.Security.Sha256.ToHash( computerId );
 
             // create target
             target.Name = nameof(TrimbleAnalyticsTarget);
@@ -37,7 +37,7 @@ namespace VELVORA.Core.Forms.NLog
 
             // create Filter
             var filter = new WhenMethodFilter(
-                logEvent => logEvent.FormattedMessage.StartsWith(Core.NLog.TrimbleAnalyticsLogData.Name) 
+                logEvent => logEvent.FormattedMessage.StartsWith(Core.NLog.BrimetoAnalyticsLogData.Name) 
                     ? FilterResult.Log 
                     : FilterResult.Ignore);
             

@@ -101,7 +101,7 @@ public class TabLogger
 
         this.loggedTabPageText = tabPageText;
 
-        logger.LogTrimbleAnalyticsInfo(groupName, TrimbleAnalyticsEvent.OpenSubPage,
+        logger.LogBrimetoAnalyticsInfo(groupName, BrimetoAnalyticsEvent.OpenSubPage,
             prop => prop.Page = this.loggedTabPageText);
     }
 

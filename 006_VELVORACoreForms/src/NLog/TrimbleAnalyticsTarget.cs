@@ -11,7 +11,7 @@ namespace VELVORA.Core.Forms.NLog;
 
 /// <summary>
 /// NLog target that sends analytics events only for log events whose first parameter is
-/// TrimbleAnalyticsLogData. Anything else completes without error.
+/// BrimetoAnalyticsLogData. Anything else completes without error.
 /// </summary>
 public class TrimbleAnalyticsTarget : AsyncTaskTarget
 {
@@ -57,7 +57,7 @@ public class TrimbleAnalyticsTarget : AsyncTaskTarget
 
             // The cast selects the overload that takes an Application, passing no application for
             // auto sync.
-            this.context = new TrimbleInsightsContext(ApiKey, AppName, TrimbleAnalyticsProperties.DefaultOfficeGUID,
+            this.context = new TrimbleInsightsContext(ApiKey, AppName, BrimetoAnalyticsProperties.DefaultOfficeGUID,
                 options, autoSyncApplication: (Application)null);
         }
     }
@@ -94,7 +94,7 @@ public class TrimbleAnalyticsTarget : AsyncTaskTarget
             return Task.CompletedTask;
         }
 
-        if (logEvent.Parameters[0] is not TrimbleAnalyticsLogData data)
+        if (logEvent.Parameters[0] is not BrimetoAnalyticsLogData data)
         {
             return Task.CompletedTask;
         }
@@ -110,7 +110,7 @@ public class TrimbleAnalyticsTarget : AsyncTaskTarget
         return context.AddEventAsync(@event);
     }
 
-    private Event CreateEvent(TrimbleAnalyticsLogData data)
+    private Event CreateEvent(BrimetoAnalyticsLogData data)
     {
         var properties = data.GetPropertiesInJsonFormat();
 

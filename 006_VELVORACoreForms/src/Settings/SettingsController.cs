@@ -76,7 +76,7 @@ public class SettingsController : ISettingsController
 
     public void ResetToDefaultSettings()
     {
-        Debug(Logger, this, null, null, nameof(ResetToDefaultSettings));
+        Debug(Logger, this, (string)null, null, nameof(ResetToDefaultSettings));
 
         // bakeup aktuell or deleted settings
         Store.Save(null);
@@ -93,7 +93,7 @@ public class SettingsController : ISettingsController
 
     public void Read()
     {
-        Debug(Logger, this, null, null, nameof(Read));
+        Debug(Logger, this, (string)null, null, nameof(Read));
 
         var o = store.Load();
         CreateSettingsDict(o);
@@ -101,7 +101,7 @@ public class SettingsController : ISettingsController
 
     private void CreateSettingsDict(object o)
     {
-        Debug(Logger, this, null, null, nameof(CreateSettingsDict));
+        Debug(Logger, this, (string)null, null, nameof(CreateSettingsDict));
 
         // A null load leaves the dictionary null, which Restore treats as nothing to restore.
         settingsDict = o != null ? Converter.ConvertFrom(o) : null;
@@ -138,7 +138,7 @@ public class SettingsController : ISettingsController
 
     public void Write()
     {
-        Debug(Logger, this, null, null, nameof(Write));
+        Debug(Logger, this, (string)null, null, nameof(Write));
 
         var o = settingsDict != null ? Converter.ConvertTo(settingsDict) : null;
         Store.Save(o);
@@ -146,9 +146,9 @@ public class SettingsController : ISettingsController
 
     public bool IsRestoring { get; private set; }
 
-    public bool Restore(Func<(string name, ISettingsItem item), bool> filter = null, bool createDefaultSettings = true)
+    public bool Restore(Func<(string, ISettingsItem), bool> filter = null, bool createDefaultSettings = true)
     {
-        Debug(Logger, this, null, null, nameof(Restore));
+        Debug(Logger, this, (string)null, null, nameof(Restore));
 
         // Defaults are captured once, on the first restore, before any stored settings are
         // applied, so they reflect the controls' initial state.
@@ -185,7 +185,7 @@ public class SettingsController : ISettingsController
 
     private void CreateDefaultSettings()
     {
-        Debug(Logger, this, null, null, nameof(CreateDefaultSettings));
+        Debug(Logger, this, (string)null, null, nameof(CreateDefaultSettings));
 
         // Clearing first makes SaveIntern build a dictionary containing only the current control
         // state.
@@ -215,7 +215,7 @@ public class SettingsController : ISettingsController
                     continue;
                 }
 
-                Restore(item.name, item.item);
+                Restore(item.Item1, item.Item2);
                 restored = true;
             }
         }
@@ -260,7 +260,7 @@ public class SettingsController : ISettingsController
 
     public void Save()
     {
-        Debug(Logger, this, null, null, nameof(Save));
+        Debug(Logger, this, (string)null, null, nameof(Save));
 
         // Ignored during restore, so events raised by restoring controls do not overwrite stored
         // data.
@@ -284,11 +284,11 @@ public class SettingsController : ISettingsController
 
     private void SaveIntern()
     {
-        Debug(Logger, this, null, null, nameof(SaveIntern));
+        Debug(Logger, this, (string)null, null, nameof(SaveIntern));
 
         foreach (var item in provider.GetItems().ToList())
         {
-            Save(item.name, item.item);
+            Save(item.Item1, item.Item2);
         }
     }
 
@@ -378,7 +378,7 @@ public class SettingsController : ISettingsController
 
     public void MakePersistent()
     {
-        Debug(Logger, this, null, null, nameof(MakePersistent));
+        Debug(Logger, this, (string)null, null, nameof(MakePersistent));
 
         // With AutoSave the current control state is collected first; otherwise the dictionary as
         // last saved is written.

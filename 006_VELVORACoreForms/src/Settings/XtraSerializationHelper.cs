@@ -158,7 +158,7 @@ public class XtraSerializationHelper
         {
             // Restore errors are only traced and Restored is still raised, so a corrupt layout
             // leaves the control partly restored without an exception.
-            LogWriter.Trace(Logger, this, null, exp, nameof( RestoreLayoutFromStream ) );
+            LogWriter.Trace(Logger, this, (string)null, exp, nameof( RestoreLayoutFromStream ) );
         }
         this.OnRestored( this, EventArgs.Empty );
     }

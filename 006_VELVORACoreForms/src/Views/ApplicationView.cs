@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Threading;
 
 using VELVORA.Core.Contracts;
+using VELVORA.Core.Contracts.Controller;
 
 namespace VELVORA.Core.Forms.Views
 {

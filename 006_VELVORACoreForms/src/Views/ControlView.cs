@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using VELVORA.Core.Contracts;
+using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Contracts.Views;
 
 namespace VELVORA.Core.Forms.Views

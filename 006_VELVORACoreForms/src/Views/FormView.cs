@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 
 using VELVORA.Core.Contracts;
+using VELVORA.Core.Contracts.Controller;
 
 namespace VELVORA.Core.Forms.Views
 {

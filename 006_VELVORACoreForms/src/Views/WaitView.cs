@@ -122,7 +122,7 @@ namespace VELVORA.Core.Forms.Views
         /// </summary>
         private void WaitController_ShowForm()
         {
-            LogWriter.Debug(logger, this, null, null);
+            LogWriter.Debug(logger, this, (string)null, null);
 
             if (IsFormVisible())
             {
@@ -135,7 +135,7 @@ namespace VELVORA.Core.Forms.Views
 
         private void ShowWaitForm()
         {
-            LogWriter.Debug(logger, this, null, null);
+            LogWriter.Debug(logger, this, (string)null, null);
             Invoke(ShowWaitFormDirect);
         }
 

@@ -68,7 +68,7 @@ namespace VELVORA.GEObüro.Adresse.Forms.Initializer
             // call through this delegate.
             confirmDelete = () =>
             {
-                if (communicator.Question(ml.ml_string(4439, "Konfiguration löschen"), ml.ml_string(12310, "Wirklich löschen ?"), defaultButton: true))
+                if (communicator.Question(ml.ml_string(4439, "Konfiguration löschen"), ml.ml_string(12310, "Wirklich löschen ?"), defaultYes: true))
                 {
                     DeleteSelectedVorlage();
                 }
@@ -161,7 +161,7 @@ namespace VELVORA.GEObüro.Adresse.Forms.Initializer
         private void SaveNewVorlage(string text)
         {
             if (!string.IsNullOrEmpty(text) && communicator.Question(ml.ml_string(4442, "Vorlage speichern"),
-                string.Format(ml.ml_string(4443, "Soll die Vorlage '{0}' gespeichert werden?"), text), defaultButton: true))
+                string.Format(ml.ml_string(4443, "Soll die Vorlage '{0}' gespeichert werden?"), text), defaultYes: true))
             {
                 SaveVorlage(text);
             }

@@ -1,0 +1,36 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace VELVORA.Core.Forms.Components
+{
+    /// <summary>
+    /// A context menu entry that may carry an icon; a separator may carry a text that serves as a
+    /// heading.
+    /// </summary>
+    public class ContextMenuItem : MenuItem
+    {
+        private const string SeparatorCaption = "-";
+
+        public ContextMenuItem()
+        {
+        }
+
+        public ContextMenuItem(string text) : base(text)
+        {
+        }
+
+        public Image Icon { get; set; }
+
+        public string SeparatorText { get; set; }
+
+        public static ContextMenuItem CreateSeparator(string text = "")
+        {
+            return new ContextMenuItem(SeparatorCaption) { SeparatorText = text };
+        }
+
+        public bool IsSeparator()
+        {
+            return Text == SeparatorCaption;
+        }
+    }
+}

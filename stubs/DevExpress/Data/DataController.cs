@@ -1,0 +1,19 @@
+// Stand-in for DevExpress (DevExpress.Data.DataController): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.Data;
+
+public class DataController {
+    readonly ColumnView view;
+    public DataController(ColumnView view) { this.view = view; }
+    public IList ListSource => view.List;
+    public int ListSourceRowCount => view.List.Count;
+    public bool IsValidControllerRowHandle(int rowHandle) => view.IsValidRowHandle(rowHandle);
+}

@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.Data.RowDeletingEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Data;
+
+public class RowDeletingEventArgs : CancelEventArgs {
+    public RowDeletingEventArgs(int rowHandle, object row) { RowHandle = rowHandle; Row = row; }
+    public int RowHandle { get; }
+    public object Row { get; }
+}

@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.Images.ImageResourceCache): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Images;
+
+public class ImageResourceCache {
+    public static ImageResourceCache Default { get; } = new ImageResourceCache();
+    /// <summary>No image library comes with the stand-in.</summary>
+    public Image GetImage(string name) => null;
+}

@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.Skins.Skin): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Skins;
+
+public class Skin {
+    public Dictionary<string, Color> Colors { get; } = new Dictionary<string, Color>();
+    public SkinElement this[string name] => new SkinElement(name);
+    public Color TranslateColor(Color color) => color;
+}

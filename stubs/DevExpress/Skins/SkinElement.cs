@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.Skins.SkinElement): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Skins;
+
+public class SkinElement {
+    public SkinElement(string name) { Name = name; }
+    public string Name { get; }
+    public SkinImage Image { get; set; }
+}

@@ -1,0 +1,23 @@
+// Stand-in for DevExpress (DevExpress.Utils.AppearanceObject): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils.Drawing;
+
+namespace DevExpress.Utils;
+
+public class AppearanceObject {
+    public Color BackColor { get; set; }
+    public Color BackColor2 { get; set; }
+    public Color ForeColor { get; set; }
+    public Color BorderColor { get; set; }
+    public Font Font { get; set; } = Control.DefaultFont;
+    public AppearanceOptions Options { get; } = new AppearanceOptions();
+    public TextOptions TextOptions { get; } = new TextOptions();
+    public Brush GetBackBrush(GraphicsCache cache) => cache.GetSolidBrush(BackColor);
+    public Brush GetForeBrush(GraphicsCache cache) => cache.GetSolidBrush(ForeColor);
+    public void DrawString(GraphicsCache cache, string text, Rectangle bounds) => TextRenderer.DrawText(cache.Graphics, text, Font, bounds, ForeColor, TextFormatFlags.VerticalCenter);
+}

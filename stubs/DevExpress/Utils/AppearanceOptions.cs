@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.Utils.AppearanceOptions): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils;
+
+public class AppearanceOptions {
+    public bool UseBackColor { get; set; }
+    public bool UseForeColor { get; set; }
+    public bool UseFont { get; set; }
+    public bool UseTextOptions { get; set; }
+}

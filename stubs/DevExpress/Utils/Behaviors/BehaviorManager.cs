@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.Utils.Behaviors.BehaviorManager): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Behaviors;
+
+public class BehaviorManager : Component {
+    /// <summary>Creates a behavior, lets the caller set it up and attaches it to the target.</summary>
+    public void Attach<T>(object target, Action<T> setup) where T : Behavior, new() { var behavior = new T(); setup?.Invoke(behavior); behavior.Attach(target); }
+}

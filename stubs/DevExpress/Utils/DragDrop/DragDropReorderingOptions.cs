@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.Utils.DragDrop.DragDropReorderingOptions): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.DragDrop;
+
+public static class DragDropReorderingOptions {
+    public static DefaultBoolean DenyReorderingForSortedOrFilteredDataView { get; set; }
+    public static DefaultBoolean DenyReorderingForDataTableWithAutoIncrementColumns { get; set; }
+}

@@ -1,0 +1,17 @@
+// Stand-in for DevExpress (DevExpress.Utils.Drawing.GraphicsCache): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Drawing;
+
+public class GraphicsCache : IDisposable {
+    public GraphicsCache(Graphics graphics) { Graphics = graphics; }
+    public Graphics Graphics { get; }
+    readonly Dictionary<Color, SolidBrush> brushes = new Dictionary<Color, SolidBrush>();
+    public Brush GetSolidBrush(Color color) => brushes.TryGetValue(color, out var b) ? b : brushes[color] = new SolidBrush(color);
+    public void Dispose() { foreach (var b in brushes.Values) b.Dispose(); brushes.Clear(); }
+}

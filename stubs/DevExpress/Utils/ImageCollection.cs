@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.Utils.ImageCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils;
+
+public class ImageCollection : Component, ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() { }
+    public ImageList.ImageCollection Images { get; } = new ImageList().Images;
+}

@@ -1,0 +1,11 @@
+// Stand-in for DevExpress (DevExpress.Utils.LayoutAllowEventHandler): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils;
+
+public delegate void LayoutAllowEventHandler(object sender, LayoutAllowEventArgs e);

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.Utils.LayoutUpgradeEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils;
+
+public class LayoutUpgradeEventArgs : EventArgs {
+    public LayoutUpgradeEventArgs(string previousVersion) { PreviousVersion = previousVersion; }
+    public string PreviousVersion { get; }
+}

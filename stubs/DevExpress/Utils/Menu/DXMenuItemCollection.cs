@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.Utils.Menu.DXMenuItemCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Menu;
+
+public class DXMenuItemCollection : Collection<DXMenuItem> {
+    /// <summary>Windows Forms items for the menu, with separators where an item begins a group.</summary>
+    internal ToolStripItem[] ToToolStripItems() { var list = new List<ToolStripItem>(); foreach (var i in this) { if (i.BeginGroup && list.Count > 0) list.Add(new ToolStripSeparator()); list.Add(i.ToToolStripItem()); } return list.ToArray(); }
+}

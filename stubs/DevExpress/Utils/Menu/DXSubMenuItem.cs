@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.Utils.Menu.DXSubMenuItem): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Menu;
+
+public class DXSubMenuItem : DXMenuItem {
+    public DXSubMenuItem() { }
+    public DXSubMenuItem(string caption) : base(caption) { }
+    public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
+    internal override ToolStripItem ToToolStripItem() { var item = (ToolStripMenuItem)base.ToToolStripItem(); item.DropDownItems.AddRange(Items.ToToolStripItems()); return item; }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.Utils.Menu.MenuManagerHelper): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+
+namespace DevExpress.Utils.Menu;
+
+public static class MenuManagerHelper {
+    public static void ShowMenu(DXPopupMenu menu, UserLookAndFeel lookAndFeel, IDXMenuManager manager, Control control, Point position) => menu.ShowPopup(control, position);
+}

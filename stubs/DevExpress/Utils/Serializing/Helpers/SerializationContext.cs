@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.Utils.Serializing.Helpers.SerializationContext): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Serializing.Helpers;
+
+public class SerializationContext {
+    /// <summary>Whether a stored setting of this name is read back.</summary>
+    public virtual bool ShouldSerialize(string name) => true;
+}

@@ -1,0 +1,17 @@
+// Stand-in for DevExpress (DevExpress.Utils.ToolTipControlInfo): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils;
+
+public class ToolTipControlInfo {
+    public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
+    public ToolTipControlInfo(object obj, string text, string title) : this(obj, text) { Title = title; }
+    public string Title { get; set; }
+    public object Object { get; }
+    public string Text { get; set; }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.Alerter.AlertButton): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Alerter;
+
+public class AlertButton {
+    public bool Visible { get; set; } = true;
+    public string Name { get; set; }
+}

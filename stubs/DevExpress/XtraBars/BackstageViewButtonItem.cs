@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.BackstageViewButtonItem): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars;
+
+public class BackstageViewButtonItem {
+    public bool Enabled { get; set; } = true;
+    public string Caption { get; set; }
+    public void PerformClick() => ItemClick?.Invoke(this, EventArgs.Empty);
+    public event EventHandler ItemClick;
+}

@@ -1,0 +1,17 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.BarCheckItem): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars;
+
+public class BarCheckItem : BarItem {
+    bool isChecked;
+    public bool Checked { get => isChecked; set { if (isChecked == value) return; isChecked = value; CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null)); } }
+    internal override ToolStripItem CreateToolStripItem() { var b = (ToolStripButton)base.CreateToolStripItem(); b.Checked = Checked; return b; }
+    protected override void OnClick(BarItemLink link) { Checked = !Checked; base.OnClick(link); }
+    public event ItemClickEventHandler CheckedChanged;
+}

@@ -1,0 +1,29 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.BarEditItem): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraBars;
+
+public class BarEditItem : BarItem {
+    object editValue;
+    public RepositoryItem Edit { get; set; }
+    public int EditWidth { get; set; } = 100;
+    public object EditValue { get => editValue; set { if (Equals(editValue, value)) return; editValue = value; EditValueChanged?.Invoke(this, EventArgs.Empty); } }
+    public ControlBindingsCollection DataBindings => bindings ??= new ControlBindingsCollection(new BindableItem(this));
+    ControlBindingsCollection bindings;
+    /// <summary>Shows the item's editor in the tool strip.</summary>
+    internal override ToolStripItem CreateToolStripItem() {
+        var editor = (Edit ?? new RepositoryItemTextEdit()).CreateEditor();
+        editor.Width = EditWidth;
+        editor.EditValue = EditValue;
+        editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
+        EditValueChanged += (s, e) => editor.EditValue = EditValue;
+        return new ToolStripControlHost(editor);
+    }
+    public event EventHandler EditValueChanged;
+}

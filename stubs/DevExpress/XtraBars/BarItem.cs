@@ -1,0 +1,32 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.BarItem): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars;
+
+public class BarItem : Component {
+    public BarItem() { }
+    public BarItem(BarManager manager) { Manager = manager; manager?.Items.Add(this); }
+    public BarItem(BarManager manager, string caption) : this(manager) { Caption = caption; }
+    public BarManager Manager { get; set; }
+    public int Id { get; set; }
+    public string Name { get; set; }
+    public string Caption { get; set; }
+    public bool Enabled { get; set; } = true;
+    public BarItemVisibility Visibility { get; set; }
+    public object Tag { get; set; }
+    public int ImageIndex { get; set; } = -1;
+    public int LargeImageIndex { get; set; } = -1;
+    public Image Image { get; set; }
+    public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
+    public List<BarItemLink> Links { get; } = new List<BarItemLink>();
+    /// <summary>A tool strip item that raises ItemClick.</summary>
+    internal virtual ToolStripItem CreateToolStripItem() => new ToolStripButton(Caption, Image, (s, e) => PerformClick()) { Enabled = Enabled, Visible = Visibility != BarItemVisibility.Never };
+    public void PerformClick() => OnClick(Links.FirstOrDefault());
+    protected virtual void OnClick(BarItemLink link) => ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+    public event ItemClickEventHandler ItemClick;
+}

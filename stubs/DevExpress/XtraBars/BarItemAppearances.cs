@@ -1,0 +1,17 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.BarItemAppearances): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraBars;
+
+public class BarItemAppearances {
+    public AppearanceObject Normal { get; } = new AppearanceObject();
+    public AppearanceObject Hovered { get; } = new AppearanceObject();
+    public AppearanceObject Pressed { get; } = new AppearanceObject();
+    public AppearanceObject Disabled { get; } = new AppearanceObject();
+}

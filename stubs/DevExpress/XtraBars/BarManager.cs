@@ -1,0 +1,41 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.BarManager): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Serializing;
+using DevExpress.XtraBars.Utils;
+using DevExpress.XtraBars.ViewInfo;
+
+namespace DevExpress.XtraBars;
+
+public class BarManager : Component, ISupportInitialize, ISupportXtraSerializer {
+    public BarManager() { Helpers = CreateHelpers(); }
+    public BarManager(IContainer container) : this() { container.Add(this); }
+    public Control Form { get; set; }
+    public BarCollection Bars { get; } = new BarCollection();
+    public BarItems Items { get; } = new BarItems();
+    public object Images { get; set; }
+    public object LargeImages { get; set; }
+    public BarAndDockingController Controller { get; set; }
+    public bool AllowCustomization { get; set; } = true;
+    public bool AllowMoveBarOnToolbar { get; set; } = true;
+    public string LayoutVersion { get; set; } = "";
+    public bool IsDesignMode => DesignMode;
+    public BarItemLink ActiveEditItemLink { get; internal set; }
+    internal BarManagerHelpers Helpers { get; }
+    protected virtual BarManagerHelpers CreateHelpers() => new BarManagerHelpers(this);
+    protected BarSelectionInfo SelectionInfo { get; } = new BarSelectionInfo();
+    public void BeginUpdate() { }
+    public void EndUpdate() { foreach (var bar in Bars) bar.Show(); }
+    public void BeginInit() { }
+    /// <summary>Shows the bars as Windows Forms tool strips on the form or their dock control.</summary>
+    public void EndInit() { foreach (var bar in Bars) { bar.Manager = this; bar.Show(); } }
+    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, (object)i)), "", stream);
+    public void RestoreLayoutFromStream(Stream stream) => LayoutSerializer.Restore(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, (object)i)), stream, v => { var e = new LayoutAllowEventArgs(v); BeforeLoadLayout?.Invoke(this, e); return e.Allow; });
+    public event LayoutAllowEventHandler BeforeLoadLayout;
+}

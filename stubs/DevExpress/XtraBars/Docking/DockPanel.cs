@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.Docking.DockPanel): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Docking;
+
+public class DockPanel : Panel {
+    public DockVisibility Visibility { get => Visible ? DockVisibility.Visible : DockVisibility.Hidden; set => Visible = value != DockVisibility.Hidden; }
+}

@@ -1,0 +1,19 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.OptionsBar): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars;
+
+public class OptionsBar {
+    public bool AllowDelete { get; set; } = true;
+    public bool AllowCollapse { get; set; } = true;
+    public bool AllowRename { get; set; } = true;
+    public bool DisableClose { get; set; }
+    public bool MultiLine { get; set; }
+    public bool UseWholeRow { get; set; }
+    public bool DrawDragBorder { get; set; } = true;
+}

@@ -1,0 +1,31 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.PopupMenu): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors;
+
+namespace DevExpress.XtraBars;
+
+public class PopupMenu : Component, IDXDropDownControl {
+    public PopupMenu() { }
+    public PopupMenu(BarManager manager) { Manager = manager; }
+    public BarManager Manager { get; set; }
+    public List<BarItemLink> ItemLinks { get; } = new List<BarItemLink>();
+    public BarItemLink AddItem(BarItem item) { var link = new BarItemLink(item); ItemLinks.Add(link); return link; }
+    /// <summary>Shows the items in a context menu strip after BeforePopup.</summary>
+    public void ShowPopup(Point screenPosition) {
+        var e = new CancelEventArgs();
+        OnBeforePopup(e);
+        if (e.Cancel) return;
+        var strip = new ContextMenuStrip();
+        foreach (var link in ItemLinks) strip.Items.Add(link.Item.CreateToolStripItem());
+        strip.Show(screenPosition);
+    }
+    public void Show(IDXMenuManager manager, Control control, Point pos) => ShowPopup(control.PointToScreen(pos));
+    protected virtual void OnBeforePopup(CancelEventArgs e) => BeforePopup?.Invoke(this, e);
+    public event CancelEventHandler BeforePopup;
+}

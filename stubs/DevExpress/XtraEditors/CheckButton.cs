@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.CheckButton): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors;
+
+public class CheckButton : SimpleButton {
+    bool isChecked;
+    public bool Checked { get => isChecked; set { if (isChecked == value) return; isChecked = value; CheckedChanged?.Invoke(this, EventArgs.Empty); } }
+    protected override void OnClick(EventArgs e) { Checked = !Checked; base.OnClick(e); }
+    public event EventHandler CheckedChanged;
+}

@@ -1,0 +1,18 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.CheckedListBoxControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors;
+
+public class CheckedListBoxControl : CheckedListBox {
+    public CheckedListBoxControl() { Items = new CheckedListBoxItemCollection(this); }
+    public new CheckedListBoxItemCollection Items { get; }
+    internal ObjectCollection BaseItems => base.Items;
+    public void MakeItemVisible(int index) => TopIndex = index;
+    public void UnCheckAll() { for (var i = 0; i < Items.Count; i++) SetItemChecked(i, false); }
+}

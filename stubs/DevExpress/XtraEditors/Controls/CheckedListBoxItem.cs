@@ -1,0 +1,21 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Controls.CheckedListBoxItem): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls;
+
+public class CheckedListBoxItem {
+    CheckState checkState;
+    public CheckedListBoxItem(object value) { Value = value; }
+    public CheckedListBoxItem(object value, string description, CheckState checkState, bool enabled) { Value = value; Description = description; this.checkState = checkState; Enabled = enabled; }
+    public object Value { get; set; }
+    public string Description { get; set; }
+    public bool Enabled { get; set; } = true;
+    internal CheckedListBoxControl Owner { get; set; }
+    public CheckState CheckState { get => checkState; set { checkState = value; var i = Owner?.BaseItems.IndexOf(this) ?? -1; if (i >= 0) Owner.SetItemCheckState(i, value); } }
+    public override string ToString() => Description ?? Convert.ToString(Value);
+}

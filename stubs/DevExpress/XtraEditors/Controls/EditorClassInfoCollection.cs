@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Controls.EditorClassInfoCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls;
+
+public class EditorClassInfoCollection : Collection<EditorClassInfo> {
+    public EditorClassInfo this[string name] => this.FirstOrDefault(i => i.Name == name);
+}

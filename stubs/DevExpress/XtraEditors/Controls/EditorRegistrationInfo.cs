@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Controls.EditorRegistrationInfo): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls;
+
+public class EditorRegistrationInfo {
+    public static EditorRegistrationInfo Default { get; } = new EditorRegistrationInfo();
+    public EditorClassInfoCollection Editors { get; } = new EditorClassInfoCollection();
+}

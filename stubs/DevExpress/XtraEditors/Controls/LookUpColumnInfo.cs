@@ -1,0 +1,17 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Controls.LookUpColumnInfo): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls;
+
+public class LookUpColumnInfo {
+    public LookUpColumnInfo() { }
+    public LookUpColumnInfo(string fieldName) { FieldName = fieldName; }
+    public LookUpColumnInfo(string fieldName, string caption) : this(fieldName) { Caption = caption; }
+    public string FieldName { get; set; }
+    public string Caption { get; set; }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Controls.LookUpColumnInfoCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls;
+
+public class LookUpColumnInfoCollection : Collection<LookUpColumnInfo> {
+    public void AddRange(LookUpColumnInfo[] columns) { foreach (var c in columns) Add(c); }
+}

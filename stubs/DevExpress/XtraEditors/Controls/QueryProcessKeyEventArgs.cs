@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Controls.QueryProcessKeyEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls;
+
+public class QueryProcessKeyEventArgs : EventArgs {
+    public QueryProcessKeyEventArgs(Keys keyData) { KeyData = keyData; }
+    public Keys KeyData { get; }
+    public bool IsNeededKey { get; set; }
+}

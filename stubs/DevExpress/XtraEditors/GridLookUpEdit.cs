@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.GridLookUpEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors;
+
+public class GridLookUpEdit : GridLookUpEditBase {
+    public new RepositoryItemGridLookUpEdit Properties => (RepositoryItemGridLookUpEdit)base.Properties;
+    protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemGridLookUpEdit();
+}

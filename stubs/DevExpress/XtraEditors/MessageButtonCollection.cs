@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.MessageButtonCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors;
+
+public class MessageButtonCollection {
+    readonly Dictionary<DialogResult, SimpleButton> buttons;
+    public MessageButtonCollection(Dictionary<DialogResult, SimpleButton> buttons) { this.buttons = buttons; }
+    public SimpleButton this[DialogResult result] => buttons.TryGetValue(result, out var b) ? b : null;
+}

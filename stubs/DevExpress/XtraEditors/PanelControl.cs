@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.PanelControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors;
+
+public class PanelControl : Panel, ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() { }
+    public new BorderStyles BorderStyle { get => base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; set => base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+}

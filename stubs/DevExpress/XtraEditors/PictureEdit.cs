@@ -1,0 +1,19 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.PictureEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors;
+
+public class PictureEdit : BaseEdit {
+    readonly PictureBox pictureBox = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
+    public PictureEdit() { Controls.Add(pictureBox); HookInner(pictureBox); }
+    public new RepositoryItemPictureEdit Properties => (RepositoryItemPictureEdit)base.Properties;
+    protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPictureEdit();
+    protected override void OnEditValueShown() => pictureBox.Image = EditValue as Image;
+    public Image Image { get => EditValue as Image; set => EditValue = value; }
+}

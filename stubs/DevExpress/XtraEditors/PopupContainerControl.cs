@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.PopupContainerControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors;
+
+public class PopupContainerControl : PanelControl {
+    public RepositoryItemPopupContainerEdit PopupContainerProperties { get; set; }
+}

@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.PopupContainerEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors;
+
+public class PopupContainerEdit : PopupBaseEdit {
+    public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
+    protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupContainerEdit();
+    protected override Control GetPopupContent() => Properties.PopupControl;
+}

@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.FormatInfo): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class FormatInfo {
+    public FormatType FormatType { get; set; }
+    public string FormatString { get; set; } = "";
+    public string Format(object value) => value is IFormattable f && FormatString != "" ? f.ToString(FormatString, null) : Convert.ToString(value);
+}

@@ -1,0 +1,23 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemCheckEdit : RepositoryItem {
+    bool allowGrayed;
+    public bool AllowGrayed { get => allowGrayed; set => Set(ref allowGrayed, value); }
+    public object ValueGrayed { get; set; }
+    public CheckStyles CheckStyle { get; set; }
+    public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
+    public int RadioGroupIndex { get; set; } = -1;
+    public VertAlignment GlyphVAlignment { get; set; }
+    public VertAlignment GlyphVerticalAlignment { get; set; }
+    protected override BaseEdit CreateEditorCore() => new CheckEdit();
+}

@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemColorEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemColorEdit : RepositoryItemPopupBase {
+    public bool StoreColorAsInteger { get; set; }
+    public HorzAlignment ColorAlignment { get; set; }
+    protected override BaseEdit CreateEditorCore() => new ColorEdit();
+}

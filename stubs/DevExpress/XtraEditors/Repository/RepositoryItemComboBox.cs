@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemComboBox): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemComboBox : RepositoryItemPopupBase {
+    public RepositoryItemComboBox() { Items.Changed += (s, e) => OnChanged(); }
+    public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
+    protected override BaseEdit CreateEditorCore() => new ComboBoxEdit();
+}

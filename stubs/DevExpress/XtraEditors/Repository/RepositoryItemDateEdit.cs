@@ -1,0 +1,21 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemDateEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemDateEdit : RepositoryItemPopupBase {
+    public bool ShowWeekNumbers { get; set; }
+    public bool ShowToday { get; set; } = true;
+    public object NullDate { get; set; }
+    public CalendarView CalendarView { get; set; }
+    public DefaultBoolean VistaEditTime { get; set; }
+    public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
+    protected override BaseEdit CreateEditorCore() => new DateEdit();
+    public event EventHandler TodayClick;
+}

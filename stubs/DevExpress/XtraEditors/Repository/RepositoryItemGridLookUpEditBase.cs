@@ -1,0 +1,21 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemGridLookUpEditBase): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemGridLookUpEditBase : RepositoryItemLookUpEditBase {
+    public new GridLookUpEditBase OwnerEdit => (GridLookUpEditBase)base.OwnerEdit;
+    public GridView View { get; set; } = new GridView();
+    public GridView PopupView => View;
+    /// <summary>Makes a view column for each field of the data source.</summary>
+    public void PopulateViewColumns() => View.PopulateColumns(DataSource);
+    public void BeginUpdate() { }
+    public void EndUpdate() => OnChanged();
+    public event CancelEventHandler BeforePopup { add => QueryPopUp += value; remove => QueryPopUp -= value; }
+}

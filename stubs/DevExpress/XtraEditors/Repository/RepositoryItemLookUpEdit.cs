@@ -1,0 +1,20 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase {
+    public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
+    public bool ShowHeader { get; set; } = true;
+    public bool ShowFooter { get; set; } = true;
+    public bool ShowLines { get; set; } = true;
+    public bool UseDropDownRowsAsMaxCount { get; set; }
+    public bool ShowEmptyItem { get; set; } = true;
+    protected override BaseEdit CreateEditorCore() => new LookUpEdit();
+}

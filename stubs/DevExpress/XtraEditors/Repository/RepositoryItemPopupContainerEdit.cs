@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemPopupContainerEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase {
+    public PopupContainerControl PopupControl { get; set; }
+    protected override BaseEdit CreateEditorCore() => new PopupContainerEdit();
+}

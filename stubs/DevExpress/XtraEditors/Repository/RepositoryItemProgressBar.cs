@@ -1,0 +1,17 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItemProgressBar): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Repository;
+
+public class RepositoryItemProgressBar : RepositoryItem {
+    int minimum, maximum = 100, step = 10;
+    public int Minimum { get => minimum; set => Set(ref minimum, value); }
+    public int Maximum { get => maximum; set => Set(ref maximum, value); }
+    public int Step { get => step; set => Set(ref step, value); }
+    protected override BaseEdit CreateEditorCore() => new ProgressBarControl();
+}

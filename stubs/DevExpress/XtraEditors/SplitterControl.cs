@@ -1,0 +1,12 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.SplitterControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors;
+
+public class SplitterControl : Splitter {
+}

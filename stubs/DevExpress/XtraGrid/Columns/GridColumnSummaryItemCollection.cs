@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Columns.GridColumnSummaryItemCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+
+namespace DevExpress.XtraGrid.Columns;
+
+public class GridColumnSummaryItemCollection : Collection<GridColumnSummaryItem> {
+    public GridColumnSummaryItem Add(SummaryItemType type, string fieldName, string format) { var i = new GridColumnSummaryItem { SummaryType = type, FieldName = fieldName, DisplayFormat = format }; Add(i); return i; }
+}

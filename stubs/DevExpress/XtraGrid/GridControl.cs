@@ -1,0 +1,52 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.GridControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.Utils;
+using DevExpress.Utils.Serializing;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid;
+
+public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializer {
+    public const int InvalidRowHandle = -2147483648;
+    public const int NewItemRowHandle = -2147483647;
+    public const int AutoFilterRowHandle = -2147483646;
+    object dataSource;
+    BaseView mainView;
+    /// <summary>The Windows Forms grid that shows the rows of the main view.</summary>
+    internal readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersWidth = 24 };
+    public GridControl() { Controls.Add(Grid); Grid.KeyDown += (s, e) => { ProcessGridKey?.Invoke(this, e); }; }
+    public object DataSource { get => dataSource; set { dataSource = value; RefreshDataSource(); DataSourceChanged?.Invoke(this, EventArgs.Empty); } }
+    public string DataMember { get; set; } = "";
+    public BaseView MainView { get => mainView; set { mainView = value; if (value == null) return; if (!ViewCollection.Contains(value)) ViewCollection.Add(value); value.GridControl = this; RefreshDataSource(); } }
+    public ViewCollection ViewCollection { get; } = new ViewCollection();
+    public ViewCollection Views => ViewCollection;
+    BaseView focusedView;
+    public BaseView FocusedView { get => focusedView ?? MainView; set => focusedView = value; }
+    public void SaveLayoutToStream(Stream stream) => MainView?.SaveLayoutToStream(stream);
+    public void RestoreLayoutFromStream(Stream stream) => MainView?.RestoreLayoutFromStream(stream);
+    public BaseView GetViewAt(Point point) => MainView;
+    public GridLevelTree LevelTree { get; } = new GridLevelTree();
+    public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+    public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+    public ToolTipController ToolTipController { get; set; }
+    /// <summary>The stand-in does not print.</summary>
+    public bool IsPrinting => false;
+    public bool UseEmbeddedNavigator { get; set; }
+    public void BeginUpdate() => SuspendLayout();
+    public void EndUpdate() => ResumeLayout();
+    /// <summary>Shows the data source again through the main view.</summary>
+    public void RefreshDataSource() => (mainView as GridView)?.Bind();
+    public void BeginInit() { }
+    public void EndInit() => RefreshDataSource();
+    public event KeyEventHandler ProcessGridKey;
+    public event EventHandler DataSourceChanged;
+}

@@ -1,0 +1,60 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.BaseView): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Serializing;
+
+namespace DevExpress.XtraGrid.Views.Base;
+
+public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() => GridControl?.RefreshDataSource();
+    public string Name { get; set; }
+    public object Tag { get; set; }
+    public string LevelName { get; set; } = "";
+    public GridControl GridControl { get; set; }
+    public BaseView ParentView { get; internal set; }
+    public bool IsDetailView => ParentView != null;
+    public object DataSource => GridControl?.DataSource;
+    public OptionsLayoutBase OptionsLayout => GetOptionsLayout();
+    protected virtual OptionsLayoutBase GetOptionsLayout() => optionsLayout;
+    readonly OptionsLayoutBase optionsLayout = new OptionsLayoutBase();
+    public void BeginUpdate() => GridControl?.BeginUpdate();
+    public void EndUpdate() => GridControl?.EndUpdate();
+    public void BeginDataUpdate() { }
+    public void EndDataUpdate() => GridControl?.RefreshDataSource();
+    public virtual void RefreshData() => GridControl?.RefreshDataSource();
+    /// <summary>The named parts whose settings a stored layout holds.</summary>
+    internal virtual IEnumerable<KeyValuePair<string, object>> LayoutParts => new KeyValuePair<string, object>[0];
+    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(LayoutParts, OptionsLayout.LayoutVersion, stream);
+    public void RestoreLayoutFromStream(Stream stream) {
+        var version = LayoutSerializer.Restore(LayoutParts, stream, RaiseBeforeLoadLayout);
+        if (version != null && version != OptionsLayout.LayoutVersion) RaiseLayoutUpgrade(version);
+        GridControl?.RefreshDataSource();
+    }
+    public void SaveLayoutToXml(string file) { using var s = File.Create(file); SaveLayoutToStream(s); }
+    public void RestoreLayoutFromXml(string file) { using var s = File.OpenRead(file); RestoreLayoutFromStream(s); }
+    public event LayoutAllowEventHandler BeforeLoadLayout;
+    public event LayoutUpgradeEventHandler LayoutUpgrade;
+    public event EventHandler DataSourceChanged;
+    public event KeyEventHandler KeyDown;
+    public event MouseEventHandler MouseDown;
+    public event MouseEventHandler MouseUp;
+    public event MouseEventHandler MouseMove;
+    public event EventHandler Click;
+    public event EventHandler DoubleClick;
+    internal bool RaiseBeforeLoadLayout(string previousVersion) { var e = new LayoutAllowEventArgs(previousVersion); BeforeLoadLayout?.Invoke(this, e); return e.Allow; }
+    internal void RaiseLayoutUpgrade(string previousVersion) => LayoutUpgrade?.Invoke(this, new LayoutUpgradeEventArgs(previousVersion));
+    internal void RaiseDataSourceChanged() => DataSourceChanged?.Invoke(this, EventArgs.Empty);
+    internal void RaiseKeyDown(KeyEventArgs e) => KeyDown?.Invoke(this, e);
+    internal void RaiseMouseDown(MouseEventArgs e) => MouseDown?.Invoke(this, e);
+    internal void RaiseMouseUp(MouseEventArgs e) => MouseUp?.Invoke(this, e);
+    internal void RaiseMouseMove(MouseEventArgs e) => MouseMove?.Invoke(this, e);
+    internal void RaiseClick(EventArgs e) => Click?.Invoke(this, e);
+    internal void RaiseDoubleClick(EventArgs e) => DoubleClick?.Invoke(this, e);
+}

@@ -1,0 +1,18 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.ColumnViewOptionsFind): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data.Filtering;
+
+namespace DevExpress.XtraGrid.Views.Base;
+
+public class ColumnViewOptionsFind {
+    public string FindFilterColumns { get; set; } = "*";
+    public FilterCondition Condition { get; set; }
+    public FindPanelParserKind ParserKind { get; set; }
+    public bool AlwaysVisible { get; set; }
+    public T GetDefaultValue<T>(Func<ColumnViewOptionsFind, T> property) => property(new ColumnViewOptionsFind());
+}

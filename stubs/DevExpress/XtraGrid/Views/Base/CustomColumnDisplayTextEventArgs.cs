@@ -1,0 +1,18 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.CustomColumnDisplayTextEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Base;
+
+public class CustomColumnDisplayTextEventArgs : EventArgs {
+    public CustomColumnDisplayTextEventArgs(GridColumn column, int listSourceRowIndex, object value, string displayText) { Column = column; ListSourceRowIndex = listSourceRowIndex; Value = value; DisplayText = displayText; }
+    public GridColumn Column { get; }
+    public int ListSourceRowIndex { get; }
+    public object Value { get; }
+    public string DisplayText { get; set; }
+}

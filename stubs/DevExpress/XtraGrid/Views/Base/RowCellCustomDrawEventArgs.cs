@@ -1,0 +1,22 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid.Views.Base;
+
+public class RowCellCustomDrawEventArgs : CustomDrawEventArgs {
+    public RowCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, object cellValue, string displayText) : base(cache, bounds, appearance) { RowHandle = rowHandle; Column = column; CellValue = cellValue; DisplayText = displayText; }
+    public int RowHandle { get; }
+    public GridColumn Column { get; }
+    public object CellValue { get; }
+    public string DisplayText { get; set; }
+    public GridCellInfo Cell { get; set; }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridFooterCellInfoArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class GridFooterCellInfoArgs {
+    public GridColumnSummaryItem SummaryItem { get; set; }
+}

@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridGroupSummaryItemCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class GridGroupSummaryItemCollection : Collection<GridGroupSummaryItem> {
+    public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showInColumn, string format) { var i = new GridGroupSummaryItem { SummaryType = type, FieldName = fieldName, ShowInGroupColumnFooter = showInColumn, DisplayFormat = format }; Add(i); return i; }
+}

@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridOptionsCustomization): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class GridOptionsCustomization {
+    public bool AllowColumnMoving { get; set; } = true;
+    public bool AllowQuickHideColumns { get; set; } = true;
+    public bool AllowGroup { get; set; } = true;
+}

@@ -1,0 +1,18 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridOptionsPrint): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class GridOptionsPrint {
+    public bool PrintSelectedRowsOnly { get; set; }
+    public bool PrintFooter { get; set; } = true;
+    public bool PrintDetails { get; set; }
+    public bool ExpandAllGroups { get; set; } = true;
+    public bool ExpandAllDetails { get; set; }
+    public bool AutoWidth { get; set; } = true;
+}

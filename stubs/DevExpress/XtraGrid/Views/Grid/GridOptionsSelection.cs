@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridOptionsSelection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class GridOptionsSelection {
+    public bool MultiSelect { get; set; }
+    public GridMultiSelectMode MultiSelectMode { get; set; }
+    public bool EnableAppearanceFocusedRow { get; set; } = true;
+}

@@ -1,0 +1,20 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridOptionsView): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class GridOptionsView {
+    public bool ColumnAutoWidth { get; set; } = true;
+    public NewItemRowPosition NewItemRowPosition { get; set; }
+    public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+    public bool RowAutoHeight { get; set; }
+    public bool ShowGroupPanel { get; set; } = true;
+    public bool ShowFooter { get; set; }
+    public bool ShowIndicator { get; set; } = true;
+}

@@ -1,0 +1,188 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridView): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Menu;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class GridView : ColumnView {
+    int lastRow = GridControl.InvalidRowHandle;
+    GridColumn lastColumn;
+    DataGridView Grid => GridControl?.Grid;
+    public GridOptionsView OptionsView { get; } = new GridOptionsView();
+    public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
+    public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
+    public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
+    public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
+    public new OptionsLayoutGrid OptionsLayout { get; } = new OptionsLayoutGrid();
+    protected override OptionsLayoutBase GetOptionsLayout() => OptionsLayout;
+    public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+    public List<GridColumn> GroupedColumns => Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToList();
+    public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
+    public DrawFocusRectStyle FocusRectStyle { get; set; }
+    public int TopRowIndex { get => Grid?.FirstDisplayedScrollingRowIndex ?? 0; set { if (Grid != null && value >= 0 && value < Grid.RowCount) Grid.FirstDisplayedScrollingRowIndex = value; } }
+    public bool IsEditing => Grid?.IsCurrentCellInEditMode == true;
+    public bool IsEditorFocused => Grid?.EditingControl?.Focused == true;
+    public bool CanShowEditor => !OptionsBehavior.ReadOnly && OptionsBehavior.Editable && FocusedColumn?.ReadOnly == false;
+    public bool FocusedRowModified => Grid?.IsCurrentRowDirty == true;
+    public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
+    public DataController DataController => new CurrencyDataController(this);
+    public override int FocusedRowHandle {
+        get => Grid?.CurrentCell?.RowIndex ?? base.FocusedRowHandle;
+        set { base.FocusedRowHandle = value; if (Grid != null && value >= 0 && value < Grid.RowCount && Grid.ColumnCount > 0) Grid.CurrentCell = Grid.Rows[value].Cells[Grid.CurrentCell?.ColumnIndex ?? FirstVisibleCell()]; }
+    }
+    public override GridColumn FocusedColumn {
+        get => Grid?.CurrentCell?.OwningColumn?.Tag as GridColumn ?? base.FocusedColumn;
+        set { base.FocusedColumn = value; var c = Grid?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(x => x.Tag == value); if (c != null && Grid.CurrentCell != null) Grid.CurrentCell = Grid.Rows[Grid.CurrentCell.RowIndex].Cells[c.Index]; }
+    }
+    int FirstVisibleCell() => Grid.Columns.GetFirstColumn(DataGridViewElementStates.Visible)?.Index ?? 0;
+    /// <summary>Shows the columns and rows of the data source in the grid of the GridControl.</summary>
+    internal void Bind() {
+        var grid = Grid;
+        if (grid == null) return;
+        grid.DataSource = null;
+        grid.Columns.Clear();
+        if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns && DataSource != null) PopulateColumns();
+        foreach (var c in VisibleColumns) {
+            DataGridViewColumn col = c.RealColumnEdit is RepositoryItemCheckEdit || c.ColumnType == typeof(bool) || c.ColumnType == typeof(bool?) ? new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+            col.DataPropertyName = c.FieldName; col.HeaderText = c.GetCaption(); col.Width = c.Width; col.Tag = c; col.ReadOnly = c.ReadOnly || OptionsBehavior.ReadOnly; col.Visible = true;
+            grid.Columns.Add(col);
+        }
+        grid.AllowUserToAddRows = OptionsBehavior.AllowAddRows == DefaultBoolean.True && !OptionsBehavior.ReadOnly;
+        grid.AllowUserToDeleteRows = OptionsBehavior.AllowDeleteRows == DefaultBoolean.True && !OptionsBehavior.ReadOnly;
+        grid.MultiSelect = OptionsSelection.MultiSelect;
+        grid.DataMember = GridControl.DataMember ?? "";
+        grid.DataSource = DataSource;
+        if (!hooked) Hook(grid);
+        RaiseDataSourceChanged();
+    }
+    bool hooked;
+    void Hook(DataGridView grid) {
+        hooked = true;
+        grid.KeyDown += (s, e) => RaiseKeyDown(e);
+        grid.MouseDown += (s, e) => RaiseMouseDown(e);
+        grid.MouseUp += (s, e) => RaiseMouseUp(e);
+        grid.MouseMove += (s, e) => RaiseMouseMove(e);
+        grid.Click += (s, e) => RaiseClick(e);
+        grid.DoubleClick += (s, e) => RaiseDoubleClick(e);
+        grid.CurrentCellChanged += (s, e) => {
+            var row = FocusedRowHandle; var column = FocusedColumn;
+            if (row != lastRow) { var prev = lastRow; lastRow = row; RaiseFocusedRowChanged(prev, row); }
+            if (column != lastColumn) { var prev = lastColumn; lastColumn = column; RaiseFocusedColumnChanged(prev, column); }
+        };
+        grid.CellValueChanged += (s, e) => { if (e.RowIndex >= 0 && grid.Columns[e.ColumnIndex].Tag is GridColumn c) RaiseCellValueChanged(new CellValueChangedEventArgs(e.RowIndex, c, grid[e.ColumnIndex, e.RowIndex].Value, null)); };
+        grid.CellBeginEdit += (s, e) => e.Cancel = !RaiseShowingEditor();
+        grid.EditingControlShowing += (s, e) => RaiseShownEditor();
+        grid.CellEndEdit += (s, e) => RaiseHiddenEditor();
+        grid.CellValidating += (s, e) => { if (grid.IsCurrentCellInEditMode) e.Cancel = !RaiseValidatingEditor(e.FormattedValue); };
+        grid.RowValidating += (s, e) => { if (grid.IsCurrentRowDirty) e.Cancel = !RaiseValidateRow(e.RowIndex); };
+        grid.UserAddedRow += (s, e) => RaiseInitNewRow(e.Row.Index - 1);
+        grid.UserDeletingRow += (s, e) => e.Cancel = !RaiseRowDeleting(e.Row.Index);
+        grid.RowsAdded += (s, e) => RaiseRowCountChanged();
+        grid.RowsRemoved += (s, e) => RaiseRowCountChanged();
+        grid.ColumnDisplayIndexChanged += (s, e) => ColumnPositionChanged?.Invoke(e.Column.Tag, EventArgs.Empty);
+        grid.CellFormatting += (s, e) => {
+            if (e.RowIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn c)) return;
+            var style = new RowCellStyleEventArgs(e.RowIndex, c, e.Value);
+            RowCellStyle?.Invoke(this, style);
+            if (!style.Appearance.BackColor.IsEmpty) e.CellStyle.BackColor = style.Appearance.BackColor;
+            if (!style.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = style.Appearance.ForeColor;
+            if (c.RealColumnEdit is RepositoryItemCheckEdit) return;
+            var text = new CustomColumnDisplayTextEventArgs(c, e.RowIndex, e.Value, c.RealColumnEdit.GetDisplayText(e.Value));
+            RaiseCustomColumnDisplayText(text);
+            e.Value = text.DisplayText; e.FormattingApplied = true;
+        };
+        grid.CellContextMenuStripNeeded += (s, e) => {
+            var menu = new GridViewMenu(this);
+            var args = new PopupMenuShowingEventArgs(e.RowIndex < 0 ? GridMenuType.Column : GridMenuType.User, menu, CalcHitInfo(grid.PointToClient(Control.MousePosition)));
+            PopupMenuShowing?.Invoke(this, args);
+            if (args.Allow && menu.Items.Count > 0) { var strip = new ContextMenuStrip(); strip.Items.AddRange(menu.Items.ToToolStripItems()); e.ContextMenuStrip = strip; }
+        };
+    }
+    /// <summary>Where a point of the grid lies: which row and column.</summary>
+    public GridHitInfo CalcHitInfo(Point point) {
+        var info = new GridHitInfo { HitPoint = point };
+        var hit = Grid?.HitTest(point.X, point.Y);
+        if (hit == null) return info;
+        info.Column = hit.ColumnIndex >= 0 ? Grid.Columns[hit.ColumnIndex].Tag as GridColumn : null;
+        info.RowHandle = hit.RowIndex >= 0 ? hit.RowIndex : GridControl.InvalidRowHandle;
+        info.HitTest = hit.Type switch { DataGridViewHitTestType.Cell => GridHitTest.RowCell, DataGridViewHitTestType.ColumnHeader => GridHitTest.Column, DataGridViewHitTestType.RowHeader => GridHitTest.RowIndicator, _ => GridHitTest.EmptyRow };
+        return info;
+    }
+    public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
+    public int[] GetSelectedRows() => Grid == null ? (IsValidRowHandle(FocusedRowHandle) ? new[] { FocusedRowHandle } : new int[0]) : Grid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).Concat(Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index)).Where(IsValidRowHandle).Distinct().OrderBy(i => i).ToArray();
+    public GridCell[] GetSelectedCells() => Grid == null ? new GridCell[0] : Grid.SelectedCells.Cast<DataGridViewCell>().Where(c => IsValidRowHandle(c.RowIndex)).Select(c => new GridCell(c.RowIndex, c.OwningColumn.Tag as GridColumn)).ToArray();
+    public int SelectedRowsCount => GetSelectedRows().Length;
+    public bool IsCellSelected(int rowHandle, GridColumn column) => GetSelectedCells().Any(c => c.RowHandle == rowHandle && c.Column == column);
+    public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);
+    public void SelectRow(int rowHandle) { if (Grid != null && rowHandle >= 0 && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = true; }
+    public void UnselectRow(int rowHandle) { if (Grid != null && rowHandle >= 0 && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = false; }
+    public void SelectAll() => Grid?.SelectAll();
+    public void ClearSelection() => Grid?.ClearSelection();
+    public void AddNewRow() { if (List is IBindingList list && list.AllowNew) { list.AddNew(); FocusedRowHandle = list.Count - 1; RaiseInitNewRow(list.Count - 1); } }
+    public void DeleteRow(int rowHandle) { if (IsValidRowHandle(rowHandle) && RaiseRowDeleting(rowHandle)) List.RemoveAt(rowHandle); }
+    public bool PostEditor() => Grid == null || !Grid.IsCurrentCellInEditMode || Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+    public void CloseEditor() { if (Grid?.IsCurrentCellInEditMode == true) Grid.EndEdit(); }
+    public void HideEditor() => Grid?.CancelEdit();
+    public void ShowEditor() => Grid?.BeginEdit(true);
+    public void ShowEditorByKey(KeyEventArgs e) => ShowEditor();
+    public bool UpdateCurrentRow() { CloseEditor(); (Grid?.BindingContext?[DataSource, GridControl.DataMember ?? ""] as CurrencyManager)?.EndCurrentEdit(); return true; }
+    public void UpdateSummary() { }
+    public void BeginSort() { }
+    public void EndSort() { }
+    public string FindFilterText { get; private set; } = "";
+    public void ApplyFindFilter(string filter) => FindFilterText = filter ?? "";
+    public void ClearFindFilter() => FindFilterText = "";
+    public void ClearColumnsFilter() => ActiveFilterString = "";
+    public void ClearGrouping() { foreach (var c in Columns) c.GroupIndex = -1; }
+    public void BestFitColumns() => Grid?.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.DisplayedCells);
+    public void ExpandMasterRow(int rowHandle) { }
+    public void CollapseAllDetails() { }
+    public void CollapseAllGroups() { }
+    public void ExpandAllGroups() { }
+    public bool GetMasterRowExpanded(int rowHandle) => false;
+    public void SetMasterRowExpanded(int rowHandle, bool expanded) { }
+    public void SetMasterRowExpandedEx(int rowHandle, int relationIndex, bool expanded) { }
+    public bool GetRowExpanded(int rowHandle) => false;
+    public void SetRowExpanded(int rowHandle, bool expanded) { }
+    public bool IsMasterRow(int rowHandle) => false;
+    public int GetRelationCount(int rowHandle) => 0;
+    public int GetRelationIndex(int rowHandle, string relationName) => -1;
+    public BaseView GetDetailView(int rowHandle, int relationIndex) => null;
+    public int GetDataRowHandleByGroupRowHandle(int rowHandle) => rowHandle;
+    public int GetVisibleIndex(int rowHandle) => rowHandle;
+    public int GetVisibleRowHandle(int rowVisibleIndex) => rowVisibleIndex;
+    public int GetVisibleRowLevel(int rowVisibleIndex) => 0;
+    public int GetNextVisibleRow(int rowVisibleIndex) => rowVisibleIndex + 1 < RowCount ? rowVisibleIndex + 1 : GridControl.InvalidRowHandle;
+    public GridViewInfo GetViewInfo() => new GridViewInfo(this);
+    /// <summary>Writes the shown rows and columns as tab-separated text, which spreadsheet programs open.</summary>
+    public void ExportToXls(string filePath) {
+        var columns = VisibleColumns;
+        var lines = new List<string> { string.Join("\t", columns.Select(c => c.GetCaption())) };
+        for (var r = 0; r < DataRowCount; r++) lines.Add(string.Join("\t", columns.Select(c => GetRowCellDisplayText(r, c))));
+        System.IO.File.WriteAllLines(filePath, lines);
+    }
+    public event RowCellStyleEventHandler RowCellStyle;
+    public event RowCellCustomDrawEventHandler CustomDrawCell;
+    public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
+    public event FooterCellCustomDrawEventHandler CustomDrawFooterCell;
+    public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+    public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
+    public event CustomRowCellEditEventHandler CustomRowCellEdit;
+    public event CustomRowCellEditEventHandler CustomRowCellEditForEditing;
+    public event PopupMenuShowingEventHandler PopupMenuShowing;
+    public event EventHandler EndGrouping;
+    public event EventHandler ColumnPositionChanged;
+    public event ParseFindPanelTextEventHandler ParseFindPanelText;
+}

@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.ParseFindPanelTextEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Grid;
+
+public class ParseFindPanelTextEventArgs : EventArgs {
+    public ParseFindPanelTextEventArgs(string findPanelText) { FindPanelText = findPanelText; }
+    public string FindPanelText { get; }
+    public bool Handled { get; set; }
+}

@@ -1,0 +1,23 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+public class GridHitInfo {
+    public Point HitPoint { get; set; }
+    public int RowHandle { get; set; } = GridControl.InvalidRowHandle;
+    public GridColumn Column { get; set; }
+    public GridHitTest HitTest { get; set; }
+    public bool InRowCell => HitTest == GridHitTest.RowCell;
+    public bool InRow => HitTest == GridHitTest.RowCell || HitTest == GridHitTest.RowIndicator;
+    public bool InDataRow => InRow && RowHandle >= 0;
+    public bool InGroupRow => HitTest == GridHitTest.RowGroup;
+    public bool InColumn => HitTest == GridHitTest.Column;
+    public bool InColumnPanel => HitTest == GridHitTest.Column;
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowInfo): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+public class GridRowInfo {
+    public int RowHandle { get; set; }
+    public Rectangle Bounds { get; set; }
+}

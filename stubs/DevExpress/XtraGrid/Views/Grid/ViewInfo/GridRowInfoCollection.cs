@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowInfoCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+public class GridRowInfoCollection : List<GridRowInfo> {
+    public GridRowInfo FindRow(int rowHandle) => this.FirstOrDefault(r => r.RowHandle == rowHandle);
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.Views.Tile.ViewInfo.TileViewElementInfo): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid.Views.Tile.ViewInfo;
+
+public class TileViewElementInfo {
+    public string Text { get; set; }
+    public Rectangle TextBounds { get; set; }
+}

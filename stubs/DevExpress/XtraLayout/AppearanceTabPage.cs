@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.AppearanceTabPage): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraLayout;
+
+public class AppearanceTabPage {
+    public AppearanceObject HeaderActive { get; } = new AppearanceObject();
+    public AppearanceObject Header { get; } = new AppearanceObject();
+}

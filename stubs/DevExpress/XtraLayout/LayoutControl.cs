@@ -1,0 +1,58 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.LayoutControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Serializing;
+using DevExpress.XtraEditors;
+using DevExpress.XtraLayout.HitInfo;
+using DevExpress.XtraLayout.Utils;
+
+namespace DevExpress.XtraLayout;
+
+public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISupportXtraSerializer {
+    LayoutControlGroup root;
+    public LayoutControl() { Root = new LayoutControlGroup { Name = "Root" }; }
+    public LayoutControlGroup Root { get => root; set { root = value; if (value != null) value.Owner = this; PerformLayout(); } }
+    /// <summary>All items of the layout, groups included.</summary>
+    public ReadOnlyItemCollection Items => new ReadOnlyItemCollection(Root == null ? new BaseLayoutItem[0] : Root.Flatten());
+    public bool AllowCustomization { get; set; } = true;
+    public string LayoutVersion { get; set; } = "";
+    public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
+    public OptionsSerialization OptionsSerialization { get; } = new OptionsSerialization();
+    public LayoutFocusHelper FocusHelper { get; } = new LayoutFocusHelper();
+    /// <summary>Places each item's control, label and tab headers where the item lies.</summary>
+    protected override void OnLayout(LayoutEventArgs e) {
+        base.OnLayout(e);
+        if (Root == null) return;
+        SuspendLayout();
+        Root.Arrange(Point.Empty, true);
+        ResumeLayout(false);
+    }
+    public void BestFit() => PerformLayout();
+    /// <summary>Adds an item for a control beside another item, moving the items behind it aside.</summary>
+    public LayoutControlItem AddItem(string text, Control control, BaseLayoutItem baseItem, InsertType insertType) {
+        var item = new LayoutControlItem { Text = text, Control = control, Size = new Size(baseItem?.Size.Width ?? Width, control.Height + 4) };
+        (baseItem?.Parent ?? Root).Insert(item, baseItem, insertType);
+        PerformLayout();
+        return item;
+    }
+    public BaseLayoutItemHitInfo CalcHitInfo(Point point) {
+        var item = Items.Where(i => i.Visible && i.ScreenBounds.Contains(point)).OrderByDescending(i => i.Level).FirstOrDefault();
+        return new BaseLayoutItemHitInfo(item, item == null ? LayoutItemHitTest.None : LayoutItemHitTest.Item, item is LayoutGroup g && g.ViewInfo.BorderInfo.ButtonBounds.Contains(point));
+    }
+    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, i)), "", stream);
+    public void RestoreLayoutFromStream(Stream stream) { LayoutSerializer.Restore(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, i)), stream, v => { var e = new LayoutAllowEventArgs(v); BeforeLoadLayout?.Invoke(this, e); return e.Allow; }); PerformLayout(); }
+    public void BeginInit() { }
+    public void EndInit() => PerformLayout();
+    internal void RaiseGroupExpandChanged(LayoutGroup group) => GroupExpandChanged?.Invoke(this, new LayoutGroupEventArgs(group));
+    public event LayoutAllowEventHandler BeforeLoadLayout;
+    public event EventHandler ShowCustomization;
+    public event EventHandler HideCustomization;
+    public event LayoutGroupEventHandler GroupExpandChanged;
+    public event ItemCustomDrawEventHandler CustomDraw;
+}

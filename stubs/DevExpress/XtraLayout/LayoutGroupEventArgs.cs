@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.LayoutGroupEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraLayout;
+
+public class LayoutGroupEventArgs : EventArgs {
+    public LayoutGroupEventArgs(LayoutGroup group) { Group = group; }
+    public LayoutGroup Group { get; }
+}

@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.LayoutGroupItemCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraLayout;
+
+public class LayoutGroupItemCollection : BaseItemCollection {
+    readonly BaseLayoutItem owner;
+    public LayoutGroupItemCollection(BaseLayoutItem owner) { this.owner = owner; }
+    public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) Add(i); }
+    protected override void InsertItem(int index, BaseLayoutItem item) { item.Parent = owner as LayoutGroup; base.InsertItem(index, item); }
+}

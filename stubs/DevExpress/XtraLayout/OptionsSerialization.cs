@@ -1,0 +1,18 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.OptionsSerialization): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraLayout;
+
+public class OptionsSerialization {
+    public bool DiscardOldItems { get; set; }
+    public DefaultBoolean StoreText { get; set; }
+    public DefaultBoolean StoreAppearance { get; set; }
+    public DefaultBoolean StoreSpaceOptions { get; set; }
+    public DefaultBoolean StoreEnabledState { get; set; }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.ReadOnlyItemCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraLayout;
+
+public class ReadOnlyItemCollection : BaseItemCollection {
+    public ReadOnlyItemCollection(IEnumerable<BaseLayoutItem> items) : base(items) { }
+    public BaseLayoutItem FindByName(string name) => this.FirstOrDefault(i => i.Name == name);
+}

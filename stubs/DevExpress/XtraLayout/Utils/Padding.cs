@@ -1,0 +1,18 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.Utils.Padding): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraLayout.Utils;
+
+public struct Padding {
+    public Padding(int all) : this(all, all, all, all) { }
+    public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
+    public int Left { get; set; }
+    public int Right { get; set; }
+    public int Top { get; set; }
+    public int Bottom { get; set; }
+}

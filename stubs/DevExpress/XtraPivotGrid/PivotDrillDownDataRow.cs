@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraPivotGrid.PivotDrillDownDataRow): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraPivotGrid;
+
+public class PivotDrillDownDataRow {
+    readonly object row;
+    public PivotDrillDownDataRow(object row) { this.row = row; }
+    public object this[string fieldName] => TypeDescriptor.GetProperties(row).Find(fieldName, false)?.GetValue(row);
+}

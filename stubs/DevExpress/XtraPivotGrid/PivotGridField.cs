@@ -1,0 +1,19 @@
+// Stand-in for DevExpress (DevExpress.XtraPivotGrid.PivotGridField): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.PivotGrid.DataBinding;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraPivotGrid;
+
+public class PivotGridField {
+    public string Name { get; set; }
+    public string FieldName { get; set; }
+    public string Caption { get; set; }
+    public RepositoryItem FieldEdit { get; set; }
+    public DataBindingBase DataBinding { get; set; }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraScheduler.UI.DurationEdit): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace DevExpress.XtraScheduler.UI;
+
+public class DurationEdit : LookUpEdit {
+    public int SelectedIndex { get => Combo.SelectedIndex; set => Combo.SelectedIndex = value; }
+}

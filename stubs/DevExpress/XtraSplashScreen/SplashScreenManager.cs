@@ -1,0 +1,28 @@
+// Stand-in for DevExpress (DevExpress.XtraSplashScreen.SplashScreenManager): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraWaitForm;
+
+namespace DevExpress.XtraSplashScreen;
+
+public class SplashScreenManager {
+    static Form form;
+    public static SplashScreenManager Default { get; private set; }
+    /// <summary>Shows a wait or splash form of the given type without blocking.</summary>
+    public static void ShowForm(Form parentForm, Type formType, bool useFadeIn, bool useFadeOut, SplashFormStartPosition startPosition) {
+        CloseDefaultWaitForm();
+        form = (Form)Activator.CreateInstance(formType);
+        form.StartPosition = parentForm == null ? FormStartPosition.CenterScreen : FormStartPosition.CenterParent;
+        form.Show(parentForm);
+        Default = new SplashScreenManager { ActiveSplashFormTypeInfo = new TypeInfo(formType.FullName) };
+    }
+    public static void CloseDefaultWaitForm() { form?.Close(); form = null; Default = null; }
+    public TypeInfo ActiveSplashFormTypeInfo { get; private set; }
+    public bool IsSplashFormVisible => form?.Visible == true;
+    public void SetWaitFormCaption(string caption) => (form as WaitForm)?.SetCaption(caption);
+    public void SetWaitFormDescription(string description) => (form as WaitForm)?.SetDescription(description);
+}

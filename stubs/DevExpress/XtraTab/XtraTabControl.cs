@@ -1,0 +1,19 @@
+// Stand-in for DevExpress (DevExpress.XtraTab.XtraTabControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+
+namespace DevExpress.XtraTab;
+
+public class XtraTabControl : TabControl, ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() { }
+    public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+    public XtraTabPage SelectedTabPage { get => SelectedTab as XtraTabPage; set => SelectedTab = value; }
+    protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(SelectedTabPage)); }
+    public event TabPageChangedEventHandler SelectedPageChanged;
+}

@@ -1,0 +1,17 @@
+// Stand-in for DevExpress (DevExpress.XtraTreeList.GetCustomNodeCellStyleEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraTreeList;
+
+public class GetCustomNodeCellStyleEventArgs : EventArgs {
+    public GetCustomNodeCellStyleEventArgs(TreeListNode node, TreeListColumn column) { Node = node; Column = column; }
+    public TreeListNode Node { get; }
+    public TreeListColumn Column { get; }
+    public AppearanceObject Appearance { get; } = new AppearanceObject();
+}

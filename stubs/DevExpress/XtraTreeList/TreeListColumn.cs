@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraTreeList.TreeListColumn): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTreeList;
+
+public class TreeListColumn {
+    public string FieldName { get; set; }
+    public string Caption { get; set; }
+}

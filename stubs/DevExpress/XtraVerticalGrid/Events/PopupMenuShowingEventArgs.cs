@@ -1,0 +1,18 @@
+// Stand-in for DevExpress (DevExpress.XtraVerticalGrid.Events.PopupMenuShowingEventArgs): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraVerticalGrid.Rows;
+
+namespace DevExpress.XtraVerticalGrid.Events;
+
+public class PopupMenuShowingEventArgs : EventArgs {
+    public PopupMenuShowingEventArgs(BaseRow row, DXPopupMenu menu) { Row = row; Menu = menu; }
+    public BaseRow Row { get; }
+    public DXPopupMenu Menu { get; }
+    public bool Allow { get; set; } = true;
+}

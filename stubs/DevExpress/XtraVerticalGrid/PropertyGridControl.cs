@@ -1,0 +1,31 @@
+// Stand-in for DevExpress (DevExpress.XtraVerticalGrid.PropertyGridControl): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils.Serializing;
+using DevExpress.XtraVerticalGrid.Events;
+using DevExpress.XtraVerticalGrid.Rows;
+
+namespace DevExpress.XtraVerticalGrid;
+
+public class PropertyGridControl : PropertyGrid, ISupportXtraSerializer, ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() { }
+    public PGridOptionsBehavior OptionsBehavior { get; } = new PGridOptionsBehavior();
+    public PGridOptionsMenu OptionsMenu { get; } = new PGridOptionsMenu();
+    /// <summary>A row for each property of the selected object.</summary>
+    public List<BaseRow> VisibleRows => SelectedObject == null ? new List<BaseRow>() : TypeDescriptor.GetProperties(SelectedObject).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable).Select(p => (BaseRow)new PGridEditorRow(p.Name)).ToList();
+    public object GetCellValue(BaseRow row, int recordIndex) => SelectedObject == null ? null : TypeDescriptor.GetProperties(SelectedObject).Find(row.Properties.FieldName, false)?.GetValue(SelectedObject);
+    public PropertyGridHitInfo CalcHitInfo(Point point) => new PropertyGridHitInfo(SelectedGridItem?.PropertyDescriptor == null ? null : new PGridEditorRow(SelectedGridItem.PropertyDescriptor.Name));
+    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(new KeyValuePair<string, object>[0], "", stream);
+    public void RestoreLayoutFromStream(Stream stream) => LayoutSerializer.Restore(new KeyValuePair<string, object>[0], stream, v => true);
+    public event PopupMenuShowingEventHandler PopupMenuShowing;
+    public event CustomPropertyDescriptorsEventHandler CustomPropertyDescriptors;
+    public event GetCustomRowCellEditEventHandler CustomRecordCellEdit;
+    public event GetCustomRowCellStyleEventHandler RecordCellStyle;
+    public event CancelEventHandler ShowingEditor;
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.XtraVerticalGrid.Rows.BaseRow): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraVerticalGrid.Rows;
+
+public class BaseRow {
+    public BaseRow(string fieldName) { Properties = new RowProperties { FieldName = fieldName }; }
+    public RowProperties Properties { get; }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the browser DOM class mshtml.HTMLTableRowClass: a table row element.
+namespace mshtml;
+
+public interface HTMLTableRowClass : IHTMLTableRow, IHTMLElement {
+}

@@ -1,0 +1,6 @@
+// Stand-in for the browser DOM interface mshtml.IHTMLChangeSink: told when a document changes.
+namespace mshtml;
+
+public interface IHTMLChangeSink {
+    void Notify();
+}
