@@ -5,7 +5,6 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.Services;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Services;
 using System;
 
 namespace VELVORA.Core.Config;

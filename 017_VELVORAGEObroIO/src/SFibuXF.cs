@@ -91,9 +91,9 @@ namespace VELVORA.GEObüro.IO
             return adresse;
         }
 
-        private bool IsVersion_1_5Aktiv => einstellungen.AusgabeArt == XFAusgabeArt.Version_1_5_und_1_5;
+        private bool IsVersion_1_5Aktiv => einstellungen.AusgabeArt == XFAusgabeArt._1_5;
 
-        private bool IsVersion_1_9Aktiv => einstellungen.AusgabeArt == XFAusgabeArt.Version_1_9;
+        private bool IsVersion_1_9Aktiv => einstellungen.AusgabeArt == XFAusgabeArt._1_9;
 
         private XmlNode AppendChild(XmlNode node, string name)
         {

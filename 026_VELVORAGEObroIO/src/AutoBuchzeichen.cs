@@ -47,7 +47,7 @@ namespace VELVORA.GEObüro.IO
 			int abgabeartNr = -1;
 			int daten_id = -1;
 
-			fibuData.GetBuchzeichenDaten(abgabeartId, auftragId, ref buchzeichennr, ref letzteBuchzeichenNummer, ref abgabeartNr, ref daten_id); //Buchzeichennummer holen
+			fibuData.GetBuchzeichenDaten(abgabeartId, auftragId, out buchzeichennr, out letzteBuchzeichenNummer, out abgabeartNr, out daten_id); //Buchzeichennummer holen
 			string annotatorSymbol = null;
 
 			if (buchzeichennr != -1)

@@ -38,6 +38,9 @@ namespace VELVORA.GEObüro.IO
 
         public bool IsActive => throw new NotImplementedException();
 
+        /// <summary>A stand-in grants no user licence.</summary>
+        public bool IsBenutzerLizenz => false;
+
         public void DeleteLicenseFiles()
         {
             throw new NotImplementedException();

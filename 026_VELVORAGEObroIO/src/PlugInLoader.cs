@@ -76,6 +76,14 @@ namespace VELVORA.GEObüro.IO
         }
 
         /// <summary>
+        /// Lädt alle PlugIns des Typs T aus den Assemblies, die dem Suchmuster entsprechen.
+        /// </summary>
+        public static IEnumerable<T> LoadPlugIns<T>(string path, string pattern, Func<string, bool> loadAllowed = null)
+        {
+            return LoadPlugIns(path, pattern, typeof(T), loadAllowed).Cast<T>();
+        }
+
+        /// <summary>
         /// Lädt alle Assemblies in das aufrufende Programm, die sich im übergebenen Verzeichnis
         /// befinden, dem übergebenen gültigen Suchmuster entsprechen und das ebenfalls übergebene Interface implementieren.
         /// </summary>

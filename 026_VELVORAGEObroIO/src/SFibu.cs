@@ -153,12 +153,12 @@ namespace VELVORA.GEObüro.IO {
 		protected Encoding GetEncoding(FileEncoding fileEncoding) {
 			Encoding encoding = Encoding.Default;
 			switch (fileEncoding) {
-				case FileEncoding.UTF8:
+				case FileEncoding.UTF8_Ohne_BOM:
 					// UTF-8 without a byte order mark. Values not listed fall back to
 					// Encoding.Default.
 					encoding = new UTF8Encoding(false);
 					break;
-				case FileEncoding.OemCp437:
+				case FileEncoding.CP437:
 					encoding = Encoding.GetEncoding(437);
 					break;
 			}

@@ -33,7 +33,7 @@ namespace VELVORA.GEObüro.IO
             // Eleven weights, one per character of the 11-character booking code; the last
             // position has weight 0.
             fakTab = new int[] { 5, 4, 3, 2, 7, 6, 5, 4, 3, 2, 0 };
-            format = akdf.Format == AKDFFormate.Format2DSTGO ? "xxx-x-xxx-p" : "xxxxxxxxxxp";
+            format = akdf.Format == AKDFFormate.FFFFVVVP ? "xxx-x-xxx-p" : "xxxxxxxxxxp";
             // The levy type is chosen automatically unless the settings ask for it to be selected.
             abgabeartAuto = !pAkdfData.AbgabeartWählen;
             hasLeistungsdatum = this.fibuData.HasLeistungsdatum();
@@ -144,7 +144,7 @@ namespace VELVORA.GEObüro.IO
 
         protected override string getBuchzeichen(int abgabeart, int buchzeichennr)
         {
-            if (pAkdfData.Format == AKDFFormate.Format2DSTGO)
+            if (pAkdfData.Format == AKDFFormate.FFFFVVVP)
             {
                 string asch = abgabeart.ToString("d4");
                 // Format2DSTGO pattern "xxx-x-xxx-p". Example: levy type 1234 and number 5 give

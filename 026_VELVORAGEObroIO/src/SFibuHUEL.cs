@@ -220,7 +220,7 @@ public class SFibuHUEL : AutoBuchzeichen
         printSpaces(10);
         printSpaces(27);
 
-        string kasse1 = (huel.Kassentext1 == HUEL_Kassentext1.Betreff ? row["betreff"].ToString() : row["Auftragsart"].ToString());
+        string kasse1 = (huel.Kassentext1 == HUEL_Kassentext1.Standard ? row["betreff"].ToString() : row["Auftragsart"].ToString());
         int pos = kasse1.IndexOf("\r\n");
         // Only the first line of the cashier text is kept. The check uses pos > 0, so text that
         // starts with a line break is kept in full.
@@ -235,7 +235,7 @@ public class SFibuHUEL : AutoBuchzeichen
         }
         write(-27, kasse1);
 
-        if (huel.Kassentext2 == HUEL_Kassentext2.Veranstaltungsdatum)
+        if (huel.Kassentext2 == HUEL_Kassentext2.Lagebezeichnung)
         {   
             write(-27, row["Lage"]);
         }
@@ -244,7 +244,7 @@ public class SFibuHUEL : AutoBuchzeichen
             printSpaces(27);
         }
 
-        if (huel.Kassentext3 == HUEL_Kassentext3.Rechnungsdatum)
+        if (huel.Kassentext3 == HUEL_Kassentext3.Datum_Rechnungsvorgang)
         {
             DateTime rdat = (DateTime)row["Rechnungsdatum"];
             write(-27, rdat.ToShortDateString());    
@@ -266,7 +266,7 @@ public class SFibuHUEL : AutoBuchzeichen
 
         // The paragraph field is only written when the cost type is Paragraph, so the record
         // length depends on that setting.
-        if (huel.Kostenart == HUEL_Kostenart.Paragraph)
+        if (huel.Kostenart == HUEL_Kostenart.Leistungsparagraph)
         {
             write(-20, row["Paragraph"]);
         }

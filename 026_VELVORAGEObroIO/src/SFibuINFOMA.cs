@@ -26,7 +26,7 @@ namespace VELVORA.GEObüro.IO {
                 return;
             }
             if (buchzeichen.Length > 16) {
-                parameter.ShowErrorMessage("Achtung! Mehr als 16 Zeichen eingegeben.");
+                parameter.ShowErrorMessage("Achtung! Mehr als 16 Zeichen eingegeben.", "SFibuInfoma");
             }
         }
 

@@ -24,7 +24,7 @@ public class SFibuINFOMADOPPIK : AutoBuchzeichen
     private string buchFileName;
     private readonly IDictionary<float, int> ustDictionary;
 
-    public override bool AbgabeartAuto => pInData.ExterneBelegnummerFormat == ExterneBelegnummerFormate.AbgabeartKassenzeichennummer && base.AbgabeartAuto;
+    public override bool AbgabeartAuto => pInData.ExterneBelegnummerFormat == ExterneBelegnummerFormate.Standard && base.AbgabeartAuto;
 
     private int dbSatzNummer
     {
@@ -80,7 +80,7 @@ public class SFibuINFOMADOPPIK : AutoBuchzeichen
     public override string GetBuchzeichen(bool onlyFormat, string? abgabeartId, int auftragId, int auftragsArt, int adressId,
         long rechnungsNummer)
     {
-        if (parameter.SFibuInfomaDoppikEinstellungenDef.ExterneBelegnummerFormat == ExterneBelegnummerFormate.AbgabeartKassenzeichennummer)
+        if (parameter.SFibuInfomaDoppikEinstellungenDef.ExterneBelegnummerFormat == ExterneBelegnummerFormate.Standard)
             return base.GetBuchzeichen(onlyFormat, abgabeartId, auftragId, auftragsArt, adressId, rechnungsNummer);
 
         var infomaFibu = (IInfomaDoppikData)fibuData;
@@ -408,7 +408,7 @@ public class SFibuINFOMADOPPIK : AutoBuchzeichen
 
     private string GetExterneKontonummer(DataRow row, string kundennummer)
     {
-        if (pInData.ExterneKontonummer == ExterneBelegnummerAusgabe.BuchungszeichenKundennummer)
+        if (pInData.ExterneKontonummer == ExterneBelegnummerAusgabe.ExterneBelegnummer)
         {
             if (!pInData.Stammdaten.Aktiv)
             {
@@ -426,15 +426,15 @@ public class SFibuINFOMADOPPIK : AutoBuchzeichen
     {
         return pInData.AbgabeartAusgeben switch
         {
-            AbgabeartAusgabe.Id => $"{FibuRow["Abgabeart"]}|",
-            AbgabeartAusgabe.Name => $"{FibuRow["AbgabeartName"]}|",
+            AbgabeartAusgabe.Nummer => $"{FibuRow["Abgabeart"]}|",
+            AbgabeartAusgabe.Bezeichnung => $"{FibuRow["AbgabeartName"]}|",
             _ => "|",
         };
     }
 
     private string GetExterneBelegnummer(DataRow fibuRow)
     {
-        if (parameter.SFibuInfomaDoppikEinstellungenDef.ExterneBelegnummerFormat == ExterneBelegnummerFormate.AbgabeartKassenzeichennummer)
+        if (parameter.SFibuInfomaDoppikEinstellungenDef.ExterneBelegnummerFormat == ExterneBelegnummerFormate.Standard)
             return subString(GetBuchungszeichenMitPräfix(fibuRow), 0, 20);
         else
             return subString($"{fibuRow["Kundennummer"]}.{fibuRow["Abgabeart"]}.{fibuRow["Nummer"]}", 0, 20);

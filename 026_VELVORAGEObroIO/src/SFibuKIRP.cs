@@ -7,7 +7,6 @@ using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.SFibu.Data;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
-using VELVORA.GEObüro.Data.Data;
 
 namespace VELVORA.GEObüro.IO
 {
@@ -218,7 +217,7 @@ namespace VELVORA.GEObüro.IO
             // A negative amount marks the record as a deduction. The amount is then written as its
             // absolute value.
             string abgabe = betrag < 0 ? "J" : "N";
-            String bewegKennzeichen = !kirp.Kameral && kirp.Kontierung == DoppikKontierung.Kontenrahmen ?
+            String bewegKennzeichen = !kirp.Kameral && kirp.Kontierung == DoppikKontierung.Schnittstelle ?
                 "SN" :
                 stornoInfos.IsStorniert ? "EG" : "EA";
 
@@ -301,11 +300,11 @@ namespace VELVORA.GEObüro.IO
             {
                 switch (kirp.Kontierung)
                 {
-                    case DoppikKontierung.Einnahme:
+                    case DoppikKontierung.Einnahmeart:
                         writeNoFill(1, "BDKAUS", "E");
                         break;
 
-                    case DoppikKontierung.Kontenrahmen:
+                    case DoppikKontierung.Schnittstelle:
                         writeNoFill(1, "BDKAUS", "S");
                         if (!kirp.ErweiterteHaushaltsführung)
                         {

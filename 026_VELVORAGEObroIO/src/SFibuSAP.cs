@@ -6,7 +6,6 @@ namespace VELVORA.GEObüro.IO
 	using System.Linq;
 	using System.Text;
 	using VELVORA.Core;
-	using VELVORA.Core.Utils;
 	using VELVORA.GEObüro.Contracts.SFibu;
 	using VELVORA.GEObüro.Contracts.SFibu.Data;
 	using VELVORA.GEObüro.Contracts.SFibu.IO;
@@ -455,10 +454,10 @@ namespace VELVORA.GEObüro.IO
 			string vvef;
 			switch( sap.VvrefAusgeben)
 			{
-				case VVREFAusgabe.Vorgang:		// leerlassen
+				case VVREFAusgabe.nein:		// leerlassen
 					vvef = string.Empty;
 					break;
-				case VVREFAusgabe.Rechnumbuch:	// Rechnumbuch
+				case VVREFAusgabe.immer:	// Rechnumbuch
 					vvef = rechnumbuch;
 					break;
 				default:	// erste Rechnung je Adresse
@@ -481,7 +480,7 @@ namespace VELVORA.GEObüro.IO
 		private string GetKostenstelle( DataRow row)	// aus Zeile, Adrinfo, PreisArt
 		{
 			string r = string.Empty;
-			if ( sap.KontonamenAusgeben == KontonamenAusgabe.Kostenstelle)
+			if ( sap.KontonamenAusgeben == KontonamenAusgabe.als_Kostenstelle)
 				r = row[ "Kontoname"].ToString().Split()[ 0];
 			return r;
 		}
@@ -513,7 +512,7 @@ namespace VELVORA.GEObüro.IO
 		private string GetAuftrag( DataRow row)	// aus Zeile, Adrinfo, PreisArt
 		{
 			string r = string.Empty;
-			if ( sap.KontonamenAusgeben == KontonamenAusgabe.Auftrag)
+			if ( sap.KontonamenAusgeben == KontonamenAusgabe.als_Auftrag)
 				r = row[ "Kontoname"].ToString().Split()[ 0];
 			else
 				r = ( GetFinanzpositionBUA500( row) + "//").Split( "/".ToCharArray())[1];
@@ -590,12 +589,12 @@ namespace VELVORA.GEObüro.IO
 			if ( row[ "Kostenträger"].ToString().Length == 0 && adrinfo.Length < 3)
 				return;	// keine Kontierung: Forderung kann nicht bebucht werden, Post wird ignoriert
 
-			if ( sap.KontonamenAusgeben != KontonamenAusgabe.Keine)
+			if ( sap.KontonamenAusgeben != KontonamenAusgabe.aus)
 			{
 				aname = row[ "Kontoname"].ToString().Split()[ 0];
-				if ( sap.KontonamenAusgeben == KontonamenAusgabe.Auftrag)
+				if ( sap.KontonamenAusgeben == KontonamenAusgabe.als_Auftrag)
 					auftrag = aname;
-				else if ( sap.KontonamenAusgeben == KontonamenAusgabe.Kostenstelle)
+				else if ( sap.KontonamenAusgeben == KontonamenAusgabe.als_Kostenstelle)
 					sachkonto = aname;
 			}
 

@@ -375,7 +375,7 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 		case AusgabeFormatInterneRechnungen.SABU:
 			WriteSabu(row);
 			break;
-		case AusgabeFormatInterneRechnungen.NurIDAT:
+		case AusgabeFormatInterneRechnungen.nicht_ausgeben:
 			break;
 		}
 
@@ -624,7 +624,7 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 		}
 
 		var konten = kontieren.Split("/".ToCharArray());
-		if (sap.KontonamenAusgeben != KontonamenAusgabe1.Keine)
+		if (sap.KontonamenAusgeben != KontonamenAusgabe1.aus)
 		{
 			var kn = row["Kontoname"].ToString();
 			kn = GetFinanzpositionsString(ust, kn, (bool) row["UstFrei"]);
@@ -632,13 +632,13 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 			{
 				switch (sap.KontonamenAusgeben)
 				{
-					case KontonamenAusgabe1.Konto1:
+					case KontonamenAusgabe1.als_Auftrag:
 						konten[1] = kn;
 						break;
-					case KontonamenAusgabe1.Konto2:
+					case KontonamenAusgabe1.als_Sachkonto:
 						konten[2] = kn;
 						break;
-					case KontonamenAusgabe1.Alle:
+					case KontonamenAusgabe1.als_Finanzposition:
 						kn += "///";
 						var kns = kn.Split("/".ToCharArray());
 						for (var i = 0; i < konten.Length && i < kns.Length; i++)
@@ -683,7 +683,7 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 		if (string.IsNullOrEmpty(text)) {
 			rs.Append(new string(' ', range));
 		} else {
-			rs.Append(rangeFormat == RangeFormat.NullenVorwarts ? GetLeadingCharString('0', range, text) : GetFollowingCharString(' ', range, text));
+			rs.Append(rangeFormat == RangeFormat.MitFührendenNullen ? GetLeadingCharString('0', range, text) : GetFollowingCharString(' ', range, text));
 		}
 		return rs.ToString();
 	}
@@ -779,12 +779,12 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 
 	private string GetRechnungMerkmal()
 	{
-		return sap.Sabu_Merkmal_SI == SABUMerkmalSI.Umgekehrt ? "SE" : "SA";
+		return sap.Sabu_Merkmal_SI == SABUMerkmalSI.SAStorno ? "SE" : "SA";
 	}
 
 	private string GetStornoMerkmal()
 	{
-		return sap.Sabu_Merkmal_SI == SABUMerkmalSI.Umgekehrt ? "SA" : "SE";
+		return sap.Sabu_Merkmal_SI == SABUMerkmalSI.SAStorno ? "SA" : "SE";
 	}
 
 	private void writeKOAS(DataRow row)

@@ -57,8 +57,8 @@ namespace VELVORA.GEObüro.IO.Buchungen
                         {
                             SollHabenKennzeichen =
                                 buchung.Betrag < 0 ?
-                                DatevBuchungsstapel.Kennzeichen.Haben :
-                                DatevBuchungsstapel.Kennzeichen.Soll
+                                DatevBuchungsstapel.Kennzeichen.H :
+                                DatevBuchungsstapel.Kennzeichen.S
                         };
 
             d.Leistungsdatum = parameter.DatevOptions.DatevLeistungsdatumAusgeben && buchung.LeistungsdatumAusgeben
@@ -99,14 +99,14 @@ namespace VELVORA.GEObüro.IO.Buchungen
             }
 
             // Bei Storno-Export alle Buchungen in Belegfeld2 die Stornonr tun (nur RechnungsBuchngen)
-            if (parameter.ExportArt == ExportArt.Storno && parameter.DatevOptions.DatevOriginalrechnungsnummerStorno)
+            if (parameter.ExportArt == ExportArt.Rechnungen && parameter.DatevOptions.DatevOriginalrechnungsnummerStorno)
             {
                 // Overwrites any Belegfeld2 set above; the storno setting takes precedence over
                 // the invoice-number-or-text option.
                 ds.Belegfeld2 = GetStornierteRechnr(buchung);
             }
 
-            if (parameter.ExportArt == ExportArt.Kontoauszug && parameter.DatevOptions.DatevStornierungsnummerInBelegfeld2Ausgeben)
+            if (parameter.ExportArt == ExportArt.Kontoauszüge && parameter.DatevOptions.DatevStornierungsnummerInBelegfeld2Ausgeben)
             {
                 // Bank statement exports may instead show the number of the invoice that cancels
                 // this one; empty when none exists.

@@ -23,7 +23,7 @@ namespace VELVORA.GEObüro.IO.Buchungen
             // Shares the lazy stream with the base class, so the file is only created when the
             // first line is written.
             datevWriter =
-                new DatevWriter(Writer, export.Bis, export.Parameter.FibuVerfahren == FibuVerfahren.Einnahmen_Überschuß, export.Parameter.DatevOptions);
+                new DatevWriter(Writer, export.Bis, export.Parameter.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss, export.Parameter.DatevOptions);
             datevOptions = export.Parameter.DatevOptions;
 
             this.isKontoAuszug = export is KontoauszugsBuchungsExport;

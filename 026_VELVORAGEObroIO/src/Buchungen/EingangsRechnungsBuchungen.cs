@@ -33,7 +33,7 @@ namespace VELVORA.GEObüro.IO.Buchungen
         {
             // Cash accounting takes the booking's own contra account, otherwise the creditor
             // account.
-            string gegenkontoJoin = parameter.FibuVerfahren == FibuVerfahren.Einnahmen_Überschuß ? "GBBuchung.#Konto#Gegenkonto=gegenkonto.ID" : "#Konto#Kreditor=gegenkonto.ID";
+            string gegenkontoJoin = parameter.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss ? "GBBuchung.#Konto#Gegenkonto=gegenkonto.ID" : "#Konto#Kreditor=gegenkonto.ID";
 
             return @"
 select -Betrag Betrag, GBBuchung.Datum, GBBuchung.Belegnr, gegenkonto.Kontonummer as Gegenkonto, Konto.Kontonummer

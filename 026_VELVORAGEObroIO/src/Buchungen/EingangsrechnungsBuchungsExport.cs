@@ -11,7 +11,7 @@ namespace VELVORA.GEObüro.IO.Buchungen
             base(datum, parameter, connector, "ER")
         {
             // Sets the export kind on the shared parameter object, which the formatters read.
-            parameter.ExportArt = ExportArt.Eingangsrechnung;
+            parameter.ExportArt = ExportArt.Eingangsrechnungen;
             RechnungsBuchungen = new IRechnungsBuchungen[]
             {
                 new EingangsRechnungsBuchungen(Bis, false, parameter, connector, adressdataManager)

@@ -14,7 +14,7 @@ namespace VELVORA.GEObüro.IO.Buchungen
         public KontoauszugsBuchungsExport(DateTime datum, IBuchungsExportParameter parameter, IDbConnector connector, IAdressDataManager adressdataManager) :
             base(datum, parameter, connector, "KA")
         {
-            parameter.ExportArt = ExportArt.Kontoauszug;
+            parameter.ExportArt = ExportArt.Kontoauszüge;
             RechnungsBuchungen = new IRechnungsBuchungen[]
             {
                 new RechnungsBuchungen(Bis, true, parameter, connector, adressdataManager),

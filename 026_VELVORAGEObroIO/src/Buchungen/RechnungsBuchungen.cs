@@ -36,7 +36,7 @@ namespace VELVORA.GEObüro.IO.Buchungen
 			this.onlyZahlungen = onlyZahlungen;
 			this.bis = bis;
 			// einnahmenueberschussrechnung
-			isEinnahmenÜberschuss = onlyZahlungen && this.parameter.FibuVerfahren == FibuVerfahren.Einnahmen_Ausgaben_Rechnung;
+			isEinnahmenÜberschuss = onlyZahlungen && this.parameter.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss;
 		}
 
 		public string GetSelect()
@@ -147,7 +147,7 @@ left join GBKostenstelle buchungKost on buchungKost.ID = gbbuchung.#Kostenstelle
 			}
 			switch ((BuchungsArt)((int)type % 100))
 			{
-				case BuchungsArt.StornoBuchung:
+				case BuchungsArt.Storno:
 					foreach (Buchung anrechBuchung in anrechbuchungen)
 					{
 						// Credited amounts are added to the payment and moved to its contra
@@ -247,7 +247,7 @@ left join GBKostenstelle buchungKost on buchungKost.ID = gbbuchung.#Kostenstelle
 					}
 
 					break;
-				case BuchungsArt.UmsatzsteuerBuchung:
+				case BuchungsArt.Umsatzsteuer:
 					// VAT rows start at zero and are filled only from the payments that follow.
 					buchung.Betrag = 0;
 					ustbuchung = buchung;

@@ -13,7 +13,7 @@ namespace VELVORA.GEObüro.IO.Buchungen
 				base(datum, parameter, connector, "RE")
 		{
 			// Sets the export type on the shared parameter object, so the caller sees this change.
-			parameter.ExportArt = ExportArt.BuchungsExport;
+			parameter.ExportArt = ExportArt.Rechnungen;
 			RechnungsBuchungen = new IRechnungsBuchungen[]
 			{
 				new RechnungsBuchungen(Bis, false, parameter, connector, adressdataManager),

@@ -380,10 +380,10 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                     if(!dr.IsNull("Nachname2") && dr["Nachname2"]?.ToString() != Name) Name += (" / " + dr["Nachname2"]?.ToString());
                     switch (dr["#Panrede"] as int?)
                     {
-                        case (int) ANREDE.Männlich:
+                        case (int) ANREDE.Herr:
                             Anrede = (int) Anreden.Herr;
                             break;
-                        case (int) ANREDE.Weiblich:
+                        case (int) ANREDE.Frau:
                             Anrede = (int) Anreden.Frau;
                             break;
                     }

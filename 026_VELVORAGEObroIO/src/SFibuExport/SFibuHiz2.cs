@@ -76,7 +76,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
             fakTab = new int[] { 5, 4, 3, 2, 7, 6, 5, 4, 3, 2, 0 };
             // The format mask has to match the layout that getBuchzeichen produces for the same
             // Hiz2Formate value.
-            format = (hiz2.Format == Hiz2Formate.Standard) ? "xxx-x-xxx-p" : "xxxxxxxxxxp";
+            format = (hiz2.Format == Hiz2Formate.FFFFVVVP) ? "xxx-x-xxx-p" : "xxxxxxxxxxp";
             abgabeartAuto = !phiz2Data.AbgabeartWählen;
             hasLeistungsdatum = this.fibuData.HasLeistungsdatum();
             AllowOpenErrorFile = true;
@@ -174,7 +174,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         /// <param name="buchzeichennr">Buchungsschlüsselnummer</param>
         protected override string getBuchzeichen(int abgabeart, int buchzeichennr)
         {
-            if (phiz2Data.Format == Hiz2Formate.Standard)
+            if (phiz2Data.Format == Hiz2Formate.FFFFVVVP)
             {
                 // Standard layout: the levy type is padded to 4 digits and split 3-1, then a
                 // 3-digit number follows. For example, 1234 and 5 give "123-4-005-" plus the check

@@ -7,7 +7,7 @@ namespace VELVORA.GEObüro.Contracts.SFibu.IO
 	public interface IInfomaEinstellungStammdaten
 	{
 		/// <summary>
-		/// Standard is the default, the first member of InfomaStammdatenFeld5.
+		/// ExterneKontonummer is the default, the first member of InfomaStammdatenFeld5.
 		/// </summary>
 		InfomaStammdatenFeld5 Feld5ExterneKontonummer { get ; set ; }
 

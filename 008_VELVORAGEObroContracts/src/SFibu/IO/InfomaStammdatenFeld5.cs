@@ -3,9 +3,9 @@ namespace VELVORA.GEObüro.Contracts.SFibu.IO
 	public enum InfomaStammdatenFeld5
 	{
 		/// <summary>
-		/// Standard is the default value.
+		/// ExterneKontonummer is the default value.
 		/// </summary>
-		Standard,
-		Externe_Belegnummer,
+		ExterneKontonummer,
+		ExterneBelegRechnungsnummer,
 	}
 }

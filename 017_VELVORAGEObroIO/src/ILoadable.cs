@@ -1,0 +1,9 @@
+namespace VELVORA.GEObüro.IO
+{
+    /// <summary>
+    /// A plug-in that PlugInLoader loads from the module folder.
+    /// </summary>
+    public interface ILoadable
+    {
+    }
+}

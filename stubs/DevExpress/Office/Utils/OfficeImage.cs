@@ -1,0 +1,10 @@
+// Stand-in for DevExpress (DevExpress.Office.Utils.OfficeImage): an image of a document.
+using System.Drawing;
+
+namespace DevExpress.Office.Utils;
+
+public class OfficeImage {
+    public OfficeImage(Image nativeImage) => NativeImage = nativeImage;
+
+    public Image NativeImage { get; }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using s2industries.ZUGFeRD;
+using VELVORA.GEObüro.Contracts.Buchungen;
+using VELVORA.GEObüro.Contracts.Data;
+using VELVORA.GEObüro.Contracts.SFibu.Data;
+using VELVORA.GEObüro.Contracts.SFibu.IO;
+using VELVORA.GEObüro.IO;
+using VELVORA.GEObüro.IO.Buchungen;
+using VELVORA.GEObüro.IO.ERechnungen;
+using VELVORA.Tests.GEObueroData;
+using Xunit;
+
+namespace VELVORA.Tests.GEObueroIO
+{
+    /// <summary>
+    /// The three export jobs: a bookings export, an SFibu export, an e-invoice.
+    /// </summary>
+    public class ExportTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "velvora-io-" + Guid.NewGuid().ToString("N"));
+
+        public ExportTests() => Directory.CreateDirectory(dir);
+
+        public void Dispose() => Directory.Delete(dir, true);
+
+        /// <summary>The columns of a booking of an outgoing invoice, as the bookings query delivers them.</summary>
+        internal static DataRow RechnungsBuchung(decimal betrag, float ustSatz, string rechnungsnr)
+        {
+            var table = new DataTable();
+            for (int i = 0; i < 25; i++)
+                table.Columns.Add("c" + i, typeof(object));
+            return table.Rows.Add(betrag, new DateTime(2024, 1, 15), null, 10000, 8400, ustSatz, rechnungsnr, "Vermessung", null, null, null,
+                false, false, null, null, "Müller", null, (int)BuchungsArt.Erlös, true, 1, "", null, null, null, false);
+        }
+
+        [Fact]
+        public void BookingsExport_WritesGrossInvoiceAndStornoLines()
+        {
+            var parameter = Fake<IBuchungsExportParameter>.Of(("FibuPfad", dir + Path.DirectorySeparatorChar),
+                ("BruttoBuchungen", true), ("KontoOffset", ""), ("Umnummerierung", ""));
+            var export = new DefaultBuchungsExport(new DateTime(2024, 1, 31), parameter, null, "R");
+            var info = new RechnungsExportInfo(export, false);
+            var writer = new BuchungsExportWriter(export, new VelvoraExportFormat(parameter), info);
+
+            DataRow rechnung = RechnungsBuchung(100m, 19f, "4711");
+            DataRow storno = RechnungsBuchung(50m, 19f, "-4712");
+            writer.Write(new Buchung(rechnung), rechnung.Table, false);
+            writer.Write(new Buchung(storno), storno.Table, false);
+            writer.Close();
+
+            Assert.Equal(Path.Combine(dir, "R240201.txt"), info.FileName);
+            Assert.Equal(new[]
+            {
+                "119.00\t15.01.24\t\"\"\t10000\t8400\t\"\"\t0\t\"4711    Vermessung\"",
+                "-59.50\t15.01.24\t\"\"\t10000\t8400\t\"\"\t0\t\"4712    STORNO Vermessung\"",
+            }, File.ReadAllLines(info.FileName));
+        }
+
+        [Fact]
+        public void SFibuNwExport_WritesOneRecordPerInvoiceWithItsSum()
+        {
+            var table = new DataTable();
+            foreach (var column in new[] { "nummer", "StornoNummer", "betrag", "buchungszeichen", "auftragsnummer", "auftragsartkurzname",
+                         "anrede", "Firma", "Vorname", "Nachname", "strasse", "plz", "ort", "vorgangsdatum", "frist", "betreff" })
+                table.Columns.Add(column, column == "nummer" || column == "StornoNummer" ? typeof(long) : column == "betrag" ? typeof(decimal)
+                    : column.EndsWith("datum") || column == "frist" ? typeof(DateTime) : typeof(string));
+            var frist = new DateTime(DateTime.Now.Year, 3, 1);
+            table.Rows.Add(4711L, DBNull.Value, 100m, "123-4-567-4", "A17", "GV", "Herrn", "", "Eva", "Berg", "Weg 1", "70173", "Stuttgart", frist, frist, "Teilung");
+            table.Rows.Add(4711L, DBNull.Value, 19m, "123-4-567-4", "A17", "GV", "Herrn", "", "Eva", "Berg", "Weg 1", "70173", "Stuttgart", frist, frist, "Teilung");
+            table.Rows.Add(-4700L, 4700L, 40m, "123-4-568-2", "A18", "GV", "Herrn", "", "Eva", "Berg", "Weg 1", "70173", "Stuttgart", frist, frist, "Storno");
+
+            var sfibu = new SFibuNW(Fake<ISFibuParameter>.Of(("TempVerzeichnis", dir)), Fake<INWEinstellungen>.Of(("Haushaltsstelle", "1.1100.1100")),
+                Fake<ISFibuData>.Of(("CreateTable", table)), Fake<IAdressDataManager>.Of());
+            sfibu.Export(DateTime.Today, false);
+
+            string[] lines = File.ReadAllLines(Directory.GetFiles(dir, "RE*.SFI").Single());
+            Assert.Equal(2, lines.Length);
+            Assert.Equal(("610", "0000011900", "123-4-567-4"), (lines[0].Substring(30, 3), lines[0].Substring(245, 10), lines[0].Substring(399, 11)));
+            Assert.Equal(("620", "Berg"), (lines[1].Substring(30, 3), lines[1].Substring(129, 30).Trim()));
+            Assert.Equal("1.1100.1100", lines[0].Substring(77, 11).Trim());
+        }
+
+        [Fact]
+        public void XRechnung_IsReadBackWithItsDefinitionAndValues()
+        {
+            string file = Path.Combine(dir, "eRechnung (R-100).xml");
+            var descriptor = InvoiceDescriptor.CreateInvoice("R-100", new DateTime(2024, 2, 1), CurrencyCodes.EUR, "Kassenzeichen 5.0012.000345.7");
+            descriptor.ReferenceOrderNo = "04011000-12345-67";
+            descriptor.SetSeller("Vermessungsbüro Berg", "70173", "Stuttgart", "Weg 1", CountryCodes.DE, "", null, null);
+            descriptor.SetBuyer("Stadt Esslingen", "73728", "Esslingen", "Rathausplatz 2", CountryCodes.DE, "K-7", null, "", null);
+            descriptor.AddTradeLineItem("1", "Grenzfeststellung", 250m, QuantityCodes.C62, billedQuantity: 2, taxType: TaxTypes.VAT,
+                categoryCode: TaxCategoryCodes.S, taxPercent: 19);
+            descriptor.AddApplicableTradeTax(500m, 19m, 95m, TaxTypes.VAT, TaxCategoryCodes.S);
+            descriptor.SetTotals(500m, 0, 0, 500m, 95m, 595m, 0, 595m, null);
+            descriptor.SetPaymentMeans(PaymentMeansTypeCodes.SEPACreditTransfer, "Überweisung");
+            descriptor.Save(file, ZUGFeRDVersion.Version23, Profile.XRechnung, ZUGFeRDFormats.CII);
+
+            ERechnungFileDefinition definition = new ERechnungFileDefinitionReader().Read(file);
+            InvoiceDescriptor read = InvoiceDescriptor.Load(file);
+
+            Assert.Equal((ZUGFeRDVersion.Version23, Profile.XRechnung, ZUGFeRDFormats.CII), (definition.Version, definition.Profile, definition.Format));
+            Assert.Equal(("R-100", "04011000-12345-67", "Stadt Esslingen", 595m, 95m), (read.InvoiceNo, read.ReferenceOrderNo, read.Buyer.Name, read.GrandTotalAmount, read.TaxTotalAmount));
+            TradeLineItem line = read.GetTradeLineItems().Single();
+            Assert.Equal(("Grenzfeststellung", 2m, 500m), (line.Name, line.BilledQuantity, line.LineTotalAmount));
+            Assert.Equal(PaymentMeansTypeCodes.SEPACreditTransfer, read.PaymentMeans.TypeCode);
+        }
+    }
+}
