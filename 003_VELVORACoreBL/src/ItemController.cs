@@ -428,7 +428,7 @@ namespace VELVORA.Core.BL
         /// <summary>
         /// The record is new while Id still holds the value for a new record.
         /// </summary>
-        private bool IsNewItem() => Equals(Id, newIdValue);
+        protected virtual bool IsNewItem() => Equals(Id, newIdValue);
 
         /// <summary>
         /// Trys the set new identifier.

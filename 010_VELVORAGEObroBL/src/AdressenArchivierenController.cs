@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using VELVORA.Ressource.UI;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Extensions;

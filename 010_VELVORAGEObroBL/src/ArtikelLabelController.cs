@@ -4,7 +4,6 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.Ressource.UI;
 using System;
 using System.Data.OleDb;
 

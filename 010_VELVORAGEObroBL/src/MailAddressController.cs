@@ -362,7 +362,7 @@ namespace VELVORA.GEObüro.BL
                     .Where(anhang => anhang.Typ == AnhangTyp.Dokument)
                     .Select(anhang => anhang.DokumentId.Value);
 
-                mailDokumentAuswahlController.Load(query.Id);
+                mailDokumentAuswahlController.Load((int)query.Id);
                 mailDokumentAuswahlController.SetSelected(previouslySelectedDokumentIds);
                 mailDokumentAuswahlView.Show();
 
@@ -458,7 +458,7 @@ namespace VELVORA.GEObüro.BL
         private bool CanRemoveAnhang(object o)
         {
             var anhang = o as Anhang;
-            return anhang != null && anhang.Typ != AnhangTyp.StandardAnhang;
+            return anhang != null && anhang.Typ != AnhangTyp.Standard;
         }
 
         private void RemoveAnhang(Anhang anhang)
@@ -503,7 +503,7 @@ namespace VELVORA.GEObüro.BL
 
         private void AddStandardAnhang(string attachmentFileName)
         {
-            AddAnhang(attachmentFileName, AnhangTyp.StandardAnhang);
+            AddAnhang(attachmentFileName, AnhangTyp.Standard);
         }
 
         public void AddAnhangFromFile(string[] filePaths)

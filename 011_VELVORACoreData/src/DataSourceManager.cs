@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using VELVORA.Core.Reflection;
@@ -60,6 +62,45 @@ namespace VELVORA.Core.Data
         }
 
         public static PropertyInfo GetFieldProperty(object dataSource, string fieldName) => GetPropertyInfo(dataSource, fieldName);
+
+        /// <summary>The first property of the list items whose name the predicate accepts.</summary>
+        public static PropertyInfo GetFieldProperty(object dataSource, Func<string, bool> isField)
+        {
+            return dataSource is IEnumerable enumerable ? TypeFinder.GetGenericTypeFrom(enumerable)?.GetProperties().FirstOrDefault(p => isField(p.Name)) : null;
+        }
+
+        /// <summary>The columns of the table that carry one of the names, in the order of the names.</summary>
+        public static IEnumerable<DataColumn> FindColumns(DataTable table, IEnumerable<string> columnNames)
+        {
+            return columnNames.Where(table.Columns.Contains).Select(name => table.Columns[name]);
+        }
+
+        /// <summary>
+        /// The int value of the cell or property of a row (a DataRowView, DataRow or list item);
+        /// null when the row has no such field, or the value is empty or no int.
+        /// </summary>
+        public static int? GetValue(object row, string fieldName) => GetValue<int>(row, fieldName);
+
+        public static T? GetValue<T>(object row, string fieldName) where T : struct
+        {
+            return GetRowValue(row, fieldName) is T value ? value : null;
+        }
+
+        /// <summary>The value as T (a nullable or reference type); defaultValue when it is empty or no T.</summary>
+        public static T GetValue<T>(object row, string fieldName, T defaultValue = default)
+        {
+            return GetRowValue(row, fieldName) is T value ? value : defaultValue;
+        }
+
+        private static object GetRowValue(object row, string fieldName)
+        {
+            var dataRow = row as DataRow ?? (row as DataRowView)?.Row;
+            if (dataRow != null)
+            {
+                return dataRow.Table.Columns.Contains(fieldName) ? dataRow[fieldName] : null;
+            }
+            return row == null ? null : TypeDescriptor.GetProperties(row).Find(fieldName, false)?.GetValue(row);
+        }
 
         public static bool ExistColumnInDataSource(string fieldName, object dataSource)
         {

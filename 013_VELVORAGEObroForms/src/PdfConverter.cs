@@ -38,7 +38,7 @@ namespace VELVORA.GEObüro.Forms
 
             // Web pages go to the built-in converter, which is created on first HTML use. All
             // other files are printed to the PDF printer.
-            if (srcDatei.IsHtml())
+            if (FileExtension.IsHtml(srcDatei))
             {
                 htmlConverter.Value.ConvertToPdf(srcDatei, destFilePath, landscape);
             }

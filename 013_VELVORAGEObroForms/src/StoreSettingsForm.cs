@@ -68,7 +68,7 @@ namespace VELVORA.GEObüro.Forms
             ISettingItemGenerator generator = GetGenerator();
             ISettingsStore store = GetStore();
             ISettingsContainerConverter converter = GetSettingsContainerConverter();
-            Lazy<IUserCommunicator> lazyUserCommunicator = this.CreateUserCommunicatorLazy();
+            Lazy<IUserCommunicator> lazyUserCommunicator = CoreFactory.CreateUserCommunicatorLazy(this);
             return new SettingsController(generator, store, VELVORA.Core.Forms.Views.WaitView.WaitController, converter, lazyUserCommunicator);
         }
 
@@ -112,11 +112,11 @@ namespace VELVORA.GEObüro.Forms
             lazyBinarySettingsStore = new Lazy<BinarySettingsStore>(() =>
             {
                 var settings = new BenutzerEinstellungen(dbConnector, parameter.UserID);
-                return new BinarySettingsStore(this.IdentName(), settings);
+                return new BinarySettingsStore(FormName.IdentName(this), settings);
             });
             lazyDetailSettingsStore = new Lazy<DetailSettingsStore>(() =>
             {
-                return new DetailSettingsStore(this.IdentName(), dbConnector, parameter.UserID);
+                return new DetailSettingsStore(FormName.IdentName(this), dbConnector, parameter.UserID);
             });
         }
     }

@@ -56,6 +56,11 @@ namespace VELVORA.GEObüro.IO
             throw new NotImplementedException();
         }
 
+        public List<string> GetClients()
+        {
+            throw new NotImplementedException();
+        }
+
         public List<string> GetClientsWithZugriffslizenz()
         {
             throw new NotImplementedException();

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -19,7 +20,14 @@ namespace VELVORA.Core.Forms.Components
         {
         }
 
+        public ContextMenuItem(string text, EventHandler onClick) : base(text, onClick)
+        {
+        }
+
         public Image Icon { get; set; }
+
+        /// <summary>The index of the item's image in its owner's image list.</summary>
+        public int ImageIndex { get; set; } = -1;
 
         public string SeparatorText { get; set; }
 

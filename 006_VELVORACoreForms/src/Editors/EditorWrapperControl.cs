@@ -118,7 +118,7 @@ namespace VELVORA.Core.Forms.Editors
         /// </summary>
         /// <param name="adapter"></param>
         /// <param name="executor"></param>
-        public void Attach(IRepositoryItemAdapter adapter, IExecutor executor)
+        public void Attach(IRepositoryItemAdapter adapter, IExecutor executor = null)
         {
             // Attach may be called again; the old editor is dropped by Controls.Clear below and
             // the new one replaces it.

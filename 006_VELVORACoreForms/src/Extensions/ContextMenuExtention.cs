@@ -151,15 +151,15 @@ namespace VELVORA.Core.Forms.Extensions
             return ContextMenuItem.CreateSeparator(text);
         }
 
-        public static ContextMenuItem AddCommand(this ContextMenu menu, string caption, System.Drawing.Bitmap image, ICommand command, Func<object, object> getSenderParameter, bool rebuildOnDraw = false)
+        public static ContextMenuItem AddCommand(this ContextMenu menu, string caption, System.Drawing.Bitmap image = null, ICommand cmd = null, Func<object, object> parameter = null, bool subMenu = false)
         {
-            return menu.MenuItems.AddCommand(caption, image, command, getSenderParameter, rebuildOnDraw);
+            return menu.MenuItems.AddCommand(caption, image, cmd, parameter, subMenu);
         }
 
-        public static ContextMenuItem AddCommand(this Menu.MenuItemCollection items, string caption, System.Drawing.Bitmap image, ICommand command, Func<object, object> getSenderParameter, bool rebuildOnDraw = false)
+        public static ContextMenuItem AddCommand(this Menu.MenuItemCollection items, string caption, System.Drawing.Bitmap image = null, ICommand cmd = null, Func<object, object> parameter = null, bool subMenu = false)
         {
             var item = new ContextMenuItem(caption) { Icon = image };
-            return AddCommandToItem(items, command, getSenderParameter, item, rebuildOnDraw);
+            return AddCommandToItem(items, cmd, parameter, item, subMenu);
         }
 
         public static ContextMenuItem AddCommandToItem(this ContextMenu menu, ICommand command, Func<object, object> getSenderParameter, ContextMenuItem item, bool rebuildOnDraw = false)

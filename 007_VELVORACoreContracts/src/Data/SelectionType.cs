@@ -7,6 +7,11 @@ namespace VELVORA.Core.Contracts.Data
         /// </summary>
         All,
         Recursive,
-        Single
+        Single,
+        // the view modes of a multi-object view (GEObüro BL MultiObjektViewModel, IdSelectionsPolicy)
+        Detail,
+        Projekt,
+        Zusammenfassung,
+        UserSelectable
     }
 }

@@ -31,6 +31,7 @@ namespace VELVORA.GEObüro.Contracts.IO
         bool ExistLizenzFile();
         bool IsIstFile(string filePath);
         void DeleteLicenseFiles();
+        List<string> GetClients();
         List<string> GetClientsWithZugriffslizenz();
         DateTime? GetWartungsEnde();
         bool? HasLizenzFor(string lizenzName);

@@ -110,7 +110,7 @@ namespace VELVORA.GEObüro.BL.Behaviors
                 dataTableChangedTrigger = new DataTableChangedTrigger(dataTable, new List<string>()
                 {
                     "_Ist#Dauer",
-                    $"#{nameof(Contracts.Data.ITagebuchItem.Tätigkeitsart)}",
+                    "#Tätigkeitsart",
                     "außerorts"
                 });
 

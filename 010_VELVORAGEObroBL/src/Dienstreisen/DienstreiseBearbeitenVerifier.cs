@@ -1,7 +1,6 @@
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Contracts.Validation;
 using VELVORA.Core.Exceptions;
 using VELVORA.GEObüro.Contracts.Dienstreisen;
 using VELVORA.GEObüro.DAL.Dienstreisen;

@@ -195,11 +195,11 @@ namespace VELVORA.GEObüro.BL.Dienstreisen
 		/// </summary>
 		public bool IsFahrzeugPrivatVor2022 =>
 			IsFahrzeugPrivat &&
-			Version == DienstreiseVersion.V2021;
+			Version == DienstreiseVersion.Before2022;
 
 		public bool IsFahrzeugPrivatAb2022 =>
 			IsFahrzeugPrivat &&
-			Version == DienstreiseVersion.V2022;
+			Version == DienstreiseVersion.From2022;
 
 		public int? FachamtskennnummerId
 		{

@@ -6,7 +6,6 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
-using VELVORA.Core.Extensions.Xml;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.DAL.Drucken;
@@ -369,7 +368,7 @@ namespace VELVORA.GEObüro.BL.Drucken
 
                 SetStatusErledigtCommand = new DefaultCommand(o =>
                 {
-                    SetStatusTo(DruckStatus.Fertig);
+                    SetStatusTo(DruckStatus.Erledigt);
                 }, statusÄndernBedingung),
 
                 SetStatusZurückgestelltCommand = new DefaultCommand(o =>
@@ -457,7 +456,7 @@ namespace VELVORA.GEObüro.BL.Drucken
 
             // A stored default skips the dialog. Null from the dialog is read as cancel, so
             // nothing is printed.
-            var druckAll = druckAllesOption.DefaultAllesDrucken ?? user.QuestionChecked("Drucken", "Wollen Sie wirklich alle bereiten Druckaufträge drucken?\n ", "Immer mit 'Ja' antworten.");
+            var druckAll = druckAllesOption.DefaultAllesDrucken ?? user.QuestionChecked("Drucken", "Wollen Sie wirklich alle bereiten Druckaufträge drucken?\n ", "Immer mit 'Ja' antworten.", false);
 
             if (druckAll.GetValueOrDefault())
             {

@@ -50,7 +50,7 @@ namespace VELVORA.GEObüro.BL.Drucken {
         /// <param name="i"></param>
         /// <returns></returns>
         public static bool IsDruckStartbar(IDrucklisteItem i) {
-            return i.Ausführender_Computer == null && i.Status == DruckStatus.Gestartet;
+            return i.Ausführender_Computer == null && i.Status == DruckStatus.Bereit;
         }
         /// <summary>
         /// Überprüft, ob der Druck gestoppt werden kann
@@ -58,7 +58,7 @@ namespace VELVORA.GEObüro.BL.Drucken {
         /// <param name="i"></param>
         /// <returns></returns>
         public static bool IsDruckStopbar(IDrucklisteItem i) {
-            return i.Ausführender_Computer != null && i.Status == DruckStatus.Gestartet;
+            return i.Ausführender_Computer != null && i.Status == DruckStatus.Bereit;
         }
         /// <summary>
         /// Startet den Druck der Dokumente der angegebenen Drucklistenitems
@@ -97,7 +97,7 @@ namespace VELVORA.GEObüro.BL.Drucken {
 
         /// <summary>
         /// An empty selection means "all finished items": the list is then filled from DataSource
-        /// with the items in status Bearbeitungsbereit.
+        /// with the items in status Erledigt.
         /// </summary>
         private void DrucklisteItemsToAblage(IEnumerable<IDrucklisteItem> items, bool exceptItemsNotForDokumentablage, Func<int, bool> questionBeforeTransferToAblage, Action infoIfNoItemsWereTransfered) {
 
@@ -136,7 +136,7 @@ namespace VELVORA.GEObüro.BL.Drucken {
             var allItemsOrNull = GetAllItemsOrNull();
             if (allItemsOrNull != null) {
                 foreach (IDrucklisteItem item in allItemsOrNull) {
-                    if (item.Status == DruckStatus.Bearbeitungsbereit) {
+                    if (item.Status == DruckStatus.Erledigt) {
                         erledigteItems.Add(item);
                     }
                 }
@@ -179,7 +179,7 @@ namespace VELVORA.GEObüro.BL.Drucken {
         /// <param name="items"></param>
         public void Delete(IEnumerable<IDrucklisteItem> items) {
             // Selecting every row counts as "all finished ones", so a full selection of several
-            // rows is swapped for the items in status Bearbeitungsbereit.
+            // rows is swapped for the items in status Erledigt.
             var newItems = EntscheideÜberItems(items, GetErledigteItems);
 
             // Delete keeps items that are not meant for the archive and shows no info if the user
@@ -251,13 +251,13 @@ namespace VELVORA.GEObüro.BL.Drucken {
                     foreach (var item in items) {
                         MovingDokumentToAblage?.Invoke(this, new EventArgs<IDrucklisteItem>(item));
                         // The question comes up only at the first item that is not in status
-                        // Bearbeitungsbereit.
-                        if (!continueWithoutErledigteItems && item.Status != DruckStatus.Bearbeitungsbereit) {
+                        // Erledigt.
+                        if (!continueWithoutErledigteItems && item.Status != DruckStatus.Erledigt) {
                             continueWithoutErledigteItems = userCommunicator.Value.Question("Dokumente einlagern", "Achtung: Einige Druckaufträge sind noch nicht erledigt. Möchten Sie fortfahren?", false);
                         }
                         // Declining stops the loop at that item. Items handled before it stay
                         // moved.
-                        if (!continueWithoutErledigteItems && item.Status != DruckStatus.Bearbeitungsbereit) {
+                        if (!continueWithoutErledigteItems && item.Status != DruckStatus.Erledigt) {
                             break;
                         } else {
 

@@ -1043,7 +1043,7 @@ namespace VELVORA.GEObüro.BL.ERechnung
                 return existingDokumentId.Value;
             }
 
-            var dokumentId = dokumentenManagement.AddToAblage(xRechnungFilePath, true, DateTime.Now);
+            var dokumentId = dokumentenManagement.AddToAblage(xRechnungFilePath, true, DateTime.Now).Value;
             repository.AddERechnungVorgang(rechnungsId, dokumentId, vorgangsBemerkung, vorgangsart);
             return dokumentId;
         }
@@ -1056,9 +1056,9 @@ namespace VELVORA.GEObüro.BL.ERechnung
             {
                 case AusgabeFormat.None:
                 case AusgabeFormat.AZVX2:
-                    return Vorgangsart.AZVVorgang;
+                    return Vorgangsart.XRechnung;
                 default:
-                    return Vorgangsart.eRechnungVorgang;
+                    return Vorgangsart.ZUGFeRD;
             }
         }
 

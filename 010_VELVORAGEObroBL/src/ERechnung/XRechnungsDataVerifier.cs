@@ -2,6 +2,7 @@ using VELVORA.Core;
 using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;
 using VELVORA.GEObüro.DAL.ERechnung;
+using VELVORA.GEObüro.Data.ERechnung;
 using System;
 using System.Collections.Generic;
 using System.Linq;

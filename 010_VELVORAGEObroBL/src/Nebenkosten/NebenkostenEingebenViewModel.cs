@@ -1,9 +1,8 @@
 using System.ComponentModel;
+using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.Contracts;
 using System;
-using VELVORA.GEObüro.Contracts.Auftrag;
-using VELVORA.GEObüro.Contracts.Material;
 using VELVORA.GEObüro.Contracts.Nebenkosten;
 using VELVORA.GEObüro.ViewModels;
 using Autofac.Features.AttributeFilters;
@@ -77,7 +76,7 @@ namespace VELVORA.GEObüro.BL.Nebenkosten
         public NebenkostenEingebenViewModel(NebenkostenEingebenController controller,
                                             IMergeService mergeService,
                                             Lazy<IUserCommunicator> userCommunicator,
-                                            [KeyFilter(Zugriffsrechte.NebenkostenEingeben)] IGBZugriffsrecht zugriffsrecht,
+                                            [KeyFilter(Zugriffsrechte.Nebenkosten)] IGBZugriffsrecht zugriffsrecht,
                                             IWaitController waitController)
             : base(controller, mergeService, userCommunicator,
                    zugriffsrecht, waitController)

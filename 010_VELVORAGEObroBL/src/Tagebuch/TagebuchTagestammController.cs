@@ -1,7 +1,6 @@
 using VELVORA.Core;
 using VELVORA.Core.BL;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Contracts.Reporting.Services;
 using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.BL.ViewModel;
 using VELVORA.GEObüro.Contracts;

@@ -2,50 +2,29 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Linq;
+using VELVORA.Core.Exceptions;
 using System.Collections.Generic;
 using VELVORA.GEObüro.DAL.Tagebuch;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.BL.Tagebuch.ViewModels;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.GEObüro.BL.Tagebuch.ViewModels.Nodes;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.Contracts.DAL;
 using VELVORA.GEObüro.DAL.Tagezeile.Models;
 using Autofac;
-using VELVORA.GEObüro.Contracts.Tagezeile;
-using VELVORA.GEObüro.Contracts.Angebot;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Contracts.Material;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Contracts.DomainModel;
-using VELVORA.Core.Contracts.Autofac;
-using VELVORA.GEObüro.DAL.Angebot;
-using VELVORA.GEObüro.DAL.Detailnotiz;
-using VELVORA.GEObüro.DAL.Tables;
 using VELVORA.GEObüro.Domain;
 using VELVORA.GEObüro.Data.Models;
-using VELVORA.GEObüro.Domain.Angebot;
-using VELVORA.GEObüro.Domain.Material;
-using VELVORA.GEObüro.DAL.Material;
-using VELVORA.GEObüro.DAL.Material.Models;
-using VELVORA.GEObüro.BL.Material;
-using VELVORA.GEObüro.DAL.Angebot.Models;
 using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.Contracts.DAL;
-using VELVORA.GEObüro.Tagebuch;
 using VELVORA.GEObüro.BL.Tagebuch;
 using VELVORA.GEObüro.DAL.Auftrag;
 using VELVORA.GEObüro.DAL.Tagezeile;
 using VELVORA.GEObüro.DAL.Tagezeile.Models;
 using VELVORA.Ressource;
-using VELVORA.GEObüro.DAL.DomainModel;
-using VELVORA.GEObüro.DAL.Verrechnung.Models;
-using VELVORA.GEObüro.DAL.Verrechnung;
 using VELVORA.GEObüro.BL.Tagezeile;
-using VELVORA.GEObüro.DAL.Regie;
-using VELVORA.GEObüro.IO.ZugFerd;
-using VELVORA.GEObüro.Contracts.Rechnung;
 
 namespace VELVORA.GEObüro.BL.Tagebuch
 {
@@ -76,6 +55,30 @@ namespace VELVORA.GEObüro.BL.Tagebuch
         }
 
         /// <summary>
+        /// Checks every line: activity type allowed for the order, order lock, overlapping times.
+        /// Errors stay in the line's RowError; any error cancels the save.
+        /// </summary>
+        public void Verify()
+        {
+            foreach (var tagezeile in ViewModel.Items)
+            {
+                tagezeile.Row.RowError = null;
+                if (tagezeile.AuftragId.HasValue && tagezeile.TätigkeitsartId.HasValue)
+                {
+                    VerifyTätigkeitsart(tagezeile);
+                    VerifyIsTagebuchGesperrt(tagezeile, "Tagebuch", auftragsSperreIgnorieren);
+                }
+                if (IstÜberschneidung(tagezeile))
+                {
+                    tagezeile.Row.RowError = "Überschneidung der Zeitbereiche! Stunden können nicht doppelt gespeichert werden!";
+                }
+            }
+
+            if (ViewModel.Items.Any(tagezeile => tagezeile.Row.HasErrors))
+                throw new CancelException("Es sind noch Fehler in den Eingaben enthalten.");
+        }
+
+        /// <summary>
         /// Asks a yes/no question under the title "Tagebuch". A new communicator is obtained from
         /// the factory on each call.
         /// </summary>
@@ -102,7 +105,7 @@ namespace VELVORA.GEObüro.BL.Tagebuch
         {
             // Added must be tested first: for an added row the Original version does not exist, so
             // IsChanged would throw. Short-circuiting keeps IsChanged to Modified rows only.
-            return row.RowState == DataRowState.Added || (row.RowState == DataRowState.Modified && (IsChanged(row, "#" + nameof(ITagezeileNodeItem.Auftrag)) || IsChanged(row, "#" + nameof(ITagezeileNodeItem.Tätigkeitsart))));
+            return row.RowState == DataRowState.Added || (row.RowState == DataRowState.Modified && (IsChanged(row, "#Auftrag") || IsChanged(row, "#Tätigkeitsart")));
         }
 
         private bool IsChanged(DataRow row, string v)
@@ -121,7 +124,7 @@ namespace VELVORA.GEObüro.BL.Tagebuch
         {
 
             // Sperre überhaupt ignorieren
-            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.Ignorieren) { return false; }
+            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.ohne_Warnung) { return false; }
 
             // Sperre für die übergebene Tätigkeitsart ignorieren
             if (tätigkeitsartRepository.SperreIgnorrieren(tagezeile.TätigkeitsartId.Value)) { return false; }
@@ -141,7 +144,7 @@ namespace VELVORA.GEObüro.BL.Tagebuch
             bool sperreBestätigt = false;
 
             // Jeden auftrag nur einmal abfragen.
-            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.Fragen)
+            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.mit_Warnung)
             {
                 // The list outlives this call, so each order is asked about at most once. An order
                 // the user declined is not in the list and is asked about again on its next row.

@@ -11,9 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using VELVORA.GEObüro.DAL.Tagezeile.Models;
 using VELVORA.Core.Contracts;
-using VELVORA.GEObüro.DAL.DomainModel;
 using VELVORA.GEObüro.BL.Tagebuch.ViewModels;
-using VELVORA.Core.Base;
 using VELVORA.Ressource;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Auftragsarten.Models;
@@ -29,6 +27,19 @@ namespace VELVORA.GEObüro.BL.Tagezeile
         protected readonly Func<IUserCommunicator> getUserCommunicator;
         protected DataTable cachedTable;
         private readonly Func<bool> showUhrzeit;
+
+        public BaseTagezeileController(BaseTagezeileRepository<T, I> tagezeileRepository, TätigkeitsartRepository tätigkeitsartRepository,
+            AuftragsartMitarbeitergruppeRepository mitarbeitergruppeRepository, Contracts.IGEObüroEinstellungen einstellungen,
+            ITagebuchParameter parameter, Func<IUserCommunicator> getUserCommunicator, Func<bool> showUhrzeit)
+            : base(tagezeileRepository, -1)
+        {
+            this.tagezeileRepository = tagezeileRepository;
+            this.tätigkeitsartRepository = tätigkeitsartRepository;
+            this.mitarbeitergruppeRepository = mitarbeitergruppeRepository;
+            this.parameter = parameter;
+            this.getUserCommunicator = getUserCommunicator;
+            this.showUhrzeit = showUhrzeit;
+        }
 
         public bool ShowUhrzeit() => showUhrzeit();
 
@@ -101,7 +112,7 @@ namespace VELVORA.GEObüro.BL.Tagezeile
             // Equals(4) on the boxed cell is true only when the column holds an Int32, so a DBNull
             // cell or another numeric type never matches. Deleted rows are skipped because reading
             // their current values throws.
-            return table.Rows.Cast<DataRow>().Where(row => row.RowState != DataRowState.Deleted && row["#" + nameof(ITagezeileNodeItem.Tätigkeitsart)].Equals(4)).ToArray<DataRow>();
+            return table.Rows.Cast<DataRow>().Where(row => row.RowState != DataRowState.Deleted && row["#Tätigkeitsart"].Equals(4)).ToArray<DataRow>();
         }
 
         private void RemoveFeiertagsstundenFrom(DataTable table)

@@ -99,8 +99,7 @@ namespace VELVORA.GEObüro.BL.TruppEingeben
         {
             return userCommunicator.Value.Question(
                 title: "Trupp eingeben",
-                text: "Es wurden Mitarbeiter mit 0 € installiert.\nMöchten Sie trotzdem speichern?",
-                showDetails: true);
+                message: "Es wurden Mitarbeiter mit 0 € installiert.\nMöchten Sie trotzdem speichern?");
         }
 
         private bool IsMitarbeiterAusgewertet(ITruppEingebenTagestammNodeItem tagestamm, DateTime datum)

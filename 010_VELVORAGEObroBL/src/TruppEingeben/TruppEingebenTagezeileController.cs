@@ -9,6 +9,7 @@ using VELVORA.GEObüro.DAL.TruppEingeben;
 using VELVORA.GEObüro.Contracts.DAL;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.DAL.Tagebuch;
+using VELVORA.GEObüro.BL.Tagezeile;
 
 
 namespace VELVORA.GEObüro.BL.TruppEingeben

@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using VELVORA.Core.Exceptions;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.DAL.TruppEingeben;
 using VELVORA.GEObüro.Contracts.DAL;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.DAL.Tagebuch;
-using VELVORA.GEObüro.Contracts.Tätigkeitsart;
 
 namespace VELVORA.GEObüro.BL.TruppEingeben
 {
@@ -38,6 +39,28 @@ namespace VELVORA.GEObüro.BL.TruppEingeben
             this.userCommunicator = userCommunicator;
             this.tagebuchParameter = tagebuchParameter;
             auftragsSperreIgnorieren = new List<int>();
+        }
+
+        /// <summary>
+        /// Checks every line: activity type allowed for the order, order lock, overlapping times.
+        /// Errors stay in the line's RowError; any error cancels the save.
+        /// </summary>
+        public void Verify()
+        {
+            foreach (var tagezeile in ViewModel.DataSourceTagezeile)
+            {
+                tagezeile.Row.RowError = null;
+                if (tagezeile.AuftragId.HasValue && tagezeile.TätigkeitsartId.HasValue)
+                {
+                    VerifyTätigkeitsart(tagezeile);
+                    VerifyIsTagebuchGesperrt(tagezeile, "Trupp eingeben", auftragsSperreIgnorieren);
+                }
+                if (IstÜberschneidung(tagezeile))
+                    tagezeile.Row.RowError = "Überschneidung der Zeitbereiche! Stunden können nicht doppelt gespeichert werden!";
+            }
+
+            if (ViewModel.DataSourceTagezeile.Any(tagezeile => tagezeile.Row.HasErrors))
+                throw new CancelException("Es sind noch Fehler in den Eingaben enthalten.");
         }
 
         private void VerifyTätigkeitsart(ITagezeileNodeItem tagezeile)
@@ -72,7 +95,7 @@ namespace VELVORA.GEObüro.BL.TruppEingeben
         /// </summary>
         private bool VerifyIsTagebuchGesperrt(ITagezeileNodeItem tagezeile, string errorMessageTitle, List<int> erlaubteGesperrteAufträge)
         {
-            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.NichtsperrenLöschen)
+            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.ohne_Warnung)
                 return false;
             if (tätigkeitsartRepository.SperreIgnorrieren(tagezeile.TätigkeitsartId.Value))
                 return false;
@@ -83,7 +106,7 @@ namespace VELVORA.GEObüro.BL.TruppEingeben
             if (auftragsNr == null)
                 return false; // Interne Aufträge können nicht gesperrt sein
             bool error = false;
-            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.Fragen)
+            if (tagebuchParameter.TageEingabeSperren == TAGEEINGABESPERREN.mit_Warnung)
             {
                 // In ask mode the question is asked only for orders not yet allowed; a yes adds
                 // the order, so later lines of the same order pass without asking.

@@ -8,7 +8,6 @@ using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Contracts.Attributes;
 using VELVORA.GEObüro.Contracts.DAL;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.ViewModels;
@@ -334,7 +333,7 @@ namespace VELVORA.GEObüro.BL.TruppEingeben
         /// openNebenkosten receives the date and Auftrag id of the chosen line; zugriffsrecht is
         /// resolved by the TruppEingeben key.
         /// </summary>
-        public TruppEingebenViewModel(TruppEingebenTagezeileController tagezeileController, TruppEingebenTagestammController tagestammController, TruppEingebenSaveController saveController, ITagebuchParameter tagebuchParameter, Action<DateTime, int> openNebenkosten, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.TruppEingeben)] IGBZugriffsrecht zugriffsrecht, IWaitController waitController) : base(tagezeileController, mergeService, userCommunicator, zugriffsrecht, waitController, null)
+        public TruppEingebenViewModel(TruppEingebenTagezeileController tagezeileController, TruppEingebenTagestammController tagestammController, TruppEingebenSaveController saveController, ITagebuchParameter tagebuchParameter, Action<DateTime, int> openNebenkosten, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.TagebuchTruppEingabe)] IGBZugriffsrecht zugriffsrecht, IWaitController waitController) : base(tagezeileController, mergeService, userCommunicator, zugriffsrecht, waitController, null)
         {
             this.saveController = saveController;
             this.tagezeileController = tagezeileController;

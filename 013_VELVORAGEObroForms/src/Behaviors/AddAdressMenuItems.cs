@@ -16,7 +16,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Input;
 using Core = VELVORA.Core.Contracts;
-using Forms = VELVORA.Core.Forms.Contracts;
 using GEO = VELVORA.GEObüro.Contracts;
 
 namespace VELVORA.GEObüro.Forms.Behaviors
@@ -30,13 +29,13 @@ namespace VELVORA.GEObüro.Forms.Behaviors
         Func<bool>? canExecute,
         Func<object, ISelectableRows> getSelection,
         Func<string?> getColumnName,
-        Core.IUserCommunicator user,
+        Core.Contracts.IUserCommunicator user,
         Action defaultAction,
         IDbConnector dbConnector,
         Func<bool> canExecuteLöschung,
         Func<bool> canArchivieren,
         Action<string> logInDatabase,
-        Core.IHelpViewer helpViewer,
+        Core.Contracts.IHelpViewer helpViewer,
         int userId,
         ICallerParameter callerParameter,
         IAdressAufkleberGenerator aufkleberGenerator,

@@ -20,7 +20,6 @@ using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Forms.Controls;
 using VELVORA.GEObüro.Forms.Initializer;
 
 namespace VELVORA.GEObüro.Forms.Behaviors

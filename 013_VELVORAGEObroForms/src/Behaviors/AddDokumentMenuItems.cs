@@ -4,12 +4,11 @@ using System.Windows.Input;
 
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Forms.Extensions;
-using VELVORA.GEObüro.BL.Vorgänge;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.Dokumente;
 using VELVORA.GEObüro.DAL.Auftrag;
-using VELVORA.GEObüro.Dokumente.Contracts;
+using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.Dokumente.Forms.Behaviors;
 
 namespace VELVORA.GEObüro.Forms.Behaviors

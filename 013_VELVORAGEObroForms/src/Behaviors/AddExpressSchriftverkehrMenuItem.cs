@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Forms.Extensions;
-using VELVORA.GEObüro.BL.Vorgänge;
 
 namespace VELVORA.GEObüro.Forms.Behaviors
 {

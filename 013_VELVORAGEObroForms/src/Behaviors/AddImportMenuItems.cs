@@ -78,14 +78,14 @@ namespace VELVORA.GEObüro.Forms.Behaviors
 
             // A missing or multi-row "#Vorgangsart" gives null, so the check is false rather than
             // throwing.
-            return vorgangsartId.HasValue && (int)Vorgangsarten.Nivellementsliste == vorgangsartId;
+            return vorgangsartId.HasValue && (int)Contracts.Vorgangsart.NAS == vorgangsartId;
         }
 
         private bool IsRechnungsdatenVorgangsart()
         {
             var vorgangsartId = nameValue.GetValue("#Vorgangsart") as int?;
 
-            return vorgangsartId.HasValue && (int)Vorgangsarten.Rechnungsdaten == vorgangsartId;
+            return vorgangsartId.HasValue && (int)Contracts.Vorgangsart.Rechnungsdaten == vorgangsartId;
         }
     }
 }

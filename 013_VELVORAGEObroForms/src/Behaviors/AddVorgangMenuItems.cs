@@ -153,7 +153,7 @@ namespace VELVORA.GEObüro.Forms.Behaviors
         private bool IsXRechnungVorgangsart()
         {
             int vorgangsartId = GetVorgangsartId();
-            return vorgangsartId == (int)Vorgangsarten.XRechnungBundGeb||vorgangsartId == (int)Vorgangsarten.XRechnungLfGeb;
+            return vorgangsartId == (int)Contracts.Vorgangsart.XRechnung||vorgangsartId == (int)Contracts.Vorgangsart.ZUGFeRD;
         }
 
         private int GetVorgangsartId()

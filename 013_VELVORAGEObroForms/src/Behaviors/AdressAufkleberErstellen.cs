@@ -132,7 +132,7 @@ namespace VELVORA.GEObüro.Forms.Behaviors
                 if (rows.Length > 0)
                     foreach (var row in rows)
                     {
-                        var value = Data.RowSelection.GetDataRow(row)[searchColumn];
+                        var value = GEObüro.Data.RowSelection.GetDataRow(row)[searchColumn];
                         if (value is int)
                         {
                             var intValue = (int)value;

@@ -185,11 +185,11 @@ namespace VELVORA.GEObüro.Forms.Behaviors
         {
             commandDict = new Dictionary<Kommunikationstyp, Func<string, ICommand>>
             {
-                [Kommunikationstyp.EMail] = mailAdresse => EmailErzeugen.CreateCommand(mailAdresse),
+                [Kommunikationstyp.Email] = mailAdresse => EmailErzeugen.CreateCommand(mailAdresse),
                 [Kommunikationstyp.Fax] = nummer => FaxVersenden.CreateCommand(nummer),
                 [Kommunikationstyp.Handy] = nummer => TelefonAnrufen.CreateCommand(nummer, callerParameter),
                 [Kommunikationstyp.Telefon] = nummer => TelefonAnrufen.CreateCommand(nummer, callerParameter),
-                [Kommunikationstyp.Web] = url => UrlAufrufen.CreateCommand(url)
+                [Kommunikationstyp.URL] = url => UrlAufrufen.CreateCommand(url)
             };
         }
 
@@ -197,11 +197,11 @@ namespace VELVORA.GEObüro.Forms.Behaviors
         {
             imageDict = new Dictionary<Kommunikationstyp, Bitmap>
             {
-                [Kommunikationstyp.EMail] = EmailErzeugen.Icon,
+                [Kommunikationstyp.Email] = EmailErzeugen.Icon,
                 [Kommunikationstyp.Fax] = FaxVersenden.Icon,
                 [Kommunikationstyp.Handy] = TelefonAnrufen.IconMobile,
                 [Kommunikationstyp.Telefon] = TelefonAnrufen.Icon,
-                [Kommunikationstyp.Web] = UrlAufrufen.Icon
+                [Kommunikationstyp.URL] = UrlAufrufen.Icon
             };
         }
 
@@ -211,9 +211,9 @@ namespace VELVORA.GEObüro.Forms.Behaviors
             {
                 ["Telefon"] = Kommunikationstyp.Telefon,
                 ["Fax"] = Kommunikationstyp.Fax,
-                ["EMail"] = Kommunikationstyp.EMail,
+                ["EMail"] = Kommunikationstyp.Email,
                 ["Handy"] = Kommunikationstyp.Handy,
-                ["Web"] = Kommunikationstyp.Web
+                ["Web"] = Kommunikationstyp.URL
             };
         }
 

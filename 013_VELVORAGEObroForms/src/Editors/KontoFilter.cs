@@ -61,10 +61,10 @@ namespace VELVORA.GEObüro.Forms.Editors
             switch (FilterTyp)
             {
                 case KontoFilterTyp.ErlösOderAufwand:
-                    disjunction.AddBedingung(string.Format("[#Kontotyp] IN ({0}, {1})", (int)KontoTyp.Ertrag, (int)KontoTyp.Aufwand));
+                    disjunction.AddBedingung(string.Format("[#Kontotyp] IN ({0}, {1})", (int)KontoTyp.Erlöskonto, (int)KontoTyp.Kostenkonto));
                     break;
                 case KontoFilterTyp.NichtBank:
-                    disjunction.AddBedingung(string.Format("[#Kontotyp] != {0}", (int)KontoTyp.Bank));
+                    disjunction.AddBedingung(string.Format("[#Kontotyp] <> {0}", (int)KontoTyp.Bank));
                     break;
                 case KontoFilterTyp.TypeFilter:
                     disjunction.AddBedingung(string.Format("[#Kontotyp] = {0}", (int)KontoTyp));

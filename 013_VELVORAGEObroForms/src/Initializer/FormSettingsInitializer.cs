@@ -2,7 +2,6 @@ using DevExpress.XtraEditors;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.Settings;
-using VELVORA.Core.Contracts.Settings.Produkte;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.Core.Forms.Views;

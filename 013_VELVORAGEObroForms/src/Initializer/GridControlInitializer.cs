@@ -21,7 +21,7 @@ namespace VELVORA.GEObüro.Forms.Initializer
 			if (clipboard != null)
 			{
 				// The print-selection column is left out of clipboard operations.
-				new GridControlClipboardInitializer(gridControl, clipboard, refreshRepositoryItems, (GridColumn column) => Constants.DruckAuswahlSpaltenName != column.FieldName);
+				new GridControlClipboardInitializer(gridControl, clipboard, refreshRepositoryItems, (GridColumn column) => Contracts.Constants.DruckAuswahlSpaltenName != column.FieldName);
 			}
 			new GridControlShowFilterToolTip(gridControl);
 			if (contextForTooltipInfos != null)

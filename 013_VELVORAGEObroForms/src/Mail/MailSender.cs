@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls.Rtf;
 using DevExpress.XtraRichEdit.Internal;
 using VELVORA.Core.Forms;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace VELVORA.GEObüro.Forms.Mail
 {
@@ -167,6 +168,104 @@ namespace VELVORA.GEObüro.Forms.Mail
                 CoreFactory.CreateUserCommunicator().Error("EMail senden", "Beim Senden der EMail ist ein Fehler aufgetreten." + message1, exc);
             }
             return false;
+        }
+
+        private bool SendIntern(string recipient, string subject, string message, IEnumerable<MailSenderAttachment> attachments, ref bool editAfterwards, string ccRecipient, string bccRecipient, bool outlookSignatureForMails)
+        {
+            return Type == MailSenderType.Outlook
+                ? SendOutlook(recipient, subject, message, attachments, editAfterwards, ccRecipient, bccRecipient, outlookSignatureForMails)
+                : SendMapi(recipient, subject, message, attachments, editAfterwards, ccRecipient, bccRecipient);
+        }
+
+        /// <summary>
+        /// Hands the mail to the default mail program; each attachment goes as a file, and several
+        /// recipients are separated by semicolons.
+        /// </summary>
+        private bool SendMapi(string recipient, string subject, string message, IEnumerable<MailSenderAttachment> attachments, bool editAfterwards, string ccRecipient, string bccRecipient)
+        {
+            mapi.Reset();
+            AddMapiRecipients(recipient, MapiRecipientType.To);
+            AddMapiRecipients(ccRecipient, MapiRecipientType.Cc);
+            AddMapiRecipients(bccRecipient, MapiRecipientType.Bcc);
+            foreach (var attachment in attachments)
+            {
+                mapi.Attach(attachment.File);
+            }
+            return mapi.Send(subject, message, editAfterwards);
+        }
+
+        private void AddMapiRecipients(string recipients, MapiRecipientType type)
+        {
+            foreach (var recipient in (recipients ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                mapi.AddRecip(recipient.Trim(), null, type);
+            }
+        }
+
+        /// <summary>
+        /// Builds the mail in Outlook. An attachment sent as content becomes the body: an HTML file
+        /// with its images inline, an RTF file as plain text; other files are attached. Shown for
+        /// editing, the mail counts as handed on; sent at once, it counts once Outlook reports it
+        /// sent, waiting at most MailVersandPause seconds.
+        /// </summary>
+        private bool SendOutlook(string recipient, string subject, string message, IEnumerable<MailSenderAttachment> attachments, bool editAfterwards, string ccRecipient, string bccRecipient, bool outlookSignatureForMails)
+        {
+            var outApp = new Outlook.Application();
+            var mail = (Outlook.MailItem)outApp.CreateItem(Outlook.OlItemType.olMailItem);
+            if (outlookSignatureForMails)
+            {
+                // Outlook writes the user's signature into the body of a mail it shows.
+                mail.Display(false);
+            }
+            mail.To = recipient;
+            mail.CC = ccRecipient;
+            mail.BCC = bccRecipient;
+            mail.Subject = subject;
+            if (!string.IsNullOrEmpty(message))
+            {
+                mail.Body = message + mail.Body;
+            }
+
+            foreach (var attachment in attachments)
+            {
+                var extension = attachment.FileExtension.ToLower();
+                if (attachment.AsContent && (extension == "htm" || extension == "html"))
+                {
+                    var mailData = HtmlMailCidImageCreator.CreateHtmlMail(attachment.File);
+                    mail.HTMLBody = mailData.HTMLBody;
+                    foreach (var image in mailData.DisplayNameToFilePath)
+                    {
+                        // PR_ATTACH_CONTENT_ID: the name that the body's cid: sources refer to
+                        mail.Attachments.Add(image.Value, DisplayName: image.Key).PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x3712001F", image.Key);
+                    }
+                }
+                else if (attachment.AsContent && extension == "rtf")
+                {
+                    mail.Body = RtfToPlaintext(File.ReadAllText(attachment.File, Encoding.Default));
+                }
+                else
+                {
+                    mail.Attachments.Add(attachment.File);
+                }
+            }
+
+            if (editAfterwards)
+            {
+                mail.Display(false);
+                return true;
+            }
+
+            sent = false;
+            outApp.ItemSend += outApp_ItemSend;
+            mail.Send();
+            var ende = DateTime.Now.AddSeconds(MailVersandPause);
+            while (!sent && DateTime.Now < ende)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(100);
+            }
+            outApp.ItemSend -= outApp_ItemSend;
+            return sent;
         }
 
         private void outApp_ItemSend(object Item, ref bool Cancel)

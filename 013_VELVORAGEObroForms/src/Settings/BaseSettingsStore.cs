@@ -3,7 +3,7 @@ namespace VELVORA.GEObüro.Forms.Settings;
 using VELVORA.Core.Contracts.Settings;
 using System;
 using System.ComponentModel;
-using Data.Models;
+using VELVORA.GEObüro.Data.Models;
 using Core.Contracts;
 
 public abstract class BaseSettingsStore : ISettingsStore

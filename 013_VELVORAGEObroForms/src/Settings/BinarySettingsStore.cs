@@ -1,10 +1,11 @@
 namespace VELVORA.GEObüro.Forms.Settings;
 
-using Data;
+using VELVORA.GEObüro.Data;
 using NLog;
 using System;
 using System.Windows.Forms;
-using Data.Models;
+using VELVORA.GEObüro.Data.Models;
+using VELVORA.Core.Contracts.Settings;
 using Core.Forms;
 using Core.Forms.Settings;
 using Core.Data;

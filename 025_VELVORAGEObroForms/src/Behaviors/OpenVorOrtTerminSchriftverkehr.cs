@@ -1,4 +1,3 @@
-using VELVORA.GEObüro.Domain.GEObüro;
 using VELVORA.Ressource;
 using System.Drawing;
 

@@ -12,5 +12,10 @@ public class UserLookAndFeel {
     public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
     public LookAndFeelStyle Style { get; set; }
     public string SkinName { get; private set; }
-    public void SetSkinStyle(string skinName) => SkinName = skinName;
+    public string ActiveSkinName => SkinName;
+    public bool CompactUIModeForced { get; private set; }
+    /// <summary>Keeps the skin name and raises StyleChanged when it changes.</summary>
+    public void SetSkinStyle(string skinName) { if (SkinName == skinName) return; SkinName = skinName; StyleChanged?.Invoke(this, EventArgs.Empty); }
+    public static void ForceCompactUIMode(bool force, bool updateSkin) { if (Default.CompactUIModeForced == force) return; Default.CompactUIModeForced = force; if (updateSkin) Default.StyleChanged?.Invoke(Default, EventArgs.Empty); }
+    public event EventHandler StyleChanged;
 }

@@ -10,6 +10,7 @@ using DevExpress.Utils.Drawing;
 namespace DevExpress.Utils;
 
 public class AppearanceObject {
+    public int FontSizeDelta { get; set; }
     public Color BackColor { get; set; }
     public Color BackColor2 { get; set; }
     public Color ForeColor { get; set; }

@@ -9,5 +9,6 @@ using System.Windows.Forms;
 namespace DevExpress.Utils;
 
 public class ToolTipController : Component {
+    public int AutoPopDelay { get; set; } = 5000;
     public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 }

@@ -26,13 +26,16 @@ public class Bar {
     /// <summary>Puts an item before a link, or at the end when there is none.</summary>
     public BarItemLink InsertItem(BarItemLink before, BarItem item) {
         if (Manager != null && !Manager.Items.Contains(item)) Manager.Items.Add(item);
-        var link = new BarItemLink(item);
+        var link = item.CreateLink();
         var index = before == null ? -1 : ItemLinks.IndexOf(before);
         if (index < 0) ItemLinks.Add(link); else ItemLinks.Insert(index, link);
         if (strip != null) Show();
         return link;
     }
     public void SetCurrentStateAsDefault() { }
+    public void ClearLinks() { ItemLinks.Clear(); if (strip != null) Show(); }
+    public void BeginUpdate() { }
+    public void EndUpdate() { if (strip != null) Show(); }
     /// <summary>Shows the bar as a tool strip.</summary>
     internal void Show() {
         var host = (Control)StandaloneBarDockControl ?? Manager?.Form;

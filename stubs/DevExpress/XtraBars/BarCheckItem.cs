@@ -9,6 +9,8 @@ using System.Windows.Forms;
 namespace DevExpress.XtraBars;
 
 public class BarCheckItem : BarItem {
+    public BarCheckItem() { }
+    public BarCheckItem(BarManager manager, bool isChecked) : base(manager) { this.isChecked = isChecked; }
     bool isChecked;
     public bool Checked { get => isChecked; set { if (isChecked == value) return; isChecked = value; CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null)); } }
     internal override ToolStripItem CreateToolStripItem() { var b = (ToolStripButton)base.CreateToolStripItem(); b.Checked = Checked; return b; }

@@ -23,7 +23,11 @@ public class BarEditItem : BarItem {
         editor.EditValue = EditValue;
         editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
         EditValueChanged += (s, e) => editor.EditValue = EditValue;
+        editor.Enter += (s, e) => { if (Manager != null) Manager.ActiveEditor = editor; ShownEditor?.Invoke(this, new ItemClickEventArgs(this, Links.FirstOrDefault())); };
+        editor.Leave += (s, e) => { HiddenEditor?.Invoke(this, new ItemClickEventArgs(this, Links.FirstOrDefault())); if (Manager?.ActiveEditor == editor) Manager.ActiveEditor = null; };
         return new ToolStripControlHost(editor);
     }
     public event EventHandler EditValueChanged;
+    public event ItemClickEventHandler ShownEditor;
+    public event ItemClickEventHandler HiddenEditor;
 }

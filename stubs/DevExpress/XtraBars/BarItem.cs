@@ -22,11 +22,23 @@ public class BarItem : Component {
     public int ImageIndex { get; set; } = -1;
     public int LargeImageIndex { get; set; } = -1;
     public Image Image { get; set; }
+    public Image Glyph { get => Image; set => Image = value; }
+    public Image LargeGlyph { get; set; }
+    public string Description { get; set; }
+    public string Hint { get; set; }
+    public BarItemPaintStyle PaintStyle { get; set; }
+    public BarItemContentAlignment ContentHorizontalAlignment { get; set; }
+    public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
+    public BarShortcut ItemShortcut { get; set; }
+    public BarManagerCategory Category { get; set; } = BarManagerCategory.DefaultCategory;
+    public Font Font => ItemAppearance.Normal.Font;
     public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
     public List<BarItemLink> Links { get; } = new List<BarItemLink>();
     /// <summary>A tool strip item that raises ItemClick.</summary>
     internal virtual ToolStripItem CreateToolStripItem() => new ToolStripButton(Caption, Image, (s, e) => PerformClick()) { Enabled = Enabled, Visible = Visibility != BarItemVisibility.Never };
+    internal virtual BarItemLink CreateLink() => new BarItemLink(this);
     public void PerformClick() => OnClick(Links.FirstOrDefault());
-    protected virtual void OnClick(BarItemLink link) => ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+    protected virtual void OnClick(BarItemLink link) { ItemPress?.Invoke(this, new ItemClickEventArgs(this, link)); ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
     public event ItemClickEventHandler ItemClick;
+    public event ItemClickEventHandler ItemPress;
 }

@@ -14,4 +14,5 @@ public class BarItemAppearances {
     public AppearanceObject Hovered { get; } = new AppearanceObject();
     public AppearanceObject Pressed { get; } = new AppearanceObject();
     public AppearanceObject Disabled { get; } = new AppearanceObject();
+    public void SetFont(Font font) { Normal.Font = font; Hovered.Font = font; Pressed.Font = font; Disabled.Font = font; }
 }

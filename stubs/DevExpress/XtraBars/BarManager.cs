@@ -22,11 +22,14 @@ public class BarManager : Component, ISupportInitialize, ISupportXtraSerializer 
     public object Images { get; set; }
     public object LargeImages { get; set; }
     public BarAndDockingController Controller { get; set; }
+    public ToolTipController ToolTipController { get; set; } = new ToolTipController();
     public bool AllowCustomization { get; set; } = true;
     public bool AllowMoveBarOnToolbar { get; set; } = true;
     public string LayoutVersion { get; set; } = "";
     public bool IsDesignMode => DesignMode;
     public BarItemLink ActiveEditItemLink { get; internal set; }
+    /// <summary>The editor of a bar edit item while it has the focus.</summary>
+    public DevExpress.XtraEditors.BaseEdit ActiveEditor { get; internal set; }
     internal BarManagerHelpers Helpers { get; }
     protected virtual BarManagerHelpers CreateHelpers() => new BarManagerHelpers(this);
     protected BarSelectionInfo SelectionInfo { get; } = new BarSelectionInfo();

@@ -12,6 +12,11 @@ namespace DevExpress.XtraBars;
 public class PopupControlContainer : PanelControl {
     ToolStripDropDown dropDown;
     public BarManager Manager { get; set; }
-    public void ShowPopup(Point screenPosition) { dropDown = new ToolStripDropDown(); dropDown.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size }); dropDown.Show(screenPosition); }
+    /// <summary>The link whose drop-down opened the popup.</summary>
+    public BarItemLink Activator { get; private set; }
+    public void ShowPopup(Point screenPosition) => ShowPopup(screenPosition, null);
+    public void ShowPopup(Point screenPosition, BarItemLink activator) { Activator = activator; dropDown = new ToolStripDropDown(); dropDown.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size }); dropDown.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty); Popup?.Invoke(this, EventArgs.Empty); dropDown.Show(screenPosition); }
+    public event EventHandler Popup;
+    public event EventHandler CloseUp;
     public void HidePopup() => dropDown?.Close();
 }

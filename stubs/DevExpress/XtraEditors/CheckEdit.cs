@@ -10,12 +10,13 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors;
 
 public class CheckEdit : BaseEdit {
+    public string ToolTip { get; set; }
     readonly CheckBox checkBox = new CheckBox { Dock = DockStyle.Fill, AutoCheck = true };
     public CheckEdit() { Controls.Add(checkBox); HookInner(checkBox); checkBox.CheckStateChanged += (s, e) => { EditValue = checkBox.CheckState == CheckState.Indeterminate ? Properties.ValueGrayed : checkBox.Checked; CheckedChanged?.Invoke(this, e); CheckStateChanged?.Invoke(this, e); }; }
     public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
     protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckEdit();
     protected override void OnEditValueShown() => checkBox.CheckState = EditValue is bool b ? (b ? CheckState.Checked : CheckState.Unchecked) : (Properties.AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked);
-    protected override void OnPropertiesChanged() { checkBox.ThreeState = Properties.AllowGrayed; checkBox.AutoCheck = !Properties.ReadOnly; }
+    protected override void OnPropertiesChanged() { checkBox.ThreeState = Properties.AllowGrayed; checkBox.AutoCheck = !Properties.ReadOnly; if (Properties.Caption != null) checkBox.Text = Properties.Caption; }
     public bool Checked { get => checkBox.Checked; set => checkBox.Checked = value; }
     public CheckState CheckState { get => checkBox.CheckState; set => checkBox.CheckState = value; }
     public override string Text { get => checkBox.Text; set => checkBox.Text = value; }

@@ -16,4 +16,8 @@ public class PictureEdit : BaseEdit {
     protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPictureEdit();
     protected override void OnEditValueShown() => pictureBox.Image = EditValue as Image;
     public Image Image { get => EditValue as Image; set => EditValue = value; }
+    public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+    readonly System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
+    /// <summary>The text shown while the mouse rests on the picture.</summary>
+    public string ToolTip { get => toolTip.GetToolTip(pictureBox); set => toolTip.SetToolTip(pictureBox, value); }
 }

@@ -14,4 +14,11 @@ public class SimpleButton : BaseButton {
     public new virtual int ImageIndex { get => imageIndex; set { imageIndex = value; base.ImageIndex = value; } }
     public new object ImageList { get => imageList; set { imageList = value; base.ImageList = value as ImageList; } }
     public ImageLocation ImageLocation { get; set; }
+    public SimpleButton() { ImageOptions = new SimpleButtonImageOptions(this); }
+    public SimpleButtonImageOptions ImageOptions { get; }
+    public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+    /// <summary>False keeps the button from taking the focus when clicked or tabbed to.</summary>
+    public bool AllowFocus { get => GetStyle(ControlStyles.Selectable); set => SetStyle(ControlStyles.Selectable, value); }
+    public DevExpress.Utils.DefaultBoolean ShowFocusRectangle { get; set; }
+    public DevExpress.XtraEditors.Controls.PaintStyles PaintStyle { get; set; }
 }

@@ -16,6 +16,8 @@ using DevExpress.XtraGrid.Views.Grid;
 namespace DevExpress.XtraGrid;
 
 public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializer {
+    /// <summary>Whether the grid or one of its editors has the focus.</summary>
+    public bool IsFocused => ContainsFocus;
     public const int InvalidRowHandle = -2147483648;
     public const int NewItemRowHandle = -2147483647;
     public const int AutoFilterRowHandle = -2147483646;

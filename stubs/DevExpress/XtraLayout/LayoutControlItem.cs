@@ -19,6 +19,9 @@ public class LayoutControlItem : BaseLayoutItem {
     public ContentAlignment ControlAlignment { get; set; }
     public Size ControlMaxSize { get; set; }
     public Size ControlMinSize { get; set; }
+    public HorzAlignment ContentHorzAlignment { get; set; }
+    public VertAlignment ContentVertAlignment { get; set; }
+    public string CustomizationFormText { get; set; }
     internal override void Arrange(Point origin, bool visible) {
         visible &= Visibility != LayoutVisibility.Never && Visibility != LayoutVisibility.OnlyInCustomization;
         var bounds = new Rectangle(origin.X + Location.X + Padding.Left, origin.Y + Location.Y + Padding.Top, Size.Width - Padding.Left - Padding.Right, Size.Height - Padding.Top - Padding.Bottom);

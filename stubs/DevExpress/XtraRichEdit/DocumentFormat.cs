@@ -2,5 +2,6 @@
 namespace DevExpress.XtraRichEdit;
 
 public enum DocumentFormat {
-    Rtf
+    Rtf,
+    PlainText
 }

@@ -21,6 +21,15 @@ public class SplashScreenManager {
         Default = new SplashScreenManager { ActiveSplashFormTypeInfo = new TypeInfo(formType.FullName) };
     }
     public static void CloseDefaultWaitForm() { form?.Close(); form = null; Default = null; }
+    public static void ShowFluentSplashScreen(FluentSplashScreenOptions options) {
+        CloseDefaultWaitForm();
+        form = new FluentSplashScreenForm(options);
+        form.Show();
+        Default = new SplashScreenManager { ActiveSplashFormTypeInfo = new TypeInfo(form.GetType().FullName) };
+    }
+    public static void CloseForm() => CloseDefaultWaitForm();
+    /// <summary>Update shows the options' subtitle on the fluent splash form.</summary>
+    public void SendCommand(Enum cmd, object arg) { if (form is FluentSplashScreenForm fluent && Equals(cmd, FluentSplashScreenCommand.Update)) fluent.Apply((FluentSplashScreenOptions)arg); }
     public TypeInfo ActiveSplashFormTypeInfo { get; private set; }
     public bool IsSplashFormVisible => form?.Visible == true;
     public void SetWaitFormCaption(string caption) => (form as WaitForm)?.SetCaption(caption);

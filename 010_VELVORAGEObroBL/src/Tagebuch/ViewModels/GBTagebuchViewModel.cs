@@ -323,7 +323,7 @@ namespace VELVORA.GEObüro.BL.Tagebuch.ViewModels
 
         private UpdateController noLoadUpdateController = new UpdateController();
 
-        public GBTagebuchViewModel(TagebuchController tagebuchController, Func<bool> allowMitarbeiterChanging, IGEObüroParameter geobüroParameter, ÖsterreichTagegeldBehavior österreichTagegeldBehavior, ITagebuchParameter tagegeldAutomatikParameter, Func<bool> keinTagegeldErfassen, Func<bool> löschenErlaubt, Action<DateTime, int> openNebenkosten, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.GBZgrStundelistenTagebuch)] IGBZugriffsrecht zugriffsrecht) : base(tagebuchController, userCommunicator, zugriffsrecht)
+        public GBTagebuchViewModel(TagebuchController tagebuchController, Func<bool> allowMitarbeiterChanging, IGEObüroParameter geobüroParameter, ÖsterreichTagegeldBehavior österreichTagegeldBehavior, ITagebuchParameter tagegeldAutomatikParameter, Func<bool> keinTagegeldErfassen, Func<bool> löschenErlaubt, Action<DateTime, int> openNebenkosten, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.Tagebuch)] IGBZugriffsrecht zugriffsrecht) : base(tagebuchController, userCommunicator, zugriffsrecht)
         {
             this.tagebuchController = tagebuchController;
             this.tagebuchController.SetViewModel(this);

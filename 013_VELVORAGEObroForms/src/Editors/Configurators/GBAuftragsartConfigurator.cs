@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Editors.Filter;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Data.Properties;
 
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors;

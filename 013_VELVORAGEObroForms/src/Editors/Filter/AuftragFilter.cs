@@ -3,7 +3,6 @@ using System.Data;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Editors.Filter;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.Contracts.Data;
 using VELVORA.Core.Data;
 
 namespace VELVORA.GEObüro.Forms.Editors.Filter

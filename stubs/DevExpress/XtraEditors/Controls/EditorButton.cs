@@ -27,6 +27,7 @@ public class EditorButton {
     public Image Image { get => image; set { image = value; OnChanged(); } }
     public object Tag { get; set; }
     public string ToolTip { get; set; }
+    public SuperToolTip SuperTip { get; set; }
     public int Index => Collection?.IndexOf(this) ?? -1;
     internal EditorButtonCollection Collection { get; set; }
     public AppearanceObject Appearance { get; } = new AppearanceObject();

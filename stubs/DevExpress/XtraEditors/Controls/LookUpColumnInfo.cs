@@ -14,4 +14,5 @@ public class LookUpColumnInfo {
     public LookUpColumnInfo(string fieldName, string caption) : this(fieldName) { Caption = caption; }
     public string FieldName { get; set; }
     public string Caption { get; set; }
+    public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
 }

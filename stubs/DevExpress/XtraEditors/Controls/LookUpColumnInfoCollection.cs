@@ -11,4 +11,5 @@ namespace DevExpress.XtraEditors.Controls;
 
 public class LookUpColumnInfoCollection : Collection<LookUpColumnInfo> {
     public void AddRange(LookUpColumnInfo[] columns) { foreach (var c in columns) Add(c); }
+    public LookUpColumnInfo this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
 }

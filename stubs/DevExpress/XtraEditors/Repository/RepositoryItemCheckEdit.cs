@@ -13,6 +13,9 @@ namespace DevExpress.XtraEditors.Repository;
 public class RepositoryItemCheckEdit : RepositoryItem {
     bool allowGrayed;
     public bool AllowGrayed { get => allowGrayed; set => Set(ref allowGrayed, value); }
+    string caption;
+    /// <summary>The text beside the check box.</summary>
+    public string Caption { get => caption; set => Set(ref caption, value); }
     public object ValueGrayed { get; set; }
     public CheckStyles CheckStyle { get; set; }
     public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();

@@ -16,5 +16,8 @@ public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase {
     public bool ShowLines { get; set; } = true;
     public bool UseDropDownRowsAsMaxCount { get; set; }
     public bool ShowEmptyItem { get; set; } = true;
+    public LookUpEditValueType EditValueType { get; set; }
+    public SearchMode SearchMode { get; set; }
+    public DevExpress.Utils.DefaultBoolean EnableEditValueCollectionEditing { get; set; }
     protected override BaseEdit CreateEditorCore() => new LookUpEdit();
 }

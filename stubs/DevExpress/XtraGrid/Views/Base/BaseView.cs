@@ -21,6 +21,7 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     public BaseView ParentView { get; internal set; }
     public bool IsDetailView => ParentView != null;
     public object DataSource => GridControl?.DataSource;
+    public virtual int RowCount => 0;
     public OptionsLayoutBase OptionsLayout => GetOptionsLayout();
     protected virtual OptionsLayoutBase GetOptionsLayout() => optionsLayout;
     readonly OptionsLayoutBase optionsLayout = new OptionsLayoutBase();

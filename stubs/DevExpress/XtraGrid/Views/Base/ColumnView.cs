@@ -22,6 +22,7 @@ public class ColumnView : BaseView {
     public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
     public ColumnViewOptionsBehavior OptionsBehavior { get; } = new ColumnViewOptionsBehavior();
     public ColumnViewOptionsFind OptionsFind { get; } = new ColumnViewOptionsFind();
+    public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
     public string ActiveFilterString { get; set; } = "";
     public ViewFilter ActiveFilter { get; } = new ViewFilter();
     public BaseEdit ActiveEditor { get; internal set; }
@@ -32,7 +33,7 @@ public class ColumnView : BaseView {
     internal PropertyDescriptorCollection ItemProperties => DataSourceHelper.GetItemProperties(List);
     internal Type GetFieldType(string fieldName) => ItemProperties.Find(fieldName, false)?.PropertyType;
     public int DataRowCount => List.Count;
-    public virtual int RowCount => List.Count;
+    public override int RowCount => List.Count;
     public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < List.Count;
     public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? List[rowHandle] : null;
     public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
@@ -41,7 +42,14 @@ public class ColumnView : BaseView {
     public object FocusedRowObject => GetFocusedRow();
     public int GetRowHandle(int listSourceRow) => listSourceRow;
     public bool IsDataRow(int rowHandle) => IsValidRowHandle(rowHandle);
-    public object GetRowCellValue(int rowHandle, GridColumn column) => column == null ? null : GetRowCellValue(rowHandle, column.FieldName);
+    /// <summary>An unbound column gets its value from CustomUnboundColumnData.</summary>
+    public object GetRowCellValue(int rowHandle, GridColumn column) {
+        if (column == null) return null;
+        if (column.UnboundDataType == typeof(void)) return GetRowCellValue(rowHandle, column.FieldName);
+        var e = new CustomColumnDataEventArgs(column, rowHandle, null, true);
+        CustomUnboundColumnData?.Invoke(this, e);
+        return e.Value;
+    }
     public object GetRowCellValue(int rowHandle, string fieldName) { var row = GetRow(rowHandle); return row == null ? null : TypeDescriptor.GetProperties(row).Find(fieldName, false)?.GetValue(row); }
     public string GetRowCellDisplayText(int rowHandle, GridColumn column) => column.RealColumnEdit.GetDisplayText(GetRowCellValue(rowHandle, column));
     public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
@@ -72,6 +80,7 @@ public class ColumnView : BaseView {
     public void DeleteSelectedRows() { foreach (var r in (this as GridView)?.GetSelectedRows().Reverse() ?? new[] { FocusedRowHandle }) if (IsValidRowHandle(r) && RaiseRowDeleting(r)) List.RemoveAt(r); }
     public void CancelUpdateCurrentRow() => (GridControl?.BindingContext?[DataSource, GridControl.DataMember ?? ""] as CurrencyManager)?.CancelCurrentEdit();
     public event CellValueChangedEventHandler CellValueChanged;
+    public event CustomColumnDataEventHandler CustomUnboundColumnData;
     public event CellValueChangedEventHandler CellValueChanging;
     public event FocusedRowChangedEventHandler FocusedRowChanged;
     public event FocusedColumnChangedEventHandler FocusedColumnChanged;

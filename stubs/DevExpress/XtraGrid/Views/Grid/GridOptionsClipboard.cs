@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using DevExpress.Data;
+using DevExpress.Export;
 
 namespace DevExpress.XtraGrid.Views.Grid;
 

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid.Views.Grid;
@@ -17,4 +18,7 @@ public class GridOptionsView {
     public bool ShowGroupPanel { get; set; } = true;
     public bool ShowFooter { get; set; }
     public bool ShowIndicator { get; set; } = true;
+    public bool ShowColumnHeaders { get; set; } = true;
+    public DefaultBoolean ShowHorizontalLines { get; set; }
+    public DefaultBoolean ShowVerticalLines { get; set; }
 }

@@ -31,6 +31,7 @@ public class GridView : ColumnView {
     public List<GridColumn> GroupedColumns => Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToList();
     public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
     public DrawFocusRectStyle FocusRectStyle { get; set; }
+    public int DetailVerticalIndent { get; set; }
     public int TopRowIndex { get => Grid?.FirstDisplayedScrollingRowIndex ?? 0; set { if (Grid != null && value >= 0 && value < Grid.RowCount) Grid.FirstDisplayedScrollingRowIndex = value; } }
     public bool IsEditing => Grid?.IsCurrentCellInEditMode == true;
     public bool IsEditorFocused => Grid?.EditingControl?.Focused == true;
@@ -123,6 +124,8 @@ public class GridView : ColumnView {
     public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
     public int[] GetSelectedRows() => Grid == null ? (IsValidRowHandle(FocusedRowHandle) ? new[] { FocusedRowHandle } : new int[0]) : Grid.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).Concat(Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index)).Where(IsValidRowHandle).Distinct().OrderBy(i => i).ToArray();
     public GridCell[] GetSelectedCells() => Grid == null ? new GridCell[0] : Grid.SelectedCells.Cast<DataGridViewCell>().Where(c => IsValidRowHandle(c.RowIndex)).Select(c => new GridCell(c.RowIndex, c.OwningColumn.Tag as GridColumn)).ToArray();
+    /// <summary>The text the column's editor shows for the value.</summary>
+    public string GetDisplayTextByColumnValue(GridColumn column, object value) => column.RealColumnEdit.GetDisplayText(value);
     public int SelectedRowsCount => GetSelectedRows().Length;
     public bool IsCellSelected(int rowHandle, GridColumn column) => GetSelectedCells().Any(c => c.RowHandle == rowHandle && c.Column == column);
     public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);

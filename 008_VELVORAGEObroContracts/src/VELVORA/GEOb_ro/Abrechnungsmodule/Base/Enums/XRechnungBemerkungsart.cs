@@ -25,7 +25,23 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base.Enums
         Lieferantenbemerkung,
 
         [Description("Unbekannt/Sonstiges")]
-        Unbekannt
+        Unbekannt,
+
+        // the note kinds the e-invoice writer (GEObüro BL XRechnungController) gives subject codes
+        [Description("Allgemeine Informationen")]
+        Allgemein,
+
+        [Description("Sonstige rechtliche Angaben")]
+        SonstigeRechtliche,
+
+        [Description("Zahlungsbedingungen")]
+        Zahlungsbedingungen,
+
+        [Description("Handelsregister")]
+        Handelsregister,
+
+        [Description("Steuerrecht")]
+        Steuerrecht
 
     }
 }

@@ -6,7 +6,6 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data;
 using System.Windows.Input;
-using VELVORA.GEObüro.Windows.Forms.Behaviors;
 using VELVORA.GEObüro.Contracts.Dokumente;
 
 namespace VELVORA.GEObüro.Dokumente.Forms.Behaviors;

@@ -34,7 +34,7 @@ namespace VELVORA.GEObüro.Dokumente.Forms.Behaviors {
         public static ICommand CreateCommand(System.Func<object, ISelectableRows> selection, System.Func<bool> canExecute, IDokumentenManagement dokumentenManagement, IGEObüroParameter geobüroParameter, IGEObüroEinstellungen geobüroEinstellungen) {
             var command = new DokumentPerEmailSenden(dokumentenManagement, geobüroParameter, geobüroEinstellungen);
             return new DefaultCommand(o => {
-                int[] docIds = o.GetSelectedValues<int>(selection, "#Dokument");
+                int[] docIds = RowSelection.GetSelectedValues<int>(o, selection, "#Dokument");
                 command.Send(docIds);
             }, o => canExecute() && RowSelection.ExistValues(o, selection, "#Dokument"));
         }

@@ -39,7 +39,7 @@ namespace VELVORA.GEObüro.Dokumente.Forms.Behaviors {
             var command = new DokumentPerMailInhaltSenden(dokumentenManagement, geobüroParameter);
             return new DefaultCommand(o => {
                 // Uses the focused row, not the selection, so exactly one document is sent.
-                int docId = o.GetFocusedValue<int>(selection, "#Dokument");
+                int docId = RowSelection.GetFocusedValue<int>(o, selection, "#Dokument");
                 command.Send(docId);
             }, o => canExecute() && RowSelection.ExistValues(o, selection, "#Dokument", 1) && command.IsAvailable());
         }

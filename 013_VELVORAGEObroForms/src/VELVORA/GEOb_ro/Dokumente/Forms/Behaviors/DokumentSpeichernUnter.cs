@@ -146,7 +146,7 @@ namespace VELVORA.GEObüro.Dokumente.Forms.Behaviors
             var command = new DokumentSpeichernUnter(management, CoreFactory.CreateUserCommunicator(null));
 
             return new DefaultCommand(o => {
-                int[] docIds = o.GetSelectedValues<int>(selection, "#Dokument");
+                int[] docIds = RowSelection.GetSelectedValues<int>(o, selection, "#Dokument");
                 command.SaveAs(docIds);
             }, o => canExecute() && RowSelection.ExistValues(o, selection, "#Dokument"));
         }

@@ -1,0 +1,29 @@
+using System;
+using System.Data;
+
+namespace VELVORA.GEObüro.Data.Models
+{
+    /// <summary>
+    /// A row of GBVorgang as the rules of its Vorgangsart read and set it; Frist is written back
+    /// into the row.
+    /// </summary>
+    public class Vorgang
+    {
+        private readonly DataRow row;
+
+        public Vorgang(DataRow row)
+        {
+            this.row = row;
+        }
+
+        public int VorgangsartId => (int)row["#Vorgangsart"];
+
+        public DateTime? EditDatum => row["EditDatum"] as DateTime?;
+
+        public DateTime? Frist
+        {
+            get => row["Frist"] as DateTime?;
+            set => row["Frist"] = (object)value ?? DBNull.Value;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stands in for CefSharp (CefSharp.OffScreen.ChromiumWebBrowser): plain, no browser behind it; a page loads, but
+// nothing renders it, so printing it to PDF writes no file and reports false.
+using System;
+using System.Threading.Tasks;
+
+namespace CefSharp.OffScreen
+{
+    public class ChromiumWebBrowser : IDisposable
+    {
+        public ChromiumWebBrowser(string address)
+        {
+            Address = address;
+        }
+
+        public string Address { get; }
+
+        public Task WaitForInitialLoadAsync() => Task.CompletedTask;
+
+        public Task<bool> PrintToPdfAsync(string path, PdfPrintSettings settings) => Task.FromResult(false);
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (DevExpress.Utils.SuperToolTip): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils;
+
+public class SuperToolTip {
+    public int MaxWidth { get; set; }
+    public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
+    /// <summary>The text of the items, one a line.</summary>
+    public override string ToString() => string.Join(Environment.NewLine, Items.Select(i => i.Text));
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (DevExpress.Utils.ToolTipItemCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils;
+
+public class ToolTipItemCollection : System.Collections.ObjectModel.Collection<ToolTipItem> {
+    public ToolTipItem Add(string text) { var item = new ToolTipItem { Text = text }; Add(item); return item; }
+    public ToolTipTitleItem AddTitle(string text) { var item = new ToolTipTitleItem { Text = text }; Add(item); return item; }
+}

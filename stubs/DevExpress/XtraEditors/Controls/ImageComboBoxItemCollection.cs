@@ -1,0 +1,15 @@
+// Stand-in for DevExpress (DevExpress.XtraEditors.Controls.ImageComboBoxItemCollection): plain Windows Forms, no look and feel of its own.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors.Controls;
+
+public class ImageComboBoxItemCollection : DevExpress.XtraEditors.Repository.ComboBoxItemCollection {
+    /// <summary>An item for each value of the enum, shown by its name.</summary>
+    public void AddEnum(Type enumType) { foreach (var value in Enum.GetValues(enumType)) Add(new ImageComboBoxItem(Enum.GetName(enumType, value), value)); }
+    public ImageComboBoxItem GetItem(object value) => this.OfType<ImageComboBoxItem>().FirstOrDefault(i => Equals(i.Value, value));
+}

@@ -1,0 +1,10 @@
+// Stands in for Microsoft.Office.Interop.Word: plain, no Word behind it; the Word application.
+namespace Microsoft.Office.Interop.Word
+{
+    public interface Application
+    {
+        Documents Documents { get; }
+
+        void Quit(ref object saveChanges, ref object originalFormat, ref object routeDocument);
+    }
+}

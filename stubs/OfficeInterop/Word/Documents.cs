@@ -1,0 +1,14 @@
+// Stands in for Microsoft.Office.Interop.Word: plain, no Word behind it; the open documents.
+namespace Microsoft.Office.Interop.Word
+{
+    public class Documents
+    {
+        public Document Open(ref object fileName, ref object confirmConversions, ref object readOnly, ref object addToRecentFiles,
+            ref object passwordDocument, ref object passwordTemplate, ref object revert, ref object writePasswordDocument,
+            ref object writePasswordTemplate, ref object format, ref object encoding, ref object visible, ref object openAndRepair,
+            ref object documentDirection, ref object noEncodingDialog, ref object xmlTransform)
+        {
+            return new Document((string)fileName);
+        }
+    }
+}
