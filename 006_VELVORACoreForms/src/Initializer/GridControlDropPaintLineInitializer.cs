@@ -28,7 +28,7 @@ namespace VELVORA.Core.Forms.Initializer
 			set { dropTargetRowHandle = value; gridControl.Invalidate(); }
 		}
 
-		public GridControlDropPaintLineInitializer(GridControl gridControl, Action<IDragDropInfo> setDropObject, DragDropAction[] dropActions)
+		public GridControlDropPaintLineInitializer(GridControl gridControl, Action<IDragDropInfo> setDropObject, params DragDropAction[] dropActions)
 		{
 			this.dropActions = dropActions;
 			this.setDropObject = setDropObject;

@@ -209,7 +209,7 @@ namespace VELVORA.GEObüro.Forms.Behaviors
         private bool OpenAuftragLöschKonfiguration(int[] auftragsIds)
         {
             using var form = new AuftragLöschenForm(
-                viewModel: new AufträgeLöschenViewModel(
+                aufträgeLöschenViewModel: new AufträgeLöschenViewModel(
                     controller: new AuftragLöschenController(
                         user,
                         new AuftragLöscher(

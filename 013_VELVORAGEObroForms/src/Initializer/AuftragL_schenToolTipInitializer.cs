@@ -140,18 +140,18 @@ namespace VELVORA.GEObüro.Forms.Initializer
             wrapperControlVorgangsart.Edit.Properties.NullText = "<alle>";
 
             // Null input is disallowed so an address type is always set; the default below is
-            // AlleAdressen.
+            // alle.
             this.imageComboboxEditAdressenTyp.Properties.AllowNullInput = DevExpress.Utils.DefaultBoolean.False;
 
             imageComboboxEditAdressenTyp.Properties.Items.AddEnum(typeof(AdressenLöschenTyp));
-            imageComboboxEditAdressenTyp.EditValue = AdressenLöschenTyp.AlleAdressen;
+            imageComboboxEditAdressenTyp.EditValue = AdressenLöschenTyp.alle;
 
             // Null input is disallowed so a remark type is always set; the default below is
-            // Registerkarte.
+            // nurRegisterkarte.
             this.imageComboboxEditBemerkungenTyp.Properties.AllowNullInput = DevExpress.Utils.DefaultBoolean.False;
 
             imageComboboxEditBemerkungenTyp.Properties.Items.AddEnum(typeof(BemerkungenLöschenTyp));
-            imageComboboxEditBemerkungenTyp.EditValue = BemerkungenLöschenTyp.Registerkarte;
+            imageComboboxEditBemerkungenTyp.EditValue = BemerkungenLöschenTyp.nurRegisterkarte;
 
             radioButtonAufträgeLöschen.CheckedChanged += (_, __) =>
             {

@@ -148,7 +148,7 @@ namespace VELVORA.GEObüro.Forms.Initializer
             // This is the grid the column manager works on, which is not necessarily gridView1.
             GridView view = (GridView)this.autoGridColumnInitializerFavorit.AutoGridColumnManager.GridControl.MainView;
             view.SelectAll();
-            this.autoGridColumnInitializerFavorit.AutoGridColumnManager.Executor.Execute(null);
+            this.autoGridColumnInitializerFavorit.AutoGridColumnManager.Executor.Execute(null, null);
             view.ClearSelection();
         }
 
@@ -161,7 +161,7 @@ namespace VELVORA.GEObüro.Forms.Initializer
 
             this.contextMenu = new ContextMenu();
 
-            MenuItem itemÜbernehmen = new MenuItem("Übernehmen", (_, __) => this.autoGridColumnInitializerFavorit.AutoGridColumnManager.Executor.Execute(null));
+            MenuItem itemÜbernehmen = new MenuItem("Übernehmen", (_, __) => this.autoGridColumnInitializerFavorit.AutoGridColumnManager.Executor.Execute(null, null));
             MenuItem itemShowArtikelstamm = new MenuItem("Artikelstamm öffnen ...", (_, __) => this.OpenArtikelstamm());
             MenuItem itemDelete = new MenuItem("Löschen", (_, __) =>
             {
@@ -271,9 +271,9 @@ namespace VELVORA.GEObüro.Forms.Initializer
         {
             this.dockPanel = dockPanel;
 
-            // Binds the controller's EditValue to the label editor, using LabelId as the value.
-            new ControlDataBinder(this.Controller, nameof(ArtikelLabelController.EditValue))
-                .BindTo(editorWrapperControlFavoritArtikelLabel.Edit, nameof(IArtikelstammLabel.LabelId), nameof(BaseEdit.EditValue));
+            // Binds the controller's LabelId to the EditValue of the label editor.
+            new ControlDataBinder(this.Controller, nameof(BaseEdit.EditValue))
+                .BindTo(editorWrapperControlFavoritArtikelLabel.Edit, nameof(ArtikelLabelController.LabelId), nameof(BaseEdit.EditValue));
 
             this.edit = (GridLookUpEditBase)editorWrapperControlFavoritArtikelLabel.Edit;
             var deleteButton = new EditorButton(ButtonPredefines.Right);

@@ -12,7 +12,9 @@ namespace DevExpress.XtraEditors;
 public class CheckEdit : BaseEdit {
     public string ToolTip { get; set; }
     readonly CheckBox checkBox = new CheckBox { Dock = DockStyle.Fill, AutoCheck = true };
-    public CheckEdit() { Controls.Add(checkBox); HookInner(checkBox); checkBox.CheckStateChanged += (s, e) => { EditValue = checkBox.CheckState == CheckState.Indeterminate ? Properties.ValueGrayed : checkBox.Checked; CheckedChanged?.Invoke(this, e); CheckStateChanged?.Invoke(this, e); }; }
+    public CheckEdit() { Controls.Add(checkBox); HookInner(checkBox); checkBox.CheckStateChanged += (s, e) => { EditValue = checkBox.CheckState == CheckState.Indeterminate ? Properties.ValueGrayed : checkBox.Checked; UncheckRadioGroup(); CheckedChanged?.Invoke(this, e); CheckStateChanged?.Invoke(this, e); }; }
+    /// <summary>A checked edit of a radio group unchecks the other edits of its group beside it.</summary>
+    void UncheckRadioGroup() { if (Checked && Properties.RadioGroupIndex >= 0 && Parent != null) foreach (var other in Parent.Controls.OfType<CheckEdit>().Where(c => c != this && c.Properties.RadioGroupIndex == Properties.RadioGroupIndex)) other.Checked = false; }
     public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
     protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckEdit();
     protected override void OnEditValueShown() => checkBox.CheckState = EditValue is bool b ? (b ? CheckState.Checked : CheckState.Unchecked) : (Properties.AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked);

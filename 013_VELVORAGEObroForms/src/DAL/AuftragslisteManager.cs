@@ -58,7 +58,7 @@ namespace VELVORA.GEObüro.DAL
 			var question = $"Die Auftragsliste '{name}' existiert bereits.\r\n" +
 						   $"Sollen die ausgewählten Aufträge der Auftragsliste '{name}' hinzugefügt werden oder\r\n" +
 						   $"sollen die bestehenden Aufträge der Auftragsliste '{name}' ersetzt werden?";
-			return user.Value.QuestionCancel("Auftragsliste", question, useCancel:true, answers);
+			return user.Value.QuestionCancel("Auftragsliste", question, defaultYes:true, answers);
 		}
 	}
 }

@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+
+namespace VELVORA.Core.Forms
+{
+    /// <summary>
+    /// Binds properties of controls to the properties (or columns) of one data source; a change in
+    /// a control is written back at once.
+    /// </summary>
+    public class ControlDataBinder
+    {
+        readonly object dataSource;
+        readonly string controlProperty;
+
+        /// <param name="controlProperty">The property of the controls that BindTo binds when it names none.</param>
+        public ControlDataBinder(object dataSource, string controlProperty = "EditValue")
+        {
+            this.dataSource = dataSource;
+            this.controlProperty = controlProperty;
+        }
+
+        public Binding BindTo(Control control, string dataMember, string controlProperty = null)
+        {
+            return control.DataBindings.Add(controlProperty ?? this.controlProperty, dataSource, dataMember, true, DataSourceUpdateMode.OnPropertyChanged);
+        }
+    }
+}

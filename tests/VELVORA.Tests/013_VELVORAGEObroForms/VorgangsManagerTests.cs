@@ -1,0 +1,40 @@
+using System;
+using System.Data;
+using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Vorgangs;
+using Xunit;
+
+namespace VELVORA.Tests.GEObueroForms
+{
+    /// <summary>
+    /// The status a Vorgang row gets from its dates; the numbers are stored in the Status column
+    /// and must agree with the status the database computes.
+    /// </summary>
+    public class VorgangsManagerTests
+    {
+        [Theory]
+        [InlineData(false, true, false, null, nameof(VorgangsStatus.geplant))]
+        [InlineData(true, false, false, null, nameof(VorgangsStatus.einfach))]
+        [InlineData(true, false, false, -1, nameof(VorgangsStatus.überschritten))]
+        [InlineData(true, false, false, 1, nameof(VorgangsStatus.wartet))]
+        [InlineData(true, true, true, -1, nameof(VorgangsStatus.geschlossen))]
+        public void TheStatusFollowsPlanStartEndAndDeadline(bool datum, bool geplant, bool ende, int? fristInTagen, string status)
+        {
+            var table = new DataTable();
+            foreach (var column in new[] { "Datum", "Geplant", "Ende", "Frist" })
+                table.Columns.Add(column, typeof(DateTime));
+            table.Columns.Add("Status", typeof(int));
+            var row = table.Rows.Add(datum ? DateTime.Today : (object)DBNull.Value, geplant ? DateTime.Today : (object)DBNull.Value,
+                ende ? DateTime.Today : (object)DBNull.Value, fristInTagen.HasValue ? DateTime.Today.AddDays(fristInTagen.Value) : (object)DBNull.Value);
+
+            // The status comes as its name: Mono cannot read an enum of an assembly with an umlaut
+            // in its name from the attribute.
+            var expected = (VorgangsStatus)Enum.Parse(typeof(VorgangsStatus), status);
+            var manager = new VorgangsManager(null, null);
+            manager.SetStatus(row);
+
+            Assert.Equal(expected, manager.GetStatusFrom(row));
+            Assert.Equal((int)expected, row["Status"]);
+        }
+    }
+}
