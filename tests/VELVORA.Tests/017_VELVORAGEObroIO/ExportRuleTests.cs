@@ -8,7 +8,6 @@ using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.IO.Buchungen;
 using VELVORA.GEObüro.IO.ERechnungen;
 using VELVORA.GEObüro.IO.SFibuExport;
-using VELVORA.Tests.GEObueroData;
 using Xunit;
 
 namespace VELVORA.Tests.GEObueroIO

@@ -10,7 +10,6 @@ using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.IO.Buchungen;
 using VELVORA.GEObüro.IO.ERechnungen;
-using VELVORA.Tests.GEObueroData;
 using Xunit;
 
 namespace VELVORA.Tests.GEObueroIO

@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 
-namespace VELVORA.Tests.GEObueroBL
+namespace VELVORA.Tests
 {
     /// <summary>
     /// An interface whose members answer the values given by name (default otherwise) and that
