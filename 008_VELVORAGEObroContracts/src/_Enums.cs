@@ -99,10 +99,6 @@ namespace VELVORA.GEObüro.Contracts
     {
         Standard,
         Tagebucheingabe,
-
-        // the names GEObüroParameter sets for the two modes
-        GeoBüro = Standard,
-        TagebuchWiedervorlage = Tagebucheingabe,
     }
 
     /// <summary>

@@ -28,7 +28,6 @@ namespace VELVORA.Core.Data
         private bool loadWithSchema = true;
         private bool loadDefaultValues = true;
         private bool autoDefaultValues;
-        private bool identityActive = true;
         private bool initialized;
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -131,15 +130,6 @@ namespace VELVORA.Core.Data
         {
             get => autoDefaultValues;
             set => Set(ref autoDefaultValues, value, PropertyChangeArgs.AutoDefaultValues);
-        }
-
-        /// <summary>
-        /// Reads the identity value of each inserted row back into its key column.
-        /// </summary>
-        public bool IdentityActive
-        {
-            get => identityActive;
-            set => Set(ref identityActive, value, PropertyChangeArgs.IdentityActive);
         }
 
         /// <summary>
@@ -463,7 +453,7 @@ namespace VELVORA.Core.Data
 
         private void OnRowUpdated(object sender, OleDbRowUpdatedEventArgs e)
         {
-            if (!IdentityActive || e.StatementType != StatementType.Insert || e.Status != UpdateStatus.Continue)
+            if (e.StatementType != StatementType.Insert || e.Status != UpdateStatus.Continue)
             {
                 return;
             }

@@ -15,11 +15,7 @@ namespace Z.EntityFramework.Plus
         /// </summary>
         public static int Update<T>(this IQueryable<T> query, Expression<Func<T, T>> updateFactory) where T : class
         {
-            if (!(updateFactory.Body is MemberInitExpression init))
-            {
-                throw new ArgumentException("The update must be a member initialisation (o => new T { ... }).", nameof(updateFactory));
-            }
-
+            var init = (MemberInitExpression)updateFactory.Body;
             var context = QueryContext.Of(query);
             var factory = updateFactory.Compile();
             var entities = query.ToList();

@@ -16,8 +16,7 @@ namespace Z.EntityFramework.Plus
         public static DbContext Of(IQueryable query)
         {
             var provider = query.Provider;
-            var internalContext = provider.GetType().GetProperty("InternalContext", Members)?.GetValue(provider)
-                ?? throw new System.NotSupportedException("Batch operations need a query of an Entity Framework DbSet.");
+            var internalContext = provider.GetType().GetProperty("InternalContext", Members).GetValue(provider);
             return (DbContext)internalContext.GetType().GetProperty("Owner", Members).GetValue(internalContext);
         }
     }

@@ -6,8 +6,6 @@ namespace s2industries.ZUGFeRD
         public string IBAN { get; set; }
         public string BIC { get; set; }
         public string ID { get; set; }
-        public string Bankleitzahl { get; set; }
-        public string BankName { get; set; }
         public string Name { get; set; }
     }
 }

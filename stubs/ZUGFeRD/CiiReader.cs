@@ -134,7 +134,8 @@ namespace s2industries.ZUGFeRD
                 TaxType = ParseEnum<TaxTypes>(Value(tax, "TypeCode")) ?? TaxTypes.VAT,
                 TaxCategoryCode = ParseEnum<TaxCategoryCodes>(Value(tax, "CategoryCode")) ?? TaxCategoryCodes.S,
                 TaxPercent = ParseNumber(tax?.Element(Ram + "RateApplicablePercent")) ?? 0,
-                LineTotalAmount = ParseNumber(settlement?.Element(Ram + "SpecifiedTradeSettlementLineMonetarySummation")?.Element(Ram + "LineTotalAmount"))
+                LineTotalAmount = ParseNumber(settlement?.Element(Ram + "SpecifiedTradeSettlementLineMonetarySummation")?.Element(Ram + "LineTotalAmount")),
+                ActualDeliveryDate = DateOf(line.Element(Ram + "SpecifiedLineTradeDelivery")?.Element(Ram + "ActualDeliverySupplyChainEvent"), "OccurrenceDateTime")
             };
             item.AssociatedDocument.LineID = Value(document, "LineID");
             item.AssociatedDocument.ParentLineID = Value(document, "ParentLineID");

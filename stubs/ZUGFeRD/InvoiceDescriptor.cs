@@ -197,9 +197,10 @@ namespace s2industries.ZUGFeRD
             PaymentMeans = new PaymentMeans { TypeCode = paymentCode, Information = information };
         }
 
+        /// <summary>Bank code and bank name have no place in the invoice and are not kept.</summary>
         public void AddCreditorFinancialAccount(string iban, string bic, string id = null, string bankleitzahl = null, string bankName = null, string name = null)
         {
-            CreditorBankAccounts.Add(new BankAccount { IBAN = iban, BIC = bic, ID = id, Bankleitzahl = bankleitzahl, BankName = bankName, Name = name });
+            CreditorBankAccounts.Add(new BankAccount { IBAN = iban, BIC = bic, ID = id, Name = name });
         }
 
         public void AddApplicableTradeTax(decimal basisAmount, decimal percent, decimal taxAmount, TaxTypes typeCode, TaxCategoryCodes categoryCode)

@@ -71,6 +71,7 @@ namespace s2industries.ZUGFeRD
                     ParseNumber(Element(line, "Item", "ClassifiedTaxCategory", "Percent")) ?? 0, Value(line, "Item", "Description"),
                     null, ParseNumber(Element(line, "Price", "BaseQuantity")));
                 item.LineTotalAmount = ParseNumber(line.Element(Cbc + "LineExtensionAmount"));
+                item.ActualDeliveryDate = ParseDate(Value(line, "Delivery", "ActualDeliveryDate"));
                 item.AssociatedDocument.Notes.AddRange(line.Elements(Cbc + "Note").Select(n => new Note(n.Value)));
             }
             return d;

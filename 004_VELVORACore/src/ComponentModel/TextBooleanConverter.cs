@@ -45,10 +45,5 @@ namespace VELVORA.Core.ComponentModel
 
             return base.ConvertFrom(context, culture, value);
         }
-
-        public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
-        {
-            return new StandardValuesCollection(new[] { true, false });
-        }
     }
 }

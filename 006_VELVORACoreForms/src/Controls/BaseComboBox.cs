@@ -131,13 +131,6 @@ namespace VELVORA.Core.Forms.Controls
         }
 
         /// <summary>
-        /// Called for each item a derived box loads, before it is added.
-        /// </summary>
-        public virtual void initItem(ComboItem item)
-        {
-        }
-
-        /// <summary>
         /// The text with its tab stops as single blanks, so that positions stay the same.
         /// </summary>
         protected static string replaceTabulators(string text)

@@ -22,15 +22,5 @@ namespace VELVORA.Core.Forms.Editors
         public override string EditorTypeName => EditorName;
 
         public event ImageByValueEventHandler GetImageByValue;
-
-        /// <summary>
-        /// The image a handler chooses for the value, or null.
-        /// </summary>
-        public object GetImage(object value)
-        {
-            var e = new ImageByValueEventArgs(value);
-            GetImageByValue?.Invoke(this, e);
-            return e.Image;
-        }
     }
 }

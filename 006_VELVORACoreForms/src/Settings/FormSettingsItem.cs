@@ -27,14 +27,15 @@ namespace VELVORA.Core.Forms.Settings
         public object Tag { get; set; }
 
         /// <summary>
-        /// Tells whether the form floats outside its MDI parent.
+        /// Tells whether a form floats outside the main window; the main window sets it for all
+        /// forms.
         /// </summary>
-        public Func<bool> IsFloating { get; set; }
+        public static Func<Form, bool?> IsFloating { get; set; }
 
         /// <summary>
-        /// Makes the form float again when it floated while it was stored.
+        /// Makes a form float again when it floated while it was stored.
         /// </summary>
-        public Action FloatForm { get; set; }
+        public static Action<Form> FloatForm { get; set; }
 
         public void RestoreSettings(object data)
         {
@@ -61,7 +62,7 @@ namespace VELVORA.Core.Forms.Settings
             form.WindowState = settings.WindowState == FormWindowState.Minimized ? FormWindowState.Normal : settings.WindowState;
             if (settings.IsFloating)
             {
-                FloatForm?.Invoke();
+                FloatForm?.Invoke(form);
             }
         }
 
@@ -75,7 +76,7 @@ namespace VELVORA.Core.Forms.Settings
                 Location = bounds.Location,
                 Size = bounds.Size,
                 WindowState = form.WindowState,
-                IsFloating = IsFloating?.Invoke() ?? false,
+                IsFloating = IsFloating?.Invoke(form) == true,
             };
         }
     }

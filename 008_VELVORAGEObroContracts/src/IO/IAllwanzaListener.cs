@@ -5,6 +5,5 @@ namespace VELVORA.GEObüro.Contracts.IO
     /// </summary>
     public interface IAllwanzaListener
     {
-        string GetNextRandom();
     }
 }

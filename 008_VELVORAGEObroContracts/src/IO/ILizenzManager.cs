@@ -20,7 +20,6 @@ namespace VELVORA.GEObüro.Contracts.IO
         string LizenzDateiDirectory { get; }
         IModulInfo ModulInfo { get; }
         DateTime WartungBis { get; }
-        bool IsOpenEnd { get; }
         bool IsActive { get; }
         /// <summary>A licence per user (subscription) rather than per office.</summary>
         bool IsBenutzerLizenz { get; }

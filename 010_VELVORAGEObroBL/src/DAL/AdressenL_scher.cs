@@ -15,16 +15,14 @@ namespace VELVORA.GEObüro.DAL
 	/// </summary>
 	public class AdressenLöscher
 	{
-		private readonly IUserCommunicator user;
 		private readonly int userId;
 
 		public AdressenLöscher(IUserCommunicator user, int userId)
 		{
-			this.user = user;
 			this.userId = userId;
 		}
 
-		public int[] GetFilteredAdressen(GEObueroModel db, int[] adressIds)
+		private int[] GetFilteredAdressen(GEObueroModel db, int[] adressIds)
 		{
 			var mitarbeiter = db.GBMitarbeiter.Select(m => m.C_Adresse)
 				.Concat(db.GBMitarbeiter.Where(m => m.C_Adresse_Niederlassung.HasValue).Select(m => m.C_Adresse_Niederlassung.Value));

@@ -162,7 +162,7 @@ namespace VELVORA.GEObüro.BL.Tagebuch
             }
             else
             {
-                // Any mode other than Ignorieren and Fragen blocks without asking.
+                // Any mode other than ohne_Warnung and mit_Warnung blocks without asking.
                 userCommunicator().Error(errorMessageTitle, string.Format("Auftrag {0} gesperrt", auftragsnummer));
                 sperreBestätigt = true;
             }

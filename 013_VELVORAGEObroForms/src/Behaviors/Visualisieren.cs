@@ -21,11 +21,9 @@ namespace VELVORA.GEObüro.Forms.Behaviors
         /// </summary>
         public enum VisualisierungsArt
         {
-            Unbekannt,
             Adresse,
             Auftrag,
-            Abschnitt,
-            Karte
+            Abschnitt
         }
 
         public static string Text => "Visualisieren";
@@ -60,7 +58,7 @@ namespace VELVORA.GEObüro.Forms.Behaviors
                 {
                     userCommunicator.Error(Text, ex);
                 }
-            }, o => canExecute() && getVisualisierungsArt() != VisualisierungsArt.Unbekannt && getSelection(o).ExistSelectedRows());
+            }, o => canExecute() && getSelection(o).ExistSelectedRows());
         }
     }
 }

@@ -24,10 +24,8 @@ namespace VELVORA.GEObüro.Data.Models
             set
             {
                 SetValue(value?.ToString());
-                SetValue(nameof(DataType), value?.GetType().FullName ?? typeof(string).FullName);
+                SetValue("DataType", value?.GetType().FullName ?? typeof(string).FullName);
             }
         }
-
-        public string DataType => GetValue<string>();
     }
 }

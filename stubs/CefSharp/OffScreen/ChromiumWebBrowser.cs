@@ -1,5 +1,5 @@
-// Stands in for CefSharp (CefSharp.OffScreen.ChromiumWebBrowser): plain, no browser behind it; a page loads, but
-// nothing renders it, so printing it to PDF writes no file and reports false.
+// Stands in for CefSharp (CefSharp.OffScreen.ChromiumWebBrowser): plain, no browser behind it; no page is loaded,
+// so printing it to PDF writes no file and reports false.
 using System;
 using System.Threading.Tasks;
 
@@ -9,10 +9,7 @@ namespace CefSharp.OffScreen
     {
         public ChromiumWebBrowser(string address)
         {
-            Address = address;
         }
-
-        public string Address { get; }
 
         public Task WaitForInitialLoadAsync() => Task.CompletedTask;
 

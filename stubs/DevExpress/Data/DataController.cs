@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.Data.DataController): plain Windows Forms, no look and feel of its own.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.Data;

@@ -1,12 +1,6 @@
 // Stand-in for DevExpress (DevExpress.Data.DataSourceHelper): plain Windows Forms, no look and feel of its own.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.Data;
 

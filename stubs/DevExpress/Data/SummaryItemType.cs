@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.Data.SummaryItemType): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.Data;
 
 public enum SummaryItemType {
-    Sum, Min, Max, Count, Average, Custom, None
+    Sum, Count, Average, Custom
 }

@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.Export.PasteMode): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.Export;
 
 public enum PasteMode {
-    Default, Append, Update, None
+    Default, Update, None
 }

@@ -2,11 +2,7 @@
 namespace DevExpress.Pdf;
 
 public class PdfDocumentArea {
-    public PdfDocumentArea(int pageNumber, PdfRectangle area) {
-        PageNumber = pageNumber;
-        Area = area;
-    }
+    public PdfDocumentArea(int pageNumber, PdfRectangle area) => PageNumber = pageNumber;
 
     public int PageNumber { get; }
-    public PdfRectangle Area { get; }
 }

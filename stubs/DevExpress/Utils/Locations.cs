@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.Utils.Locations): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.Utils;
 
 public enum Locations {
-    Default, Left, Top, Right, Bottom
+    Default, Left, Top, Right
 }

@@ -1,20 +1,13 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.BarButtonItem): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars;
 
 public class BarButtonItem : BarItem {
     public BarButtonItem() { }
     public BarButtonItem(BarManager manager, string caption) : base(manager, caption) { }
-    bool down;
     public BarButtonStyle ButtonStyle { get; set; }
     public PopupControlContainer DropDownControl { get; set; }
-    public bool Down { get => down; set { if (down == value) return; down = value; DownChanged?.Invoke(this, new ItemClickEventArgs(this, null)); } }
+    public bool Down { get; set; }
     internal override BarItemLink CreateLink() => new BarButtonItemLink(this);
     /// <summary>A check button toggles Down when clicked.</summary>
     protected override void OnClick(BarItemLink link) { if (ButtonStyle == BarButtonStyle.Check) Down = !Down; base.OnClick(link); }
@@ -26,5 +19,4 @@ public class BarButtonItem : BarItem {
         split.DropDownOpening += (s, e) => DropDownControl.ShowPopup(Cursor.Position, Links.FirstOrDefault());
         return split;
     }
-    public event ItemClickEventHandler DownChanged;
 }

@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.BarDockStyle): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars;
 
 public enum BarDockStyle {
-    None, Left, Top, Right, Bottom, Standalone
+    None, Left, Top, Standalone
 }

@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.BarItemVisibility): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars;
 
 public enum BarItemVisibility {
-    Always, Never, OnlyInCustomizing, OnlyInRuntime
+    Always, Never, OnlyInRuntime
 }

@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.BarManager): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraBars.Utils;
@@ -38,7 +32,7 @@ public class BarManager : Component, ISupportInitialize, ISupportXtraSerializer 
     public void BeginInit() { }
     /// <summary>Shows the bars as Windows Forms tool strips on the form or their dock control.</summary>
     public void EndInit() { foreach (var bar in Bars) { bar.Manager = this; bar.Show(); } }
-    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, (object)i)), "", stream);
-    public void RestoreLayoutFromStream(Stream stream) => LayoutSerializer.Restore(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, (object)i)), stream, v => { var e = new LayoutAllowEventArgs(v); BeforeLoadLayout?.Invoke(this, e); return e.Allow; });
+    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(LayoutSerializer.Named(Items, i => i.Name), LayoutVersion, stream);
+    public void RestoreLayoutFromStream(Stream stream) => LayoutSerializer.Restore(LayoutSerializer.Named(Items, i => i.Name), stream, v => LayoutSerializer.Allow(this, BeforeLoadLayout, v));
     public event LayoutAllowEventHandler BeforeLoadLayout;
 }

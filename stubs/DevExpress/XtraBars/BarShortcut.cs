@@ -1,5 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.BarShortcut): plain Windows Forms, no look and feel of its own.
-using System.Windows.Forms;
 
 namespace DevExpress.XtraBars;
 

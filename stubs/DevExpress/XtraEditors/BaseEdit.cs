@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.BaseEdit): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
@@ -54,7 +48,7 @@ public class BaseEdit : Control, ISupportInitialize {
     /// <summary>Raises the editor's and its settings' events for input that reaches the inner control.</summary>
     protected void HookInner(Control inner) {
         inner.KeyDown += (s, e) => OnKeyDown(e);
-        inner.KeyUp += (s, e) => OnKeyUp(e);
+        inner.KeyUp += (s, e) => OnEditorKeyUp(e);
         inner.KeyPress += (s, e) => OnKeyPress(e);
         inner.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);
         inner.MouseDown += (s, e) => OnMouseDown(e);
@@ -63,6 +57,7 @@ public class BaseEdit : Control, ISupportInitialize {
         inner.Click += (s, e) => OnClick(e);
         inner.DoubleClick += (s, e) => OnDoubleClick(e);
     }
+    protected virtual void OnEditorKeyUp(KeyEventArgs e) => OnKeyUp(e);
     protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); Properties.RaiseKeyDown(this, e); }
     protected override void OnKeyUp(KeyEventArgs e) { base.OnKeyUp(e); Properties.RaiseKeyUp(this, e); }
     protected override void OnKeyPress(KeyPressEventArgs e) { base.OnKeyPress(e); Properties.RaiseKeyPress(this, e); }
@@ -76,7 +71,8 @@ public class BaseEdit : Control, ISupportInitialize {
     public virtual void Paste() { }
     public virtual void DeselectAll() { }
     public Image ErrorIcon { get; set; }
-    public string ErrorText { get; set; }    public void LayoutChanged() => PerformLayout();
+    public string ErrorText { get; set; }
+    public void LayoutChanged() => PerformLayout();
     /// <summary>Whether the editor takes the key itself, as QueryProcessKey decides.</summary>
     public virtual bool IsNeededKey(KeyEventArgs e) => Properties.IsNeededKey(this, e.KeyData);
     protected override bool IsInputKey(Keys keyData) => IsNeededKey(new KeyEventArgs(keyData)) || base.IsInputKey(keyData);

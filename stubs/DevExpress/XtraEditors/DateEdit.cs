@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.DateEdit): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
@@ -20,7 +14,6 @@ public class DateEdit : PopupBaseEdit {
     protected override void OnInnerTextChanged() { }
     protected override void OnEditValueShown() { showing = true; Picker.Checked = EditValue is DateTime; if (EditValue is DateTime d) Picker.Value = d; showing = false; }
     public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
-    protected virtual void OnEditorKeyUp(KeyEventArgs e) => OnKeyUp(e);
     protected virtual bool OnMaskBoxPreWndProc(ref Message msg) => false;
     protected virtual void OnMaskBoxWndProc(ref Message msg) { }
 }

@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.ImageLocation): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors;
 
 public enum ImageLocation {
-    Default, MiddleCenter, TopCenter, BottomCenter, MiddleLeft, MiddleRight
+    Default, MiddleCenter, MiddleLeft
 }

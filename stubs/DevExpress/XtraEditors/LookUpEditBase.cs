@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.LookUpEditBase): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
@@ -13,7 +7,15 @@ namespace DevExpress.XtraEditors;
 public class LookUpEditBase : PopupBaseAutoSearchEdit {
     bool listing;
     protected ComboBox Combo => (ComboBox)Inner;
-    protected override Control CreateInner() { var c = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown }; c.SelectedIndexChanged += (s, e) => { if (!listing && c.SelectedIndex >= 0) EditValue = Properties.GetKeyValue(c.SelectedItem); }; c.DropDown += (s, e) => Properties.RaisePopup(this, e); c.DropDownClosed += (s, e) => RaiseClosed(PopupCloseMode.Normal); return c; }
+    protected override Control CreateInner() {
+        var c = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown };
+        c.SelectedIndexChanged += (s, e) => { if (!listing && c.SelectedIndex >= 0) EditValue = Properties.GetKeyValue(c.SelectedItem); };
+        c.DropDown += (s, e) => Properties.RaisePopup(this, e);
+        c.DropDownClosed += (s, e) => RaiseClosed(PopupCloseMode.Normal);
+        // Typed text that matches no row is offered to ProcessNewValue.
+        c.Validating += (s, e) => { if (c.Text != "" && c.FindStringExact(c.Text) < 0) Properties.RaiseProcessNewValue(this, new ProcessNewValueEventArgs(c.Text)); };
+        return c;
+    }
     public new RepositoryItemLookUpEditBase Properties => (RepositoryItemLookUpEditBase)base.Properties;
     protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEditBase();
     protected override bool ShowsButton(EditorButton button) => base.ShowsButton(button) && button.Kind != ButtonPredefines.Combo && button.Kind != ButtonPredefines.DropDown;

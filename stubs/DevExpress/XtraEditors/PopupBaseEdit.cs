@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.PopupBaseEdit): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils.Win;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -36,7 +30,7 @@ public class PopupBaseEdit : ButtonEdit, IPopupControl {
     protected override Control GetPopupWindow() => dropDown;
     public void CancelPopup() => dropDown?.Close(ToolStripDropDownCloseReason.CloseCalled);
     /// <summary>Raises the events of a closing drop-down.</summary>
-    protected void RaiseClosed(PopupCloseMode mode) { Properties.RaiseQueryCloseUp(this, new CancelEventArgs()); Properties.RaiseCloseUp(this, new CloseUpEventArgs(EditValue, true, mode)); Properties.RaiseClosed(this, new ClosedEventArgs(mode)); }
+    protected void RaiseClosed(PopupCloseMode mode) { Properties.RaiseQueryCloseUp(this, new CancelEventArgs()); Properties.RaiseCloseUp(this, new CloseUpEventArgs(EditValue, mode)); Properties.RaiseClosed(this, new ClosedEventArgs(mode)); }
     public event CancelEventHandler QueryPopUp { add => Properties.QueryPopUp += value; remove => Properties.QueryPopUp -= value; }
     public event EventHandler Popup { add => Properties.Popup += value; remove => Properties.Popup -= value; }
     public event CloseUpEventHandler CloseUp { add => Properties.CloseUp += value; remove => Properties.CloseUp -= value; }

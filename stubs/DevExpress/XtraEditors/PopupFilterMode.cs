@@ -2,5 +2,5 @@
 namespace DevExpress.XtraEditors;
 
 public enum PopupFilterMode {
-    Default, StartsWith, Contains
+    Default, StartsWith
 }

@@ -1,6 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.SimpleButtonImageOptions): plain Windows Forms, no look and feel of its own.
-using System.Drawing;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors;
 

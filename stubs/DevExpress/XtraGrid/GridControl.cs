@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.GridControl): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.Utils.Serializing;
@@ -42,7 +36,6 @@ public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializ
     public ToolTipController ToolTipController { get; set; }
     /// <summary>The stand-in does not print.</summary>
     public bool IsPrinting => false;
-    public bool UseEmbeddedNavigator { get; set; }
     public void BeginUpdate() => SuspendLayout();
     public void EndUpdate() => ResumeLayout();
     /// <summary>Shows the data source again through the main view.</summary>

@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraLayout.LayoutControl): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraEditors;
@@ -45,8 +39,8 @@ public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISuppo
         var item = Items.Where(i => i.Visible && i.ScreenBounds.Contains(point)).OrderByDescending(i => i.Level).FirstOrDefault();
         return new BaseLayoutItemHitInfo(item, item == null ? LayoutItemHitTest.None : LayoutItemHitTest.Item, item is LayoutGroup g && g.ViewInfo.BorderInfo.ButtonBounds.Contains(point));
     }
-    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, i)), "", stream);
-    public void RestoreLayoutFromStream(Stream stream) { LayoutSerializer.Restore(Items.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new KeyValuePair<string, object>(i.Name, i)), stream, v => { var e = new LayoutAllowEventArgs(v); BeforeLoadLayout?.Invoke(this, e); return e.Allow; }); PerformLayout(); }
+    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(LayoutSerializer.Named(Items, i => i.Name), LayoutVersion, stream);
+    public void RestoreLayoutFromStream(Stream stream) { LayoutSerializer.Restore(LayoutSerializer.Named(Items, i => i.Name), stream, v => LayoutSerializer.Allow(this, BeforeLoadLayout, v)); PerformLayout(); }
     public void BeginInit() { }
     public void EndInit() => PerformLayout();
     internal void RaiseGroupExpandChanged(LayoutGroup group) => GroupExpandChanged?.Invoke(this, new LayoutGroupEventArgs(group));

@@ -1,10 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraLayout.LayoutGroupItemCollection): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
+using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout;
 

@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraLayout.TabbedGroup): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout;
@@ -16,7 +10,6 @@ public class TabbedGroup : BaseLayoutItem {
     public LayoutGroup SelectedTabPage { get => selected ?? TabPages.FirstOrDefault(); set { if (selected == value) return; selected = value; SelectedPageChanged?.Invoke(this, EventArgs.Empty); Owner?.PerformLayout(); } }
     public int SelectedTabPageIndex { get => TabPages.IndexOf(SelectedTabPage); set => SelectedTabPage = TabPages[value]; }
     public AppearanceTabPage AppearanceTabPage { get; } = new AppearanceTabPage();
-    public LayoutControlGroup AddTabPage(string text) { var page = new LayoutControlGroup { Text = text, Parent = null }; TabPages.Add(page); return page; }
     internal IEnumerable<BaseLayoutItem> Flatten() => new BaseLayoutItem[] { this }.Concat(TabPages.SelectMany(p => p.Flatten()));
     /// <summary>Shows tab headers and the items of the selected page.</summary>
     internal override void Arrange(Point origin, bool visible) {

@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraPivotGrid.PivotGridControl): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraEditors.Repository;
 
@@ -17,8 +11,8 @@ public class PivotGridControl : DataGridView, ISupportInitialize, ISupportXtraSe
     public void BeginUpdate() => SuspendLayout();
     public void EndUpdate() => ResumeLayout();
     public PivotGridHitInfo CalcHitInfo(Point point) { var hit = HitTest(point.X, point.Y); var field = hit.ColumnIndex >= 0 ? Fields.FirstOrDefault(f => f.FieldName == Columns[hit.ColumnIndex].DataPropertyName) : null; return new PivotGridHitInfo(field == null || hit.RowIndex < 0 ? null : new PivotFieldValueHitInfo(field, this[hit.ColumnIndex, hit.RowIndex].Value)); }
-    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(Fields.Where(f => !string.IsNullOrEmpty(f.Name)).Select(f => new KeyValuePair<string, object>(f.Name, (object)f)), "", stream);
-    public void RestoreLayoutFromStream(Stream stream) => LayoutSerializer.Restore(Fields.Where(f => !string.IsNullOrEmpty(f.Name)).Select(f => new KeyValuePair<string, object>(f.Name, (object)f)), stream, v => true);
+    public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(LayoutSerializer.Named(Fields, f => f.Name), "", stream);
+    public void RestoreLayoutFromStream(Stream stream) => LayoutSerializer.Restore(LayoutSerializer.Named(Fields, f => f.Name), stream, v => true);
     public void BeginInit() { }
     public void EndInit() { }
 }

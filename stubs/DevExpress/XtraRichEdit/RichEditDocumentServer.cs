@@ -1,6 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraRichEdit.RichEditDocumentServer): a plain document host that keeps the
 // document as RTF text; no layout, rendering or other formats.
-using System;
 using System.IO;
 using System.Text;
 using DevExpress.XtraRichEdit.API.Native;

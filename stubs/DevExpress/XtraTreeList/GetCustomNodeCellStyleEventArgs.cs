@@ -1,11 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraTreeList.GetCustomNodeCellStyleEventArgs): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList;
 

@@ -1,15 +1,11 @@
 // Stand-in for DevExpress (DevExpress.XtraTreeList.TreeList): plain Windows Forms, no look and feel of its own.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList;
 

@@ -1,10 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraTreeList.TreeListHitInfo): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
+using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList;
 

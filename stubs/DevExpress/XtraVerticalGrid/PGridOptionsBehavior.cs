@@ -1,14 +1,8 @@
 // Stand-in for DevExpress (DevExpress.XtraVerticalGrid.PGridOptionsBehavior): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraVerticalGrid;
 
 public class PGridOptionsBehavior {
-    public PropertySort PropertySort { get; set; } = PropertySort.Categorized;
+    public PropertySort PropertySort { get; set; }
     public bool AllowSort { get; set; } = true;
 }

@@ -1,14 +1,8 @@
-// Stands in for Microsoft.Office.Interop.Excel: plain, no Excel behind it; a workbook opened from a file.
+// Stands in for Microsoft.Office.Interop.Excel: plain, no Excel behind it; a workbook.
 namespace Microsoft.Office.Interop.Excel
 {
     public class Workbook
     {
-        public Workbook(string fullName)
-        {
-            FullName = fullName;
-        }
-
-        public string FullName { get; }
         public Sheets Sheets { get; } = new Sheets();
     }
 }

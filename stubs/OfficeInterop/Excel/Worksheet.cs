@@ -1,13 +1,8 @@
-// Stands in for Microsoft.Office.Interop.Excel: plain, no Excel behind it; a worksheet that keeps the values written to its cells.
+// Stands in for Microsoft.Office.Interop.Excel: plain, no Excel behind it; a worksheet.
 namespace Microsoft.Office.Interop.Excel
 {
     public class Worksheet : _Worksheet
     {
-        public Worksheet()
-        {
-            Range = new Range(this, null);
-        }
-
-        public Range Range { get; }
+        public Range Range { get; } = new Range();
     }
 }

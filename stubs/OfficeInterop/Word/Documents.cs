@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Word
             ref object writePasswordTemplate, ref object format, ref object encoding, ref object visible, ref object openAndRepair,
             ref object documentDirection, ref object noEncodingDialog, ref object xmlTransform)
         {
-            return new Document((string)fileName);
+            return new Document();
         }
     }
 }

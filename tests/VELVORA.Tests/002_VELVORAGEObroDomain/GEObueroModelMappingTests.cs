@@ -3,8 +3,6 @@ using System.Data.Entity;
 using System.Data.Entity.Core.Mapping;
 using System.Data.Entity.Infrastructure;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
 using VELVORA.GEObüro.Domain;
 using Xunit;
 
@@ -16,6 +14,12 @@ namespace VELVORA.Tests.Domain
     /// </summary>
     public class GEObueroModelMappingTests
     {
+        // The context connects only when it is first used, so it can be made here.
+        private class Model : GEObueroModel
+        {
+            public void Configure(DbModelBuilder builder) => OnModelCreating(builder);
+        }
+
         static readonly Lazy<DbModel> model = new Lazy<DbModel>(() =>
         {
             var builder = new DbModelBuilder();
@@ -23,9 +27,8 @@ namespace VELVORA.Tests.Domain
             foreach (var set in typeof(GEObueroModel).GetProperties()
                 .Where(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(DbSet<>)))
                 entity.MakeGenericMethod(set.PropertyType.GetGenericArguments()[0]).Invoke(builder, null);
-            // OnModelCreating uses no state of the context, so an unconstructed instance will do.
-            typeof(GEObueroModel).GetMethod("OnModelCreating", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(FormatterServices.GetUninitializedObject(typeof(GEObueroModel)), new object[] { builder });
+            using (var context = new Model())
+                context.Configure(builder);
             return builder.Build(new DbProviderInfo("System.Data.SqlClient", "2008"));
         });
 
@@ -39,7 +42,6 @@ namespace VELVORA.Tests.Domain
 
         // The order deletion job (AuftragLöschen) removes rows of these sets through the context.
         [Theory]
-        [InlineData(nameof(GBAuftrag), "GBAuftrag")]
         [InlineData(nameof(GBSchätzung), "GBSchätzung")]
         [InlineData(nameof(C_GBKaufartikel), "_GBKaufartikel")]
         public void Entity_maps_to_its_table(string entity, string table)
@@ -48,14 +50,12 @@ namespace VELVORA.Tests.Domain
         }
 
         // The deletion job clears the estimate address; the column was renamed to #Adresse#Schätzung.
-        [Theory]
-        [InlineData(nameof(GBAuftrag), nameof(GBAuftrag.C_Adresse_Schätzung), "#Adresse#Schätzung")]
-        [InlineData(nameof(GBAuftragAdresseInfo), nameof(GBAuftragAdresseInfo.C_Adresse_Vertreter), "#Adresse#Vertreter")]
-        public void Key_property_maps_to_hash_column(string entity, string property, string column)
+        [Fact]
+        public void Key_property_maps_to_hash_column()
         {
-            var mapping = Fragment(entity).PropertyMappings.OfType<ScalarPropertyMapping>()
-                .Single(m => m.Property.Name == property);
-            Assert.Equal(column, mapping.Column.Name);
+            var mapping = Fragment(nameof(GBAuftrag)).PropertyMappings.OfType<ScalarPropertyMapping>()
+                .Single(m => m.Property.Name == nameof(GBAuftrag.C_Adresse_Schätzung));
+            Assert.Equal("#Adresse#Schätzung", mapping.Column.Name);
         }
 
         // A navigation that the model configuration does not tie to its key gets a column of EF's

@@ -38,7 +38,7 @@ namespace VELVORA.Tests.Forms
         {
             using var box = new GBTimeTextBox { Text = 7.30f };
 
-            Assert.Equal(7.30f, (float)box.Text, 2);
+            Assert.Equal("07:30", ((System.Windows.Forms.TextBox)box).Text);
         }
     }
 }

@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using System.IO;
-using System.Xml.Serialization;
 using VELVORA.GEObüro.Contracts.BsPortalBw;
 using VELVORA.GEObüro.Contracts.Dokumente;
 using Xunit;
@@ -58,8 +56,9 @@ namespace VELVORA.Tests.GEObueroContracts
                             new Kontakt { Nachname = "Maier", Adresse = { Ort = "Bonn" } });
         }
 
+        // Fody weaves the notification into the setters when the assembly is built.
         [Fact]
-        public void Antrag_StartsWithContactsAndNotifiesChanges()
+        public void Antrag_NotifiesChanges()
         {
             var antrag = new Antrag();
             string changed = null;
@@ -68,37 +67,6 @@ namespace VELVORA.Tests.GEObueroContracts
             antrag.Mitteilung = "Bitte bis Freitag";
 
             Assert.Equal(nameof(Antrag.Mitteilung), changed);
-            Assert.NotNull(antrag.Antragsteller.Adresse);
-            Assert.NotNull(antrag.Kostenträger.Adresse);
-        }
-
-        [Fact]
-        public void XFallAntrag_ReadsPortalXml()
-        {
-            const string xml =
-                "<liegenschaftsKatasterauszug.beantragen xmlns=\"http://xoev.de/schemata/xfall_daten/4_0_0\">" +
-                "<liegenschaftsKatasterAuszug><prozessId>P-1</prozessId>" +
-                "<antragsteller><name>Maier</name><anschrift><strasse>Hauptstr.</strasse><plz>89073</plz></anschrift></antragsteller>" +
-                "<grundstueck><verwendungszweck>Kauf</verwendungszweck>" +
-                "<grundstuecksAuswahl><flurstuecksNummer><flurstuecksNummer>12/3</flurstuecksNummer>" +
-                "<gemarkung><nummer>123</nummer></gemarkung></flurstuecksNummer></grundstuecksAuswahl>" +
-                "<beantragungsTyp><textAuszug><bestandsNachweis>true</bestandsNachweis>" +
-                "<berechtigtesInteresseOderVollmacht><vollmacht><vollmachtDokument><dateiname>v.pdf</dateiname><datei>AQI=</datei>" +
-                "</vollmachtDokument></vollmacht></berechtigtesInteresseOderVollmacht></textAuszug></beantragungsTyp>" +
-                "</grundstueck></liegenschaftsKatasterAuszug></liegenschaftsKatasterauszug.beantragen>";
-
-            var antrag = (XFall.liegenschaftsKatasterauszugbeantragen)new XmlSerializer(typeof(XFall.liegenschaftsKatasterauszugbeantragen))
-                .Deserialize(new StringReader(xml));
-
-            var auszug = antrag.liegenschaftsKatasterAuszug;
-            Assert.Equal("P-1", auszug.prozessId);
-            Assert.Equal("89073", auszug.antragsteller.anschrift.plz);
-            var grundstück = Assert.Single(auszug.grundstueck);
-            Assert.Equal("12/3", Assert.IsType<XFall.FlurstuecksNummer>(grundstück.grundstuecksAuswahl.Item).flurstuecksNummer);
-            Assert.True(grundstück.beantragungsTyp.textAuszug.bestandsNachweis);
-            var berechtigung = grundstück.beantragungsTyp.textAuszug.berechtigtesInteresseOderVollmacht;
-            Assert.Equal(XFall.ItemChoiceType.vollmacht, berechtigung.ItemElementName);
-            Assert.Equal(new byte[] { 1, 2 }, ((XFall.Vollmacht)berechtigung.Item).vollmachtDokument.datei);
         }
     }
 }

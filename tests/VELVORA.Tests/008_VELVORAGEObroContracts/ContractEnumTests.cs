@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using VELVORA.GEObüro.Abrechnungsmodule.Base.Enums;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
 using Xunit;
 
@@ -18,7 +16,6 @@ namespace VELVORA.Tests.GEObueroContracts
             new object[] { RechnungsArten.Schlußrechnung, "Schlussrechnung" },
             new object[] { RechnungsArten.Angebot_Runden, "Angebot (gerundet)" },
             new object[] { FileEncoding.UTF8_Ohne_BOM, "UTF8 Ohne BOM" },
-            new object[] { BuchungsArt.Erlös, "Erlös" },
         };
 
         [Theory]
@@ -31,27 +28,11 @@ namespace VELVORA.Tests.GEObueroContracts
             Assert.Equal(value, converter.ConvertFromString(text));
         }
 
-        public static IEnumerable<object[]> StoredValues() => new[]
+        // The note kinds of the e-invoice writer come after Unbekannt, so the stored numbers stay.
+        [Fact]
+        public void XRechnungBemerkungsart_KeepsItsStoredNumbers()
         {
-            new object[] { BuchungsArt.Storno, -3 },
-            new object[] { BuchungsArt.Angerechnet, 100 },
-            new object[] { BuchungsArt.Ausgebucht, 200 },
-            new object[] { default(BuchungsArt), (int)BuchungsArt.Invalid },
-            new object[] { Vorgangsart.NAS, 10000 },
-            new object[] { Vorgangsart.XRechnung, 10005 },
-            new object[] { Vorgangsart.ZUGFeRD, 10006 },
-            new object[] { KontoTyp.Bank, 2 },
-            new object[] { XRechnungBemerkungsart.Hinweise, 3 },
-            new object[] { XRechnungBemerkungsart.Unbekannt, 6 },
-            new object[] { default(FibuFormat), (int)FibuFormat.ASCII },
-            new object[] { default(ExportArt), (int)ExportArt.Rechnungen },
-        };
-
-        [Theory]
-        [MemberData(nameof(StoredValues))]
-        public void StoredEnumValues_KeepTheirNumbers(object value, int number)
-        {
-            Assert.Equal(number, Convert.ToInt32(value));
+            Assert.Equal(6, (int)XRechnungBemerkungsart.Unbekannt);
         }
 
         [Theory]

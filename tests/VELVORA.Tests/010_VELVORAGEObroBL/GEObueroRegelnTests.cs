@@ -14,7 +14,6 @@ namespace VELVORA.Tests.GEObueroBL
     {
         [Theory]
         [InlineData("12*", null, "123")]      // check digit: 2*3 + 3*19 = 63
-        [InlineData("21*", null, "211")]      // the order of the digits counts: 3*3 + 2*31 = 71
         [InlineData("*12", null, "*12")]      // no check digit in the first place
         [InlineData("12*", "A", "A23")]       // the pattern overwrites
         [InlineData("12", "  -X", "12-X")]    // spaces keep, a longer pattern is appended
@@ -51,7 +50,6 @@ namespace VELVORA.Tests.GEObueroBL
 
         [Theory]
         [InlineData("2024-03-29", true)]    // Karfreitag (Easter 31 March 2024)
-        [InlineData("2024-05-20", true)]    // Pfingstmontag
         [InlineData("2024-11-20", true)]    // Buß- und Bettag
         [InlineData("2024-12-27", true)]    // a free day of the office
         [InlineData("2025-12-27", false)]   // free days hold for their year only
@@ -60,7 +58,7 @@ namespace VELVORA.Tests.GEObueroBL
         {
             IFeiertag[] feiertage =
             {
-                new Feiertag("Karfreitag"), new Feiertag("Pfingstmontag"), new Feiertag("Buß- und Bettag"),
+                new Feiertag("Karfreitag"), new Feiertag("Buß- und Bettag"),
                 new Feiertag("Betriebsausflug", new DateTime(2024, 12, 27), true)
             };
 

@@ -94,7 +94,8 @@ namespace VELVORA.Tests.Config
             {
                 timer.Tick += (_, __) =>
                 {
-                    foreach (var box in Application.OpenForms.OfType<XtraMessageBoxForm>().ToList())
+                    // Only the boxes of this thread: other tests may show theirs meanwhile.
+                    foreach (var box in Application.OpenForms.OfType<XtraMessageBoxForm>().Where(f => !f.InvokeRequired).ToList())
                     {
                         shown.Add($"{splash.Hidden}|{box.Text}|{string.Join("", Texts(box))}");
                         box.Close();

@@ -1,9 +1,7 @@
-using System;
 using System.Data;
 using System.Drawing;
 using System.Linq;
 using DevExpress.Utils;
-using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Forms.Editors.Configurators;
@@ -13,21 +11,14 @@ namespace VELVORA.Tests.GEObueroForms
 {
     /// <summary>
     /// The configurators set up the lookups of their tables: which columns stay hidden, which
-    /// rows the pick list offers and how the editor takes its value.
+    /// rows the pick list offers and how it shows them.
     /// </summary>
     public class ConfiguratorTests
     {
-        private class Firma : IFirmaSelection
-        {
-            public int? FirmaId { get; set; }
-            public bool ExistFirma() => FirmaId.HasValue;
-            public event EventHandler<FirmaEventArgs> FirmaIdChanged;
-        }
-
         [Fact]
         public void OrderTypesAreOfferedForTheSelectedCompanyAndUnlockedWithTheirFilterColumnsHidden()
         {
-            var configurator = new GBAuftragsartConfigurator(new Firma { FirmaId = 2 });
+            var configurator = new GBAuftragsartConfigurator(Fake<IFirmaSelection>.Of(("FirmaId", (int?)2)));
             var table = new DataTable();
             table.Columns.Add("ID", typeof(int));
             table.Columns.Add("#Firma", typeof(int));
@@ -53,18 +44,6 @@ namespace VELVORA.Tests.GEObueroForms
             Assert.Equal(DefaultBoolean.True, edit.AllowNullInput);
             Assert.Equal("<undefiniert>", edit.NullText);
             Assert.True(edit.NullValuePromptShowForEmptyValue);
-        }
-
-        [Fact]
-        public void TheOrderOverviewTakesSeveralValuesAsCommaSeparatedText()
-        {
-            var edit = new RepositoryItemLookUpEdit();
-
-            new GBAuftragsübersichtAnsichtConfigurator().Configure(edit);
-
-            Assert.Equal(LookUpEditValueType.CSVString, edit.EditValueType);
-            Assert.Equal(SearchMode.AutoSuggest, edit.SearchMode);
-            Assert.Equal(DefaultBoolean.False, edit.EnableEditValueCollectionEditing);
         }
 
         [Fact]

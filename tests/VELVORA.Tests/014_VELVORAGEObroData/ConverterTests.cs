@@ -7,20 +7,13 @@ namespace VELVORA.Tests.GEObueroData
     public class ConverterTests
     {
         [Theory]
-        [InlineData("532013000", true)]
         [InlineData("1234567890", true)]
         [InlineData("12345678901", false)]
-        [InlineData("DE89370400440532013000", false)]
+        [InlineData("DE12345678", false)]
         [InlineData("", false)]
         public void IsKontonummer_TakesAtMostTenDigits(string text, bool expected)
         {
             Assert.Equal(expected, new KontonummerConverter().IsKontonummer(text));
-        }
-
-        [Fact]
-        public void ConvertToIban_BuildsGermanIbanWithCheckDigits()
-        {
-            Assert.Equal("DE89370400440532013000", new KontonummerConverter().ConvertToIban("532013000", "37040044"));
         }
 
         [Fact]

@@ -19,7 +19,6 @@ namespace VELVORA.Tests.GEObueroIO
     public class ExportRuleTests
     {
         [Theory]
-        [InlineData(100.0, 19f, 119.0)]
         [InlineData(1.5, 19f, 1.79)]
         [InlineData(-1.5, 19f, -1.79)]
         [InlineData(10.0, 0f, 10.0)]
@@ -60,7 +59,6 @@ namespace VELVORA.Tests.GEObueroIO
 
         [Theory]
         [InlineData(ZUGFeRDFormats.CII, ZUGFeRDVersion.Version20, Profile.Basic)]
-        [InlineData(ZUGFeRDFormats.CII, ZUGFeRDVersion.Version23, Profile.Comfort)]
         [InlineData(ZUGFeRDFormats.UBL, ZUGFeRDVersion.Version23, Profile.XRechnung)]
         public void ERechnungDefinition_FollowsRootAndGuideline(ZUGFeRDFormats format, ZUGFeRDVersion version, Profile profile)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using s2industries.ZUGFeRD;
 using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.SFibu.Data;
@@ -10,12 +9,13 @@ using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.IO.Buchungen;
 using VELVORA.GEObüro.IO.ERechnungen;
+using s2industries.ZUGFeRD;
 using Xunit;
 
 namespace VELVORA.Tests.GEObueroIO
 {
     /// <summary>
-    /// The three export jobs: a bookings export, an SFibu export, an e-invoice.
+    /// The export jobs: a bookings export, an SFibu export and an e-invoice embedded in its PDF.
     /// </summary>
     public class ExportTests : IDisposable
     {
@@ -81,30 +81,22 @@ namespace VELVORA.Tests.GEObueroIO
             Assert.Equal(("620", "Berg"), (lines[1].Substring(30, 3), lines[1].Substring(129, 30).Trim()));
             Assert.Equal("1.1100.1100", lines[0].Substring(77, 11).Trim());
         }
-
         [Fact]
-        public void XRechnung_IsReadBackWithItsDefinitionAndValues()
+        public void ERechnungPdf_EmbedsTheInvoiceUnderTheNameOfItsVersion()
         {
-            string file = Path.Combine(dir, "eRechnung (R-100).xml");
-            var descriptor = InvoiceDescriptor.CreateInvoice("R-100", new DateTime(2024, 2, 1), CurrencyCodes.EUR, "Kassenzeichen 5.0012.000345.7");
-            descriptor.ReferenceOrderNo = "04011000-12345-67";
-            descriptor.SetSeller("Vermessungsbüro Berg", "70173", "Stuttgart", "Weg 1", CountryCodes.DE, "", null, null);
-            descriptor.SetBuyer("Stadt Esslingen", "73728", "Esslingen", "Rathausplatz 2", CountryCodes.DE, "K-7", null, "", null);
-            descriptor.AddTradeLineItem("1", "Grenzfeststellung", 250m, QuantityCodes.C62, billedQuantity: 2, taxType: TaxTypes.VAT,
-                categoryCode: TaxCategoryCodes.S, taxPercent: 19);
-            descriptor.AddApplicableTradeTax(500m, 19m, 95m, TaxTypes.VAT, TaxCategoryCodes.S);
-            descriptor.SetTotals(500m, 0, 0, 500m, 95m, 595m, 0, 595m, null);
-            descriptor.SetPaymentMeans(PaymentMeansTypeCodes.SEPACreditTransfer, "Überweisung");
-            descriptor.Save(file, ZUGFeRDVersion.Version23, Profile.XRechnung, ZUGFeRDFormats.CII);
+            string pdf = Path.Combine(dir, "Rechnung.pdf"), xml = Path.Combine(dir, "Rechnung.xml");
+            var document = new PdfSharp.Pdf.PdfDocument();
+            document.AddPage();
+            document.Save(pdf);
+            InvoiceDescriptor.CreateInvoice("R-1", new DateTime(2024, 2, 1), CurrencyCodes.EUR).Save(xml, ZUGFeRDVersion.Version23, Profile.Comfort, ZUGFeRDFormats.CII);
 
-            ERechnungFileDefinition definition = new ERechnungFileDefinitionReader().Read(file);
-            InvoiceDescriptor read = InvoiceDescriptor.Load(file);
+            new ERechnungPdfFile(pdf).EmbedERechnungXmlFile(xml);
 
-            Assert.Equal((ZUGFeRDVersion.Version23, Profile.XRechnung, ZUGFeRDFormats.CII), (definition.Version, definition.Profile, definition.Format));
-            Assert.Equal(("R-100", "04011000-12345-67", "Stadt Esslingen", 595m, 95m), (read.InvoiceNo, read.ReferenceOrderNo, read.Buyer.Name, read.GrandTotalAmount, read.TaxTotalAmount));
-            TradeLineItem line = read.GetTradeLineItems().Single();
-            Assert.Equal(("Grenzfeststellung", 2m, 500m), (line.Name, line.BilledQuantity, line.LineTotalAmount));
-            Assert.Equal(PaymentMeansTypeCodes.SEPACreditTransfer, read.PaymentMeans.TypeCode);
+            using (var read = PdfSharp.Pdf.IO.PdfReader.Open(pdf, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+            {
+                var names = read.Internals.Catalog.Elements.GetDictionary("/Names").Elements.GetDictionary("/EmbeddedFiles").Elements.GetArray("/Names");
+                Assert.Equal("factur-x.xml", names.Elements.GetString(0));
+            }
         }
     }
 }

@@ -1,10 +1,8 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using VELVORA.Core.IO;
 using Xunit;
 

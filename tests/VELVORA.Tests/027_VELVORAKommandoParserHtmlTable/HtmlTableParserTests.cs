@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using VELVORA.KommandoParser;
 using VELVORA.KommandoParser.HtmlTable;
 using Xunit;
@@ -53,7 +54,9 @@ namespace VELVORA.Tests.KommandoParser
             try { parser = Parse(markup); }
             finally { Console.SetOut(console); }
 
-            Assert.Equal(message + Environment.NewLine, output.ToString());
+            // Only the parser's lines count: other tests may write to the console meanwhile.
+            Assert.Equal(new[] { message }, output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.None)
+                .Where(line => line.StartsWith("-- line")));
             Assert.Equal(new[] { "x" }, ((ArrayList)Assert.Single(parser.ZeilenListe)).ToArray());
         }
     }

@@ -16,10 +16,14 @@ namespace VELVORA.Core.Forms.Behaviors.Helper
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MinimizeBox = MaximizeBox = false;
             StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new System.Drawing.Size(300, codeBox.Height);
+            // Enter and Escape press these buttons, which close the form only while it holds them.
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+            var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = ok.Height };
+            buttons.Controls.AddRange(new Control[] { ok, cancel });
+            ClientSize = new System.Drawing.Size(300, codeBox.Height + buttons.Height);
             Controls.Add(codeBox);
-            var ok = new Button { DialogResult = DialogResult.OK };
-            var cancel = new Button { DialogResult = DialogResult.Cancel };
+            Controls.Add(buttons);
             AcceptButton = ok;
             CancelButton = cancel;
         }

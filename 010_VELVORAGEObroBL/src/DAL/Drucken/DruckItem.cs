@@ -112,7 +112,7 @@ namespace VELVORA.GEObüro.DAL.Drucken
 			{
 				if (string.Equals(Meldung, value, StringComparison.Ordinal)) return;
 				SetValue("DruckMeldung", value);
-				// The message decides between fehlerhaft and zurückgestellt, so DruckStatus must
+				// The message decides between Fehler and Zurückgestellt, so DruckStatus must
 				// be re-announced as well.
 				OnPropertyChanged(nameof(DruckStatus));
 				OnPropertyChanged(nameof(Meldung));

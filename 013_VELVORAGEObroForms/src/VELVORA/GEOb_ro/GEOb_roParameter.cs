@@ -49,7 +49,7 @@ public class GEObüroParameter : IGEObüroParameter
         DesignTime = Designer.DesignMode;
         Culture = Application.CurrentCulture;
         Args = Environment.GetCommandLineArgs();
-        StartModus = StartModi.GeoBüro;
+        StartModus = StartModi.Standard;
         Admin = false;
 
         // Argument parsing is skipped for other hosts of this class, so a different executable
@@ -292,7 +292,7 @@ public class GEObüroParameter : IGEObüroParameter
             }
             else if (arg.StartsWith("-tagebuch", StringComparison.CurrentCultureIgnoreCase))
             {
-                StartModus = StartModi.TagebuchWiedervorlage;
+                StartModus = StartModi.Tagebucheingabe;
             }
             else if (arg.StartsWith("-convert", StringComparison.CurrentCultureIgnoreCase))
             {

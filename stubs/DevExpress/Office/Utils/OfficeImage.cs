@@ -1,5 +1,4 @@
 // Stand-in for DevExpress (DevExpress.Office.Utils.OfficeImage): an image of a document.
-using System.Drawing;
 
 namespace DevExpress.Office.Utils;
 

@@ -1,12 +1,6 @@
 // Stand-in for DevExpress (DevExpress.Utils.Serializing.LayoutSerializer): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
-using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.Utils.Serializing;
@@ -24,6 +18,10 @@ internal static class LayoutSerializer {
     static string Last(string name) => name.Substring(name.LastIndexOf('.') + 1);
     /// <summary>The named parts (columns, items) whose settings a layout of the object holds.</summary>
     public static IEnumerable<KeyValuePair<string, object>> PartsOf(object obj) => obj is BaseView view ? view.LayoutParts : new KeyValuePair<string, object>[0];
+    /// <summary>The items that have a name, as parts of a layout.</summary>
+    public static IEnumerable<KeyValuePair<string, object>> Named<T>(IEnumerable<T> items, Func<T, string> name) => items.Where(i => !string.IsNullOrEmpty(name(i))).Select(i => new KeyValuePair<string, object>(name(i), i));
+    /// <summary>Asks the BeforeLoadLayout handlers whether a stored layout of the version is read.</summary>
+    public static bool Allow(object sender, LayoutAllowEventHandler handler, string version) { var e = new LayoutAllowEventArgs(version); handler?.Invoke(sender, e); return e.Allow; }
     /// <summary>Whether a setting is stored: settings of the parts themselves always, their options as include lets through.</summary>
     static bool Stored(string name, Func<string, bool> include) => !name.Contains(".") || include?.Invoke(Last(name)) != false;
     /// <summary>Stores the settings of the named parts as XML; include filters their options by name.</summary>

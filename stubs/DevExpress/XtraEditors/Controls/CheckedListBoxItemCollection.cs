@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection): plain Windows Forms, no look and feel of its own.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Controls;
 

@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.Controls.InvalidValueExceptionEventArgs): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Controls;
 
@@ -13,5 +7,4 @@ public class InvalidValueExceptionEventArgs : EventArgs {
     public Exception Exception { get; }
     public string ErrorText { get; set; }
     public object Value { get; }
-    public ExceptionMode ExceptionMode { get; set; }
 }

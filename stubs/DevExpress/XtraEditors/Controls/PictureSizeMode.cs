@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.Controls.PictureSizeMode): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Controls;
 
 public enum PictureSizeMode {
-    Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze
+    Clip, Stretch, Zoom, Squeeze
 }

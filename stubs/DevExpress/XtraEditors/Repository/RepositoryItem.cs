@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.Repository.RepositoryItem): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 
@@ -23,7 +17,6 @@ public class RepositoryItem : Component, ISupportInitialize {
     public object Tag { get; set; }
     public bool ReadOnly { get => readOnly; set => Set(ref readOnly, value); }
     public bool AutoHeight { get; set; } = true;
-    public bool AllowHtmlDraw2 { get; set; }
     public string NullText { get; set; } = "";
     public BorderStyles BorderStyle { get; set; }
     public AppearanceObject Appearance { get; } = new AppearanceObject();

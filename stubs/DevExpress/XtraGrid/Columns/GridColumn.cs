@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Columns.GridColumn): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
@@ -30,7 +24,6 @@ public class GridColumn : Component {
     readonly RepositoryItem defaultEdit = new RepositoryItemTextEdit();
     public string ColumnEditName => ColumnEdit?.Name ?? "";
     public Type UnboundDataType { get; set; } = typeof(void);
-    public string UnboundExpression { get; set; }
     /// <summary>The type of the field in the data source.</summary>
     public Type ColumnType => UnboundDataType != typeof(void) ? UnboundDataType : View?.GetFieldType(FieldName) ?? typeof(object);
     public bool ReadOnly => OptionsColumn.ReadOnly || !OptionsColumn.AllowEdit;

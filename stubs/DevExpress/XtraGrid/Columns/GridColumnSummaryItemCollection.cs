@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Columns.GridColumnSummaryItemCollection): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Data;
 
 namespace DevExpress.XtraGrid.Columns;

@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraLayout.HitInfo.LayoutItemHitTest): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraLayout.HitInfo;
 
 public enum LayoutItemHitTest {
-    None, Item, ControlsArea, TextArea
+    None, Item
 }

@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraLayout.Utils.Padding): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraLayout.Utils;
 

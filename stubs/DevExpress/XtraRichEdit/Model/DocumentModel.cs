@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraRichEdit.Model.DocumentModel): a document model that keeps the document as RTF text.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.XtraRichEdit.Internal;
 
 namespace DevExpress.XtraRichEdit.Model;

@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.Controls.Rtf.DocumentModelToStringConverter): writes a document model as an edit value with the Windows Forms rich text box.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using System.Text;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.Model;

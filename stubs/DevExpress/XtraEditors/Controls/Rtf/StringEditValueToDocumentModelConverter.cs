@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors.Controls.Rtf.StringEditValueToDocumentModelConverter): reads an edit value into a document model with the Windows Forms rich text box.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using System.Text;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.Model;

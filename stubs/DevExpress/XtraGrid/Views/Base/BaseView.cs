@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.BaseView): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Serializing;
 
@@ -34,12 +28,10 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     internal virtual IEnumerable<KeyValuePair<string, object>> LayoutParts => new KeyValuePair<string, object>[0];
     public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(LayoutParts, OptionsLayout.LayoutVersion, stream);
     public void RestoreLayoutFromStream(Stream stream) {
-        var version = LayoutSerializer.Restore(LayoutParts, stream, RaiseBeforeLoadLayout);
+        var version = LayoutSerializer.Restore(LayoutParts, stream, v => LayoutSerializer.Allow(this, BeforeLoadLayout, v));
         if (version != null && version != OptionsLayout.LayoutVersion) RaiseLayoutUpgrade(version);
         GridControl?.RefreshDataSource();
     }
-    public void SaveLayoutToXml(string file) { using var s = File.Create(file); SaveLayoutToStream(s); }
-    public void RestoreLayoutFromXml(string file) { using var s = File.OpenRead(file); RestoreLayoutFromStream(s); }
     public event LayoutAllowEventHandler BeforeLoadLayout;
     public event LayoutUpgradeEventHandler LayoutUpgrade;
     public event EventHandler DataSourceChanged;
@@ -49,7 +41,6 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     public event MouseEventHandler MouseMove;
     public event EventHandler Click;
     public event EventHandler DoubleClick;
-    internal bool RaiseBeforeLoadLayout(string previousVersion) { var e = new LayoutAllowEventArgs(previousVersion); BeforeLoadLayout?.Invoke(this, e); return e.Allow; }
     internal void RaiseLayoutUpgrade(string previousVersion) => LayoutUpgrade?.Invoke(this, new LayoutUpgradeEventArgs(previousVersion));
     internal void RaiseDataSourceChanged() => DataSourceChanged?.Invoke(this, EventArgs.Empty);
     internal void RaiseKeyDown(KeyEventArgs e) => KeyDown?.Invoke(this, e);

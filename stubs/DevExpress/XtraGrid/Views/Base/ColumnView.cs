@@ -1,12 +1,6 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.ColumnView): plain Windows Forms, no look and feel of its own.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -46,7 +40,7 @@ public class ColumnView : BaseView {
     public object GetRowCellValue(int rowHandle, GridColumn column) {
         if (column == null) return null;
         if (column.UnboundDataType == typeof(void)) return GetRowCellValue(rowHandle, column.FieldName);
-        var e = new CustomColumnDataEventArgs(column, rowHandle, null, true);
+        var e = new CustomColumnDataEventArgs(column, rowHandle, null);
         CustomUnboundColumnData?.Invoke(this, e);
         return e.Value;
     }
@@ -77,11 +71,10 @@ public class ColumnView : BaseView {
             if (p.IsBrowsable) Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, VisibleIndex = i++ });
     }
     /// <summary>Deletes the selected rows, last first, each after RowDeleting.</summary>
-    public void DeleteSelectedRows() { foreach (var r in (this as GridView)?.GetSelectedRows().Reverse() ?? new[] { FocusedRowHandle }) if (IsValidRowHandle(r) && RaiseRowDeleting(r)) List.RemoveAt(r); }
+    public void DeleteSelectedRows() { foreach (var r in (this as GridView)?.GetSelectedRows().AsEnumerable().Reverse() ?? new[] { FocusedRowHandle }) if (IsValidRowHandle(r) && RaiseRowDeleting(r)) List.RemoveAt(r); }
     public void CancelUpdateCurrentRow() => (GridControl?.BindingContext?[DataSource, GridControl.DataMember ?? ""] as CurrencyManager)?.CancelCurrentEdit();
     public event CellValueChangedEventHandler CellValueChanged;
     public event CustomColumnDataEventHandler CustomUnboundColumnData;
-    public event CellValueChangedEventHandler CellValueChanging;
     public event FocusedRowChangedEventHandler FocusedRowChanged;
     public event FocusedColumnChangedEventHandler FocusedColumnChanged;
     public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
@@ -98,8 +91,8 @@ public class ColumnView : BaseView {
     public event SubstituteFilterEventHandler SubstituteFilter;
     public event EventHandler RowCountChanged;
     internal void RaiseCellValueChanged(CellValueChangedEventArgs e) => CellValueChanged?.Invoke(this, e);
-    internal void RaiseFocusedRowChanged(int prev, int focused) => FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, focused));
-    internal void RaiseFocusedColumnChanged(GridColumn prev, GridColumn focused) => FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(prev, focused));
+    internal void RaiseFocusedRowChanged(int focused) => FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(focused));
+    internal void RaiseFocusedColumnChanged(GridColumn focused) => FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(focused));
     internal void RaiseCustomColumnDisplayText(CustomColumnDisplayTextEventArgs e) => CustomColumnDisplayText?.Invoke(this, e);
     internal void RaiseInitNewRow(int rowHandle) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(rowHandle));
     internal bool RaiseValidateRow(int rowHandle) { var e = new ValidateRowEventArgs(rowHandle, GetRow(rowHandle)); ValidateRow?.Invoke(this, e); return e.Valid; }

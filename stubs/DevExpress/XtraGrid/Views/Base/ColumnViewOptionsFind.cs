@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.ColumnViewOptionsFind): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Data.Filtering;
 
 namespace DevExpress.XtraGrid.Views.Base;

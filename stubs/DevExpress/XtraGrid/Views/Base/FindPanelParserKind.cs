@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Base.FindPanelParserKind): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraGrid.Views.Base;
 
 public enum FindPanelParserKind {
-    Default, And, Or, Exact, Custom
+    Default, And, Or, Custom
 }

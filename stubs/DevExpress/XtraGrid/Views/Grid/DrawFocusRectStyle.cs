@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraGrid.Views.Grid;
 
 public enum DrawFocusRectStyle {
-    None, RowFocus, CellFocus, RowFullFocus
+    None, RowFocus, CellFocus
 }

@@ -1,13 +1,8 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.GridView): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Menu;
@@ -79,8 +74,8 @@ public class GridView : ColumnView {
         grid.DoubleClick += (s, e) => RaiseDoubleClick(e);
         grid.CurrentCellChanged += (s, e) => {
             var row = FocusedRowHandle; var column = FocusedColumn;
-            if (row != lastRow) { var prev = lastRow; lastRow = row; RaiseFocusedRowChanged(prev, row); }
-            if (column != lastColumn) { var prev = lastColumn; lastColumn = column; RaiseFocusedColumnChanged(prev, column); }
+            if (row != lastRow) { lastRow = row; RaiseFocusedRowChanged(row); }
+            if (column != lastColumn) { lastColumn = column; RaiseFocusedColumnChanged(column); }
         };
         grid.CellValueChanged += (s, e) => { if (e.RowIndex >= 0 && grid.Columns[e.ColumnIndex].Tag is GridColumn c) RaiseCellValueChanged(new CellValueChangedEventArgs(e.RowIndex, c, grid[e.ColumnIndex, e.RowIndex].Value, null)); };
         grid.CellBeginEdit += (s, e) => e.Cancel = !RaiseShowingEditor();
@@ -103,6 +98,15 @@ public class GridView : ColumnView {
             var text = new CustomColumnDisplayTextEventArgs(c, e.RowIndex, e.Value, c.RealColumnEdit.GetDisplayText(e.Value));
             RaiseCustomColumnDisplayText(text);
             e.Value = text.DisplayText; e.FormattingApplied = true;
+        };
+        grid.CellPainting += (s, e) => {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn c)) return;
+            var appearance = new AppearanceObject { BackColor = e.CellStyle.BackColor, ForeColor = e.CellStyle.ForeColor };
+            using var cache = new GraphicsCache(e.Graphics);
+            var draw = new RowCellCustomDrawEventArgs(cache, e.CellBounds, appearance, e.RowIndex, c, e.Value, Convert.ToString(e.FormattedValue)) { Cell = new GridCellInfo { Column = c, Editor = c.RealColumnEdit } };
+            CustomDrawCell?.Invoke(this, draw);
+            e.CellStyle.BackColor = appearance.BackColor; e.CellStyle.ForeColor = appearance.ForeColor;
+            e.Handled = draw.Handled;
         };
         grid.CellContextMenuStripNeeded += (s, e) => {
             var menu = new GridViewMenu(this);
@@ -137,7 +141,6 @@ public class GridView : ColumnView {
     public void DeleteRow(int rowHandle) { if (IsValidRowHandle(rowHandle) && RaiseRowDeleting(rowHandle)) List.RemoveAt(rowHandle); }
     public bool PostEditor() => Grid == null || !Grid.IsCurrentCellInEditMode || Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
     public void CloseEditor() { if (Grid?.IsCurrentCellInEditMode == true) Grid.EndEdit(); }
-    public void HideEditor() => Grid?.CancelEdit();
     public void ShowEditor() => Grid?.BeginEdit(true);
     public void ShowEditorByKey(KeyEventArgs e) => ShowEditor();
     public bool UpdateCurrentRow() { CloseEditor(); (Grid?.BindingContext?[DataSource, GridControl.DataMember ?? ""] as CurrencyManager)?.EndCurrentEdit(); return true; }

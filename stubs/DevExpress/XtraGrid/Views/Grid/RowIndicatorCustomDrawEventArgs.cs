@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.RowIndicatorCustomDrawEventArgs): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraGrid.Views.Base;

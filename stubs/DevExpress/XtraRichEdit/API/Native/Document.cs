@@ -1,8 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraRichEdit.API.Native.Document): the RTF text of a document server, with
 // text and RTF appended as new paragraphs and the PNG and JPEG pictures it holds.
-using System;
-using System.Collections.Generic;
-using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Text;

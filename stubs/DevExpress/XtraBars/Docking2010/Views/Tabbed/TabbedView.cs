@@ -1,11 +1,5 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.Docking2010.Views.Tabbed.TabbedView): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.Utils.Serializing;
 
 namespace DevExpress.XtraBars.Docking2010.Views.Tabbed;

@@ -1,10 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo;
@@ -19,5 +13,4 @@ public class GridHitInfo {
     public bool InDataRow => InRow && RowHandle >= 0;
     public bool InGroupRow => HitTest == GridHitTest.RowGroup;
     public bool InColumn => HitTest == GridHitTest.Column;
-    public bool InColumnPanel => HitTest == GridHitTest.Column;
 }

@@ -1,13 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest): plain Windows Forms, no look and feel of its own.
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 public enum GridHitTest {
-    None, RowCell, RowGroup, MasterDetail, Column, ColumnButton, RowIndicator, Row, EmptyRow, GroupPanel, Footer, RowFooter
+    None, RowCell, RowGroup, MasterDetail, Column, RowIndicator, Row, EmptyRow, Footer
 }

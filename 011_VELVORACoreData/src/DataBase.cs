@@ -1,14 +1,26 @@
+using System;
 using System.Data.OleDb;
 
 namespace VELVORA.Core.Data
 {
     /// <summary>
-    /// The program's database connection for code that reads without a repository: the
-    /// connection of the connector the program resolved.
+    /// The program's shared database connection for code that reads without a repository. The
+    /// connector deriving from it supplies the connection through ConnectionCallback.
     /// </summary>
-    public static class DataBase
+    public class DataBase
     {
-        public static OleDbConnection Connection => DataLoadTimestamp.DbConnector?.Connection;
+        private static OleDbConnection connection;
+
+        /// <summary>
+        /// Creates the connection when Connection is read while none is set.
+        /// </summary>
+        protected static Func<OleDbConnection> ConnectionCallback { get; set; }
+
+        public static OleDbConnection Connection
+        {
+            get => connection ??= ConnectionCallback?.Invoke();
+            set => connection = value;
+        }
 
         public static OleDbCommand CreateCommand(string sql)
         {

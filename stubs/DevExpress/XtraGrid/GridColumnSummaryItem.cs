@@ -1,0 +1,11 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.GridColumnSummaryItem): plain Windows Forms, no look and feel of its own.
+using DevExpress.Data;
+
+namespace DevExpress.XtraGrid;
+
+public class GridColumnSummaryItem {
+    public SummaryItemType SummaryType { get; set; }
+    public string FieldName { get; set; }
+    public string DisplayFormat { get; set; }
+    public object SummaryValue { get; set; }
+}

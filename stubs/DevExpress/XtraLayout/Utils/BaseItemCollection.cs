@@ -1,0 +1,9 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.Utils.BaseItemCollection): plain Windows Forms, no look and feel of its own.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraLayout.Utils;
+
+public class BaseItemCollection : Collection<BaseLayoutItem> {
+    public BaseItemCollection() { }
+    public BaseItemCollection(IEnumerable<BaseLayoutItem> items) : base(items.ToList()) { }
+}

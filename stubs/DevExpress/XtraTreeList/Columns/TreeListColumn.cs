@@ -1,0 +1,8 @@
+// Stand-in for DevExpress (DevExpress.XtraTreeList.Columns.TreeListColumn): plain Windows Forms, no look and feel of its own.
+
+namespace DevExpress.XtraTreeList.Columns;
+
+public class TreeListColumn {
+    public string FieldName { get; set; }
+    public string Caption { get; set; }
+}
