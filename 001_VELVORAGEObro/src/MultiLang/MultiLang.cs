@@ -6,7 +6,7 @@ using System.Threading;
 using System.ComponentModel;
 using System.Globalization;
 
-namespace MultiLang
+namespace VELVORA.GEObüro.ML
 {
     internal class ml
     {
@@ -104,6 +104,30 @@ namespace MultiLang
             : base(ml.ml_string(StringID, Text))
 		{
 
+		}
+	}
+
+	internal class ml_CategoryAttribute : CategoryAttribute
+	{
+		public ml_CategoryAttribute(int StringID, string Text)
+			: base(ml.ml_string(StringID, Text))
+		{
+		}
+	}
+
+	internal class ml_DisplayNameAttribute : DisplayNameAttribute
+	{
+		public ml_DisplayNameAttribute(int StringID, string Text)
+			: base(ml.ml_string(StringID, Text))
+		{
+		}
+	}
+
+	internal class ml_DefaultValueAttribute : DefaultValueAttribute
+	{
+		public ml_DefaultValueAttribute(int StringID, string Text)
+			: base(ml.ml_string(StringID, Text))
+		{
 		}
 	}
 
