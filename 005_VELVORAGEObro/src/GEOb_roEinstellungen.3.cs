@@ -77,6 +77,13 @@ namespace VELVORA.GEObüro
                   UmsatzsteuerAltCache = _UmsatzsteuerAlt;
                return _UmsatzsteuerAlt;
             }
+            set
+            {
+               // Stored like the other rates, times 100 as text under the parameter the getter reads.
+               _UmsatzsteuerAlt = value;
+               if (value >= 0)
+                  WriteStringParameter("UmsatzsteuerAlt", (100 * value).ToString());
+            }
          }
 
          /// <summary />
@@ -96,6 +103,13 @@ namespace VELVORA.GEObüro
                if (_UmsatzsteuerErmäßigtAlt > 0)
                   UmsatzsteuerErmäßigtAltCache = _UmsatzsteuerErmäßigtAlt;
                return _UmsatzsteuerErmäßigtAlt;
+            }
+            set
+            {
+               // Stored like the other rates, times 100 as text under the parameter the getter reads.
+               _UmsatzsteuerErmäßigtAlt = value;
+               if (value >= 0)
+                  WriteStringParameter("UmsatzsteuerAltNiedrig", (100 * value).ToString());
             }
          }
 

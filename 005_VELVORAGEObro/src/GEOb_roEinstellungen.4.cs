@@ -22,22 +22,17 @@ using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms.Design;
 using VELVORA.GEObüro.Windows.Forms.Design.CollectionEditor;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Data.OleDb.Common;
 using VELVORA.GEObüro.ML;
-using VELVORA.Grundlagen.GeldUndWährung;
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Collections;
 using VELVORA.GEObüro.Contracts.IO;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.Core.Utils;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.Abrechnungsmodule;
 using VELVORA.GEObüro.Abrechnungsmodule.KoStat;
-using VELVORA.GEObüro.Windows.Forms.Behaviors;
-using VELVORA.Build.Internal;
 
 namespace VELVORA.GEObüro
 {

@@ -622,7 +622,7 @@ public partial class Parameter
             {
                 // This branch runs when the new target is the database, although the warning text
                 // speaks of leaving the database. Without confirmation the target becomes
-                // D3HotFolder instead.
+                // D3 instead.
                 if (dokumentAblageZiel == AblageMedium.Datenbank)
                 {
                     var r = CoreFactory.CreateUserCommunicator(null)
@@ -636,7 +636,7 @@ public partial class Parameter
                     // as an explicit "no".
                     if (r.HasValue == false || r.Value == false)
                     {
-                        dokumentAblageZiel = AblageMedium.D3HotFolder;
+                        dokumentAblageZiel = AblageMedium.D3;
                     }
                 }
 

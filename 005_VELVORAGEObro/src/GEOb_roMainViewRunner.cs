@@ -1,6 +1,4 @@
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Contracts.Forms.Model;
-using VELVORA.Core.Contracts.Forms.Views;
 using VELVORA.Core.Exceptions;
 using VELVORA.Core.Forms.Views;
 using VELVORA.GEObüro.Data;
@@ -11,15 +9,9 @@ using System;
 using VELVORA.GEObüro.Lizenzen;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.Core.Contracts;
-using VELVORA.Core.Contracts.Forms;
-using VELVORA.GEObüro.Contracts.Exceptions;
-using VELVORA.Core.Contracts.Globals;
 using VELVORA.GEObüro.Data.Models;
-using VELVORA.GEObüro.Contracts.Views;
-using VELVORA.Core.Exceptions.Contracts;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Data;
-using VELVORA.GEObüro.Windows.Forms.Views.Logon;
 
 namespace VELVORA.GEObüro
 {
@@ -98,7 +90,7 @@ namespace VELVORA.GEObüro
                 // after a successful logon.
                 splash.Hide();
 
-                var viewResult = view.CreateByKey(ViewTypes.LogonWindowView).Show();
+                var viewResult = view.CreateByKey(ViewTypes.Logon).Show();
                 // Show returns a nullable bool, and null is treated like cancel, which ends the
                 // program silently.
                 if (viewResult == null || viewResult == false)

@@ -14,7 +14,6 @@ using VELVORA.Core.Forms.Configure;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;
-using VELVORA.Core.Contracts.Forms;
 
 namespace VELVORA.GEObüro
 {

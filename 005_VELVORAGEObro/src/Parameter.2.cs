@@ -8,7 +8,6 @@ using DevExpress.XtraScheduler;
 using VELVORA.Core;
 using VELVORA.Core.ComponentModel;
 using VELVORA.Core.Contracts;
-using VELVORA.Core.Contracts.Util;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Views;

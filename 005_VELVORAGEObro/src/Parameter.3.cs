@@ -10,74 +10,26 @@ using System.Xml.Serialization;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.DataByte;
-using VELVORA.Core.Data.DataByte.SQLServer;
-using VELVORA.Core.Data.DataByte.SQLServer.DbExpressions;
-using VELVORA.Core.Diagnostics;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Helpers;
 using VELVORA.Core.IO;
-using VELVORA.Core.Objects;
 using VELVORA.Core.Xml;
-using VELVORA.GEObüro.Abrechnungsmodule.Amt;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.KoStat;
-using VELVORA.GEObüro.Abrechnungsmodule.LPH;
-using VELVORA.GEObüro.Abrechnungsmodule.OEPNV;
-using VELVORA.GEObüro.Abrechnungsmodule.WBK;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.SFibu;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Formatierung.Auftragsnummer;
 using VELVORA.GEObüro.IO;
-using VELVORA.GEObüro.IO.Attributbuchung;
-using VELVORA.GEObüro.IO.GVInfoPlan;
-using VELVORA.GEObüro.IO.LisPlanungsserver;
 using VELVORA.GEObüro.IO.SFibuExport;
-using VELVORA.GEObüro.LV.Steuerbeträge;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Net;
-using VELVORA.GEObüro.Objects;
-using VELVORA.GEObüro.ObjektKataster;
-using VELVORA.GEObüro.ObjektKataster.ALB;
-using VELVORA.GEObüro.ObjektKataster.ALK;
-using VELVORA.GEObüro.ObjektKataster.ALK.NAS;
-using VELVORA.GEObüro.ObjektKataster.FDV;
-using VELVORA.GEObüro.ObjektKataster.KVZ;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Festpunkte.AFIS;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.AFIS;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NBA;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NBB;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NBC;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NBD;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NBE;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NivA;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NivB;
-using VELVORA.GEObüro.ObjektKataster.ÖBV.Landeskoordinatensystem.NivC;
-using VELVORA.GEObüro.ObjektKataster.ÖLK;
-using VELVORA.GEObüro.ObjektKataster.ÖLK.LBA;
-using VELVORA.GEObüro.ObjektKataster.ÖLK.LBB;
-using VELVORA.GEObüro.ObjektKataster.ÖLK.LBC;
-using VELVORA.GEObüro.ObjektKataster.ÖLK.LBD;
-using VELVORA.GEObüro.ObjektKataster.ÖLK.LBE;
-using VELVORA.GEObüro.ObjektKataster.Schnittstelle;
-using VELVORA.GEObüro.ObjektKataster.WBL;
-using VELVORA.GEObüro.ObjektKataster.WBL.DXF;
-using VELVORA.GEObüro.ObjektKataster.ZaK;
-using VELVORA.GEObüro.TD.Kalender;
-using VELVORA.GEObüro.TD.Kosten;
-using VELVORA.GEObüro.TD.Routen;
-using VELVORA.GEObüro.Tools;
 using VELVORA.GEObüro.Windows;
-using VELVORA.GEObüro.Windows.Forms.Auftrag;
 using VELVORA.Terminkalender.Contracts;
 
 using NLog;
 
-using Konstanten = VELVORA.GEObüro.Konstanten;
 
 namespace VELVORA.GEObüro
 {
@@ -635,7 +587,7 @@ WHERE Rechtswert IS NOT NULL and Hochwert IS NOT NULL";
             [ml_Category(5275, "Schnittstelle zur Stadtkasse")]
             [ml_Description(5277, "Hiermit kann bestimmt werden welches Format erzeugt werden soll.")]
             [ml_DisplayName(5276, "Ausgabeformat")]
-            [DefaultValue(SFIBUFormat.BW)]
+            [DefaultValue(SFIBUFormat.keine)]
             public SFIBUFormat SFibuFormat { get; set; }
 
             [ml_Category(5275, "Schnittstelle zur Stadtkasse")]

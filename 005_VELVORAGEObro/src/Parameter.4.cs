@@ -14,30 +14,29 @@ using System.Windows.Forms.Design;
 using System.Xml.Serialization;
 using DevExpress.XtraEditors;
 using VELVORA.Core;
-using VELVORA.Core.Com.TAPI3;
-using VELVORA.Core.Com.TAPI3.Telefon;
-using VELVORA.Core.Com.TAPI3.Telefon.Contracts;
 using VELVORA.Core.ComponentModel;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.Sql;
-using VELVORA.Core.DataSets;
-using VELVORA.Core.Reporting;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.DataSets;
 using VELVORA.GEObüro.Dienstreisen.Data;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Shortcuts;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.ML;
-using VELVORA.GEObüro.DataSets.Abrechnung.Rechnungsdruck;
-using VELVORA.GEObüro.IO.Gdi;
 using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.Abrechnungsmodule.KoStat;
+using System.Collections;
+using System.Drawing;
+using VELVORA.Core.Forms;
+using VELVORA.Core.Forms.Controls;
+using VELVORA.GEObüro.BL.Controller;
+using VELVORA.GEObüro.BL.ViewModel;
+using VELVORA.GEObüro.ComponentModel;
+using VELVORA.GEObüro.Data.Models;
+using VELVORA.GEObüro.Forms;
+using VELVORA.GEObüro.Windows.Forms.Controls;
 using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace VELVORA.GEObüro
@@ -881,6 +880,451 @@ namespace VELVORA.GEObüro
 					frm.ShowDialog(GEObüroMain.gbform);
 					if(frm.DialogResult == DialogResult.OK) return frm.ComboListe;
 					else return value;
+				}
+			}
+
+			/// <summary>
+			/// Zeigt eine Adresse (ihre ID) mit ihrem Namen an.
+			/// </summary>
+			public class AdressConverter : TypeConverter
+			{
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					return destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
+				}
+
+				public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+				{
+					if (destinationType == typeof(string))
+					{
+						int id;
+						// No address, or none chosen yet, is shown as an empty cell.
+						if (value == null || !int.TryParse(value.ToString(), out id))
+							return string.Empty;
+						string sql = "SELECT " + string.Format(new AdressDataManager().AdressName, "', ' +") + " FROM GBAdresse WHERE ID=?";
+						return GBDB.Instance.ExecuteScalar<string>(sql, id) ?? string.Empty;
+					}
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			/// <summary>
+			/// Editor, um eine Adresse auswählen zu können; liefert ihre ID.
+			/// </summary>
+			public class AdressEditor : System.Drawing.Design.FontEditor
+			{
+				public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+				{
+					var comboBox = new GBComboBoxAdresse { Dock = DockStyle.Fill, ForceNurLaufendeEinträge = false };
+					var comboBoxProvider = new ComboBoxProvider(comboBox);
+					int id;
+					if (value != null && int.TryParse(value.ToString(), out id))
+						comboBoxProvider.Value = id;
+					int? adresseId = XtraControlBox<int?>.Show(GEObüroMain.gbform, context?.PropertyDescriptor?.DisplayName, ml.ml_string(694, "Adresse:"), comboBoxProvider, false);
+					// Cancelling keeps the old value.
+					return adresseId.HasValue ? adresseId.Value : value;
+				}
+			}
+
+			/// <summary>
+			/// Editor, um die Felder für die Anzeige einer Farbe auswählen zu können.
+			/// </summary>
+			private class FarbeAnzeigenFürEditor : FontEditor
+			{
+				public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+				{
+					FormAnzeigenFür form = new FormAnzeigenFür(FormAnzeigenFür.AnzeigenFürEnum.Farbe, value.ToString(), GBDB.Instance);
+					form.ShowDialog(GEObüroMain.gbform);
+					return form.DialogResult == System.Windows.Forms.DialogResult.OK ? form.ComboListe : value;
+				}
+			}
+
+			public class UmsatzsteuerEditor : FontEditor
+			{
+				public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+				{
+					// The settings object is taken from the FilterTypeDescriptor wrapping the
+					// grid's selection. The last argument is created lazily, only when first
+					// needed.
+					var controller = new UmsatzsteuerController(
+						((FilterTypeDescriptor)context.Instance).SelectedObject as IGEObüroEinstellungen, 
+						new KontoRepository(GBDB.Instance), 
+						() => GEObüroMain.LizenzManager.Module.BS_FIBU || GEObüroMain.LizenzManager.Module.BS_FIBUXL,
+						new Lazy<IUserCommunicator>(() => Core.Forms.CoreFactory.CreateUserCommunicator(null)));
+					controller.ViewModel = new UmsatzsteuerWizardViewModel(controller);
+					using (var form = new UmsatzsteuerWizardForm(controller.ViewModel))
+						form.ShowDialog();
+
+					// The wizard works on the settings through the controller and returns null
+					// rather than an edited value.
+					return null;
+				}
+			}
+
+			public class SuchObjektEditor : FontEditor
+			{
+				public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+				{
+					FormSuchObjekte form = new FormSuchObjekte((SuchObjekt[])value);
+					form.ShowDialog(GEObüroMain.gbform);
+					if (form.DialogResult == System.Windows.Forms.DialogResult.OK)
+					{
+						// Marks the search combo as changed so that it rebuilds from the new
+						// search objects.
+						GBComboBoxSuche.Changed = true;
+						return form.ResultArray;
+					}
+					return value;
+				}
+			}
+
+			public class MultipleOptionsConverter : TypeConverter
+			{
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					// Claims every target type, but only a non-null value to string is handled
+					// here. Everything else goes to the base converter.
+					return true;
+				}
+
+				public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+				{
+					if (destinationType == typeof(string) && value != null)
+						return "...";
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			public class SuchObjektConverter : TypeConverter
+			{
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					if (destinationType == typeof(SuchObjekt[]))
+						return true;
+					return base.CanConvertTo(context, destinationType);
+				}
+
+				public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+				{
+					if (destinationType == typeof(string) && value is SuchObjekt[])
+						return "...";
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			public class FeiertagEditor : FontEditor
+			{
+				public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+				{
+					FormFeiertage form = new FormFeiertage();
+					form.SetSelectedFeiertage(value as Feiertag[]);
+					form.ShowDialog(GEObüroMain.gbform);
+					if (form.DialogResult == System.Windows.Forms.DialogResult.OK)
+						return form.ResultArray();
+					return value;
+				}
+			}
+
+			public class FeiertagConverter : TypeConverter
+			{
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					if (destinationType == typeof(Feiertag[]))
+						return true;
+					return base.CanConvertTo(context, destinationType);
+				}
+
+				public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+				{
+					if (destinationType == typeof(string) && value is Feiertag[])
+						return "...";
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			private class StringFontEditor : FontEditor
+			{
+				public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+				{
+					if (value == null)
+						return string.Empty;
+
+					Font font = null;
+					// Fonts are stored as "Name;Size", with the size in invariant culture.
+					// Example: "Arial;9.75". Any other shape opens the font dialog with no preset
+					// font.
+					string[] parts = ((string)value).Split(new char[] { ';' });
+
+					if (parts.Length == 2)
+						font = new Font(parts[0], Convert.ToSingle(parts[1], CultureInfo.InvariantCulture));
+
+					font = base.EditValue(context, provider, font) as Font;
+
+					// A cancelled or empty font result clears the setting to an empty string.
+					if (font == null)
+						return string.Empty;
+					else
+						return font.Name + ";" + font.Size.ToString(CultureInfo.InvariantCulture);
+				}
+			}
+
+			private class LandConverter : ExpandableObjectConverter
+			{
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					if (destinationType == typeof(string))
+						return true;
+					return base.CanConvertTo(context, destinationType);
+				}
+
+				public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+				{
+					// Every value is shown as an empty string, so the row shows only its
+					// expandable children.
+					if (destinationType == typeof(string))
+						return string.Empty;
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			public class MoneyConverter : TypeConverter
+			{
+				public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+				{
+					if (sourceType == typeof(string))
+						return true;
+					return base.CanConvertFrom(context, sourceType);
+				}
+
+				public override object ConvertFrom(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value)
+				{
+					if (value is string)
+					{
+						decimal intres;
+						// Blank or unparsable input gives null rather than an exception. Parsing
+						// follows the current culture's currency format, e.g. "1.234,50 €" under
+						// German.
+						if (string.IsNullOrWhiteSpace((string)value) || !decimal.TryParse((string)value, NumberStyles.Currency, CultureInfo.CurrentCulture, out intres))
+							return null;
+						return intres;
+					}
+					return base.ConvertFrom(context, culture, value);
+				}
+
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					if (destinationType == typeof(string))
+						return true;
+					return base.CanConvertTo(context, destinationType);
+				}
+
+				public override object ConvertTo(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value,
+					Type destinationType)
+				{
+					if (destinationType == typeof(string) && value != null)
+						return ((decimal)value).ToString("C");
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			public class ZeitConverter : TypeConverter
+			{
+				public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+				{
+					if (sourceType == typeof(string))
+						return true;
+					return base.CanConvertFrom(context, sourceType);
+				}
+
+				public override object ConvertFrom(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value)
+				{
+					if (value is string)
+					{
+						string str = (string)value;
+						// Times are floats whose fractional digits are minutes. "8:30" is read as
+						// 8.30 in the current culture's decimal format before being split into
+						// hours and minutes.
+						float num = float.Parse(str.Replace(":", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
+						int num1 = GBTimeTextBox.ConvertFloat2Minuten(num);
+						// Minutes are clamped to 0..59 and hours to 0..23. Anything beyond 23
+						// hours becomes 23:59.
+						if (num1 > 59)
+							num1 = 59;
+						if (num1 < 0)
+							num1 = 0;
+						int num2 = GBTimeTextBox.ConvertFloat2Stunden(num);
+						if (num2 < 0)
+							num2 = 0;
+						if (num2 > 23)
+						{
+							num2 = 23;
+							num1 = 59;
+						}
+						// The float is rebuilt from the text "hours<separator>minutes". Example: 8
+						// and 5 give "8,5", i.e. 8.5, which shows as "8:50" rather than 8:05.
+						return float.Parse(string.Format("{0}{1}{2}", (object)num2, (object)CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, (object)num1));
+					}
+					return base.ConvertFrom(context, culture, value);
+				}
+
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					if (destinationType == typeof(string))
+						return true;
+					return base.CanConvertTo(context, destinationType);
+				}
+
+				public override object ConvertTo(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value,
+					Type destinationType)
+				{
+					// Two decimals, with the separator shown as ':'. Example: 8.3f is shown as
+					// "8:30".
+					if (destinationType == typeof(string))
+						return ((float)value).ToString("f2").Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ":");
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			/// <summary>
+			/// Converter, der Pfadinfo und String wandelt.
+			/// </summary>
+			private class PfadConverter : TypeConverter
+			{
+				public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+				{
+					if (destinationType == typeof(string))
+						return true;
+					return base.CanConvertTo(context, destinationType);
+				}
+
+				public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+				{
+					if (sourceType == typeof(string) || sourceType == typeof(PfadInfo))
+						return true;
+					return base.CanConvertFrom(context, sourceType);
+				}
+
+				public override object ConvertFrom(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value)
+				{
+					if (value is string)
+					{
+						// The string is written into the existing PfadInfo of the grid item, and
+						// that same object is returned. Without a grid item holding a PfadInfo,
+						// the base converter handles the value.
+						GridItem intres = context as GridItem;
+						if (intres != null)
+						{
+							PfadInfo value2 = intres.Value as PfadInfo;
+							if (value2 != null)
+							{
+								value2.Pfad = value.ToString();
+								return value2;
+							}
+						}
+					}
+					return base.ConvertFrom(context, culture, value);
+				}
+
+				public override object ConvertTo(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value,
+					Type destinationType)
+				{
+					if (destinationType == typeof(string))
+						return ((PfadInfo)value).Pfad;
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			public class ProzentConverter : SingleConverter
+			{
+				public override object ConvertFrom(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value)
+				{
+					if (value is string)
+						value = ((string)value).Replace('%', ' ');
+					return base.ConvertFrom(context, culture, value);
+				}
+
+				public override object ConvertTo(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value,
+					Type destinationType)
+				{
+					if (destinationType == typeof(string))
+						return value.ToString() + " %";
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+			}
+
+			public class MonatConverter : Int32Converter
+			{
+				public override object ConvertFrom(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value)
+				{
+					int num = 0;
+					// Month names are matched case-insensitively in the current culture and give
+					// 0-based indexes. Example: "März" under German gives 2. Unmatched input,
+					// including null, returns 12.
+					foreach (string monthName in DateTimeFormatInfo.CurrentInfo.MonthNames)
+					{
+						// MonthNames has 13 entries, the last being empty, so an empty string
+						// matches it and also yields 12.
+						if (string.Compare(monthName, value as string, true) == 0)
+							return num;
+						++num;
+					}
+					return 12;
+				}
+
+				public override object ConvertTo(
+					ITypeDescriptorContext context,
+					CultureInfo culture,
+					object value,
+					Type destinationType)
+				{
+					if (destinationType == typeof(string) && value is int)
+					{
+						int num = (int)value;
+						// Only 0..11 map to a month name. Other values, including the 12 returned
+						// for unknown input, are shown empty.
+						if (num < 0 || num > 11)
+							return string.Empty;
+						return DateTimeFormatInfo.CurrentInfo.MonthNames[(int)value];
+					}
+					return base.ConvertTo(context, culture, value, destinationType);
+				}
+
+				public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+				{
+					return true;
+				}
+
+				public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+				{
+					// The list offered in the grid includes the culture's empty 13th month name.
+					return new TypeConverter.StandardValuesCollection((ICollection)DateTimeFormatInfo.CurrentInfo.MonthNames);
 				}
 			}
 			#endregion

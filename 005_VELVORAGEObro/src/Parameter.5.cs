@@ -18,39 +18,23 @@ using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Controls;
 using VELVORA.GEObüro.Collections;
 using VELVORA.Core.ComponentModel;
-using VELVORA.GEObüro.Abrechnungsmodule.KoStat.Dialoge.Controls;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.Dialoge;
 using System.Globalization;
-using VELVORA.GEObüro.Core.Windows.Forms;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.Dialoge.Controls;
 using VELVORA.GEObüro.ComponentModel;
 using VELVORA.GEObüro.Drawing.Design;
-using VELVORA.Core.Contracts.Collections;
 using System.Data.OleDb;
 using VELVORA.GEObüro.Contracts;
 using Autofac;
 using Autofac.Core;
 using VELVORA.Core.Contracts;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.Models.Forms;
 using VELVORA.GEObüro.Contracts.Tagebuch;
-using VELVORA.GEObüro.Core.Forms;
 using VELVORA.Core;
-using VELVORA.GEObüro.Extensions;
-using VELVORA.TerminTag;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.Core.Forms;
-using VELVORA.GEObüro.Forms.Konfiguration;
-using VELVORA.Core.Windows.Forms;
-using VELVORA.GEObüro.Logik;
-using VELVORA.Core.Resources;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.Models;
-using VELVORA.GEObüro.Contracts.Parameter;
-using DevExpress.XtraPrinting;
 using VELVORA.GEObüro.BL;
-using DevExpress.Dashboard.Designer;
-using VELVORA.GEObüro.Dashboard.Utils;
-using VELVORA.GEObüro.Forms.GEOgraf.Form;
+using VELVORA.GEObüro.ML;
+using VELVORA.GEObüro.Contracts.Data;
 using DevExpress.XtraBars;
+using VELVORA.Core.Data.QueryExtensions;
 
 namespace VELVORA.GEObüro
 {
@@ -69,6 +53,12 @@ namespace VELVORA.GEObüro
             /// </summary>
             public partial class Vorgangsart : IVorgangsart
             {
+                /// <summary>
+                /// ID der <see cref="VELVORA.GEObüro.Data.GBVorgangsart">Vorgangsart</see>, -1 für keine
+                /// </summary>
+                public int ID { get; set; } = -1;
+                public Vorgangsart() { }
+                public Vorgangsart(int id) { ID = id; }
                 /// <summary>
                 /// Statische Methode zum konvertieren des in der Datenbank abgelegten <i>Kurznamens</i> zu der
                 /// entsprechenden <see cref="VELVORA.GEObüro.Data.GBVorgangsart">Vorgangsart</see>
@@ -469,6 +459,99 @@ namespace VELVORA.GEObüro
                 /// </summary>
                 /// <param name="context">Kontext</param>
                 /// <returns>Liste der Einträge</returns>
+                public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+                {
+                    ArrayList ids = new ArrayList();
+                    foreach (DictionaryEntry entry in liste)
+                        ids.Add(entry.Key);
+                    return new StandardValuesCollection(ids);
+                }
+            }
+            /// <summary>
+            /// Konto (<see cref="GBKonto"/>) einer Einstellung; gespeichert wird die ID des Kontos
+            /// (in der XML der Einstellungen als Element <c>_nummer</c>).
+            /// </summary>
+            [Serializable]
+            [TypeConverter(typeof(KontoConverter))]
+            public class Konto : IKonto
+            {
+                /// <summary>
+                /// ID des <see cref="GBKonto"/>, -1 für kein Konto
+                /// </summary>
+                public int _nummer = -1;
+                public Konto() { }
+                public Konto(int nummer) { _nummer = nummer; }
+                public int Nummer => _nummer;
+                /// <summary>
+                /// Liest die Kontonummer aus dem Installationseintrag <paramref name="name"/> und liefert das
+                /// Konto mit dieser Nummer; ohne Eintrag oder passendes Konto ein leeres Konto.
+                /// </summary>
+                public static Konto Convert(string name)
+                {
+                    int kontonummer;
+                    if (int.TryParse(ReadInstallation(name, false).Trim(), out kontonummer))
+                        using (IDbCommand cmd = GBDB.Instance.CreateCommand("select ID from GBKonto where Kontonummer=?"))
+                        {
+                            IDbDataParameter nummer = cmd.CreateParameter();
+                            nummer.ParameterName = "@Kontonummer";
+                            nummer.Value = kontonummer;
+                            cmd.Parameters.Add(nummer);
+                            object erg = cmd.ExecuteScalar();
+                            if (erg is int)
+                                return new Konto((int)erg);
+                        }
+                    return new Konto();
+                }
+            }
+            /// <summary>
+            /// Klasse für die Auswahl eines <see cref="Konto"/> in den Einstellungen
+            /// </summary>
+            public class KontoConverter : TypeConverter
+            {
+                private ArrayList liste = new ArrayList();
+                public KontoConverter()
+                {
+                    string Sql = "select ID, ltrim(str(Kontonummer)) + char(9) + Name Name from GBKonto where gesperrt=0 order by Kontonummer";
+                    using (DataTable konten = GBDB.Instance.CreateTableAndFill(Sql))
+                    {
+                        foreach (DataRow row in konten.Rows)
+                            liste.Add(new DictionaryEntry(row["ID"], row["Name"]));
+                    }
+                }
+                public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+                {
+                    return destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
+                }
+                public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+                {
+                    return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+                }
+                public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
+                {
+                    if (destinationType == typeof(string) && value is Konto)
+                    {
+                        foreach (DictionaryEntry entry in liste)
+                            if ((int)entry.Key == ((Konto)value).Nummer)
+                                return entry.Value;
+                        return string.Empty;
+                    }
+                    return base.ConvertTo(context, culture, value, destinationType);
+                }
+                public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+                {
+                    if (value is string)
+                    {
+                        foreach (DictionaryEntry entry in liste)
+                            if (value.ToString() == entry.Key.ToString())
+                                return new Konto((int)entry.Key);
+                        return null;
+                    }
+                    return base.ConvertFrom(context, culture, value);
+                }
+                public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+                {
+                    return true;
+                }
                 public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
                 {
                     ArrayList ids = new ArrayList();

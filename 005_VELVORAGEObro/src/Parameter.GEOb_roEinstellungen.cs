@@ -16,8 +16,6 @@ namespace VELVORA.GEObüro
     using VELVORA.Core.Forms;
     using VELVORA.Core.Forms.Controls;
     using VELVORA.Core.IO;
-    using VELVORA.Core.Windows.Collections;
-    using VELVORA.Core.Windows.Forms;
     using VELVORA.GEObüro.Abrechnungsmodule.Base;
     using VELVORA.GEObüro.Abrechnungsmodule.KoStat;
     using VELVORA.GEObüro.BL;
@@ -32,7 +30,6 @@ namespace VELVORA.GEObüro
     using VELVORA.GEObüro.Windows.Forms;
     using VELVORA.GEObüro.Windows.Forms.Controls;
     using VELVORA.GEObüro;
-    using RestService;
 
     public partial class Parameter
     {
@@ -133,8 +130,8 @@ namespace VELVORA.GEObüro
             /// <summary>
             /// Löscht das Dokument oder benennt dieses um, nachdem dieses aus dem Verzeichnis in einen Vorgang importiert wurde.
             /// </summary>
-            [ML.ml_Category(479, "Dokumente"), DisplayName("Aktion nach Auto-Dokumentimport"), System.ComponentModel.Description("Löscht das Dokument oder benennt dieses um, nachdem dieses aus dem Verzeichnis in einen Vorgang importiert wurde."), DefaultValue(ImportAktion.Keine), PropertyOrder(1)]
-            public ImportAktion AktionNachImport { get; set; } = ImportAktion.Keine;
+            [ML.ml_Category(479, "Dokumente"), DisplayName("Aktion nach Auto-Dokumentimport"), System.ComponentModel.Description("Löscht das Dokument oder benennt dieses um, nachdem dieses aus dem Verzeichnis in einen Vorgang importiert wurde."), DefaultValue(ImportAktion.löschen), PropertyOrder(1)]
+            public ImportAktion AktionNachImport { get; set; } = ImportAktion.löschen;
 
             /// <summary>
             /// Gibt das Verzeichnis an, welches nach zu importierenden Dokumenten durchsucht wird, sobald der Import im "Vorgang bearbeiten"-Dialog gestartet wird. Es werden alle Dokumente importiert, die nicht auf "_imported" enden.
@@ -530,7 +527,7 @@ namespace VELVORA.GEObüro
                     // Choosing the D3 target without the licence module warns and returns before
                     // assigning, so the previous target stays in place; while loading the value is
                     // taken without this check.
-                    if (!loading && value == AblageMedium.D3_DMS && !GEObüroMain.LizenzManager.Module.BSCODIA)
+                    if (!loading && value == AblageMedium.D3 && !GEObüroMain.LizenzManager.Module.BSCODIA)
                     {
                         new UserCommunicator(GEObüroMain.gbform).Warning("Dokumentablage", "Die Lizenz zum Zugriff auf die Codia/D3 Dokumentablage ist nicht vorhanden. Bitte kontaktieren Sie den GEObüro Support oder ändern Sie die Einstellung der Dokumentenablage.");
                         return;

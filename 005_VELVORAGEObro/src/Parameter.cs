@@ -208,7 +208,7 @@ WHERE Name IN ({0})
 		/// </summary>
 		/// <param name="name">Parameter-Name</param>
 		/// <returns> Wert des Parameters als String, wenn nicht gefunden, dann Leerstring</returns>
-		public static String ReadInstallation(String name, bool required)
+		public static String ReadInstallation(String name, bool required = false)
 		{
 			try
 			{

@@ -3,18 +3,14 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using VELVORA.Core.Type;
-using VELVORA.GEObüro.BL.Base;
 using VELVORA.GEObüro.Collections;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Contracts.Tagebuch;
 using VELVORA.GEObüro.Forms.Components;
-using VELVORA.GEObüro.Exceptions;
 using VELVORA.GEObüro.Windows.Forms;
 using System.Collections;
-using VELVORA.Core.Helper;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Windows.Forms.Components;
 using VELVORA.GEObüro;
@@ -24,22 +20,18 @@ using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using VELVORA.Core;
-using EditCustomRichTextEdit;
-using VELVORA.OutlookAPI;
-using VELVORA.GEObüro.Aufträge;
 using VELVORA.GEObüro.Abrechnungsmodule;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;
-using DevExpress.XtraPrinting.Native;
 
 namespace VELVORA.GEObüro
 {
     public partial class Parameter
     {
 
-        public partial class GEObüroEinstellungen : Konfiguration, ITechnischeDatenProgramme, ISteuerInfo, IGEObüroEinstellungen, IKoordinatenProcessor, IRechnungsOptionenKonfiguration, IBasisPfad, ITagegeldAutomatikParameter, KoStat.IKoStatKonfiguration, ITagebuchParameter, IMahnInfo
+        public partial class GEObüroEinstellungen : Konfiguration, ITechnischeDatenProgramme, ISteuerInfo, IGEObüroEinstellungen, IKoordinatenProcessor, IRechnungsOptionenKonfiguration, IBasisPfad, ITagegeldAutomatikParameter, Abrechnungsmodule.KoStat.IKoStatKonfiguration, ITagebuchParameter, IMahnInfo
         {
             [ml_Category(1009, "Tagebuch")]
             [TypeConverter(typeof(JaNeinConverter))]
@@ -478,7 +470,7 @@ namespace VELVORA.GEObüro
             [ml_DisplayName(5249, "Format der exportierten Buchungsdatei")]
             [ml_Category(1258, "Finanzbuchhaltung")]
             [ml_Description(5248, "Legen Sie fest, in welchem Format die Buchungsdaten an die Finanzbuchhaltung exportiert werden sollen.")]
-            [DefaultValue(FibuFormat.Ascii)]
+            [DefaultValue(FibuFormat.ASCII)]
             public FibuFormat FibuFormat
             {
                 get;
@@ -502,7 +494,7 @@ namespace VELVORA.GEObüro
                         switch (i)
                         {
                             case 0:
-                                FibuVerfahren = (l[0].ToLower() == "e") ? FibuVerfahren.Einnahme_Ueberschussrechnung : FibuVerfahren.Soll_Verfahren;
+                                FibuVerfahren = (l[0].ToLower() == "e") ? FibuVerfahren.EinnahmenÜberschuss : FibuVerfahren.Bilanzierung;
                                 break;
                             case 1:
                                 _Fibupfad = l[1];
@@ -512,13 +504,13 @@ namespace VELVORA.GEObüro
                                 switch (l[2].ToLower())
                                 {
                                     case "eurofibu":
-                                        FibuFormat = FibuFormat.EuroFibu;
+                                        FibuFormat = FibuFormat.EuroFIBU;
                                         break;
                                     case "datev":
                                         FibuFormat = FibuFormat.Datev;
                                         break;
                                     case "ascii":
-                                        FibuFormat = FibuFormat.Ascii;
+                                        FibuFormat = FibuFormat.ASCII;
                                         break;
                                 }
                                 break;
@@ -669,7 +661,7 @@ namespace VELVORA.GEObüro
             [ml_DisplayName(5269, "Art der Finanzbuchhaltung")]
             [ml_Category(1258, "Finanzbuchhaltung")]
             [ml_Description(5268, "Auswahl des Verfahrens für die Finanzbuchhaltung")]
-            [DefaultValue(FibuVerfahren.Einnahme_Ueberschussrechnung)]
+            [DefaultValue(FibuVerfahren.EinnahmenÜberschuss)]
             public FibuVerfahren FibuVerfahren
             {
                 get;

@@ -8,7 +8,6 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Exceptions;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.IO;
-using VELVORA.Core.Types;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;

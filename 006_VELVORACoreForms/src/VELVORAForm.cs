@@ -206,6 +206,31 @@ namespace VELVORA.Core.Forms
         [DefaultValue(true), Browsable(false)]
         public bool SaveSettingsWhileClosingActive { get; set; } = true;
 
+        /// <summary>
+        /// True once the form has been shown. Forms that are made visible without their Shown
+        /// event (such as documents that float) are marked through SetShown.
+        /// </summary>
+        [DefaultValue(false), Browsable(false)]
+        public bool IsShown { get; set; }
+
+        public void SetShown()
+        {
+            IsShown = true;
+        }
+
+        /// <summary>
+        /// True while this form, or the MDI parent whose active child it is, is the active window
+        /// of the application.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsActive => ActiveForm == this || (MdiParent != null && MdiParent.ActiveMdiChild == this && ActiveForm == MdiParent);
+
+        protected override void OnShown(EventArgs e)
+        {
+            SetShown();
+            base.OnShown(e);
+        }
+
         public VELVORAForm()
         {
             // The first form's icon is kept so later forms can tell whether they still carry the

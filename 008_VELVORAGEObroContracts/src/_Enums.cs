@@ -637,6 +637,24 @@ namespace VELVORA.GEObüro.Contracts
         ProjektAufträge,
 
         Honorartafel,
+
+        #region Stammdatenlisten
+
+        GBAbteilung,
+
+        GBComputer,
+
+        GBAufträgeListe,
+
+        GridBeginnEndeOrt,
+
+        GridBegründung,
+
+        GridBemerkungsart,
+
+        GridBlz,
+
+        #endregion
     }
 
     /// <summary />

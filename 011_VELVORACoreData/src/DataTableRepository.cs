@@ -56,8 +56,8 @@ namespace VELVORA.Core.Data
             this.connector = connector;
             this.query = query;
             dataTable = new DataTable();
-            DataSet = new DataSet();
-            DataSet.Tables.Add(dataTable);
+            dataSet = new DataSet();
+            dataSet.Tables.Add(dataTable);
             InitEvents();
         }
 
@@ -65,7 +65,22 @@ namespace VELVORA.Core.Data
 
         public DataTable DataTable => dataTable;
 
-        public DataSet DataSet { get; }
+        /// <summary>
+        /// The set that holds the table. Setting another set moves the table into it, so that the
+        /// tables of several repositories can stand in one set.
+        /// </summary>
+        public DataSet DataSet
+        {
+            get => dataSet;
+            set
+            {
+                dataSet.Tables.Remove(dataTable);
+                dataSet = value;
+                dataSet.Tables.Add(dataTable);
+            }
+        }
+
+        private DataSet dataSet;
 
         /// <summary>
         /// The table that QueryParser reads from the table select, or else from the select; it names

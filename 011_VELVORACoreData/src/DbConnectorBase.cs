@@ -149,7 +149,7 @@ namespace VELVORA.Core.Data {
 			return parm;
 		}
 
-		private OleDbType getOleDbType(object o) {
+		internal static OleDbType getOleDbType(object o) {
 			OleDbType result = OleDbType.VarChar;
 			if (o is bool) {
 				result = OleDbType.Boolean;
@@ -187,7 +187,7 @@ namespace VELVORA.Core.Data {
 			return result;
 		}
 
-		private bool IsXml(object o) {
+		private static bool IsXml(object o) {
 			if (o == null) {
 				return false;
 			}

@@ -51,7 +51,7 @@ namespace VELVORA.GEObüro.DAL
 			foreach (DataRow row in dataTable.Rows)
 			{
 				GBBuchung buchung = new GBBuchung(row);
-				row[GBBuchung.ColumnNameUnverändert] = Verify(buchung) ?? System.DBNull.Value;
+				row[GBBuchung.ColumnNameUnverändert] = (object)Verify(buchung) ?? System.DBNull.Value;
 			}
 		}
 

@@ -57,7 +57,7 @@ order by #Benutzer desc
             if (settings == null) return null;
 
             var type = typeof(string[]);
-            return settings.XmlTo(type) as string[];
+            return Serializer.XmlTo(settings, type) as string[];
         }
 
         public string[] GetOpenAbfragen()

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using VELVORA.Core.Data;
-using VELVORA.Core.Util.Extensions;
 using VELVORA.GEObüro.Contracts.Data;
 
 namespace VELVORA.GEObüro.DAL

@@ -16,8 +16,8 @@ namespace VELVORA.GEObüro.DAL
 		/// <param name="asText">true = with column values as text, false = with column values as integer enum values</param>
 		public static string GetColumnQuery(string tablename, bool asText)
 		{
-			// The CASE branches pick entries by index 0 to 4 in the order Offen, Ausgeführt,
-			// Überfällig, Angelegt, Vorschlag. VorgangsStatus sorted by value must match that
+			// The CASE branches pick entries by index 0 to 4 in the order wartet, geschlossen,
+			// überschritten, einfach, geplant. VorgangsStatus sorted by value must match that
 			// order and have at least five members.
 			string[] vorgangsStatus;
 			if (asText)
@@ -38,13 +38,13 @@ namespace VELVORA.GEObüro.DAL
 
 			StringBuilder sb = new StringBuilder();
 			sb.Append(" [#VorgangsStatus] = case ");
-			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.Offen) + " then " + vorgangsStatus[0] + " ");
-			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.Ausgeführt) + " then " + vorgangsStatus[1] + " ");
-			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.Überfällig) + " then " + vorgangsStatus[2] + " ");
-			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.Angelegt) + " then " + vorgangsStatus[3] + " ");
+			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.wartet) + " then " + vorgangsStatus[0] + " ");
+			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.geschlossen) + " then " + vorgangsStatus[1] + " ");
+			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.überschritten) + " then " + vorgangsStatus[2] + " ");
+			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.einfach) + " then " + vorgangsStatus[3] + " ");
 			// CASE takes the first matching branch. Rows matching none, for example with both
 			// datum and geplant null, get null.
-			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.Vorschlag) + " then " + vorgangsStatus[4] + " else null end ");
+			sb.Append("when " + GetConditionFor(tablename, VorgangsStatus.geplant) + " then " + vorgangsStatus[4] + " else null end ");
 
 			return sb.ToString();
 		}
@@ -54,24 +54,24 @@ namespace VELVORA.GEObüro.DAL
 			string condition = "";
 			switch (stat)
 			{
-				case VorgangsStatus.Offen:
+				case VorgangsStatus.wartet:
 					// Today is taken in Central European time. datediff(day) counts date
 					// boundaries, so a frist of today gives 0 and stays Offen, while a frist of
 					// yesterday gives -1 and is Überfällig.
 					condition = "datediff(day, CONVERT(datetime2(0), SYSDATETIMEOFFSET() AT TIME ZONE 'Central European Standard Time'), " + tablename + ".frist) > -1 and " + tablename + ".ende is null and " + tablename + ".datum is not null";
 					break;
-				case VorgangsStatus.Ausgeführt:
+				case VorgangsStatus.geschlossen:
 					condition = tablename + ".ende is not null and " + tablename + ".datum is not null";
 					break;
-				case VorgangsStatus.Überfällig:
+				case VorgangsStatus.überschritten:
 					condition = "datediff(day, CONVERT(datetime2(0), SYSDATETIMEOFFSET() AT TIME ZONE 'Central European Standard Time'), " + tablename + ".frist) <= -1 and " + tablename + ".frist is not null and " + tablename + ".ende is null and " + tablename + ".datum is not null";
 					break;
-				case VorgangsStatus.Angelegt:
+				case VorgangsStatus.einfach:
 					// With frist null, datediff is null and the Offen test fails, so such rows
 					// land here.
 					condition = tablename + ".frist is null and " + tablename + ".ende is null and " + tablename + ".datum is not null";
 					break;
-				case VorgangsStatus.Vorschlag:
+				case VorgangsStatus.geplant:
 					condition = tablename + ".geplant is not null and " + tablename + ".datum is null";
 					break;
 				default:

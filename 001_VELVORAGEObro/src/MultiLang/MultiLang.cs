@@ -100,6 +100,12 @@ namespace VELVORA.GEObüro.ML
 	/// </summary>
 	internal class ml_DescriptionAttribute : DescriptionAttribute
 	{
+		// With the id alone the text comes from the resources, whatever the culture.
+		public ml_DescriptionAttribute(int StringID)
+			: base(ml.ml_resource(StringID))
+		{
+		}
+
 		public ml_DescriptionAttribute(int StringID, string Text)
             : base(ml.ml_string(StringID, Text))
 		{
@@ -109,6 +115,11 @@ namespace VELVORA.GEObüro.ML
 
 	internal class ml_CategoryAttribute : CategoryAttribute
 	{
+		public ml_CategoryAttribute(int StringID)
+			: base(ml.ml_resource(StringID))
+		{
+		}
+
 		public ml_CategoryAttribute(int StringID, string Text)
 			: base(ml.ml_string(StringID, Text))
 		{
@@ -117,6 +128,11 @@ namespace VELVORA.GEObüro.ML
 
 	internal class ml_DisplayNameAttribute : DisplayNameAttribute
 	{
+		public ml_DisplayNameAttribute(int StringID)
+			: base(ml.ml_resource(StringID))
+		{
+		}
+
 		public ml_DisplayNameAttribute(int StringID, string Text)
 			: base(ml.ml_string(StringID, Text))
 		{
@@ -125,6 +141,11 @@ namespace VELVORA.GEObüro.ML
 
 	internal class ml_DefaultValueAttribute : DefaultValueAttribute
 	{
+		public ml_DefaultValueAttribute(int StringID)
+			: base(ml.ml_resource(StringID))
+		{
+		}
+
 		public ml_DefaultValueAttribute(int StringID, string Text)
 			: base(ml.ml_string(StringID, Text))
 		{

@@ -1246,6 +1246,13 @@ namespace VELVORA.Core.Commands
         {
         }
 
+        /// <summary>
+        /// For derived commands that set their handlers themselves.
+        /// </summary>
+        protected DefaultCommand() : base((Action<object>)null)
+        {
+        }
+
         public DefaultCommand(Action<object> executeHandler) : base(executeHandler)
         {
         }

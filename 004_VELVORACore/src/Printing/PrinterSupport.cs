@@ -7,15 +7,25 @@ namespace VELVORA.Core.Printing
   public enum PageOrientation
   {
     DMORIENT_PORTRAIT = 1,
-    DMORIENT_LANDSCAPE = 2
+    DMORIENT_LANDSCAPE = 2,
+    Portrait = DMORIENT_PORTRAIT,
+    Landscape = DMORIENT_LANDSCAPE
   }
 
+  /// <summary>
+  /// NotSet: the printer has no duplex unit or does not tell. Vertical (long side for portrait pages)
+  /// and horizontal (short side for portrait, long side for landscape pages) as in DEVMODE.
+  /// </summary>
   public enum PageDuplex
   {
     DMDUP_UNDEFINED = 0,
     DMDUP_SIMPLEX = 1,
     DMDUP_VERTICAL = 2,
-    DMDUP_HORIZONTAL = 3
+    DMDUP_HORIZONTAL = 3,
+    NotSet = DMDUP_UNDEFINED,
+    Off = DMDUP_SIMPLEX,
+    LandscapeDuplexOnLongSide = DMDUP_VERTICAL,
+    PortraitDuplexOnShortSide = DMDUP_HORIZONTAL
   }
 
   /// <summary>
@@ -96,7 +106,7 @@ namespace VELVORA.Core.Printing
   {
     public PageOrientation Orientation;
     public PaperSize Size;
-    public PaperSource source;
+    public PaperSourceKind source;
     public PageDuplex Duplex;
     public int Copies;
   }

@@ -10,6 +10,14 @@ namespace VELVORA.Core.Xml
 {
     public class Serializer
     {
+        /// <summary>
+        /// With the namespaces XmlSerializer writes by default.
+        /// </summary>
+        public static string ToXml(object objToXml)
+        {
+            return ToXml(objToXml, true);
+        }
+
         public static string ToXml(object objToXml, bool includeNameSpace)
         {
             // Writes in the system ANSI code page and returns the text decoded from UTF-8 bytes.

@@ -3,10 +3,8 @@ using VELVORA.GEObüro.Abrechnungsmodule.Calculators;
 using VELVORA.GEObüro.Data.ERechnung;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Abrechnungsmodule.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
-using VELVORA.GEObüro.MitgliederKontenplan.BL;
-using VELVORA.GEObüro.MitgliederKontenplan.Data;
 using System;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule

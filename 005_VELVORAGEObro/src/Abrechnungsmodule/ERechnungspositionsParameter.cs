@@ -1,10 +1,8 @@
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Calculators;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Abrechnungsmodule.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
-using VELVORA.GEObüro.MitgliederKontenplan.BL;
-using VELVORA.GEObüro.MitgliederKontenplan.Data;
 using System;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule

@@ -1,7 +1,6 @@
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
-using VELVORA.GEObüro.BL.Constants;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Events;
 using System;

@@ -10,7 +10,6 @@ using s2industries.ZUGFeRD;
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
-using GBEinstellungen = VELVORA.GEObüro.Windows.Forms.GEObüroMain.GBEinstellungen;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule
 {
@@ -539,7 +538,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule
             if (category == categoryAuftrag)
                 GEObüroMain.gbform.ShowMdiForm(categoryAuftrag, auftragId);
             else if (category == categoryBüroAdresse)
-                GEObüroMain.gbform.ShowMdiForm("Adresse", (int)GBEinstellungen.Büroadresse);
+                GEObüroMain.gbform.ShowMdiForm("Adresse", (int)GEObüroMain.GBEinstellungen.Büroadresse);
             else if (category == categoryKostenträgerAdresse)
             {
                 // An ID of -1 or less means no payer address is known, so nothing opens.

@@ -1,3 +1,4 @@
+using System;
 using VELVORA.Core.Data.Extensions;
 using VELVORA.GEObüro.Adresse.Models;
 using VELVORA.GEObüro.IO;

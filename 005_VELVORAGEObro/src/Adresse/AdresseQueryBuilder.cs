@@ -7,7 +7,7 @@ namespace VELVORA.GEObüro.Adresse
     /// <summary>
     /// Filters by the selected address ids only; it adds no order joins or section columns.
     /// </summary>
-    public class AdresseQueryBuilder : Auftrag.IAuftragAdresseQueryBuilder
+    public class AdresseQueryBuilder : GEObüro.Auftrag.IAuftragAdresseQueryBuilder
     {
         private readonly Lazy<Contracts.Data.IIdSelections> idSelections;
         public AdresseQueryBuilder(Lazy<Contracts.Data.IIdSelections> idSelections)

@@ -1,7 +1,6 @@
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data.Queries;
 using VELVORA.Core.Extensions;
-using VELVORA.GEObüro.Kontaktdaten;
 using System.Collections.Generic;
 using System.Linq;
 

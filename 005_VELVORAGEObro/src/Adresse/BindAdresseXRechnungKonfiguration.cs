@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors.Repository;
 using VELVORA.Core;
-using VELVORA.Core.Mail.ERechnung;
 using VELVORA.GEObüro.Adresse.Kontaktdaten;
 using VELVORA.GEObüro.Adresse.Models;
 using PropertyChanged;

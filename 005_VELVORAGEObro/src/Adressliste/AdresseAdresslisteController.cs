@@ -1,6 +1,5 @@
 using Autofac;
 
-using VELVORA.GEObüro.Dock;
 
 namespace VELVORA.GEObüro.Adressliste;
 

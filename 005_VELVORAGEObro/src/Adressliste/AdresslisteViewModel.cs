@@ -3,6 +3,7 @@ using Autofac.Features.AttributeFilters;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
+using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.DAL;
 
@@ -19,7 +20,7 @@ public class AdresslisteViewModel : ListenViewModel<ListenItem>
 {
     public AdresslisteViewModel(AdresslisteController adresslisteController,
                                 Lazy<IUserCommunicator> userCommunicator,
-                                [KeyFilter(Liste__Admin)] IGBZugriffsrecht zugriffsrecht)
+                                [KeyFilter(Zugriffsrechte.Adressliste)] IGBZugriffsrecht zugriffsrecht)
                                 : base(adresslisteController, userCommunicator, zugriffsrecht)
     {
     }

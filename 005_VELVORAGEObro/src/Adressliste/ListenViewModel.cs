@@ -1,3 +1,4 @@
+using System;
 using Autofac.Features.AttributeFilters;
 using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
@@ -30,7 +31,7 @@ public class ListenViewModel<TDataRowItem> : GBObjektViewModel where TDataRowIte
     public ListenViewModel(
         BaseListenItemController<TDataRowItem, IListenItem> adresslisteController,
         Lazy<IUserCommunicator> userCommunicator,
-        [KeyFilter(Zugriffsrechte.Kommunikationsaufträge)] IGBZugriffsrecht zugriffsrecht)
+        [KeyFilter(Zugriffsrechte.Adressliste)] IGBZugriffsrecht zugriffsrecht)
         : base(adresslisteController, userCommunicator, zugriffsrecht)
     {
         // Any name beginning with "_" is shown as this placeholder, and the name field is then

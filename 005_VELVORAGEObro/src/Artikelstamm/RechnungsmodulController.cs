@@ -5,8 +5,6 @@ using VELVORA.GEObüro.Artikelstamm.Models;
 using System;
 using VELVORA.GEObüro.Artikelstamm.Data;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Popup;
-using VELVORA.GEObüro.UserControls;
 using System.Windows.Forms;
 using VELVORA.GEObüro.ML;
 

@@ -160,7 +160,7 @@ namespace VELVORA.GEObüro.Artikelstamm {
 
         public bool IsArtikelgruppeSelected()
         {
-            return SelectedItem is ArtikelgruppeTreeItem;
+            return SelectedItem is ArtikelgruppeItem;
         }
 
         /// <see cref="ModulId" />
@@ -170,8 +170,8 @@ namespace VELVORA.GEObüro.Artikelstamm {
             if (SelectedItem is ModulTreeItem && ((ModulTreeItem)SelectedItem).Content.IsReadable) {
                 return ((ModulTreeItem)SelectedItem).Content.Id;
             }
-            else if (SelectedItem is ArtikelgruppeTreeItem && ((ArtikelgruppeTreeItem)SelectedItem).Content.IsReadable) {
-                return ((ArtikelgruppeTreeItem)SelectedItem).Content.Id;
+            else if (SelectedItem is ArtikelgruppeItem && ((ArtikelgruppeItem)SelectedItem).Content.IsReadable) {
+                return ((ArtikelgruppeItem)SelectedItem).Content.Id;
             } else {
                 return null;
             }
@@ -195,7 +195,7 @@ namespace VELVORA.GEObüro.Artikelstamm {
         }
         private void SetModulByArtikelgruppe(Guid guid) {
             // First throws when no article group carries this Guid.
-            SelectedItem = TreeItemReader.ArtikelgruppenItems.First(o => ((ArtikelgruppeTreeItem)o).Content.Id == guid);
+            SelectedItem = TreeItemReader.ArtikelgruppenItems.First(o => ((ArtikelgruppeItem)o).Content.Id == guid);
         }
 
         public void SetSelectedItemToKostenordnungen() {

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Diagnostics;
 using VELVORA.Core.Commands;
+using VELVORA.Core.Contracts.Data;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using JetBrains.Annotations;

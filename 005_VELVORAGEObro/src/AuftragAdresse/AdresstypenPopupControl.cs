@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Contracts.Adresse;
 using VELVORA.GEObüro.DAL;
 using System.Collections.Generic;
 using System.Linq;

@@ -54,7 +54,7 @@ namespace VELVORA.GEObüro.AuftragAdresse
 
         public AuftragAdresseViewModel(
             AuftragAdresseController controller, Lazy<IUserCommunicator> userCommunicator,
-            [KeyFilter(Zugriffsrechte.AuftragAdresse)] IGBZugriffsrecht zugriffsrecht,
+            [KeyFilter(Zugriffsrechte.Auftrag_AuftragAdresse)] IGBZugriffsrecht zugriffsrecht,
             string fkColumnName
             ) : base(controller, userCommunicator, zugriffsrecht, fkColumnName)
         {

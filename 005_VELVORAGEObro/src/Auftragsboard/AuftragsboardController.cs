@@ -2,7 +2,6 @@ using VELVORA.Core.BL;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Windows.Forms;
 using VELVORA.GEObüro.BL.Controller;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;

@@ -9,7 +9,6 @@ using VELVORA.GEObüro.KanbanBoard;
 using VELVORA.GEObüro.ViewModels;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
-using VELVORA.Resources;
 using System;
 using System.ComponentModel;
 

@@ -4,6 +4,7 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.GEObüro.Aufgaben.Dal;
 using VELVORA.GEObüro.Auftragsboard.Dal;
 using VELVORA.GEObüro.KanbanBoard;
+using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.Auftragsboard

@@ -1,5 +1,6 @@
 using VELVORA.Core.Contracts.Data;
 using VELVORA.GEObüro.IO;
+using VELVORA.GEObüro.IO.ERechnungen;
 using VELVORA.GEObüro.Windows.Forms;
 using System;
 using System.Data;

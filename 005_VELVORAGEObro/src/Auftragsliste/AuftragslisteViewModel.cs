@@ -2,7 +2,6 @@ using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.Adressliste;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.Resources;
 
 namespace VELVORA.GEObüro.Auftragsliste
 {

@@ -226,7 +226,7 @@ namespace VELVORA.GEObüro.Auskunft
         public AuskunftViewModel(AuskunftController controller,
                                  IMergeService mergeService,
                                  Lazy<IUserCommunicator> userCommunicator,
-                                 [KeyFilter(Zugriffsrechte.VolltextAuskunft)]IGBZugriffsrecht zugriffsrecht,
+                                 [KeyFilter(Zugriffsrechte.Auskunft)]IGBZugriffsrecht zugriffsrecht,
                                  IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController)
         {

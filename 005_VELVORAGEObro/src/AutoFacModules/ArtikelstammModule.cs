@@ -4,7 +4,6 @@ using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Artikelstamm;
 using VELVORA.GEObüro.Artikelstamm.Conditions;
 using VELVORA.GEObüro.Artikelstamm.Data;
-using VELVORA.GEObüro.Artikelstamm.Forms;
 using VELVORA.GEObüro.Artikelstamm.Konflikte;
 using VELVORA.GEObüro.Artikelstamm.Models;
 using VELVORA.GEObüro.Artikelstamm.Policies;
@@ -92,7 +91,7 @@ namespace VELVORA.GEObüro.AutoFacModules
 
             builder.RegisterType<TreeController>().InstancePerLifetimeScope();
             builder.RegisterType<ModulTreeItem>().As<ITreeItem>();
-            builder.RegisterType<ArtikelgruppeTreeItem>().As<ITreeItem>();
+            builder.RegisterType<ArtikelgruppeItem>().As<ITreeItem>();
             builder.RegisterType<LeistungsverzeichnisItem>().As<ITreeItem>();
             builder.RegisterType<MainLeistungsverzeichnisItem>().As<ITreeItem>();
 

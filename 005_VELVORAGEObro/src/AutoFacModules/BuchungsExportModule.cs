@@ -69,15 +69,15 @@ namespace VELVORA.GEObüro.AutoFacModules
             // component that needs one fails to resolve.
             switch (parameter.Leistungsdatum)
             {
-                case LeistungsdatumSource.RechnungsDatum:
+                case LeistungsdatumSource.Rechnungsdatum:
                     builder.Register(c => new LeistungsdatumFromRechnung(c.Resolve<ILeistungsdatumRepository>()))
                         .As<ILeistungsdatumProvider>().SingleInstance();
                     break;
-                case LeistungsdatumSource.AuftragsDatenField:
+                case LeistungsdatumSource.Auftragsdatenfeld:
                     builder.RegisterType<LeistungsdatumFromAuftragsdatenField>()
                         .WithParameter(auftragFromService).As<ILeistungsdatumProvider>().SingleInstance();
                     break;
-                case LeistungsdatumSource.Vorgangsdatum:
+                case LeistungsdatumSource.Vorgang:
                     builder.RegisterType<LeistungsdatumFromVorgang>()
                         .WithParameter(auftragFromService).WithParameter(vorgangsartFromService)
                         .As<ILeistungsdatumProvider>().SingleInstance();
@@ -104,24 +104,24 @@ namespace VELVORA.GEObüro.AutoFacModules
             var paramDatum = new NamedParameter("datum", datum);
             switch (exportArt)
             {
-                case ExportArt.Einkaufsrechnung:
+                case ExportArt.Eingangsrechnungen:
                     builder.RegisterType<EingangsrechnungsBuchungsExport>().As<IBuchungsExport>()
                         .WithParameter(paramDatum);
                     break;
-                case ExportArt.Kontoauszug:
+                case ExportArt.Kontoauszüge:
                     builder.RegisterType<KontoauszugsBuchungsExport>().As<IBuchungsExport>().WithParameter(paramDatum);
                     break;
-                case ExportArt.Verkaufsrechnung:
+                case ExportArt.Rechnungen:
                     builder.RegisterType<RechnungsBuchungsExport>().As<IBuchungsExport>().AsSelf().WithParameter(paramDatum);
                     // For the SAP formats a second IBuchungsExport is added after the plain one.
                     // Autofac then returns this last registration, and it receives the plain
                     // invoice export through its own IBuchungsExport parameter.
-                    if (parameter.SFibuFormat == SFIBUFormat.SapBs || parameter.SFibuFormat == SFIBUFormat.SapCo)
+                    if (parameter.SFibuFormat == SFIBUFormat.SAP_BS || parameter.SFibuFormat == SFIBUFormat.SAP_BS_CO)
                     {
                         // The plain export is resolved through its concrete type, because
                         // resolving IBuchungsExport here would return this same registration
                         // again.
-                        builder.RegisterType<SapBSBuchungsExport>().WithParameter("isCo", parameter.SFibuFormat == SFIBUFormat.SapCo)
+                        builder.RegisterType<SapBSBuchungsExport>().WithParameter("isCo", parameter.SFibuFormat == SFIBUFormat.SAP_BS_CO)
                             .WithParameter((pi, ctx) => pi.ParameterType == typeof(IBuchungsExport), (pi, ctx) => ctx.Resolve<RechnungsBuchungsExport>()).As<IBuchungsExport>();
                     }
 
@@ -131,10 +131,10 @@ namespace VELVORA.GEObüro.AutoFacModules
             // A format with no case here leaves IBuchungsExportFormat unregistered.
             switch (parameter.FibuFormat)
             {
-                case FibuFormat.Velvora:
+                case FibuFormat.ASCII:
                     builder.RegisterType<VelvoraExportFormat>().As<IBuchungsExportFormat>();
                     break;
-                case FibuFormat.Fibu:
+                case FibuFormat.EuroFIBU:
                     builder.RegisterType<EuroFibuExportFormat>().As<IBuchungsExportFormat>();
                     break;
                 case FibuFormat.Datev:

@@ -48,7 +48,7 @@ namespace VELVORA.GEObüro.AutoFacModules
             builder.RegisterType<AdressDataManager>()
                 .UsingConstructor(typeof(IDbConnector), typeof(AdressenWortIndexGenerator))
                 .As<IAdressDataManager>().SingleInstance();
-            builder.RegisterType<Adresse>().As<IAdresse>();
+            builder.RegisterType<Data.RTF.Symbols.Adresse>().As<IAdresse>();
             builder.RegisterType<VariablenErsetzer>().As<IVariablenErsetzer>();
             builder.RegisterType<AdressenWortIndexGenerator>().As<IAdressWortIndexCreator>().AsSelf();
             builder.RegisterType<AdressNormalisierer>().As<IAdressNormalisierer>();

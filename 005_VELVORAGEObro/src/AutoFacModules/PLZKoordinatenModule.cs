@@ -6,8 +6,6 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Services;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.PlzDaten.Forms;
-using VELVORA.GEObüro.PlzDaten.Initializers;
 using VELVORA.GEObüro.Views;
 
 namespace VELVORA.GEObüro.AutoFacModules;
@@ -30,7 +28,7 @@ public class PLZKoordinatenModule : ViewModule
         // Autofac's last registration wins, so the order of these registrations decides which one
         // applies.
         builder.Register<IUserCommunicator>(c => VELVORA.Core.Forms.CoreFactory.CreateUserCommunicator()).As<IUserCommunicator>().InstancePerLifetimeScope();             
-        RegisterFormView<FormPLZPrüfung, ViewTypes>(builder, ViewTypes.FormPLZPrüfung, true, true);
+        RegisterFormView<FormPLZPrüfung, ViewTypes>(builder, ViewTypes.PLZPrüfung, true, true);
 
         builder.RegisterModule<ServiceModule>();
 

@@ -3,8 +3,8 @@ using Autofac;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Windows.Forms;
-using Parameter;
 using GBForm = VELVORA.GEObüro.Windows.Forms.GEObüroMain;
+using static VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.AutoFacModules;
 

@@ -113,7 +113,7 @@ namespace VELVORA.GEObüro.AutoFacModules
             // SFIBUFormat member without a case makes Load throw.
             switch (format)
             {
-                case SFIBUFormat.Benda:
+                case SFIBUFormat.BENDA:
                     {
                         if (lizenzManager.Module.BSBENDA)
                         {
@@ -123,7 +123,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.NKD_W_F:
+                case SFIBUFormat.NKD_F:
                     {
                         if (lizenzManager.Module.BSNKD_F)
                         {
@@ -133,7 +133,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.InfomaEinnahme:
+                case SFIBUFormat.INFOMA:
                     {
                         if (lizenzManager.Module.BSINFOMA)
                         {
@@ -143,7 +143,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.InfomaDoppik:
+                case SFIBUFormat.INFOMA_DOPPIK:
                     {
                         if (lizenzManager.Module.BSINFOMA)
                         {
@@ -175,7 +175,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.AKDF:
+                case SFIBUFormat.AKD_F:
                     {
                         if (lizenzManager.Module.BSAKDF)
                         {
@@ -185,7 +185,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.SAP_HIZ:
+                case SFIBUFormat.HIZ2:
                     {
                         if (lizenzManager.Module.BSSAPHIZ)
                         {
@@ -219,7 +219,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.SAP_BS_Co:
+                case SFIBUFormat.SAP_BS_CO:
                     {
                         // SAP_BS_Co shares the BSSAPBS license flag with SAP_BS, so it has no flag
                         // of its own.
@@ -231,7 +231,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.SAP_MI:
+                case SFIBUFormat.SAP_MDAT_IDAT:
                     {
                         if (lizenzManager.Module.BSSAPMI)
                         {
@@ -271,7 +271,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.HHDoppik:
+                case SFIBUFormat.HH_DOPPIK:
                     {
                         if (lizenzManager.Module.BSHHD)
                         {
@@ -282,7 +282,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.XF:
+                case SFIBUFormat.XFinanz:
                     {
                         if (lizenzManager.Module.BSXF)
                         {
@@ -292,7 +292,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                         }
                         break;
                     }
-                case SFIBUFormat.Keine:
+                case SFIBUFormat.keine:
                     {
                         // This list covers the license flags checked in the cases above except
                         // BSSAPBS, BSHHD and BSRG. With only those licenses, "Keine" passes
@@ -329,7 +329,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                             registriert = true;
                         break;
                     }
-                case SFIBUFormat.SapGarmeza:
+                case SFIBUFormat.SAP_RG:
                     {
                         if (lizenzManager.Module.BSRG)
                         {

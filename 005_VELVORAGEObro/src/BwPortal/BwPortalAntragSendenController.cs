@@ -1,15 +1,12 @@
-using DevExpress.XtraPrinting.Native.WebClientUIControl;
 using VELVORA.Core.Commands;
+using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Extensions;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.BwEnaioREST;
 using VELVORA.GEObüro.BwEnaioREST.Json.BwPortal;
 using VELVORA.GEObüro.Contracts.Dokumente;
-using VELVORA.GEObüro.Contracts.Invoicing;
 using VELVORA.GEObüro.Domain;
-using VELVORA.GEObüro.Forms.Contracts.Dokument;
-using VELVORA.GEObüro.Forms.Contracts.UtilityForms;
 using NLog.LayoutRenderers.Wrappers;
 using s2industries.ZUGFeRD;
 using System;
@@ -18,7 +15,6 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Security.Authentication;
-using static DevExpress.Data.Mask.EditorMaskDefinitionWithEvaluator;
 using File = System.IO.File;
 
 namespace VELVORA.GEObüro.BwPortal

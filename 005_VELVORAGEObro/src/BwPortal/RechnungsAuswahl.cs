@@ -1,7 +1,6 @@
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.BwEnaioREST.Json.BwPortal;
 using VELVORA.GEObüro.Domain;
-using VELVORA.GEObüro.Forms.Contracts.Dokument;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -49,6 +48,47 @@ namespace VELVORA.GEObüro.BwPortal
         public RechnungsAuswahlRepository(GEObueroModel context)
         {
             this.context = context;
+        }
+
+        /// <summary>
+        /// Offers every invoice of the order and of its sections, with the payer's address from the
+        /// invoice's process and the fee from its bookings.
+        /// </summary>
+        public void LoadFor(int auftragId)
+        {
+            RechnungsAuswahlen.Clear();
+            var auftrag = context.GBAuftrag.Find(auftragId);
+            if (auftrag == null)
+            {
+                return;
+            }
+
+            foreach (var teilauftrag in SelectRecursive(new[] { auftrag }, a => a.GBAuftrag1))
+            {
+                foreach (var rechnung in teilauftrag.GBRechnung)
+                {
+                    var vorgang = rechnung.GBVorgang;
+                    var adresse = vorgang?.GBAdresse;
+                    RechnungsAuswahlen.Add(new RechnungsAuswahl
+                    {
+                        RechnungId = rechnung.ID,
+                        AuftragId = teilauftrag.ID,
+                        AdresseId = vorgang?.C_Adresse ?? 0,
+                        Rechnungsnummer = rechnung.Nummer,
+                        Buchungszeichen = rechnung.Buchungszeichen,
+                        EnaioId = GetEnaioIdForAuftrag(teilauftrag.ID),
+                        DokumentId = vorgang?.C_Dokument,
+                        Firma = adresse?.Firma,
+                        Familienname = adresse?.Nachname,
+                        Vorname = adresse?.Vorname,
+                        Strasse = adresse?.Strasse,
+                        Hausnummer = adresse?.Hausnr,
+                        Postleitzahl = adresse?.PLZ,
+                        Ort = adresse?.Ort,
+                        Gebuehr = GetGebührForRechnung(rechnung.ID),
+                    });
+                }
+            }
         }
 
         private decimal GetGebührForRechnung(int rechnungId)

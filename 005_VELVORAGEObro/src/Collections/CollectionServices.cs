@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Windows.Forms.PrintOut;
 using VELVORA.GEObüro.ML;
 using Enums = VELVORA.GEObüro.Abrechnungsmodule.Base.Enums;
 
@@ -111,17 +110,17 @@ namespace VELVORA.GEObüro.Collections
 
 			ra = new RechnungsAusgabe();
 			ra.Name = "Angebot (gerundet)";
-			ra.Rechnungsart = RechnungsArten.AngebotGerundet;
+			ra.Rechnungsart = RechnungsArten.Angebot_Runden;
 			raColl.Add(ra);
 
 			ra = new RechnungsAusgabe();
 			ra.Name = ml.ml_string(4560, "Schlussrechnung");
-			ra.Rechnungsart = RechnungsArten.Schlussrechnung;
+			ra.Rechnungsart = RechnungsArten.Schlußrechnung;
 			raColl.Add(ra);
 
 			ra = new RechnungsAusgabe();
 			ra.Name = ml.ml_string(4561, "Abschlag");
-			ra.Rechnungsart = RechnungsArten.Abschlag;
+			ra.Rechnungsart = RechnungsArten.Abschlagsrechnung;
 			raColl.Add(ra);
 
 			ra = new RechnungsAusgabe();

@@ -240,6 +240,19 @@ namespace VELVORA.GEObüro.Collections {
         }
     }
     /// <summary>
+    /// A collection whose entries the property grid lists, shown in the grid's row by their count.
+    /// </summary>
+    [TypeConverter(typeof(TypeConverter))]
+    public class CountCollection : ExtendedPropertyCollection {
+        public CountCollection(string name) : base(name) {
+        }
+
+        public override string ToString() {
+            return Count.ToString();
+        }
+    }
+
+    /// <summary>
     /// 20.01.2020
     /// </summary>
     [TypeConverter(typeof(TypeConverter))]

@@ -36,7 +36,7 @@ namespace VELVORA.GEObüro.Commands
 
     private void ExecuteFor(object name)
     {
-      executable.Execute(convertToString(name));
+      executable.Execute(convertToString(name), null);
     }
   }
 }

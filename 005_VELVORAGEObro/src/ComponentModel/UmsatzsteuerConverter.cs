@@ -120,8 +120,8 @@ namespace VELVORA.GEObüro.ComponentModel
 
         protected override string EnumToString(object poSource)
         {
-            // Only Aktuell shows the current rates; every other value shows the old ones.
-            if ((Enums.UstSatz)poSource == Enums.UstSatz.Aktuell)
+            // Only neu shows the current rates; every other value shows the old ones.
+            if ((Enums.UstSatz)poSource == Enums.UstSatz.neu)
                 return UmsatzsteuerSatz;
             return UmsatzsteuerSatzAlt;
         }

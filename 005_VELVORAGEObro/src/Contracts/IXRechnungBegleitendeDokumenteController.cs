@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using VELVORA.Core.Collections;
-using VELVORA.GEObüro.ERechnung.Viewmodel;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;
 
 namespace VELVORA.GEObüro.Contracts

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using VELVORA.Core.Collections;
-using VELVORA.GEObüro.ERechnung.Viewmodel;
 using s2industries.ZUGFeRD;
 using VELVORA.GEObüro.IO.ERechnungen;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;

@@ -1,5 +1,4 @@
 using DevExpress.Pdf;
-using VELVORA.GEObüro.Data.Vorlagen.Eingangsrechnung;
 using VELVORA.GEObüro.Eingangsrechnung.Data;
 using VELVORA.GEObüro.ML;
 using s2industries.ZUGFeRD;
@@ -155,7 +154,9 @@ namespace VELVORA.GEObüro.Controller
                      GetItemGesamtPreis(item),
                      Convert.ToSingle(item.TaxPercent),
                      item.Name,
-                     belegNr ?? 0);
+                     belegNr ?? 0,
+                     null,
+                     0m);
       }
     }
 

@@ -24,7 +24,7 @@ public class FälligkeitsController : ItemController<DataRowItem, IDataRow, int>
         {
             if (currentEingangsrechnung == value) return;
             currentEingangsrechnung = value;
-            OnNotifyPropertyChanged(nameof(CurrentEingangsrechnung));
+            OnPropertyChanged(nameof(CurrentEingangsrechnung));
         }
     }
 
@@ -39,7 +39,7 @@ public class FälligkeitsController : ItemController<DataRowItem, IDataRow, int>
             // The reload starts before PropertyChanged fires, and only on a real change because of
             // the guard above.
             OnFilterNurOffeneEingangsrechnungenChanged();
-            OnNotifyPropertyChanged(nameof(FilterNurOffeneEingangsrechnungen));
+            OnPropertyChanged(nameof(FilterNurOffeneEingangsrechnungen));
         }
     }
 
@@ -67,7 +67,7 @@ public class FälligkeitsController : ItemController<DataRowItem, IDataRow, int>
             if (item.RowState == DataRowState.Modified && !item.IsNull("#Auftrag")
                 && item["#Auftrag", DataRowVersion.Original] == DBNull.Value)
             {
-                hasLockedTagebuch |= GEObüro.Windows.Forms.Controls.TagezeileListe.IsTagebuchGesperrt(item, Effekt: "Fälligkeitsliste");
+                hasLockedTagebuch |= GEObüro.Windows.Forms.Controls.TagezeileListe.IsTagebuchGesperrt(item, "Fälligkeitsliste");
             }
         }
         // Every such row is checked first; a single exception then rejects the whole save.

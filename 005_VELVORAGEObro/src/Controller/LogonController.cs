@@ -211,7 +211,7 @@ namespace VELVORA.GEObüro.Controller
         {
             try
             {
-                Logger.LogTrimbleAnalyticsInfo(TrimbleAnalyticsGroups.Logon, TrimbleAnalyticsEvent.Auth, (properties) => { properties.Method = "Fingerprint"; });
+                Logger.LogBrimetoAnalyticsInfo(BrimetoAnalyticsGroups.Logon, BrimetoAnalyticsEvent.Auth, (properties) => { properties.Method = "Fingerprint"; });
                 TryToAssignUserByFingerprint(guid);
 
                 Verify();

@@ -4,7 +4,7 @@ using DevExpress.XtraEditors;
 using VELVORA.Core;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Extensions;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Contracts.Dokumente;
 using VELVORA.GEObüro.Data.Models;

@@ -14,6 +14,7 @@ using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.GeoMap;
 using VELVORA.GEObüro.Net;
 using VELVORA.Trafo;
+using VELVORA.Core.Data;
 
 namespace VELVORA.GEObüro.Controller
 {
@@ -164,7 +165,7 @@ namespace VELVORA.GEObüro.Controller
             }
         }
 
-        private static IWebProxy GetWebProxy() => VELVORA.GEObüro.Net.WebProxy.CreateWebProxy()
+        private static IWebProxy GetWebProxy() => (IWebProxy)VELVORA.GEObüro.Net.WebProxy.CreateWebProxy()
                 ?? GMap.NET.MapProviders.EmptyWebProxy.Instance;
 
         private bool AskUserForClearCache() => userCommunicator.Value.Question(

@@ -1,5 +1,6 @@
 using System.Collections;
 using VELVORA.Core.Data;
+using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.Data

@@ -1,5 +1,5 @@
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Windows.Forms;
 using System;
 using System.Data.OleDb;

@@ -1,4 +1,3 @@
-using VELVORA.Core.Repositories;
 using VELVORA.GEObüro.ML;
 
 namespace VELVORA.GEObüro.Data

@@ -1,4 +1,3 @@
-using VELVORA.GEObüro.Data.Shared;
 using System;
 using System.Collections;
 using System.Data;

@@ -1,7 +1,5 @@
 using VELVORA.Core;
-using VELVORA.GEObüro.Auftragtyp;
 using VELVORA.GEObüro.Dienstreisen.Data;
-using VELVORA.GEObüro.Identities;
 using VELVORA.GEObüro.ML;
 using System.Windows.Forms;
 

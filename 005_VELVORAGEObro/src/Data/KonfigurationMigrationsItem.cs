@@ -1,6 +1,6 @@
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using System;
 using System.Data.OleDb;
 using System.IO;

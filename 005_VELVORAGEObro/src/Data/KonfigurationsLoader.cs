@@ -1,5 +1,5 @@
 using System;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.Data
 {

@@ -133,7 +133,7 @@ namespace VELVORA.GEObüro.Data
                     artikelstamm.ArtikelKonto = GetErlöskontoFor(konto);
                     // A booking type ending in "F" means tax-free; every other type is given full
                     // VAT.
-                    artikelstamm.Ust = konto.Buchungstyp.EndsWith("F") ? Umsatzsteuer.Frei : Umsatzsteuer.Voll;
+                    artikelstamm.Ust = konto.Buchungstyp.EndsWith("F") ? Umsatzsteuer.Frei : Umsatzsteuer.Normal;
                 }
                 artikelstammRepo.AddArtikelstamm(artikelstamm);
                 index++;

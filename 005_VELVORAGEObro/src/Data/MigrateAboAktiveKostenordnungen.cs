@@ -1,4 +1,4 @@
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Windows.Forms;
 using System;
 using System.Linq;

@@ -72,7 +72,7 @@ left join gbfirma b on b.ID=gbauftragsart.#Firma;";
                             // only after both, so the user can still see the report even though
                             // the migration aborts.
                             KonfliktAusgabe(ds, pfad);
-                            Process.Start(pfad);
+                            System.Diagnostics.Process.Start(pfad);
 
                             throw new ApplicationException(@"Firmenzuordnungsprüfung nicht bestanden.
 Zur Behebung prüfen Sie die Datei '" + pfad + @"'.

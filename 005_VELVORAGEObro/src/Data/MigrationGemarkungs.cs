@@ -3,7 +3,6 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.GEObüro.Data.Models;
-using VELVORA.GEObüro.Data.Models.Queries;
 using VELVORA.GEObüro.Data.OleDb;
 
 using VELVORA.GEObüro.Gemarkungen;

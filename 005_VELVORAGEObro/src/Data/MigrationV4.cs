@@ -10,6 +10,7 @@ using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Rechtegruppe.Data;
 using VELVORA.GEObüro.Windows.Forms;
+using VELVORA.Core.Forms;
 using System.Runtime.Remoting.Lifetime;
 
 namespace VELVORA.GEObüro.Data

@@ -1,7 +1,6 @@
 using System;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Windows.Forms.Benutzerdefinierteelemente.Listenelemente;
 
 namespace VELVORA.GEObüro.Data {
 	/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Windows.Forms.Benutzerdefinierteelemente.Listenelemente;
 
 namespace VELVORA.GEObüro.Data {
 	class Migration_210729 : IMigration {

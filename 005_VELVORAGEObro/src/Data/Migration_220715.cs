@@ -1,7 +1,6 @@
 using System;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.Exceptions;
 using VELVORA.Core.Data.Queries;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.Queries;

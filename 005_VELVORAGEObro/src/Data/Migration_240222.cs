@@ -232,7 +232,7 @@ DEALLOCATE C
       const string description = "DefaultValue ersetzen mit lokalem Datum";
       // Quotes are doubled because the value is embedded in a string literal that is built and
       // then run with EXEC.
-      var dtNowWithoutMS = Queries.CurrentDateTimeWithoutMs.Replace("'", "''");
+      var dtNowWithoutMS = Core.Data.Queries.DbDate.GetDateTime.Replace("'", "''");
 
       var sqlReplaceDefaultValues = $@"
 DECLARE C CURSOR LOCAL STATIC FOR
@@ -290,7 +290,7 @@ DEALLOCATE C
 
       // Existing rows are processed before the trigger is recreated, so the new column is filled
       // for old data too.
-      var triggerSql = Queries.GBDokumentInfo.ExecuteTriggerForAllRows(disableTrigger: true);
+      var triggerSql = Queries.GBDokumentInfo.ExecuteTriggerForAllRows();
       var createTrigger = Queries.GBDokumentInfo.CreateTrigger();
 
       var createFulltextIndex = Queries.FulltextIndex.TryToAddToFulltextIndex("GBDokumentInfo", "_FSDaten", "Dokumenttyp_FI");

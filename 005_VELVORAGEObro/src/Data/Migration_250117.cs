@@ -2,7 +2,7 @@ using System;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
-using static VELVORA.Core.Data.Queries;
+using VELVORA.Core.Data.Queries;
 
 namespace VELVORA.GEObüro.Data
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.OleDb;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data.OleDb;

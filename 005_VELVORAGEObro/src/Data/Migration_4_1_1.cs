@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.OleDb;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Linq;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.OleDb;
 using VELVORA.GEObüro.Data.OleDb;
 
 namespace VELVORA.GEObüro.Data

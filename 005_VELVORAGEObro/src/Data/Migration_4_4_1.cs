@@ -1,11 +1,9 @@
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Abrechnungsmodule;
-using VELVORA.GEObüro.Abrechnungsmodule.Hoai;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Device.ExterneDokumente;
 using System;
 using System.Collections.Generic;
 using System.Linq;

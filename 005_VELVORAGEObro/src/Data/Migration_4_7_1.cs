@@ -1,7 +1,6 @@
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Tools;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms;

@@ -2,7 +2,6 @@ using System;
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
 using VELVORA.Core.IO;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Data
 {

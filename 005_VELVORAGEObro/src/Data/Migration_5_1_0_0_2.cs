@@ -1,7 +1,6 @@
 using System;
 using VELVORA.Core.Data;
 using VELVORA.Core.Collections.Generic;
-using VELVORA.Trafo;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.Queries;

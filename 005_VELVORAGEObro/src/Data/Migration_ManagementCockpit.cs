@@ -4,7 +4,6 @@ using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.Queries;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Data
 {

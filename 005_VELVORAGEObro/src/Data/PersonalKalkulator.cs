@@ -5,7 +5,6 @@ using System.Data;
 using System.Globalization;
 
 using System.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.FormsKontakt;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;

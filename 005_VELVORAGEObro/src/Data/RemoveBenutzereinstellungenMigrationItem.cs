@@ -11,7 +11,7 @@ namespace VELVORA.GEObüro.Data
     {
         private readonly string[] tabellenNamen;
 
-        public RemoveBenutzereinstellungenMigrationItem(Guid guid, string name, string[] tabellenNamen) : base(guid, name, null, null, null)
+        public RemoveBenutzereinstellungenMigrationItem(Guid guid, string name, string[] tabellenNamen) : base(guid, name, (string[])null, null, null)
         {
             this.tabellenNamen = tabellenNamen;
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraScheduler;
-using DevExpress.XtraScheduler.Xml;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Windows.Forms;
 using SqlKata;

@@ -1,4 +1,4 @@
-using VELVORA.GEObüro.Windows.Forms.Controls.GBAuftragsart;
+using static VELVORA.GEObüro.Windows.Forms.Controls.GBAuftragsart;
 
 namespace VELVORA.GEObüro.Data
 {

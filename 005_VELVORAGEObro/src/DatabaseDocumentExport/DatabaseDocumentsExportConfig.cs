@@ -20,10 +20,10 @@ public class DatabaseDocumentsExportConfig
 		builder.Register(ctx => new TextFileLogger(ctx.Resolve<IDokumentenManagementInfo>().TempPfad, "DatabaseDocumentExport", true)).AsSelf();
 		builder.RegisterType<ProgressForm>().AsSelf().InstancePerLifetimeScope();
 		// One controller instance serves both IProgressInfo and itself. Its ILogger is resolved by
-		// the Datenbankdokument_auslagern key and cast to TextFileLogger, so that key must yield a
+		// the DocumentExportParameter key and cast to TextFileLogger, so that key must yield a
 		// TextFileLogger.
 		builder.RegisterType<DatabaseDocumentExportController>().As<IProgressInfo>().AsSelf()
-			.WithParameter((pi, ctx) => pi.ParameterType == typeof(ILogger), (pi, ctx) => (TextFileLogger)ctx.ResolveKeyed<ILogger>(ViewTypes.Datenbankdokument_auslagern)).SingleInstance();
+			.WithParameter((pi, ctx) => pi.ParameterType == typeof(ILogger), (pi, ctx) => (TextFileLogger)ctx.ResolveKeyed<ILogger>(ViewTypes.DocumentExportParameter)).SingleInstance();
 		builder.RegisterType<DatabaseDocumentExportForm>().AsSelf().InstancePerLifetimeScope();
 		return builder;
 	}

@@ -9,7 +9,7 @@ public class DocumentExportViewModule : ViewModule
 	protected override void Load(ContainerBuilder builder)
 	{
 		base.Load(builder);
-		// Registers the export form as the view for Datenbankdokument_auslagern.
-		RegisterFormView<DatabaseDocumentExportForm, ViewTypes>(builder, ViewTypes.Datenbankdokument_auslagern, true, true);
+		// Registers the export form as the view for DocumentExportParameter.
+		RegisterFormView<DatabaseDocumentExportForm, ViewTypes>(builder, ViewTypes.DocumentExportParameter, true, true);
 	}
 }

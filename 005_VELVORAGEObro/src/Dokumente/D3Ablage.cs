@@ -80,7 +80,7 @@ namespace VELVORA.GEObüro.Dokumente
             return Insert(filePath, name, typ, deleteAfterArchive, DateTime.Now, bemerkung, onAfterDokumentIdCreated);
         }
 
-        private Dictionary<string, string> CreateD3Parameter(int docId, AdressInfo adressse, string fileName)
+        private Dictionary<string, string> CreateD3Parameter(int docId, Contracts.Dokumente.AdressInfo adressse, string fileName)
         {
             var fileNameDict = new Dictionary<string, string>{
                 {d3AdressMapping.DokumentId, docId.ToString()},

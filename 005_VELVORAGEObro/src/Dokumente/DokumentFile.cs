@@ -7,11 +7,7 @@ using VELVORA.Core.IO;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Dokumente;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Models.Dokumente;
-using VELVORA.GEObüro.Report;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.CRM;
-using VELVORA.GEObüro.Windows.Forms.Dokumente;
 
 
 

@@ -1398,7 +1398,7 @@ WHERE GBVorgang.#Dokument={docId};
 
 			return null;
 		}
-		public AdressInfo GetAdressInfoFrom(int docId)
+		public Contracts.Dokumente.AdressInfo GetAdressInfoFrom(int docId)
 		{
 			var name = string.Format(adressDataManager.AdressName, "',' +");
 
@@ -1416,7 +1416,7 @@ WHERE GBVorgang.#Dokument={docId};
 			{
 				if (sqlReader.Read())
 				{
-					return new AdressInfo
+					return new Contracts.Dokumente.AdressInfo
 					{
 						Name = sqlReader["Name"].ToString(),
 						Vorgangsart = sqlReader["Vorgangsart"].ToString(),

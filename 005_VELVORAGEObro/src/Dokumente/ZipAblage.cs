@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using CDUnZipNET;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Contracts.Dokumente;

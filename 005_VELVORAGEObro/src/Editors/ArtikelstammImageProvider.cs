@@ -1,7 +1,6 @@
 using System.Data;
 using System.Drawing;
 using DevExpress.XtraEditors.Repository;
-using VELVORA.Core.Data.QueryBuilders;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.GEObüro.Forms.Editors.Configurators;

@@ -5,7 +5,6 @@ using System.Linq;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.Bearbeitung;
 using VELVORA.GEObüro.AutoFacModules;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.IO;

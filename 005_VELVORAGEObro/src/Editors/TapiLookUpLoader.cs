@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors.Repository;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Editors;
-using VELVORA.GEObüro.Strukturen;
 using VELVORA.GEObüro.Windows.Forms;
 using System;
 using System.Collections.Specialized;

@@ -3,6 +3,7 @@ using VELVORA.Core.Data;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.DAL.Tagebuch;
+using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using System;
 using System.Collections.Generic;

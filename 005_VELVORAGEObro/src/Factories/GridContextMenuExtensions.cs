@@ -26,7 +26,7 @@ using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Dokumente;
 using VELVORA.GEObüro.Drucken;
 using VELVORA.GEObüro.Forms.Behaviors;
-using VELVORA.GEObüro.Forms.Behaviors.Visualisieren;
+using static VELVORA.GEObüro.Forms.Behaviors.Visualisieren;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.Rechtegruppe.Enums;
 using VELVORA.GEObüro.Vorgangs;

@@ -1,5 +1,4 @@
 using Autofac;
-using VELVORA.GEObüro.Autofac;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms;

@@ -13,6 +13,7 @@ using VELVORA.GEObüro.DAL.Forderungsliste;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.ViewModels;
+using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.GEObüro.XtraGrid;
 using System;
 using System.ComponentModel;

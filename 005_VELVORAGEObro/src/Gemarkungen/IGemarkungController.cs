@@ -8,7 +8,6 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.GEObüro.ComponentModel;
 using VELVORA.GEObüro.Forms;
-using VELVORA.GEObüro.Gemarkungen.Business;
 using VELVORA.GEObüro.Gemarkungen.Data;
 
 namespace VELVORA.GEObüro.Gemarkungen

@@ -7,8 +7,6 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Exceptions;
-using VELVORA.Core.Forms.ViewModels;
-using VELVORA.Core.Misc;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEOgraf.IO;
 
@@ -18,7 +16,7 @@ namespace VELVORA.GEObüro.Gemarkungs
     {
         readonly AlkisDatenHelper alkisDatenHelper;
 
-        public GemarkungsRepository(IDbConnector connector, [KeyFilter(ViewTypes.AktenStandPunktBezug)] ISelectQuery query, AlkisDatenHelper alkisDatenHelper) : base(connector, query)
+        public GemarkungsRepository(IDbConnector connector, [KeyFilter(ViewTypes.Gemarkung)] ISelectQuery query, AlkisDatenHelper alkisDatenHelper) : base(connector, query)
         {
             this.alkisDatenHelper = alkisDatenHelper;
             AutoDefaultValues = true;

@@ -1,7 +1,6 @@
 using GMap.NET.MapProviders;
 using VELVORA.GEObüro.ML;
 using System.Windows.Forms;
-using VELVORA.Core.Utils;
 using VELVORA.GEObüro.Data;
 
 namespace VELVORA.GEObüro.GeoMap

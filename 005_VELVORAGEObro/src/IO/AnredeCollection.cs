@@ -1,5 +1,4 @@
 using VELVORA.GEObüro.Collections;
-using VELVORA.Core.Contracts.BL;
 using VELVORA.GEObüro.BL;
 using System.ComponentModel;
 

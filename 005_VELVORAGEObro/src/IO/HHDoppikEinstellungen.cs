@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.IO.SFibuExport;
 

@@ -3,17 +3,8 @@ using VELVORA.Core.ComponentModel;
 using VELVORA.Core.Data;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Data.Resources;
-using VELVORA.GEObüro.Data.Shared;
-using VELVORA.GEObüro.Data.SQL;
-using VELVORA.GEObüro.IO.Dokumente;
-using VELVORA.GEObüro.IO.Properties;
-using VELVORA.GEObüro.IO.Resources;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.ML.Logging;
-using VELVORA.GEObüro.Processing;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.IO;
 using SchriftNET;
 
 namespace VELVORA.GEObüro.IO

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using VELVORA.Core;
 using VELVORA.GEObüro.IO.Kommandos;
-using VELVORA.GEObüro.Windows.Forms.GBSchriftverkehrAssistent;
+using static VELVORA.GEObüro.Windows.Forms.GBSchriftverkehrAssistent;
 using VELVORA.KommandoParser;
 using VELVORA.KommandoParser.HTML;
 using SchriftNET;

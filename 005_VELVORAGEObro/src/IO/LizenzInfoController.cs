@@ -182,18 +182,18 @@ namespace VELVORA.GEObüro.IO
     public class LizenzInfoItem : ILizenzInfoItem
     {
         /// <summary>
-        /// Unlimited takes priority. A module whose LizenzBis is today or later counts as
-        /// Demonstration, and one whose date has passed is Ohne.
+        /// Unlimited takes priority and counts as bought. A module whose LizenzBis is today or
+        /// later counts as Demo, and one whose date has passed as DemoAbgelaufen.
         /// </summary>
         public LizenzStatus Status
         {
             get
             {
                 if (this.IsUnbegrenzt)
-                    return LizenzStatus.Freigabe;
+                    return LizenzStatus.Gekauft;
                 if (this.IsDemo)
-                    return LizenzStatus.Demonstration;
-                return LizenzStatus.Ohne;
+                    return LizenzStatus.Demo;
+                return LizenzStatus.DemoAbgelaufen;
             }
         }
 

@@ -14,7 +14,6 @@ using GBDB = VELVORA.GEObüro.Data.OleDb.GBDB;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
-using ADRESSTYP = VELVORA.GEObüro.Contracts.Data.ADRESSTYP;
 using VELVORA.Core.Data;
 using VELVORA.Core.Data.QueryExtensions;
 

@@ -1,5 +1,5 @@
 using VELVORA.Core.IO;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using Microsoft.Office.Interop.Outlook;

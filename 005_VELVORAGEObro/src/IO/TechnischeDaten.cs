@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using VELVORA.Core.IO;
+using VELVORA.GEObüro.IO.ERechnungen;
 
 namespace VELVORA.GEObüro.IO
 {

@@ -1,6 +1,5 @@
 namespace VELVORA.GEObüro.Kontoauszüge
 {
-	using Core.Controller;
 
 	using VELVORA.Core.Commands;
 	using VELVORA.Core.Contracts;

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Autofac.Features.AttributeFilters;
 using VELVORA.GEObüro.DAL;
-using VELVORA.WinForms;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data;
 
@@ -10,13 +9,7 @@ namespace VELVORA.GEObüro.Kurzarbeitübersicht
 {
 	using Controller;
 
-	using DataSource;
-
 	using DevExpress.XtraGrid.Views.Grid;
-
-	using Model;
-
-	using OleDb.Controller;
 
 	using Core.Commands;
 	using Core.Contracts;
@@ -26,14 +19,13 @@ namespace VELVORA.GEObüro.Kurzarbeitübersicht
 	using ViewModels;
 
 	using Contracts;
-	using Contracts.Data.DataSource;    
     
 	/// <summary>
-	/// Grid over DataRow items from a DataTableRepository, keyed by a Triple of date, string and
-	/// int.
+	/// Grid over the DataRow items of a DataTableRepository whose query is a
+	/// KurzarbeitübersichtQuery for one month.
 	/// </summary>
 	public class KurzarbeitübersichtViewModel :
-		VELVORA.GEObüro.ViewModels.GridViewModel<DataRow,  VELVORA.Core.Data.DataTableRepository, Triple<DateTime, string, int>>
+		VELVORA.GEObüro.ViewModels.GridViewModel
     {
 		private readonly IGEObüroParameter geobüroParameter;
 		private readonly IExecutor executor;
@@ -41,10 +33,10 @@ namespace VELVORA.GEObüro.Kurzarbeitübersicht
 
 		public KurzarbeitübersichtViewModel
 		(
-			[KeyFilter(ViewTypes.Übersichten_Kurzarbeit)] IDefaultController controller,			
+			[KeyFilter(ViewTypes.Kurzarbeitübersicht)] IDefaultController controller,			
 			IMergeService mergeService, 
 			Lazy<IUserCommunicator> userCommunicator,
-			[KeyFilter(Contracts.Zugriffsrechte.Zeiterfassung_Arbeitszeiten_Abwesenheit_Sonderarbeitszeiten)] IGBZugriffsrecht zugriffsrecht,
+			[KeyFilter(Contracts.Zugriffsrechte.Kurzarbeitübersicht)] IGBZugriffsrecht zugriffsrecht,
 			IGEObüroParameter geobüroParameter,
 			IExecutor executor,
 			Func<bool> allowMitarbeiterChanging,		

@@ -32,7 +32,7 @@ namespace VELVORA.GEObüro.Lohndaten
             }
         }
 
-        public LohndatenViewModel(LohndatenController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, Func<Parameter.GEObüroEinstellungen.LohnexportEnum> GetLohn, ISettingsUI settingsUI, [KeyFilter(Zugriffsrechte.DatevExport)] IGBZugriffsrecht zugriffsrecht, IWaitController waitController)
+        public LohndatenViewModel(LohndatenController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, Func<Parameter.GEObüroEinstellungen.LohnexportEnum> GetLohn, ISettingsUI settingsUI, [KeyFilter(Zugriffsrechte.Lohndaten)] IGBZugriffsrecht zugriffsrecht, IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController)
         {
             ExportCommand = new DefaultCommand(o =>

@@ -86,7 +86,7 @@ namespace VELVORA.GEObüro.Mahnungen
           MahnlisteController mahnlisteController,
           IMergeService mergeService,
           Lazy<IUserCommunicator> userCommunicator,
-          [KeyFilter(Zugriffsrechte.MahngebührenWesentlichesAendern)] IGBZugriffsrecht zugriffsrecht,
+          [KeyFilter(Zugriffsrechte.Mahnliste)] IGBZugriffsrecht zugriffsrecht,
           IWaitController waitController)
           : base((IDefaultController)mahnlisteController, mergeService, userCommunicator, zugriffsrecht, waitController, (IFirmaSelection)null)
         {

@@ -13,6 +13,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using FehlendeTagebücher = VELVORA.GEObüro.ManagementCockpit.Models.Übersicht.FehlendeTagebücher;
+using Forderungen = VELVORA.GEObüro.ManagementCockpit.Models.Übersicht.Forderungen;
+using MitarbeiterHeute = VELVORA.GEObüro.ManagementCockpit.Models.Übersicht.MitarbeiterHeute;
 
 namespace VELVORA.GEObüro.ManagementCockpit
 {

@@ -254,6 +254,32 @@ namespace VELVORA.GEObüro.Phone
 			}
 		}
 
+		/// <summary>
+		/// Opens the line with the given address name and reports its calls (Offering, Connected,
+		/// Disconnected) on the thread of the parent control.
+		/// </summary>
+		public Tapi(Control parentControl, string addressName) : this()
+		{
+			this.parentControl = parentControl;
+			if (oTapi == null)
+				throw new Exception("TAPI konnte nicht initialisiert werden.");
+
+			foreach (ITAddress address in (ITCollection)oTapi.Addresses)
+			{
+				if (address.AddressName == addressName)
+				{
+					oAddress = address;
+					break;
+				}
+			}
+			if (oAddress == null)
+				throw new Exception($"Die TAPI-Adresse \"{addressName}\" ist nicht vorhanden.");
+
+			oTapi.EventFilter = (int)(TAPI_EVENT.TE_CALLNOTIFICATION | TAPI_EVENT.TE_CALLSTATE);
+			oTapi.ITTAPIEventNotification_Event_Event += oTapi_Event;
+			regCookie = oTapi.RegisterCallNotifications(oAddress, true, false, (int)LineMediaMode.LINEMEDIAMODE_INTERACTIVEVOICE, 0);
+		}
+
 		~Tapi()
 		{
 			// The finalizer runs Shutdown, so a pending worker thread is joined and TAPI is shut

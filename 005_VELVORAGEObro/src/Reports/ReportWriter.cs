@@ -486,7 +486,7 @@ namespace VELVORA.GEObüro.Reports
             var pattern = @";height:(\d*)px";
             return Regex.Replace(html, pattern, "", RegexOptions.IgnoreCase);
         }
-        public void Write(PivotGridControl xtraPivotGridControl, bool printFullWidth = false)
+        public void Write(DevExpress.XtraPivotGrid.PivotGridControl xtraPivotGridControl, bool printFullWidth = false)
         {
             Write(xtraPivotGridControl.ExportToHtml, printFullWidth);
         }

@@ -3,9 +3,7 @@ using System.Data;
 using System.Linq;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Contracts.Constants;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Contracts.DataConstraints;
 using VELVORA.GEObüro.DAL;
 
 namespace VELVORA.GEObüro.Schriftverkehr

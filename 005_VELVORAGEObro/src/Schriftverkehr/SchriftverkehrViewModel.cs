@@ -91,7 +91,7 @@ namespace VELVORA.GEObüro.Schriftverkehr
         /// Two rights, told apart by key: template editing, and viewing and printing
         /// correspondence. The second also goes to the base view model.
         /// </summary>
-        public SchriftverkehrViewModel(SchriftverkehrController schriftverkehrsController, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.SchriftServVorlagenBearbeiten)] IGBZugriffsrecht vorlagenRechte, [KeyFilter(Zugriffsrechte.SchriftServ)] IGBZugriffsrecht schriftverkehrRechte) 
+        public SchriftverkehrViewModel(SchriftverkehrController schriftverkehrsController, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.Vorlagen)] IGBZugriffsrecht vorlagenRechte, [KeyFilter(Zugriffsrechte.Schriftverkehr)] IGBZugriffsrecht schriftverkehrRechte) 
             : base(schriftverkehrsController, userCommunicator, schriftverkehrRechte)
         {
             this.vorlagenRechte = vorlagenRechte;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using VELVORA.GEObüro.Common;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Windows.Forms;
 

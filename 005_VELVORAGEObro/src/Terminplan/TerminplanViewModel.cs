@@ -17,7 +17,7 @@ namespace VELVORA.GEObüro.Terminplan
     {
         private readonly Func<bool> getKeineGeldbeträge;
 
-        public TerminplanViewModel([KeyFilter(ViewTypes.Terminplan)] IDefaultController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.ZR_ÜberblickAkut)] IGBZugriffsrecht zugriffsrecht, Func<bool> getKeineGeldbeträge, IWaitController waitController)
+        public TerminplanViewModel([KeyFilter(ViewTypes.Terminplan)] IDefaultController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.Terminplan)] IGBZugriffsrecht zugriffsrecht, Func<bool> getKeineGeldbeträge, IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController)
         {
             this.getKeineGeldbeträge = getKeineGeldbeträge;

@@ -53,7 +53,7 @@ namespace VELVORA.GEObüro.Text
                 success = (passwortEingabe == passwortMaster);
                 if (success && parameter is not null)
                 {
-                    Logger.LogTrimbleAnalyticsInfo(TrimbleAnalyticsGroups.Logon, TrimbleAnalyticsEvent.Auth, p => p.Method = "SuperUser");
+                    Logger.LogBrimetoAnalyticsInfo(BrimetoAnalyticsGroups.Logon, BrimetoAnalyticsEvent.Auth, p => p.Method = "SuperUser");
                     parameter.UserName = " VELVORA";
                     parameter.UserIdLogin = 0;
                 }
@@ -98,7 +98,7 @@ namespace VELVORA.GEObüro.Text
 
             if (pwEqual)
             {
-                Logger.LogTrimbleAnalyticsInfo(TrimbleAnalyticsGroups.Logon, TrimbleAnalyticsEvent.Auth, p => p.Method = "Manuell");
+                Logger.LogBrimetoAnalyticsInfo(BrimetoAnalyticsGroups.Logon, BrimetoAnalyticsEvent.Auth, p => p.Method = "Manuell");
             }
             return pwEqual;
         }
@@ -108,7 +108,7 @@ namespace VELVORA.GEObüro.Text
             var result = string.IsNullOrWhiteSpace(pw);
             if (result)
             {
-                Logger.LogTrimbleAnalyticsInfo(TrimbleAnalyticsGroups.Logon, TrimbleAnalyticsEvent.Auth, p => p.Method = "NoPassword");
+                Logger.LogBrimetoAnalyticsInfo(BrimetoAnalyticsGroups.Logon, BrimetoAnalyticsEvent.Auth, p => p.Method = "NoPassword");
             }
             return result;
         }
@@ -118,7 +118,7 @@ namespace VELVORA.GEObüro.Text
             bool autoLoginErlaubt = IsAutoLoginErlaubt(user);
             if (autoLoginErlaubt)
             {
-                Logger.LogTrimbleAnalyticsInfo(TrimbleAnalyticsGroups.Logon, TrimbleAnalyticsEvent.Auth, p => p.Method = "AutoLogin");
+                Logger.LogBrimetoAnalyticsInfo(BrimetoAnalyticsGroups.Logon, BrimetoAnalyticsEvent.Auth, p => p.Method = "AutoLogin");
             }
             return autoLoginErlaubt;
         }

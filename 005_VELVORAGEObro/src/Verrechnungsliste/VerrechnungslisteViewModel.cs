@@ -66,7 +66,7 @@ namespace VELVORA.GEObüro.Verrechnungsliste
             VerrechnungslisteController verrechnungslisteController,
             IMergeService mergeService,
             Lazy<IUserCommunicator> userCommunicator,
-            [KeyFilter(Zugriffsrechte.ZugriffVerrechnungsliste)] IGBZugriffsrecht zugriffsrecht,
+            [KeyFilter(Zugriffsrechte.Verrechnungsliste)] IGBZugriffsrecht zugriffsrecht,
             IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController)
         {

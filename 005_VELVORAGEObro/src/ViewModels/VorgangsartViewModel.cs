@@ -64,9 +64,9 @@ namespace VELVORA.GEObüro.ViewModels
             }
         }
 
-        public VorgangsartViewModel([KeyFilter(ViewTypes.AlleVorgangsarten)] IDefaultController controller,
+        public VorgangsartViewModel([KeyFilter(ViewTypes.Vorgangsart)] IDefaultController controller,
             Lazy<IUserCommunicator> userCommunicator, IKalenderDialogService kalenderService,
-            IMergeService mergeService, [KeyFilter(Zugriffsrechte.VorgangsartenVerwalten)] IGBZugriffsrecht zugriffsrecht,  IWaitController waitController) 
+            IMergeService mergeService, [KeyFilter(Zugriffsrechte.Vorgangsart)] IGBZugriffsrecht zugriffsrecht,  IWaitController waitController) 
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController, null)
         {
             // The command is only enabled when its parameter is a row, so GetDataRow never yields

@@ -1,4 +1,5 @@
 using VELVORA.Core.Contracts;
+using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.Windows.Forms;
 using System;
 

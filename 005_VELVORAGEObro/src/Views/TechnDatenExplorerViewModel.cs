@@ -4,7 +4,6 @@ using VELVORA.GEObüro.BL.ViewModel;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Controller;
-using VELVORA.GEObüro.Data.GEObüroBL;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.TechnischeDatenExplorer.Models;
 using System;

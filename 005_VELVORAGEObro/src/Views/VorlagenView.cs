@@ -1,7 +1,8 @@
 using Autofac;
 using VELVORA.Core.Contracts;
+using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.Windows.Forms;
-using Parameter;
+using static VELVORA.GEObüro.Parameter;
 using System;
 using System.Diagnostics;
 

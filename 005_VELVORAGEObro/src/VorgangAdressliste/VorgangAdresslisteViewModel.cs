@@ -23,10 +23,10 @@ namespace VELVORA.GEObüro.VorgangAdressliste
         #region Constructor
 
         public VorgangAdresslisteViewModel(
-            [KeyFilter(ViewTypes.LaufendeNummer)] IDefaultController controller,
+            [KeyFilter(ViewTypes.VorgangAdressliste)] IDefaultController controller,
             IMergeService mergeService,
             Lazy<IUserCommunicator> userCommunicator,
-            [KeyFilter(Zugriffsrechte.VorgangAdresslisteViewModel)] IGBZugriffsrecht zugriffsrecht,
+            [KeyFilter(Zugriffsrechte.VorgangAdressliste)] IGBZugriffsrecht zugriffsrecht,
             IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController, (IFirmaSelection)null)
         {

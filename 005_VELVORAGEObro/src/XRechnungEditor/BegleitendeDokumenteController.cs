@@ -8,7 +8,6 @@ using VELVORA.GEObüro.Contracts.Dokumente;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;
 using VELVORA.GEObüro.DokumentAuswahl;
-using VELVORA.GEObüro.XRechnungEditor.DAL;
 using VELVORA.GEObüro.Views;
 using VELVORA.GEObüro.XRechnungEditor.IO;
 using s2industries.ZUGFeRD;

@@ -1,7 +1,6 @@
 using Autofac;
 using VELVORA.GEObüro.AutoFacModules;
 using VELVORA.GEObüro.Contracts.Dokumente;
-using VELVORA.GEObüro.XRechnungEditor.Forms;
 using VELVORA.GEObüro.XRechnungEditor.IO;
 using VELVORA.GEObüro.XRechnungEditor.ViewModels;
 

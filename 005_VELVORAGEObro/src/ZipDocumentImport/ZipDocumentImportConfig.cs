@@ -40,7 +40,7 @@ namespace VELVORA.GEObüro.ZipDocumentImport
 					return new TextFileLogger(dokumentEnvironment.TempPfad, "ZipDocumentImport", true);
 				}).AsSelf();
 
-				RegisterView<ZipDocumentImportForm, ViewTypes>(builder, ViewTypes.ZipDocumentImport);
+				RegisterView<ZipDocumentImportForm, ViewTypes>(builder, ViewTypes.ZipImportParameter);
 
 				builder.RegisterType<ZipDocumentImportForm>().AsSelf()
 				.InstancePerLifetimeScope();
@@ -48,10 +48,10 @@ namespace VELVORA.GEObüro.ZipDocumentImport
 				builder.RegisterType<ProgressForm>().AsSelf()
 				.InstancePerLifetimeScope();
 
-				// The controller receives the logger registered under the ZipDocumentImport key,
+				// The controller receives the logger registered under the ZipImportParameter key,
 				// cast to TextFileLogger; it is created once per container.
 				builder.RegisterType<ZipDocumentImportController>().AsSelf()
-				.WithParameter((pi, ctx) => pi.ParameterType == typeof(ILogger), (pi, ctx) => (TextFileLogger)ctx.ResolveKeyed<ILogger>(ViewTypes.ZipDocumentImport))
+				.WithParameter((pi, ctx) => pi.ParameterType == typeof(ILogger), (pi, ctx) => (TextFileLogger)ctx.ResolveKeyed<ILogger>(ViewTypes.ZipImportParameter))
 				.SingleInstance();
 
 				// The same view model instance also serves as IProgressInfo within a scope, so the

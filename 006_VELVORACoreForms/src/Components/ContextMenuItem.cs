@@ -24,7 +24,21 @@ namespace VELVORA.Core.Forms.Components
         {
         }
 
+        public ContextMenuItem(string text, Image icon, Shortcut shortcut, EventHandler onClick) : base(text, onClick, shortcut)
+        {
+            Icon = icon;
+        }
+
         public Image Icon { get; set; }
+
+        /// <summary>The image list that ImageIndex points into.</summary>
+        public ImageList ImageList { get; set; }
+
+        /// <summary>What the entry stands for, for the handler of its click.</summary>
+        public object Type { get; set; }
+
+        /// <summary>Marks an entry whose check mark its click handler switches.</summary>
+        public bool EnableChecked { get; set; }
 
         /// <summary>The index of the item's image in its owner's image list.</summary>
         public int ImageIndex { get; set; } = -1;

@@ -440,6 +440,22 @@ namespace VELVORA.Core.Forms.Controls
 		}
 
 		/// <summary>
+		/// Shows the text in the edit part of the box.
+		/// </summary>
+		public virtual void SetEditText(string text)
+		{
+			Text = text;
+		}
+
+		/// <summary>
+		/// The brush the text of an item is drawn with; by default the fore color of the box.
+		/// </summary>
+		public virtual System.Drawing.Brush getItemBrush(object item)
+		{
+			return new System.Drawing.SolidBrush(ForeColor);
+		}
+
+		/// <summary>
 		/// wählt den vorherigen oder nächsten Eintrag aus
 		/// </summary>
 		public virtual void PrevNextItem(bool previous)

@@ -37,7 +37,7 @@ namespace VELVORA.Core.Forms.Controls
             {
             }
 
-            public string Name => name;
+            public virtual string Name => name;
 
             public object Wert => wert;
 
@@ -75,7 +75,7 @@ namespace VELVORA.Core.Forms.Controls
         /// The table or kind of entity whose entries the box lists.
         /// </summary>
         [DefaultValue(null)]
-        public string Typ { get; set; }
+        public virtual string Typ { get; set; }
 
         /// <summary>
         /// Whether a double click opens the selected entry.

@@ -38,9 +38,9 @@ namespace VELVORA.Core.Forms.Controls
                 this.argbFarbe = argbFarbe;
             }
 
-            public bool IsDefined => argbFarbe.HasValue;
+            public virtual bool IsDefined => argbFarbe.HasValue;
 
-            public int ArgbFarbe => argbFarbe ?? 0;
+            public virtual int ArgbFarbe => argbFarbe ?? 0;
         }
 
         /// <summary>

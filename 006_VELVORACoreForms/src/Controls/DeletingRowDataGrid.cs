@@ -8,7 +8,7 @@ namespace VELVORA.Core.Forms.Controls
     /// A data grid that asks before it deletes rows by the Delete key: DeletingRow is raised for
     /// each selected row, and rows whose event is cancelled stay.
     /// </summary>
-    public class DeletingRowDataGrid : CustomDataGrid
+    public class DeletingRowDataGrid : SelectableDataGrid
     {
         public event RowHandler DeletingRow;
 

@@ -2,7 +2,6 @@ using VELVORA.GEObüro.Contracts;
 using VELVORA.Core.Contracts.Data;
 using System.Data;
 using System.Data.OleDb;
-using VELVORA.Core.Contracts.Entities;
 using System;
 using VELVORA.Core.Data;
 

@@ -2,7 +2,6 @@ using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.IO;
-using VELVORA.GEObüro.IO.File;
 using VELVORA.GEObüro.Windows.Forms;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,7 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.Controls.GBRechtegruppe;
+using static VELVORA.GEObüro.Windows.Forms.Controls.GBRechtegruppe;
 
 namespace VELVORA.GEObüro.Data
 {

@@ -24,7 +24,6 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Collections;
-using VELVORA.GEObüro.Contracts.Behaviors;
 using Autofac.Features.AttributeFilters;
 
 namespace VELVORA.GEObüro.Schriftverkehr
@@ -382,6 +381,7 @@ order by #Adresse, _sortierung
         public object Id { get; set; }
     }
 
+#if SCHRIFTVERKEHR_COPY // the copies in 005's Schriftverkehr/SchriftverkehrsVorlage.cs, SchriftverkehrViewModel.cs and SchriftverkehrWriter.cs are built
     public class SchriftverkehrsVorlage
     {
         private string name;
@@ -758,4 +758,5 @@ order by #Adresse, _sortierung
             return schriftverkehrsAssistent.DoRtfFile(item.Vorlage, voransicht);
         }
     }
+#endif
 }

@@ -10,6 +10,34 @@ namespace VELVORA.GEObüro.DAL {
     // with the /str option, or rebuild your VS project.
     internal partial class MultiLang {
     
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        /// <summary>
+        ///   The resources "VELVORA.GEObüro.DAL.MultiLang" of this assembly, which ml reads too.
+        /// </summary>
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("VELVORA.GEObüro.DAL.MultiLang", typeof(MultiLang).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture for all lookups through this class.
+        /// </summary>
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Der Datenbank Kontext ist nicht mit allen Objekten geladen worden die bearbeitet werden sollen..
         /// </summary>

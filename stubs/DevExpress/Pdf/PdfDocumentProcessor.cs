@@ -30,6 +30,8 @@ public class PdfDocumentProcessor : IDisposable {
     }
 
     public void SaveDocument(string fileName) => pdf.Save(fileName);
+    /// <summary>Printing needs the pages drawn, and the stand-in draws none: it reports that.</summary>
+    public void Print(PdfPrinterSettings settings) => throw new NotSupportedException("Der interne PDF-Druck ist nicht verfügbar; bitte ein PDF-Programm zum Drucken einstellen.");
 
     public void Dispose() => pdf?.Dispose();
 }

@@ -4,5 +4,7 @@ namespace DevExpress.Utils;
 
 public class ToolTipController : Component {
     public int AutoPopDelay { get; set; } = 5000;
+    public ToolTipType ToolTipType { get; set; }
     public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+    public event ToolTipControllerBeforeShowEventHandler BeforeShow;
 }

@@ -2,5 +2,13 @@
 
 namespace DevExpress.XtraBars;
 
-public class BarAndDockingController : Component {
+public class BarAndDockingController : Component, ISupportInitialize {
+    public BarAndDockingController() { }
+    public BarAndDockingController(IContainer container) { container.Add(this); }
+    public BarManagerProperties PropertiesBar { get; } = new BarManagerProperties();
+    public DevExpress.XtraBars.Docking.DockingProperties PropertiesDocking { get; } = new DevExpress.XtraBars.Docking.DockingProperties();
+    public BarManagerPaintStyleCollection PaintStyles { get; } = new BarManagerPaintStyleCollection();
+    public string PaintStyleName { get; set; }
+    public void BeginInit() { }
+    public void EndInit() { }
 }

@@ -7,6 +7,8 @@ public class BarEditItem : BarItem {
     object editValue;
     public RepositoryItem Edit { get; set; }
     public int EditWidth { get; set; } = 100;
+    public int EditHeight { get; set; }
+    internal override BarItemLink CreateLink() => new BarEditItemLink(this);
     public object EditValue { get => editValue; set { if (Equals(editValue, value)) return; editValue = value; EditValueChanged?.Invoke(this, EventArgs.Empty); } }
     public ControlBindingsCollection DataBindings => bindings ??= new ControlBindingsCollection(new BindableItem(this));
     ControlBindingsCollection bindings;

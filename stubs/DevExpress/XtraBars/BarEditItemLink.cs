@@ -3,6 +3,7 @@
 namespace DevExpress.XtraBars;
 
 public class BarEditItemLink : BarItemLink {
-    public BarEditItemLink(BarEditItem item) : base(item) { }
+    public BarEditItemLink(BarEditItem item) : base(item) { Width = item.EditWidth; }
+    public int Width { get; set; }
     public void CancelEditor() { }
 }

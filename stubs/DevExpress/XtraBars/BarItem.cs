@@ -25,6 +25,22 @@ public class BarItem : Component {
     public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
     public BarShortcut ItemShortcut { get; set; }
     public BarManagerCategory Category { get; set; } = BarManagerCategory.DefaultCategory;
+    public Guid CategoryGuid { get; set; }
+    public bool CausesValidation { get; set; }
+    public BarItemImageOptions ImageOptions => imageOptions ??= new BarItemImageOptions(this);
+    BarItemImageOptions imageOptions;
+    /// <summary>The command that a click executes; its CanExecute enables the item.</summary>
+    public System.Windows.Input.ICommand Command {
+        get => command;
+        set {
+            if (command != null) command.CanExecuteChanged -= OnCanExecuteChanged;
+            command = value;
+            if (command != null) { command.CanExecuteChanged += OnCanExecuteChanged; OnCanExecuteChanged(this, EventArgs.Empty); }
+        }
+    }
+    System.Windows.Input.ICommand command;
+    public object CommandParameter { get; set; }
+    void OnCanExecuteChanged(object sender, EventArgs e) => Enabled = command.CanExecute(CommandParameter);
     public Font Font => ItemAppearance.Normal.Font;
     public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
     public List<BarItemLink> Links { get; } = new List<BarItemLink>();
@@ -32,7 +48,11 @@ public class BarItem : Component {
     internal virtual ToolStripItem CreateToolStripItem() => new ToolStripButton(Caption, Image, (s, e) => PerformClick()) { Enabled = Enabled, Visible = Visibility != BarItemVisibility.Never };
     internal virtual BarItemLink CreateLink() => new BarItemLink(this);
     public void PerformClick() => OnClick(Links.FirstOrDefault());
-    protected virtual void OnClick(BarItemLink link) { ItemPress?.Invoke(this, new ItemClickEventArgs(this, link)); ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
+    protected virtual void OnClick(BarItemLink link) {
+        ItemPress?.Invoke(this, new ItemClickEventArgs(this, link));
+        ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+        if (command != null && command.CanExecute(CommandParameter)) command.Execute(CommandParameter);
+    }
     public event ItemClickEventHandler ItemClick;
     public event ItemClickEventHandler ItemPress;
 }

@@ -8,6 +8,11 @@ public class BarItemLink {
     /// <summary>The sub item whose menu holds the link; null on a bar.</summary>
     public BarItem OwnerItem { get; internal set; }
     public bool BeginGroup { get; set; }
+    public BarItemPaintStyle UserPaintStyle { get; set; }
+    /// <summary>The bar that shows the link; null in a menu.</summary>
+    public Bar Bar => Item.Manager?.Bars.FirstOrDefault(b => b.ItemLinks.Contains(this));
+    public int ImageIndex { get => imageIndex ?? Item.ImageIndex; set => imageIndex = value; }
+    int? imageIndex;
     public string Caption { get => caption ?? Item.Caption; set => caption = value; }
     string caption;
     public bool Visible { get; set; } = true;

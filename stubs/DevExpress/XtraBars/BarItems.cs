@@ -4,5 +4,8 @@ using System.Collections.ObjectModel;
 namespace DevExpress.XtraBars;
 
 public class BarItems : Collection<BarItem> {
+    protected override void InsertItem(int index, BarItem item) { base.InsertItem(index, item); CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(CollectionChangeAction.Add, item)); }
+    protected override void RemoveItem(int index) { var item = this[index]; base.RemoveItem(index); CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(CollectionChangeAction.Remove, item)); }
+    public event CollectionChangeEventHandler CollectionChanged;
     public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
 }

@@ -10,6 +10,7 @@ public class OptionsBar {
     public bool MultiLine { get; set; }
     public bool UseWholeRow { get; set; }
     public bool DrawDragBorder { get; set; } = true;
+    public bool DrawBorder { get; set; } = true;
     public bool AllowQuickCustomization { get; set; } = true;
     public bool DisableCustomization { get; set; }
     public bool RotateWhenVertical { get; set; } = true;

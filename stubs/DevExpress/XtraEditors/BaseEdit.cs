@@ -73,9 +73,16 @@ public class BaseEdit : Control, ISupportInitialize {
     public Image ErrorIcon { get; set; }
     public string ErrorText { get; set; }
     public void LayoutChanged() => PerformLayout();
+    /// <summary>Validates the editor's value as leaving it would.</summary>
+    public bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); if (!e.Cancel) OnValidated(EventArgs.Empty); return !e.Cancel; }
     /// <summary>Whether the editor takes the key itself, as QueryProcessKey decides.</summary>
     public virtual bool IsNeededKey(KeyEventArgs e) => Properties.IsNeededKey(this, e.KeyData);
     protected override bool IsInputKey(Keys keyData) => IsNeededKey(new KeyEventArgs(keyData)) || base.IsInputKey(keyData);
     public void BeginInit() { }
     public void EndInit() { }
+    /// <summary>The text of the editor's tool tip.</summary>
+    public string ToolTip { get => toolTip; set { toolTip = value; (tip ??= new ToolTip()).SetToolTip(this, value); } }
+    string toolTip;
+    ToolTip tip;
+    public bool EditorContainsFocus => ContainsFocus;
 }

@@ -14,6 +14,8 @@ public class DateEdit : PopupBaseEdit {
     protected override void OnInnerTextChanged() { }
     protected override void OnEditValueShown() { showing = true; Picker.Checked = EditValue is DateTime; if (EditValue is DateTime d) Picker.Value = d; showing = false; }
     public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
+    protected override void OnEditValueChanged() { base.OnEditValueChanged(); DateTimeChanged?.Invoke(this, EventArgs.Empty); }
+    public event EventHandler DateTimeChanged;
     protected virtual bool OnMaskBoxPreWndProc(ref Message msg) => false;
     protected virtual void OnMaskBoxWndProc(ref Message msg) { }
 }

@@ -3,5 +3,5 @@
 namespace DevExpress.XtraEditors;
 
 public enum ImageLocation {
-    Default, MiddleCenter, MiddleLeft
+    Default, MiddleCenter, MiddleLeft, TopLeft
 }

@@ -4,6 +4,7 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors;
 
 public class PanelControl : Panel, ISupportInitialize {
+    public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
     public void BeginInit() { }
     public void EndInit() { }
     public new BorderStyles BorderStyle { get => base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; set => base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }

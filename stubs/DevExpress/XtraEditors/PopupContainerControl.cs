@@ -5,4 +5,6 @@ namespace DevExpress.XtraEditors;
 
 public class PopupContainerControl : PanelControl {
     public RepositoryItemPopupContainerEdit PopupContainerProperties { get; set; }
+    /// <summary>The editor whose popup shows this control.</summary>
+    public PopupContainerEdit OwnerEdit { get; internal set; }
 }

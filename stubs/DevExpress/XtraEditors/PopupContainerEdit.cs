@@ -6,5 +6,6 @@ namespace DevExpress.XtraEditors;
 public class PopupContainerEdit : PopupBaseEdit {
     public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
     protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupContainerEdit();
-    protected override Control GetPopupContent() => Properties.PopupControl;
+    public PopupContainerEdit() { Closed += (s, e) => EditValue = Properties.RaiseQueryResultValue(this, EditValue); }
+    protected override Control GetPopupContent() { if (Properties.PopupControl != null) Properties.PopupControl.OwnerEdit = this; return Properties.PopupControl; }
 }

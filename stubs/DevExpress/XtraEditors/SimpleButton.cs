@@ -15,4 +15,14 @@ public class SimpleButton : BaseButton {
     public bool AllowFocus { get => GetStyle(ControlStyles.Selectable); set => SetStyle(ControlStyles.Selectable, value); }
     public DevExpress.Utils.DefaultBoolean ShowFocusRectangle { get; set; }
     public DevExpress.XtraEditors.Controls.PaintStyles PaintStyle { get; set; }
+    /// <summary>The text of the button's tool tip.</summary>
+    public string ToolTip { get => toolTip; set { toolTip = value; (tip ??= new ToolTip()).SetToolTip(this, value); } }
+    string toolTip;
+    ToolTip tip;
+    public bool AutoWidthInLayoutControl { get; set; }
+    /// <summary>A click executes the command; the button is enabled while the command can execute.</summary>
+    public System.Windows.Input.ICommand Command { get => command; set { if (command != null) command.CanExecuteChanged -= CommandCanExecuteChanged; command = value; if (value != null) { value.CanExecuteChanged += CommandCanExecuteChanged; Enabled = value.CanExecute(null); } } }
+    System.Windows.Input.ICommand command;
+    void CommandCanExecuteChanged(object sender, EventArgs e) => Enabled = command?.CanExecute(null) ?? true;
+    protected override void OnClick(EventArgs e) { base.OnClick(e); if (command != null && command.CanExecute(null)) command.Execute(null); }
 }

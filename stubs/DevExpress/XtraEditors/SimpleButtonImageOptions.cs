@@ -7,4 +7,8 @@ public class SimpleButtonImageOptions {
     readonly ButtonBase button;
     internal SimpleButtonImageOptions(ButtonBase button) { this.button = button; }
     public Image Image { get => button.Image; set => button.Image = value; }
+    public int ImageIndex { get => button.ImageIndex; set => button.ImageIndex = value; }
+    public ImageLocation Location { get; set; }
+    public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
+    public Size SvgImageSize { get; set; }
 }

@@ -21,7 +21,10 @@ public class TextEdit : BaseEdit {
     public int SelectionLength { get => MaskBox?.SelectionLength ?? 0; set { if (MaskBox != null) MaskBox.SelectionLength = value; } }
     public string SelectedText { get => MaskBox?.SelectedText ?? ""; set { if (MaskBox != null) MaskBox.SelectedText = value; } }
     public void SelectAll() => MaskBox?.SelectAll();
+    public void ScrollToCaret() => MaskBox?.ScrollToCaret();
     public void Select(int start, int length) => MaskBox?.Select(start, length);
     public override void Paste() => MaskBox?.Paste();
     public override void DeselectAll() => MaskBox?.DeselectAll();
+    /// <summary>True while the editor holds the focus.</summary>
+    public bool IsEditorActive => ContainsFocus;
 }

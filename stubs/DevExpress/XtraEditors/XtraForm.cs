@@ -4,4 +4,7 @@ namespace DevExpress.XtraEditors;
 
 public class XtraForm : Form {
     public bool CloseBox { get; set; } = true;
+    public FormIconOptions IconOptions => iconOptions ??= new FormIconOptions(this);
+    FormIconOptions iconOptions;
+    public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 }

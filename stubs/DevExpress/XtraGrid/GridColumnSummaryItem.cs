@@ -3,9 +3,8 @@ using DevExpress.Data;
 
 namespace DevExpress.XtraGrid;
 
-public class GridColumnSummaryItem {
-    public SummaryItemType SummaryType { get; set; }
-    public string FieldName { get; set; }
-    public string DisplayFormat { get; set; }
+public class GridColumnSummaryItem : GridSummaryItem {
+    public GridColumnSummaryItem() { }
+    public GridColumnSummaryItem(SummaryItemType summaryType, string fieldName, string displayFormat) { SummaryType = summaryType; FieldName = fieldName; DisplayFormat = displayFormat; }
     public object SummaryValue { get; set; }
 }

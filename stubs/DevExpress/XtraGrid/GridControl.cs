@@ -19,10 +19,10 @@ public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializ
     BaseView mainView;
     /// <summary>The Windows Forms grid that shows the rows of the main view.</summary>
     internal readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersWidth = 24 };
-    public GridControl() { Controls.Add(Grid); Grid.KeyDown += (s, e) => { ProcessGridKey?.Invoke(this, e); }; }
+    public GridControl() { Controls.Add(Grid); Grid.KeyDown += (s, e) => { if (ProcessGridKeys(e, false)) e.Handled = true; }; }
     public object DataSource { get => dataSource; set { dataSource = value; RefreshDataSource(); DataSourceChanged?.Invoke(this, EventArgs.Empty); } }
     public string DataMember { get; set; } = "";
-    public BaseView MainView { get => mainView; set { mainView = value; if (value == null) return; if (!ViewCollection.Contains(value)) ViewCollection.Add(value); value.GridControl = this; RefreshDataSource(); } }
+    public BaseView MainView { get => mainView; set { mainView = value; if (value == null) return; if (!ViewCollection.Contains(value)) ViewCollection.Add(value); value.GridControl = this; RefreshDataSource(); ViewRegistered?.Invoke(this, new ViewOperationEventArgs(value)); } }
     public ViewCollection ViewCollection { get; } = new ViewCollection();
     public ViewCollection Views => ViewCollection;
     BaseView focusedView;
@@ -44,4 +44,12 @@ public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializ
     public void EndInit() => RefreshDataSource();
     public event KeyEventHandler ProcessGridKey;
     public event EventHandler DataSourceChanged;
+    /// <summary>Handles a key pressed in the grid; true when the key was handled.</summary>
+    protected virtual bool ProcessGridKeys(KeyEventArgs e, bool onlyEvent) { ProcessGridKey?.Invoke(this, e); return e.Handled; }
+    /// <summary>Runs when the grid is loaded.</summary>
+    protected virtual void OnLoaded() { }
+    protected override void OnLoad(EventArgs e) { base.OnLoad(e); OnLoaded(); }
+    public event ViewOperationEventHandler ViewRegistered;
+    public event ViewOperationEventHandler ViewRemoved;
+    protected override void OnHandleDestroyed(EventArgs e) { if (mainView != null && !RecreatingHandle) ViewRemoved?.Invoke(this, new ViewOperationEventArgs(mainView)); base.OnHandleDestroyed(e); }
 }

@@ -4,9 +4,8 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid;
 
-public class GridGroupSummaryItem {
-    public SummaryItemType SummaryType { get; set; }
-    public string FieldName { get; set; }
+public class GridGroupSummaryItem : GridSummaryItem {
+    public GridGroupSummaryItem() { }
+    public GridGroupSummaryItem(SummaryItemType summaryType, string fieldName, GridColumn showInGroupColumnFooter, string displayFormat) { SummaryType = summaryType; FieldName = fieldName; ShowInGroupColumnFooter = showInGroupColumnFooter; DisplayFormat = displayFormat; }
     public GridColumn ShowInGroupColumnFooter { get; set; }
-    public string DisplayFormat { get; set; }
 }

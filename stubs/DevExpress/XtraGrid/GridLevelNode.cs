@@ -6,4 +6,5 @@ namespace DevExpress.XtraGrid;
 public class GridLevelNode {
     public string RelationName { get; set; }
     public BaseView LevelTemplate { get; set; }
+    public List<GridLevelNode> Nodes { get; } = new List<GridLevelNode>();
 }

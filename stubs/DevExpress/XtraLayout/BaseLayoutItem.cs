@@ -20,6 +20,7 @@ public class BaseLayoutItem : Component, ISupportInitialize, IBindableComponent 
     public int TextToControlDistance { get; set; } = 5;
     public Locations TextLocation { get; set; }
     public bool AllowHotTrack { get; set; } = true;
+    public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
     public DevExpress.XtraLayout.Utils.Padding Spacing { get; set; }
     public DevExpress.XtraLayout.Utils.Padding Padding { get; set; }
     public object Tag { get; set; }
@@ -41,4 +42,6 @@ public class BaseLayoutItem : Component, ISupportInitialize, IBindableComponent 
     BindingContext bindingContext;
     public void BeginInit() { }
     public void EndInit() { }
+    public virtual bool Enabled { get => enabled; set => enabled = value; }
+    bool enabled = true;
 }

@@ -8,7 +8,7 @@ using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout;
 
-public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISupportXtraSerializer {
+public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISupportXtraSerializer, DevExpress.XtraPrinting.IPrintable {
     LayoutControlGroup root;
     public LayoutControl() { Root = new LayoutControlGroup { Name = "Root" }; }
     public LayoutControlGroup Root { get => root; set { root = value; if (value != null) value.Owner = this; PerformLayout(); } }
@@ -18,7 +18,12 @@ public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISuppo
     public string LayoutVersion { get; set; } = "";
     public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
     public OptionsSerialization OptionsSerialization { get; } = new OptionsSerialization();
-    public LayoutFocusHelper FocusHelper { get; } = new LayoutFocusHelper();
+    public LayoutFocusHelper FocusHelper => focusHelper ??= new LayoutFocusHelper { Owner = this };
+    LayoutFocusHelper focusHelper;
+    public LayoutControlOptionsView OptionsView { get; } = new LayoutControlOptionsView();
+    public OptionsFocus OptionsFocus { get; } = new OptionsFocus();
+    public void BeginUpdate() => SuspendLayout();
+    public void EndUpdate() { ResumeLayout(false); PerformLayout(); }
     /// <summary>Places each item's control, label and tab headers where the item lies.</summary>
     protected override void OnLayout(LayoutEventArgs e) {
         base.OnLayout(e);
@@ -49,4 +54,26 @@ public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISuppo
     public event EventHandler HideCustomization;
     public event LayoutGroupEventHandler GroupExpandChanged;
     public event ItemCustomDrawEventHandler CustomDraw;
+    #region IPrintable: the layout prints as the image of the control
+    bool DevExpress.XtraPrinting.IPrintable.CreatesIntersectedBricks => false;
+    UserControl DevExpress.XtraPrinting.IPrintable.PropertyEditorControl => null;
+    void DevExpress.XtraPrinting.IPrintable.AcceptChanges() { }
+    void DevExpress.XtraPrinting.IPrintable.RejectChanges() { }
+    bool DevExpress.XtraPrinting.IPrintable.HasPropertyEditor() => false;
+    void DevExpress.XtraPrinting.IPrintable.ShowHelp() { }
+    bool DevExpress.XtraPrinting.IPrintable.SupportsHelp() => false;
+    void DevExpress.XtraPrinting.IPrintable.Initialize(DevExpress.XtraPrinting.PrintingSystemBase ps, DevExpress.XtraPrinting.LinkBase link) { }
+    void DevExpress.XtraPrinting.IPrintable.Finalize(DevExpress.XtraPrinting.PrintingSystemBase ps, DevExpress.XtraPrinting.LinkBase link) { }
+    void DevExpress.XtraPrinting.IPrintable.CreateArea(string areaName, DevExpress.XtraPrinting.BrickGraphics graph) {
+        if (areaName != "Detail") return;
+        var image = DevExpress.XtraReports.Native.XRControlPaint.GetControlImage(this, DevExpress.XtraReports.UI.WinControlDrawMethod_Utils.DrawToBitmap, DevExpress.XtraReports.UI.WinControlImageType_Utils.Bitmap);
+        graph.DrawBrick(new DevExpress.XtraPrinting.ImageBrick { Image = image, SizeMode = DevExpress.XtraPrinting.ImageSizeMode.ZoomImage }, new RectangleF(0, 0, image.Width, image.Height));
+    }
+    #endregion
+    /// <summary>The control of the layout that holds the focus, or null.</summary>
+    public Control ActiveControl => Controls.Cast<Control>().FirstOrDefault(c => c.ContainsFocus);
+    public List<BaseLayoutItem> HiddenItems { get; } = new List<BaseLayoutItem>();
+    /// <summary>True gives the layout a binding context of its own.</summary>
+    public bool UseLocalBindingContext { get => useLocalBindingContext; set { useLocalBindingContext = value; if (value) BindingContext = new BindingContext(); } }
+    bool useLocalBindingContext;
 }

@@ -3,4 +3,13 @@
 namespace DevExpress.XtraLayout;
 
 public class LayoutControlGroup : LayoutGroup {
+    public DevExpress.XtraLayout.Utils.LayoutMode LayoutMode { get; set; }
+    public OptionsTableLayoutGroup OptionsTableLayoutGroup { get; } = new OptionsTableLayoutGroup();
+    public bool ExpandOnDoubleClick { get; set; }
+    /// <summary>The buttons of the group header; the stand-in draws no header, so they are kept but not shown.</summary>
+    public DevExpress.XtraEditors.ButtonPanel.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonPanel.BaseButtonCollection();
+    public event DevExpress.XtraEditors.ButtonPanel.BaseButtonEventHandler CustomButtonClick;
+    /// <summary>Adds an item for the control below the group's items.</summary>
+    public LayoutControlItem AddItem(string text, Control control) { var item = new LayoutControlItem { Name = text, Text = text, Control = control, Size = new Size(Width, control.Height + 4) }; Insert(item, null, DevExpress.XtraLayout.Utils.InsertType.Bottom); Owner?.PerformLayout(); return item; }
+    public DevExpress.Utils.GroupElementLocation HeaderButtonsLocation { get; set; }
 }

@@ -4,7 +4,8 @@ using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout;
 
-public class LayoutControlItem : BaseLayoutItem {
+public class LayoutControlItem : LayoutItem {
+    public ContentAlignment ImageAlignment { get; set; } = ContentAlignment.MiddleLeft;
     public LayoutControlItem() { }
     public LayoutControlItem(LayoutControl layoutControl, Control control) { Control = control; layoutControl.Root.Insert(this, null, InsertType.Bottom); layoutControl.PerformLayout(); }
     Control control;
@@ -33,4 +34,8 @@ public class LayoutControlItem : BaseLayoutItem {
         control.Visible = visible;
         control.Bounds = bounds;
     }
+    /// <summary>Enables or disables the item's control.</summary>
+    public override bool Enabled { get => base.Enabled; set { base.Enabled = value; if (control != null) control.Enabled = value; } }
+    public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+    public int BestFitWeight { get; set; } = 100;
 }

@@ -4,4 +4,7 @@ namespace DevExpress.XtraLayout;
 
 public class LayoutFocusHelper {
     public object SelectedComponent { get; set; }
+    internal LayoutControl Owner { get; set; }
+    /// <summary>Focuses the first control of the layout in tab order.</summary>
+    public void FocusFirst() => Owner?.SelectNextControl(null, true, true, true, false);
 }

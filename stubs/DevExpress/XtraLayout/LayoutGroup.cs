@@ -8,6 +8,8 @@ public class LayoutGroup : BaseLayoutItem {
     bool expanded = true;
     public LayoutGroupItemCollection Items { get; }
     public LayoutGroup() { Items = new LayoutGroupItemCollection(this); }
+    public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
+    public string CustomizationFormText { get; set; }
     public bool GroupBordersVisible { get; set; } = true;
     public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
     public bool ExpandButtonVisible { get; set; }
@@ -32,4 +34,6 @@ public class LayoutGroup : BaseLayoutItem {
         item.Location = at;
         Items.Add(item);
     }
+    /// <summary>Enables or disables all items of the group.</summary>
+    public override bool Enabled { get => base.Enabled; set { base.Enabled = value; foreach (var item in Items) item.Enabled = value; } }
 }

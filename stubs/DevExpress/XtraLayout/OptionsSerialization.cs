@@ -9,4 +9,6 @@ public class OptionsSerialization {
     public DefaultBoolean StoreAppearance { get; set; }
     public DefaultBoolean StoreSpaceOptions { get; set; }
     public DefaultBoolean StoreEnabledState { get; set; }
+    public bool RestoreLayoutItemCustomizationFormText { get; set; } = true;
+    public bool RestoreLayoutItemText { get; set; } = true;
 }

@@ -6,8 +6,8 @@ namespace DevExpress.XtraLayout;
 public class TabbedGroup : BaseLayoutItem {
     TabControl headers;
     LayoutGroup selected;
-    public List<LayoutGroup> TabPages { get; } = new List<LayoutGroup>();
-    public LayoutGroup SelectedTabPage { get => selected ?? TabPages.FirstOrDefault(); set { if (selected == value) return; selected = value; SelectedPageChanged?.Invoke(this, EventArgs.Empty); Owner?.PerformLayout(); } }
+    public LayoutGroupCollection TabPages { get; } = new LayoutGroupCollection();
+    public LayoutGroup SelectedTabPage { get => selected ?? TabPages.FirstOrDefault(); set { if (selected == value) return; var changing = new LayoutTabPageChangingEventArgs(SelectedTabPage, value); SelectedPageChanging?.Invoke(this, changing); if (changing.Cancel) return; selected = value; SelectedPageChanged?.Invoke(this, EventArgs.Empty); Owner?.PerformLayout(); } }
     public int SelectedTabPageIndex { get => TabPages.IndexOf(SelectedTabPage); set => SelectedTabPage = TabPages[value]; }
     public AppearanceTabPage AppearanceTabPage { get; } = new AppearanceTabPage();
     internal IEnumerable<BaseLayoutItem> Flatten() => new BaseLayoutItem[] { this }.Concat(TabPages.SelectMany(p => p.Flatten()));
@@ -25,4 +25,5 @@ public class TabbedGroup : BaseLayoutItem {
         foreach (var page in TabPages) { page.Parent = null; page.Arrange(inner, visible && page == SelectedTabPage); }
     }
     public event EventHandler SelectedPageChanged;
+    public event LayoutTabPageChangingEventHandler SelectedPageChanging;
 }

@@ -6,4 +6,10 @@ public class NavBarGroup {
     public NavBarControl NavBar { get; set; }
     public string Caption { get; set; }
     public NavBarGroupControlContainer ControlContainer { get; set; }
+    public bool Expanded { get; set; }
+    public bool Visible { get; set; } = true;
+    public object Tag { get; set; }
+    public int GroupClientHeight { get; set; }
+    /// <summary>The stand-in lays out no group client area of its own, so it never raises this.</summary>
+    public event NavBarCalcGroupClientHeightEventHandler CalcGroupClientHeight;
 }

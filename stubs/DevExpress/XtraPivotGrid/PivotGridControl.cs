@@ -13,6 +13,17 @@ public class PivotGridControl : DataGridView, ISupportInitialize, ISupportXtraSe
     public PivotGridHitInfo CalcHitInfo(Point point) { var hit = HitTest(point.X, point.Y); var field = hit.ColumnIndex >= 0 ? Fields.FirstOrDefault(f => f.FieldName == Columns[hit.ColumnIndex].DataPropertyName) : null; return new PivotGridHitInfo(field == null || hit.RowIndex < 0 ? null : new PivotFieldValueHitInfo(field, this[hit.ColumnIndex, hit.RowIndex].Value)); }
     public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(LayoutSerializer.Named(Fields, f => f.Name), "", stream);
     public void RestoreLayoutFromStream(Stream stream) => LayoutSerializer.Restore(LayoutSerializer.Named(Fields, f => f.Name), stream, v => true);
+    /// <summary>A right click opens the grid's context menu after PopupMenuShowing.</summary>
+    protected override void OnMouseUp(MouseEventArgs e) {
+        base.OnMouseUp(e);
+        if (e.Button != MouseButtons.Right) return;
+        var menu = new DevExpress.Utils.Menu.DXPopupMenu();
+        var args = new PopupMenuShowingEventArgs(menu, CalcHitInfo(e.Location));
+        PopupMenuShowing?.Invoke(this, args);
+        if (!args.Cancel && menu.Items.Count > 0) menu.ShowPopup(this, e.Location);
+    }
+    public event PopupMenuShowingEventHandler PopupMenuShowing;
+    public event PivotGridCustomSummaryEventHandler CustomSummary;
     public void BeginInit() { }
     public void EndInit() { }
 }

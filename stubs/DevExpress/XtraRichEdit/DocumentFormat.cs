@@ -3,5 +3,6 @@ namespace DevExpress.XtraRichEdit;
 
 public enum DocumentFormat {
     Rtf,
-    PlainText
+    PlainText,
+    Html
 }

@@ -10,4 +10,12 @@ public class XtraTabControl : TabControl, ISupportInitialize {
     public XtraTabPage SelectedTabPage { get => SelectedTab as XtraTabPage; set => SelectedTab = value; }
     protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(SelectedTabPage)); }
     public event TabPageChangedEventHandler SelectedPageChanged;
+    /// <summary>Raised before another page is selected; a cancel keeps the current page.</summary>
+    public event TabPageChangingEventHandler SelectedPageChanging;
+    protected override void OnSelecting(TabControlCancelEventArgs e) {
+        base.OnSelecting(e);
+        var args = new TabPageChangingEventArgs(SelectedTabPage, e.TabPage as XtraTabPage);
+        SelectedPageChanging?.Invoke(this, args);
+        e.Cancel |= args.Cancel;
+    }
 }

@@ -11,7 +11,36 @@ namespace DevExpress.XtraTreeList;
 
 public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
     object dataSource;
-    public TreeList() { AfterSelect += (s, e) => FocusedNodeChanged?.Invoke(this, EventArgs.Empty); }
+    TreeListNode oldFocusedNode;
+    public TreeList() {
+        BeforeSelect += (s, e) => oldFocusedNode = SelectedNode as TreeListNode;
+        AfterSelect += (s, e) => FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(oldFocusedNode, e.Node as TreeListNode));
+        AfterExpand += (s, e) => SetStateImage(e.Node as TreeListNode);
+        AfterCollapse += (s, e) => SetStateImage(e.Node as TreeListNode);
+    }
+    /// <summary>The images that GetStateImage picks from.</summary>
+    public ImageList StateImageList { get => ImageList; set => ImageList = value; }
+    void SetStateImage(TreeListNode node) {
+        if (node == null || GetStateImage == null) return;
+        var args = new GetStateImageEventArgs(node);
+        GetStateImage(this, args);
+        node.ImageIndex = node.SelectedImageIndex = args.NodeImageIndex;
+    }
+    IEnumerable<TreeListNode> AllNodes(TreeNodeCollection nodes) => nodes.OfType<TreeListNode>().SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes)));
+    /// <summary>The node of the row with the given key.</summary>
+    public TreeListNode FindNodeByKeyID(object keyID) => AllNodes(Nodes).FirstOrDefault(n => Equals(Field(n.Row, KeyFieldName), keyID));
+    /// <summary>The node of the row with the given index in the data source.</summary>
+    public TreeListNode FindNodeByID(int nodeID) => AllNodes(Nodes).FirstOrDefault(n => n.Id == nodeID);
+    public void SetFocusedNode(TreeListNode node) => FocusedNode = node;
+    int appendedNodes;
+    /// <summary>Adds a node with the given cell values (object[]) below the parent node, or at the top without one.</summary>
+    public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, object tag = null) {
+        var node = new TreeListNode(-1 - appendedNodes++, nodeData as object[], tag);
+        (parentNode?.Nodes ?? Nodes).Add(node);
+        SetStateImage(node);
+        return node;
+    }
+    public object GetFocusedRow() => FocusedNode?.Row;
     public List<TreeListColumn> Columns { get; } = new List<TreeListColumn>();
     public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
     public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
@@ -30,6 +59,7 @@ public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
         var nodes = new List<TreeListNode>();
         for (var i = 0; i < rows.Count; i++) { var n = new TreeListNode(i, rows[i]); nodes.Add(n); var key = Field(rows[i], KeyFieldName); if (key != null && !byKey.ContainsKey(key)) byKey[key] = n; }
         foreach (var n in nodes) { var parent = Field(n.Row, ParentFieldName); (parent != null && byKey.TryGetValue(parent, out var p) && p != n ? p.Nodes : Nodes).Add(n); }
+        foreach (var n in nodes) SetStateImage(n);
         EndUpdate();
         NodesReloaded?.Invoke(this, EventArgs.Empty);
     }
@@ -41,7 +71,10 @@ public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
     public void BeginInit() { }
     public void EndInit() { }
     public event EventHandler NodesReloaded;
-    public event EventHandler FocusedNodeChanged;
+    public event FocusedNodeChangedEventHandler FocusedNodeChanged;
+    public event GetStateImageEventHandler GetStateImage;
     public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
     public event CancelEventHandler ShowingEditor;
+    public TreeListOptionsView OptionsView { get; } = new TreeListOptionsView();
+    public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
 }

@@ -5,4 +5,6 @@ namespace DevExpress.XtraVerticalGrid;
 public class PGridOptionsBehavior {
     public PropertySort PropertySort { get; set; }
     public bool AllowSort { get; set; } = true;
+    public bool ResizeRowHeaders { get; set; } = true;
+    public bool ResizeRowValues { get; set; } = true;
 }

@@ -22,4 +22,10 @@ public class PropertyGridControl : PropertyGrid, ISupportXtraSerializer, ISuppor
     public event GetCustomRowCellEditEventHandler CustomRecordCellEdit;
     public event GetCustomRowCellStyleEventHandler RecordCellStyle;
     public event CancelEventHandler ShowingEditor;
+    public PGridOptionsFind OptionsFind { get; } = new PGridOptionsFind();
+    public PGridOptionsView OptionsView { get; } = new PGridOptionsView();
+    /// <summary>The Windows Forms property grid shows its tool bar as the find panel.</summary>
+    public bool FindPanelVisible { get => ToolbarVisible; set => ToolbarVisible = value; }
+    public ShowButtonModeEnum ShowButtonMode { get; set; }
+    public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
 }

@@ -4,5 +4,6 @@ namespace Microsoft.Office.Interop.Excel
     public class Workbooks
     {
         public Workbook Open(string filename) => new Workbook();
+        public Workbook Add(object template) => new Workbook();
     }
 }

@@ -16,6 +16,18 @@ namespace Microsoft.Office.Interop.Outlook
             throw new COMException("Outlook ist nicht installiert.", unchecked((int)0x80040154));
         }
 
+        public NameSpace GetNamespace(string Type)
+        {
+            throw new COMException("Outlook ist nicht installiert.", unchecked((int)0x80040154));
+        }
+
+        public Explorer ActiveExplorer()
+        {
+            throw new COMException("Outlook ist nicht installiert.", unchecked((int)0x80040154));
+        }
+
         public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+
+        public string Version { get; }
     }
 }

@@ -3,6 +3,8 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public interface Attachments
     {
+        int Count { get; }
+
         Attachment Add(object Source, object Type = null, object Position = null, object DisplayName = null);
     }
 }

@@ -17,6 +17,22 @@ namespace Microsoft.Office.Interop.Outlook
 
         Attachments Attachments { get; }
 
+        Recipients Recipients { get; }
+
+        string SenderEmailAddress { get; }
+
+        string SenderEmailType { get; }
+
+        string ReceivedByName { get; }
+
+        System.DateTime ReceivedTime { get; }
+
+        System.DateTime SentOn { get; }
+
+        MailItem Reply();
+
+        void SaveAs(string Path, object Type);
+
         void Display(object Modal);
 
         void Send();

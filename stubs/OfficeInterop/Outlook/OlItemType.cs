@@ -3,6 +3,9 @@ namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlItemType
     {
-        olMailItem = 0
+        olMailItem = 0,
+        olAppointmentItem,
+        olContactItem,
+        olPostItem
     }
 }

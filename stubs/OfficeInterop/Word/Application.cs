@@ -1,10 +1,7 @@
 // Stands in for Microsoft.Office.Interop.Word: plain, no Word behind it; the Word application.
 namespace Microsoft.Office.Interop.Word
 {
-    public interface Application
+    public interface Application : _Application
     {
-        Documents Documents { get; }
-
-        void Quit(ref object saveChanges, ref object originalFormat, ref object routeDocument);
     }
 }

@@ -5,7 +5,7 @@ using Windows.Foundation;
 
 namespace Windows.Storage
 {
-    public sealed class StorageFile
+    public sealed class StorageFile : IStorageItem
     {
         private StorageFile(string path)
         {

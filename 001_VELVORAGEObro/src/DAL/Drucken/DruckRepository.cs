@@ -23,10 +23,8 @@ namespace VELVORA.GEObüro.DAL.Drucken
 			get => DruckQuery.SelectedUserId;
 			set
 			{
-				// Changing the user also updates em.UserId, so the two stay the same.
 				if (UserId == value) return;
 				DruckQuery.SelectedUserId = value;
-				em.UserId = UserId;
 			}
 		}
 		private DruckQuery DruckQuery => (DruckQuery)base.Query;
@@ -58,7 +56,7 @@ namespace VELVORA.GEObüro.DAL.Drucken
 		public void MarkForPrint(IDruckItem item)
 		{
 			item.Host = host;
-			item.DruckStatus = DruckStatus.bereit;
+			item.DruckStatus = DruckStatus.Bereit;
 			item.DruckDatum = DateTime.Now;
 			item.DruckBenutzerId = DruckQuery.SelectedUserId;
 		}

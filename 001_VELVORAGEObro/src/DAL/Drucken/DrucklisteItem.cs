@@ -106,7 +106,7 @@ namespace VELVORA.GEObüro.DAL.Drucken
 
         public bool IsDruckStatusZurückgestellt()
         {
-            return Status == DruckStatus.zurückgestellt;
+            return Status == DruckStatus.Zurückgestellt;
         }
     }
 }

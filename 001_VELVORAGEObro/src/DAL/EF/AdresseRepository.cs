@@ -5,12 +5,10 @@ using System.Data.Entity;
 using System.Data.OleDb;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Data.SuchWörter;
-using VELVORA.GEObüro.DAL.EF.SuchWörter;
 using VELVORA.GEObüro.Domain;
 using VELVORA.Core.Contracts.DI;
 using VELVORA.Core.Extensions;
-using AdresseKommunikationsTyp = VELVORA.GEObüro.Contracts.Data.AdresseKommunikationsTyp;
+using AdresseKommunikationsTyp = VELVORA.GEObüro.Contracts.Data.Kommunikationstyp;
 
 namespace VELVORA.GEObüro.DAL.EF
 {

@@ -7,7 +7,6 @@ using VELVORA.Core.Contracts.DI;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;
 using VELVORA.GEObüro.Data.ERechnung;
 using VELVORA.GEObüro.Domain;
-using VELVORA.GEObüro.IO.Contracts.XRechnungen;
 using VELVORA.GEObüro.IO.XRechnungen.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;

@@ -54,7 +54,7 @@ namespace VELVORA.GEObüro.DAL.Forderungsliste
                 // The cutoff is midnight after the chosen day, so every "<@Stichtag" test includes
                 // all of Datum. For example, 14:30 on day X gives the start of day X+1. Datum must
                 // be set, or .Value throws.
-                var stichtag = this.Datum.Value.Date.ToDbDateTime().AddDays(1.0);
+                var stichtag = this.Datum.Value.Date.ToDateTimeWithoutMilliseconds().AddDays(1.0);
                 var mahnstufenWhere = GetMahnstufenWhere();
                 var adresseWhere = GetAdresseWhere();
                 var noDataWhere = GetNoDataWhere();

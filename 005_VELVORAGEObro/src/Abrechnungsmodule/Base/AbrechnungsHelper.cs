@@ -5,7 +5,7 @@ using System.Linq;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
 using VELVORA.GEObüro.Contracts.Abrechnungsmodule;
 using VELVORA.GEObüro.Data;

@@ -13,18 +13,13 @@ using VELVORA.Core.ComponentModel;
 using VELVORA.Core.Forms;
 using VELVORA.Core.IO;
 
-using VELVORA.Terminkalender.Contracts.Forms;
 
-using VELVORA.GEObüro.Constants;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Extensions;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Managers;
 using VELVORA.GEObüro.ComponentModel;
 using VELVORA.GEObüro.IO.Kommandos;
-using VELVORA.GEObüro.IO.Serialization;
-using VELVORA.GEObüro.Rechnung;
+using VELVORA.GEObüro.Xml;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 {
@@ -107,11 +102,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		#region Properties
 
 
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[XmlIgnore]
 		public abstract string				Name				{ get; }
 
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[DefaultValue(0)]
 		[AnzahlNachkommastellenKommando]
 		public virtual float				Anzahl				{ get; set; } = 0;
@@ -124,7 +119,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		public int						ArtikelstammID   			{ get; set; } = -1;
 
 		[Browsable(false)]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[XmlIgnore]
 		public string					AusgabeFormat
 		{
@@ -160,12 +155,12 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		public virtual decimal			Betrag						{ get; set; } = 0;
 
 		[Browsable(false)]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[XmlIgnore]
 		public string					DefaultFormat					{ get; set; }
 
 		[Browsable(false)]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[XmlIgnore]
 		public virtual string			DruckFormat
 		{
@@ -179,36 +174,36 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		}
 
 		[Browsable(false)]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public virtual int				Ebene						{ get; set; } = 0;
 
 		[XmlIgnore]
 		[DynamicBrowsable]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public string					Einheit						{ get; set; }
 
 		[XmlIgnore]
 		[DynamicBrowsable]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public decimal					Einkaufspreis					{ get; set; } = 0;
 
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[MoneyNachkommastellenKommando]
 		public virtual decimal			Einzelpreis						{ get; set; } = 0;
 
         [Browsable(false)]
 		[XmlIgnore]
-        [ml_DisplayName(DisplayNames.Erlöskonto)]
+        [ml_DisplayName(1506, "Erlöskonto")]
         public virtual Guid				ErlösKontoID					{ get; set; }
 
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[DefaultValue(null)]
 		[Browsable(false)]
         public int?						Farbe							{ get; set; } = null;
 
 		[Browsable(false)]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public string					Format
 		{ 
 			get { return format; }
@@ -216,18 +211,18 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		}
 
 		[DynamicBrowsable]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[Browsable(false)]
 		public Guid						GUID							{ get; set; } = Guid.Empty;
 
 		[DynamicBrowsable]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[Browsable(false)]
 		[DefaultValue(null)]
 		public Guid?					FormatGUID						{ get; set; } = null;
 
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[DefaultValue(null)]
 		[Browsable(false)]
 		public byte[]					Icon
@@ -249,33 +244,33 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		public bool						IsHTMLAusgabe					{ get; set; } = false;
 
 		[DynamicBrowsable]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[XmlIgnore]
 		public string					Kurzname						{ get; set; }
 
 		[DynamicBrowsable]
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public string					Paragraph						{ get; set; }
 
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public virtual string			Position						{ get; set; }
 		
 		[DynamicBrowsable]
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
-		[ml_DisplayName(DisplayNames.Position)]
+		[ml_Category(342, "Artikel")]
+		[ml_DisplayName(47, "Position")]
 		[DefaultValue(0)]
 		public int						PosNr							{ get; set; } = 0;
 
 		[DynamicBrowsable]
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public virtual Postentyp		Posten							{ get; set; } = Postentyp.ARTIKEL;
 
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public virtual bool				Rabatt							{ get; set; } = false;
 
 		[Browsable(false)]
@@ -290,17 +285,17 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
 		[XmlIgnore]
 		[Browsable(false)]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public int						Sortierung						{ get; set; } = 0;
 
 		[Browsable(false)]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		public string					Text							{ get; set; } = string.Empty;
 
 		[XmlIgnore]
-		[ml_Category(ml_Categories.Artikel)]
+		[ml_Category(342, "Artikel")]
 		[DynamicBrowsable]
-		[ml_DisplayName(DisplayNames.Umsatzsteuer)]
+		[ml_DisplayName(1501, "Umsatzsteuer")]
 		public virtual Umsatzsteuer		UstSatz							{ get; set; }
 
 		[XmlIgnore]
@@ -383,11 +378,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		[TypeConverter(typeof(VELVORA.Core.ComponentModel.GenericEnumConverter))]
 		public enum			TABELLENWERTE
 		{
-			[ml_Description(WertebereicheAusgabe.Realer_Wert)]
+			[Description("Realer Wert")]
 			Realer_Wert,
-			[ml_Description(WertebereicheAusgabe.Wertspanne)]
+			[Description("Wertspanne")]
 			Wertspanne,
-			[ml_Description(WertebereicheAusgabe.Realer_Wert_und_Wertspanne)]
+			[Description("Realer Wert und Wertspanne")]
 			Realer_Wert_und_Wertspanne
 		}
 

@@ -17,10 +17,8 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Xml;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.Ausgabe;
 using VELVORA.GEObüro.Abrechnungsmodule.Calculators;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
-using VELVORA.GEObüro.Abrechnungsmodule.Superklassen;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Abrechnungsmodule;
 using VELVORA.GEObüro.Data.OleDb;
@@ -928,10 +926,10 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
         #endregion
 
         #region public KoStat.Data.AbrechnungsartBaseDefault[] GetKoStatDaten()
-        public KoStat.Data.AbrechnungsartBaseDefault[] GetKoStatDaten()
+        public global::KoStat.Data.AbrechnungsartBaseDefault[] GetKoStatDaten()
         {
             IKoStatBerechnung koStatBerechnung = this as IKoStatBerechnung;
-            KoStat.Data.AbrechnungsartBaseDefault[] zeitaufbands = null;
+            global::KoStat.Data.AbrechnungsartBaseDefault[] zeitaufbands = null;
             if (koStatBerechnung != null)
             {
                 if (koStatBerechnung.ExistKoStatDaten())
@@ -941,7 +939,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
                 if (zeitaufbands != null)
                 {
-                    foreach (KoStat.Data.AbrechnungsartBaseDefault zeitaufwand in zeitaufbands)
+                    foreach (global::KoStat.Data.AbrechnungsartBaseDefault zeitaufwand in zeitaufbands)
                     {
                         zeitaufwand.Schreibschutz = true;
                         zeitaufwand.StundenZuweisen(zeitaufbands.Length, this.CreateKoStatZeitaufwand);
@@ -953,7 +951,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
         #endregion 
 
         #region public virtual IZeitaufwand CreateKoStatZeitaufwand(int aufteilungsFaktor)
-        public virtual KoStat.Data.IZeitaufwand CreateKoStatZeitaufwand(int aufteilungsFaktor)
+        public virtual global::KoStat.Data.IZeitaufwand CreateKoStatZeitaufwand(int aufteilungsFaktor)
         {
             throw new NotImplementedException(ml.ml_string(4348, "CreateKoStatZeitaufwand wurde nicht implementiert."));
         }
@@ -1050,7 +1048,7 @@ WHERE a.#Konto IS NOT NULL;
             }
             this.ArtikelstammID = (int)dr["ID"];
             this.Kurzname = dr["Kurzname"].ToString();
-            this.DefaultName = dr[this.AnzeigeSpaltenName].ToString();
+            this.DefaultName = dr[AnzeigeSpaltenName].ToString();
             // An existing GUID survives the load, while FormatGUID always follows the row that was
             // loaded.
             if (this.GUID == Guid.Empty)
@@ -1059,18 +1057,18 @@ WHERE a.#Konto IS NOT NULL;
             }
             this.FormatGUID = (Guid)dr["Guid"];
 
-            if (dr[this.EinkaufspreisSpaltenName] is decimal)
+            if (dr[EinkaufspreisSpaltenName] is decimal)
             {
-                this.Einkaufspreis = (decimal)dr[this.EinkaufspreisSpaltenName];
+                this.Einkaufspreis = (decimal)dr[EinkaufspreisSpaltenName];
             }
 
-            if (dr[this.EinheitSpaltenName] is string)
+            if (dr[EinheitSpaltenName] is string)
             {
-                this.Einheit = dr[this.EinheitSpaltenName].ToString();
+                this.Einheit = dr[EinheitSpaltenName].ToString();
             }
-            if (dr[this.UmsatzsteuerSpaltenName] is int)
+            if (dr[UmsatzsteuerSpaltenName] is int)
             {
-                var ust = (Umsatzsteuer)dr[this.UmsatzsteuerSpaltenName];
+                var ust = (Umsatzsteuer)dr[UmsatzsteuerSpaltenName];
                 if (this.UstSatzSerialisiert != null)
                 {
                     if (this.UstSatzSerialisiert == ust)
@@ -1089,14 +1087,14 @@ WHERE a.#Konto IS NOT NULL;
                 // wird der Artikel von der Umsatzsteuer = Keine angenommen.
                 this.UstSatz = this.UstSatzSerialisiert ?? Umsatzsteuer.Keine;
             }
-            if (dr[this.ParagraphSpaltenName] is string)
+            if (dr[ParagraphSpaltenName] is string)
             {
                 this.Paragraph = GetParagraph(dr);
             }
             var erlösKontoGuid = Guid.Empty;
-            if (dr[this.ErlöskontoSpaltenName] is Guid)
+            if (dr[ErlöskontoSpaltenName] is Guid)
             {
-                erlösKontoGuid = (Guid)dr[this.ErlöskontoSpaltenName];
+                erlösKontoGuid = (Guid)dr[ErlöskontoSpaltenName];
                 if (this.ErlöskontoIDSerialisiert != null)
                 {
 
@@ -1110,33 +1108,33 @@ WHERE a.#Konto IS NOT NULL;
             // If the stored override equals the master-data account it was cleared above, so the
             // master value applies and a later change in the master data takes effect.
             this.ErlösKontoID = GetAnsatzErlöskonto() ?? erlösKontoGuid;
-            if (dr[this.FormatSpaltenName] is string)
+            if (dr[FormatSpaltenName] is string)
             {
-                this.DefaultFormat = dr[this.FormatSpaltenName].ToString();
+                this.DefaultFormat = dr[FormatSpaltenName].ToString();
                 this.AusgabeFormat = this.Format;
             }
 
-            if (dr[this.FarbeSpaltenName] is int)
+            if (dr[FarbeSpaltenName] is int)
             {
-                Farbe = (int)dr[this.FarbeSpaltenName];
+                Farbe = (int)dr[FarbeSpaltenName];
             }
 
-            if (dr[this.IconSpaltenName] is Byte[])
+            if (dr[IconSpaltenName] is Byte[])
             {
-                Icon = (Byte[])dr[this.IconSpaltenName];
+                Icon = (Byte[])dr[IconSpaltenName];
             }
             // wenn refresh von außen kommt, wird der Einzelpeis 
             // in den Leistungen nicht überschrieben
             if (!refresh)
             {
                 // Wert wurde bereits vorher im Abrechnungsmodul überschrieben!!!
-                this.Einzelpreis = (decimal)dr[this.EinzelpreisSpaltenName];
+                this.Einzelpreis = (decimal)dr[EinzelpreisSpaltenName];
 
             }
 
             // A missing booking type in the master data defaults to cost accounting, not to the
             // revenue type the getter falls back to.
-            this.Buchungsart = dr[this.BuchungsartSpaltenName] is int ? (Buchungsart)dr[this.BuchungsartSpaltenName] : Buchungsart.kostenrechnung;
+            this.Buchungsart = dr[BuchungsartSpaltenName] is int ? (Buchungsart)dr[BuchungsartSpaltenName] : Buchungsart.kostenrechnung;
 
             // ANSATZ:
             this.unitCodeIntFromArtikelstamm = dr[UnitCodeSpaltenName] as int?;
@@ -1175,7 +1173,7 @@ WHERE a.#Konto IS NOT NULL;
         {
             // Damit bei den Rechnungs-Ansätzen vernüftige Paragraphen angezeigt werden,
             // werden daraus '_' entfernt.
-            return dr[this.ParagraphSpaltenName].ToString().Replace("_", "");
+            return dr[ParagraphSpaltenName].ToString().Replace("_", "");
         }
         #endregion
 
@@ -1285,24 +1283,24 @@ WHERE a.#Konto IS NOT NULL;
                 UnitCodeInt = -1;
             }
             row["ID"] = this.RechnungsdatenArtikelstammID;
-            row[this.RechnungsdatenSpaltenName] = this.RechnungsdatenID;
-            row[this.SortierungSpaltenName] = this.Sortierung;
-            row[this.ParagraphSpaltenName] = this.Paragraph;
-            row[this.EbeneSpaltenName] = this.Ebene;
-            row[this.PosnrSpaltenName] = this.PosNr;
-            row[this.ArtikelstammSpaltenName] = this.ArtikelstammID;
-            row[this.AnzahlSpaltenName] = this.Anzahl;
-            row[this.EinzelpreisSpaltenName] = this.Einzelpreis;
-            row[this.EinkaufspreisSpaltenName] = this.Einkaufspreis;
-            row[this.PostentypSpaltenName] = (int)this.Posten;
-            row[this.RabattSpaltenName] = this.Rabatt;
+            row[RechnungsdatenSpaltenName] = this.RechnungsdatenID;
+            row[SortierungSpaltenName] = this.Sortierung;
+            row[ParagraphSpaltenName] = this.Paragraph;
+            row[EbeneSpaltenName] = this.Ebene;
+            row[PosnrSpaltenName] = this.PosNr;
+            row[ArtikelstammSpaltenName] = this.ArtikelstammID;
+            row[AnzahlSpaltenName] = this.Anzahl;
+            row[EinzelpreisSpaltenName] = this.Einzelpreis;
+            row[EinkaufspreisSpaltenName] = this.Einkaufspreis;
+            row[PostentypSpaltenName] = (int)this.Posten;
+            row[RabattSpaltenName] = this.Rabatt;
             // Text longer than the column's MaxLength is cut to fit. A column without a limit has
             // MaxLength -1, and Substring would then throw.
-            var maxTextColLength = row.Table.Columns[this.AnzeigeSpaltenName].MaxLength;
-            row[this.AnzeigeSpaltenName] = this.GetTextTrimmed(this.AnzeigeName, maxTextColLength);
-            row[this.XMLDatenSpaltenName] = Serializer.ToXml(this, false, Encoding.Unicode, Encoding.Unicode, null);
-            row[this.FormatSpaltenName] = !string.IsNullOrEmpty(Format) ? (object)Format : DBNull.Value;
-            row[this.TextSpaltenName] = !string.IsNullOrEmpty(this.Text) ? (object)this.Text : DBNull.Value;
+            var maxTextColLength = row.Table.Columns[AnzeigeSpaltenName].MaxLength;
+            row[AnzeigeSpaltenName] = this.GetTextTrimmed(this.AnzeigeName, maxTextColLength);
+            row[XMLDatenSpaltenName] = Serializer.ToXml(this, false, Encoding.Unicode, Encoding.Unicode, null);
+            row[FormatSpaltenName] = !string.IsNullOrEmpty(Format) ? (object)Format : DBNull.Value;
+            row[TextSpaltenName] = !string.IsNullOrEmpty(this.Text) ? (object)this.Text : DBNull.Value;
         }
         #endregion
 
@@ -1332,48 +1330,48 @@ WHERE a.#Konto IS NOT NULL;
         {
             this.Row = row;
             this.RechnungsdatenArtikelstammID = (int)row["ID"];
-            this.RechnungsdatenID = (int)row[this.RechnungsdatenSpaltenName];
-            if (row[this.AnzahlSpaltenName] is double)
+            this.RechnungsdatenID = (int)row[RechnungsdatenSpaltenName];
+            if (row[AnzahlSpaltenName] is double)
             {
                 // The count is stored as double and held as float, so precision can be lost.
-                this.Anzahl = (float)(double)row[this.AnzahlSpaltenName];
+                this.Anzahl = (float)(double)row[AnzahlSpaltenName];
             }
-            if (row[this.AnzeigeSpaltenName] is string)
+            if (row[AnzeigeSpaltenName] is string)
             {
-                this.AnzeigeName = (string)row[this.AnzeigeSpaltenName];
+                this.AnzeigeName = (string)row[AnzeigeSpaltenName];
             }
-            if (row[this.EbeneSpaltenName] is int)
+            if (row[EbeneSpaltenName] is int)
             {
-                this.Ebene = (int)row[this.EbeneSpaltenName];
+                this.Ebene = (int)row[EbeneSpaltenName];
             }
-            if (row[this.EinkaufspreisSpaltenName] is decimal)
+            if (row[EinkaufspreisSpaltenName] is decimal)
             {
-                this.Einkaufspreis = (decimal)row[this.EinkaufspreisSpaltenName];
+                this.Einkaufspreis = (decimal)row[EinkaufspreisSpaltenName];
             }
-            if (row[this.EinzelpreisSpaltenName] is decimal)
+            if (row[EinzelpreisSpaltenName] is decimal)
             {
-                this.Einzelpreis = (decimal)row[this.EinzelpreisSpaltenName];
+                this.Einzelpreis = (decimal)row[EinzelpreisSpaltenName];
             }
-            this.Format = row[this.FormatSpaltenName] as string;
-            if (row[this.PosnrSpaltenName] is int)
+            this.Format = row[FormatSpaltenName] as string;
+            if (row[PosnrSpaltenName] is int)
             {
-                this.PosNr = (int)row[this.PosnrSpaltenName];
+                this.PosNr = (int)row[PosnrSpaltenName];
             }
-            if (row[this.PostentypSpaltenName] is int)
+            if (row[PostentypSpaltenName] is int)
             {
-                this.Posten = (Postentyp)row[this.PostentypSpaltenName];
+                this.Posten = (Postentyp)row[PostentypSpaltenName];
             }
-            if (row[this.RabattSpaltenName] is bool)
+            if (row[RabattSpaltenName] is bool)
             {
-                this.Rabatt = (bool)row[this.RabattSpaltenName];
+                this.Rabatt = (bool)row[RabattSpaltenName];
             }
-            if (row[this.ParagraphSpaltenName] is string)
+            if (row[ParagraphSpaltenName] is string)
             {
                 this.Paragraph = GetParagraph(row);
             }
             // Unlike the other columns, sorting is cast without a type check and throws on DBNull.
-            this.Sortierung = (int)row[this.SortierungSpaltenName];
-            this.Text = row[this.TextSpaltenName] as string;
+            this.Sortierung = (int)row[SortierungSpaltenName];
+            this.Text = row[TextSpaltenName] as string;
         }
         #endregion
 
@@ -2075,6 +2073,16 @@ WHERE a.#Konto IS NOT NULL;
             return isEmptyState;
         }
         #endregion 
+
+        #region protected virtual bool isEmpty()
+        /// <summary>
+        /// A line without quantity bills nothing; the derived calculations add their own conditions.
+        /// </summary>
+        protected virtual bool isEmpty()
+        {
+            return this.Anzahl == 0;
+        }
+        #endregion
 
         #region protected int GetFaktor(decimal betrag, decimal diff)
         protected int GetFaktor(decimal betrag, decimal diff)

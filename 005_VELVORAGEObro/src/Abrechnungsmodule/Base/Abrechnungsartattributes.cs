@@ -1,6 +1,5 @@
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Rechnung;
 using System;
 using System.Reflection;
 

@@ -14,7 +14,6 @@ using VELVORA.GEObüro.Forms.Behaviors;
 using VELVORA.GEObüro.Abrechnungsmodule.Initializer;
 using VELVORA.GEObüro.Abrechnungsmodule.Security;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
-using VELVORA.GEObüro.CrossCuttingConcern.Security;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Components;
 using VELVORA.GEObüro.Windows.Forms.Controls;

@@ -15,7 +15,7 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.Core.Xml;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Reports;

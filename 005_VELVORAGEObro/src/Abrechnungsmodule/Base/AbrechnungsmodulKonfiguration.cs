@@ -15,7 +15,7 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.GEObüro.Forms;
-using Parameter;
+using static VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 {

@@ -5,7 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Xml.Serialization;
 using VELVORA.Core.ComponentModel;
-using VELVORA.GEObüro.Abrechnungsmodule.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.ML;
 

@@ -1,5 +1,5 @@
 using VELVORA.Core.ComponentModel;
-using VELVORA.GEObüro.Abrechnungsmodule.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using System;
 using System.ComponentModel;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using VELVORA.GEObüro.Gebührenberechnung;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Base

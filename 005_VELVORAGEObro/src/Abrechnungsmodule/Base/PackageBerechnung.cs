@@ -1,5 +1,4 @@
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Gebührenberechnung;
 using System.Xml.Serialization;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 

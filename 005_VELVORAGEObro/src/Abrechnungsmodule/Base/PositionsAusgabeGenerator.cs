@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VELVORA.GEObüro.Gebührenberechnung;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Base

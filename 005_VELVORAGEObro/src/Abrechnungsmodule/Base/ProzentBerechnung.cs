@@ -1,12 +1,10 @@
 using System;
-using VELVORA.GEObüro.Gebührenberechnung;
 using VELVORA.GEObüro.Contracts;
 using System.ComponentModel;
 using VELVORA.GEObüro.ML;
 using System.Xml.Serialization;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using System.Windows.Forms;
-using VELVORA.GEOgraf.GeoBLL;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 {

@@ -5,7 +5,6 @@ using VELVORA.GEObüro.Windows.Forms.Design;
 using VELVORA.GEObüro.ML;
 using System.Xml.Serialization;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Gebührenberechnung;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 {

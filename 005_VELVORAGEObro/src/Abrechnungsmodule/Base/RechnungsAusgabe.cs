@@ -34,7 +34,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
             }
         }
 
-        [PropertyOrder(2), DefaultValue(RechnungsArten.gemischt)]
+        [PropertyOrder(2), DefaultValue(RechnungsArten.Angebot)]
         public VELVORA.GEObüro.Contracts.RechnungsArten Rechnungsart { get; set; }
 
         [Editor(typeof(VorlagenPfadEditor), typeof(UITypeEditor))]

@@ -6,9 +6,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 	using VELVORA.Core;
 	using s2industries.ZUGFeRD;
 	using VELVORA.GEObüro.Abrechnungsmodule.Calculators;
-	using VELVORA.GEObüro.Abrechnungsmodule.Calculators.GaebInterchange;
 	using VELVORA.GEObüro.Contracts.Abrechnungsmodule;
-	using VELVORA.GEObüro.Contracts.Forms;
 	using VELVORA.GEObüro.IO;
 	using VELVORA.GEObüro.Windows.Forms;
 	using System.Diagnostics.CodeAnalysis;

@@ -2,7 +2,6 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 {
 	using VELVORA.Core.ComponentModel;
 	using System.Collections.ObjectModel;
-	using VELVORA.Core.Utils;
 	using System.ComponentModel;
 	using System.Collections.Generic;
 	using VELVORA.GEObüro.ML;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Data {
 

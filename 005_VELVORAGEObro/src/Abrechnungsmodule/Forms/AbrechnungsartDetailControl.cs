@@ -11,7 +11,6 @@ using VELVORA.GEObüro.Abrechnungsmodule.Controller;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Initializer;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
-using VELVORA.GEObüro.Basedata.Helper;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Events;
 using VELVORA.GEObüro.Forms.Initializer;

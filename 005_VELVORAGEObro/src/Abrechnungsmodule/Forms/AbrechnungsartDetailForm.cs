@@ -3,7 +3,6 @@ using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Views;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Initializer;
-using VELVORA.GEObüro.Contracts.BL;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Forms.Settings;

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
-using DevExpress.Compression;
 using DevExpress.XtraGrid;
 
 using VELVORA.Core;

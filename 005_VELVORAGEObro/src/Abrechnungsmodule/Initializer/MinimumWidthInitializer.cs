@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 
+using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Forms;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Initializer;

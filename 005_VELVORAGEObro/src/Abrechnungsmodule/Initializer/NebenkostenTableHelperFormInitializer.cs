@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.ML;
 
-using static VELVORA.GEObüro.Abrechnungsmodule.Initializer.RechnungsdatenTableHelper;
+using static VELVORA.GEObüro.Abrechnungsmodule.RechnungsdatenTableHelper;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Initializer;
 

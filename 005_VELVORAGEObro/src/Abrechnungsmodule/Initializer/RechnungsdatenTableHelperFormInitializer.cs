@@ -9,7 +9,7 @@ using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 
-using static VELVORA.GEObüro.Abrechnungsmodule.Initializer.RechnungsdatenTableHelper;
+using static VELVORA.GEObüro.Abrechnungsmodule.RechnungsdatenTableHelper;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Initializer;
 

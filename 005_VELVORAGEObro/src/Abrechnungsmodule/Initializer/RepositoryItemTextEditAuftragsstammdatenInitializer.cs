@@ -4,7 +4,6 @@ using VELVORA.Core;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.GEObüro.Common;
 using VELVORA.GEObüro.ML;
 using System;
 using System.Text.RegularExpressions;

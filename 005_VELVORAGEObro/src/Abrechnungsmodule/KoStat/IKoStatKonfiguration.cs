@@ -1,4 +1,4 @@
-using static VELVORA.GEObüro.Abrechnungsmodule.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.KoStat
 {

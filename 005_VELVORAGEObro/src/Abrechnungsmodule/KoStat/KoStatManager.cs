@@ -15,8 +15,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using VELVORA.Core.Forms.Views.WaitView;
-using Microsoft.Extensions.Logging;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.Core.Contracts;
 using Newtonsoft.Json;
 
@@ -114,20 +113,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.KoStat
 
         private static IMapper CreateMapper()
         {
-            ILoggerFactory loggerFactory = LoggerFactory.Create(builder =>
-            {
-                // With no providers left, AutoMapper's log output is discarded despite the Trace
-                // level.
-                builder.ClearProviders();               // <— removes ALL logging providers
-                builder.SetMinimumLevel(Microsoft.Extensions.Logging.LogLevel.Trace);
-
-            });
-
             var config = new MapperConfiguration(cfg =>
             {
                 cfg.AddProfile<KoStatNsProfile>();
 
-            }, loggerFactory);
+            });
 
             var mapper = config.CreateMapper();
 

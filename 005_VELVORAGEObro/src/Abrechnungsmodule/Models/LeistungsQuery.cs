@@ -1,7 +1,7 @@
 using VELVORA.Core.Contracts.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.ML;
-using Parameter;
+using static VELVORA.GEObüro.Parameter;
 using System.Collections.Generic;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Models

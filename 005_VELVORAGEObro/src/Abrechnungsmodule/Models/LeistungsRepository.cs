@@ -2,7 +2,7 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Contracts.Data;
-using Parameter;
+using static VELVORA.GEObüro.Parameter;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -5,7 +5,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 	using System;
 	using System.Collections.Generic;
 
-	using Parameter;
+	using static Parameter;
 
 	#endregion Using Directives
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Windows.Forms.Controls;
-using VELVORA.GEObüro.BL.ObjektManager;
 using VELVORA.Core;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard

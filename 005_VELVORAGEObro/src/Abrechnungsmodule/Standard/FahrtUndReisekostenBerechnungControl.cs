@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -10,7 +11,6 @@ using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Forms;
-using VELVORA.GEObüro.Abrechnungsmodule.Forms.Controls;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Linq;
 using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 {

@@ -9,7 +9,6 @@ using VELVORA.GEObüro.Windows.Forms;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 {

@@ -6,7 +6,6 @@ using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using System.Linq.Expressions;
 using System.Globalization;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using VELVORA.GEObüro.IO;
 using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 {

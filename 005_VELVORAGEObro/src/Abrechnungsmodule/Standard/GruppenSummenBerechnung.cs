@@ -71,7 +71,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard {
 
       foreach (var row in this.Rows) {
         // Every value in BetragSpaltenName must be a non-null decimal for this cast to succeed.
-        betrag += (decimal)row[this.BetragSpaltenName];
+        betrag += (decimal)row[BetragSpaltenName];
       }
 
       return betrag;

@@ -210,7 +210,7 @@ FROM ({stundensatzSql.Select}) a inner join GBMitarbeitergruppe on a.#Mitarbeite
     }
 
     [Serializable]
-    public class MitarbeitergruppenZeitListeSettings : GEObüro.Windows.Forms.BaseSettings
+    public class MitarbeitergruppenZeitListeSettings : GEObüro.BaseSettings
     {
         public List<int> MitarbeiterGruppenIdOrder { get; set;}
     }

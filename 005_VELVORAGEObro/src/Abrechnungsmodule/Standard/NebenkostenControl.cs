@@ -1,8 +1,6 @@
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Forms;
-using VELVORA.GEObüro.Templates.Commands;
-using VELVORA.GEObüro.Windows.Forms.Controls.Commands;
 using System.Collections.Generic;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard

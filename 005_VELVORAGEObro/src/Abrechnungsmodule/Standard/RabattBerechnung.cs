@@ -27,11 +27,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
     public class RabattBerechnung : StandardAbrechnungsartBerechnung, IRabattBerechnung
     {
-        [ml_Category((int)Texts.Artikel, "Artikel")]
+        [ml_Category(342, "Artikel")]
         [DefaultValue(typeof(decimal), "0")]
         public decimal RabattEinzelpreis { get; set; }
 
-        [ml_Category((int)Texts.Artikel, "Artikel")]
+        [ml_Category(342, "Artikel")]
 		[DefaultValue(0f)]
         public float RabattProzent { get; set; }
 

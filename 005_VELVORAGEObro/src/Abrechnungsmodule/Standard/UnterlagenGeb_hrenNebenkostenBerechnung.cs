@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Xml.Serialization;
 using VELVORA.GEObüro.ML;
-using VELVORA.Core.Utilities.Collections;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard

@@ -1,14 +1,11 @@
-using VELVORA.Core.Controls;
-using VELVORA.Core.Controls.Lists;
 using VELVORA.Core.Data;
-using VELVORA.Core.UI.Modules;
 using VELVORA.GEObüro;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
 using VELVORA.GEObüro.Collection;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Windows.Forms;
-using Parameter;
+using static VELVORA.GEObüro.Parameter;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.GEObüro.Abrechnungsmodule.Results;
-using VELVORA.GEObüro.Data.Abrechnungsmodule;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Tests

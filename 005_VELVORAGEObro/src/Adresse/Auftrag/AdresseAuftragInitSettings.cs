@@ -1,5 +1,3 @@
-using VELVORA.GEObüro.Auftrag.Forms.Controls;
-using VELVORA.Core.Forms.Settings.Items;
 using VELVORA.GEObüro.Forms.Settings;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.AuftragAdresse;

@@ -1,7 +1,6 @@
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.AuftragAdresse.Dal;
-using VELVORA.GEObüro.AuftragAdresse.Dal.Extensions;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Data;
 using SqlKata;

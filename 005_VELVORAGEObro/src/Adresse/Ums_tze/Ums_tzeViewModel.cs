@@ -16,9 +16,9 @@ namespace VELVORA.GEObüro.Adresse.Umsätze
         private readonly Lazy<UmsätzeRepository> umsätzeRepository;
 
         public UmsätzeViewModel(
-            [KeyFilter(ViewTypes.AdresseUmsätze)] IDataRowItemController<int[]> controller, 
+            [KeyFilter(ViewTypes.Umsätze)] IDataRowItemController<int[]> controller, 
             Lazy<IUserCommunicator> userCommunicator, 
-            [KeyFilter(Zugriffsrechte.rAdresse)] IGBZugriffsrecht zugriffsrecht,
+            [KeyFilter(Zugriffsrechte.Adresse_Umsätze)] IGBZugriffsrecht zugriffsrecht,
             Lazy<UmsätzeRepository> umsätzeRepository)
             : base(controller, userCommunicator, zugriffsrecht)
         {

@@ -3,7 +3,6 @@ using System.Data;
 
 using VELVORA.Core.Data;
 
-using static VELVORA.GEObüro.BL.Exceptions.ExceptionHelper;
 
 namespace VELVORA.GEObüro.Artikelstamm.Models {
     /// <summary>

@@ -27,7 +27,18 @@ namespace VELVORA.GEObüro.Aufgaben.Dal
             get { return GetValue<int>(null, null, "ID"); }
         }
 
-        public virtual string Beschreibung { get { return GetValue<string>(null, null, "Beschreibung"); } }
+        public virtual string Beschreibung
+        {
+            get { return GetValue<string>(null, null, "Beschreibung"); }
+            set
+            {
+                if (Beschreibung == value)
+                    return;
+
+                SetValue(value, null, "Beschreibung");
+                OnPropertyChanged("Beschreibung");
+            }
+        }
         #endregion Public Constructors
 
         public int? BearbeiterId

@@ -16,7 +16,7 @@ namespace VELVORA.GEObüro.Auftrag.Nebenkosten
 	{
 		private readonly IdSelectionsPolicy defaultMultiObjectViewPolicy;
 
-		public AuftragNebenkostenPolicy([KeyFilter(ViewTypes.AuftragNebenkosten_View)] MultiObjektViewModel viewModel)
+		public AuftragNebenkostenPolicy([KeyFilter(ViewTypes.AuftragNebenkosten)] MultiObjektViewModel viewModel)
 		{
 			defaultMultiObjectViewPolicy = new(new(() => viewModel));
 		}

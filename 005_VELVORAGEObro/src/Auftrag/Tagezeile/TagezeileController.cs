@@ -22,7 +22,7 @@ namespace VELVORA.GEObüro.Auftrag.Tagezeile
 		private readonly AuftragsartMitarbeitergruppeRepository mitarbeitergruppeRepository;
 		private readonly TagezeileCalculator tagezeileCalculator;
 		private readonly ITagebuchParameter tagebuchParameter;
-		private readonly Contracts.IGEObüroParameter geobüroParameter;
+		private readonly GEObüro.Contracts.IGEObüroParameter geobüroParameter;
 		private readonly IExecutor executor;
 		private readonly Func<bool> allowMitarbeiterChanging;
 		private readonly Lazy<IAuftragSelectService> auftragSelectServiceFactory;
@@ -34,7 +34,7 @@ namespace VELVORA.GEObüro.Auftrag.Tagezeile
 			TagezeileVerifier verifier,
 			TagezeileCalculator tagezeileCalculator,
 			ITagebuchParameter tagebuchParameter,
-			Contracts.IGEObüroParameter geobüroParameter,
+			GEObüro.Contracts.IGEObüroParameter geobüroParameter,
 			IExecutor executor,
 			Func<bool> allowMitarbeiterChanging,
 			Lazy<IAuftragSelectService> auftragSelectServiceFactory)

@@ -91,7 +91,7 @@ namespace VELVORA.GEObüro.Auftrag.Tagezeile
 
         public TagezeileViewModel(TagezeileController controller,
                                   Lazy<IUserCommunicator> userCommunicator,
-                                  [KeyFilter(Zugriffsrechte.Tagezeile)]IGBZugriffsrecht zugriffsrecht) : base(controller, userCommunicator, zugriffsrecht, "#Auftrag")
+                                  [KeyFilter(Zugriffsrechte.Auftrag_Tagezeile)]IGBZugriffsrecht zugriffsrecht) : base(controller, userCommunicator, zugriffsrecht, "#Auftrag")
         {
             // The Tagebuch command can only run with a non-null parameter.
             ExecuteTagebuchCommand = new DefaultCommand(controller.ExecuteTagebuch, o => o != null);

@@ -16,7 +16,7 @@ namespace VELVORA.GEObüro.Auftrag.Terminliste
 		private readonly Action<int> openAppointment;
 
 		public TerminlisteController(
-			[KeyFilter(ViewTypes.Auftragsterminliste)]
+			[KeyFilter(ViewTypes.Terminliste)]
 			IDataTableRepository repository,
 			Action<int> openAppointment)
 			: base(repository, new int[] { -1 })

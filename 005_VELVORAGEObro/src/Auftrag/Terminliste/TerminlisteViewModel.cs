@@ -14,7 +14,7 @@ namespace VELVORA.GEObüro.Auftrag.Terminliste
 		public TerminlisteViewModel(
 			TerminlisteController controller,
 			Lazy<IUserCommunicator> userCommunicator,
-			[KeyFilter(Zugriffsrechte.Auftragszuordnung)]
+			[KeyFilter(Zugriffsrechte.Auftrag_Termin)]
 			IGBZugriffsrecht zugriffsrecht)
 			: base(controller, userCommunicator, zugriffsrecht, "#Auftrag")
 		{

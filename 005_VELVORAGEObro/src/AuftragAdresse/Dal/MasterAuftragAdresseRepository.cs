@@ -28,7 +28,7 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
         private readonly Lazy<IIdSelections> idSelections;
 
         public MasterAuftragAdresseRepository(IDbConnector connector,
-                                              [KeyFilter(ViewTypes.MasterAuftragAdresse)] ISelectQuery query,
+                                              [KeyFilter(ViewTypes.AuftragAdresse)] ISelectQuery query,
                                               Lazy<IIdSelections> idSelections)
                                                   : base(connector, query)
         {

@@ -1,7 +1,5 @@
 using System;
 using System.ComponentModel;
-using VELVORA.GEObüro.Auftragtyp;
-using VELVORA.GEObüro.Identities;
 using VELVORA.Core.Contracts.Data;
 
 namespace VELVORA.GEObüro.Auskunft.DAL

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using VELVORA.GEObüro.Auskunft.DAL.Annotations;
 
 namespace VELVORA.GEObüro.Auskunft.DAL
 {

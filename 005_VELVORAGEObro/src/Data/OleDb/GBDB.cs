@@ -19,7 +19,6 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Data;
-using VELVORA.Core.Log;
 using VELVORA.GEObüro.Contracts.IO;
 
 namespace VELVORA.GEObüro.Data.OleDb
@@ -78,9 +77,9 @@ INNER JOIN
 		/// <summary>
 		/// Returns true if UDL file is exists in current directory
 		/// </summary>
-		public static bool IsUdlDefined => UdlFile.IsUdlDefined();
+		public static bool IsUdlDefined => IO.UdlFile.IsUdlDefined();
 
-		private static UdlFile Udl
+		private static IO.UdlFile Udl
 		{
 			get
 			{
@@ -88,7 +87,7 @@ INNER JOIN
 				{
 					// The selector form gets the splash form through a lambda, so the splash is
 					// looked up only when the form actually needs it.
-					udlFile = new UdlFile(new GEObüro.Forms.UdlSelectorForm(() => GEObüro.Windows.Forms.GEObüroMain.splashForm), udlFileName);
+					udlFile = new IO.UdlFile(new GEObüro.Forms.UdlSelectorForm(() => GEObüro.Windows.Forms.GEObüroMain.splashForm), udlFileName);
 				}
 
 				return udlFile;

@@ -23,6 +23,13 @@ namespace VELVORA.GEObüro.Data.OleDb
             this.sqlStmts = sqlStmts;
             this.sqlStmtsAfterCommit = sqlStmtsAfterCommit;
         }
+        /// <summary>
+        /// The statements given one by one, as most migrations list them.
+        /// </summary>
+        public SQLMigrationItem(Guid guid, string name, params string[] sqlStmts)
+            : this(guid, name, sqlStmts, null, null)
+        {
+        }
         private void ProcessStatements(string[] sqlStmts)
         {
             if (sqlStmts == null)

@@ -72,11 +72,11 @@ public class RechnungsOptionen : RechnungsOptionenBase
         Lazy<INameProvider> auftrag = new(() => new AuftragRepository(GBDB.Instance));
         Lazy<INameProvider> vorgangsart = new(() => new VorgangsartRepository(GBDB.Instance));
 
-        leistungsdatumDict.Add(LeistungsdatumSource.Vorgangsdatum, new Lazy<ILeistungsdatumProvider>(() => {
+        leistungsdatumDict.Add(LeistungsdatumSource.Vorgang, new Lazy<ILeistungsdatumProvider>(() => {
             return new LeistungsdatumFromVorgang(repository, parameter, auftrag, vorgangsart);
         }));
 
-        leistungsdatumDict.Add(LeistungsdatumSource.Ausführungsfrist, new Lazy<ILeistungsdatumProvider>(() => {
+        leistungsdatumDict.Add(LeistungsdatumSource.Auftragsdatenfeld, new Lazy<ILeistungsdatumProvider>(() => {
             return new LeistungsdatumFromAuftragsdatenField(repository, parameter, auftrag);
         }));
     }

@@ -5,10 +5,9 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using VELVORA.GEObüro.Collections;
 using VELVORA.GEObüro.ComponentModel;
-using VELVORA.GEObüro.Contracts.Parameter;
 using VELVORA.GEObüro.Drawing.Design;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Windows.Forms;
 
 namespace VELVORA.GEObüro.Dienstreisen.Data

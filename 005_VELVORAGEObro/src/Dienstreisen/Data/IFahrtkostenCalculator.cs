@@ -2,7 +2,6 @@ using VELVORA.GEObüro.ML;
 using System.Data;
 using System.Windows.Forms;
 using VELVORA.Core;
-using VELVORA.GEObüro.IO.Resources;
 
 namespace VELVORA.GEObüro.Dienstreisen.Data
 {

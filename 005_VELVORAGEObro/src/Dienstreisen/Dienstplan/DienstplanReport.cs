@@ -2,7 +2,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data.Extensions;
 using VELVORA.Core.Data.QueryExtensions;
-using VELVORA.Core.Forms.Components.DataGridComboBoxColumn;
 using VELVORA.GEObüro.Dienstreisen.Data;
 using VELVORA.GEObüro.Reports;
 using System;

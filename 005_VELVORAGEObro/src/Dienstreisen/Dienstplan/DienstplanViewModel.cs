@@ -33,7 +33,7 @@ namespace VELVORA.GEObüro.Dienstreisen.Dienstplan
             DienstplanController controller,
             IMergeService mergeService,
             Lazy<IUserCommunicator> userCommunicator,
-            [KeyFilter(Zugriffsrechte.Personal)] IGBZugriffsrecht zugriffsrecht,
+            [KeyFilter(Zugriffsrechte.Dienstplan)] IGBZugriffsrecht zugriffsrecht,
             IFirmaSelection firma,
             IWaitController waitController,
             DienstplanDienstreiseMitarbeiterQuery dienstreiseMitarbeiterQuery,

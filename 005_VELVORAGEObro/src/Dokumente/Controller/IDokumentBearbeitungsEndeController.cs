@@ -1,5 +1,4 @@
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Dokumente.Commands;
 using VELVORA.GEObüro.Dokumente.Data;
 using VELVORA.GEObüro.ML;
 using VELVORA.Core.Commands;

@@ -1,6 +1,4 @@
 using VELVORA.Core.Contracts.Data;
-using VELVORA.GEObüro.Dokumente.BusinessLogic;
-using VELVORA.GEObüro.Identities;
 using VELVORA.GEObüro.ML;
 using System;
 using System.ComponentModel;

@@ -1,5 +1,5 @@
 using DevExpress.XtraBars;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Dokumente.Controller;
 using VELVORA.GEObüro.Dokumente.Data;
 using VELVORA.GEObüro.Windows.Forms.Components;

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Win32;
 using VELVORA.Core.Printing;
-using VELVORA.Core.System;
-using VELVORA.IO;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Dokumente;
 using VELVORA.GEObüro.IO;

@@ -55,7 +55,7 @@ namespace VELVORA.GEObüro.Drucken.ViewModel
             }
         }
 
-        public DrucklisteViewModel(DrucklisteController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, MoveToAblageProgressInfo moveToAblageProgressInfo, [KeyFilter(Zugriffsrechte.Leser)]IGBZugriffsrecht zugriffsrecht, IWaitController waitController)
+        public DrucklisteViewModel(DrucklisteController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, MoveToAblageProgressInfo moveToAblageProgressInfo, [KeyFilter(Zugriffsrechte.Druckliste)]IGBZugriffsrecht zugriffsrecht, IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController, (IFirmaSelection)null)
         {
             MoveToAblageProgressInfo = moveToAblageProgressInfo;

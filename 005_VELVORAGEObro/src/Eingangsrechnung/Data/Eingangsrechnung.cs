@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using VELVORA.Core.Data;
-using VELVORA.Core.BL.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;

@@ -1,4 +1,3 @@
-using VELVORA.Core.BusinessLogic;
 using VELVORA.Core.Contracts.Data;
 using System;
 using System.ComponentModel;

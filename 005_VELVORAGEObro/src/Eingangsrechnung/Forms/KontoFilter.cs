@@ -3,7 +3,6 @@ using System.Data;
 using WFC = VELVORA.GEObüro.Windows.Forms.GEObüroMain;
 using Abw = VELVORA.Core.Forms.CoreFactory;
 using DevExpress.XtraRichEdit;
-using VELVORA.Biometrics;
 using VELVORA.Core.Collections;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
@@ -14,10 +13,8 @@ using System.Data.Common;
 using Autofac;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Eingangsrechnung.Data;
-using VELVORA.GEObüro.Rechnungsmodul.Data;
 using System.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
-using VELVORA.GEObüro.Eingangsrechnung.Controller;
 
 namespace VELVORA.GEObüro.Eingangsrechnung.Forms
 {

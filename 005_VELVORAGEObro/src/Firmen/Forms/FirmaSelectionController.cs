@@ -5,7 +5,6 @@ using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Firmen.Data;
 using VELVORA.GEObüro.Firmen.Models;
 using VELVORA.GEObüro.Data.Models;
-using VELVORA.GEObüro.Forms.Contracts;
 using VELVORA.Core.Forms.Editors;
 
 namespace VELVORA.GEObüro.Firmen.Forms

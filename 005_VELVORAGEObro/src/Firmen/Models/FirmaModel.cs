@@ -9,6 +9,10 @@ namespace VELVORA.GEObüro.Firmen.Models
     /// </summary>
     public class FirmaModel : DataReaderModel<FirmaItem>
     {
+        public FirmaModel(VELVORA.Core.Contracts.Data.IDbConnector connector, VELVORA.Core.Contracts.Data.ILoaderQuery query) : base(connector, query)
+        {
+        }
+
         protected override FirmaItem CreateItem(OleDbDataReader reader)
         {
             return new FirmaItem(reader);

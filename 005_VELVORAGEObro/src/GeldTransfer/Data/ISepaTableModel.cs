@@ -1,5 +1,4 @@
 using VELVORA.Core.Collections;
-using VELVORA.Core.Utils;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.ML;
 using System.Data;

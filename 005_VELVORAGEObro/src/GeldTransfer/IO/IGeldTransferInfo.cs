@@ -1,7 +1,5 @@
 using System.Data;
-using VELVORA.GEObüro.Adressen.DAL;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Data.SQL;
 using VELVORA.GEObüro.GeldTransfer.Data;
 
 namespace VELVORA.GEObüro.GeldTransfer.IO

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.GeldTransfer.IO
 {

@@ -1,9 +1,7 @@
 using System.Data;
 using VELVORA.GEObüro.ComponentModel;
-using VELVORA.GEObüro.Core.Data;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Forms;
-using VELVORA.GEObüro.Gemarkungen.Business;
 using VELVORA.GEObüro.Gemarkungen.Commands;
 using VELVORA.GEObüro.Gemarkungen.Data;
 using VELVORA.GEObüro.ML;

@@ -3,7 +3,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using VELVORA.Core.Forms;
 using VELVORA.GEObüro.Gemarkungen.Forms;
-using VELVORA.GEObüro.Windows.Forms.Dialogs;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -1,8 +1,5 @@
 using System.Timers;
-using VELVORA.Core.IO.Compressing;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.ERechnung.Viewmodel;
-using VELVORA.GEObüro.Legacy;
 
 namespace VELVORA.GEObüro.IO.ERechnungen
 {

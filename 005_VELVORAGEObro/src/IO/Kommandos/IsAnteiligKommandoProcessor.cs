@@ -1,6 +1,6 @@
 namespace VELVORA.GEObüro.IO.Kommandos
 {
-    using VELVORA.GEObüro.Windows.Forms.GBSchriftverkehrAssistent;
+    using static VELVORA.GEObüro.Windows.Forms.GBSchriftverkehrAssistent;
     using VELVORA.KommandoParser;
     using VELVORA.GEObüro.Abrechnungsmodule.Base;
     using VELVORA.GEObüro.Abrechnungsmodule.Standard;

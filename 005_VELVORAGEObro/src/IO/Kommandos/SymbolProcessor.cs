@@ -3,12 +3,11 @@ namespace VELVORA.GEObüro.IO.Kommandos
     using System.Reflection;
     using VELVORA.Core;
     using VELVORA.GEObüro.Abrechnungsmodule.Standard;
-    using VELVORA.GEObüro.Data.RTF.Symbols.Objekt;
-    using VELVORA.GEObüro.Data.RTF.Symbols.PropertyObjektSymbole;
-    using VELVORA.GEObüro.Parameter;
+    using static VELVORA.GEObüro.Data.RTF.Symbols.Objekt;
+    using static VELVORA.GEObüro.Data.RTF.Symbols.PropertyObjektSymbole;
+    using static VELVORA.GEObüro.Parameter;
     using VELVORA.GEObüro.Windows.Forms;
     using VELVORA.KommandoParser;
-    using VELVORA.KommandoParser.Extensions;
 
     internal class SymbolProcessor : IKommandoProcessor
     {

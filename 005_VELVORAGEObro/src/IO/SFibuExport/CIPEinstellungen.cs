@@ -1,7 +1,7 @@
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
-using VELVORA.GEObüro.IO.SFibu;
+using static VELVORA.GEObüro.IO.SFibu;
 using VELVORA.GEObüro.ML;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 using System.ComponentModel;
 using System.Drawing.Design;
 

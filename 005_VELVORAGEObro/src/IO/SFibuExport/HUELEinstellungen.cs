@@ -1,7 +1,7 @@
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
-using VELVORA.GEObüro.IO.SFibu;
+using static VELVORA.GEObüro.IO.SFibu;
 using VELVORA.GEObüro.ML;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -73,7 +73,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         #region  Kassentexte 1-3
         /// <summary>Ermittelt/bestimmt, ob die Textfelder soll mit den Kundenangaben gefüllt werden soll.
         /// </summary>
-        [DefaultValue(HUEL_Kassentext1.Angabe2)]
+        [DefaultValue(HUEL_Kassentext1.Standard)]
         public HUEL_Kassentext1 Kassentext1
         {
             // DefaultValue only controls how the grid shows and resets the value; a new object
@@ -84,7 +84,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 
         /// <summary>Ermittelt/bestimmt, ob die Textfelder soll mit den Kundenangaben gefüllt werden soll.
         /// </summary>
-        [DefaultValue(HUEL_Kassentext2.Kundentext2)]
+        [DefaultValue(HUEL_Kassentext2.Standard)]
         public HUEL_Kassentext2 Kassentext2
         {
             get;
@@ -93,7 +93,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 
         /// <summary>Ermittelt/bestimmt, ob die Textfelder soll mit den Angaben der Rechnung gefüllt werden soll.
         /// </summary>
-        [DefaultValue(HUEL_Kassentext3.Buchungstext)]
+        [DefaultValue(HUEL_Kassentext3.Standard)]
         public HUEL_Kassentext3 Kassentext3
         {
             get;
@@ -104,7 +104,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 
         /// <summary>Ermittelt/bestimmt, wie die Kostenart ermittelt werden soll.
         /// </summary>
-        [DefaultValue(HUEL_Kostenart.AuftragsID)]
+        [DefaultValue(HUEL_Kostenart.Standard)]
         public HUEL_Kostenart Kostenart
         {
             // As with the Kassentext properties, DefaultValue does not initialise the property.

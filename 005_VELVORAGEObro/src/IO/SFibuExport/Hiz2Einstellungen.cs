@@ -1,7 +1,7 @@
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
-using VELVORA.GEObüro.IO.SFibu;
+using static VELVORA.GEObüro.IO.SFibu;
 using VELVORA.GEObüro.ML;
 using System;
 using System.Collections.Generic;
@@ -105,7 +105,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 
         /// <summary>Ruft ab oder legt fest, welches Format die vergebenen Buchungszeichen besitzen sollen.
         /// </summary>
-        [DefaultValue(Hiz2Formate.F)]
+        [DefaultValue(Hiz2Formate.FFFFVVVP)]
         [ml_DisplayName(4449, "Buchungszeichenformat")]
         [ml_Description(4450, "Gibt an, welches Format die automatisch generierten Buchungszeichen besitzen sollen.\nF:\tAbgabeartnummer\nV:\tFortlaufendes Buchungszeichen\nP:\tPrüfziffer")]
         [TypeConverter(typeof(GenericEnumConverter))]

@@ -1,7 +1,7 @@
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 using VELVORA.GEObüro.Windows.Forms.Design;
 using System.ComponentModel;
 using System.Drawing.Design;
@@ -57,7 +57,7 @@ public class INFOMADOPPIKEinstellungen : BaseEinstellungen, IINFOMADOPPIKEinstel
   /// </summary>
   [DisplayName("Externe Belegnummer Format")]
   [Description("[F5] Hier sollte die Vorgangsart definiert werden, deren Vorgänge die Rechnungen enthalten. Diese werden dann zur Auswertung verwendet.")]
-  [DefaultValue(ExterneBelegnummerFormate.NICHT_AUSGEBEN)]
+  [DefaultValue(ExterneBelegnummerFormate.Standard)]
   public ExterneBelegnummerFormate ExterneBelegnummerFormat { get; set; }
 
   /// <summary>
@@ -65,7 +65,7 @@ public class INFOMADOPPIKEinstellungen : BaseEinstellungen, IINFOMADOPPIKEinstel
   /// </summary>
   [DisplayName("Feld 11 - Externe Kontonummer")]
   [Description("[F11] Gibt an, ob in Feld 11 des Finanzbuchhaltungssatzes die Externe Belegnummer ausgegeben werden soll.")]
-  [DefaultValue(ExterneBelegnummerAusgabe.NICHT_AUSGEBEN)]
+  [DefaultValue(ExterneBelegnummerAusgabe.Standard)]
   public ExterneBelegnummerAusgabe ExterneKontonummer { get; set; }
 
   /// <summary>Kopfsatz Feld 1: Extern-ID</summary>
@@ -364,7 +364,7 @@ public class INFOMADOPPIKEinstellungen : BaseEinstellungen, IINFOMADOPPIKEinstel
   /// </summary>
   [DisplayName("Abgabeart ausgeben")]
   [Description("Finanzbuchhaltungssatz Feld 33, Gegenkontosatz Feld 20: Steuert, ob die Bezeichnung der Abgabeart, das Buchungszeichen der Abgabeart oder nichts ausgegeben wird.")]
-  [DefaultValue(AbgabeartAusgabe.NICHT_AUSGEBEN)]
+  [DefaultValue(AbgabeartAusgabe.Nein)]
   [PropertyOrder(27)]
   [TypeConverter(typeof (GenericEnumConverter))]
   public AbgabeartAusgabe AbgabeartAusgeben { get; set; }
@@ -587,7 +587,7 @@ public class INFOMADOPPIKEinstellungen : BaseEinstellungen, IINFOMADOPPIKEinstel
 
   /// <summary>Hier kann die Kodierung der zu exportierenden Datei eingestellt werden.</summary>
   [DisplayName("Datei Kodierung")]
-  [DefaultValue(FileEncoding.UTF_8)]
+  [DefaultValue(FileEncoding.UTF8_Ohne_BOM)]
   [Description("Hier kann die Kodierung der zu exportierenden Datei eingestellt werden.")]
-  public FileEncoding FileEncoding { get; set; } = FileEncoding.UTF_8;
+  public FileEncoding FileEncoding { get; set; } = FileEncoding.UTF8_Ohne_BOM;
 }

@@ -5,7 +5,7 @@ using VELVORA.GEObüro.ML;
 using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.ComponentModel;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.Contracts.Data;
 
@@ -183,7 +183,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         /// <summary>
         /// Gibt an woher die NKHR Kontierung kommt
         /// </summary>
-        [DefaultValue(DoppikKontierung.Empty)]
+        [DefaultValue(DoppikKontierung.Einnahmeart)]
         [ml_DisplayName(5007, "NKHR Kontierung")]
         [ml_Description(5008, "Gibt an woher die NKHR Kontierung kommt(<BDKAUS> nur bei Doppik)")]
         public DoppikKontierung Kontierung { get; set; }

@@ -367,7 +367,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         /// <summary>
         /// stellt ein, ob der Name des Sachkontos an SAP weitergegeben wird
         /// </summary>
-        [DefaultValue(KontonamenAusgabe.None)]
+        [DefaultValue(KontonamenAusgabe.aus)]
         [ml_DisplayName(5523, "Kontonamen ausgeben")]
         [ml_Description(5524, "stellt ein, ob der Name des Sachkontos an SAP weitergegeben wird")]
         public KontonamenAusgabe KontonamenAusgeben
@@ -394,7 +394,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                 this.vvrefAusgeben = (value ? VVREFAusgabe.Immer : VVREFAusgabe.EineBuchung);
             }
         }
-        [DefaultValue(VVREFAusgabe.None)]
+        [DefaultValue(VVREFAusgabe.nein)]
         [ml_Description(5570, "stellt ein, wie das Feld VVREF in der BUA500 befüllt wird")]
         public VVREFAusgabe VvrefAusgeben
         {

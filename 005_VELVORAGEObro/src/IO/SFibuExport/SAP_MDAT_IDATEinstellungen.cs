@@ -73,7 +73,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         #region Eigenschaften
 
         [DisplayName("Datei Kodierung")]
-        [DefaultValue(FileEncoding.Ansi)]
+        [DefaultValue(FileEncoding.Standard)]
         [Description("Hier kann die Kodierung der zu exportierenden Datei eingestellt werden.")]
         public FileEncoding FileEncoding { get; set; }
 
@@ -169,7 +169,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 		public bool Sabu_inklusive_Buchzeichen { get; set; }
 
 		[DisplayName("SABU Merkmal SI")]
-		[DefaultValue(SABUMerkmalSI.leer)]
+		[DefaultValue(SABUMerkmalSI.SARechnung)]
 		[Description("Definiert die Ausgabe der Lfd. Nr 5 (Zeichen 22-23)")]
 		[TypeConverter(typeof(GenericEnumConverter))]
 		public SABUMerkmalSI Sabu_Merkmal_SI { get; set; }
@@ -350,7 +350,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 		public bool SachkontoAusZusAuftragsdaten { get; set; }
 		
         [ml_DisplayName(5523, "Kontonamen ausgeben")]
-        [DefaultValue(KontonamenAusgabe1.keinName)]
+        [DefaultValue(KontonamenAusgabe1.aus)]
         [ml_Description(5524, "stellt ein, ob der Name des Sachkontos an SAP weitergegeben wird")]
         public KontonamenAusgabe1 KontonamenAusgeben
         {
@@ -369,7 +369,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         }
 
         [ml_DisplayName(5527, "Auftrag/Kostenstelle ausgeben")]
-        [DefaultValue(RangeFormat.Ohne)]
+        [DefaultValue(RangeFormat.MitFührendenNullen)]
         [ml_Description(5528, "stellt ein, mit welchem Prefix/Suffix der Auftrag bzw. die Kostenstelle ausgegeben wird")]
         [TypeConverter(typeof(GenericEnumConverter))]
         public RangeFormat AuftragKostenstelleAusgabe
@@ -471,7 +471,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         /// differ from Format_09 named in the attribute.
         /// </summary>
         [DisplayName("Ausgabeformat für interne Rechnungen")]
-        [DefaultValue(AusgabeFormatInterneRechnungen.Format_09)]
+        [DefaultValue(AusgabeFormatInterneRechnungen.nicht_ausgeben)]
         public AusgabeFormatInterneRechnungen AusgabeformatFürInterneRechnungen { get; set; }
 
         [ml_DisplayName(5541, "Anrede ausgeben")]

@@ -5,7 +5,6 @@ using VELVORA.Core.ComponentModel;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.ML.ml_Localizer;
 
 namespace VELVORA.GEObüro.IO.SFibuExport
 {
@@ -23,8 +22,8 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 
         #region Properties
 
-        [ml_DisplayName(eMLText.ID_4929, "Haushaltsjahr")]
-        [ml_Description(eMLText.ID_4930, "Gibt das Haushaltsjahr an.")]
+        [ml_DisplayName(4929, "Haushaltsjahr")]
+        [ml_Description(4930, "Gibt das Haushaltsjahr an.")]
         public int Haushaltsjahr
         {
             get { return haushaltsjahr; }

@@ -1,7 +1,4 @@
-using VELVORA.Core.Contracts.BL;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Contracts.DependencyInjection;
-using VELVORA.Core.Contracts.DependencyInjection.Default;
 using VELVORA.Core.Data;
 
 namespace VELVORA.GEObüro.Kontoauszüge.Data

@@ -1,6 +1,5 @@
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.IO.LohnExport;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -19,7 +19,7 @@ namespace VELVORA.GEObüro.Mahnungen.Behaviors
 
         private void GridView_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
-            if (e.Column.FieldName == nameof(Mahnungen.Domain.GBMahnliste.Mahnen))
+            if (e.Column.FieldName == nameof(DAL.MahnlisteItem.Mahnen))
                 viewModel.MahnenChangedCommand.Execute(null);
         }
 
@@ -28,7 +28,7 @@ namespace VELVORA.GEObüro.Mahnungen.Behaviors
             var view = sender as GridView;
             // The view is used without a null check, so this handler may only be attached to a
             // GridView.
-            if (view.FocusedColumn.FieldName == nameof(Mahnungen.Domain.GBMahnliste.Mahnen))
+            if (view.FocusedColumn.FieldName == nameof(DAL.MahnlisteItem.Mahnen))
             {
                 if (view.ActiveEditor is CheckEdit checkEdit)
                     // Instant feedback bei der Checkbox wäre toll!

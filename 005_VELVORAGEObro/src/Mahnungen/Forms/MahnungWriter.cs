@@ -1,4 +1,5 @@
 using VELVORA.Core.Contracts.Data;
+using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Data.RTF.Symbols;

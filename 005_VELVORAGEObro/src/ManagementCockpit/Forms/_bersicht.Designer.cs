@@ -18,7 +18,7 @@ using static VELVORA.GEObüro.Windows.Forms.GEObüroMain;
 
 namespace VELVORA.GEObüro.ManagementCockpit.Forms
 {
-    public class Übersicht : XtraUserControl, IO.IDruckManagement
+    public class Übersicht : XtraUserControl, GEObüro.IO.IDruckManagement
     {
         public DevExpress.XtraPrinting.IPrintable LayoutÜbersicht => layoutControlÜbersicht;
 
@@ -109,7 +109,7 @@ namespace VELVORA.GEObüro.ManagementCockpit.Forms
             => Dokumente.DokumentenManagement.Instance.DokumentRepository.Add(name, extension);
 
         public void AddDruckAuftrag(int id)
-            => IO.DruckManager.Instance.AddDruckAuftrag(id);
+            => GEObüro.IO.DruckManager.Instance.AddDruckAuftrag(id);
 
         #endregion
 

@@ -1,5 +1,4 @@
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Filter;
 using DevExpress.XtraGrid.Views.Grid;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
-using VELVORA.Core.Forms.Wait;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Personalmonatsliste.BL;
@@ -61,7 +60,7 @@ namespace VELVORA.GEObüro.Personalmonatsliste.ViewModel
         public PersonalmonatslisteViewModel(PersonalmonatslisteController controller,
                                               IMergeService mergeService,
                                               Lazy<IUserCommunicator> userCommunicator,
-                                              [KeyFilter(Zugriffsrechte.BuchungenAnpassenSperrregelnEdit)] IGBZugriffsrecht zugriffsrecht,
+                                              [KeyFilter(Zugriffsrechte.Personalmonatsliste)] IGBZugriffsrecht zugriffsrecht,
                                               IFirmaSelection firma,
                                               IWaitController waitController,
                                               Action processDruckJobs,

@@ -113,7 +113,7 @@ namespace VELVORA.GEObüro.Rechtegruppe.BL
     public RechtegruppeViewModel(
         RechtegruppeController controller,
         Lazy<IUserCommunicator> userCommunicator,
-        [KeyFilter(Zugriffsrechte.Rechtegruppen_GB_Allgemein_Art_4_12)] IGBZugriffsrecht rechtegruppenRechte,
+        [KeyFilter(Zugriffsrechte.Rechtegruppe)] IGBZugriffsrecht rechtegruppenRechte,
         RechtekonfigurationsFactory rechtekonfigurationsFactory,
         Action refreshGeobüroRechte)
       : base(controller, userCommunicator, rechtegruppenRechte)

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 
 using VELVORA.GEObüro.ML;
 using VELVORA.Core.ComponentModel;
-using Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Rechtegruppe.Enums;

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Data.Extensions;
 

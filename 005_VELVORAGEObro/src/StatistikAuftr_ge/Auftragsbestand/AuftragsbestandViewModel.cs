@@ -65,7 +65,7 @@ namespace VELVORA.GEObüro.StatistikAufträge.Auftragsbestand
             AuftragsbestandController controller,
             IMergeService mergeService,
             Lazy<IUserCommunicator> userCommunicator,
-            [KeyFilter(Zugriffsrechte.Statistik_Aufrag_Bestand)] IGBZugriffsrecht zugriffsrecht,
+            [KeyFilter(Zugriffsrechte.Auftragsbestand)] IGBZugriffsrecht zugriffsrecht,
             IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController)
         {

@@ -1,10 +1,8 @@
 using VELVORA.Core.BL;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
-using VELVORA.Core.Contracts.Dialogs;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.DAL.Tagebuch;
-using VELVORA.GEObüro.Data.Models.Tagestamm;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Stundennachweis.Dal;
 using System;

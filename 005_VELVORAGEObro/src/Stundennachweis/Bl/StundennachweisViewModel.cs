@@ -4,7 +4,6 @@ using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Commands;
 using VELVORA.Core.Contracts.Controller;
-using VELVORA.Core.Contracts.Dialogs;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.ViewModels;
@@ -355,7 +354,7 @@ namespace VELVORA.GEObüro.Stundennachweis.Bl
 
         public IDefaultCommand PrevNavigationCommand { get { return null; } }
 
-        public StundennachweisViewModel(StundennachweisController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.GBÖffneStundennachweise)] IGBZugriffsrecht zugriffsrecht, bool mitarbeiterReadOnly, IWaitController waitController, IExecutor executor)
+        public StundennachweisViewModel(StundennachweisController controller, IMergeService mergeService, Lazy<IUserCommunicator> userCommunicator, [KeyFilter(Zugriffsrechte.Stundennachweis)] IGBZugriffsrecht zugriffsrecht, bool mitarbeiterReadOnly, IWaitController waitController, IExecutor executor)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController)
         {
             this.executor = executor;

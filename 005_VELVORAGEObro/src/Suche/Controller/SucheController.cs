@@ -1,7 +1,7 @@
 using VELVORA.Core;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Suche.Data;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using PropertyChanged;
 using System;
 using System.ComponentModel;

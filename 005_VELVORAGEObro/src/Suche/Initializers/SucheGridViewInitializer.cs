@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using DevExpress.XtraGrid.Views.Grid;
 using VELVORA.Core.Forms.Initializer;
-using VELVORA.GEObüro.Windows.Forms.Controls.ItemTextColorComboBox;
+using static VELVORA.GEObüro.Windows.Forms.Controls.ItemTextColorComboBox;
 
 namespace VELVORA.GEObüro.Suche.Initializers
 {

@@ -1,7 +1,6 @@
 namespace VELVORA.GEObüro.Tagebuch.View
 {
     using VELVORA.GEObüro.BL.Tagebuch.ViewModels;
-    using VELVORA.GEObüro.Tagebuch.Model;
     using VELVORA.GEObüro.Windows.Forms.Controls;
 
     public class GBTagebuchObjektView : GBObjektView<GBTagebuchViewModel, int>
@@ -12,5 +11,8 @@ namespace VELVORA.GEObüro.Tagebuch.View
         /// </summary>
         public GBTagebuchObjektView() : base(null, null) { }
         public GBTagebuchObjektView(GBTagebuchViewModel viewModel) : base(viewModel, null) { }
+
+        // The view model is handed in, as in the other views that take one; none is built here.
+        protected override GBTagebuchViewModel CreateViewModel() => ViewModel;
     }
 }

@@ -5,7 +5,6 @@ namespace VELVORA.GEObüro.TechnischeDatenExplorer.Initializers
     using DevExpress.XtraEditors.Repository;
     using VELVORA.Core.Forms.Win32API;
     using VELVORA.GEObüro.Collections;
-    using VELVORA.GEObüro.TechnischeDatenExplorer.Images;
     using VELVORA.GEObüro.Views;
     using VELVORA.GEObüro.Windows.Forms;
     using System;

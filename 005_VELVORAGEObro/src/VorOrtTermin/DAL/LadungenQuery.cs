@@ -1,6 +1,5 @@
 using VELVORA.GEObüro.DAL;
 using VELVORA.Core.Extensions;
-using VELVORA.Core.Utils;
 using SqlKata;
 using System;
 using System.Collections.Generic;

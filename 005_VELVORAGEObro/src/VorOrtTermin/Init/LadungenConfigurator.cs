@@ -1,4 +1,3 @@
-using VELVORA.Core.Contracts.CustomServices;
 using VELVORA.GEObüro.Contracts;
 
 namespace VELVORA.GEObüro.VorOrtTermin.Init

@@ -1,5 +1,4 @@
 using VELVORA.Core.Forms.Extensions;
-using VELVORA.Core.ViewModels.Factories;
 using VELVORA.GEObüro.Factories;
 using VELVORA.GEObüro.VorOrtTermin.ViewModel;
 using System;

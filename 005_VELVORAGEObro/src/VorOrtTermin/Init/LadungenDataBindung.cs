@@ -2,8 +2,6 @@ using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Contracts.Forms;
-using VELVORA.GEObüro.Data.Constants;
 using VELVORA.GEObüro.VorOrtTermin.Forms;
 using VELVORA.GEObüro.VorOrtTermin.ViewModel;
 using VELVORA.GEObüro.Windows.Forms;

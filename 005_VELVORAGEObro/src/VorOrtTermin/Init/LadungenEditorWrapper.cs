@@ -1,12 +1,6 @@
 using Autofac;
 using VELVORA.Core.Contracts;
-using VELVORA.Core.Data.ComponentModel;
 using VELVORA.Core.Forms.Editors;
-using VELVORA.GEObüro.BL.Auftrag;
-using VELVORA.GEObüro.Contracts.Application;
-using VELVORA.GEObüro.Contracts.Events;
-using VELVORA.GEObüro.Contracts.ServiceModel;
-using VELVORA.GEObüro.ViewModel.Auftrag;
 using VELVORA.GEObüro.VorOrtTermin;
 using VELVORA.GEObüro.VorOrtTermin.Forms;
 

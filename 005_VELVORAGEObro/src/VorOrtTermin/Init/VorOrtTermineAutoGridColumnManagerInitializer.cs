@@ -3,7 +3,6 @@ using VELVORA.GEObüro.VorOrtTermin.BL;
 using VELVORA.GEObüro.VorOrtTermin.Forms;
 using VELVORA.GEObüro.VorOrtTermin.ViewModel;
 using VELVORA.GEObüro.VorOrtTermin.Contracts;
-using VELVORA.GEObüro.BL.Auftrag;
 using VELVORA.Core.Contracts;
 using Autofac;
 

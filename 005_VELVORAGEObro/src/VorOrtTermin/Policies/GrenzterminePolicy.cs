@@ -1,7 +1,6 @@
 using Autofac.Features.AttributeFilters;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using VELVORA.Core.Contracts;
-using VELVORA.Core.Contracts.Security;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.VorOrtTermin.ViewModel;

@@ -12,7 +12,6 @@ using VELVORA.Core.Contracts.Commands;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Data.DBGBVORTableAdapters;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.VorOrtTermin.BL;
 using VELVORA.GEObüro.ViewModels;
@@ -149,7 +148,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.ViewModel
       GrenztermineDetailsController detailsController,
       IMergeService mergeService,
       Lazy<IUserCommunicator> userCommunicator,
-      [KeyFilter(Zugriffsrechte.VORORT_AKTENDECKEL)] IGBZugriffsrecht zugriffsrecht,
+      [KeyFilter(Zugriffsrechte.Grenztermine)] IGBZugriffsrecht zugriffsrecht,
       IWaitController waitController,
       IFirmaSelection firma) : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController, firma)
     {

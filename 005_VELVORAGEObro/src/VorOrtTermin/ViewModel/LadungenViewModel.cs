@@ -185,8 +185,8 @@ namespace VELVORA.GEObüro.VorOrtTermin.ViewModel
     /// </summary>
     public LadungenViewModel(
       Ladung ladung,
-      [KeyFilter(Zugriffsrechte.VORORT_AKTENDECKEL)] IGBZugriffsrecht grenztermineRechte,
-      [KeyFilter(Zugriffsrechte.VORLAGEN)] IGBZugriffsrecht vorlagenRechte,
+      [KeyFilter(Zugriffsrechte.Grenztermine)] IGBZugriffsrecht grenztermineRechte,
+      [KeyFilter(Zugriffsrechte.Vorlagen)] IGBZugriffsrecht vorlagenRechte,
       LadungenController controller,
       IMergeService mergeService,
       Lazy<IUserCommunicator> userCommunicator,

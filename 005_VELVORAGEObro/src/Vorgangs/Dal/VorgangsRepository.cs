@@ -10,7 +10,6 @@ namespace VELVORA.GEObüro.Vorgangs.Dal
     using VELVORA.Core.Data;
     using VELVORA.GEObüro.Contracts;
     using VELVORA.GEObüro.Contracts.Dokumente;
-    using VELVORA.GEObüro.Data.BO;
     using VELVORA.GEObüro.Data.Models;
     using VELVORA.GEObüro.Data.OleDb;
     using VELVORA.GEObüro.Dokumente;

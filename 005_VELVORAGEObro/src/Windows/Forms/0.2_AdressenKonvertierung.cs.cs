@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.IO.SFibu;
+using static VELVORA.GEObüro.IO.SFibu;
 using VELVORA.GEObüro;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Contracts.Data;

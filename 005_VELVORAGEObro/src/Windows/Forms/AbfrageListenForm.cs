@@ -4,11 +4,11 @@ using System.Windows.Forms;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Controls.BaseComboBox;
+using static VELVORA.Core.Forms.Controls.BaseComboBox;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.Windows.Forms

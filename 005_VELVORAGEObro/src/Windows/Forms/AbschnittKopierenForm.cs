@@ -10,7 +10,6 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Windows.Forms;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms.Controls;

@@ -18,7 +18,7 @@ using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.Windows.Forms
 {
-	public class AuftragKopierenForm : VELVORA.Core.Forms.GBForm
+	public class AuftragKopierenForm : GBForm
 	{
 		protected VELVORA.Core.Forms.Controls.GBButton buttonOk;
 		protected VELVORA.Core.Forms.Controls.GBButton buttonCancel;

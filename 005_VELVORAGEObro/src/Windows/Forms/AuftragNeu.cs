@@ -13,7 +13,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         /// reset to 0 when the wizard closes.
         /// </summary>
         public static int AuftragID;
-        private IContainer components;
+        private System.ComponentModel.IContainer components;
         private readonly ILifetimeScope context;
 
         public AuftragNeu(ILifetimeScope context) : base(ml.ml_string(166, "Auftrag anlegen"))
@@ -48,12 +48,12 @@ namespace VELVORA.GEObüro.Windows.Forms
                 if (components != null)
                 {
                     components.Dispose();
-                    // Disposes the scope of the step that was still open when the wizard is
-                    // disposed, because it was never removed through RemoveCurrentStep.
-                    if (CurrentStep != null)
-                    {
-                        ((ILifetimeScope)CurrentStep.Tag).Dispose();
-                    }
+                }
+                // Disposes the scope of the step that was still open when the wizard is
+                // disposed, because it was never removed through RemoveCurrentStep.
+                if (CurrentStep != null)
+                {
+                    ((ILifetimeScope)CurrentStep.Tag).Dispose();
                 }
             }
             base.Dispose(disposing);

@@ -4,7 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using VELVORA.Core.Forms;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung;
+using static VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.GEObüro.Data;

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Forms.Behaviors;
-using VELVORA.Core.Forms.Controls.BaseComboBox;
+using static VELVORA.Core.Forms.Controls.BaseComboBox;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Contracts;

@@ -1,7 +1,6 @@
 using System;
 using DevExpress.XtraBars;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Contracts.DBClasses;
 using VELVORA.GEObüro.ML;
 
 namespace VELVORA.GEObüro.Windows.Forms

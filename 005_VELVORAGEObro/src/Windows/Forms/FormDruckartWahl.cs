@@ -2,7 +2,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 {
     using VELVORA.Core.Forms;
     using VELVORA.Core.Forms.Controls;
-    using VELVORA.GEObüro.Windows.Forms.Controls.GBDruckart;
+    using static VELVORA.GEObüro.Windows.Forms.Controls.GBDruckart;
     using System;
     using System.ComponentModel;
     using System.Windows.Forms;

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 
 namespace VELVORA.GEObüro.Windows.Forms
 {

@@ -1,4 +1,4 @@
-using VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 using VELVORA.GEObüro.Suche.Data;
 using System;
 using System.ComponentModel;

@@ -5,7 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.Core.Forms;
-using VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+using static VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 using VELVORA.Core.Forms.Controls;
 
 namespace VELVORA.GEObüro.Windows.Forms

@@ -169,7 +169,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                 // In a special start mode the array read earlier is handed back unchanged except
                 // for the version in slot 3, so the normal layout is not overwritten by that
                 // session.
-                if (StartModus != VELVORA.GEObüro.Contracts.StartModi.None)
+                if (StartModus != VELVORA.GEObüro.Contracts.StartModi.Standard)
                 {
                     if (settingStorage != null
                         && settingStorage.Length > 3)
@@ -203,7 +203,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                     base.Settings,
                     dockedFormNames?.ToArray(),
                     History,
-                    VELVORA.GEObüro.Data.GBForm.GEObüroParameter.ProductVersion,
+                    GBForm.GEObüroParameter.ProductVersion,
                     ribbonLayout,
                     barButtonItemSofortDruckenModus.Checked,
                     firmaFilterCombobox == null ? null : (object)firmaFilterCombobox.SelectedIndex,
@@ -214,7 +214,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                     AuftragFilterCombobox.SelectedIndex,
                     true,
                     null,
-                    Initializer.SkinMenuInitializer.GetActiveSkinName(),
+                    GEObüro.Forms.Initializer.SkinMenuInitializer.GetActiveSkinName(),
 	                barCaptionsVisible,
                     largeBarIcons,
                     ShowTextInBookmarks,
@@ -232,7 +232,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                 var o = value as object[];
                 // The incoming array is kept so the getter can return it again in a special start
                 // mode; the restore steps below still run.
-                if (StartModus != VELVORA.GEObüro.Contracts.StartModi.None)
+                if (StartModus != VELVORA.GEObüro.Contracts.StartModi.Standard)
                 {
                     settingStorage = o;
                 }
@@ -475,7 +475,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				}
 				if (!string.IsNullOrEmpty(themeName))
 				{
-					Initializer.SkinMenuInitializer.ActivateSkin(themeName);
+					GEObüro.Forms.Initializer.SkinMenuInitializer.ActivateSkin(themeName);
 				}
 			}
         }
@@ -521,7 +521,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             // The saved bar layout is applied only in normal start mode.
             if (o.Length > 4
                 && o[4] is string
-                && StartModus == VELVORA.GEObüro.Contracts.StartModi.None)
+                && StartModus == VELVORA.GEObüro.Contracts.StartModi.Standard)
             { // Read from saved xml-file
                 try
                 {
@@ -616,7 +616,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
 		private void SetBarItemExtenderSettings(object[] o) {
 			if (o.Length > 9 // setting barItemExtender
-                && StartModus == VELVORA.GEObüro.Contracts.StartModi.None)
+                && StartModus == VELVORA.GEObüro.Contracts.StartModi.Standard)
             {
                 barItemExtender.Settings = o[9];
             }
@@ -792,7 +792,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			if (windowNamesToOpen.Length == 0) { return true; }
 			// In a special start mode nothing is opened, and the floating request is returned
 			// unchanged.
-			if (StartModus != VELVORA.GEObüro.Contracts.StartModi.None) { return floating; }
+			if (StartModus != VELVORA.GEObüro.Contracts.StartModi.Standard) { return floating; }
 
 			// Forms are floated only when the setting allows floating MDI forms.
 			floating = floating && GBEinstellungen.ActiveMdiFloating;

@@ -2,9 +2,7 @@ using Autofac;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
-using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
-using VELVORA.Biometrics;
 using VELVORA.Core;
 using VELVORA.Core.BL;
 using VELVORA.Core.Contracts;
@@ -14,33 +12,21 @@ using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Views;
 using VELVORA.Core.IO;
 using VELVORA.Core.NLog;
-using VELVORA.Core.Units;
-using VELVORA.Core.Win32;
 using VELVORA.GEObüro.Abrechnungsmodule;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.GEObüro.ClickOnce;
-using VELVORA.GEObüro.Connectors;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.DBUpdate;
 using VELVORA.GEObüro.Dokumente;
 using VELVORA.GEObüro.Forms.Extensions;
-using VELVORA.GEObüro.Forms.Methods;
-using VELVORA.GEObüro.Forms.Views;
-using VELVORA.GEObüro.Geograf.Factories;
 using VELVORA.GEObüro.IO;
-using VELVORA.GEObüro.Lizenz;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.PlugIns;
-using VELVORA.GEObüro.Skins;
 using VELVORA.GEObüro.Suche;
 using VELVORA.GEObüro.Suche.Data;
 using VELVORA.GEObüro.Terminkalender;
-using VELVORA.GEObüro.TrimbleConnect.API.Connect;
 using VELVORA.GEObüro.Windows.Forms.Controls;
-using VELVORA.Trimble.Communication;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -640,7 +626,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                 {
                     LogToTrimbleEventOpen(f);
 
-                    if (StartModus != StartModi.Normal)
+                    if (StartModus != StartModi.Standard)
                     {
                         f.WindowState = FormWindowState.Maximized;
                     }

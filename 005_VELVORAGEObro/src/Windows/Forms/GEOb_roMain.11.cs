@@ -4,30 +4,23 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using VELVORA.GEObüro.Lizenzen;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Forms.Commands;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Win32API;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.BL;
-using VELVORA.GEObüro.BL.Contracts.Controls;
 using VELVORA.GEObüro.BL.Drucken;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Contracts.BL;
-using VELVORA.GEObüro.Contracts.Control;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Contracts.Data.Models;
-using VELVORA.GEObüro.Contracts.Forms.Commands;
 using VELVORA.GEObüro.Contracts.IO;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Forms.Extensions;
-using VELVORA.GEObüro.Interfaces;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Properties;
 using VELVORA.GEObüro.Rechtegruppe.Data;
@@ -37,45 +30,14 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using VELVORA.GEObüro.Contracts.Data.Attributes;
-using VELVORA.GEObüro.Contracts.DataTypeExtensions;
-using VELVORA.GEObüro.Data.OleDb.DbAbfragen.Abstract;
-using VELVORA.GEObüro.Windows.Forms.AdresseVerwaltung;
 using VELVORA.GEObüro.IO;
-using VELVORA.GEObüro.Windows.Forms.Dashboard;
-using VELVORA.Core.Forms.Controls.CursorMediator;
 using DevExpress.XtraEditors;
-using VELVORA.GEObüro.Windows.Forms.EmailRückmeldung;
-using VELVORA.GEObüro.Windows.Forms.EmailVersand;
-using VELVORA.GEObüro.Windows.Forms.Extensions;
-using VELVORA.GEObüro.Windows.Forms.Filenaming;
-using VELVORA.GEObüro.Windows.Forms.FensterVerwaltung;
-using VELVORA.GEObüro.Windows.Forms.Kommunikation;
-using VELVORA.GEObüro.Windows.Forms.Lohn;
-using VELVORA.GEObüro.Windows.Forms.Outlook;
-using VELVORA.GEObüro.Windows.Forms.Rechte;
-using VELVORA.GEObüro.Windows.Forms.Suche;
-using VELVORA.GEObüro.Windows.Forms.ToDO;
-using VELVORA.GEObüro.Windows.Forms.WIE;
-using VELVORA.Trafo;
-using VELVORA.Trafo.Zugferd;
-using DevExpress.XtraBars.Internal;
 using DevExpress.XtraTreeList.Nodes;
-using VELVORA.DbAbfragen.Contracts.Abstract;
 using Outlook = Microsoft.Office.Interop.Outlook;
-using VELVORA.GEObüro.Data.Contracts;
-using VELVORA.GEObüro.IO.Xml;
 
 using VELVORA.Core;
-using VELVORA.Core.Data.Contracts;
 using VELVORA.Core.NLog;
-using VELVORA.DbAbfragen.Aktenfeld;
-using VELVORA.GEObüro.Data.OleDb.DbAbfragen;
-using VELVORA.GEObüro.Data.OleDb.DbAbfragen.Express;
-using VELVORA.GEObüro.Windows.Forms.Wiki;
-using VELVORA.NumberboxFormControl;
 
 namespace VELVORA.GEObüro.Windows.Forms
 {
@@ -115,7 +77,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
          if (zugriffsrecht != null && zugriffsrecht.Aufrufen != null && zugriffsrecht.Aufrufen.Erlaubt)
          {
-            LogToBrimetoEventOpen(barButtonItemAnpassen);
+            LogToTrimbleEventOpen(barButtonItemAnpassen);
             barManager1.Customize();
             return;
          }
@@ -127,7 +89,7 @@ namespace VELVORA.GEObüro.Windows.Forms
       {
          if (IsAufrufenErlaubt(e))
          {
-            LogToBrimetoEventOpen(barButtonItemÜberGEObüro);
+            LogToTrimbleEventOpen(barButtonItemÜberGEObüro);
             using (var dlg = new AboutForm(GEObüroParameter))
             {
                dlg.ShowDialog(this);

@@ -22,7 +22,6 @@ using System.Runtime.CompilerServices;
 using VELVORA.Core.Forms.Views;
 using VELVORA.Core.Forms.Settings;
 using DevExpress.XtraBars.Docking2010.Views;
-using VELVORA.AuftragsSystem;
 using VELVORA.Core.Data;
 using System.Reflection;
 using DevExpress.XtraBars.Docking;
@@ -38,12 +37,9 @@ using DevExpress.XtraRichEdit;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.IO;
-using FormAufgaben = VELVORA.GEObüro.Windows.Forms.FormAufgaben;
 using Firma = VELVORA.GEObüro.Windows.Forms.Firma;
-using Mitarbeiter = VELVORA.GEObüro.Windows.Forms.Mitarbeiter;
-using VELVORA.GEObüro.HelpDesk;
 using VELVORA.GEObüro.Rechtegruppe.Data;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using System.Data.OleDb;
 using VELVORA.GEObüro.Lizenzen;
 using Autofac;
@@ -65,14 +61,12 @@ using VELVORA.GEObüro.Forms.Initializer;
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
 using VELVORA.Core.Commands;
 using VELVORA.Core.Forms.Behaviors;
-using VELVORA.GEObüro.Windows.Forms.Behaviors;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.DAL.Tagebuch;
 using VELVORA.GEObüro.Erinnerungen;
 using VELVORA.GEObüro.Erinnerungen.Initializers;
-using VELVORA.GEObüro.Windows.Forms.Extenders;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Windows.Forms.Components;
 
@@ -622,7 +616,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                 {
                     double dbSize = GetDatabaseSizeInMegabytes();
 
-                    DatabaseSizeInM = dbSize;
+                    DatabaseSizeInM = (int)dbSize;
                     Logger.Gt()?.InfoFormat("Größe der Datenbank: {0} M", DatabaseSizeInM);
                 }
             });
@@ -635,7 +629,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             // 12.3 - Muster". A detected VELVORA licence adds the short office name.
             var title = Application.ProductName + " " + GBForm.GEObüroParameter.VersionShort + " - " + LizenzManager.BueroName;
 
-            if (VelvoraLizenzAnalyser.IsVelvoraLizenzIn(this.LizenzManager))
+            if (VelvoraLizenzAnalyser.IsVelvoraLizenzIn(LizenzManager))
             {
                 title += " ### VELVORA Lizenz erkannt: " + LizenzManager.BueroKurzname;
             }

@@ -7,36 +7,25 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Exceptions;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Forms.Laufwerk;
-using VELVORA.Core.Forms.ProcessMessage;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.Core.Forms.Win32API;
 using VELVORA.Core.IO;
-using VELVORA.Core.IO.Contracts;
-using VELVORA.Core.Parameter;
-using VELVORA.Core.Serialization;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Controller.Kostenordnung;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Dialoge;
 using VELVORA.GEObüro.Dokumente;
 using VELVORA.GEObüro.Dokumente.Controller;
 using VELVORA.GEObüro.Dokumente.Data;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.Lizenzen;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Rechtegruppe.Data;
-using VELVORA.GEObüro.Security;
 using VELVORA.GEObüro.Suche.Data;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Components;
 using VELVORA.GEObüro.Windows.Forms.Controls;
-using VELVORA.GEObüro.Windows.Forms.Parameter;
-using VELVORA.GEObüro.Windows.Forms.ProcessMessage;
-using VELVORA.Office;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Alerter;
@@ -60,19 +49,9 @@ using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.GEObüro.BL.EDI;
-using VELVORA.Core.Exceptions.Data;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Parameter.Contracts;
 using VELVORA.GEObüro.Forms;
-using VELVORA.GEObüro.MossHandlingInfo;
-using VELVORA.GEObüro.Documents;
-using VELVORA.GEObüro.Windows.Forms.Controls.Themes;
-using VELVORA.GEObüro.Contracts.Controller;
-using VELVORA.GEObüro.Bookmarks;
-using VELVORA.GEObüro.ExternesProgramm;
-using VELVORA.GEObüro.ExternesProgramm.Contracts;
-using VELVORA.GEObüro.Reisekosten.Auslandsreisekosten;
+using static VELVORA.GEObüro.ExternesProgramm;
 
 #endregion Usings
 
@@ -1032,18 +1011,18 @@ namespace VELVORA.GEObüro.Windows.Forms
 
             try
             {
-                WaitController.Show(abfrage.AbfrageName, "Öffnen...", splashForm);
+                VELVORA.Core.Forms.Views.WaitView.WaitController.Show(abfrage.AbfrageName, "Öffnen...", splashForm);
 
                 FormAbfragen child = CreateAbfrageForm(abfrage, forceShow);
                 RefreshTabbedIcon(child);
 
-                WaitController.Description = "Laden...";
+                VELVORA.Core.Forms.Views.WaitView.WaitController.Description = "Laden...";
                 child.Show();
             }
             finally
             {
                 // The wait view is hidden even if creating or showing the form throws.
-                WaitController.Hide();
+                VELVORA.Core.Forms.Views.WaitView.WaitController.Hide();
             }
         }
 

@@ -27,9 +27,9 @@ using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.Data.OleDb;
+using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.Lizenzen;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Nebenkosten;
 using VELVORA.GEObüro.Rechtegruppe.Data;
 using VELVORA.GEObüro.Windows.Forms.Components;
 using VELVORA.GEObüro.Windows.Forms.Controls;
@@ -225,7 +225,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             string name = this.KorrigiereTypName(dialogName);
             // The dialogs listed in NeedsDialogFirmenAuswahl are not opened when the company
             // selection check stops them.
-            if (this.NeedsDialogFirmenAuswahl(name) && this.IsBSMULTINOhneFirmenauswahl(true))
+            if (this.NeedsDialogFirmenAuswahl(name) && IsBSMULTINOhneFirmenauswahl(true))
             {
                 return null;
             }

@@ -1,7 +1,6 @@
 #nullable disable
 using Autofac;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Styles;
 using VELVORA.Core;
 using VELVORA.Core.BL;
 using VELVORA.Core.Contracts;
@@ -33,7 +32,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using AppSettings = VELVORA.Core.Forms.AppSettings;
 
 namespace VELVORA.GEObüro.Windows.Forms;
 
@@ -83,13 +81,13 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		GBZugriffsrecht rechtGEOplan = getZugriffsRecht(this.modulExtender.GetZugriffsrechtName(barButtonItemAnpassen), true);
 		// Toolbar customization is only offered in the default start mode, and there only if the
 		// user may call the customization item.
-		barManager1.AllowCustomization = StartModus == StartModi.Default ? rechtGEOplan.Aufrufen.Erlaubt : false;
-		barManager1.AllowQuickCustomization = StartModus == StartModi.Default ? rechtGEOplan.Aufrufen.Erlaubt : false;
-		barManager1.AllowShowToolbarsPopup = StartModus == StartModi.Default ? true : false;
+		barManager1.AllowCustomization = StartModus == StartModi.Standard ? rechtGEOplan.Aufrufen.Erlaubt : false;
+		barManager1.AllowQuickCustomization = StartModus == StartModi.Standard ? rechtGEOplan.Aufrufen.Erlaubt : false;
+		barManager1.AllowShowToolbarsPopup = StartModus == StartModi.Standard ? true : false;
 
 		// In any non-default start mode, search, editing, window switching, printing and the
 		// filter and company fields are hidden; the diary mode then opens the diary at once.
-		if (StartModus != StartModi.Default)
+		if (StartModus != StartModi.Standard)
 		{
 			bar2.Visible = false;
 
@@ -105,7 +103,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 			barEditItemAuftragsfilter.Visibility = BarItemVisibility.Never;
 			barEditItemFirma.Visibility = BarItemVisibility.Never;
 			barEditItemDruckjobs.Visibility = BarItemVisibility.Never;
-			if (StartModus == StartModi.Tagebuch)
+			if (StartModus == StartModi.Tagebucheingabe)
 				barButtonItemTagebuchBearbeiten.PerformClick();
 		}
 		#endregion
@@ -224,7 +222,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		WaitView.ParentForm = this;
 		splashForm?.Hide();
 
-		if (this.StartModus == StartModi.Default)
+		if (StartModus == StartModi.Standard)
 		{
 			// The print commands are only bound in the default start mode, matching the print
 			// buttons hidden in other modes.
@@ -252,7 +250,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 			this.memoEdit1, this.spinEditBookmarkPriorität, this.BookmarkRepository, this.bookmarkQuery,
 			this.popupControlContainer1, this.simpleButtonBookmarkDelete,
 			this.barBookmarks, getItemByName, getItemById, updateFormObjektGuid, this,
-				this.meineRechte.OwnedBookmarksOnly, this.benutzerRepository.Value, this.userCommunicator, this.imageCollection16_16, this.imageCollection32_32,
+				meineRechte.OwnedBookmarksOnly, this.benutzerRepository.Value, this.userCommunicator, this.imageCollection16_16, this.imageCollection32_32,
 				new AdressenRepository(GBDB.Instance))
 		{ ShowText = ShowTextInBookmarks };
 
@@ -637,7 +635,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 				auftrNr += ";" + this.FirmaFilterCombobox.SelectedValue;
 		}
 
-		string kostenordnungsDateiname = ((TagIdent)e.Item.Tag).Tag;
+		string kostenordnungsDateiname = (string)((TagIdent)e.Item.Tag).Tag;
 		// Keeps the file name after the last backslash, which also serves as the key of the stored
 		// values.
 		string kostenordnungsDateiname_mitExtension = kostenordnungsDateiname.Substring(kostenordnungsDateiname.LastIndexOf(@"\") + 1);

@@ -31,7 +31,7 @@ using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Forms.Extensions;
 using VELVORA.GEObüro.DatabaseDocumentExport;
 using VELVORA.GEObüro.Lizenzen;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Rechtegruppe.Data;
 using VELVORA.GEObüro.Views;
 using VELVORA.GEObüro.Windows.Forms.Components;
@@ -558,7 +558,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
         private void barButtonItemFernwartung_ItemClick(object sender, ItemClickEventArgs e)
         {
-            LogToBrimetoEventOpen(barButtonItemFernwartung);
+            LogToTrimbleEventOpen(barButtonItemFernwartung);
             LaunchProgram(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RCClient.exe"));
         }
 
@@ -779,7 +779,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         {
             try
             {
-                LogToBrimetoEventOpen(barButtonItemUpdateSuche);
+                LogToTrimbleEventOpen(barButtonItemUpdateSuche);
                 ShowUpdateInfo(true);
             }
             catch (UnauthorizedAccessException)
@@ -922,11 +922,11 @@ namespace VELVORA.GEObüro.Windows.Forms
                     try
                     {
                         userCommunicator.Value.Info("Filestream-Dokumente Export", "Nachdem Ihre Filestream-Dokumente in die Zip-Ablage Übertragen wurden, werden die Dateien aus dem Filestream entfernt.\nWir raten Ihnen vor dem Export eine Datenbanksicherung anzulegen.");
-                        LogToBrimetoEventOpen(barButtonItemExportDatenbankDokumente);
+                        LogToTrimbleEventOpen(barButtonItemExportDatenbankDokumente);
                         // The export has its own container, disposed after the dialog closes.
                         using (var container = DatabaseDocumentsExportConfig.CreateBuilder().Build())
                         {
-                            container.Resolve<IViewController>().Show(ViewTypes.DatabaseDocumentsExportViewModel);
+                            container.Resolve<IViewController>().Show(ViewTypes.Datenbankdokument_auslagern);
                         }
                     }
                     catch (Exception ex)
@@ -951,10 +951,10 @@ namespace VELVORA.GEObüro.Windows.Forms
                     try
                     {
                         userCommunicator.Value.Info("Zip-Dokumente Import", "Bitte denken Sie daran, vor dem Import eine Datensicherung von GEObüro zu erstellen.");
-                        LogToBrimetoEventOpen(barButtonItemImportZipDokumente);
+                        LogToTrimbleEventOpen(barButtonItemImportZipDokumente);
                         using (var container = new ZipDocumentImportConfig().IoC)
                         {
-                            container.Resolve<IViewController>().Show(ViewTypes.ZipDocumentImportViewModel);
+                            container.Resolve<IViewController>().Show(ViewTypes.ZipDocumentImport);
                         }
                     }
                     catch (Exception ex)

@@ -17,58 +17,28 @@ using System.Xml.Schema;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.ExceptionGuard;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 
 using Autofac;
 using Autofac.Core;
-using Autofac.Integration.WinForms;
 
 using NLog;
 
 using s2industries.ZUGFeRD;
 
-using SQLServerCodeGenerator;
 
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.DAL;
-using VELVORA.GEObüro.DAL.LV;
-using VELVORA.GEObüro.Forms.Communications;
-using VELVORA.GEObüro.Forms.Contracts;
-using VELVORA.GEObüro.Forms.DevExpress;
-using VELVORA.GEObüro.Forms.EMail;
-using VELVORA.GEObüro.Forms.EMail.Contracts;
-using VELVORA.GEObüro.Forms.Receipts;
 using VELVORA.GEObüro.Forms.Settings;
-using VELVORA.GEObüro.Forms.Terminkalender;
-using VELVORA.GEObüro.Forms.Western_European.Accounting;
-using VELVORA.GEObüro.Forms.Western_European.Accounting.Georenter;
-using VELVORA.GEObüro.Forms.Western_European.Accounting.GERZ;
-using VELVORA.GEObüro.Forms.Western_European.Accounting.Geschaeftsbuch;
-using VELVORA.GEObüro.Forms.Western_European.Frames.Address;
-using VELVORA.GEObüro.Forms.Western_European.Frames.Clockings;
-using VELVORA.GEObüro.Forms.Western_European.Lists;
-using VELVORA.GEObüro.Forms.Western_European.Plans;
-using VELVORA.GEObüro.Forms.Western_European.Plans.Planning;
-using VELVORA.GEObüro.Forms.Western_European.Plans.TravelPlanning.Wizards;
-using VELVORA.GEObüro.Forms.Western_European.Reports;
-using VELVORA.GEObüro.Forms.Western_European.Reports.Einsatzberichte.Controls;
 using VELVORA.GEObüro.IO;
-using VELVORA.GEObüro.Parameters;
 using VELVORA.GEObüro.Windows.Forms.Components;
-using VELVORA.GEOgraf.BL;
 using VELVORA.GEOgraf.IO;
-using VELVORA.TAPI;
 
-using VELVORA.Biometrics;
-using VELVORA.Biometrics.BL;
-using VELVORA.Biometrics.IO;
 
-using DevExpress.XtraCharts.Localization;
 
 using VELVORA.Core;
 using VELVORA.Core.Contracts;
@@ -76,12 +46,9 @@ using VELVORA.Core.Contracts;
 using VELVORA.Terminkalender;
 using VELVORA.Terminkalender.Contracts;
 
-using VELVORA.Trafo;
 
 using Microsoft.Win32;
 
-using DavBank = VELVORA.Banking.DAV.MSKontoauszugsdatei;
-using DavHeader = VELVORA.Banking.DAV.MSKontoauszugsdatei.HeaderSatz;
 
 namespace VELVORA.GEObüro.Windows.Forms
 {

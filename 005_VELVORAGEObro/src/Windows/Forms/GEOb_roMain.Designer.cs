@@ -1,12 +1,6 @@
 using VELVORA.Core.Forms;
-using VELVORA.Core.SmartCard;
-using VELVORA.Core.Terminal;
 using VELVORA.GEObüro.BL;
-using VELVORA.GEObüro.Windows.Forms.BL;
 using VELVORA.GEObüro.Windows.Forms.Components;
-using VELVORA.GEObüro.Windows.Forms.Controller;
-using VELVORA.GEObüro.Windows.Forms.LayoutSerializers;
-using VELVORA.GEObüro.Windows.Forms.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -15,7 +15,7 @@ using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.Lizenzen;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Rechtegruppe.Data;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.Terminkalender.Forms;

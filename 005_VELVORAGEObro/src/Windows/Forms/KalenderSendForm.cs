@@ -24,8 +24,6 @@ using VELVORA.Core.Forms.Controls;
 using System.Linq;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Extensions;
-using VELVORA.Core.Utilities;
-using VELVORA.Core.Forms.UserCommunicators;
 using DevExpress.XtraScheduler.Xml;
 using DevExpress.Utils.Serializing;
 

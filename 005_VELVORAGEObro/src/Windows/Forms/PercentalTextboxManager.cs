@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using VELVORA.Core;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.GEObüro.ML;
+using VELVORA.GEObüro.Windows.Forms.Components;
 
 namespace VELVORA.GEObüro.Windows.Forms
 {

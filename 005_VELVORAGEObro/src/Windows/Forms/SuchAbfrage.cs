@@ -8,6 +8,7 @@ using VELVORA;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.BL;
+using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.Core.Forms;
 using VELVORA.GEObüro;
 using VELVORA.GEObüro.ML;

@@ -1,5 +1,4 @@
 using VELVORA.GEObüro.BL;
-using VELVORA.GEObüro.Commandos;
 using System;
 using System.Windows;
 using System.Linq;

@@ -1,5 +1,4 @@
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.XRechnungEditor.DAL;
 using s2industries.ZUGFeRD;
 using System.Collections.Generic;
 using System.IO;

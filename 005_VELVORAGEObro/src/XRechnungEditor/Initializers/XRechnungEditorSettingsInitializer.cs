@@ -2,7 +2,6 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Forms.Initializer;
-using VELVORA.GEObüro.XRechnungEditor.Forms;
 
 namespace VELVORA.GEObüro.XRechnungEditor.Initializers
 {

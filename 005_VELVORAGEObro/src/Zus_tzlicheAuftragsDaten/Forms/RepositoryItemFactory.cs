@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors.Repository;
-using VELVORA.Core.Data.Properties;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.GEObüro.ZusätzlicheAuftragsDaten.Dal;

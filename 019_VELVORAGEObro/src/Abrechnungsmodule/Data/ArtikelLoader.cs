@@ -5,10 +5,8 @@ using VELVORA.Core.Collections;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Data.ORM;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Terminkalender.BL;
 using NLog;
 using SqlKata;
 

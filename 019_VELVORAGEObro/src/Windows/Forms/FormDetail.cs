@@ -9,7 +9,7 @@ using VELVORA.Core.Exceptions;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.Core.Forms.DynamicTypeDescriptor;
 using VELVORA.GEObüro.BL;
 using VELVORA.Core.Contracts.Settings;
@@ -29,7 +29,6 @@ using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Forms.Behaviors;
 using VELVORA.GEObüro.Forms.Initializer;
-using SystemHelper = VELVORA.Core.SystemHelper;
 
 namespace VELVORA.GEObüro.Windows.Forms;
 
@@ -411,7 +410,7 @@ public partial class FormDetail : GBForm
 	        InitObjektControl();
 
             if(ObjektControl is GBObjekt objekt)
-	            auswahlCombo = objekt.Navigator;
+	            auswahlCombo = objekt.Navigator as GBComboBox;
 
 	        Text = args.ElementTyp;
 			// Passing -1 as the image index means no image is given.
@@ -752,7 +751,7 @@ public partial class FormDetail : GBForm
 
     private void RegisterAuswahlComboboxForDoubleClick(GBObjekt gbObjekt)
     {
-        auswahlCombo = gbObjekt.Navigator;
+        auswahlCombo = gbObjekt.Navigator as GBComboBox;
         if (auswahlCombo != null)
         {
             auswahlCombo.DoubleClick -= auswahlCombo_DoubleClick;
@@ -792,18 +791,15 @@ public partial class FormDetail : GBForm
         ribbonControl1.Images = GEObüroMain.gbform.imageCollection16_16;
         ribbonControl1.LargeImages = GEObüroMain.gbform.imageCollection32_32;
 
-        RegisterBarItemToMainMenu(barButtonItemNeu, GEObüroMain.gbform.barButtonItemNeu);
-        RegisterBarItemToMainMenu(barButtonItemSpeichern, GEObüroMain.gbform.barButtonItemSpeichern);
-        RegisterBarItemToMainMenu(barButtonItemLöschen, GEObüroMain.gbform.barButtonItemLöschen);
-        RegisterBarItemToMainMenu(barButtonItemVerschmelzen, GEObüroMain.gbform.barButtonItemVerschmelzen);
-        RegisterBarItemToMainMenu(barButtonItemAktualisieren, GEObüroMain.gbform.barButtonItemAktualisieren);
-        RegisterBarItemToMainMenu(barButtonItemDokumentErzeugen, GEObüroMain.gbform.barButtonItemDokumentErzeugen);
-        RegisterBarItemToMainMenu(barButtonItemDokumentvorschau, GEObüroMain.gbform.barButtonItemDokumentvorschau);
-        RegisterImage(barButtonItemKopieren, GEObüroMain.gbform.barButtonItemKopieren);
-        RegisterImage(barButtonItemAusschneiden, GEObüroMain.gbform.barButtonItemAusschneiden);
-        RegisterImage(barButtonItemEinfügen, GEObüroMain.gbform.barButtonItemEinfügen);
-        RegisterImage(barButtonItemVorwärts, GEObüroMain.gbform.barButtonItemVorwärts);
-        RegisterImage(barButtonItemRückwärts, GEObüroMain.gbform.barButtonItemZurück);
+        // The main window has no edit menu of its own: the form's buttons run the edit commands
+        // themselves, unless a screen gives a button a command.
+        RegisterBarItemToMainMenu(barButtonItemNeu);
+        RegisterBarItemToMainMenu(barButtonItemSpeichern);
+        RegisterBarItemToMainMenu(barButtonItemLöschen);
+        RegisterBarItemToMainMenu(barButtonItemVerschmelzen);
+        RegisterBarItemToMainMenu(barButtonItemAktualisieren);
+        RegisterBarItemToMainMenu(barButtonItemDokumentErzeugen);
+        RegisterBarItemToMainMenu(barButtonItemDokumentvorschau);
 
         barButtonItemKopieren.ItemClick += (_, __) => GEObüroMain.RaiseKopieren();
 
@@ -811,18 +807,20 @@ public partial class FormDetail : GBForm
 
         barButtonItemEinfügen.ItemClick += (_, __) => GEObüroMain.RaiseEinfügen();
 
-        barButtonItemVorwärts.ItemClick += (_, __) => GEObüroMain.gbform.OnNavigation(GEObüroMain.gbform.barButtonItemVorwärts);
+        barButtonItemVorwärts.Command = NavigateToNextCommand;
 
-        barButtonItemRückwärts.ItemClick += (_, __) => GEObüroMain.gbform.OnNavigation(GEObüroMain.gbform.barButtonItemZurück);
+        barButtonItemRückwärts.Command = NavigateToPreviousCommand;
 
 		barButtonItemShowGEObüroMain.ItemClick += (_, __) => GEObüroMain.gbform.DockMdiForm(this);
     }
 
-    private void RegisterBarItemToMainMenu(BarItem barItem, BarItem mainBarItem)
+    private void RegisterBarItemToMainMenu(BarItem barItem)
     {
-        RegisterBearbeitenClick(barItem, mainBarItem);
-        RegisterBearbeitenName(barItem, mainBarItem);
-        RegisterImage(barItem, mainBarItem);
+        barItem.ItemClick += (_, e) =>
+        {
+            if (barItem.Command == null)
+                ExecuteItem(e);
+        };
     }
 
 	private void RegisterImage(BarItem barItem, BarItem mainBarItem)
@@ -941,11 +939,12 @@ public partial class FormDetail : GBForm
 
 	private void FormDetail_Activated(object sender, EventArgs e)
 	{
-		if (!GEObüroMain.gbform.IsFloatMdiForm(this))
+		// Only floating forms go on; a form whose state is unknown counts as floating.
+		if (GEObüroMain.gbform.IsFloatMdiForm(this) == false)
 			return;
 
 		GEObüroMain.gbform.OnActivatedForm(null);
-		GEObüroMain.gbform.SetReadyForLoading();
+		GEObüroMain.gbform.SetActiveMdiFormReadyForLoading(this);
 	}
 
 	private void FocusFirstControl()

@@ -48,6 +48,11 @@ namespace VELVORA.GEObüro.DAL.EF
             return find != null;
         }
 
+        public GBAuftrag Get(int id)
+        {
+            return context.GBAuftrag.FirstOrDefault(a => a.ID == id);
+        }
+
         /// <summary>
         /// Returns the number only when the job's lock began after gesperrtDate, otherwise null.
         /// </summary>

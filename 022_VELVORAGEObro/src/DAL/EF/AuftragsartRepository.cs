@@ -20,6 +20,27 @@ namespace VELVORA.GEObüro.DAL.EF
         }
 
         /// <summary>
+        /// As the OleDb repository: the numbers, increment and ID come from the shared counter type
+        /// when the order type names one, Muster and Name always from the requested type.
+        /// </summary>
+        public AuftragsnummerDaten GetAuftragsnummerDaten(int auftragsartId)
+        {
+            var art = context.GBAuftragsart.Single(a => a.ID == auftragsartId);
+            var zähler = art.C_Auftragsart_Auftragsnummernzähler.HasValue
+                ? context.GBAuftragsart.SingleOrDefault(a => a.ID == art.C_Auftragsart_Auftragsnummernzähler.Value) ?? art
+                : art;
+            return new AuftragsnummerDaten
+            {
+                NächsteNummer = zähler.nächste_Nummer,
+                LetzteNummer = zähler.letzte_Nummer,
+                Muster = art.nächste_Nummer,
+                Inkrement = zähler.Inkrement_je_Auftrag,
+                AuftragsartId = zähler.ID,
+                Name = art.Name
+            };
+        }
+
+        /// <summary>
         /// Compare-and-set: the new number is written only if the stored value still equals
         /// nächsteNummer; returns false when it changed or the ID is unknown.
         /// </summary>

@@ -79,6 +79,70 @@ WHERE at.#Tätigkeitsart={tätigkeitsartId} AND a.ID={auftragId};
             return connector.ExecuteScalar<int>(query) == 0;
         }
 
+        /// <summary>
+        /// Same defaults as the EF repository (subject from the order type's name, the first hourly
+        /// rate, the order type's firm), but OleDb has no pending changes, so the row is inserted
+        /// at once.
+        /// </summary>
+        public GBAuftrag CreateBy(string nummer, int auftragsartId, string betreff)
+        {
+            var id = connector.ExecuteScalar<int>(@"
+INSERT INTO GBAuftrag (Nummer, #Auftragsart, Betreff, #Stundensatz, #Firma)
+SELECT ?, a.ID, ISNULL(?, a.Name), (SELECT TOP 1 ID FROM GBStundensatz), a.#Firma
+FROM GBAuftragsart a
+WHERE a.ID = ?;
+SELECT CAST(SCOPE_IDENTITY() AS int);", nummer, betreff, auftragsartId);
+            return Get(id);
+        }
+
+        /// <summary>
+        /// Fills the order's key fields; null when no order has this ID.
+        /// </summary>
+        public GBAuftrag Get(int id)
+        {
+            var table = new DataTable();
+            using (OleDbDataAdapter adapter = connector.CreateDataAdapter($@"
+SELECT ID, Nummer, Betreff, #Auftragsart, #Stundensatz, #Firma
+FROM GBAuftrag
+WHERE ID={id}"))
+            {
+                adapter.Fill(table);
+            }
+            if (table.Rows.Count == 0)
+                return null;
+            var row = table.Rows[0];
+            return new GBAuftrag
+            {
+                ID = (int)row["ID"],
+                Nummer = row["Nummer"] as string,
+                Betreff = row["Betreff"] as string,
+                C_Auftragsart = (int)row["#Auftragsart"],
+                C_Stundensatz = (int)row["#Stundensatz"],
+                C_Firma = (int)row["#Firma"]
+            };
+        }
+
+        /// <summary>
+        /// Same rules as the EF repository: dots are removed and spaces become underscores, the
+        /// column is added to GBAuftragUserdaten when missing, then the order's row is updated or
+        /// inserted.
+        /// </summary>
+        public void SetUserdefined(int auftragId, string name, object value)
+        {
+            name = name.Replace(".", "").Replace(" ", "_");
+            var column = "[" + name.Replace("]", "]]") + "]";
+            string dbType = value is bool ? "bit" : value is int ? "INT" : value is string ? $"varchar({Math.Max(50, value.ToString().Length)})" : null;
+            connector.ExecuteNonQuery($@"
+IF NOT EXISTS(SELECT TOP 1 1 FROM INFORMATION_SCHEMA.COLUMNS WHERE [TABLE_NAME] = 'GBAuftragUserdaten' AND [COLUMN_NAME] = ?)
+  ALTER TABLE [GBAuftragUserdaten] ADD {column} {dbType} NULL;", name);
+            object dbValue = value is bool ? ((bool)value ? "1" : "0") : value is string || value is int ? value.ToString() : null;
+            connector.ExecuteNonQuery($@"
+IF EXISTS(SELECT _#Auftrag FROM GBAuftragUserdaten WHERE _#Auftrag = ?)
+  UPDATE [GBAuftragUserdaten] SET {column} = ? WHERE _#Auftrag = ?;
+ELSE
+  INSERT [GBAuftragUserdaten] (_#Auftrag, {column}) VALUES (?, ?);", auftragId, dbValue, auftragId, auftragId, dbValue);
+        }
+
         public bool IsArchiviert(int auftragId)
         {
             var query = $@"

@@ -4,4 +4,5 @@ namespace DevExpress.Utils.DragDrop;
 
 public class DragOverEventArgs : EventArgs {
     public InsertType InsertType { get; set; }
+    public DragDropActions Action { get; set; } = DragDropActions.Move;
 }

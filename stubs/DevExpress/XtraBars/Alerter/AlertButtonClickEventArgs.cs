@@ -4,6 +4,9 @@ namespace DevExpress.XtraBars.Alerter;
 
 public class AlertButtonClickEventArgs : EventArgs {
     public AlertButtonClickEventArgs(AlertButton button) { Button = button; }
+    public AlertButtonClickEventArgs(AlertButton button, AlertInfo info, AlertForm form) : this(button) { Info = info; AlertForm = form; }
     public AlertButton Button { get; }
     public string ButtonName => Button.Name;
+    public AlertInfo Info { get; }
+    public AlertForm AlertForm { get; }
 }

@@ -2,7 +2,21 @@
 
 namespace DevExpress.XtraBars.Alerter;
 
+/// <summary>Shows alerts as small windows at the lower right of the screen.</summary>
 public class AlertControl : Component {
+    public AlertControl() { }
+    public AlertControl(IContainer container) { container.Add(this); }
     public List<AlertButton> Buttons { get; } = new List<AlertButton>();
+    public bool AutoHeight { get; set; }
+    public void Show(Form owner, string caption, string text) => Show(owner, caption, text, text, null, null);
+    public void Show(Form owner, string caption, string text, string hotTrackedText, Image image, object tag) {
+        var form = new AlertForm(this, new AlertInfo(caption, text) { HotTrackedText = hotTrackedText, Image = image, Tag = tag });
+        FormLoad?.Invoke(this, new AlertFormLoadEventArgs(form));
+        form.Show(owner);
+    }
+    internal void RaiseAlertClick(AlertForm form) => AlertClick?.Invoke(this, new AlertClickEventArgs(form.Info, form));
+    internal void RaiseButtonClick(AlertForm form, AlertButton button) => ButtonClick?.Invoke(this, new AlertButtonClickEventArgs(button, form.Info, form));
     public event AlertButtonClickEventHandler ButtonClick;
+    public event AlertClickEventHandler AlertClick;
+    public event AlertFormLoadEventHandler FormLoad;
 }

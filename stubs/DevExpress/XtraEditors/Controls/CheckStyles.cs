@@ -3,5 +3,5 @@
 namespace DevExpress.XtraEditors.Controls;
 
 public enum CheckStyles {
-    Standard, Radio
+    Standard, Radio, UserDefined
 }

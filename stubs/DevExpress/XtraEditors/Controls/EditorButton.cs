@@ -28,4 +28,5 @@ public class EditorButton {
     public EditorButtonImageOptions ImageOptions { get; } = new EditorButtonImageOptions();
     internal void RaiseClick(object sender) => Click?.Invoke(sender, EventArgs.Empty);
     public event EventHandler Click;
+    public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions, KeyShortcut shortcut, AppearanceObject appearance, AppearanceObject appearanceHovered, AppearanceObject appearancePressed, AppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip, ToolTipAnchor toolTipAnchor) : this(kind, toolTip) { this.caption = caption; Width = width; this.enabled = enabled; this.visible = visible; IsLeft = isLeft; ImageOptions = imageOptions ?? new EditorButtonImageOptions(); Tag = tag; SuperTip = superTip; }
 }

@@ -12,9 +12,16 @@ public class RepositoryItemCheckEdit : RepositoryItem {
     public string Caption { get => caption; set => Set(ref caption, value); }
     public object ValueGrayed { get; set; }
     public CheckStyles CheckStyle { get; set; }
+    public bool AutoWidth { get; set; }
+    public CheckEditImageOptions ImageOptions { get; } = new CheckEditImageOptions();
+    public Image PictureChecked { get => ImageOptions.ImageChecked; set => ImageOptions.ImageChecked = value; }
+    public Image PictureUnchecked { get => ImageOptions.ImageUnchecked; set => ImageOptions.ImageUnchecked = value; }
+    public Image PictureGrayed { get => ImageOptions.ImageGrayed; set => ImageOptions.ImageGrayed = value; }
     public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
     public int RadioGroupIndex { get; set; } = -1;
     public VertAlignment GlyphVAlignment { get; set; }
     public VertAlignment GlyphVerticalAlignment { get; set; }
     protected override BaseEdit CreateEditorCore() => new CheckEdit();
+    /// <summary>How a null value is shown: Unchecked shows it as an empty check box.</summary>
+    public StyleIndeterminate NullStyle { get; set; }
 }

@@ -12,4 +12,6 @@ public class RepositoryItemDateEdit : RepositoryItemPopupBase {
     public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
     protected override BaseEdit CreateEditorCore() => new DateEdit();
     public event EventHandler TodayClick;
+    /// <summary>The settings of the time editor in the calendar.</summary>
+    public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
 }

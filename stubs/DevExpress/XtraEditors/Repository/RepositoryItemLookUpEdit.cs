@@ -10,6 +10,7 @@ public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase {
     public bool ShowLines { get; set; } = true;
     public bool UseDropDownRowsAsMaxCount { get; set; }
     public bool ShowEmptyItem { get; set; } = true;
+    public string DisabledStateText { get; set; }
     public LookUpEditValueType EditValueType { get; set; }
     public SearchMode SearchMode { get; set; }
     public DevExpress.Utils.DefaultBoolean EnableEditValueCollectionEditing { get; set; }

@@ -21,4 +21,5 @@ public class RepositoryItemLookUpEditBase : RepositoryItemPopupBaseAutoSearchEdi
     public override string GetDisplayText(object value) { var row = GetRowByKeyValue(value); return base.GetDisplayText(row == null ? value : Member(row, DisplayMember)); }
     public event ProcessNewValueEventHandler ProcessNewValue;
     internal void RaiseProcessNewValue(object sender, ProcessNewValueEventArgs e) => ProcessNewValue?.Invoke(sender, e);
+    public bool ImmediatePopup { get; set; }
 }

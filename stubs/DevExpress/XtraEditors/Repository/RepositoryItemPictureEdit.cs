@@ -6,6 +6,7 @@ namespace DevExpress.XtraEditors.Repository;
 public class RepositoryItemPictureEdit : RepositoryItem {
     public ContentAlignment PictureAlignment { get; set; }
     public PictureSizeMode SizeMode { get; set; }
+    public bool ShowMenu { get; set; } = true;
     public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
     protected override BaseEdit CreateEditorCore() => new PictureEdit();
 }

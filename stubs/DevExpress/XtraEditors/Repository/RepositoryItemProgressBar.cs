@@ -7,5 +7,9 @@ public class RepositoryItemProgressBar : RepositoryItem {
     public int Minimum { get => minimum; set => Set(ref minimum, value); }
     public int Maximum { get => maximum; set => Set(ref maximum, value); }
     public int Step { get => step; set => Set(ref step, value); }
+    public Color StartColor { get; set; }
+    public Color EndColor { get; set; }
+    public DevExpress.XtraEditors.Controls.ProgressViewStyle ProgressViewStyle { get; set; }
+    public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
     protected override BaseEdit CreateEditorCore() => new ProgressBarControl();
 }

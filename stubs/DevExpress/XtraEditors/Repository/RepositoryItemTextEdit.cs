@@ -18,6 +18,7 @@ public class RepositoryItemTextEdit : RepositoryItem {
     public bool NullValuePromptShowForEmptyValue { get; set; }
     public CharacterCasing CharacterCasing { get; set; }
     public MaskProperties Mask { get; } = new MaskProperties();
+    public MaskSettings MaskSettings { get; } = new MaskSettings();
     protected override BaseEdit CreateEditorCore() => new TextEdit();
     /// <summary>Typed text as a value: numbers and dates by the mask, else the text.</summary>
     internal override object ParseText(object sender, string text, object oldValue) {

@@ -18,6 +18,8 @@ public class GridColumn : Component {
     public int VisibleIndex { get => visibleIndex; set => visibleIndex = value; }
     public object Tag { get; set; }
     public ColumnView View { get; internal set; }
+    /// <summary>The position of the column in its view's columns, or -1.</summary>
+    public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
     public RepositoryItem ColumnEdit { get; set; }
     /// <summary>The editor settings used for the column: its own, or text settings.</summary>
     public RepositoryItem RealColumnEdit => ColumnEdit ?? defaultEdit;
@@ -33,6 +35,7 @@ public class GridColumn : Component {
     public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
     public ColumnGroupInterval GroupInterval { get; set; }
     public ColumnSortOrder SortOrder { get; set; }
+    public ColumnSortMode SortMode { get; set; }
     public int GroupIndex { get; set; } = -1;
     public FormatInfo DisplayFormat { get; } = new FormatInfo();
     public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();

@@ -7,4 +7,5 @@ namespace DevExpress.XtraGrid.Columns;
 public class GridColumnSortInfoCollection : Collection<GridColumnSortInfo> {
     protected override void InsertItem(int index, GridColumnSortInfo item) { item.Column.SortOrder = item.SortOrder; base.InsertItem(index, item); }
     public void AddRange(GridColumnSortInfo[] sortInfos) { foreach (var i in sortInfos) Add(i); }
+    public void ClearAndAddRange(GridColumnSortInfo[] sortInfos) { Clear(); AddRange(sortInfos); }
 }

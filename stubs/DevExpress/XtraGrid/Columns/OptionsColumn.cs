@@ -13,4 +13,5 @@ public class OptionsColumn {
     public DefaultBoolean AllowSort { get; set; }
     public DefaultBoolean AllowGroup { get; set; }
     public bool ShowCaption { get; set; } = true;
+    public bool ShowInCustomizationForm { get; set; } = true;
 }

@@ -4,4 +4,6 @@ namespace DevExpress.XtraNavBar.ViewInfo;
 
 public class NavBarViewInfo {
     public int TopY { get; set; }
+    public List<object> Groups { get; } = new List<object>();
+    public Rectangle Client { get; set; }
 }

@@ -5,4 +5,7 @@ namespace DevExpress.XtraTreeList.Columns;
 public class TreeListColumn {
     public string FieldName { get; set; }
     public string Caption { get; set; }
+    public string Name { get; set; }
+    public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
+    public DevExpress.XtraTreeList.Data.UnboundColumnType UnboundType { get; set; }
 }

@@ -7,4 +7,6 @@ public class RowProperties {
     public string FieldName { get; set; }
     public bool AllowEdit { get; set; } = true;
     public RepositoryItem RowEdit { get; set; }
+    /// <summary>The type of the property the row shows.</summary>
+    public Type RowType { get; set; }
 }

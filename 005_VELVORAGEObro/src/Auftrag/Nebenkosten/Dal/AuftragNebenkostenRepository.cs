@@ -13,7 +13,7 @@ namespace VELVORA.GEObüro.Auftrag.Nebenkosten.Dal
 	/// </summary>
 	public class AuftragNebenkostenRepository : DataRowItemRepository<AuftragNebenkostenItem, IAuftragNebenkostenItem>
 	{
-		public AuftragNebenkostenRepository(IDbConnector connector, [KeyFilter(ViewTypes.AuftragNebenkosten_View)] ISelectQuery query) : base(connector, query)
+		public AuftragNebenkostenRepository(IDbConnector connector, [KeyFilter(ViewTypes.AuftragNebenkosten)] ISelectQuery query) : base(connector, query)
 		{
 			AutoDefaultValues = true;
 			SetDefaultValue = SetDefaultValueForColumns;

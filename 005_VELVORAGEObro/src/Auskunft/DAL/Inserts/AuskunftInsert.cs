@@ -1,5 +1,4 @@
 using VELVORA.Core.ComponentModel;
-using VELVORA.GEObüro.Auskunft.DAL.Annotations;
 using SqlKata;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using VELVORA.GEObüro.Auskunft.DAL.Annotations;
 using VELVORA.GEObüro.Forms;
 using SqlKata;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using VELVORA.Core.Data.Entities;
+using VELVORA.GEObüro.Domain;
 using SqlKata;
 
 namespace VELVORA.GEObüro.Auskunft.DAL.Inserts

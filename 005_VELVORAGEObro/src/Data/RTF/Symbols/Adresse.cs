@@ -20,6 +20,7 @@ using System.Linq;
 using System.Text;
 using static VELVORA.GEObüro.Data.RTF.Symbols.Adresse;
 using static VELVORA.GEObüro.Data.RTF.Symbols.Objekt;
+using ParamTypen = SchriftNET.Symbol.ParamTypen;
 
 namespace VELVORA.GEObüro.Data.RTF.Symbols
 {
@@ -872,7 +873,7 @@ left join GBTitel titel2 on titel2.ID=GBAdresse.#Titel#Titel2 ";
 					value = (bool)dr[ "dauernd" ] ? "J" : "N";
 					break;
 				case 'j':	//	Email!
-					value = getKomText(Kommunikationstyp.EMail, komTable, opts);
+					value = getKomText(Kommunikationstyp.Email, komTable, opts);
 					break;
 				case 'k':
 					value = GEObüroMain.GBEinstellungen.ShouldShowKurznameFor( "GBAdresse" ) ? dr[ "Kurzname" ] : string.Empty;
@@ -994,10 +995,10 @@ left join GBTitel titel2 on titel2.ID=GBAdresse.#Titel#Titel2 ";
 						value = dr[ "Gebname" ] + " / " + dr[ "Gebort" ];
 					break;
 				case 'x':	// Fax
-					value = getKomText(Kommunikationstyp.Telefax, komTable, opts);
+					value = getKomText(Kommunikationstyp.Fax, komTable, opts);
 					break;
 				case 'y':	// Webseite
-					value = getKomText(Kommunikationstyp.Internet, komTable, opts);
+					value = getKomText(Kommunikationstyp.URL, komTable, opts);
 					break;
 				case 'z':
 					if ( opts.IndexOf( '-' ) >= 0 )
@@ -1142,7 +1143,7 @@ left join GBTitel titel2 on titel2.ID=GBAdresse.#Titel#Titel2 ";
 		{
 			DialogEventParameters adrliste = new DialogEventParameters();
 
-			adrliste.DialogTyp = DialogEventParameters.DialogTypen.Adresse;
+			adrliste.DialogTyp = DialogEventParameters.DialogTypen.Adressauswahl;
 			adrliste.Hinweis = (string)s.GetParameter( 0 );
 			string auswahl = "";
 			// bei übergebener id sollen auch untergeordnete Adressen angezeigt werden

@@ -1,9 +1,7 @@
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.Trafo.RTF;
 using SchriftNET;
-using SchriftNET.Bilder;
 using System;
 using System.Data.OleDb;
 using System.Drawing;
@@ -52,7 +50,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
         public string Frage(Objekt.ObjektSymbol s)
         {
 			DialogEventParameters Parameter = new DialogEventParameters();
-			Parameter.DialogTyp = DialogEventParameters.DialogTypen.dtFrageJaNein;
+			Parameter.DialogTyp = DialogEventParameters.DialogTypen.Frage;
 			Parameter.Hinweis = s.GetParameter( 0 ).ToString();
 			// Only a dialog result of 1 counts as yes; any other result, including cancel, yields
 			// "N".

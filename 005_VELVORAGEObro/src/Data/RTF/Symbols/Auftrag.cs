@@ -14,7 +14,6 @@ using VELVORA.GEObüro.Collections;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Contracts.Data.Symbols;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
@@ -25,7 +24,7 @@ using Wms.Client.IO;
 
 namespace VELVORA.GEObüro.Data.RTF.Symbols
 {
-	public class Auftrag : NotizObjekt, IAuftragSymbol
+	public class Auftrag : NotizObjekt
 	{
 
 		#region Konstruktor
@@ -601,7 +600,7 @@ where GBMitarbeiter.ID = " + dr[gbAuftragsSpaltenName];
 					}
 					else
 					{
-						e.DialogTyp = DialogEventParameters.DialogTypen.Input;
+						e.DialogTyp = DialogEventParameters.DialogTypen.Eingabe;
 						e.Hinweis = String.Format(ml.ml_string(2670,"Bitte Wert für {0} eingeben"),s.Name);
 						e.Parameter = new [] {""};
 					}

@@ -3,6 +3,7 @@ using System.Linq;
 
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
+using ParamTypen = SchriftNET.Symbol.ParamTypen;
 
 namespace VELVORA.GEObüro.Data.RTF.Symbols
 {

@@ -181,7 +181,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 		/// <returns></returns>
 		public String IDAuswahl(ObjektSymbol s) {
 			SchriftNET.DialogEventParameters p = new SchriftNET.DialogEventParameters();
-			p.DialogTyp = SchriftNET.DialogEventParameters.DialogTypen.idauswahl;
+			p.DialogTyp = SchriftNET.DialogEventParameters.DialogTypen.Idauswahl;
 			p.Hinweis = (String)s.GetParameter(0);
 			p.Parameter = new String[] { (string)s.GetParameter(1), s.GetParam(2) };
 			s.Schrift.OnDialog(p);
@@ -194,7 +194,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 		/// <returns></returns>
 		public String DatumAuswahl(ObjektSymbol s) {
 			SchriftNET.DialogEventParameters p = new SchriftNET.DialogEventParameters();
-			p.DialogTyp = SchriftNET.DialogEventParameters.DialogTypen.datumauswahl;
+			p.DialogTyp = SchriftNET.DialogEventParameters.DialogTypen.DatumAuswahl;
 			p.Hinweis = (String)s.GetParameter(0);
 			if (s.ParameterDefined(1)) {
 				p.Parameter = new String[] { s.GetParam(1) };

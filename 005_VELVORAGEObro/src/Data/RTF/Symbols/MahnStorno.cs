@@ -1,4 +1,5 @@
 using System;
+using ParamTypen = SchriftNET.Symbol.ParamTypen;
 
 namespace VELVORA.GEObüro.Data.RTF.Symbols
 {

@@ -301,7 +301,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
         {
         }
 
-        public ObjektSymbol(string name, ResultFunktion func, ParamTypen[] parameter)
+        public ObjektSymbol(string name, ResultFunktion func, params ParamTypen[] parameter)
           : this(name, func, parameter, true)
         {
         }

@@ -25,7 +25,7 @@ using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Domain;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using SchriftNET;
@@ -166,7 +166,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 				Buchung buchung = (Buchung)buchungInterface;
 				decimal betrag = buchung.Betrag;
 				switch (buchung.Buchungsart) {
-					case BuchungsArt_V2.Erloes:
+					case BuchungsArt_V2.Erlös:
 						if (Is(name, "ustfreierloese"))
 							if (!buchung.UstPfllichtig)
 								ergebnis += betrag;
@@ -182,24 +182,23 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 						    if(buchung.UstPfllichtig)
 						        ergebnis += betrag;
 						break;
-					case BuchungsArt_V2.PrimaNotaSteuer:
-					case BuchungsArt_V2.Steuer:
+					case BuchungsArt_V2.Umsatzsteuer_nachgefordert:
+					case BuchungsArt_V2.Umsatzsteuer:
 						if (Is(name, "gesamtust"))
 							ergebnis += betrag;
 						break;
-					case BuchungsArt_V2.VorschussAbrechnungErloese:
-					case BuchungsArt_V2.VorschussAbrechnungErloeseNetto:
+					case BuchungsArt_V2.Abschlag_angerechnet_netto:
 						if (v2) //in SQL-Version schon abgezogen
 							if (Is(name, "vza_netto"))
 								ergebnis += -betrag;
 						break;
-					case BuchungsArt_V2.VorschussAbrechnungSteuer:
+					case BuchungsArt_V2.Umsatzsteuer_angerechnet:
 						if (v2)
 							if (Is(name, "vza_ust"))
 								ergebnis += -betrag;
 						break;
 					// Gross advance bookings never contribute to any symbol.
-					case BuchungsArt_V2.VorschussAbrechnungBruttoErloese:
+					case BuchungsArt_V2.Abschlag_angerechnet:
 						break;
 					default:
 						throw new ApplicationException("ungültige Buchungsart");
@@ -548,7 +547,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 		/// </summary>
 		public virtual void GetKostenstelle(GBSchriftverkehrAssistent schrift, ref int? kostenstelle) {
 			DialogEventParameters dpar = new DialogEventParameters();
-			dpar.DialogTyp = DialogEventParameters.DialogTypen.Kostenstelle;
+			dpar.DialogTyp = DialogEventParameters.DialogTypen.Auswahl;
 			dpar.Hinweis = ml.ml_string(5468, "Bitte geben Sie die Kostenstelle ein");
 			dpar.Parameter = new string[] { "KostenstelleGesperrt", "" };
 			schrift.OnDialog(dpar);
@@ -615,9 +614,9 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 			schrift.AddObjekt(this);
 
 			rechvorgang = new Vorgang(null);
-			// Process type 3 for invoice type V, otherwise 4. Quotes use 256 (see
+			// Process type 3 for an Abschlagsrechnung, otherwise 4. Quotes use 256 (see
 			// OnAfterTransactionStarted).
-			rechvorgang.VorgangsartId = rechnungsOptionen.Rechnungsart == RechnungsArten.V ? 3 : 4;
+			rechvorgang.VorgangsartId = rechnungsOptionen.Rechnungsart == RechnungsArten.Abschlagsrechnung ? 3 : 4;
 			rechvorgang.Datum = schrift.Datum;
 
 			//Fristen vorbelegen
@@ -652,7 +651,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 				MessageBox.Show(string.Format(ml.ml_string(2685, "Rechnungsnummer '{0}' wurde vergeben!"), rechnungsnummer), ml.ml_string(2028, "Hinweis"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			else if (result) {
-				if (rechnungsOptionen.Rechnungsart == RechnungsArten.A || rechnungsOptionen.Rechnungsart == RechnungsArten.GeänderteErwartung){
+				if (rechnungsOptionen.Rechnungsart == RechnungsArten.Angebot || rechnungsOptionen.Rechnungsart == RechnungsArten.Angebot_Runden){
 					if (!schrift.Voransicht && !schrift.Nachbearbeiten && !rechnungsOptionen.AlteVersion)
 						MessageBox.Show(string.Format(ml.ml_string(3209, "Angebotsnummer '{0}' wurde vergeben!"), angebotsnummer), ml.ml_string(2028, "Hinweis"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
@@ -662,12 +661,12 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 
 		private bool IsRechnung(){
 			RechnungsArten rechnungsArt = rechnungsOptionen.Rechnungsart;
-			return IsRechnungForStundenNebenkostenAbrechnen() || rechnungsArt == RechnungsArten.V;
+			return IsRechnungForStundenNebenkostenAbrechnen() || rechnungsArt == RechnungsArten.Abschlagsrechnung;
 		}
 
 		private bool IsRechnungForStundenNebenkostenAbrechnen(){
 			RechnungsArten rechnungsArt = rechnungsOptionen.Rechnungsart;
-			return rechnungsArt == RechnungsArten.AbrechnenSt || rechnungsArt == RechnungsArten.V || rechnungsArt == RechnungsArten.AbrechnenVza;
+			return rechnungsArt == RechnungsArten.Nebenrechnung || rechnungsArt == RechnungsArten.Abschlagsrechnung || rechnungsArt == RechnungsArten.Schlußrechnung;
 		}
 
 		public bool StartV2() {
@@ -703,8 +702,8 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 
 			switch (rechnungsOptionen.Rechnungsart)
 			{
-				case RechnungsArten.A:
-				case RechnungsArten.GeänderteErwartung:
+				case RechnungsArten.Angebot:
+				case RechnungsArten.Angebot_Runden:
 					{
 						if (rechnungsOptionen.AlteVersion)
 							return;
@@ -730,9 +729,9 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 						}
 						break;
 					}
-				case RechnungsArten.AbrechnenSt:
-				case RechnungsArten.V:
-				case RechnungsArten.AbrechnenVza:
+				case RechnungsArten.Nebenrechnung:
+				case RechnungsArten.Abschlagsrechnung:
+				case RechnungsArten.Schlußrechnung:
 						{
 							string nummer = rechnungsOptionen.Rechnungsnummer;
 							//kommt die Nummer vom RTF-Aufruf?
@@ -784,9 +783,9 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 		/// Doppik configured to assign new marks.
 		/// </summary>
 		private bool ReUseBuchungszeichen() {
-			return ((GEObüroMain.GBEinstellungen.SFibuFormat != SFIBUFormat.Sap ||
+			return ((GEObüroMain.GBEinstellungen.SFibuFormat != SFIBUFormat.SAP ||
 			         GEObüroMain.GBEinstellungen.SFibuSap_MDAT_IDATEinstellungen.FortlaufendesBuchungszeichen) &&
-			        (GEObüroMain.GBEinstellungen.SFibuFormat != SFIBUFormat.InfomaDoppik ||
+			        (GEObüroMain.GBEinstellungen.SFibuFormat != SFIBUFormat.INFOMA_DOPPIK ||
 			         !GEObüroMain.GBEinstellungen.SFibuInfomaDoppikEinstellungen.BuchzeichenNeuVergeben));
 		}
 
@@ -851,12 +850,12 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 					RechnungsID = rechnungsnummerID;
 					AbschlagAnrechnen(rechnungsnummerID);
 					SpeichereBuchungen(rechnungsnummerID);
-					if (rechnungsOptionen.AlteVersion && rechnungsOptionen.Rechnungsart == RechnungsArten.AbrechnenVza || 
+					if (rechnungsOptionen.AlteVersion && rechnungsOptionen.Rechnungsart == RechnungsArten.Schlußrechnung || 
 						!rechnungsOptionen.AlteVersion && IsRechnungForStundenNebenkostenAbrechnen()) {
 						//nicht in AbrechneLauf damit auch bei Korrespondenznummer Abgerechnet gesetzt wird
 						AbgerechnetSetzen();
 					}
-					if (rechnungsOptionen.Rechnungsart == RechnungsArten.AbrechnenVza) {
+					if (rechnungsOptionen.Rechnungsart == RechnungsArten.Schlußrechnung) {
 						GesperrtSetzen();
 					}
 				} else if (angebotsnummer != 0) {
@@ -879,7 +878,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 		private void OnBeforeTransactionCommit(object o, EventArgs e) {
 			if (!textWasSet) {
 				if (!schrift.hasTitel) {
-					schrift.Text = rechnungsOptionen.Rechnungsart == RechnungsArten.O ? rechnungsOptionen.Formular : rechnungsOptionen.Rechnungsart.ToString();
+					schrift.Text = rechnungsOptionen.Rechnungsart == RechnungsArten.Dokument ? rechnungsOptionen.Formular : rechnungsOptionen.Rechnungsart.ToString();
 					if (rechnungsnummer != 0) schrift.Text += " " + rechnungsnummer;
 				} else {
 					if (rechnungsnummer != 0)
@@ -1237,7 +1236,7 @@ AND GBNebenkosten.#Abrechnungsart=3", abschnittIDs);
 				Buchung buchung = (Buchung)buchungInterface;
 				// Type 200 and advance VAT and net bookings are not stored here. Their
 				// counter-bookings come from AbschlagAnrechnen.
-				if ((int)buchung.Buchungsart != 200 && buchung.Buchungsart != BuchungsArt_V2.VorschussAbrechnungSteuer && buchung.Buchungsart != BuchungsArt_V2.VorschussAbrechnungErloeseNetto) {
+				if ((int)buchung.Buchungsart != 200 && buchung.Buchungsart != BuchungsArt_V2.Umsatzsteuer_angerechnet && buchung.Buchungsart != BuchungsArt_V2.Abschlag_angerechnet_netto) {
 					if (buchung.KontoID < 0) { //noch kein Konto gesetzt
 						// Bookings without an account use the template's revenue account, or else
 						// the order type's revenue account. If neither is set, saving aborts.
@@ -1254,14 +1253,14 @@ AND GBNebenkosten.#Abrechnungsart=3", abschnittIDs);
 					// Types not listed keep the value 0.
 					BuchungsArt buchungsart = 0;
 					switch (buchung.Buchungsart) {
-						case BuchungsArt_V2.Erloes:
-							buchungsart = BuchungsArt.Erloes;
+						case BuchungsArt_V2.Erlös:
+							buchungsart = BuchungsArt.Erlös;
 							break;
-						case BuchungsArt_V2.PrimaNotaSteuer:
-							buchungsart = BuchungsArt.PrimaNotaSteuer;
+						case BuchungsArt_V2.Umsatzsteuer_nachgefordert:
+							buchungsart = BuchungsArt.Umsatzsteuer;
 							break;
 						case BuchungsArt_V2.Auslagen:
-							buchungsart = BuchungsArt.Auslagen;
+							buchungsart = BuchungsArt.Auslage;
 							break;
 					}
 					GBBuchung dbBuchung = new GBBuchung {

@@ -1,4 +1,3 @@
-using VELVORA.GEObüro.Data.Resources;
 using VELVORA.Core;
 using VELVORA.Core.Data;
 

@@ -1,5 +1,5 @@
 using VELVORA.GEObüro.Windows.Forms;
-using SchriftNET.Symbol;
+using static SchriftNET.Symbol;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -39,7 +39,7 @@ namespace VELVORA.GEObüro.Data.Rtf.Symbols
             }
         }
 
-        protected override Objekt.ObjektSymbol[] Symbole
+        protected override ObjektSymbol[] Symbole
         {
             get
             {

@@ -1,4 +1,3 @@
-using VELVORA.Management.Models;
 
 namespace VELVORA.GEObüro.ManagementCockpit.Models.Übersicht
 {

@@ -1,4 +1,3 @@
-using VELVORA.Management.Models;
 using System;
 
 namespace VELVORA.GEObüro.ManagementCockpit.Models.Übersicht

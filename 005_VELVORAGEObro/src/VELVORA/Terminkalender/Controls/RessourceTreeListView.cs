@@ -6,6 +6,7 @@ namespace VELVORA.Terminkalender.Controls
   using System.Collections;
   using System.Data.OleDb;
   using VELVORA.Core.Data;
+  using VELVORA.Core.Forms;
   using VELVORA.GEObüro.Data.OleDb;
   /// <summary>
   /// Summary description for RessourceTreeListView1.

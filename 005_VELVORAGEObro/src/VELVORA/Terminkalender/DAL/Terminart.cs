@@ -4,16 +4,17 @@ namespace VELVORA.Terminkalender.DAL
 	using System.Drawing;
 	using VELVORA.Terminkalender.Contracts;
 	using MultiLang;
+	using TerminartTyp = VELVORA.GEObüro.Data.Terminart.TerminartTyp;
 
     [Serializable]
 	public class Terminart : ITerminart
 	{
 		/// <summary>
-		/// New instances default to the Termin type.
+		/// New instances default to the normal type.
 		/// </summary>
 		public Terminart() : base()
 		{
-			Typ = TerminartTyp.Termin;
+			Typ = TerminartTyp.Normal;
 		}
 
 		public Terminart(int id,

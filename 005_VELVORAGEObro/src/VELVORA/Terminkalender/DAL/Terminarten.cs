@@ -8,9 +8,9 @@ namespace VELVORA.Terminkalender.DAL
     using System.Linq;
 
     using Core.Data;
-	using Core.Data.Collections;
     using VELVORA.Core.Contracts.Data;
     using Contracts;
+    using TerminartTyp = VELVORA.GEObüro.Data.Terminart.TerminartTyp;
 
 	/// <summary>
 	/// Liest alle Terminarten aus der Datenbank
@@ -81,7 +81,7 @@ namespace VELVORA.Terminkalender.DAL
                 Privat = r[PrivatSpaltenName] is bool ? (bool) r[PrivatSpaltenName] : false, // if privat value is DBNull
                 Gesperrt = r[GesperrtSpaltenName] is bool ? (bool) r[GesperrtSpaltenName] : false, // if gesperrt value is DBNull
                 Color = r[FarbeSpaltenName] is int ? Color.FromArgb((int) r[FarbeSpaltenName]) : Color.White,
-                Typ = r[TerminarttypSpaltenName] is int ? (TerminartTyp) r[TerminarttypSpaltenName] : TerminartTyp.Termin,
+                Typ = r[TerminarttypSpaltenName] is int ? (TerminartTyp) r[TerminarttypSpaltenName] : TerminartTyp.Normal,
                 Versteckt = r[VerstecktSpaltenName] is bool ? (bool) r[VerstecktSpaltenName] : false,
                 KeinKonflikt = r[KeinKonfliktSpaltenName] is bool ? (bool) r[KeinKonfliktSpaltenName] : false,
                 Tätigkeitsart = r[TätigkeitsartSpaltenName] is int ? (int?) r[TätigkeitsartSpaltenName] : null,

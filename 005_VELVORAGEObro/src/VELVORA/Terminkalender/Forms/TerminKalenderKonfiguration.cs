@@ -11,13 +11,13 @@ using VELVORA.Core.Collections;
 using VELVORA.Core.ComponentModel;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Helpers;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Plugins;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Design;
 using VELVORA.Terminkalender.Contracts;
+using VELVORA.Terminkalender.Controls;
 using VELVORA.Terminkalender.DAL;
 using VELVORA.Terminkalender.Forms.ComponentModel;
 using VELVORA.Terminkalender.Forms.Design;
@@ -543,6 +543,17 @@ namespace VELVORA.Terminkalender.Forms {
                 // default.
                 nullValue = AppointmentStatusType.Busy;
             }
+        }
+
+        /// <summary>
+        /// The fixed groups of the group choice: employees, vehicles and instruments.
+        /// </summary>
+        private static RessourceGruppen[] createDefaultResourceGroups() {
+            return new[] {
+                new RessourceGruppen { ID = TerminGruppeCombobox.MITARBEITER, Name = MultiLang.ml.ml_string(283, "<Mitarbeiter>") },
+                new RessourceGruppen { ID = TerminGruppeCombobox.FAHRZEUGE, Name = MultiLang.ml.ml_string(290, "<Fahrzeuge>") },
+                new RessourceGruppen { ID = TerminGruppeCombobox.INSTRUMENTE, Name = MultiLang.ml.ml_string(291, "<Instrumente>") },
+            };
         }
 
         public TerminKalenderKonfiguration() {

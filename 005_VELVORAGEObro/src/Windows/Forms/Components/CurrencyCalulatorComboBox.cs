@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using VELVORA.Core.Forms.Controls;
-using VELVORA.GEObüro.Windows.Forms.Localization;
 using VELVORA.GEObüro.BL;
 
 namespace VELVORA.GEObüro.Windows.Forms.Components

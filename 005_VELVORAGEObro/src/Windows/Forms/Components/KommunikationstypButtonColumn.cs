@@ -17,11 +17,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
     /// </summary>
     public class KommunikationstypButtonColumn : DataGridEnumButtonColumn
     {
-        private Controls.EmailEdit emailEdit;
-        private Controls.FaxEdit faxEdit;
-        private Controls.TelefonEdit telefonEdit;
-        private Controls.WebEdit webEdit;
-        private Controls.HandyEdit handyEdit;
+        private GEObüro.Controls.EmailEdit emailEdit = new GEObüro.Controls.EmailEdit();
+        private GEObüro.Controls.FaxEdit faxEdit = new GEObüro.Controls.FaxEdit();
+        private GEObüro.Controls.TelefonEdit telefonEdit = new GEObüro.Controls.TelefonEdit();
+        private GEObüro.Controls.WebEdit webEdit = new GEObüro.Controls.WebEdit();
+        private GEObüro.Controls.HandyEdit handyEdit = new GEObüro.Controls.HandyEdit();
 
         private Button button;
 

@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
-using VELVORA.Core.Controls;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.IO;
-using VELVORA.Core.Win32;
 using VELVORA.GEObüro.IO;
-using VELVORA.GEObüro.Navigation;
 
 namespace VELVORA.GEObüro.Windows.Forms.Components
 {

@@ -5,7 +5,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 	using VELVORA.GEObüro.BL ;
 	using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.Core.Contracts;
-using VELVORA.Core.Contracts.BL;
 
 
 	/// <summary>

@@ -17,7 +17,6 @@ using DevExpress.XtraGrid;
 
 using NJFLib.Controls;
 
-using GBAuftrag;
 
 using ML=VELVORA.GEObüro.ML.ml;
 using GB=VELVORA.GEObüro.ML;

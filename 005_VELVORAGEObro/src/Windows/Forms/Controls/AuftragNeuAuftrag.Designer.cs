@@ -18,7 +18,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         private VELVORA.Core.Forms.GBPanel panel3;
         private GBLabel label1;
         private GBLabel gbLabel1;
-        private VELVORA.GEObüro.Windows.Forms.Controls.PathEdit Technikpfad;
+        private VELVORA.GEObüro.Controls.PathEdit Technikpfad;
         private GBLabel label8;
         private GBMultiLineTextBox Bemerkung;
         private GBLabel gbLabel7;
@@ -81,7 +81,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             this.gbLabel1 = new GBLabel();
             this.Projekt = new VELVORA.GEObüro.Windows.Forms.Controls.TypComboBox();
             this.btnNächste = new VELVORA.Core.Forms.Controls.GBButton();
-            this.Technikpfad = new VELVORA.GEObüro.Windows.Forms.Controls.PathEdit();
+            this.Technikpfad = new VELVORA.GEObüro.Controls.PathEdit();
             this.label8 = new GBLabel();
             this.Bemerkung = new GBMultiLineTextBox();
             this.gbLabel7 = new GBLabel();

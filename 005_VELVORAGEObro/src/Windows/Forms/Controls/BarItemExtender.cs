@@ -1,6 +1,5 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraDataLayout;
 using VELVORA.Core;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.GEObüro.Contracts;

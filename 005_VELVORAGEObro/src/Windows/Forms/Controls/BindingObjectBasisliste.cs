@@ -6,7 +6,6 @@ using VELVORA.GEObüro.BL;
 using System.Collections;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using System.ComponentModel;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors.Repository;

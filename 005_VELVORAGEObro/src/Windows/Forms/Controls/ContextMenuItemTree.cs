@@ -74,6 +74,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		}
 		#endregion
 		#region DataTable
+		/// <summary>
+		/// The SQL that reads the items below the given id; each tree names its own.
+		/// </summary>
+		protected virtual string GetSelect(string id)
+		{
+			throw new NotImplementedException("Bitte noch ein Select definieren");
+		}
+
 		public void FillDataTable(string id, string tableName)
 		{
 			string SQlString = GetSelect(id);

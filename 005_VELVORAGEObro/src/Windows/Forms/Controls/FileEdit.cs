@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DevExpress.XtraEditors.Controls;
 using ml = VELVORA.GEObüro.ML.ml;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
@@ -9,11 +8,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 	/// Picture-style editor whose Text holds a file path; the path is chosen via a file dialog or
 	/// by dropping a single file, and the last directory is persisted through Settings.
 	/// </summary>
-	public class FileEdit : DevExpress.XtraEditors.PictureEdit, VELVORA.Core.Contracts.Settings.ISettings
+	public class FileEdit : VELVORA.GEObüro.Controls.PictureEdit, VELVORA.Core.Contracts.Settings.ISettings
 	{
 		public event Action FileSelected;
 
-		public FileEdit() : base(PictureSizeMode.Squeeze)
+		public FileEdit() : base(5)
 		{
 			this.DragEnter += FileEdit_DragEnter;
 			this.DragDrop += FileEdit_DragDrop;

@@ -12,7 +12,7 @@ using VELVORA.Core.Forms.Configure;
 using VELVORA.Core.Forms.DynamicTypeDescriptor;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
@@ -30,7 +30,7 @@ using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Forms.Settings;
 using VELVORA.GEObüro.IO.XRechnungen;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Mircosoft.Office;
+using VELVORA.GEObüro.Abrechnungsmodule;
 using VELVORA.GEObüro.Schriftverkehr;
 using VELVORA.GEObüro.Settings;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
@@ -54,7 +54,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private readonly EventDisposer eventDisposer = new EventDisposer();
 		private XRechnungViewModel xRechnungViewModel;
 		private ERechnungPositionsGenerator eRechnungPositionsGenerator = new ERechnungPositionsGenerator();
-        private IXRechnungKonfigration xrechnungKonfigration;
 
 		public GBAbrechnungsmodule(XRechnungViewModel xRechnungViewModel)
 		{

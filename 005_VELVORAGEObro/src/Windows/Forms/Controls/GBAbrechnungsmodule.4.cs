@@ -9,7 +9,7 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Forms;
 using VELVORA.GEObüro.Abrechnungsmodule.KoStat;
@@ -20,7 +20,7 @@ using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.RTF;
 using VELVORA.GEObüro.Data.RTF.Symbols;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using static VELVORA.GEObüro.Abrechnungsmodule.Base.Abrechnungsmodul;
 
 

@@ -11,30 +11,22 @@ using System.Text;
 using System.Windows.Forms;
 
 using VELVORA.Core;
-using VELVORA.Core.BL.ADONET;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Html;
 using VELVORA.Core.IO;
-using VELVORA.Core.Reporting;
 using VELVORA.GEObüro.Abrechnungsmodule;
-using VELVORA.GEObüro.Abrechnungsmodule.AnsatzListe;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Base.Enums;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Forms;
-using VELVORA.GEObüro.Abrechnungsmodule.Html;
 using VELVORA.GEObüro.Abrechnungsmodule.KoStat;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;
-using VELVORA.GEObüro.Contracts.Settings;
 using VELVORA.GEObüro.Dokumente;
-using VELVORA.GEObüro.Windows.Forms.Dialogs;
 using VELVORA.GEObüro.Windows.Forms.Properties;
-using VELVORA.GEObüro.Zugpferd;
-using VELVORA.GEObüro.Zugpferd.Trafo;
 
 using System.Xml.Linq;
 using System.Data.OleDb;
@@ -42,7 +34,7 @@ using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -13,7 +13,7 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Views.WaitView;
+using static VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.ML;

@@ -21,7 +21,7 @@ public partial class GBAdressSchriftverkehr: SchriftverkehrsControl
   /// Opens the selected template file for editing when the edit-template action is triggered.
   /// </summary>
   private readonly EditRtfTemplate editRtfTemplate;
-  private Adresse adresse=new();
+  private Data.RTF.Symbols.Adresse adresse=new();
   public GBAdressSchriftverkehr(EditRtfTemplate editRtfTemplate)
   {
     this.editRtfTemplate=editRtfTemplate;

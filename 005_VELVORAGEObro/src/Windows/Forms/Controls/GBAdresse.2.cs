@@ -34,7 +34,6 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Net;
 using VELVORA.GEObüro.Phone;
 using VELVORA.GEObüro.Vorgangs;
-using VELVORA.GEObüro.Windows.Forms.Controls.Forms.CommonComponents;
 using VELVORA.Ressource;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -26,12 +26,9 @@ using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.NfcRecordSerialization;
 using VELVORA.GEObüro.Phone;
-using VELVORA.GEObüro.Windows.Forms.Enum;
 using VELVORA.GEOgraf;
 using VELVORA.Terminkalender.Contracts;
-using VELVORA.Terminkalender.Contracts.Enum;
 
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -11,7 +11,6 @@ using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
 
 using VELVORA.GEObüro.Adresse.Kontaktdaten.Dal;
-using VELVORA.GEObüro.Contracts.Dispatch;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Reports;
 

@@ -12,10 +12,8 @@ using VELVORA.GEObüro.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout.Customization;
 using DevExpress.XtraLayout;
-using VELVORA.GEObüro.Base.Symbols;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.RTF.Symbols;
-using VELVORA.GEObüro.Forms.Controls;
 using DevExpress.XtraLayout.Converter;
 using GBKommunikationstyp = VELVORA.GEObüro.Contracts.Data.Kommunikationstyp;
 
@@ -26,7 +24,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 	/// </summary>
 	public partial class GBAktenbegleitblatt : GBControl, ITryToLoadAtOpen
 	{
-		private Auftrag auftrag;
+		private Data.RTF.Symbols.Auftrag auftrag;
 
 		public bool UseAuftragsfilter
 		{

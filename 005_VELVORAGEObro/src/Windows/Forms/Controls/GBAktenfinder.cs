@@ -15,7 +15,6 @@ using VELVORA.GEObüro.Aktenfinder;
 using VELVORA.GEObüro.Aktenfinder.Initializer;
 using VELVORA.GEObüro.Aktenfinder.Models;
 using VELVORA.GEObüro.Aktenfinder.Policies;
-using VELVORA.GEObüro.Common;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms;

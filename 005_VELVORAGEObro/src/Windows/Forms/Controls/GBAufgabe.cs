@@ -11,7 +11,6 @@ using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Aufgaben;
 using VELVORA.GEObüro.Aufgaben.Dal;
-using VELVORA.GEObüro.Aufgaben.Forms;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.KanbanBoard;
 using System;

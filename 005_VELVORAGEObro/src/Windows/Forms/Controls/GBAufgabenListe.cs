@@ -1,16 +1,10 @@
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.DataGrid;
 using VELVORA.Core.Forms.Initializer;
-using VELVORA.Core.Forms.LifetimeManager;
-using VELVORA.Core.Forms.UIElements;
-using VELVORA.Core.Media;
-using VELVORA.Core.Utils;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Data.Helpers;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Dokumente;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 using System;

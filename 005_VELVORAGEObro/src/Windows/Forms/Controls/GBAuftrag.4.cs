@@ -5,7 +5,6 @@ using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.Controls.Settings;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -170,6 +169,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			settingsItems.Add("BEDF6B26-EB02-49E7-90DB-F584DD3AB0DC", new XtraSerializerSettingsItem(stammdatenControl.layoutControlGrunddaten, "Stammdaten"));
 
 			return settingsItems;
+		}
+
+		ArrayList ISettingItemGenerator.ExceptControls
+		{
+			get { return null; }
 		}
 
 		private void AddZusammenfassungToControlPathProvider()

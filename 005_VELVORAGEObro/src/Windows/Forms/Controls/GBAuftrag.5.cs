@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using VELVORA.Core.Contracts.Settings;
-using VELVORA.GEObüro.Contracts.Business;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls {
    public partial class GBAuftrag: ZusammenfassungGBObjekt, IAuftragControl, ISettingItemGenerator {

@@ -8,21 +8,16 @@ using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Ml.Contracts;
-using VELVORA.Core.Settings;
 using VELVORA.GEObüro.Auftrag.Forms;
 using VELVORA.GEObüro.Auftrag.Initializer;
 using VELVORA.GEObüro.AuftragAdresse.Behaviors;
-using VELVORA.GEObüro.Controllers;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Editors;
-using VELVORA.GEObüro.Editors.Readers;
 using VELVORA.GEObüro.ExpressSchriftverkehr;
 using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
-using VELVORA.GEOgraf.Data;
 using VELVORA.Ressource;
 using NLog;
 using System.Data;
@@ -30,7 +25,7 @@ using System.Windows.Forms;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
-    public partial class GBAuftrag : ZusammenfassungGBObjekt, VELVORA.GEObüro.Forms.Controls.IAuftragControl, VELVORA.Core.Contracts.Settings.ISettingItemGenerator
+    public partial class GBAuftrag : ZusammenfassungGBObjekt, IAuftragControl, VELVORA.Core.Contracts.Settings.ISettingItemGenerator
     {
         /// <summary>
         /// Static flag shared by every instance of this control, so setting it affects all order

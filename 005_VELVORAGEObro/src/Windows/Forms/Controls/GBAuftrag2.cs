@@ -4,8 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Components;
-using VELVORA.GEObüro.Resources;
-using VELVORA.GEObüro.Repositories;
 using System.Drawing;
 using System.ComponentModel;
 using VELVORA.GEObüro.Data.OleDb;
@@ -20,19 +18,14 @@ using System.Windows.Input;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.Core;
 using VELVORA.GEObüro.Dokumente;
-using VELVORA.Data;
 using DevExpress.XtraLayout;
 using System.Linq.Expressions;
-using Common.Tracing;
 using VELVORA.Core.Commands;
-using VELVORA.GEObüro.Leistungsverzeichnis;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Settings;
 using System.ComponentModel.Design;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Windows.Forms.TableGen;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls;
 

@@ -11,8 +11,6 @@ using VELVORA.GEObüro.AuftragAdresse.Behaviors;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
-using VELVORA.GEObüro.Forms.Controls.Initializer;
-using VELVORA.GEOgraf.Data;
 using VELVORA.Ressource;
 
 

@@ -1,10 +1,5 @@
 using Autofac.Features.AttributeFilters;
 using DevExpress.XtraGrid.Views.Grid;
-using VELVORA.Collections.Linq;
-using VELVORA.Core.BL.Reporting.BaseDal;
-using VELVORA.Core.BL.Reporting.Dal;
-using VELVORA.Core.BL.Reporting.Dal.Settings;
-using VELVORA.Core.BL.Reporting.Models;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Forms.Behaviors;
 using VELVORA.Core.Forms.Initializer;
@@ -19,11 +14,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using GEObüro;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Editors;
-using VELVORA.Core.Forms.Editors.Settings;
-using VELVORA.DevExpress.Controls;
 
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.Data.Old;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls;
 

@@ -1,5 +1,4 @@
 using Autofac.Features.AttributeFilters;
-using VELVORA.GEObüro.Auslagenart;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.ViewModels;
 

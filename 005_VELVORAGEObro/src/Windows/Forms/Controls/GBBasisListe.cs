@@ -26,7 +26,6 @@ using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Styles;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Dokumente;
 using VELVORA.GEObüro.DAL.Auftrag;
@@ -42,7 +41,7 @@ using VELVORA.GEObüro.Phone;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Components;
-using VELVORA.GEObüro.Windows.Forms.FormFilter;
+using static VELVORA.GEObüro.Windows.Forms.FormFilter;
 using NLog;
 using NLog.Fluent;
 

@@ -13,9 +13,7 @@ using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Auftrag.Bemerkung;
 using VELVORA.GEObüro.BL.ViewModel;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Da.Primitives.Comparers;
 using VELVORA.GEObüro.DAL;
-using VELVORA.GEObüro.Extensions;
 using VELVORA.GEObüro.Factories;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 

@@ -6,6 +6,7 @@ using VELVORA.Core.Data;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Benutzereinstellungen;
 using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Dienstreisen.Dienstplan;
 using System;
 using System.Collections.Generic;
 using System.Data;

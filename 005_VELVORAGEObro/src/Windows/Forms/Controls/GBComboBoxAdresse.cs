@@ -7,19 +7,16 @@ using System.Text;
 using System.Windows.Forms;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Controls.Interfaces;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.GEObüro.Data.RTF.Symbols;
 using VELVORA.GEObüro.Data.Tooltip;
 using VELVORA.GEObüro.ML;
-using VELVORA.Core.Data.Interfaces;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Contracts.Data;
 using SqlKata.Compilers;
 using SqlKata;
 using System.Runtime.CompilerServices;
-using VELVORA.Core.Data.Util;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

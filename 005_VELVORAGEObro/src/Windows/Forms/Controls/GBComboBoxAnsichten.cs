@@ -1,7 +1,7 @@
 using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Windows.Forms.FormFilter;
 using VELVORA.Trafo;
+using static VELVORA.GEObüro.Windows.Forms.FormFilter;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -6,7 +6,7 @@ using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.RTF.Symbols;
 using VELVORA.GEObüro.Data.Tooltip;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;

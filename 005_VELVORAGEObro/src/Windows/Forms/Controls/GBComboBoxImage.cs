@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Utilities;
 using VELVORA.GEObüro.ML;
 using VELVORA.Ressource;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data.OleDb;
 using System.Drawing;
 using System.Windows.Forms;
-using VELVORA.Contracts.Controls;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Win32API;

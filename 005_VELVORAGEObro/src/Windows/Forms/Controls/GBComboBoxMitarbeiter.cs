@@ -1,8 +1,5 @@
 using Autofac;
-using VELVORA.Core.BL.Enum;
-using VELVORA.Core.Data.Tooltip;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Foundation.BL.Enum;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.RTF.Symbols;

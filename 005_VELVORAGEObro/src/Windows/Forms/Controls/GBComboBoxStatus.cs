@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Controls.ImageCombobox;
+using static VELVORA.Core.Forms.Controls.ImageCombobox;
 using VELVORA.GEObüro.Forms.Editors;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Contracts;
@@ -18,7 +18,7 @@ using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
-	public class GBComboBoxStatus : VELVORA.Core.Forms.Controls.MultiSelectComboBox
+	public class GBComboBoxStatus : MultiSelectComboBox
     {
         public GBComboBoxStatus()
         {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
+using static VELVORA.GEObüro.Parameter;
 
-using VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls;
 

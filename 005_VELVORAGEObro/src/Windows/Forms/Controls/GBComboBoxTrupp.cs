@@ -1,6 +1,5 @@
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
-	using VELVORA.Core.Data.Interfaces;
 	using VELVORA.GEObüro.Data.OleDb;
 	using System.Collections.Generic;
 	using System.Data.OleDb;

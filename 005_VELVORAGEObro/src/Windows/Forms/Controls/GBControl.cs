@@ -2428,7 +2428,7 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
         protected bool BulkNewActive { get; set; }
 
         [DefaultValue(null)]
-        public string BrimetoAnalyticsGroupName { get; set; }
+        public string TrimbleAnalyticsGroupName { get; set; }
 
         protected virtual void BeforeNeu(FormDetail f)
         {

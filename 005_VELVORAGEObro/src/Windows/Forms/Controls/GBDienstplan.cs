@@ -4,12 +4,12 @@ using System.Windows.Forms;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Dienstreisen.Dienstplan;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Tagebuch.Behaviors;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
+using static VELVORA.Core.Forms.Views.WaitView;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

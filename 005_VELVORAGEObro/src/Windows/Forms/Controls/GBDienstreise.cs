@@ -5,23 +5,21 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using VELVORA.Core.Forms;
-using VELVORA.Core.Forms.Commands;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Forms.ViewModel;
 using VELVORA.GEObüro.BL.Dienstreisen;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.Dienstreisen;
 using VELVORA.GEObüro.Dienstreisen;
-using VELVORA.GEObüro.Dienstreisen.Forms;
 using VELVORA.GEObüro.Editors;
 using VELVORA.GEObüro.Forms.Editors.Filter;
 using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Tagebuch.Behaviors;
 using EventArgs = System.EventArgs;
+using VELVORA.GEObüro.Dienstreisen.Forms;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

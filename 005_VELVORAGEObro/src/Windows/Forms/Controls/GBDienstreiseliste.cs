@@ -8,7 +8,6 @@ using DevExpress.XtraEditors;
 
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.WindowsService;
 using VELVORA.GEObüro.Reports;
 
 using DevExpress.XtraGrid;

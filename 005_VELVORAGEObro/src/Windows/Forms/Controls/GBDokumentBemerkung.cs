@@ -1,14 +1,12 @@
 using Autofac.Features.AttributeFilters;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using VELVORA.Core.BL;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.ViewModels;
-using VELVORA.GEObüro.ViewModels.Relation;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -7,7 +7,6 @@ using VELVORA.GEObüro.BL.Policies;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Dokumente.Data;
 using VELVORA.GEObüro.Dokumente.Forms;
-using VELVORA.GEObüro.Dokumente.Forms.Initializer.Controls;
 using VELVORA.GEObüro.ViewModels;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 
@@ -22,7 +21,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         private GridControlBarSettingsInitializer barSettingsInitializer;
         readonly GBDokumentÄnderungsVerlaufGridControl control;
 
-        public GBDokumentÄnderungsVerlauf([KeyFilter(ViewTypes.GBDokumentHistorie)] GridViewModel viewModel,
+        public GBDokumentÄnderungsVerlauf([KeyFilter(ViewTypes.DokumentÄnderungsVerlauf)] GridViewModel viewModel,
                                           GBDokumentÄnderungsVerlaufGridControl control)
             : base(viewModel, control, control.GridControl)
         {

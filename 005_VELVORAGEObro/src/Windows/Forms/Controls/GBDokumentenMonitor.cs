@@ -11,13 +11,11 @@ using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Dokumente.Controller;
 using VELVORA.GEObüro.Dokumente.Data;
-using VELVORA.GEObüro.Dokumente.Forms.Initializer;
 using VELVORA.GEObüro.Factories;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.Forms.Settings;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.Behaviors;
 using VELVORA.GEObüro.XtraGrid;
 using Microsoft.Office.Interop.Outlook;
 using System;
@@ -27,8 +25,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows;
 using System.Windows.Forms;
-using DataObject = System.Windows.DataObject;
-using MessageBox = System.Windows.MessageBox;
+using VELVORA.Core.Contracts.Controller;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -13,7 +13,6 @@ using VELVORA.Core.Printing;
 using VELVORA.Core.Xml;
 using VELVORA.GEObüro.Contracts.Dokumente;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Drawing.Printing.DokumentDruck;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms;
@@ -29,6 +28,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using static VELVORA.GEObüro.Drawing.Printing.DokumentDruck;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

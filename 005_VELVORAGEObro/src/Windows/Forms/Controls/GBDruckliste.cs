@@ -9,24 +9,22 @@ using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Reflection;
 using VELVORA.Core.Security;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Drucken.Factories;
 using VELVORA.GEObüro.Drucken.Forms;
 using VELVORA.GEObüro.Drucken.Initializer;
 using VELVORA.GEObüro.Drucken.Policies;
 using VELVORA.GEObüro.Drucken.ViewModel;
 using VELVORA.GEObüro.Factories;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
-using VELVORA.Types;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Autofac.Features.AttributeFilters;
-using MessageBox = System.Windows.MessageBox;
 using DevExpress.XtraGrid;
 using VELVORA.GEObüro.ViewModels;
 using Timer = System.Windows.Forms.Timer;
+using VELVORA.Core.Forms.Settings;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

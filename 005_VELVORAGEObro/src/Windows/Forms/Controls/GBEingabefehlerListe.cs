@@ -4,16 +4,13 @@ using System.Data;
 
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.WindowsService;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Reports;
 
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using VELVORA.Core.Forms.Components;
-using VELVORA.GEObüro.Windows.Forms.Controls.Pivote;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Windows.Forms.Forms;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms.Components;
 

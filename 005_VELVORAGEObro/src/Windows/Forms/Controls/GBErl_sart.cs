@@ -17,7 +17,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         private GridControlBarSettingsInitializer barSettingsInitializer;
 
-        public GBErlösart([KeyFilter(ViewTypes.ErlösartView)] GridViewModel viewModel, GBErlösartControl control)
+        public GBErlösart([KeyFilter(ViewTypes.Erlösart)] GridViewModel viewModel, GBErlösartControl control)
             : base(viewModel, control, control.GridControl, "967AE008-3B7C-448E-ADA7-8CB776AEC4F4")
         {
             this.control = control;

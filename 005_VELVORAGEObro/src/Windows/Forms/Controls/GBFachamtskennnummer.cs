@@ -1,7 +1,6 @@
 using Autofac.Features.AttributeFilters;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.ViewModels;
-using VELVORA.GEObüro.VisualResources;
 using System.Windows.Forms;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
@@ -15,7 +14,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// <summary>
         /// The GUID identifies this grid's stored user settings and must stay unchanged.
         /// </summary>
-        public GBFachamtskennnummer([KeyFilter(ViewTypes.FachamtskennnummerView)] GridViewModel viewModel, [KeyFilter(ViewTypes.FachamtskennnummerView)] DefaultGridControl control)
+        public GBFachamtskennnummer([KeyFilter(ViewTypes.Fachamtskennnummer)] GridViewModel viewModel, [KeyFilter(ViewTypes.Fachamtskennnummer)] DefaultGridControl control)
             : base(viewModel, control, "DA16A9D9-69E2-4941-AE24-ABA19FEB3D9D")
         {
         }

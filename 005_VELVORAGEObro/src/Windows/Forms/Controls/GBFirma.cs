@@ -3,7 +3,6 @@ using VELVORA.Core.Contracts.Settings;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.ViewModels;
-using VELVORA.Visual;
 using System.Resources;
 using System.Windows.Forms;
 
@@ -17,7 +16,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// <summary>
         /// The GUID keys this grid's stored layout; changing it loses saved user settings.
         /// </summary>
-        public GBFirma([KeyFilter(ViewTypes.EigeneFirmaView)] GridViewModel viewModel, [KeyFilter(ViewTypes.EigeneFirmaView)] DefaultGridControl control)
+        public GBFirma([KeyFilter(ViewTypes.Firma)] GridViewModel viewModel, [KeyFilter(ViewTypes.Firma)] DefaultGridControl control)
             : base(viewModel, control, "E089C0B9-5209-4BAA-8CAB-F66152DAFA08")
         {
         }

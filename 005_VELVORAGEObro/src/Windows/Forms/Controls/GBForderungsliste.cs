@@ -10,7 +10,6 @@ using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Forderungsliste;
@@ -34,6 +33,7 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.GEObüro.Editors;
 using VELVORA.GEObüro.Windows.Forms;
+using static VELVORA.Core.Forms.Views.WaitView;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

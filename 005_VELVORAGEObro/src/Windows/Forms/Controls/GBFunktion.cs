@@ -3,7 +3,6 @@ using VELVORA.Core.Contracts.Settings;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.ViewModels;
-using VELVORA.Visual;
 using System.Resources;
 using System.Windows.Forms;
 
@@ -17,7 +16,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// <summary>
         /// The GUID keys this grid's stored layout; changing it loses saved user settings.
         /// </summary>
-        public GBFunktion([KeyFilter(ViewTypes.FunktionView)] GridViewModel viewModel, [KeyFilter(ViewTypes.FunktionView)] DefaultGridControl control)
+        public GBFunktion([KeyFilter(ViewTypes.Funktion)] GridViewModel viewModel, [KeyFilter(ViewTypes.Funktion)] DefaultGridControl control)
             : base(viewModel, control, "B9393282-EE42-4D99-AED7-F3E2D72B0519")
         {
         }

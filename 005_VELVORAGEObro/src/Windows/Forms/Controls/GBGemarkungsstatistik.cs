@@ -2,10 +2,10 @@ using DevExpress.XtraGrid.Columns;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.GEObüro.StatistikAufträge.Gemarkungsstatistik;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using VELVORA.GEObüro.StatistikAufträge.Gemarkungsstatistik;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -2,7 +2,6 @@ using Autofac.Features.AttributeFilters;
 using DevExpress.XtraEditors;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.ViewModels;
-using VELVORA.GEObüro.Windows.Forms.ViewModels;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls {
 
@@ -17,7 +16,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
         /// </summary>
         /// <param name="viewModel">The view model.</param>
         /// <param name="control">The control.</param>
-        public GBInstrument([KeyFilter(ViewTypes.Widget)] GridViewModel viewModel, [KeyFilter(ViewTypes.Widget)] DefaultGridControl control) : base(viewModel, control, "F2F6C9D1-A40D-47C9-934A-75609F5E8DFD")
+        public GBInstrument([KeyFilter(ViewTypes.Instrument)] GridViewModel viewModel, [KeyFilter(ViewTypes.Instrument)] DefaultGridControl control) : base(viewModel, control, "F2F6C9D1-A40D-47C9-934A-75609F5E8DFD")
         {
         }
     }

@@ -3,7 +3,6 @@ using VELVORA.Core;
 using VELVORA.Core.Collections;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Windows.Forms.EventArgs;
 using MultiLang;
 using NLog;
 using System;

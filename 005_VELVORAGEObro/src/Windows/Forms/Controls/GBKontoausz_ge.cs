@@ -15,7 +15,6 @@ using VELVORA.Core.Forms;
 using VELVORA.GEObüro;
 using VELVORA.Core.Extensions;
 using System.Data.OleDb;
-using VELVORA.GEOgraf.Extensions;
 using System.Collections.Generic;
 using VELVORA.GEObüro.Windows.Forms.Components;
 using VELVORA.Core.Forms.Editors;
@@ -33,7 +32,6 @@ using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Forms.Editors;
-using VELVORA.GEObüro.Windows.Forms.Components.Firma;
 
 #endregion
 

@@ -1,6 +1,5 @@
 using Autofac;
 using DevExpress.Data;
-using DevExpress.Data.Summary;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using VELVORA.Core.Commands;
@@ -13,7 +12,6 @@ using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Forms.Controls;
 using VELVORA.GEObüro.Forms.Settings;
 using VELVORA.GEObüro.Kurzarbeitübersicht;
 using VELVORA.GEObüro.Lohndaten;

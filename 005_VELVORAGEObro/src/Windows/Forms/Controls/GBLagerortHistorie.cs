@@ -1,5 +1,4 @@
 using Autofac.Features.AttributeFilters;
-using VELVORA.Core.Data.OleDb;
 using VELVORA.GEObüro.Auftrag.LagerortHistorie;
 using VELVORA.GEObüro.BL.ViewModel;
 using VELVORA.GEObüro.Contracts;

@@ -8,11 +8,10 @@ using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.Core.Forms.Settings;
+using VELVORA.GEObüro.Laufzeiten;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.DAL.Contracts.Commands;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.Forms.Settings;
-using VELVORA.GEObüro.Laufzeiten;
 using VELVORA.GEObüro.Windows.Forms;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls;
@@ -71,10 +70,10 @@ public class GBLaufzeiten : GridControlView<LaufzeitenViewModel>
 
    private void InitColumns()
    {
-      // The address column is hidden when grouping by Standort, the year column when grouping by
-      // Quartal.
-      ShowColumn("#Adresse", ViewModel.Gruppierungsart != Gruppierungsart.Standort);
-      ShowColumn("Jahr", ViewModel.Gruppierungsart != Gruppierungsart.Quartal);
+      // The address column is hidden when grouping by years only, the year column when grouping
+      // by addresses only.
+      ShowColumn("#Adresse", ViewModel.Gruppierungsart != Gruppierungsart.Jahren);
+      ShowColumn("Jahr", ViewModel.Gruppierungsart != Gruppierungsart.Adressen);
    }
 
    public override bool WriteReport(Reports.ReportWriter rp)

@@ -7,7 +7,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
   using Core.Contracts.Settings;
   using Core.Forms.Settings;
-  using Forms.Controls.Lookup;
 
   /// <summary>
   /// Zeigt die Log-Daten an.

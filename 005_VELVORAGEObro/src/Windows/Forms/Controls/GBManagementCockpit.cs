@@ -15,6 +15,7 @@ using VELVORA.GEObüro.ManagementCockpit.Initializer;
 using Form = VELVORA.GEObüro.Windows.Forms.Firma;
 using VELVORA.Core.Commands;
 using VELVORA.Core.Forms.Controls;
+using VELVORA.GEObüro.ManagementCockpit;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -11,7 +11,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         public GBMitarbeitergruppe(MitarbeitergruppeViewModel viewModel,
 
-            [KeyFilter(ViewTypes.MitarbeitergruppeGrid)]
+            [KeyFilter(ViewTypes.Mitarbeitergruppe)]
             DefaultGridControl defaultGridControl
 
             )

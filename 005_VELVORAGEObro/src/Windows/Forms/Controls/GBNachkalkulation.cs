@@ -1,11 +1,11 @@
 using DevExpress.XtraLayout;
-using VELVORA.GEObüro.Nachkalkulation;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.Core.Forms;
 using System;
 using System.Windows.Forms;
 using VELVORA.Core.Forms.Controls;
+using VELVORA.GEObüro.Nachkalkulation;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -12,9 +12,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// The GUID keys the stored settings.
         /// </summary>
         public GBNamenszusatz(
-            [KeyFilter(ViewTypes.NamenszusatzGrid)]
+            [KeyFilter(ViewTypes.Namenszusatz)]
             GridViewModel viewModel,
-            [KeyFilter(ViewTypes.NamenszusatzGrid)]
+            [KeyFilter(ViewTypes.Namenszusatz)]
             DefaultGridControl control
             )
             : base(

@@ -1,7 +1,6 @@
 using VELVORA.GEObüro.BL.Nebenkosten;
 using VELVORA.GEObüro.Contracts.Nebenkosten;
 using VELVORA.GEObüro.Factories;
-using VELVORA.GEObüro.Nebenkosten;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Settings;

@@ -12,9 +12,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// grid's saved settings and must stay unique.
         /// </summary>
         public GBNebenkostenart(
-                [KeyFilter(ViewTypes.NebenkostenartGrid)]
+                [KeyFilter(ViewTypes.Nebenkostenart)]
                 GridViewModel viewModel,
-                [KeyFilter(ViewTypes.NebenkostenartGrid)]
+                [KeyFilter(ViewTypes.Nebenkostenart)]
                 DefaultGridControl control
             )
             : base(

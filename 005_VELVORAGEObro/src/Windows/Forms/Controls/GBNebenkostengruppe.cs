@@ -14,9 +14,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// keys the saved settings and must differ from other grids' keys.
         /// </summary>
         public GBNebenkostengruppe(
-                [KeyFilter(ViewTypes.NebenkostengruppeGrid)]
+                [KeyFilter(ViewTypes.Nebenkostengruppe)]
                 GridViewModel viewModel,
-                [KeyFilter(ViewTypes.NebenkostengruppeGrid)]
+                [KeyFilter(ViewTypes.Nebenkostengruppe)]
                 DefaultGridControl control
             )
             : base(

@@ -10,11 +10,8 @@ using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Contracts.Views;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Interface;
 using VELVORA.GEObüro.Contracts;
-using VELVORA.GEObüro.Forms.Lizenzen;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Windows.Forms.Helfer;
 using NLog;
 using System;
 using System.Collections;
@@ -27,7 +24,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
-using VELVORA.Core.BL.MVVM;
 using VELVORA.Core.Commands;
 using TextBox = System.Windows.Forms.TextBox;
 
@@ -807,7 +803,13 @@ public abstract partial class GBObjektView<TViewModel, TId> : GBObjekt, IDetailS
 {
     protected readonly VELVORA.GEObüro.Forms.Settings.SettingsRestoreAndSaveManager settingsRestoreManager;
 
-    protected abstract TViewModel CreateViewModel();
+    /// <summary>
+    /// Throws by default, so either a view model is passed in or a subclass overrides it.
+    /// </summary>
+    protected virtual TViewModel CreateViewModel()
+    {
+        throw new NotImplementedException( "Bitte noch ein ViewModel definieren" );
+    }
 
     public TViewModel ViewModel { get; private set; }
 
@@ -822,6 +824,94 @@ public abstract partial class GBObjektView<TViewModel, TId> : GBObjekt, IDetailS
     public override bool? IsSpeichernd() => saveStatusController.IsUpdating();
 
     public event Action<INotifyPropertyChanged> OnInitDataBinding;
+
+    protected GBObjektView( TViewModel viewModel = default, Control mainControl = null )
+    {
+        // The designer creates the control without a view model, so all wiring and settings
+        // managers are skipped there.
+        if ( Designer.DesignMode )
+        {
+            return;
+        }
+
+        MainControl = mainControl;
+        AddControl( MainControl );
+        ViewModel = viewModel != null ? viewModel : CreateViewModel();
+        HandleCreated += GBObjektView_HandleCreated_InitBinding;
+        if ( ViewModel is INotifyPropertyChanged notifyPropertyChanged )
+        {
+            notifyPropertyChanged.PropertyChanged += ViewModel_PropertyChanged_syncCurrentElementWithViewModel;
+        }
+
+        // The view model calls this before loading another record, so pending edits can be saved
+        // through the surrounding dialog.
+        ViewModel.OnSaveChangesBeforeLoad = TryToSaveChangesByFormDetail;
+
+        // IsSpeichernd reports true while the save command runs.
+        saveStatusController = new UpdateController();
+        ViewModel.SaveCommand.Executing += ( _, __ ) => saveStatusController.BeginUpdate();
+        ViewModel.SaveCommand.Executed += ( _, __ ) => saveStatusController.EndUpdate();
+        DisableUpdateWhileExecute( ViewModel.LoadCommand );
+
+        SettingsControlManager = new VELVORA.GEObüro.Forms.Settings.SettingsControlManager( this, null, "2F50EFC5-84C1-4006-AA95-7237D55471D8", () => IsControlOnTabPage() );
+        settingsRestoreManager = new VELVORA.GEObüro.Forms.Settings.SettingsRestoreAndSaveManager( SettingsControlManager, this, ViewModel.LoadCommand, "2F50EFC5-84C1-4006-AA95-7237D55471D8" );
+    }
+
+    /// <summary>
+    /// Loads the record with the given id; null loads an empty view model.
+    /// </summary>
+    protected virtual void LoadViewModel( int? id )
+    {
+        Command.Execute( ViewModel.LoadCommand, id );
+    }
+
+    public override bool HasChanges() => ViewModel.HasChanges;
+
+    /// <summary>
+    /// Returns true when cancelled: a base result of true is kept, and a failed validation forces
+    /// true.
+    /// </summary>
+    public override bool CheckAll()
+    {
+        bool cancelled = base.CheckAll();
+        try
+        {
+            Command.Execute( ViewModel.ValidateCommand );
+        }
+        catch ( VELVORA.Core.Exceptions.CancelException cex )
+        {
+            // An empty message cancels without showing anything.
+            if ( !string.IsNullOrEmpty( cex.Message ) )
+            {
+                ErrorMessage( cex.Message );
+            }
+
+            cancelled = true;
+        }
+        catch ( Exception ex )
+        {
+            ErrorMessage( ex.Message );
+            cancelled = true;
+        }
+
+        return cancelled;
+    }
+
+    public override void SaveChanges()
+    {
+        Command.Execute( ViewModel.SaveCommand );
+        if ( AutoUpdateNavigator )
+        {
+            UpdateNavigator( ViewModel.CurrentId );
+        }
+    }
+
+    public override void Reset()
+    {
+        // The base reset runs before the view model reset.
+        base.Reset();
+        Command.Execute( ViewModel.ResetCommand );
+    }
 
     private void GBObjektView_HandleCreated_InitBinding( object sender, EventArgs e )
     {

@@ -17,7 +17,6 @@ using VELVORA.GEObüro.Personalmonatsliste.Behaviors;
 using VELVORA.GEObüro.Personalmonatsliste.BL;
 using VELVORA.GEObüro.Personalmonatsliste.Forms;
 using VELVORA.GEObüro.Reports;
-using VELVORA.GEObüro.Windows.Forms.Forms;
 using VELVORA.GEObüro.Personalmonatsliste.ViewModel;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

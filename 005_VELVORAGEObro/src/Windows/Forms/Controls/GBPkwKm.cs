@@ -21,7 +21,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 	using DevExpress.XtraGrid.Columns;
 	using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 	using DevExpress.XtraLayout;
-	using DevExpress.XtraPrinting;
 
 	using Autofac.Features.AttributeFilters;
 
@@ -30,7 +29,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 	using VELVORA.GEObüro.Windows.Forms;
 
 	using Autofac;
-	using DevExpress.XtraGrid.Views.BandedGrid;
 	using DevExpress.XtraGrid.Views.Base;
 
 	/// <summary>

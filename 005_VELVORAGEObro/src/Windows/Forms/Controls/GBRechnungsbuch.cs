@@ -20,7 +20,6 @@ using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.Forms.Settings;
 using VELVORA.GEObüro.IO.Buchungen;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Reports;
 using NLog;
 using static VELVORA.Core.Forms.CoreFactory;

@@ -11,7 +11,6 @@ using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Rechtegruppe;
 using VELVORA.GEObüro.Rechtegruppe.BL;
 using VELVORA.GEObüro.Rechtegruppe.Behaviors;
-using VELVORA.GEObüro.Windows.Forms.Forms;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

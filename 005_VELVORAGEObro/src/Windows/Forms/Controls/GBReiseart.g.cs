@@ -7,6 +7,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
   public class GBReiseart : DefaultGridControlView
   {
-    public GBReiseart([KeyFilter(ViewTypes.vtReiseart)] GridViewModel viewModel, [KeyFilter(ViewTypes.vtReiseart)] DefaultGridControl control) : base(viewModel, control, "491034D8-4D35-445D-A622-F0EAFAB151C5") { }
+    public GBReiseart([KeyFilter(ViewTypes.Reiseart)] GridViewModel viewModel, [KeyFilter(ViewTypes.Reiseart)] DefaultGridControl control) : base(viewModel, control, "491034D8-4D35-445D-A622-F0EAFAB151C5") { }
   }
 }

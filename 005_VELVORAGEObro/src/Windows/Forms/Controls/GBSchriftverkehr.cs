@@ -18,8 +18,6 @@ using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Factories;
 using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Schriftverkehr;
-using VELVORA.GEObüro.Windows.Forms.Factories;
-using VELVORA.GEObüro.Windows.Forms.Forms;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 using Autofac;
 

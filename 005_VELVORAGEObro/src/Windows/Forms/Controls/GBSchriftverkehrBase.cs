@@ -2,7 +2,6 @@ using System;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Forms;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Reports.Factories;
 using VELVORA.GEObüro.Schriftverkehr;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -21,8 +21,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// to this statistics view; the GUID is handed to the base view unchanged.
         /// </summary>
         public GBStatistikKurzname(
-                [Autofac.Features.AttributeFilters.KeyFilter(VELVORA.GEObüro.Contracts.ViewTypes.GBStatistikKurzname)] ViewModels.GridViewModel viewModel,
-                [Autofac.Features.AttributeFilters.KeyFilter(VELVORA.GEObüro.Contracts.ViewTypes.GBStatistikKurzname)]
+                [Autofac.Features.AttributeFilters.KeyFilter(VELVORA.GEObüro.Contracts.ViewTypes.StatistikKurzname)] ViewModels.GridViewModel viewModel,
+                [Autofac.Features.AttributeFilters.KeyFilter(VELVORA.GEObüro.Contracts.ViewTypes.StatistikKurzname)]
                 DefaultGridControl control)
             : base(viewModel, control, "8FF968A9-C166-4216-85DD-EA44EACC347E")
         {

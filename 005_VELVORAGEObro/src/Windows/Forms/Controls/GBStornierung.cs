@@ -17,7 +17,6 @@ using VELVORA.GEObüro.Data.RTF.Symbols;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Domain;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

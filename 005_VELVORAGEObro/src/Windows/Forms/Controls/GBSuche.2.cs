@@ -1,5 +1,4 @@
 using System;
-using VELVORA.GEObüro.Data.Exceptions;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -28,27 +27,18 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Suche.Data;
 using VELVORA.GEObüro.Suche.Initializers;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.IO.Configurations;
-using VELVORA.GEObüro.Forms.Policies;
-using VELVORA.GEObüro.Forms.Behaviors.Visualisieren;
 using VELVORA.GEObüro.Suche.Policies;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Suche.Controller;
-using VELVORA.GEObüro.Forms.UnObsolete;
 using VELVORA.Core.Forms.Behaviors;
-using VELVORA.Core.Forms.Policies;
 using VELVORA.Core.Forms.NLog;
-using VELVORA.Core.Forms.SwitchableUI;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.Contracts;
 using DevExpress.XtraLayout.Utils;
-using VELVORA.Terminkalender.Contracts.DataTypes.Selectors;
-using VELVORA.Terminkalender.Repo;
 using VELVORA.Core.Forms.Extensions;
-using DevExpress.XtraCharts;
-using VELVORA.Terminkalender.Controller.Infos.Del;
 using ComboItem = VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem;
+using static VELVORA.GEObüro.Forms.Behaviors.Visualisieren;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -1,25 +1,19 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using VELVORA.Core;
-using VELVORA.Core.BL.Interfaces;
-using VELVORA.Core.BL.Number.Controllers;
 using VELVORA.Core.Collections;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
-using VELVORA.Core.Contracts.Windows.Forms;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Contracts.Plugin;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Suche.Controller;
-using VELVORA.GEObüro.Windows.Forms.Controls.Filterdisplay;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,7 +24,6 @@ using System.Globalization;
 using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
-using static VELVORA.GEObüro.Undo.UndoControllerHelper;
 using ComboItem = VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

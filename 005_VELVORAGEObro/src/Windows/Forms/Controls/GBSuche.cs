@@ -1,5 +1,4 @@
 using DevExpress.Data.Filtering;
-using DevExpress.Printing.Selection;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
@@ -13,21 +12,18 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Initializer;
-using VELVORA.Core.Forms.IO;
 using VELVORA.Core.Forms.NLog;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Windows.Forms.Contracts;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.IO;
-using VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Suche.Controller;
-using VELVORA.GEObüro.Windows.Forms.Suche;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
+using VELVORA.GEObüro.Windows.Forms.Suche;
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
     /// <summary>

@@ -12,9 +12,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// passed through to the base view.
         /// </summary>
         public GBTätigkeitsart(
-            [Autofac.Features.AttributeFilters.KeyFilter(ViewTypes.TätigkeitsartenGrid)]
+            [Autofac.Features.AttributeFilters.KeyFilter(ViewTypes.Tätigkeitsart)]
             GridViewModel viewModel,
-            [Autofac.Features.AttributeFilters.KeyFilter(ViewTypes.TätigkeitsartenGrid)]
+            [Autofac.Features.AttributeFilters.KeyFilter(ViewTypes.Tätigkeitsart)]
             DefaultGridControl control) : base(viewModel, control, "C8BEDBA7-4A1C-4521-8705-3C6B29E9FCC3")
         {
         }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.Navigator;
 using VELVORA.GEObüro.ML;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.IO;

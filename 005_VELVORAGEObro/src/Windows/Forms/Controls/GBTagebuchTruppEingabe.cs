@@ -6,7 +6,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using VELVORA.Core.Collections.Extensions;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Extensions;

@@ -9,19 +9,14 @@ using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.IO;
-using VELVORA.Core.Logging;
-using VELVORA.Core.Misc;
-using VELVORA.Core.Structures;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Data.DataSetTableAdapters;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.ViewModels;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls {
     /// <summary>

@@ -9,7 +9,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls;
 /// the GBTagegeldtarif key.
 /// </summary>
 public class GBTagegeldtarif : DefaultGridControlView {
-  public GBTagegeldtarif([KeyFilter(ViewTypes.GBTagegeldtarif)] GridViewModel viewModel,
-    [KeyFilter(ViewTypes.GBTagegeldtarif)] DefaultGridControl control) : base(viewModel, control, "55094629-E735-405F-9C76-77A081E12B60") {
+  public GBTagegeldtarif([KeyFilter(ViewTypes.Tagegeldtarif)] GridViewModel viewModel,
+    [KeyFilter(ViewTypes.Tagegeldtarif)] DefaultGridControl control) : base(viewModel, control, "55094629-E735-405F-9C76-77A081E12B60") {
   }
 }

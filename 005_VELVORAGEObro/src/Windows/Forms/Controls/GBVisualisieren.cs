@@ -5,7 +5,6 @@ using VELVORA.Core.Forms;
 using VELVORA.GEObüro.Controller;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.GeoMap;
-using VELVORA.GEObüro.Resources.Properties;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 using VELVORA.Ressource;
 using System;

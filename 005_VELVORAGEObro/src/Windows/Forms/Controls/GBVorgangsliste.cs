@@ -17,7 +17,6 @@ using VELVORA.Core.Forms.Behaviors;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.Data.OleDb;
@@ -29,12 +28,12 @@ using VELVORA.GEObüro.Forms.Behaviors;
 using VELVORA.GEObüro.Services;
 using VELVORA.GEObüro.Vorgangs;
 using VELVORA.GEObüro.Vorgangs.Behaviors;
-using VELVORA.GEObüro.Vorgangs.Forms;
 using VELVORA.GEObüro.Vorgangs.Initializers;
 using VELVORA.GEObüro.Vorgangs.Policies;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 using VELVORA.GEObüro.XRechnungEditor;
 using VELVORA.GEObüro.XtraGrid;
+using static VELVORA.Core.Forms.Views.WaitView;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

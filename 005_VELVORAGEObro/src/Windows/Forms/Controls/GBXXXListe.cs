@@ -7,15 +7,10 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Logging;
-using VELVORA.Core.XtraCustom;
-using VELVORA.GEObüro.Adressmanagement.BL.Hauseingänge;
-using VELVORA.GEObüro.Contracts.Data.GBHauseingang;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms.Controls;
-using VELVORA.GEObüro.Windows.Forms.Reports;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -25,13 +20,10 @@ using System.Linq;
 using System.Windows.Forms;
 using Resources = VELVORA.GEObüro.Resources.GEObüroResourcen;
 using PredefinierteFilter = VELVORA.GEObüro.Data.GBPredefinierteFilter;
-using VELVORA.GEObüro.Data.Filter;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using System.Xml.Linq;
 using VELVORA.GEObüro.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.Print;
-using VELVORA.GEObüro.Windows.Forms.Reports.GBReport;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls {
 	public class GBXXXListe : CellEventBasisliste

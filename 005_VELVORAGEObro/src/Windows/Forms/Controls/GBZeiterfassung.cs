@@ -1,24 +1,17 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using VELVORA.Contracts.Abrechnungsmodule;
-using VELVORA.Core.BL.Validation;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.Constants;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.Core.Security;
-using VELVORA.Core.Utils;
-using VELVORA.GEObüro.Base.Data;
-using VELVORA.GEObüro.Base.Forms.Grid;
-using VELVORA.GEObüro.Forms.GridView;
 using VELVORA.GEObüro.Settings;
-using VELVORA.GEObüro.Zeiterfassung;
 using System.ComponentModel;
 using System.Windows.Forms;
+using VELVORA.GEObüro.Zeiterfassung;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

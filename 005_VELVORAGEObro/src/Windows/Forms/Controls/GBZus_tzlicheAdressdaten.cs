@@ -1,13 +1,9 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using VELVORA.GEObüro.Base.Forms.Grid;
-using VELVORA.GEObüro.Forms.GridView;
 using VELVORA.Core.BL;
-using VELVORA.Core.BL.Validation;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.Constants;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Security;
 using VELVORA.Core.Data.Extensions;

@@ -1,11 +1,7 @@
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using VELVORA.GEObüro.Base.Forms.Grid;
-using VELVORA.GEObüro.Forms.GridView;
-using VELVORA.Core.BL.Validation;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.Constants;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Security;
 using VELVORA.GEObüro.ZusätzlicheAuftragsDaten;

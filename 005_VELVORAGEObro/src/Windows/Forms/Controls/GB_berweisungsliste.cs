@@ -12,7 +12,6 @@ using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Contracts.PL;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.GeldTransfer;
 using VELVORA.GEObüro.GeldTransfer.Data;

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraGauges.Win;
-using VELVORA.Core.BL.Settings;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

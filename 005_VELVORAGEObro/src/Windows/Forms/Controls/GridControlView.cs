@@ -19,7 +19,6 @@ using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.ViewModels;
-using VELVORA.GEObüro.Windows.Forms.Behaviors;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 using VELVORA.GEObüro.Windows.Forms.Services;
 
@@ -29,7 +28,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     /// Hosts a control that carries a grid and wires the grid to a view model: data binding, load,
     /// save, print, merge and row focus.
     /// </summary>
-    public class GridControlView<TViewModel> : VELVORA.GEObüro.Forms.GBControl, IDetailSettingsView, IViewModelProvider where TViewModel : GridViewModel
+    public class GridControlView<TViewModel> : GBControl, IDetailSettingsView, IViewModelProvider where TViewModel : GridViewModel
     {
         private readonly Control control;
 

@@ -6,7 +6,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.ML;
 using f = System.Windows.Forms;

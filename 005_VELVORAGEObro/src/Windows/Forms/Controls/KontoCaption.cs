@@ -15,7 +15,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private readonly IColumnCaption columnCaption;
 		private readonly IGEObüroEinstellungen einstellungen;
 
-		public KontoCaption(ColumnCaptionLocalizer columnCaption, IGEObüroEinstellungen einstellungen)
+		public KontoCaption(ColumnCaptionCreator columnCaption, IGEObüroEinstellungen einstellungen)
 		{
 			this.einstellungen = einstellungen;
 			this.columnCaption = columnCaption;

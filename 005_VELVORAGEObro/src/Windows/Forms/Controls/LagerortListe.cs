@@ -1,5 +1,4 @@
 using VELVORA.Core.Forms.Components;
-using VELVORA.GEObüro.DAL.DataSetTableAdapters;
 using System.Windows.Forms;
 using System.Data;
 

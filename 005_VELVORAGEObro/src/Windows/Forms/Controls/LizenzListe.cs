@@ -9,7 +9,7 @@ using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms.Components;
 using VELVORA.Ressource;
-using VELVORA.Win32API;
+using VELVORA.Core.Forms.Components;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -8,7 +8,6 @@ using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Properties;
-using VELVORA.GEObüro.Windows.Forms.Localization;
 using VELVORA.Ressource;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -1,8 +1,8 @@
-using VELVORA.Trafo;
 using Microsoft.Office.Interop.Outlook;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using VELVORA.Core.Forms;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -1,19 +1,13 @@
 using Autofac;
-using DevExpress.XtraEditors.DXErrorProvider;
 using VELVORA.Core;
 using VELVORA.Core.Exceptions;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Editors;
 using VELVORA.Core.Forms.Settings;
-using VELVORA.Core.Globals;
-using VELVORA.Core.Helpers;
-using VELVORA.Core.Infrastructure;
-using VELVORA.Core.Validators;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.BL.Controller;
 using VELVORA.GEObüro.Data;
-using VELVORA.GEObüro.Forms.GE;
 using VELVORA.GEObüro.ML;
 using System;
 using System.Collections.Generic;
@@ -37,6 +31,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         private VELVORA.Core.Forms.Controls.GBIntegerTextBox Abschnitt_Nummer;
 
         private VELVORA.GEObüro.Windows.Forms.Controls.PlanungTree tree;
+        System.Collections.ArrayList ISettingItemGenerator.ExceptControls => null;
 
         private GBComboBoxUniversal Vorgang_Vorgangsart;
         private GBMultiLineTextBox Vorgang_Bemerkung;

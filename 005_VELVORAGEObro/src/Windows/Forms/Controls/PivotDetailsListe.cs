@@ -1,7 +1,5 @@
 using VELVORA.GEObüro.BL;
-using VELVORA.GEObüro.Data.Enumerations;
 using VELVORA.GEObüro.Reports;
-using VELVORA.GEObüro.WPF.Framework.Commands;
 using System.Data;
 using System.Linq.Expressions;
 using UnhandledExceptionEventArgs = System.UnhandledExceptionEventArgs;

@@ -8,7 +8,6 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Data.OleDb;
 using System.Data.OleDb;
 using VELVORA.Core.Data;
-using VELVORA.GEObüro.DAL.FCN.GBVorgang;
 using VELVORA.Core.Forms;
 using VELVORA.GEObüro.Windows.Forms.Components;
 

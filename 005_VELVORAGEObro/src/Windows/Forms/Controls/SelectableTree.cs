@@ -7,7 +7,6 @@ using System.Data;
 //Workaround!!!
 using XtraBars = global::DevExpress.XtraBars.Docking;
 
-using VELVORA.Core.Data.Seek;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Ressource;

@@ -2,14 +2,12 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using DateTimeExt;
 
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms;
-using ExtendedProperty;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

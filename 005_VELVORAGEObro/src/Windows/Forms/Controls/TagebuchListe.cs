@@ -5,14 +5,10 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraPrinting;
-using VELVORA.Core.Data.Query;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.EventDelegates;
 using ML=VELVORA.GEObüro.ML.ml;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -6,12 +6,9 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.BandedGrid;
 using VELVORA.Core.Data;
-using VELVORA.Core.Data.Query;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
-using VELVORA.Core.Forms.EventDelegates;
 using VELVORA.GEObüro.Data.OleDb;
 using ML=VELVORA.GEObüro.ML.ml;
 

@@ -3,7 +3,6 @@ using System.Data.SqlTypes;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using DevExpress.Data.Mask;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 
@@ -11,7 +10,6 @@ using VELVORA.Core.Forms.Controls;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data;
-using VELVORA.Trafo;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

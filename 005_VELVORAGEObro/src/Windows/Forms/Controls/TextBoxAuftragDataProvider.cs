@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.DirektabrechnungAuftrag;
 using DevExpress.XtraEditors;
 using System.ComponentModel;
 using VELVORA.Core.Forms.Controls;

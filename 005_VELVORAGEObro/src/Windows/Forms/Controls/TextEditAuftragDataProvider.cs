@@ -6,7 +6,6 @@ using DevExpress.Utils.Menu;
 using System.ComponentModel;
 using VELVORA.Core.Forms.Controls;
 using System.Windows.Forms;
-using VELVORA.GEObüro.Abrechnungsmodule.Base.DirektabrechnungAuftrag;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Data;
 

@@ -9,7 +9,6 @@ using VELVORA.Core.Data.Extensions;
 using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.Controller;
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Data.Extensions;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Dokumente;

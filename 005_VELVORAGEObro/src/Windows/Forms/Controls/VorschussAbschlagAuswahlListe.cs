@@ -9,7 +9,6 @@ using DevExpress.XtraEditors;
 using VELVORA.Core.Forms.Components;
 using VELVORA.Core.Forms.Controls;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
-using VELVORA.GEObüro.Contracts.BL;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Windows.Forms.Components;
 

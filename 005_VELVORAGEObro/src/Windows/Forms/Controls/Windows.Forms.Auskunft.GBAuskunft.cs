@@ -12,11 +12,11 @@ using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Extensions;
 using VELVORA.GEObüro.Auskunft;
 using VELVORA.GEObüro.Auskunft.Behaviors;
-using VELVORA.GEObüro.Auskunft.Forms;
 using VELVORA.GEObüro.Auskunft.Initializers;
 using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
+using VELVORA.GEObüro.Auskunft.Forms;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

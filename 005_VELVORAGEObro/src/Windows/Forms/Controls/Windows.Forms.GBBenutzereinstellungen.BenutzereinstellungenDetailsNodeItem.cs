@@ -2,13 +2,6 @@ using VELVORA.Core.Data;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
-    public interface IBenutzereinstellungNodeItem
-    {
-        int BenutzerId { get; }
-        string Name { get; }
-        bool AutomatischSpeichern { get; set; }
-    }
-
     public class BenutzereinstellungNodeItem : DataRowItem, IBenutzereinstellungNodeItem
     {
         #region Constructors

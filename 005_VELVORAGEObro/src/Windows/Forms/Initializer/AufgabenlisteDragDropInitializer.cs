@@ -9,7 +9,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using VELVORA.GEObüro.Data.OleDb;
-using VELVORA.GEObüro.Windows.Forms.Controls.GBAuftrag;
+using static VELVORA.GEObüro.Windows.Forms.Controls.GBAuftrag;
 using VELVORA.GEObüro.Forms.Initializer;
 
 namespace VELVORA.GEObüro.Windows.Forms.Initializer

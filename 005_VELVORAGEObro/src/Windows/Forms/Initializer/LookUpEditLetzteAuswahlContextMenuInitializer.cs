@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using DevExpress.XtraEditors.Repository;
-using VELVORA.Core.Forms.Controls.BaseComboBox;
+using static VELVORA.Core.Forms.Controls.BaseComboBox;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using VELVORA.Ressource;

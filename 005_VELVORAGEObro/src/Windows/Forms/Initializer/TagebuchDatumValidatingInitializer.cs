@@ -1,9 +1,6 @@
-using VELVORA.Core.BL.Services;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
-using VELVORA.GEObüro.BL.Tagesarbeitszeit;
 using VELVORA.GEObüro.ML;
-using VELVORA.GEObüro.Services.Ermittlung.DurchAnkunft;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using System;
 using System.Windows.Forms;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using DevExpress.Utils;
-using DevExpress.Utils.Design;
 using DevExpress.Utils.Drawing;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -9,12 +9,10 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 
 using VELVORA.GEObüro.Contracts.Data;
-using VELVORA.GEObüro.Contracts.Language;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms.Components;
-using VELVORA.GEObüro.Windows.Forms.Extended;
 using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms;

@@ -8,7 +8,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     using VELVORA.Core.BL;
     using VELVORA.Core.Forms.Controls;
     using VELVORA.Core.Forms.Initializer;
-    using VELVORA.Core.Forms.Views.WaitView;
     using VELVORA.GEObüro.Contracts.IO;
     using VELVORA.GEObüro.Dokumente;
     using VELVORA.GEObüro.ML;
@@ -19,6 +18,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     using System.Drawing;
     using System.IO;
     using System.Windows.Forms;
+    using static VELVORA.Core.Forms.Views.WaitView;
 
     public class GBSerienbriefe : VorlageSchriftverkehrsControl
     {

@@ -2,9 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using VELVORA.Core.Forms.Controls;
-using VELVORA.GEObüro.Data.DataSets;
-using VELVORA.GEObüro.Data.Enumerations;
-using VELVORA.GEObüro.Windows.Forms.Forms.Vorlagen;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

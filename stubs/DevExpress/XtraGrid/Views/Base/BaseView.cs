@@ -19,6 +19,7 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     public OptionsLayoutBase OptionsLayout => GetOptionsLayout();
     protected virtual OptionsLayoutBase GetOptionsLayout() => optionsLayout;
     readonly OptionsLayoutBase optionsLayout = new OptionsLayoutBase();
+    public virtual void CloseEditor() { }
     public void BeginUpdate() => GridControl?.BeginUpdate();
     public void EndUpdate() => GridControl?.EndUpdate();
     public void BeginDataUpdate() { }
@@ -49,4 +50,8 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     internal void RaiseMouseMove(MouseEventArgs e) => MouseMove?.Invoke(this, e);
     internal void RaiseClick(EventArgs e) => Click?.Invoke(this, e);
     internal void RaiseDoubleClick(EventArgs e) => DoubleClick?.Invoke(this, e);
+    public DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo GetViewInfo() => CreateViewInfo();
+    protected virtual DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo CreateViewInfo() => new DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo();
+    /// <summary>Writes the edited values of the focused row to the data source.</summary>
+    public virtual bool UpdateCurrentRow() => true;
 }

@@ -16,6 +16,9 @@ public class ColumnView : BaseView {
     public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
     public ColumnViewOptionsBehavior OptionsBehavior { get; } = new ColumnViewOptionsBehavior();
     public ColumnViewOptionsFind OptionsFind { get; } = new ColumnViewOptionsFind();
+    public ColumnViewOptionsFilter OptionsFilter { get; } = new ColumnViewOptionsFilter();
+    /// <summary>The handle of a row of the data source, or GridControl.InvalidRowHandle.</summary>
+    public int FindRow(object row) { var i = row == null ? -1 : List.IndexOf(row); if (i < 0 && row is DataRow dr) i = List.Cast<object>().ToList().FindIndex(r => (r as DataRowView)?.Row == dr); return i < 0 ? GridControl.InvalidRowHandle : i; }
     public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
     public string ActiveFilterString { get; set; } = "";
     public ViewFilter ActiveFilter { get; } = new ViewFilter();
@@ -71,7 +74,13 @@ public class ColumnView : BaseView {
             if (p.IsBrowsable) Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, VisibleIndex = i++ });
     }
     /// <summary>Deletes the selected rows, last first, each after RowDeleting.</summary>
-    public void DeleteSelectedRows() { foreach (var r in (this as GridView)?.GetSelectedRows().AsEnumerable().Reverse() ?? new[] { FocusedRowHandle }) if (IsValidRowHandle(r) && RaiseRowDeleting(r)) List.RemoveAt(r); }
+    public void DeleteSelectedRows() { foreach (var r in (this as GridView)?.GetSelectedRows().AsEnumerable().Reverse() ?? new[] { FocusedRowHandle }) if (IsValidRowHandle(r) && RaiseRowDeleting(r)) RemoveRow(r); }
+    /// <summary>Removes a row of the data source and raises RowDeleted.</summary>
+    internal void RemoveRow(int rowHandle) { var row = GetRow(rowHandle); List.RemoveAt(rowHandle); RaiseRowDeleted(rowHandle, row); }
+    internal void RaiseRowDeleted(int rowHandle, object row) => RowDeleted?.Invoke(this, new RowDeletedEventArgs(rowHandle, row));
+    internal void RaiseEndSorting() => EndSorting?.Invoke(this, EventArgs.Empty);
+    public event RowDeletedEventHandler RowDeleted;
+    public event EventHandler EndSorting;
     public void CancelUpdateCurrentRow() => (GridControl?.BindingContext?[DataSource, GridControl.DataMember ?? ""] as CurrencyManager)?.CancelCurrentEdit();
     public event CellValueChangedEventHandler CellValueChanged;
     public event CustomColumnDataEventHandler CustomUnboundColumnData;
@@ -86,12 +95,18 @@ public class ColumnView : BaseView {
     public event EventHandler HiddenEditor;
     public event BaseContainerValidateEditorEventHandler ValidatingEditor;
     public event InvalidValueExceptionEventHandler InvalidValueException;
+    public event InvalidRowExceptionEventHandler InvalidRowException;
+    /// <summary>Lets the handlers word the error of a row that could not be written; the text is shown to the user.</summary>
+    internal void RaiseInvalidRowException(int rowHandle, Exception exception) { var e = new InvalidRowExceptionEventArgs(rowHandle, exception, exception.Message); InvalidRowException?.Invoke(this, e); if (!string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(e.ErrorText); }
     public event RowFilterEventHandler CustomRowFilter;
     public event EventHandler ColumnFilterChanged;
     public event SubstituteFilterEventHandler SubstituteFilter;
     public event EventHandler RowCountChanged;
     internal void RaiseCellValueChanged(CellValueChangedEventArgs e) => CellValueChanged?.Invoke(this, e);
-    internal void RaiseFocusedRowChanged(int focused) => FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(focused));
+    internal void RaiseFocusedRowChanged(int focused) { FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(focused)); FocusedRowObjectChanged?.Invoke(this, new FocusedRowObjectChangedEventArgs(focused, GetRow(focused))); }
+    internal void RaiseRowUpdated(int rowHandle) => RowUpdated?.Invoke(this, new RowObjectEventArgs(rowHandle, GetRow(rowHandle)));
+    public event FocusedRowObjectChangedEventHandler FocusedRowObjectChanged;
+    public event RowObjectEventHandler RowUpdated;
     internal void RaiseFocusedColumnChanged(GridColumn focused) => FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(focused));
     internal void RaiseCustomColumnDisplayText(CustomColumnDisplayTextEventArgs e) => CustomColumnDisplayText?.Invoke(this, e);
     internal void RaiseInitNewRow(int rowHandle) => InitNewRow?.Invoke(this, new InitNewRowEventArgs(rowHandle));
@@ -103,4 +118,7 @@ public class ColumnView : BaseView {
     internal bool RaiseValidatingEditor(object value) { var e = new BaseContainerValidateEditorEventArgs(value); ValidatingEditor?.Invoke(this, e); return e.Valid; }
     internal bool RaiseCustomRowFilter(int listSourceRow) { var e = new RowFilterEventArgs(listSourceRow); CustomRowFilter?.Invoke(this, e); return !e.Handled || e.Visible; }
     internal void RaiseRowCountChanged() => RowCountChanged?.Invoke(this, EventArgs.Empty);
+    public ColumnViewOptionsSelection OptionsSelection => optionsSelection ??= CreateOptionsSelection();
+    ColumnViewOptionsSelection optionsSelection;
+    protected virtual ColumnViewOptionsSelection CreateOptionsSelection() => new ColumnViewOptionsSelection();
 }

@@ -11,4 +11,5 @@ public class ColumnViewOptionsBehavior {
     public DefaultBoolean AllowDeleteRows { get; set; }
     public bool FocusLeaveOnTab { get; set; }
     public EditorShowMode EditorShowMode { get; set; }
+    public bool AllowIncrementalSearch { get; set; }
 }

@@ -11,4 +11,5 @@ public class ColumnViewOptionsFind {
     public bool AlwaysVisible { get; set; }
     public bool AllowFindPanel { get; set; } = true;
     public T GetDefaultValue<T>(Func<ColumnViewOptionsFind, T> property) => property(new ColumnViewOptionsFind());
+    public bool ShowCloseButton { get; set; } = true;
 }

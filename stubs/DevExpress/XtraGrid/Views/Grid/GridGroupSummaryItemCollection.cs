@@ -6,5 +6,6 @@ using DevExpress.XtraGrid.Columns;
 namespace DevExpress.XtraGrid.Views.Grid;
 
 public class GridGroupSummaryItemCollection : Collection<GridGroupSummaryItem> {
+    public void AddRange(GridSummaryItem[] items) { foreach (var i in items.OfType<GridGroupSummaryItem>()) Add(i); }
     public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showInColumn, string format) { var i = new GridGroupSummaryItem { SummaryType = type, FieldName = fieldName, ShowInGroupColumnFooter = showInColumn, DisplayFormat = format }; Add(i); return i; }
 }

@@ -6,4 +6,6 @@ public class GridOptionsCustomization {
     public bool AllowColumnMoving { get; set; } = true;
     public bool AllowQuickHideColumns { get; set; } = true;
     public bool AllowGroup { get; set; } = true;
+    public bool AllowColumnResizing { get; set; } = true;
+    public bool AllowSort { get; set; } = true;
 }

@@ -9,4 +9,7 @@ public class GridOptionsPrint {
     public bool ExpandAllGroups { get; set; } = true;
     public bool ExpandAllDetails { get; set; }
     public bool AutoWidth { get; set; } = true;
+    public bool AllowMultilineHeaders { get; set; }
+    public bool EnableAppearanceEvenRow { get; set; }
+    public bool EnableAppearanceOddRow { get; set; }
 }

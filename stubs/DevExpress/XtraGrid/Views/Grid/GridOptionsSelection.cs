@@ -2,8 +2,11 @@
 
 namespace DevExpress.XtraGrid.Views.Grid;
 
-public class GridOptionsSelection {
-    public bool MultiSelect { get; set; }
+public class GridOptionsSelection : DevExpress.XtraGrid.Views.Base.ColumnViewOptionsSelection {
     public GridMultiSelectMode MultiSelectMode { get; set; }
     public bool EnableAppearanceFocusedRow { get; set; } = true;
+    public bool EnableAppearanceFocusedCell { get; set; } = true;
+    public bool EnableAppearanceHideSelection { get; set; } = true;
+    public int CheckBoxSelectorColumnWidth { get; set; }
+    public bool UseIndicatorForSelection { get; set; } = true;
 }

@@ -11,6 +11,8 @@ public class GridOptionsView {
     public bool RowAutoHeight { get; set; }
     public bool ShowGroupPanel { get; set; } = true;
     public bool ShowFooter { get; set; }
+    public GroupFooterShowMode GroupFooterShowMode { get; set; }
+    public bool ShowChildrenInGroupPanel { get; set; }
     public bool ShowIndicator { get; set; } = true;
     public bool ShowColumnHeaders { get; set; } = true;
     public DefaultBoolean ShowHorizontalLines { get; set; }

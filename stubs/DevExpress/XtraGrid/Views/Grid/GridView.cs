@@ -16,10 +16,17 @@ public class GridView : ColumnView {
     GridColumn lastColumn;
     DataGridView Grid => GridControl?.Grid;
     public GridOptionsView OptionsView { get; } = new GridOptionsView();
-    public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
+    public new GridOptionsSelection OptionsSelection => (GridOptionsSelection)base.OptionsSelection;
+    protected override ColumnViewOptionsSelection CreateOptionsSelection() => new GridOptionsSelection();
     public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
     public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
     public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
+    public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+    public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
+    public GridOptionsNavigation OptionsNavigation { get; } = new GridOptionsNavigation();
+    public int DetailHeight { get; set; }
+    /// <summary>How many of the sorted columns the rows are grouped by.</summary>
+    public int GroupCount { get; set; }
     public new OptionsLayoutGrid OptionsLayout { get; } = new OptionsLayoutGrid();
     protected override OptionsLayoutBase GetOptionsLayout() => OptionsLayout;
     public GridViewAppearances Appearance { get; } = new GridViewAppearances();
@@ -83,13 +90,28 @@ public class GridView : ColumnView {
         grid.CellEndEdit += (s, e) => RaiseHiddenEditor();
         grid.CellValidating += (s, e) => { if (grid.IsCurrentCellInEditMode) e.Cancel = !RaiseValidatingEditor(e.FormattedValue); };
         grid.RowValidating += (s, e) => { if (grid.IsCurrentRowDirty) e.Cancel = !RaiseValidateRow(e.RowIndex); };
+        grid.RowValidated += (s, e) => RaiseRowUpdated(e.RowIndex);
+        grid.DataError += (s, e) => { if (e.Exception != null) { RaiseInvalidRowException(e.RowIndex, e.Exception); e.ThrowException = false; } };
         grid.UserAddedRow += (s, e) => RaiseInitNewRow(e.Row.Index - 1);
         grid.UserDeletingRow += (s, e) => e.Cancel = !RaiseRowDeleting(e.Row.Index);
+        grid.UserDeletedRow += (s, e) => RaiseRowDeleted(e.Row.Index, e.Row.DataBoundItem);
         grid.RowsAdded += (s, e) => RaiseRowCountChanged();
         grid.RowsRemoved += (s, e) => RaiseRowCountChanged();
+        grid.SelectionChanged += (s, e) => SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs());
         grid.ColumnDisplayIndexChanged += (s, e) => ColumnPositionChanged?.Invoke(e.Column.Tag, EventArgs.Empty);
+        grid.CellMouseClick += (s, e) => {
+            if (e.RowIndex < 0) return;
+            var mouse = new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
+            var column = e.ColumnIndex >= 0 ? grid.Columns[e.ColumnIndex].Tag as GridColumn : null;
+            RowClick?.Invoke(this, new RowClickEventArgs(mouse, e.RowIndex));
+            if (column != null) RowCellClick?.Invoke(this, new RowCellClickEventArgs(mouse, e.RowIndex, column, grid[e.ColumnIndex, e.RowIndex].Value));
+        };
         grid.CellFormatting += (s, e) => {
             if (e.RowIndex < 0 || !(grid.Columns[e.ColumnIndex].Tag is GridColumn c)) return;
+            var rowStyle = new RowStyleEventArgs(e.RowIndex);
+            RowStyle?.Invoke(this, rowStyle);
+            if (!rowStyle.Appearance.BackColor.IsEmpty) e.CellStyle.BackColor = rowStyle.Appearance.BackColor;
+            if (!rowStyle.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = rowStyle.Appearance.ForeColor;
             var style = new RowCellStyleEventArgs(e.RowIndex, c, e.Value);
             RowCellStyle?.Invoke(this, style);
             if (!style.Appearance.BackColor.IsEmpty) e.CellStyle.BackColor = style.Appearance.BackColor;
@@ -138,15 +160,31 @@ public class GridView : ColumnView {
     public void SelectAll() => Grid?.SelectAll();
     public void ClearSelection() => Grid?.ClearSelection();
     public void AddNewRow() { if (List is IBindingList list && list.AllowNew) { list.AddNew(); FocusedRowHandle = list.Count - 1; RaiseInitNewRow(list.Count - 1); } }
-    public void DeleteRow(int rowHandle) { if (IsValidRowHandle(rowHandle) && RaiseRowDeleting(rowHandle)) List.RemoveAt(rowHandle); }
+    public void DeleteRow(int rowHandle) { if (IsValidRowHandle(rowHandle) && RaiseRowDeleting(rowHandle)) RemoveRow(rowHandle); }
     public bool PostEditor() => Grid == null || !Grid.IsCurrentCellInEditMode || Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
-    public void CloseEditor() { if (Grid?.IsCurrentCellInEditMode == true) Grid.EndEdit(); }
+    public override void CloseEditor() { if (Grid?.IsCurrentCellInEditMode == true) Grid.EndEdit(); }
+    public void BeginSelection() { }
+    public void EndSelection() { }
+    /// <summary>Writes the rows (only the selected ones when OptionsPrint says so) with a caption line to a CSV file.</summary>
+    public void ExportToCsv(string filePath, DevExpress.XtraPrinting.CsvExportOptionsEx options) {
+        var columns = VisibleColumns;
+        string Quote(string s) => options.QuoteStringsWithSeparators && (s.Contains(options.Separator) || s.Contains("\"") || s.Contains("\n")) ? "\"" + s.Replace("\"", "\"\"") + "\"" : s;
+        string Cell(int r, DevExpress.XtraGrid.Columns.GridColumn c) => options.TextExportMode == DevExpress.XtraPrinting.TextExportMode.Text ? GetRowCellDisplayText(r, c) : Convert.ToString(GetRowCellValue(r, c));
+        var rows = OptionsPrint.PrintSelectedRowsOnly ? GetSelectedRows().OrderBy(r => r).ToArray() : Enumerable.Range(0, DataRowCount).ToArray();
+        var lines = new List<string> { string.Join(options.Separator, columns.Select(c => Quote(c.GetCaption() ?? ""))) };
+        foreach (var r in rows) {
+            var cells = columns.Select(c => Cell(r, c) ?? "").ToList();
+            if (options.SkipEmptyRows && cells.All(string.IsNullOrEmpty)) continue;
+            lines.Add(string.Join(options.Separator, cells.Select(Quote)));
+        }
+        System.IO.File.WriteAllLines(filePath, lines, options.Encoding);
+    }
     public void ShowEditor() => Grid?.BeginEdit(true);
     public void ShowEditorByKey(KeyEventArgs e) => ShowEditor();
-    public bool UpdateCurrentRow() { CloseEditor(); (Grid?.BindingContext?[DataSource, GridControl.DataMember ?? ""] as CurrencyManager)?.EndCurrentEdit(); return true; }
+    public override bool UpdateCurrentRow() { CloseEditor(); (Grid?.BindingContext?[DataSource, GridControl.DataMember ?? ""] as CurrencyManager)?.EndCurrentEdit(); return true; }
     public void UpdateSummary() { }
     public void BeginSort() { }
-    public void EndSort() { }
+    public void EndSort() => RaiseEndSorting();
     public string FindFilterText { get; private set; } = "";
     public void ApplyFindFilter(string filter) => FindFilterText = filter ?? "";
     public void ClearFindFilter() => FindFilterText = "";
@@ -158,7 +196,8 @@ public class GridView : ColumnView {
     public void CollapseAllGroups() { }
     public void ExpandAllGroups() { }
     public bool GetMasterRowExpanded(int rowHandle) => false;
-    public void SetMasterRowExpanded(int rowHandle, bool expanded) { }
+    /// <summary>The stand-in shows no detail rows: it only tells the handlers.</summary>
+    public void SetMasterRowExpanded(int rowHandle, bool expanded) => (expanded ? MasterRowExpanded : MasterRowCollapsed)?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0));
     public void SetMasterRowExpandedEx(int rowHandle, int relationIndex, bool expanded) { }
     public bool GetRowExpanded(int rowHandle) => false;
     public void SetRowExpanded(int rowHandle, bool expanded) { }
@@ -171,7 +210,8 @@ public class GridView : ColumnView {
     public int GetVisibleRowHandle(int rowVisibleIndex) => rowVisibleIndex;
     public int GetVisibleRowLevel(int rowVisibleIndex) => 0;
     public int GetNextVisibleRow(int rowVisibleIndex) => rowVisibleIndex + 1 < RowCount ? rowVisibleIndex + 1 : GridControl.InvalidRowHandle;
-    public GridViewInfo GetViewInfo() => new GridViewInfo(this);
+    public new GridViewInfo GetViewInfo() => new GridViewInfo(this);
+    protected override DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo CreateViewInfo() => GetViewInfo();
     /// <summary>Writes the shown rows and columns as tab-separated text, which spreadsheet programs open.</summary>
     public void ExportToXls(string filePath) {
         var columns = VisibleColumns;
@@ -191,4 +231,32 @@ public class GridView : ColumnView {
     public event EventHandler EndGrouping;
     public event EventHandler ColumnPositionChanged;
     public event ParseFindPanelTextEventHandler ParseFindPanelText;
+    /// <summary>Raised to compare two values of a column whose SortMode is Custom.</summary>
+    public event DevExpress.XtraGrid.Views.Base.CustomColumnSortEventHandler CustomColumnSort;
+    public event MasterRowGetRelationCountEventHandler MasterRowGetRelationCount;
+    public event MasterRowGetChildListEventHandler MasterRowGetChildList;
+    public event MasterRowEmptyEventHandler MasterRowEmpty;
+    public event MasterRowGetRelationNameEventHandler MasterRowGetRelationName;
+    public event RowClickEventHandler RowClick;
+    public event RowCellClickEventHandler RowCellClick;
+    public event RowStyleEventHandler RowStyle;
+    /// <summary>The appearances the rows are drawn with.</summary>
+    public GridViewAppearances PaintAppearance => Appearance;
+    public event FilterPopupListBoxEventHandler ShowFilterPopupListBox;
+    public event DevExpress.Data.CustomSummaryEventHandler CustomSummaryCalculate;
+    public event DevExpress.Data.SelectionChangedEventHandler SelectionChanged;
+    /// <summary>The group row a row lies in; the stand-in shows no group rows.</summary>
+    public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
+    public bool IsFirstRow => FocusedRowHandle == 0;
+    public bool IsLastRow => FocusedRowHandle == RowCount - 1;
+    /// <summary>Scrolls the grid so that the row is shown.</summary>
+    public void MakeRowVisible(int rowHandle) { if (Grid == null || rowHandle < 0 || rowHandle >= Grid.RowCount) return; var first = Grid.FirstDisplayedScrollingRowIndex; var shown = Grid.DisplayedRowCount(false); if (rowHandle < first || rowHandle >= first + shown) Grid.FirstDisplayedScrollingRowIndex = rowHandle; }
+    public event CustomMasterRowEventHandler MasterRowExpanded;
+    public event CustomMasterRowEventHandler MasterRowCollapsed;
+    public ScrollStyleFlags ScrollStyle { get; set; }
+    /// <summary>Never hides the vertical scroll bar of the grid; Auto and Always show it when rows overflow.</summary>
+    public ScrollVisibility VertScrollVisibility { get => vertScrollVisibility; set { vertScrollVisibility = value; if (Grid != null) Grid.ScrollBars = value == ScrollVisibility.Never ? ScrollBars.Horizontal : ScrollBars.Both; } }
+    ScrollVisibility vertScrollVisibility = ScrollVisibility.Auto;
+    /// <summary>The columns the rows are sorted by.</summary>
+    public List<GridColumn> SortedColumns => Columns.Where(c => c.SortOrder != ColumnSortOrder.None).ToList();
 }

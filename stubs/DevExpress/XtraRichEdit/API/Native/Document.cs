@@ -72,4 +72,44 @@ public class Document {
         }
         return rtf.Substring(start);
     }
+    public string RtfText { get => Rtf; set => Rtf = value ?? EmptyRtf; }
+    public DocumentRange Selection { get; set; }
+    /// <summary>The places where the text stands in the document.</summary>
+    public DocumentRange[] FindAll(string text, SearchOptions options) {
+        var ranges = new List<DocumentRange>();
+        if (string.IsNullOrEmpty(text)) return ranges.ToArray();
+        var comparison = options.HasFlag(SearchOptions.CaseSensitive) ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+        for (int i = Rtf.IndexOf(text, comparison); i >= 0; i = Rtf.IndexOf(text, i + text.Length, comparison)) ranges.Add(new DocumentRange(i, text.Length));
+        return ranges.ToArray();
+    }
+    public void Delete(DocumentRange range) => Rtf = Rtf.Remove(range.Start.Offset, range.Length);
+    /// <summary>Inserts the content of the file at the position; an HTML file is inserted as its text, table cells split by tabs and rows by paragraphs.</summary>
+    public DocumentRange InsertDocumentContent(DocumentPosition pos, string fileName, DocumentFormat format, InsertOptions options) {
+        string content = File.ReadAllText(fileName, Encoding.Default);
+        string rtf;
+        if (format == DocumentFormat.Rtf) {
+            rtf = content.Trim();
+            rtf = Regex.Replace(rtf.Substring(1, rtf.Length - 2), @"^\s*\\rtf\d*", "");
+        } else {
+            string text = content;
+            if (format == DocumentFormat.Html) {
+                text = Regex.Replace(text, @"<(head|style|script)\b.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                text = Regex.Replace(text, @"\s+", " ");
+                text = Regex.Replace(text, @"<\s*(br|/p|/div|/tr|/h\d|/li)\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+                text = Regex.Replace(text, @"<\s*/t[dh]\b[^>]*>", "\t", RegexOptions.IgnoreCase);
+                text = System.Net.WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
+            }
+            var escaped = new StringBuilder();
+            foreach (char c in text.Replace("\r\n", "\n")) {
+                if (c == '\\' || c == '{' || c == '}') escaped.Append('\\').Append(c);
+                else if (c == '\n') escaped.Append(@"\par ");
+                else if (c == '\t') escaped.Append(@"\tab ");
+                else if (c > 127) escaped.Append(@"\u").Append((short)c).Append('?');
+                else escaped.Append(c);
+            }
+            rtf = escaped.ToString();
+        }
+        Rtf = Rtf.Insert(pos.Offset, rtf);
+        return new DocumentRange(pos.Offset, rtf.Length);
+    }
 }

@@ -1,12 +1,12 @@
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.XtraGrid;
-using VELVORA.Terminkalender.Contracts;
+using TerminartTyp = VELVORA.GEObüro.Data.Terminart.TerminartTyp;
 
 namespace VELVORA.Terminkalender.Forms.XtraGrid;
 
 /// <summary>
-/// Locks the TätigkeitsartId cell unless the row's appointment type is Fernmelder, and the
-/// AnzeigenAlsId cell unless it is Kalenderansicht. All other columns stay editable.
+/// Locks the TätigkeitsartId cell unless the row's appointment type is Tätigkeitsart, and the
+/// AnzeigenAlsId cell unless it is a normal appointment. All other columns stay editable.
 /// </summary>
 internal class TerminartReadonlyCells : GridViewDisableCells
 {
@@ -18,8 +18,8 @@ internal class TerminartReadonlyCells : GridViewDisableCells
 	{
         return columnName switch
 		{
-			"TätigkeitsartId" => !IsTerminartTyp (row, TerminartTyp.Fernmelder),
-			"AnzeigenAlsId" => !IsTerminartTyp (row, TerminartTyp.Kalenderansicht),
+			"TätigkeitsartId" => !IsTerminartTyp (row, TerminartTyp.Tätigkeitsart),
+			"AnzeigenAlsId" => !IsTerminartTyp (row, TerminartTyp.Normal),
 			_ => false,
 		};
 	}

@@ -1,0 +1,42 @@
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using VELVORA.Core.Forms;
+using VELVORA.GEObüro.XtraGrid;
+
+namespace VELVORA.GEObüro.Windows.Forms.Controls
+{
+    /// <summary>
+    /// The district statistics: the district to count, the grid and the bar of saved views.
+    /// </summary>
+    public class GemarkungsstatistikControl : XtraUserControl, IGridControlProvider
+    {
+        private readonly BarManager barManager;
+
+        public GemarkungsstatistikControl()
+        {
+            Name = "GemarkungsstatistikControl";
+            GridView = new GridView { Name = "gridView" };
+            GridControl = new GridControl { Name = "gridControl", Dock = DockStyle.Fill };
+            GridControl.MainView = GridView;
+            AutoGridColumnInitializer = new AutoGridColumnInitializer { GridControl = GridControl };
+            Controls.Add(GridControl);
+            ComboBoxGemarkung = GBComboBox.CreateComboBox("Gemarkung");
+            var kopf = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, WrapContents = true };
+            kopf.Controls.Add(ComboBoxGemarkung);
+            Controls.Add(kopf);
+            barManager = new BarManager { Form = this };
+            Bar = new Bar(barManager, "Ansichten") { DockStyle = BarDockStyle.Top };
+            barManager.EndUpdate();
+        }
+
+        public Bar Bar { get; }
+        public GridControl GridControl { get; }
+        public GridView GridView { get; }
+        public AutoGridColumnInitializer AutoGridColumnInitializer { get; }
+        public AutoGridColumnManager AutoGridColumnManager => AutoGridColumnInitializer.AutoGridColumnManager;
+        public GBComboBox ComboBoxGemarkung { get; }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using VELVORA.Core.Forms;
+using VELVORA.GEObüro.XtraGrid;
+
+namespace VELVORA.GEObüro.Windows.Forms.Controls
+{
+    /// <summary>
+    /// The diary differences: the date range to search, the grid and the bar of saved views.
+    /// </summary>
+    public class TagebuchdifferenzControl : XtraUserControl, IGridControlProvider
+    {
+        private readonly BarManager barManager;
+
+        public TagebuchdifferenzControl()
+        {
+            Name = "TagebuchdifferenzControl";
+            GridView = new GridView { Name = "gridView" };
+            GridControl = new GridControl { Name = "gridControl", Dock = DockStyle.Fill };
+            GridControl.MainView = GridView;
+            AutoGridColumnInitializer = new AutoGridColumnInitializer { GridControl = GridControl };
+            Controls.Add(GridControl);
+            DatumVon = new DateEdit { Name = "datumVon" };
+            DatumBis = new DateEdit { Name = "datumBis" };
+            ButtonSearch = new SimpleButton { Name = "buttonSearch", Text = "Suchen" };
+            var kopf = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, WrapContents = true };
+            kopf.Controls.Add(DatumVon);
+            kopf.Controls.Add(DatumBis);
+            kopf.Controls.Add(ButtonSearch);
+            Controls.Add(kopf);
+            barManager = new BarManager { Form = this };
+            Bar = new Bar(barManager, "Ansichten") { DockStyle = BarDockStyle.Top };
+            barManager.EndUpdate();
+        }
+
+        public Bar Bar { get; }
+        public GridControl GridControl { get; }
+        public GridView GridView { get; }
+        public AutoGridColumnInitializer AutoGridColumnInitializer { get; }
+        public AutoGridColumnManager AutoGridColumnManager => AutoGridColumnInitializer.AutoGridColumnManager;
+        public DateEdit DatumVon { get; }
+        public DateEdit DatumBis { get; }
+        public SimpleButton ButtonSearch { get; }
+    }
+}

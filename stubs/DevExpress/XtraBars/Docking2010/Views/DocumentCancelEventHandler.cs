@@ -1,0 +1,5 @@
+// Stand-in for DevExpress (DevExpress.XtraBars.Docking2010.Views.DocumentCancelEventHandler): plain Windows Forms, no look and feel of its own.
+
+namespace DevExpress.XtraBars.Docking2010.Views;
+
+public delegate void DocumentCancelEventHandler(object sender, DocumentCancelEventArgs e);

@@ -1,0 +1,6 @@
+// Stand-in for DevExpress (DevExpress.XtraGauges.Core.Model.ScaleLabelCollection): plain Windows Forms, no look and feel of its own.
+
+namespace DevExpress.XtraGauges.Core.Model;
+
+public class LabelCollection : List<ILabel> {
+}

@@ -1,0 +1,10 @@
+// Stand-in for DevExpress (DevExpress.XtraGrid.GridSummaryItem): plain Windows Forms, no look and feel of its own.
+using DevExpress.Data;
+
+namespace DevExpress.XtraGrid;
+
+public class GridSummaryItem {
+    public SummaryItemType SummaryType { get; set; }
+    public string FieldName { get; set; }
+    public string DisplayFormat { get; set; }
+}

@@ -1,0 +1,8 @@
+// Stand-in for DevExpress (DevExpress.XtraLayout.Utils.LayoutGroupCollection): plain Windows Forms, no look and feel of its own.
+
+namespace DevExpress.XtraLayout.Utils;
+
+/// <summary>The pages of a tabbed group.</summary>
+public class LayoutGroupCollection : List<LayoutGroup> {
+    public LayoutGroup FindByName(string name) => this.FirstOrDefault(g => g.Name == name);
+}

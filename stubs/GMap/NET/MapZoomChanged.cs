@@ -1,0 +1,5 @@
+// Stand-in for GMap.NET's MapZoomChanged event handler.
+namespace GMap.NET
+{
+    public delegate void MapZoomChanged();
+}
