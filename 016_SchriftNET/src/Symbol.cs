@@ -22,7 +22,35 @@ namespace SchriftNET
 			Boolean = 4,
 			DateTime = 5,
 			Required = 0x100,
-			Optional = 0x200
+			Optional = 0x200,
+			// Further kinds that the symbol tables of the program name; the parser hands every
+			// parameter on as text, and each symbol reads it as its kind says.
+			Alphanum = 6,
+			Numeric = 7,
+			text = 8,
+			Text = 9,
+			STRING = 10,
+			ANY = 11,
+			any = 12,
+			TabellenNummer = 13,
+			TabelleArbeitsdaten = 14,
+			sSTRING_MUSS = 15 | Required,
+			sPARAM_FOLGEWERT_MUSS = 16 | Required,
+			Int = 17,
+			INTEGER = 18,
+			Ganzzahl = 19,
+			Nummer = 20,
+			number = 21,
+			zahl = 22,
+			Mixed = 23,
+			sINT = 24 | Required,
+			sINT_OPT = 25 | Optional,
+			Decimal = 26,
+			Bool = 27,
+			DontCare = 28,
+			sBOOL_OPT = 29 | Optional,
+			Date = 30,
+			Datum = 31
 		}
 
 		/// <summary>
