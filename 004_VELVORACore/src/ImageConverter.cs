@@ -16,7 +16,7 @@ namespace VELVORA.Core
         /// <param name="img">Bild welches umgewandelt werden soll.</param>
         /// <param name="size">Die Breite und Höhe des zu erstellenden Icons in Pixel (default 16).</param>
         /// <returns>Erstelltes Icon.</returns>
-        public static Icon ConvertToIcon(System.Drawing.Image img, int size = 16)
+        public static Icon ConvertToIcon(this System.Drawing.Image img, int size = 16)
         {
             // Any failure in the PNG path falls back to the low quality path, which ignores size.
             try

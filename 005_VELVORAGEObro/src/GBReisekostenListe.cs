@@ -375,12 +375,13 @@ where GBMitarbeiter.ID={2}", string.Format(sadm.AdressName, "' ' +"), sadm.Perso
             string abteilung = drow["Abteilung"].ToString();
             if (abteilung.Length > 0) { abteilung = ", " + abteilung; }
 
-            var niederlassung = GEObüroMain.GBEinstellungen.Büroadresse;
+            // Without an office address in the settings the place stays empty (no address has ID -1).
+            int niederlassung = GEObüroMain.GBEinstellungen.Büroadresse as int? ?? -1;
             // A duty station stored on the employee overrides the office address from the
             // settings.
             if (drow["dienstadr"] is int id)
             {
-                niederlassung = (AdresseNiederlassung)id;
+                niederlassung = id;
             }
             var ort = DienstreiseRepository.GetOrt(niederlassung);
             var mittelbindungsnummer = DienstreiseRepository.GetMittelbindungsnummer(iId_Mitarbeiter);

@@ -22,7 +22,12 @@ namespace VELVORA.GEObüro
 
         #region field
         private readonly IDbConnector connector;
-        private readonly LizenzManager lizenzManager;
+        /// <summary>
+        /// Made on first use (at logon): the licence manager reads and checks the licence file
+        /// when it is made, which the start has done before (Requirements), so the runner itself
+        /// can be resolved without a licence.
+        /// </summary>
+        private readonly Lazy<LizenzManager> lizenzManager;
         private readonly Lazy<ILogonController> logonController;
         private readonly IGEObüroParameter startParameter;
         private readonly IServiceCreator<ISplashScreen> splashScreen;
@@ -42,7 +47,7 @@ namespace VELVORA.GEObüro
             IServiceCreator<IView> view,
             Lazy<ILogonController> logonController,
             IDbConnector connector,
-            LizenzManager lizenzManager)
+            Lazy<LizenzManager> lizenzManager)
             : base(view)
         {
             this.lizenzManager = lizenzManager;
@@ -67,7 +72,7 @@ namespace VELVORA.GEObüro
 
             firstStart = false;
 
-            if (lizenzManager.IsBenutzerLizenz)
+            if (lizenzManager.Value.IsBenutzerLizenz)
             {
                 GBDB.ResetConnection();
                 GEObüroMain.OpenDB();
@@ -121,10 +126,10 @@ namespace VELVORA.GEObüro
 
         private void AutoLoginWithDbPw()
         {
-            var küz = new BüroKurzname(lizenzManager);
-            var appName = new DbApplicationName(lizenzManager, new SystemInfo(),startParameter);
+            var küz = new BüroKurzname(lizenzManager.Value);
+            var appName = new DbApplicationName(lizenzManager.Value, new SystemInfo(),startParameter);
             var dbpw = new BüroKurznamePasswort(küz);
-            var builder = new GbConnectionStringBuilder(lizenzManager, dbpw, appName, null);
+            var builder = new GbConnectionStringBuilder(lizenzManager.Value, dbpw, appName, null);
             if (startParameter.UserName != null && startParameter.Password == builder.PW)
             {
                 //try to get usr id
@@ -158,7 +163,7 @@ namespace VELVORA.GEObüro
 
                 // After a failed verification, a user name is cleared only if it was not supplied
                 // at start, and only with a user licence.
-                if (autoSetNameInStartparameter && lizenzManager.IsBenutzerLizenz)
+                if (autoSetNameInStartparameter && lizenzManager.Value.IsBenutzerLizenz)
                 {
                     startParameter.UserName = null;
                 }

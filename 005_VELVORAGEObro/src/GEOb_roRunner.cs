@@ -114,7 +114,10 @@ namespace VELVORA.GEObüro
         }
 
 
-        private IProcessMessageManager CreateProcessMessageManager(IGEObüroParameter parameter, IDbConnector dbconnector, IUserCommunicator userCommunicator)
+        /// <summary>
+        /// Also used by the program's container (GEObüroBLModule) for IProcessMessageManager.
+        /// </summary>
+        internal static IProcessMessageManager CreateProcessMessageManager(IGEObüroParameter parameter, IDbConnector dbconnector, IUserCommunicator userCommunicator)
         {
             var process = new ProcessManager(parameter.ExecutablePath);
             var dbConnector = new DbConnectorAdapter(dbconnector);
@@ -125,7 +128,7 @@ namespace VELVORA.GEObüro
             return CreateProcessMessageManager(parameter, userCommunicator, process, repository);
         }
 
-        private ProcessMessageManager CreateProcessMessageManager(IGEObüroParameter parameter, IUserCommunicator userCommunicator, IProcess process, IProcessMessageRepository repository)
+        private static ProcessMessageManager CreateProcessMessageManager(IGEObüroParameter parameter, IUserCommunicator userCommunicator, IProcess process, IProcessMessageRepository repository)
         {
             return new ProcessMessageManager(
                                       parameter.TaskbarUserId,

@@ -71,7 +71,7 @@ namespace VELVORA.GEObüro
 
 		private void InitVorgangsartIds()
 		{
-			foreach (var vorgang in vorgangsartCollection)
+			foreach (VorgangsartGeschäftsbuch vorgang in vorgangsartCollection)
 			{
 				// Duplicate Kurznamen are looked up only once. The dictionary lives as long as the
 				// instance, so later GetSelect calls reuse earlier ids.
@@ -117,7 +117,7 @@ namespace VELVORA.GEObüro
 		private string[] GetVorgangsartKurznamenFürÖbVIs()
 		{
 			List<string> arten_öbvis = new List<string>();
-			foreach (var art in vorgangsartCollection)
+			foreach (VorgangsartGeschäftsbuch art in vorgangsartCollection)
 			{
 				if (art.Kurzname.Length > 0 && art.Wert == VorgangsartGeschäftsbuch.WertEnum.Kurzname)
 				{
@@ -460,7 +460,7 @@ namespace VELVORA.GEObüro
 				.From(vorgangsartSpaltenQuery, "o")
 				.GroupBy("o.#Auftrag");
 
-			foreach (var v in vorgangsartCollection)
+			foreach (VorgangsartGeschäftsbuch v in vorgangsartCollection)
 			{
 				// Kurzname-valued entries have no column in the inner query (GetSpaltenWert
 				// returns null), so they must be skipped here too.
@@ -489,7 +489,7 @@ namespace VELVORA.GEObüro
 
 		private void AddMinMaxSpaltenDefinitionen(Query query)
 		{
-			foreach (var v in vorgangsartCollection)
+			foreach (VorgangsartGeschäftsbuch v in vorgangsartCollection)
 			{
 				string minMaxWert = GetSpaltenWert(v);
 				AddSpaltenDefinitionToQuery(query, minMaxWert);

@@ -37,6 +37,8 @@ using VELVORA.GEObüro.ComponentModel;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
+using VELVORA.GEObüro.Wizards;
+using VELVORA.GEObüro.Settings;
 using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace VELVORA.GEObüro

@@ -209,9 +209,10 @@ namespace VELVORA.GEObüro
                     // -1 means not yet read. The installation value is shifted by one.
                     if (tageEingabeSperren == -1)
                         tageEingabeSperren = (ReadIntParameter("TAGEEINGABESPERREN", false) + 1);
-                    // A shifted result of 0 falls back to the default setting.
-                    if (tageEingabeSperren == 0)
-                        tageEingabeSperren = (int)TAGEEINGABESPERREN.KeinOderVollstaendigVerrechnetUndAufgeklaert;
+                    // A shifted result of 0 (or any value outside the enum) falls back to the
+                    // default setting, ohne_Warnung, the same as a missing entry (0 + 1).
+                    if (!Enum.IsDefined(typeof(TAGEEINGABESPERREN), tageEingabeSperren))
+                        tageEingabeSperren = (int)TAGEEINGABESPERREN.ohne_Warnung;
                     return (TAGEEINGABESPERREN)tageEingabeSperren;
                 }
                 set { tageEingabeSperren = (int)value; }

@@ -61,11 +61,13 @@ namespace VELVORA.GEObüro
             GBDatenpflege.DoIt(true);
         }
 
+        /// <summary>
+        /// Native-image generation (ngen) for GEObüro.exe, Terminkalender.exe, Printmanager.exe and
+        /// Tagelog.exe. The Ngen helper that did it is in no part, and ngen.exe exists only with
+        /// the .NET Framework on Windows; the step only speeds up later starts, so it is left out.
+        /// </summary>
         private void Ngen()
         {
-            var ngen = new Ngen();
-            ngen.GenerateWithHashLog("GEObüro.exe", new[] { "GEObüro.exe", "Terminkalender.exe", "Printmanager.exe",
-                                "Tagelog.exe" }, "A", debug: true);
         }
 
         private static void CheckSqlServerVersion()
@@ -103,7 +105,7 @@ namespace VELVORA.GEObüro
 
             IDbConnector connector =
                 GBDB.Instance;
-            GEObüroParameter param = GBForm.GEObüroParameter;
+            IGEObüroParameter param = GBForm.GEObüroParameter;
 
             var logController =
                 new LogController(new LogRepository(connector, param));

@@ -19,5 +19,15 @@ namespace VELVORA.Core.Forms
         public string[] ColumnNames { get; }
 
         public object RowItems { get; }
+
+        /// <summary>
+        /// Whether the copied rows have the columns given, by name and in the same order, so that their values
+        /// can be put into a row of that table as they are.
+        /// </summary>
+        public bool EqualsColumns(DataColumnCollection columns)
+        {
+            return columns.Count == ColumnNames.Length
+                && ColumnNames.Select((name, i) => columns[i].ColumnName == name).All(gleich => gleich);
+        }
     }
 }

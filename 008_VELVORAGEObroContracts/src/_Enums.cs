@@ -89,7 +89,19 @@ namespace VELVORA.GEObüro.Contracts
 
         /// <summary />
         [System.ComponentModel.Browsable(false)]
-        Stornierung = 9
+        Stornierung = 9,
+
+        // the further outputs that the program's invoice screen and output list name
+        Nix = 10,
+        ON_Frankfurt = 11,
+        Auftragszettel = 12,
+        Entwurf = 13,
+        Kopie = 14,
+        Kontrolliert = 15,
+        Normal = 16,
+        Proforma = 17,
+        Rueckstand = 18,
+        Testdruck = 19
     }
 
     /// <summary>

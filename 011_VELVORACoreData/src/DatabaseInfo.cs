@@ -21,5 +21,28 @@ namespace VELVORA.Core.Data
         {
             return connector.ExecuteScalar<string>("select @@VERSION");
         }
+
+        /// <summary>
+        /// The data files of an Express edition may hold at most 10 GB.
+        /// </summary>
+        private const decimal ExpressDatenbankspeicherInGByte = 10m;
+
+        public bool IsSqlServerExpress()
+        {
+            return connector.ExecuteScalar<string>(Queries.Database.SelectServerEdition)?.IndexOf("Express", System.StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        public bool IsFulltextFeatureInstalled()
+        {
+            return connector.ExecuteScalar<int?>(Queries.Database.SelectIsFulltextFeatureInstalled) == 1;
+        }
+
+        /// <summary>
+        /// How much of the Express edition's limit the data files take, in percent.
+        /// </summary>
+        public decimal GetBelegterExpressDatenbankspeicherInProzent()
+        {
+            return connector.ExecuteScalar<decimal>(Queries.Database.SelectBelegterDatenbankspeicherInGByte) / ExpressDatenbankspeicherInGByte * 100m;
+        }
     }
 }

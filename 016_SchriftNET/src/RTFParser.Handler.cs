@@ -26,6 +26,24 @@ namespace SchriftNET
 		/// </summary>
 		public TableHandler TableHandler { get; set; }
 
+		/// <summary>
+		/// RTF, die ein Symbol während seiner Auswertung einfügt (Bild, RTF-Baustein); sie folgt im
+		/// Dokument unmaskiert auf den Text des Symbols.
+		/// </summary>
+		private readonly System.Text.StringBuilder einzufügendesRtf = new System.Text.StringBuilder();
+
+		public void InsertRtf(string rtf)
+		{
+			einzufügendesRtf.Append(rtf);
+		}
+
+		internal string TakeInsertedRtf()
+		{
+			string rtf = einzufügendesRtf.ToString();
+			einzufügendesRtf.Clear();
+			return rtf;
+		}
+
 		public RTFParser()
 		{
 			Symbole = new ArrayList();

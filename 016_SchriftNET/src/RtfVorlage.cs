@@ -106,7 +106,7 @@ namespace SchriftNET
 			{
 				Symbol symbol = (Symbol)GCHandle.FromIntPtr(handle).Target;
 				string wert = symbol.Auswerten(Parameter(roh));
-				return symbol.SpecialChars ? Maskieren(wert) : wert ?? "";
+				return (symbol.SpecialChars ? Maskieren(wert) : wert ?? "") + owner.TakeInsertedRtf();
 			}
 
 			if (owner.CommandHandler == null)

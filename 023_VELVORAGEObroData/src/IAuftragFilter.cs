@@ -29,6 +29,17 @@ namespace VELVORA.GEObüro.Data
 		string GetAuftragFilterExpression(string auftragIDName, bool firmaFilterActive = true, bool forceAuchArchivierte = false);
 
 		/// <summary>
+		/// The Where expression of the company filter alone; null when it filters nothing.
+		/// </summary>
+		string GetAuftragFirmaFilterExpression(string auftragIDName, string table = null);
+
+		/// <summary>
+		/// The Where expression of the selected order list; forceAuchArchivierte keeps archived
+		/// orders in it.
+		/// </summary>
+		string GetListenFilterExpression(string auftragIDName, bool forceAuchArchivierte, string table = null);
+
+		/// <summary>
 		/// Infotext, der in der Filter-Zeile stand im Spalten Filter-Layout angezeigt wird
 		/// </summary>
 		string Where { get; }

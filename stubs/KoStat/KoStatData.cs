@@ -77,6 +77,11 @@ namespace KoStat.Data
         public int ID { get; set; }
 
         /// <summary>
+        /// The KoStat tool shows a write-protected record without letting it be changed.
+        /// </summary>
+        public bool Schreibschutz { get; set; }
+
+        /// <summary>
         /// The hours of the line item, split over the records that it creates.
         /// </summary>
         public Zeitaufwand Stunden { get; set; } = new Zeitaufwand();

@@ -5,6 +5,8 @@ namespace s2industries.ZUGFeRD
     public enum AdditionalReferencedDocumentTypeCode
     {
         ValidatedPricedTender = 50,
+        /// <summary>The name UNTDID 1001 gives code 50; the tender or lot reference (BT-17) carries it.</summary>
+        PriceSalesCatalogueResponse = 50,
         InvoiceDataSheet = 130,
         ReferenceDocument = 916
     }

@@ -75,13 +75,15 @@ namespace VELVORA.GEObüro.ML
 
 		/// <summary>
 		/// Returns the passed text unchanged while translation is off, otherwise the resource entry
-		/// "_&lt;StringID&gt;", so both must say the same thing.
+		/// "_&lt;StringID&gt;", so both must say the same thing. Where the resources hold no entry
+		/// for the id (or the program carries no translation resources at all), the passed German
+		/// text is returned.
 		/// </summary>
 		public static string ml_string(int StringID, string Text)
 		{
 			if (translationActive)
 			{
-				return ml_resource(StringID);
+				return ml_resource(StringID) ?? Text;
 			}
 			return Text;
 		}
@@ -89,8 +91,17 @@ namespace VELVORA.GEObüro.ML
 		public static string ml_resource(int StringID)
 		{
 			// Keys have the form "_" plus the number, e.g. 123 gives "_123"; the result is null
-			// when no entry with that key exists.
-			return ResMgr.GetString("_" + StringID.ToString());
+			// when no entry with that key exists, and also when the program carries no resource
+			// file "VELVORA.GEObüro.DAL.MultiLang" (none of the parts holds one), instead of
+			// MissingManifestResourceException.
+			try
+			{
+				return ResMgr.GetString("_" + StringID.ToString());
+			}
+			catch (MissingManifestResourceException)
+			{
+				return null;
+			}
 	    }
 	}
 
@@ -100,9 +111,10 @@ namespace VELVORA.GEObüro.ML
 	/// </summary>
 	internal class ml_DescriptionAttribute : DescriptionAttribute
 	{
-		// With the id alone the text comes from the resources, whatever the culture.
+		// With the id alone the text comes from the resources, whatever the culture; without an
+		// entry the description is empty.
 		public ml_DescriptionAttribute(int StringID)
-			: base(ml.ml_resource(StringID))
+			: base(ml.ml_resource(StringID) ?? string.Empty)
 		{
 		}
 
@@ -115,8 +127,9 @@ namespace VELVORA.GEObüro.ML
 
 	internal class ml_CategoryAttribute : CategoryAttribute
 	{
+		// Without an entry the category is "Misc", CategoryAttribute's default.
 		public ml_CategoryAttribute(int StringID)
-			: base(ml.ml_resource(StringID))
+			: base(ml.ml_resource(StringID) ?? "Misc")
 		{
 		}
 
@@ -128,8 +141,9 @@ namespace VELVORA.GEObüro.ML
 
 	internal class ml_DisplayNameAttribute : DisplayNameAttribute
 	{
+		// Without an entry the display name is empty, so the property's own name is shown.
 		public ml_DisplayNameAttribute(int StringID)
-			: base(ml.ml_resource(StringID))
+			: base(ml.ml_resource(StringID) ?? string.Empty)
 		{
 		}
 
@@ -141,6 +155,7 @@ namespace VELVORA.GEObüro.ML
 
 	internal class ml_DefaultValueAttribute : DefaultValueAttribute
 	{
+		// Without an entry the default value is null.
 		public ml_DefaultValueAttribute(int StringID)
 			: base(ml.ml_resource(StringID))
 		{

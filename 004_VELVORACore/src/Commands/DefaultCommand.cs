@@ -131,6 +131,14 @@ namespace VELVORA.Core.Commands
       return default(T);
     }
 
+    /// <summary>
+    /// Runs the command without a parameter, as the bound buttons and behaviors call it.
+    /// </summary>
+    public void Execute()
+    {
+      Execute(default(T));
+    }
+
     public void Execute(object parameter)
     {
       var p = GetValueFrom(parameter);

@@ -68,7 +68,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule
                 arg.SteuerSatz,
                 arg.ArtikelAnzahl,
                 arg.IsAbschlag,
-                (decimal)RechnungsTypeCode.RechnungszeilenpositionnichtdirektMindestkopfposition);
+                1m);
 
             Init(rechnungRechnungsposition, arg);
 
@@ -87,7 +87,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule
                 arg.SteuerSatz,
                 1,
                 arg.IsAbschlag,
-                (decimal)RechnungsTypeCode.RechnungszeilenpositionnichtdirektMindestkopfposition);
+                1m);
 
             Init(positionDetailsTopNode, arg);
 

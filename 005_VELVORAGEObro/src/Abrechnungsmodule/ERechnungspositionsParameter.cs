@@ -147,13 +147,13 @@ namespace VELVORA.GEObüro.Abrechnungsmodule
 		{
 			// Advances are shown as normal lines only with this setting and a non-zero item
 			// amount.
-			return anrechnen == GEObüroEinstellungen.ANRECHNUNG.alsnormalePositioninRechnung && BerechneterArtikelBetrag != 0;
+			return anrechnen == GEObüroEinstellungen.ANRECHNUNG.Nettobetrag && BerechneterArtikelBetrag != 0;
 		}
 
 		bool IsAbschlagsBuchungsart(AbrechnungsartBerechnung.CalculateItem calcItem)
 		{
-			return calcItem.Buchungsart == BuchungsArt_V2.Vorschussbuchung
-				|| calcItem.Buchungsart == BuchungsArt_V2.Abschlagsbuchung;
+			return calcItem.Buchungsart == BuchungsArt_V2.Abschlag_angerechnet_netto
+				|| calcItem.Buchungsart == BuchungsArt_V2.Abschlag_angerechnet;
 		}
 
 		string GetName(AbrechnungsartBerechnung abrechnungsartBerechnung)

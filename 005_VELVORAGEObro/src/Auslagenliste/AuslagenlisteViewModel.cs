@@ -1,4 +1,5 @@
 using Autofac.Features.AttributeFilters;
+using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Data;

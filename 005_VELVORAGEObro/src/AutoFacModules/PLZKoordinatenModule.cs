@@ -7,6 +7,7 @@ using VELVORA.Core.Forms.Services;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Views;
+using VELVORA.GEObüro.Windows.Forms;
 
 namespace VELVORA.GEObüro.AutoFacModules;
 

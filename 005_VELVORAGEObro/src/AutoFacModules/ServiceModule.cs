@@ -20,6 +20,7 @@ using VELVORA.GEObüro.BL.Controller;
 using VELVORA.GEObüro.BsPortalBw;
 using VELVORA.GEObüro.BsPortalBw.Forms;
 using VELVORA.GEObüro.IO.Services;
+using VELVORA.GEObüro.Services;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using ProcessService = VELVORA.Core.IO.ProcessService;

@@ -41,14 +41,14 @@ namespace VELVORA.GEObüro.AutoFacModules
                 // The stored format holds a literal backslash-n, which becomes a real line break
                 // here.
                 var format = gbeinstellungen.Adressentipformat.Replace(@"\n", System.Environment.NewLine);
-                return new System.Func<System.Data.DataRow, string>(row => Adresse.AdresseFormat(row, format));
+                return new System.Func<System.Data.DataRow, string>(row => Data.RTF.Symbols.Adresse.AdresseFormat(row, format));
             });
 
 
             // The names like "GBAuftrag" are the keys used to look up a tooltip text, so they must
             // match the callers' names.
             builder.RegisterType<AuftragToolTipText>().Named<Core.Contracts.IToolTipText>("GBAuftrag")
-                    .WithParameter("getAdressFormat", new System.Func<int, string>(id => Adresse.GetFormat(id)))
+                    .WithParameter("getAdressFormat", new System.Func<int, string>(id => Data.RTF.Symbols.Adresse.GetFormat(id)))
                     .InstancePerLifetimeScope();
 
             builder.RegisterType<AdresseToolTipText>().Named<Core.Contracts.IToolTipText>("GBAdresse")

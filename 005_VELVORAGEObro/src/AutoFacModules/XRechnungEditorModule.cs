@@ -15,6 +15,8 @@ using VELVORA.GEObüro.Views;
 using VELVORA.GEObüro.XRechnungEditor;
 using VELVORA.GEObüro.XRechnungEditor.Initializers;
 using VELVORA.GEObüro.XRechnungEditor.IO;
+using VELVORA.GEObüro.XRechnungEditor.ViewModels;
+using VELVORA.GEObüro.Dokumente;
 using s2industries.ZUGFeRD;
 
 namespace VELVORA.GEObüro.AutoFacModules
@@ -80,10 +82,12 @@ namespace VELVORA.GEObüro.AutoFacModules
             // No lifetime is set here, so every resolve returns a new form.
             builder.RegisterType<DokumentAuswahlForm>();
 
-            // Both forms are exposed as top-level views with a menu entry. The view type keys must
-            // be unique among the registered views.
-            RegisterFormView<XRechnungEditorForm, ViewTypes>(builder, ViewTypes.XRechnungEditor, topView: true, menuItem: true);
-            RegisterFormView<DokumentAuswahlForm, ViewTypes>(builder, ViewTypes.DokumentAuswahl, topView: true, menuItem: true);
+            // Both forms are exposed as top-level (non-modal) views. The view type keys must be
+            // unique among the registered views. (The calls named topView/menuItem flags; Core.Config's
+            // RegisterFormView takes modal and cancelExceptionActive, and a top-level view is not
+            // modal.)
+            RegisterFormView<XRechnungEditorForm, ViewTypes>(builder, ViewTypes.XRechnungEditor, modal: false);
+            RegisterFormView<DokumentAuswahlForm, ViewTypes>(builder, ViewTypes.DokumentAuswahl, modal: false);
 
             builder.RegisterType<DokumentAuswahlController>().As<IDokumentAuswahlController>().InstancePerLifetimeScope();
             // Registers the document and service modules into this same builder, so components

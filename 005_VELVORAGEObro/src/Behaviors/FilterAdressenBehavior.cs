@@ -55,7 +55,7 @@ namespace VELVORA.GEObüro.Behaviors
             // An empty array goes to the else branch, where ids[0] throws.
             if (ids.Length > 1)
             {
-                auftragIds = ids.ConvertToCsv();
+                auftragIds = Data.IdConverter.ConvertToCsv(ids);
             }
             else
             {

@@ -29,7 +29,7 @@ namespace VELVORA.GEObüro.Behaviors
             Func<string> filterGetFilter = () =>
             {
                 string filter;
-                string id = getAdressId().ConvertToCsv();
+                string id = Data.IdConverter.ConvertToCsv(getAdressId());
                 // A cached filter is reused only when both the address IDs and the selected firm
                 // are the same as last time.
                 if (this.IsCurrentFilter(id))

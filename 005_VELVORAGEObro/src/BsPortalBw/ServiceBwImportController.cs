@@ -231,7 +231,7 @@ WHERE RecipientId='{EscapeSql(recipientId)}';
 
             // ProzessId is written with raw SQL after SaveChanges, because the new ID only exists
             // once the row has been saved.
-            context.Database.ExecuteNonQuery($"UPDATE GBAuftrag SET {nameof(GBAuftrag.ProzessId)}='{EscapeSql(antrag.ProcessId)}' WHERE ID={newOrder.ID};");
+            context.Database.ExecuteNonQuery($"UPDATE GBAuftrag SET {Data.Queries.GBAuftrag.BsPortalBw_ProzessId}='{EscapeSql(antrag.ProcessId)}' WHERE ID={newOrder.ID};");
 
             return newOrder.ID;
         }
@@ -250,10 +250,10 @@ WHERE RecipientId='{EscapeSql(recipientId)}';
                     AddDokument(berechtigung.VollmachtDokument, "Vollmacht", auftragsId, adressId, "Berechtigung",
                         context);
                     break;
-                case Gründe.RechtsVertretungGefordert:
-                case Gründe.BerufsmäßigeTätigkeit:
-                case Gründe.Eigentum:
-                case Gründe.Belasten:
+                case Gründe.Eigentümer:
+                case Gründe.Recht:
+                case Gründe.Erbbauberechtigt:
+                case Gründe.Gefahr:
                     AddVorgangFor("Berechtigung", auftragsId, context, adressId,
                         berechtigung.AuszugInteresse.ToString());
                     break;
@@ -316,22 +316,22 @@ WHERE RecipientId='{EscapeSql(recipientId)}';
             // step, but the supplement and map extract still follow.
             switch (auszug.Formate)
             {
-                case KartenFormate.DigitalDXF:
+                case KartenFormate.Dxf:
                     AddVorgangFor("DXF", abschnittId, context);
                     break;
-                case KartenFormate.DigitalNAS:
+                case KartenFormate.Nas:
                     AddVorgangFor("NAS", abschnittId, context);
                     break;
-                case KartenFormate.DigitalPDF:
+                case KartenFormate.Pdf:
                     switch (auszug.Maßstab)
                     {
-                        case Maßstäbe.EinZuFünfhundert:
+                        case Maßstäbe._1_500:
                             AddVorgangFor("PDF_1_500", abschnittId, context);
                             break;
-                        case Maßstäbe.EinZuTausend:
+                        case Maßstäbe._1_1000:
                             AddVorgangFor("PDF_1_1000", abschnittId, context);
                             break;
-                        case Maßstäbe.EinZuZweitausendfünfhundert:
+                        case Maßstäbe._1_2500:
                             AddVorgangFor("PDF_1_2500", abschnittId, context);
                             break;
                         case null:
@@ -342,13 +342,13 @@ WHERE RecipientId='{EscapeSql(recipientId)}';
                 case KartenFormate.Papier:
                     switch (auszug.Maßstab)
                     {
-                        case Maßstäbe.EinZuFünfhundert:
+                        case Maßstäbe._1_500:
                             AddVorgangFor("Papier_1_500", abschnittId, context);
                             break;
-                        case Maßstäbe.EinZuTausend:
+                        case Maßstäbe._1_1000:
                             AddVorgangFor("Papier_1_1000", abschnittId, context);
                             break;
-                        case Maßstäbe.EinZuZweitausendfünfhundert:
+                        case Maßstäbe._1_2500:
                             AddVorgangFor("Papier_1_2500", abschnittId, context);
                             break;
                         case null:

@@ -150,8 +150,9 @@ namespace VELVORA.GEObüro.Controller
         throw new Exception("Bitte vergeben Sie eine Belegnummer.");
 
       // The duplicate check runs only for new invoices, so an existing invoice keeps its own
-      // number without matching itself.
-      if (Item.IsNew() && repository.ExistsBelegNr(Item.BelegNr))
+      // number without matching itself. IEingangsrechnung does not carry IDataRowStatus; the
+      // row-backed Eingangsrechnung (a DataRowItem) does.
+      if (Item is IDataRowStatus status && status.IsNew() && repository.ExistsBelegNr(Item.BelegNr))
         throw new Exception("Die Belegnummer wurde bereits verwendet.\nBitte vergeben Sie eine unbenutzte Belegnummer.");
 
       if (!Item.LieferantId.HasValue)

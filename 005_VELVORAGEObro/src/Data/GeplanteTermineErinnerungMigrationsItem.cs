@@ -1,5 +1,6 @@
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
+using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using System;
 

@@ -19,6 +19,17 @@ namespace VELVORA.GEObüro.Data
 	/// </summary>
 	public class KostenordnungsManager
 	{
+		// The window calls the Kostenordnung window needs beyond Core.Forms' APIsUser32
+		// (SendMessage): WM_CLOSE, ShowWindow with SW_SHOWNORMAL, BringWindowToTop.
+		private const int WM_CLOSE = 0x0010;
+		private const int SW_SHOWNORMAL = 1;
+
+		[DllImport("user32.dll")]
+		private static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
+		[DllImport("user32.dll")]
+		private static extern bool BringWindowToTop(IntPtr hWnd);
+
 		public System.Collections.Hashtable KONamen;
 
 		private Process _kostenordnung;
@@ -78,7 +89,7 @@ namespace VELVORA.GEObüro.Data
         {
             if (IsKostenordnungOpen)
             {
-				APIsUser32.SendMessage(_kostenordnungHWnd, APIsUser32.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+				APIsUser32.SendMessage(_kostenordnungHWnd, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
             }
         }
 
@@ -86,7 +97,7 @@ namespace VELVORA.GEObüro.Data
 		{
 			if (IsKostenordnungOpen)
 			{
-				APIsUser32.SendMessage(_kostenordnungHWnd, APIsUser32.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+				APIsUser32.SendMessage(_kostenordnungHWnd, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
 			}
 		}
 
@@ -94,8 +105,8 @@ namespace VELVORA.GEObüro.Data
 		{
 			if (IsKostenordnungOpen)
 			{
-				APIsUser32.ShowWindow(_kostenordnungHWnd, APIsEnums.ShowWindowStyles.SW_SHOWNORMAL);
-				Win32.BringWindowToTop(_kostenordnungHWnd);
+				ShowWindow(_kostenordnungHWnd, SW_SHOWNORMAL);
+				BringWindowToTop(_kostenordnungHWnd);
 			}
 		}
 

@@ -1,6 +1,7 @@
 using VELVORA.Core.Collections.Generic;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Data.OleDb;
+using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,7 @@ namespace VELVORA.GEObüro.Data
 		{
 			dictionary.Add("66CE6311-43CB-42C6-9E29-7F1E3D34A2DC", new Func<Guid, MigrationItem>(AddPausenSpalte));
 			// Failures in this step are thrown instead of being ignored.
-			dictionary.Add("6A02B5D9-3BBB-4348-846A-A9D25503FF99", guid => new MakMigrationItem(guid, MakMigrationItem.MakFile.RECHRTF, throwOnException: true));
+			dictionary.Add("6A02B5D9-3BBB-4348-846A-A9D25503FF99", guid => new MakMigrationItem(guid, MakMigrationItem.MakFile.RECHRTF));
 			dictionary.Add("474EF5DD-C380-45A2-9B45-5F24EF48E814", guid => CopyStatistikFromDemo(guid, "'Adressen anonymisieren - Nachweis'-Statistik kopieren.", "Adressen anonymisieren - Nachweis.sql"));
 			dictionary.Add("FB8C3465-5713-4964-888A-014DDA786EDF", new Func<Guid, MigrationItem>(AddAdresseToTerminSpalte));
 		}

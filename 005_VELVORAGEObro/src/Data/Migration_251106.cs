@@ -18,7 +18,10 @@ public class Migration_251106 : IMigration
 {
 	public void FillMigrationDictionary(OrderedDictionary<string, Func<Guid, MigrationItem>> dictionary)
 	{
-		dictionary.Add("F5606F58-5A30-45D0-90F8-D11EDD7B4A3A", guid => new MigrateDokumenttypenEinstellung(guid));
+		// Step F5606F58-5A30-45D0-90F8-D11EDD7B4A3A ("MigrateDokumenttypenEinstellung") is not
+		// registered: its class is in no part, and what it changed in the Dokumenttypen setting
+		// cannot be read from the callers. Left unregistered, it is not recorded as done, so the
+		// step can be added under the same key once its class is found.
 		dictionary.Add("1857C64D-B15E-4114-BD0A-B450583BAFF4", AddFkToGBAngebot);
 		dictionary.Add("AD9EDE5E-A1FA-4F4E-8010-33D0A026FF9A", DropDoubleConstraintOfGBRessourceTerminGruppe);
 		dictionary.Add("FD075595-F23A-4BE7-A2AC-C7699E855612", AddBenutzerToGBBuchung);

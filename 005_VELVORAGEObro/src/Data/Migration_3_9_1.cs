@@ -24,7 +24,7 @@ public class Migration_3_9_1 : IMigration
 	{
 		string[] version = new string[] { "ALTER TABLE GBTagezeile ADD _AbrechnungsartGUID uniqueidentifier default null;" };
 		
-		return new SQLMigrationItem(guid, ML.ml_string(5044, "Verknüpfungsmöglichkeit der Stunden mit Unterabrechnungsarten anlegen."), version);
+		return new SQLMigrationItem(guid, ML.ml.ml_string(5044, "Verknüpfungsmöglichkeit der Stunden mit Unterabrechnungsarten anlegen."), version);
 	}
 
 	private MigrationItem ConvertAnsätzeMitFreieTexten(Guid guid)
@@ -44,7 +44,7 @@ OR cast(XMLDaten as varchar(max)) like '%0c5e2467-574d-4588-b03c-b6c75b7abd6f%')
 "
 		};
 
-		return new SQLMigrationItem(guid, ML.ml_string(5045, @"Korrigiere Ansätze mit Freien Texten."), version);
+		return new SQLMigrationItem(guid, ML.ml.ml_string(5045, @"Korrigiere Ansätze mit Freien Texten."), version);
 	}
 
 	private MigrationItem RemoveBW1008(Guid guid)
@@ -102,7 +102,7 @@ DROP TABLE #DatenIds;
 "
 		};
 
-		return new SQLMigrationItem(guid, ML.ml_string(5046, "Löschen aller BW1008 Daten."), version);
+		return new SQLMigrationItem(guid, ML.ml.ml_string(5046, "Löschen aller BW1008 Daten."), version);
 	}
 
 	private MigrationItem AddAktualisierenToArtikelstamm(Guid guid)
@@ -114,6 +114,6 @@ DROP TABLE #DatenIds;
 			"UPDATE GBArtikelstamm set aktualisieren = 1",
 		};
 
-		return new SQLMigrationItem(guid, ML.ml_string(5047, "Spalte 'Aktualisieren' für Artikelstamm bereitstellen"), version);
+		return new SQLMigrationItem(guid, ML.ml.ml_string(5047, "Spalte 'Aktualisieren' für Artikelstamm bereitstellen"), version);
 	}
 }

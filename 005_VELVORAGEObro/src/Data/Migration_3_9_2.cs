@@ -30,6 +30,6 @@ CREATE TABLE dbo.GBArtikelstammLinks
 );"
 		];
 
-		return new SQLMigrationItem(guid, ML.ml_string(5048, "Erstellen der Artikelstammverknüpfungstabelle."), version);
+		return new SQLMigrationItem(guid, ML.ml.ml_string(5048, "Erstellen der Artikelstammverknüpfungstabelle."), version);
 	}
 }

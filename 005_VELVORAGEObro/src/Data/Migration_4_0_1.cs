@@ -81,11 +81,11 @@ WHERE name = 'GBEinstellungen'";
 					"alter table gbterminart add [#Terminarttyp] int not null default 0;",
 					"alter table gbterminart add [Versteckt] Bit not null DEFAULT 0;",
 					"alter table gbterminart add [Kein_Konflikt] bit not null Default 0;",
-					"insert into gbterminart (Kurzname,Name,#Terminarttyp) values ('XXEU','XXErholungsurlaub'," + (int) Terminarttyp.Urlaub + ");",
-					"insert into gbterminart (Kurzname,Name,#Terminarttyp) values ('XXSU','XXSonderurlaub'," + (int) Terminarttyp.Sonderurlaub + ");",
-					"insert into gbterminart (Kurzname, Name,#Terminarttyp) values ('XXKR','XXKrankheit'," + (int) Terminarttyp.Krankheit + ");",
-					"insert into gbterminart (Kurzname, Name,#Terminarttyp) values ('XXFT','XXFeiertag'," + (int) Terminarttyp.Feiertag + ");",
-					"insert into gbterminart (Kurzname, Name, #Terminarttyp) values ('XXGT','XXGeburtstag'," + (int) Terminarttyp.Geburtstag + ");"
+					"insert into gbterminart (Kurzname,Name,#Terminarttyp) values ('XXEU','XXErholungsurlaub'," + (int) Terminart.TerminartTyp.Urlaub + ");",
+					"insert into gbterminart (Kurzname,Name,#Terminarttyp) values ('XXSU','XXSonderurlaub'," + (int) Terminart.TerminartTyp.Sonderurlaub + ");",
+					"insert into gbterminart (Kurzname, Name,#Terminarttyp) values ('XXKR','XXKrankheit'," + (int) Terminart.TerminartTyp.Krankheit + ");",
+					"insert into gbterminart (Kurzname, Name,#Terminarttyp) values ('XXFT','XXFeiertag'," + (int) Terminart.TerminartTyp.Feiertag + ");",
+					"insert into gbterminart (Kurzname, Name, #Terminarttyp) values ('XXGT','XXGeburtstag'," + (int) Terminart.TerminartTyp.Geburtstag + ");"
 				}, null, null);
 		}
 

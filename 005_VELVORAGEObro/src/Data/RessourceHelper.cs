@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DevExpress.Utils.Serializing;
-using DevExpress.XtraScheduler;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Windows.Forms;
 using SqlKata;
@@ -49,12 +47,20 @@ namespace VELVORA.GEObüro.Data
 
         public static IEnumerable<int> CreateRessourceIdList(string ressourceIdsXml)
         {
-            var result = new ResourceIdCollection();
-
-            var persistenceHelper = new AppointmentResourceIdCollectionXmlPersistenceHelper(result);
-            // The ids are read from the collection handed to the helper, and the return value of
-            // FromXml is discarded.
-            _ = (ResourceIdCollection) persistenceHelper.FromXml(ressourceIdsXml);
+            // Reads the scheduler's resource-id XML (the form CreateResourceIdString writes):
+            // each ResourceId element carries its value's type name and the value. (The XtraScheduler
+            // persistence helper did this before; reading the XML directly needs no scheduler.)
+            // Empty text gives no ids.
+            var result = new List<object>();
+            if (!string.IsNullOrWhiteSpace(ressourceIdsXml))
+            {
+                foreach (var element in System.Xml.Linq.XElement.Parse(ressourceIdsXml).Elements("ResourceId"))
+                {
+                    string value = (string)element.Attribute("Value");
+                    Type type = Type.GetType((string)element.Attribute("Type") ?? "System.String") ?? typeof(string);
+                    result.Add(value == null ? null : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
 
 
             // The sequence is lazy. Each id is unboxed to int only when read, so an id of another

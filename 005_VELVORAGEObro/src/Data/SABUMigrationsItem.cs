@@ -15,8 +15,10 @@ namespace VELVORA.GEObüro.Data
         }
 
         /// <summary>
-        /// Replaces the DisableKOAS flag with AusgabeformatFürInterneRechnungen. True gives Aspera;
-        /// false or a missing flag gives ZubAspera.
+        /// Replaces the DisableKOAS flag with AusgabeformatFürInterneRechnungen. True (KOAS output
+        /// switched off) gives nicht_ausgeben; false or a missing flag gives KOAS, the output the
+        /// old flag left switched on. (The values were named Aspera/ZubAspera here; the enum in
+        /// GEObüro.Contracts knows nicht_ausgeben, KOAS and SABU.)
         /// </summary>
         protected override void ProcessKonfiguration(XDocument doc)
         {
@@ -38,7 +40,7 @@ namespace VELVORA.GEObüro.Data
 
                 disableKoasElement?.Remove();
 
-                var value = disableKoas ? AusgabeFormatInterneRechnungen.Aspera : AusgabeFormatInterneRechnungen.ZubAspera;
+                var value = disableKoas ? AusgabeFormatInterneRechnungen.nicht_ausgeben : AusgabeFormatInterneRechnungen.KOAS;
                 sfibuSapEinstellungen.Add(new XElement("AusgabeformatFürInterneRechnungen", value));
             }
         }

@@ -131,7 +131,7 @@ namespace VELVORA.GEObüro.DatabaseDocumentExport
         /// Adding one day includes documents from the whole chosen day; for 2.3. the bound is 3.3.
         /// </summary>
         private int[] GetDokumentIdsFromDokumenteInFileStream(DateTime toDate)
-            => repository.GetVorgangDokumentIds(AblageMedium.FileStream,
+            => repository.GetVorgangDokumentIds(AblageMedium.Datenbank,
                 null, toDate.AddDays(1));
 
         private void DeleteExportedFile(int docId, Dokument exportDocument) => repository.DeleteDokumentFromFileStream(docId, exportDocument.TempFile.FilePath, "Dokument wurde exportiert.");

@@ -13,7 +13,7 @@ public class DatabaseDocumentsExportConfig
 		var builder = new ContainerBuilder();
 		builder.RegisterModule<AutoFacModules.DataBaseModule>();
 		builder.RegisterModule<AutoFacModules.ServiceModule>();
-		builder.RegisterModule<AutoFacModules.DokumentenModule>();
+		builder.RegisterModule<Dokumente.DokumentenModule>();
 		builder.RegisterModule<DocumentExportViewModule>();
 		builder.RegisterType<Views.ViewController>().As<Views.IViewController>().InstancePerLifetimeScope();
 		// This log is written under the document management temp path.

@@ -32,9 +32,9 @@ namespace VELVORA.GEObüro.Dokumente
         {
             if (dokumentAblageZielAlt != dokumentAblageZiel)
             {
-                if (dokumentAblageZielAlt == AblageMedium.DateiAblage || dokumentAblageZiel == AblageMedium.DateiAblage)
+                if (dokumentAblageZielAlt == AblageMedium.Directory || dokumentAblageZiel == AblageMedium.Directory)
                 {
-                    if (dokumentAblageZiel == AblageMedium.DateiAblage)
+                    if (dokumentAblageZiel == AblageMedium.Directory)
                     {
                         VerschiebeDokumenteVonDatenbankInDateiAblage();
                     }

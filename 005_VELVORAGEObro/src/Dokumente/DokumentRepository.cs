@@ -400,12 +400,12 @@ INNER JOIN GBVorgang WITH (NOLOCK) ON GBVorgang.#Dokument = GBDokument.ID";
 				case AblageMedium.Datenbank:
 					selectBuilder.AddBedingung("d.#Dokument IS NOT NULL");
 					break;
-				case AblageMedium.LokalesLaufwerk:
-				case AblageMedium.Archiv:
+				case AblageMedium.Directory:
+				case AblageMedium.Zip:
 					selectBuilder.AddBedingung("d.#Dokument IS NULL");
 					selectBuilder.AddBedingung("D3_doc_id IS NULL");
 					break;
-				case AblageMedium.AdminArchiv:
+				case AblageMedium.D3:
 					selectBuilder.AddBedingung("d.#Dokument IS NULL");
 					selectBuilder.AddBedingung("D3_doc_id IS NOT NULL");
 					break;
@@ -604,7 +604,7 @@ INNER JOIN GBVorgang WITH (NOLOCK) ON GBVorgang.#Dokument = GBDokument.ID";
 
 			long bytesRead;
 			long fieldOffset = 0;
-			using (var writer = new FileStream(outputFilePath, FileMode.Create, FileAccess.Write, FileShare.None, 8192 * 1024))
+			using (var writer = new FileStream(outputFilePath, FileMode.Create, FileAccess.Write, System.IO.FileShare.None, 8192 * 1024))
 			{
 				// GetBytes returns 0 at the end of the value; fieldOffset must advance by exactly
 				// the bytes read, or chunks are skipped or repeated.
@@ -855,9 +855,8 @@ ORDER BY ID DESC
 					var begruendung = connector.ExecuteScalar<string>(GetGBDokumentBemerkungSelect("schreiben"));
 					var fileName = GetFileNameFor(docId);
 
-					// A reason for changes may be empty here, unlike the open reason, which cannot
-					// be left blank.
-					bemerkung = inputService.Input(fileName, "Nennen Sie den Grund für die Änderung des Dokuments:", allowEmpty: true, begruendung);
+					// A reason for changes may be empty here (the input is not forced).
+					bemerkung = inputService.Input(fileName, "Nennen Sie den Grund für die Änderung des Dokuments:", force: false, begruendung);
 				}
 			}
 
@@ -1122,7 +1121,7 @@ WHERE ID={dokumentInfoId}
 			dbContext
 				.GBDokumentInfo
 				.Where(o => o.ID == dokumentInfoId)
-				.Update(o => new GBDokumentInfo() { C_FSDaten = null });
+				.Update(o => new Domain.GBDokumentInfo() { C_FSDaten = null });
 
 			dbContext.SaveChanges();
 		}
@@ -1672,7 +1671,7 @@ WHERE #Dokument ={dokumentId}";
 SELECT TOP 1 Xr.#Dokument
 FROM GBVorgang WITH (NOLOCK)
 JOIN GBVorgang Xr WITH (NOLOCK) ON Xr.#Vorgang#übergeordnet=GBVorgang.ID
-WHERE GBVorgang.#Dokument={dokumentId} AND Xr.#Vorgangsart={(int)Vorgangsart.AusgangsRechnungXrechnung}";
+WHERE GBVorgang.#Dokument={dokumentId} AND Xr.#Vorgangsart={(int)Vorgangsart.XRechnung}";
 
 			var neueDokumentId = connector.ExecuteScalar<int?>(sql);
 			return neueDokumentId;

@@ -247,7 +247,7 @@ namespace VELVORA.GEObüro.Dokumente
 
             if (Info.IsLizensiert && ExistVorgängeFor(docID))
             {
-                if (Info.DrucklisteDelete == DrucklisteLöschen.ahneAus)
+                if (Info.DrucklisteDelete == DrucklisteLöschen.Signaturprotokollierung)
                 {
                     // The content is fetched read-only from wherever it currently lives so it can
                     // be written into the archive target.
@@ -367,7 +367,7 @@ namespace VELVORA.GEObüro.Dokumente
                 // file-system target is not active and a temp file existed.
                 var dateDirektOhneDatensicherung = IsDateiDirektAblageAktiv() || document.TempFile == null;
 
-                DokumentRepository.UpdateDokument(id, DokumentStatus.InArbeit, bemerkung, fileName: fileName, daten: !dateDirektOhneDatensicherung && writeable);
+                DokumentRepository.UpdateDokument(id, DokumentStatus.InArbeit, bemerkung, filePath: fileName, writeToFileStream: !dateDirektOhneDatensicherung && writeable);
                 
                 return (fileName: fileName, dokumentAblage: dokumentAblage, document.InfoId);
             }
@@ -388,7 +388,7 @@ namespace VELVORA.GEObüro.Dokumente
 
         private bool IsDateiDirektAblageAktiv()
         {
-            return Info.DokumentAblageZiel == AblageMedium.Dateisystem;
+            return Info.DokumentAblageZiel == AblageMedium.Directory;
         }
 
         private bool IsDateiDirektAblage(string fileName)

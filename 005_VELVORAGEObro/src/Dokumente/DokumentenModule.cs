@@ -33,7 +33,7 @@ namespace VELVORA.GEObüro.Dokumente
             // resolve creates a new instance.
             builder.RegisterType<DatenbankAblage>().Keyed<IDokumentAblage>(AblageMedium.Datenbank)
                 .As<IDokumentAblage>().As<DatenbankAblage>();
-            builder.RegisterType<DateiDirektAblage>().AsSelf().Keyed<IDokumentAblage>(AblageMedium.Direkt)
+            builder.RegisterType<DateiDirektAblage>().AsSelf().Keyed<IDokumentAblage>(AblageMedium.Directory)
                 .As<IDokumentAblage>().SingleInstance();
             builder.RegisterType<D3Ablage>().AsSelf().Keyed<IDokumentAblage>(AblageMedium.D3)
                 .As<IDokumentAblage>().SingleInstance();

@@ -250,7 +250,7 @@ namespace VELVORA.GEObüro.Dokumente
                             // A missing entry is expected, because the document may sit in another
                             // path's archive. When messageError is false, every UnzipException is
                             // dropped silently.
-                            if (messageError == true && x.ErrorCode != UNZIPRESPONSE.UZ_FILE_NOT_FOUND)
+                            if (messageError == true && x.ErrorCode != CDUnZipNET.UNZIPRESPONSE.UZ_FILE_NOT_FOUND)
                                 userCommunicator.Info(fileName, x.Message);
                         }
                     }

@@ -75,7 +75,7 @@ namespace VELVORA.GEObüro.Editors
             // The color's string form is the image-list key, so each color swatch is created only
             // once, at 16x16.
             string key = farbe.ToString();
-            int imageIndex = ImageListRepository.Instance.GetImageIndex(key);
+            int imageIndex = ImageListRepository.Instance.GetImageIndex(key, 0);
             if (imageIndex == -1 && farbe.HasValue)
                 imageIndex = ImageListRepository.Instance.AddColor(farbe.Value, 16, 16);
             return imageIndex;

@@ -138,9 +138,9 @@ namespace VELVORA.GEObüro.Editors
                         break;
 
                     default:
-                        // A column named like Bauprojekt.Farbe is bound as an ARGB integer through
-                        // a colour button.
-                        if (col.ColumnName.Equals(nameof(Bauprojekt.Farbe)))
+                        // A column named Farbe (as in a Bauprojekt) is bound as an ARGB integer
+                        // through a colour button.
+                        if (col.ColumnName.Equals("Farbe"))
                         {
                             c = new ColorButton();
                             c.DataBindings.Add(new Binding("Argb", col.Table, col.ColumnName));

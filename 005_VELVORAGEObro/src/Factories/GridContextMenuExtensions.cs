@@ -28,6 +28,7 @@ using VELVORA.GEObüro.Drucken;
 using VELVORA.GEObüro.Forms.Behaviors;
 using static VELVORA.GEObüro.Forms.Behaviors.Visualisieren;
 using VELVORA.GEObüro.IO;
+using VELVORA.GEObüro.IO.ERechnungen;
 using VELVORA.GEObüro.Rechtegruppe.Enums;
 using VELVORA.GEObüro.Vorgangs;
 using VELVORA.GEObüro.Windows.Forms;
@@ -421,7 +422,7 @@ public static class GridContextMenuExtensions {
 
         // The cursor must be captured before any CanExecute lambda runs. Those lambdas call
         // IsInRowHeader, which reads this field.
-        popupMousePosition = Cursor.Position;
+        popupMousePosition = System.Windows.Forms.Cursor.Position;
 
         Control sourceControl = ((ContextMenu)sender).SourceControl;
         if (sourceControl is GridControl gridControl) {

@@ -135,7 +135,7 @@ namespace VELVORA.GEObüro.IO
 		private OleDbDataAdapter GetDataAdapter()
 		{
 			string command = "SELECT ID, Name, BIC, Veraltet FROM GBBLZ;";
-			OleDbDataAdapter da = GBDB.Instance.CreateDataAdapter(command, setInsertCommand: d =>
+			OleDbDataAdapter da = GBDB.Instance.CreateDataAdapter(command, initDataAdapter: d =>
 			{
 				new CommandBuilder(d, true, false);
 			});

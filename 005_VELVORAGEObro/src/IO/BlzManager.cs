@@ -2,6 +2,7 @@ namespace VELVORA.GEObüro.IO
 {
     using VELVORA.Core;
     using VELVORA.GEObüro;
+    using VELVORA.GEObüro.Windows.Forms;
     using VELVORA.GEObüro.ML;
     using System;
     using System.Windows.Forms;

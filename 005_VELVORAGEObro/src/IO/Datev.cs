@@ -234,7 +234,7 @@ namespace VELVORA.GEObüro.IO
 				// is returned.
 				if (_dv01 == null)
 				{
-					_dv01 = Parameter.ReadBoolInstallation("DV01");
+					_dv01 = Parameter.ReadBoolInstallation("DV01", false);
 				}
 				return (bool)_dv01;
 			}

@@ -70,7 +70,7 @@ namespace VELVORA.GEObüro.IO
             {
                 // Any failure rolls back everything written so far, including the addresses, so
                 // the database never holds a partial import.
-                LogWriter.Debug(Logger, this, null, ex, "Process");
+                LogWriter.Debug(Logger, this, (string)null, ex, "Process");
                 DataBase.RollbackTransaction();
                 Cursor.Current = Cursors.Arrow;
                 MessageBox.Show(GEObüroMain.gbform,
@@ -235,7 +235,8 @@ namespace VELVORA.GEObüro.IO
                 if (!t.Columns.Contains(c.ColumnName))
                     t.Columns.Add(c.ColumnName, c.DataType);
 
-            new AdressenKonvertierung(null).Convert(t);
+            // No adapter: the rows are converted in memory only and inserted later by the import.
+            new AdressenKonvertierung(null).Convert(t, null);
         }
 
         private void RemoveUnwritableAdressColumns(DataTable t)
@@ -348,9 +349,9 @@ namespace VELVORA.GEObüro.IO
                 case "Fax":
                     return Contracts.Data.Kommunikationstyp.Fax;
                 case "EMail":
-                    return Contracts.Data.Kommunikationstyp.EMail;
+                    return Contracts.Data.Kommunikationstyp.Email;
                 case "Web":
-                    return Contracts.Data.Kommunikationstyp.Web;
+                    return Contracts.Data.Kommunikationstyp.URL;
                 default:
                     // Unknown column names fall back to Telefon.
                     return Contracts.Data.Kommunikationstyp.Telefon;

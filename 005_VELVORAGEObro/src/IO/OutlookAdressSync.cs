@@ -364,10 +364,10 @@ namespace VELVORA.GEObüro.IO
             // Sortierung counts up only for values that were actually inserted, so the stored
             // entries are numbered 0,1,2… with no gaps.
             if (insertAdressKommunikation(cmd, Kommunikationstyp.Telefon, telValue, sortierung)) sortierung++;
-            if (insertAdressKommunikation(cmd, Kommunikationstyp.Mobil, mobValue, sortierung)) sortierung++;
+            if (insertAdressKommunikation(cmd, Kommunikationstyp.Handy, mobValue, sortierung)) sortierung++;
             if (insertAdressKommunikation(cmd, Kommunikationstyp.Fax, faxValue, sortierung)) sortierung++;
             if (insertAdressKommunikation(cmd, Kommunikationstyp.Email, mailValue, sortierung)) sortierung++;
-            insertAdressKommunikation(cmd, Kommunikationstyp.Web, webValue, sortierung);
+            insertAdressKommunikation(cmd, Kommunikationstyp.URL, webValue, sortierung);
         }
 
         private bool insertAdressKommunikation(OleDbCommand cmd, Kommunikationstyp typ, object wert, int sortierung)
@@ -514,7 +514,7 @@ namespace VELVORA.GEObüro.IO
                             case Kommunikationstyp.Telefon:
                                 o = telValue;
                                 break;
-                            case Kommunikationstyp.Mobil:
+                            case Kommunikationstyp.Handy:
                                 o = mobValue;
                                 break;
                             case Kommunikationstyp.Fax:
@@ -523,7 +523,7 @@ namespace VELVORA.GEObüro.IO
                             case Kommunikationstyp.Email:
                                 o = mailValue;
                                 break;
-                            case Kommunikationstyp.Web:
+                            case Kommunikationstyp.URL:
                                 o = webValue;
                                 break;
                             default:

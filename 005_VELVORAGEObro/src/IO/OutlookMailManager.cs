@@ -218,7 +218,7 @@ namespace VELVORA.GEObüro.IO
             {
                 typ = GEObüroEinstellungen.EmailMitAnhangTyp.Mit_Anhang;
             }
-            if (typ == GEObüroEinstellungen.EmailMitAnhangTyp.Immer_fragen)
+            if (typ == GEObüroEinstellungen.EmailMitAnhangTyp.Fragen)
             {
                 // Brings the main form forward so the question does not appear behind Outlook.
                 GEObüroMain.gbform.Activate();

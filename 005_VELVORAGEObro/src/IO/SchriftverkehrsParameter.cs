@@ -41,7 +41,7 @@ namespace VELVORA.GEObüro.IO
         public string GetAbgabeartId()
         {
             var de = new DialogEventParameters();
-            de.DialogTyp = DialogEventParameters.DialogTypen.DT_ListenEingabe;
+            de.DialogTyp = DialogEventParameters.DialogTypen.Auswahl;
             de.Hinweis = ml.ml_string(5584, "Bitte wählen Sie die Abgabeart aus");
             de.Parameter = new [] { "Abgabeart", "nächste_Buchzeichennummer is not null" };
             schrift.OnDialog(de);
@@ -51,7 +51,7 @@ namespace VELVORA.GEObüro.IO
         public string GetBuchzeichen(Predicate<string> isBuchZeichenValid, Predicate<string> existBuchZeichen)
         {
             var de = new DialogEventParameters();
-            de.DialogTyp = DialogEventParameters.DialogTypen.DT_EinzelnerEingabeString;
+            de.DialogTyp = DialogEventParameters.DialogTypen.Eingabe;
             de.Hinweis = ml.ml_string(5585, "Bitte geben Sie das Buchungszeichen ein");
             de.Parameter = new[] { "" };
 

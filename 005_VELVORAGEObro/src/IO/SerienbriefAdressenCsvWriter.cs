@@ -29,7 +29,7 @@ namespace VELVORA.GEObüro.IO
                     // the loaded column allows and would otherwise throw.
                     repository.Table.Columns[field].MaxLength = -1;
                 }
-                var values = Adresse.AdresseFormat(row, format).Split('\\');
+                var values = global::VELVORA.GEObüro.Data.RTF.Symbols.Adresse.AdresseFormat(row, format).Split('\\');
                 int i = 0;
                 foreach (var field in fields)
                 {

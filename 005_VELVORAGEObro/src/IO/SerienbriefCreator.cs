@@ -91,7 +91,7 @@ namespace VELVORA.GEObüro.IO
 
         void CreateWord()
         {
-            word = new Word.Application();
+            word = new Word.ApplicationClass();
             word.Application.Visible = false;
         }
 

@@ -110,7 +110,7 @@ namespace VELVORA.GEObüro.IO
                 addPfade(programme, pfade);
 
             //2. datenspezifischer Suchpfad hinzufügen
-            foreach (var pfad in GEObüroMain.GBEinstellungen.DatenPfad)
+            foreach (TechnischerDatenPfad pfad in GEObüroMain.GBEinstellungen.DatenPfad)
                 pfade.Add(pfad);
         }
 

@@ -11,6 +11,11 @@ namespace VELVORA.GEObüro.Kontoauszüge
         decimal KontoauszugsBetrag { get; }
 
         /// <summary>
+        /// Amount already booked before this assignment.
+        /// </summary>
+        decimal BestehenderBuchungsBetrag { get; }
+
+        /// <summary>
         /// Difference between the statement amount and the amount already assigned.
         /// </summary>
         decimal DiffBetrag { get; }

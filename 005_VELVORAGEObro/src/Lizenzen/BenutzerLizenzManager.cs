@@ -344,7 +344,7 @@ WHERE Id=?";
 
         public void ResetAllUserLicences()
         {
-            Logger.Info(this, "Alle Benutzerlizenzen werden zurückgesetzt.");
+            LogWriter.Info(Logger, this, "Alle Benutzerlizenzen werden zurückgesetzt.");
 
             Logger.LogAction(Core.NLog.BrimetoAnalyticsGroups.Logon, m =>
             {

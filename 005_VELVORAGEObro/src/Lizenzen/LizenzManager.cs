@@ -81,10 +81,9 @@ namespace VELVORA.GEObüro.Lizenzen
 
         public string ComputerId => Lizenz?.ComputerId;
 
-        static LizenzManager()
-        {
-            FodyCosturaLoader.Init();
-        }
+        // The static constructor called FodyCosturaLoader.Init(), a loader that Costura
+        // weaves into the assembly for embedded references. This build does not embed
+        // references (no Costura weaver), so there is nothing to initialise.
 
         public LizenzManager(IUserCommunicator userCommunicator, IServiceCreator<IDbConnector> dbConnector, IGEObüroParameter parameter = null)
 		{
@@ -209,7 +208,7 @@ namespace VELVORA.GEObüro.Lizenzen
 		private List<string> ReadClientListFromDb()
 		{
 			List<string> list = new List<string>();
-			string qry = "/* LizenzManager->ReadClientListFromDb */\r\n" + Queries.Database.SelectComputerList;
+			string qry = "/* LizenzManager->ReadClientListFromDb */\r\n" + VELVORA.GEObüro.Data.Queries.Database.SelectComputerList;
 
 			using (OleDbCommand cd1 = dbConnector.Create().CreateCommand(qry))
 			using (OleDbDataReader rdr = cd1.ExecuteReader())
@@ -282,7 +281,7 @@ namespace VELVORA.GEObüro.Lizenzen
 			var msg = useInternet ? MsgLizenzAktualisierenPerInternet : MsgLizenzDateiEinspielen;
 			if (userCommunicator.Question("Lizenzprüfung", msg))
 			{
-				AboutForm.ShowLizenz(dbConnector.Create(), null, useInternet, allowUpdate);
+				Windows.Forms.AboutForm.ShowLizenz(dbConnector.Create(), null, useInternet, allowUpdate);
 			}
 			else
 			{
@@ -523,7 +522,7 @@ namespace VELVORA.GEObüro.Lizenzen
 			catch (Exception ex)
 			{
 				userCommunicator.Error("Lizenzfehler", ex.Message);
-				AboutForm.ShowLizenz(dbConnector.Create(), null, false, true);
+				Windows.Forms.AboutForm.ShowLizenz(dbConnector.Create(), null, false, true);
 				throw new ApplicationException("Bitte starten Sie GEObüro erneut, um die Lizenz einzuspielen.");
 			}
 		}

@@ -3,6 +3,7 @@ using VELVORA.Core.Commands;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.ViewModels;
 using System;
 

@@ -7,6 +7,7 @@ namespace VELVORA.GEObüro.Nachkalkulation
     using System.Linq;
 
     using VELVORA.Core.Forms.Controls;
+    using VELVORA.Core.Data;
     using VELVORA.GEObüro.DAL.Enums;
     using VELVORA.GEObüro.Data;
     using VELVORA.GEObüro.Data.OleDb;

@@ -412,7 +412,7 @@ where GBComputer.ID={0} and GBBenutzer.ID = {1}", GEObüroMain.ComputerID, GBFor
 			}
 			catch (Exception oError)
 			{
-				LogWriter.Debug(Logger, this, null, oError, "GetAdressNames");
+				LogWriter.Debug(Logger, this, (string)null, oError, "GetAdressNames");
 			}
 			finally
 			{

@@ -753,12 +753,12 @@ namespace VELVORA.GEObüro.Reports
         public string cutTabs(object o, DataGridComboBoxColumn.Druckausgabe hintererTeil)
         {
             String s = o.ToString();
-            if (hintererTeil != DataGridComboBoxColumn.Druckausgabe.Beide)
+            if (hintererTeil != DataGridComboBoxColumn.Druckausgabe.Alles)
             {
                 int indexOfTab = s.IndexOf('\t');
                 if (indexOfTab > 0)
                 {
-                    s = hintererTeil == DataGridComboBoxColumn.Druckausgabe.NurVorderenTeil ? s.Substring(0, indexOfTab) : s.Substring(indexOfTab + 1);
+                    s = hintererTeil == DataGridComboBoxColumn.Druckausgabe.VorTab ? s.Substring(0, indexOfTab) : s.Substring(indexOfTab + 1);
                 }
             }
             return s;
@@ -937,7 +937,7 @@ namespace VELVORA.GEObüro.Reports
             WriteLineRaw("</tr>");
         }
 
-        public void WriteRow(string tag, string[] vals)
+        public void WriteRow(string tag, params string[] vals)
         {
             OpenTag("tr");
             writeRow(tag, vals);

@@ -55,7 +55,7 @@ namespace VELVORA.GEObüro.Services
             }
 
             // The container exists only for this dialog and is disposed after it closes.
-            using (var container = IoC.CreateBuilder().Build())
+            using (var container = GEObüro.Editors.IoC.CreateBuilder().Build())
             {
                 var adapter = container.Resolve<IRepositoryItemAdapter>();
 

@@ -180,7 +180,7 @@ namespace VELVORA.GEObüro.Text
             }
             catch (Exception e)
             {
-                LogWriter.Debug(Logger, this, null, e, "ChangePassword");
+                LogWriter.Debug(Logger, this, (string)null, e, "ChangePassword");
                 return false;
             }
         }

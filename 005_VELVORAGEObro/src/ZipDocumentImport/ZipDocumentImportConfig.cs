@@ -24,7 +24,7 @@ namespace VELVORA.GEObüro.ZipDocumentImport
 
 				builder.RegisterModule(new DataBaseModule());
 				builder.RegisterModule(new ServiceModule());
-				builder.RegisterModule(new DokumentenModule());
+				builder.RegisterModule(new Dokumente.DokumentenModule());
 
 				builder.RegisterType<FormResolver>();
 

@@ -430,6 +430,14 @@ namespace VELVORA.Core.Forms.Controls
 			}
 		}
 
+		/// <summary>
+		/// Whether the mouse wheel moves through the items; a derived box can switch it off.
+		/// </summary>
+		protected virtual bool IsWheelActive()
+		{
+			return true;
+		}
+
 		public virtual void Requery()
 		{
 			if (sqlActive)

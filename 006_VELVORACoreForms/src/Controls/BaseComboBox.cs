@@ -41,6 +41,11 @@ namespace VELVORA.Core.Forms.Controls
 
             public object Wert => wert;
 
+            /// <summary>
+            /// Data that travels with the entry, such as the row of an address not saved yet.
+            /// </summary>
+            public object Tag { get; set; }
+
             public override string ToString() => name;
         }
 
@@ -53,6 +58,14 @@ namespace VELVORA.Core.Forms.Controls
         /// Items that always head the list, before the loaded ones.
         /// </summary>
         protected ComboItem[] defaultItems;
+
+        /// <summary>
+        /// Sets the items that head the list before the loaded ones.
+        /// </summary>
+        public void SetStartItems(ComboItem[] items)
+        {
+            defaultItems = items;
+        }
 
         /// <summary>
         /// A value to select once the item holding it has been loaded.
@@ -77,6 +90,18 @@ namespace VELVORA.Core.Forms.Controls
         [DefaultValue(null)]
         public virtual string Typ { get; set; }
 
+        private string tableNameForEdit;
+
+        /// <summary>
+        /// The screen that a double click opens for the selected entry: the box's Typ unless set.
+        /// </summary>
+        [DefaultValue(null)]
+        public string TableNameForEdit
+        {
+            get => tableNameForEdit ?? Typ;
+            set => tableNameForEdit = value;
+        }
+
         /// <summary>
         /// Whether a double click opens the selected entry.
         /// </summary>
@@ -87,8 +112,27 @@ namespace VELVORA.Core.Forms.Controls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public StringFormat StringFormat { get; set; }
 
+        private float[] tabulatorStops = { 15f };
+
+        /// <summary>
+        /// The tab stops of the item text (15 as a grid column draws it without a format of the
+        /// box); setting them gives StringFormat these stops.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public float[] TabulatorStops
+        {
+            get => tabulatorStops;
+            set
+            {
+                tabulatorStops = value;
+                StringFormat = StringFormat ?? new StringFormat();
+                StringFormat.SetTabStops(0, value);
+            }
+        }
+
         [DefaultValue(false)]
-        public bool ReadOnly
+        public virtual bool ReadOnly
         {
             get => readOnly;
             set => readOnly = value;
@@ -122,10 +166,49 @@ namespace VELVORA.Core.Forms.Controls
         }
 
         /// <summary>
+        /// The item holding the value (Wert), or null when no item holds it.
+        /// </summary>
+        public ComboItem GetItem(object wert)
+        {
+            foreach (var item in Items)
+            {
+                if (item is ComboItem comboItem && Equals(comboItem.Wert, wert))
+                {
+                    return comboItem;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Paints the box again, so that items whose state changed show it.
+        /// </summary>
+        public void Redraw()
+        {
+            Invalidate();
+        }
+
+        /// <summary>
+        /// False keeps the items through a general clear (a list that is not loaded by SQL); only a
+        /// forced clear empties it then.
+        /// </summary>
+        protected bool allowClearItems = true;
+
+        /// <summary>
         /// Removes all items; derived boxes load them again when needed.
         /// </summary>
         public virtual void ClearItems()
         {
+            ClearItems(false);
+        }
+
+        public virtual void ClearItems(bool force)
+        {
+            if (!allowClearItems && !force)
+            {
+                return;
+            }
+
             Items.Clear();
             empty = true;
         }

@@ -79,7 +79,7 @@ namespace VELVORA.Core.Forms.Controls
         private readonly ColorPainter colorPainter;
 
         [DefaultValue(true)]
-        public bool ShowColor
+        public virtual bool ShowColor
         {
             get => showColor;
             set

@@ -5,7 +5,7 @@ namespace VELVORA.Core.Forms.Controls
     /// <summary>
     /// The button of the program's own forms.
     /// </summary>
-    public class GBButton : Button
+    public class GBButton : DevExpress.XtraEditors.SimpleButton
     {
     }
 }

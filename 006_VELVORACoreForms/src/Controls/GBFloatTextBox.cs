@@ -14,5 +14,21 @@ namespace VELVORA.Core.Forms.Controls
             : base(name, "System.Single", 20)
         {
         }
+
+        /// <summary>
+        /// The decimal places the number is shown with (2 by default); -1 shows it as entered,
+        /// without rounding.
+        /// </summary>
+        [System.ComponentModel.DefaultValue(2)]
+        public int Dezimalstellen
+        {
+            get => Format != null && Format.StartsWith("N") && int.TryParse(Format.Substring(1), out var stellen) ? stellen : -1;
+            set => Format = value < 0 ? "G" : "N" + value;
+        }
+
+        /// <summary>
+        /// The entered number; 0 when the box is empty or holds no number.
+        /// </summary>
+        public float Value => Text is float value ? value : 0;
     }
 }

@@ -20,9 +20,26 @@ namespace VELVORA.Core.Forms.Controls
         }
 
         /// <summary>
+        /// The entered time as hours.minutes, e.g. 7.30; 0 when the box is empty. Setting it shows
+        /// the time.
+        /// </summary>
+        public float Value
+        {
+            get => Text is float time ? time : 0;
+            set => Text = value;
+        }
+
+        /// <summary>
         /// The entered time on today's date; midnight when the box is empty.
         /// </summary>
         public DateTime DateTime => Text is float time ? TimeConverter.ToDateTime(DateTime.Today, time) : DateTime.Today;
+
+        /// <summary>
+        /// The hours and the minutes of the entered time; 0 when the box is empty.
+        /// </summary>
+        public int Stunde => Text is float time ? ConvertFloat2Stunden(time) : 0;
+
+        public int Minute => Text is float time ? ConvertFloat2Minuten(time) : 0;
 
         public static int ConvertFloat2Stunden(float kommaZeit) => TimeConverter.ConvertFloat2Stunden(kommaZeit);
 

@@ -68,7 +68,7 @@ namespace VELVORA.Core.Forms.Controls
         public bool ShowIcons { get; set; } = true;
 
         [DefaultValue(null)]
-        public ImageList Images
+        public ImageList ImageList
         {
             get => imagePainter.Images;
             set => imagePainter.Images = value;

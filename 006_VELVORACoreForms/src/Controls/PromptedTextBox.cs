@@ -14,10 +14,15 @@ namespace VELVORA.Core.Forms.Controls
 
         public Color PromptForeColor { get; set; } = SystemColors.GrayText;
 
+        /// <summary>
+        /// Shows the prompt also while the empty box has the focus.
+        /// </summary>
+        public bool ActivePrompt { get; set; }
+
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);
-            if (m.Msg == WM_PAINT && !Focused && TextLength == 0 && !string.IsNullOrEmpty(PromptText))
+            if (m.Msg == WM_PAINT && (!Focused || ActivePrompt) && TextLength == 0 && !string.IsNullOrEmpty(PromptText))
             {
                 using (var graphics = CreateGraphics())
                 {

@@ -162,7 +162,7 @@ public static class SettingItemExtensions
         settingItemProvider.AddSettingItem(guid, settingsItem);
     }
 
-    public static void Add(this Contracts.Settings.ISettingItemProvider settingItemProvider, LayoutControl layoutControl,
+    public static Contracts.Settings.ISettingsItem Add(this Contracts.Settings.ISettingItemProvider settingItemProvider, LayoutControl layoutControl,
         string guid, string? name = null)
     {
         if (name == null)
@@ -176,6 +176,7 @@ public static class SettingItemExtensions
 
         var settingsItem = new XtraSerializerSettingsItem(layoutControl, name, null, null);
         settingItemProvider.AddSettingItem(guid, settingsItem);
+        return settingsItem;
     }
 
     public static void Add(this Contracts.Settings.ISettingItemProvider settingItemProvider, PopupContainerControl control,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace VELVORA.GEObüro.Contracts.Dokumente
 {
@@ -36,7 +37,7 @@ namespace VELVORA.GEObüro.Contracts.Dokumente
         void Delete(int docId);
         void DeleteDokumentFromVorgang(int docId);
         void DeleteDokumentFromFileStream(int dokumentId, string filePath, string bemerkung = null);
-        void DeleteDrucklistenEintrag(int drucklisteID);
+        void DeleteDrucklistenEintrag(int drucklistenEintragId);
         void DeleteDruckeintragFor(int docId);
         bool ExistDruckeintragFor(int docId);
         int GetDokumentAnzahlInDrucklisteBy(int docID);
@@ -51,5 +52,14 @@ namespace VELVORA.GEObüro.Contracts.Dokumente
         void UpdateDokument(int docId, string druckartID);
         int? UpdateDokument(int dokumentInfoId, DokumentStatus status, string bemerkung, string filePath, bool writeToFileStream);
         int? UpdateDokumentInfo(int docId, DokumentStatus status, string bemerkung);
+        int InsertDokument(string name, string typ, string filePath, DateTime? datum = null, string bemerkung = null, bool writeToFileStream = true);
+        DateTime GetErzeugt(int docId);
+        string GetExtension(int docId);
+        void RemoveFromMonitor(string filePath);
+        void SetDruckDokumentAktiv(int dokumentId, bool aktiv);
+        void DeleteIfTempFile(string path);
+        int Add(string fileName);
+        int Add(string name, string typ);
+        IEnumerable<int> GetDruckDokumentIds();
     }
 }

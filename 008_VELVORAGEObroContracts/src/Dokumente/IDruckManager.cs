@@ -14,6 +14,11 @@ namespace VELVORA.GEObüro.Contracts.Dokumente
         /// </summary>
         void AddDruckAuftrag(object objTypeId, string druckart = null, object auftragsId = null, object adressId = null, string ansichtTyp = null, bool archivieren = false);
 
+        /// <summary>
+        /// As above; with sofortLöschen the printed file is deleted right after printing.
+        /// </summary>
+        void AddDruckAuftrag(object objTypeId, string druckart, object auftragsId, object adressId, string ansichtTyp, bool archivieren, bool sofortLöschen);
+
         int GetDruckId(int docId);
         int CopyDruckDokument(int srcDokId, int destDokId);
         void SetAdressId(int druckId, int adressId);

@@ -52,7 +52,7 @@ namespace VELVORA.GEObüro.DAL
 			return GetDefaultStundensatzId();
 		}
 
-		internal void UpdateStundensätzeFor(int adressId)
+		public void UpdateStundensätzeFor(int adressId)
 		{
 			var stundensatzId = GetAdressOrDefaultStundensatzId(adressId);
 			// Only Aufträge that are not locked, or are locked from a future time, are updated. A

@@ -8,6 +8,13 @@ namespace VELVORA.GEObüro.Forms.Editors
         Alle,
         ErlösOderAufwand,
         NichtBank,
-        TypeFilter
+        TypeFilter,
+
+        // the filters of the program's account combo box: balance and profit accounts, all but block
+        // accounts, only the box's own account type; Invalid sets no filter
+        BilanzErfolg,
+        Buchung,
+        SingleType,
+        Invalid
     }
 }

@@ -1,6 +1,7 @@
 namespace VELVORA.GEObüro.Forms.Settings;
 
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using VELVORA.Core.Contracts.Settings;
@@ -18,6 +19,11 @@ public class ControlPathProviderGenerator
         this.provider = provider;
     }
 
+    /// <summary>
+    /// The controls that Generate leaves out.
+    /// </summary>
+    public ArrayList ExceptControls { get; } = new ArrayList();
+
     public IDictionary<string, ISettingsItem> Generate()
     {
         var f = getForm();
@@ -30,6 +36,11 @@ public class ControlPathProviderGenerator
         var c = new Dictionary<string, ISettingsItem>();
         foreach (Control o in provider.ControlIdentifier.Keys)
         {
+            if (ExceptControls.Contains(o))
+            {
+                continue;
+            }
+
             var n = provider.ControlIdentifier[o];
             c.Add(n, new SettingsWrapperItem(n, o, (ISettings)o));
         }

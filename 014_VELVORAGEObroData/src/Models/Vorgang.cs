@@ -20,6 +20,18 @@ namespace VELVORA.GEObüro.Data.Models
 
         public DateTime? EditDatum => row["EditDatum"] as DateTime?;
 
+        public DateTime? Datum
+        {
+            get => row["Datum"] as DateTime?;
+            set => row["Datum"] = (object)value ?? DBNull.Value;
+        }
+
+        public int? DokumentId
+        {
+            get => row["#Dokument"] as int?;
+            set => row["#Dokument"] = (object)value ?? DBNull.Value;
+        }
+
         public DateTime? Frist
         {
             get => row["Frist"] as DateTime?;

@@ -29,9 +29,8 @@ using Autofac.Features.AttributeFilters;
 namespace VELVORA.GEObüro.Schriftverkehr
 {
     /// <summary>
-    /// Управляет кнопками документов главного окна на время работы мастера писем.
-    /// При загрузке мастера блокирует предпросмотр, создание и печать документов.
-    /// При закрытии мастера восстанавливает их.
+    /// Manages the document buttons of the form that opens the letter wizard while the wizard
+    /// runs: on load it locks preview, creating and printing, on closing it restores them.
     /// </summary>
     public class SchriftverkehrsManager
     {
@@ -48,43 +47,63 @@ namespace VELVORA.GEObüro.Schriftverkehr
         /// <returns>Новый мастер писем.</returns>
         public GBSchriftverkehrAssistent GetNewSchriftverkehrsAssistent(bool nurAdressen)
         {
-            var gbSchriftverkehrAssistent = new GBSchriftverkehrAssistent(nurAdressen);
+            return LockDocumentButtonsWhileLoaded(new GBSchriftverkehrAssistent(nurAdressen), null);
+        }
+
+        /// <summary>
+        /// Creates a new letter wizard for the screen that holds the owner: the owner's form owns
+        /// the wizard, and the document buttons of that form are locked while it runs. The wizard
+        /// puts its documents on the print list and shows no print dialog of its own, so
+        /// showPrintDialog changes nothing.
+        /// </summary>
+        public GBSchriftverkehrAssistent GetNewSchriftverkehrsAssistent(bool showPrintDialog, System.Windows.Forms.Control owner)
+        {
+            return LockDocumentButtonsWhileLoaded(new GBSchriftverkehrAssistent(owner), owner);
+        }
+
+        /// <summary>
+        /// The document buttons locked are those of the owner's form (of the active form when no
+        /// owner is given).
+        /// </summary>
+        private GBSchriftverkehrAssistent LockDocumentButtonsWhileLoaded(GBSchriftverkehrAssistent gbSchriftverkehrAssistent, System.Windows.Forms.Control owner)
+        {
+            var menuManager = ((owner?.FindForm() ?? System.Windows.Forms.Form.ActiveForm) as FormDetail)?.MenuManager;
             // The handlers are attached before the wizard is returned, so the buttons are locked
             // on every Load and restored on every Closing of this instance.
-            gbSchriftverkehrAssistent.Load += DenyNewSchriftverkehr;
-            gbSchriftverkehrAssistent.Closing += AllowNewSchriftverkehr;
+            gbSchriftverkehrAssistent.Load += (sender, e) => DenyNewSchriftverkehr(menuManager);
+            gbSchriftverkehrAssistent.Closing += (sender, e) => AllowNewSchriftverkehr(menuManager);
             return gbSchriftverkehrAssistent;
         }
 
         /// <summary>
         /// Запрещает предпросмотр, создание и печать документов.
         /// </summary>
-        /// <param name="sender">Отправитель события.</param>
-        /// <param name="e">Аргументы события.</param>
-        private void DenyNewSchriftverkehr(object sender, EventArgs e)
+        /// <param name="menuManager">Меню формы, кнопки которой блокируются.</param>
+        private void DenyNewSchriftverkehr(MenuManager menuManager)
         {
-            GEObüroMain.gbform.barButtonItemDokumentvorschau.Enabled = false;
+            if (menuManager == null) return;
+            menuManager.barButtonItemDokumentvorschau.Enabled = false;
             // The creating state is saved before it is overwritten, so closing can restore it; the
             // flag is a single field, so a second wizard loading before the first closes
             // overwrites the saved state.
-            erzeugenEnabledBeforeNewSchriftverkehr = GEObüroMain.gbform.barButtonItemDokumentErzeugen.Enabled;
-            GEObüroMain.gbform.barButtonItemDokumentErzeugen.Enabled = false;
-            GEObüroMain.gbform.barButtonItemDokumentDrucken.Enabled = false;
+            erzeugenEnabledBeforeNewSchriftverkehr = menuManager.barButtonItemDokumentErzeugen.Enabled;
+            menuManager.barButtonItemDokumentErzeugen.Enabled = false;
+            menuManager.barButtonItemDokumentDrucken.Enabled = false;
         }
 
         /// <summary>
         /// Разрешает предпросмотр документов и восстанавливает прежнее состояние создания и печати.
         /// </summary>
-        /// <param name="sender">Отправитель события.</param>
-        /// <param name="e">Аргументы события.</param>
-        private void AllowNewSchriftverkehr(object sender, System.ComponentModel.CancelEventArgs e)
+        /// <param name="menuManager">Меню формы, кнопки которой были заблокированы.</param>
+        private void AllowNewSchriftverkehr(MenuManager menuManager)
         {
-            GEObüroMain.gbform.barButtonItemDokumentvorschau.Enabled = true;
+            if (menuManager == null) return;
+            menuManager.barButtonItemDokumentvorschau.Enabled = true;
             // Creating and printing share the one flag saved on load, so printing comes back
             // enabled only if creating was enabled before the wizard opened; previewing always
             // comes back enabled.
-            GEObüroMain.gbform.barButtonItemDokumentErzeugen.Enabled = erzeugenEnabledBeforeNewSchriftverkehr;
-            GEObüroMain.gbform.barButtonItemDokumentDrucken.Enabled = erzeugenEnabledBeforeNewSchriftverkehr;
+            menuManager.barButtonItemDokumentErzeugen.Enabled = erzeugenEnabledBeforeNewSchriftverkehr;
+            menuManager.barButtonItemDokumentDrucken.Enabled = erzeugenEnabledBeforeNewSchriftverkehr;
         }
     }
 
@@ -97,7 +116,7 @@ namespace VELVORA.GEObüro.Schriftverkehr
         private readonly IGEObüroParameter parameter;
 
         public VorlagenAutoFillGridDefaultValuesBehavior(GridView gridView, IGEObüroParameter parameter)
-            : base(gridView, "Vorlage", "BenutzerBearbeiterId")
+            : base(gridView, new[] { "Vorlage", "BenutzerBearbeiterId" })
         {
             this.parameter = parameter;
 
@@ -260,6 +279,17 @@ namespace VELVORA.GEObüro.Schriftverkehr
             }
         }
 
+        /// <summary>
+        /// Opens the template of the given row; a row without one opens nothing.
+        /// </summary>
+        public void EditTemplate(ISchriftverkehrsItem row)
+        {
+            if (CanEditTemplate(row))
+            {
+                EditVorlage(row);
+            }
+        }
+
         private void EditVorlage(ISchriftverkehrsItem row)
         {
             editRtfTemplate.Edit(row.Vorlage);
@@ -276,7 +306,7 @@ namespace VELVORA.GEObüro.Schriftverkehr
             return rows.First();
         }
 
-        private bool CanEditTemplate(ISchriftverkehrsItem row)
+        public bool CanEditTemplate(ISchriftverkehrsItem row)
         {
             return (row != null) && !string.IsNullOrEmpty(row.Vorlage);
         }

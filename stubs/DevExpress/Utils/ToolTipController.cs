@@ -3,6 +3,8 @@
 namespace DevExpress.Utils;
 
 public class ToolTipController : Component {
+    public ToolTipController() { }
+    public ToolTipController(IContainer container) { container?.Add(this); }
     public int AutoPopDelay { get; set; } = 5000;
     public ToolTipType ToolTipType { get; set; }
     public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;

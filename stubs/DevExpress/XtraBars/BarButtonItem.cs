@@ -6,7 +6,10 @@ public class BarButtonItem : BarItem {
     public BarButtonItem() { }
     public BarButtonItem(BarManager manager, string caption) : base(manager, caption) { }
     public BarButtonStyle ButtonStyle { get; set; }
-    public PopupControlContainer DropDownControl { get; set; }
+    /// <summary>The popup opened by the arrow: a PopupControlContainer or a PopupMenu.</summary>
+    public DevExpress.XtraEditors.IDXDropDownControl DropDownControl { get; set; }
+    /// <summary>The whole button opens the drop-down instead of raising a click.</summary>
+    public bool ActAsDropDown { get; set; }
     public bool Down { get; set; }
     internal override BarItemLink CreateLink() => new BarButtonItemLink(this);
     /// <summary>A check button toggles Down when clicked.</summary>
@@ -15,8 +18,12 @@ public class BarButtonItem : BarItem {
     internal override ToolStripItem CreateToolStripItem() {
         if (DropDownControl == null) { var b = (ToolStripButton)base.CreateToolStripItem(); b.Checked = Down; return b; }
         var split = new ToolStripSplitButton(Caption, Image) { Enabled = Enabled, Visible = Visibility != BarItemVisibility.Never };
-        split.ButtonClick += (s, e) => PerformClick();
-        split.DropDownOpening += (s, e) => DropDownControl.ShowPopup(Cursor.Position, Links.FirstOrDefault());
+        split.ButtonClick += (s, e) => { if (ActAsDropDown) ShowDropDown(); else PerformClick(); };
+        split.DropDownOpening += (s, e) => ShowDropDown();
         return split;
+    }
+    void ShowDropDown() {
+        if (DropDownControl is PopupControlContainer container) container.ShowPopup(Cursor.Position, Links.FirstOrDefault());
+        else if (DropDownControl is PopupMenu menu) menu.ShowPopup(Cursor.Position);
     }
 }

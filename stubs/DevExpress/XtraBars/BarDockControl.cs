@@ -1,8 +1,8 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.BarDockControl): plain Windows Forms, no look and feel of its own.
+using DevExpress.XtraBars.Controls;
 
 namespace DevExpress.XtraBars;
 
 /// <summary>The area on a form's edge where bars dock.</summary>
-public class BarDockControl : Panel {
-    public BarManager Manager { get; set; }
+public class BarDockControl : CustomControl {
 }

@@ -7,6 +7,9 @@ public class BarItem : Component {
     public BarItem(BarManager manager) { Manager = manager; manager?.Items.Add(this); }
     public BarItem(BarManager manager, string caption) : this(manager) { Caption = caption; }
     public BarManager Manager { get; set; }
+    /// <summary>Brackets several changes to the item; the stand-in shows each change at once.</summary>
+    public void BeginUpdate() { }
+    public void EndUpdate() { }
     public int Id { get; set; }
     public string Name { get; set; }
     public string Caption { get; set; }

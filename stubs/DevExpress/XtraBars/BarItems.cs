@@ -8,4 +8,6 @@ public class BarItems : Collection<BarItem> {
     protected override void RemoveItem(int index) { var item = this[index]; base.RemoveItem(index); CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(CollectionChangeAction.Remove, item)); }
     public event CollectionChangeEventHandler CollectionChanged;
     public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
+    /// <summary>The item of that name, or null.</summary>
+    public BarItem this[string name] => this.FirstOrDefault(i => i.Name == name);
 }

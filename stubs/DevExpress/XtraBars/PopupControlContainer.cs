@@ -3,8 +3,10 @@ using DevExpress.XtraEditors;
 
 namespace DevExpress.XtraBars;
 
-public class PopupControlContainer : PanelControl {
+public class PopupControlContainer : PanelControl, DevExpress.XtraEditors.IDXDropDownControl {
     ToolStripDropDown dropDown;
+    public PopupControlContainer() { }
+    public PopupControlContainer(IContainer container) { container?.Add(this); }
     public BarManager Manager { get; set; }
     /// <summary>The link whose drop-down opened the popup.</summary>
     public BarItemLink Activator { get; private set; }
@@ -13,4 +15,5 @@ public class PopupControlContainer : PanelControl {
     public event EventHandler Popup;
     public event EventHandler CloseUp;
     public void HidePopup() => dropDown?.Close();
+    public void Show(DevExpress.Utils.Menu.IDXMenuManager manager, Control control, Point pos) => ShowPopup(control.PointToScreen(pos));
 }

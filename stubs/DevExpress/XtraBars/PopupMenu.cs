@@ -7,10 +7,12 @@ namespace DevExpress.XtraBars;
 public class PopupMenu : Component, IDXDropDownControl, BarLinksHolder {
     public PopupMenu() { }
     public PopupMenu(BarManager manager) { Manager = manager; }
+    public PopupMenu(IContainer container) { container.Add(this); }
     public BarManager Manager { get; set; }
     public string Name { get; set; }
     public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
     public BarItemLink AddItem(BarItem item) { var link = new BarItemLink(item); ItemLinks.Add(link); return link; }
+    public void AddItems(params BarItem[] items) { foreach (var item in items) AddItem(item); }
     /// <summary>Shows the items in a context menu strip after BeforePopup.</summary>
     public void ShowPopup(Point screenPosition) {
         var e = new CancelEventArgs();

@@ -2,7 +2,6 @@
 
 namespace DevExpress.XtraBars;
 
-public class StandaloneBarDockControl : Panel {
-    public BarManager Manager { get; set; }
+public class StandaloneBarDockControl : BarDockControl {
     public bool AutoSizeInLayoutControl { get; set; }
 }

@@ -3,4 +3,6 @@
 namespace DevExpress.XtraEditors;
 
 public class GroupControl : PanelControl {
+    /// <summary>Kept as set; the stand-in draws no caption.</summary>
+    public bool ShowCaption { get; set; } = true;
 }

@@ -6,6 +6,7 @@ namespace DevExpress.XtraEditors;
 public class LabelControl : Label {
     public AppearanceObject Appearance { get; } = new AppearanceObject();
     public bool AllowHtmlString { get; set; }
+    public IStyleController StyleController { get; set; }
     /// <summary>NoBorder draws none; every other style a single line.</summary>
     public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get => base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Simple; set => base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
     /// <summary>The text without the HTML tags it may hold.</summary>

@@ -17,6 +17,8 @@ public class LookUpEditBase : PopupBaseAutoSearchEdit {
         return c;
     }
     public new RepositoryItemLookUpEditBase Properties => (RepositoryItemLookUpEditBase)base.Properties;
+    /// <summary>The data source row of the selected value, else null.</summary>
+    public object GetSelectedDataRow() => Properties.GetRowByKeyValue(EditValue);
     protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEditBase();
     protected override bool ShowsButton(EditorButton button) => base.ShowsButton(button) && button.Kind != ButtonPredefines.Combo && button.Kind != ButtonPredefines.DropDown;
     protected override void OnInnerTextChanged() { if (Combo.SelectedIndex < 0) IsModified = true; }

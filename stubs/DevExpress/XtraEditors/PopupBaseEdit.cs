@@ -33,6 +33,7 @@ public class PopupBaseEdit : ButtonEdit, IPopupControl {
     protected void RaiseClosed(PopupCloseMode mode) { Properties.RaiseQueryCloseUp(this, new CancelEventArgs()); Properties.RaiseCloseUp(this, new CloseUpEventArgs(EditValue, mode)); Properties.RaiseClosed(this, new ClosedEventArgs(mode)); }
     public event CancelEventHandler QueryPopUp { add => Properties.QueryPopUp += value; remove => Properties.QueryPopUp -= value; }
     public event EventHandler Popup { add => Properties.Popup += value; remove => Properties.Popup -= value; }
+    public event CancelEventHandler QueryCloseUp { add => Properties.QueryCloseUp += value; remove => Properties.QueryCloseUp -= value; }
     public event CloseUpEventHandler CloseUp { add => Properties.CloseUp += value; remove => Properties.CloseUp -= value; }
     public event ClosedEventHandler Closed { add => Properties.Closed += value; remove => Properties.Closed -= value; }
 }

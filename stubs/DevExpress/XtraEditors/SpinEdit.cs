@@ -22,5 +22,6 @@ public class SpinEdit : TextEdit {
     bool showing;
     NumericUpDown Numeric => (NumericUpDown)Inner;
     protected override void OnInnerTextChanged() { }
+    protected override void OnEditValueChanged() { base.OnEditValueChanged(); Properties.RaiseValueChanged(this); }
     protected override void OnEditValueShown() { showing = true; Numeric.Value = EditValue == null || EditValue is DBNull ? 0 : Convert.ToDecimal(EditValue); showing = false; }
 }

@@ -28,10 +28,19 @@ public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializ
     BaseView focusedView;
     public BaseView FocusedView { get => focusedView ?? MainView; set => focusedView = value; }
     public void SaveLayoutToStream(Stream stream) => MainView?.SaveLayoutToStream(stream);
+    /// <summary>The rows of the main view, with the texts of its visible columns, as an HTML table.</summary>
+    internal string ToHtmlTable() {
+        if (!(MainView is ColumnView view)) return DevExpress.XtraPrinting.HtmlExport.Table(new string[0], new string[0][]);
+        var columns = view.VisibleColumns;
+        return DevExpress.XtraPrinting.HtmlExport.Table(columns.Select(c => c.GetCaption()), Enumerable.Range(0, view.RowCount).Select(i => columns.Select(c => view.GetRowCellDisplayText(i, c))));
+    }
+    public void ExportToHtml(Stream stream) => DevExpress.XtraPrinting.HtmlExport.WritePage(stream, ToHtmlTable());
+    public void ExportToHtml(Stream stream, DevExpress.XtraPrinting.HtmlExportOptions options) => ExportToHtml(stream);
     public void RestoreLayoutFromStream(Stream stream) => MainView?.RestoreLayoutFromStream(stream);
     public BaseView GetViewAt(Point point) => MainView;
     public GridLevelTree LevelTree { get; } = new GridLevelTree();
     public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+    public DevExpress.XtraEditors.ControlNavigator EmbeddedNavigator { get; } = new DevExpress.XtraEditors.ControlNavigator();
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     public ToolTipController ToolTipController { get; set; }
     /// <summary>The stand-in does not print.</summary>
@@ -40,6 +49,9 @@ public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializ
     public void EndUpdate() => ResumeLayout();
     /// <summary>Shows the data source again through the main view.</summary>
     public void RefreshDataSource() => (mainView as GridView)?.Bind();
+    /// <summary>Finishes setting up the views at once, so that their columns exist before the grid is shown.</summary>
+    public void ForceInitialize() => RefreshDataSource();
+    public bool ShowOnlyPredefinedDetails { get; set; }
     public void BeginInit() { }
     public void EndInit() => RefreshDataSource();
     public event KeyEventHandler ProcessGridKey;

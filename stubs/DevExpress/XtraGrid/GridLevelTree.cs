@@ -2,6 +2,5 @@
 
 namespace DevExpress.XtraGrid;
 
-public class GridLevelTree {
-    public List<GridLevelNode> Nodes { get; } = new List<GridLevelNode>();
+public class GridLevelTree : GridLevelNode {
 }

@@ -7,4 +7,6 @@ public class GridSummaryItem {
     public SummaryItemType SummaryType { get; set; }
     public string FieldName { get; set; }
     public string DisplayFormat { get; set; }
+    /// <summary>Whether the other item describes the same summary: same type, field and display format.</summary>
+    public bool IsEquals(GridSummaryItem item) => ReferenceEquals(this, item) || (item != null && item.SummaryType == SummaryType && item.FieldName == FieldName && item.DisplayFormat == DisplayFormat);
 }

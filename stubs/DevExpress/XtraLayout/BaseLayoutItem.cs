@@ -9,6 +9,7 @@ public class BaseLayoutItem : Component, ISupportInitialize, IBindableComponent 
     public string Name { get; set; }
     public virtual string Text { get; set; }
     public bool TextVisible { get; set; } = true;
+    public string CustomizationFormText { get; set; }
     public Point Location { get; set; }
     public Size Size { get; set; } = new Size(100, 26);
     public int Width { get => Size.Width; set => Size = new Size(value, Size.Height); }

@@ -14,7 +14,16 @@ public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISuppo
     public LayoutControlGroup Root { get => root; set { root = value; if (value != null) value.Owner = this; PerformLayout(); } }
     /// <summary>All items of the layout, groups included.</summary>
     public ReadOnlyItemCollection Items => new ReadOnlyItemCollection(Root == null ? new BaseLayoutItem[0] : Root.Flatten());
+    /// <summary>Writes the visible items as an HTML page: a row for each item with its text and its control's text (a grid as its table).</summary>
+    public void ExportToHtml(Stream stream) {
+        var rows = Items.OfType<LayoutControlItem>().Where(i => i.Visible && i.Control != null)
+            .Select(i => "<tr><td>" + System.Net.WebUtility.HtmlEncode(i.TextVisible ? i.Text : "") + "</td><td>" + (i.Control is DevExpress.XtraGrid.GridControl grid ? grid.ToHtmlTable() : System.Net.WebUtility.HtmlEncode(i.Control.Text)) + "</td></tr>");
+        DevExpress.XtraPrinting.HtmlExport.WritePage(stream, "<table>" + string.Concat(rows) + "</table>");
+    }
+    /// <summary>The layout item that holds the control, else null.</summary>
+    public LayoutControlItem GetItemByControl(Control control) => Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
     public bool AllowCustomization { get; set; } = true;
+    public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
     public string LayoutVersion { get; set; } = "";
     public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
     public OptionsSerialization OptionsSerialization { get; } = new OptionsSerialization();
@@ -72,7 +81,7 @@ public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISuppo
     #endregion
     /// <summary>The control of the layout that holds the focus, or null.</summary>
     public Control ActiveControl => Controls.Cast<Control>().FirstOrDefault(c => c.ContainsFocus);
-    public List<BaseLayoutItem> HiddenItems { get; } = new List<BaseLayoutItem>();
+    public BaseItemCollection HiddenItems { get; } = new BaseItemCollection();
     /// <summary>True gives the layout a binding context of its own.</summary>
     public bool UseLocalBindingContext { get => useLocalBindingContext; set { useLocalBindingContext = value; if (value) BindingContext = new BindingContext(); } }
     bool useLocalBindingContext;

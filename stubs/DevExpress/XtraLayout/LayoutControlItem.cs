@@ -6,6 +6,8 @@ namespace DevExpress.XtraLayout;
 
 public class LayoutControlItem : LayoutItem {
     public ContentAlignment ImageAlignment { get; set; } = ContentAlignment.MiddleLeft;
+    public TextAlignModeItem TextAlignMode { get; set; }
+    public bool FillControlToClientArea { get; set; } = true;
     public LayoutControlItem() { }
     public LayoutControlItem(LayoutControl layoutControl, Control control) { Control = control; layoutControl.Root.Insert(this, null, InsertType.Bottom); layoutControl.PerformLayout(); }
     Control control;
@@ -16,7 +18,6 @@ public class LayoutControlItem : LayoutItem {
     public Size ControlMinSize { get; set; }
     public HorzAlignment ContentHorzAlignment { get; set; }
     public VertAlignment ContentVertAlignment { get; set; }
-    public string CustomizationFormText { get; set; }
     internal override void Arrange(Point origin, bool visible) {
         visible &= Visibility != LayoutVisibility.Never && Visibility != LayoutVisibility.OnlyInCustomization;
         var bounds = new Rectangle(origin.X + Location.X + Padding.Left, origin.Y + Location.Y + Padding.Top, Size.Width - Padding.Left - Padding.Right, Size.Height - Padding.Top - Padding.Bottom);

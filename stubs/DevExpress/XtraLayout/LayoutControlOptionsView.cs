@@ -6,4 +6,5 @@ public class LayoutControlOptionsView {
     public bool UseDefaultDragAndDropRendering { get; set; } = true;
     public bool DrawItemBorders { get; set; }
     public bool UseParentAutoScaleFactor { get; set; }
+    public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
 }

@@ -9,7 +9,7 @@ public class LayoutGroup : BaseLayoutItem {
     public LayoutGroupItemCollection Items { get; }
     public LayoutGroup() { Items = new LayoutGroupItemCollection(this); }
     public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
-    public string CustomizationFormText { get; set; }
+    public DevExpress.Utils.GroupStyle GroupStyle { get; set; }
     public bool GroupBordersVisible { get; set; } = true;
     public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
     public bool ExpandButtonVisible { get; set; }

@@ -6,6 +6,5 @@ namespace DevExpress.XtraLayout;
 public class LayoutGroupItemCollection : BaseItemCollection {
     readonly BaseLayoutItem owner;
     public LayoutGroupItemCollection(BaseLayoutItem owner) { this.owner = owner; }
-    public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) Add(i); }
     protected override void InsertItem(int index, BaseLayoutItem item) { item.Parent = owner as LayoutGroup; base.InsertItem(index, item); }
 }

@@ -5,6 +5,7 @@ namespace DevExpress.XtraNavBar;
 public class NavBarGroup {
     public NavBarControl NavBar { get; set; }
     public string Caption { get; set; }
+    public string Name { get; set; }
     public NavBarGroupControlContainer ControlContainer { get; set; }
     public bool Expanded { get; set; }
     public bool Visible { get; set; } = true;

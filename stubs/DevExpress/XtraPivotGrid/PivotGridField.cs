@@ -11,6 +11,18 @@ public class PivotGridField : DevExpress.PivotGrid.Internal.IPivotGridField {
     public RepositoryItem FieldEdit { get; set; }
     public DataBindingBase DataBinding { get; set; }
     public PivotArea Area { get; set; }
+    public int AreaIndex { get; set; } = -1;
+    public PivotSortOrder SortOrder { get; set; }
+    public DevExpress.Data.PivotGrid.PivotSummaryType SummaryType { get; set; } = DevExpress.Data.PivotGrid.PivotSummaryType.Sum;
+    public int Width { get; set; } = 100;
+    public FormatInfo ValueFormat { get; } = new FormatInfo();
+    public FormatInfo TotalValueFormat { get; } = new FormatInfo();
+    public FormatInfo TotalCellFormat { get; } = new FormatInfo();
+    public PivotGroupInterval GroupInterval { get; set; }
+    public string UnboundFieldName { get; set; }
+    /// <summary>Moves the field into the area at the index.</summary>
+    public void SetAreaPosition(PivotArea area, int areaIndex) { Area = area; AreaIndex = areaIndex; }
+    public DevExpress.Data.PivotGrid.PivotSummaryDisplayType SummaryDisplayType { get; set; }
     public PivotGridAllowedAreas AllowedAreas { get; set; } = PivotGridAllowedAreas.All;
     public bool Visible { get; set; } = true;
     public PivotSortMode SortMode { get; set; }

@@ -17,6 +17,12 @@ public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
         AfterSelect += (s, e) => FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(oldFocusedNode, e.Node as TreeListNode));
         AfterExpand += (s, e) => SetStateImage(e.Node as TreeListNode);
         AfterCollapse += (s, e) => SetStateImage(e.Node as TreeListNode);
+        // An edited node text is the value of the first column.
+        AfterLabelEdit += (s, e) => {
+            if (e.CancelEdit || e.Label == null || !(e.Node is TreeListNode node)) return;
+            node.SetValue(0, e.Label);
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, Columns.FirstOrDefault(), e.Label));
+        };
     }
     /// <summary>The images that GetStateImage picks from.</summary>
     public ImageList StateImageList { get => ImageList; set => ImageList = value; }
@@ -32,6 +38,11 @@ public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
     /// <summary>The node of the row with the given index in the data source.</summary>
     public TreeListNode FindNodeByID(int nodeID) => AllNodes(Nodes).FirstOrDefault(n => n.Id == nodeID);
     public void SetFocusedNode(TreeListNode node) => FocusedNode = node;
+    /// <summary>The first node, at any level, that the predicate accepts; else null.</summary>
+    public TreeListNode FindNode(Predicate<TreeListNode> match) => AllNodes(Nodes).FirstOrDefault(n => match(n));
+    public void ClearNodes() => Nodes.Clear();
+    public void BeginUnboundLoad() => BeginUpdate();
+    public void EndUnboundLoad() => EndUpdate();
     int appendedNodes;
     /// <summary>Adds a node with the given cell values (object[]) below the parent node, or at the top without one.</summary>
     public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, object tag = null) {
@@ -41,7 +52,15 @@ public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
         return node;
     }
     public object GetFocusedRow() => FocusedNode?.Row;
-    public List<TreeListColumn> Columns { get; } = new List<TreeListColumn>();
+    /// <summary>Writes the nodes (indented by level) with their texts in the visible columns as an HTML page.</summary>
+    public void ExportToHtml(Stream stream, DevExpress.XtraPrinting.HtmlExportOptions options) {
+        var columns = Columns.Where(c => c.Visible).ToList();
+        var rows = AllNodes(Nodes).Select(n => columns.Count == 0 ? new[] { new string('\u00a0', 2 * n.Level) + n.Text }
+            : columns.Select((c, i) => (i == 0 ? new string('\u00a0', 2 * n.Level) : "") + Convert.ToString(n[c])).ToArray());
+        DevExpress.XtraPrinting.HtmlExport.WritePage(stream, DevExpress.XtraPrinting.HtmlExport.Table(columns.Select(c => c.Caption ?? c.FieldName), rows));
+    }
+    public TreeListColumnCollection Columns { get; } = new TreeListColumnCollection();
+    public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
     public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
     public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
     public string KeyFieldName { get; set; } = "ID";
@@ -60,6 +79,8 @@ public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
         for (var i = 0; i < rows.Count; i++) { var n = new TreeListNode(i, rows[i]); nodes.Add(n); var key = Field(rows[i], KeyFieldName); if (key != null && !byKey.ContainsKey(key)) byKey[key] = n; }
         foreach (var n in nodes) { var parent = Field(n.Row, ParentFieldName); (parent != null && byKey.TryGetValue(parent, out var p) && p != n ? p.Nodes : Nodes).Add(n); }
         foreach (var n in nodes) SetStateImage(n);
+        if (OptionsBehavior.AutoPopulateColumns && Columns.Count == 0 && rows.Count > 0)
+            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(rows[0])) Columns.Add(new TreeListColumn { FieldName = p.Name, Name = p.Name, Caption = p.DisplayName });
         EndUpdate();
         NodesReloaded?.Invoke(this, EventArgs.Empty);
     }
@@ -75,6 +96,9 @@ public class TreeList : TreeView, ISupportInitialize, ISupportXtraSerializer {
     public event GetStateImageEventHandler GetStateImage;
     public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
     public event CancelEventHandler ShowingEditor;
+    /// <summary>The stand-in opens no cell editors, so it never raises this.</summary>
+    public event EventHandler ShownEditor;
+    public event CellValueChangedEventHandler CellValueChanged;
     public TreeListOptionsView OptionsView { get; } = new TreeListOptionsView();
     public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
 }

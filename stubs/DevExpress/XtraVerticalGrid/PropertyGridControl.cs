@@ -11,6 +11,12 @@ public class PropertyGridControl : PropertyGrid, ISupportXtraSerializer, ISuppor
     public void EndInit() { }
     public PGridOptionsBehavior OptionsBehavior { get; } = new PGridOptionsBehavior();
     public PGridOptionsMenu OptionsMenu { get; } = new PGridOptionsMenu();
+    public DevExpress.XtraGrid.Views.Base.OptionsLayoutBase OptionsLayout { get; } = new DevExpress.XtraGrid.Views.Base.OptionsLayoutBase();
+    public DefaultEditorsCollection DefaultEditors { get; } = new DefaultEditorsCollection();
+    public void BeginUpdate() => SuspendLayout();
+    /// <summary>Reads the properties of the selected object again, so that added or changed properties are shown.</summary>
+    public void RetrieveFields() => Refresh();
+    public void EndUpdate() { ResumeLayout(); Refresh(); }
     /// <summary>A row for each property of the selected object.</summary>
     public List<BaseRow> VisibleRows => SelectedObject == null ? new List<BaseRow>() : TypeDescriptor.GetProperties(SelectedObject).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable).Select(p => (BaseRow)new PGridEditorRow(p.Name)).ToList();
     public object GetCellValue(BaseRow row, int recordIndex) => SelectedObject == null ? null : TypeDescriptor.GetProperties(SelectedObject).Find(row.Properties.FieldName, false)?.GetValue(SelectedObject);

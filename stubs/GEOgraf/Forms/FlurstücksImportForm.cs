@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace VELVORA.GEOgraf.Forms
 {
-    public class FlurstücksImportForm : Form
+    public class FlurstücksImportForm : DevExpress.XtraEditors.XtraForm
     {
         public FlurstücksImportForm(FlurstücksImportController controller)
         {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class ApplicationClass : _Application
+    public class ApplicationClass : Application
     {
         public ApplicationClass()
         {
@@ -13,5 +13,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbooks Workbooks { get; } = new Workbooks();
         public bool Visible { get; set; }
+        public string Version { get; } = "";
     }
 }

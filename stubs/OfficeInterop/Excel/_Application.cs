@@ -5,5 +5,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         Workbooks Workbooks { get; }
         bool Visible { get; set; }
+        string Version { get; }
     }
 }

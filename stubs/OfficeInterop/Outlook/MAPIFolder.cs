@@ -12,5 +12,7 @@ namespace Microsoft.Office.Interop.Outlook
         Folders Folders { get; }
 
         Items Items { get; }
+
+        Application Application { get; }
     }
 }

@@ -29,6 +29,8 @@ namespace Microsoft.Office.Interop.Outlook
 
         System.DateTime SentOn { get; }
 
+        System.DateTime LastModificationTime { get; }
+
         MailItem Reply();
 
         void SaveAs(string Path, object Type);

@@ -11,10 +11,21 @@ namespace Microsoft.Office.Interop.Word
 
         public Application Application { get; set; }
 
+        public MailMerge MailMerge { get; } = new MailMerge();
+
         public void SaveAs(ref object fileName, ref object fileFormat, ref object lockComments, ref object password,
             ref object addToRecentFiles, ref object writePassword, ref object readOnlyRecommended, ref object embedTrueTypeFonts,
             ref object saveNativePictureFormat, ref object saveFormsData, ref object saveAsAOCELetter, ref object encoding,
             ref object insertLineBreaks, ref object allowSubstitutions, ref object lineEnding, ref object addBiDiMarks)
+        {
+        }
+
+        /// <summary>
+        /// The older signature, as Word 2000 (version 9) offers it.
+        /// </summary>
+        public void SaveAs2000(ref object fileName, ref object fileFormat, ref object lockComments, ref object password,
+            ref object addToRecentFiles, ref object writePassword, ref object readOnlyRecommended, ref object embedTrueTypeFonts,
+            ref object saveNativePictureFormat, ref object saveFormsData, ref object saveAsAOCELetter)
         {
         }
 

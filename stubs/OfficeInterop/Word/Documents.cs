@@ -20,6 +20,18 @@ namespace Microsoft.Office.Interop.Word
             return document;
         }
 
+        /// <summary>
+        /// The older signature, as Word 2000 (version 9) offers it.
+        /// </summary>
+        public Document OpenOld(ref object fileName, ref object confirmConversions, ref object readOnly, ref object addToRecentFiles,
+            ref object passwordDocument, ref object passwordTemplate, ref object revert, ref object writePasswordDocument,
+            ref object writePasswordTemplate, ref object format)
+        {
+            var document = new Document { FullName = fileName as string };
+            documents.Add(document);
+            return document;
+        }
+
         public IEnumerator GetEnumerator() => documents.GetEnumerator();
     }
 }

@@ -16,5 +16,7 @@ namespace Microsoft.Office.Interop.Word
         object WholeStory();
 
         void Copy();
+
+        int HomeKey(ref object unit, ref object extend);
     }
 }

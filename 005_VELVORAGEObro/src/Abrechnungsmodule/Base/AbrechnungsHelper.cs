@@ -476,7 +476,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
         /// </summary>
         private void SortBerechnungsList()
         {
-            foreach (DataRow row in this.TableAbrechnungsarten.DefaultView.ToTable().Select().Reverse())
+            foreach (DataRow row in this.TableAbrechnungsarten.DefaultView.ToTable().Select().AsEnumerable().Reverse())
             {
                 AbrechnungsartBerechnung berechnung = (AbrechnungsartBerechnung)(row["_AbrechnungsartBerechnung"]);
                 if (this.BerechnungsList.Contains(berechnung))
@@ -855,10 +855,10 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
                 WaitController.Show("Ansatz", "Berechnen...");
                 this.rebuilding = true;
 
-                Phase phase;
-                // Every phase from Start to Ende rebuilds the table, group rows and amounts from
+                int phase;
+                // Every phase from 0 to 2 rebuilds the table, group rows and amounts from
                 // scratch. Phase is static, so each calculation can tell which pass it is in.
-                for (phase = Phase.Start; phase <= Phase.Ende; phase++)
+                for (phase = 0; phase <= 2; phase++)
                 {
                     AbrechnungsartBerechnung.Phase = phase;
                     // The order matters. Groups are detected from the freshly built rows, and
@@ -1346,7 +1346,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
         private bool ExistGruppierteAbrechnungsarten()
         {
-            DataRow[] rows = TableAbrechnungsarten.Select($"{"Postentyp"}={(int)Postentyp.Gruppiert}");
+            DataRow[] rows = TableAbrechnungsarten.Select($"{"Postentyp"}={(int)Postentyp.Gruppe}");
             return rows.Length != 0;
         }
 

@@ -267,7 +267,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		[DynamicBrowsable]
 		[XmlIgnore]
 		[ml_Category(342, "Artikel")]
-		public virtual Postentyp		Posten							{ get; set; } = Postentyp.ARTIKEL;
+		public virtual Postentyp		Posten							{ get; set; } = Postentyp.Normal;
 
 		[XmlIgnore]
 		[ml_Category(342, "Artikel")]

@@ -451,7 +451,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
         [XmlIgnore]
         // aus dem gesamten Netto berechnen
-        public bool UstAbrechnen { get { return BerechnungsInfo.UstAbrechnung_ != UstAbrechnung.ohne; } }
+        public bool UstAbrechnen { get { return BerechnungsInfo.UstAbrechnung_ != UstAbrechnung.keine; } }
 
         [XmlIgnore]
         public virtual decimal BuchungsBetrag => this.Betrag;
@@ -686,8 +686,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
         #region protected virtual bool ShouldShowInÜbersichtIntern(Umsatzsteuer umsatzsteuer, Buchungsart buchungsart)
         protected virtual bool ShouldShowInÜbersichtIntern(Umsatzsteuer umsatzsteuer, Buchungsart buchungsart)
         {
-            if ((BerechnungsInfo.UstAbrechnung_ != UstAbrechnung.ohne && umsatzsteuer == this.UstSatz) 
-                || (BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.ohne && umsatzsteuer == Umsatzsteuer.Keine))
+            if ((BerechnungsInfo.UstAbrechnung_ != UstAbrechnung.keine && umsatzsteuer == this.UstSatz) 
+                || (BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.keine && umsatzsteuer == Umsatzsteuer.Keine))
             {
                 if (buchungsart == this.Buchungsart)
                 {
@@ -1134,7 +1134,7 @@ WHERE a.#Konto IS NOT NULL;
 
             // A missing booking type in the master data defaults to cost accounting, not to the
             // revenue type the getter falls back to.
-            this.Buchungsart = dr[BuchungsartSpaltenName] is int ? (Buchungsart)dr[BuchungsartSpaltenName] : Buchungsart.kostenrechnung;
+            this.Buchungsart = dr[BuchungsartSpaltenName] is int ? (Buchungsart)dr[BuchungsartSpaltenName] : Buchungsart.Auslagen;
 
             // ANSATZ:
             this.unitCodeIntFromArtikelstamm = dr[UnitCodeSpaltenName] as int?;
@@ -1381,7 +1381,7 @@ WHERE a.#Konto IS NOT NULL;
             AbrechnungsartBerechnung berechnung = null;
             // Without VAT accounting, only a request for None finds anything; the rates are tried
             // in the order Normal, Verringert, Frei, Keine. Any other requested rate returns null.
-            if (BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.ohne)
+            if (BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.keine)
             {
                 // bei 0 Umsatzsteuer auf verschiedene Umsatzsteuerwerte durchsuchen.
                 if (umsatzsteuer == Umsatzsteuer.Keine)
@@ -1614,7 +1614,7 @@ WHERE a.#Konto IS NOT NULL;
         {
             float steuersatz = 0;
 
-            if (ust != Umsatzsteuer.Keine && ustAbrechnung != UstAbrechnung.ohne
+            if (ust != Umsatzsteuer.Keine && ustAbrechnung != UstAbrechnung.keine
                     && ust != Umsatzsteuer.Frei)
             {
                 if (ustAbrechnung == UstAbrechnung.neu)
@@ -1723,7 +1723,7 @@ WHERE a.#Konto IS NOT NULL;
             // Without VAT accounting the item is tried under every VAT rate and the results are
             // added. canCalculate matches only its own rate, so at most one term is non-zero and
             // the others return 0.
-            betrag = BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.ohne ?
+            betrag = BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.keine ?
               this.getBetragByUmsatzsteuer(betrag, Umsatzsteuer.Frei, buchungsart, ustZwischenSumme, zwischenGesamtSumme)
             + this.getBetragByUmsatzsteuer(betrag, Umsatzsteuer.Normal, buchungsart, ustZwischenSumme, zwischenGesamtSumme)
             + this.getBetragByUmsatzsteuer(betrag, Umsatzsteuer.Verringert, buchungsart, ustZwischenSumme, zwischenGesamtSumme)
@@ -1866,7 +1866,7 @@ WHERE a.#Konto IS NOT NULL;
             // produce a booking item.
             if (IsAddCalculateItemAllowed() && ExistBuchungsbetrag())
             {
-                var item = createCalculateItem(umsatzsteuer, buchungsart, this.BuchungsBetrag);
+                var item = createCalculateItem(umsatzsteuer, (BuchungsArt_V2)buchungsart, this.BuchungsBetrag);
                 itemList.Add(item);
             }
         }
@@ -1893,7 +1893,7 @@ WHERE a.#Konto IS NOT NULL;
 
         private bool IsBuchbarerPostentyp()
         {
-            return Posten == Postentyp.Standard || Posten == Postentyp.Gruppe;
+            return Posten == Postentyp.Normal || Posten == Postentyp.Gruppe;
         }
 
         protected virtual CalculateItem createCalculateItem(Umsatzsteuer umsatzsteuer, BuchungsArt_V2 buchungsart, decimal betrag)

@@ -172,7 +172,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 			{
 				// Null when there is no split or the split type is Ohne, so the grid shows an
 				// empty cell instead of 0.
-				return (AufteilungsBerechnung != null && AufteilungsBerechnung.Art != AufteilungsManager.AUFTEILUNGSART.Ohne) ? AufteilungsBerechnung.Gesamtanteil : default(float?);
+				return (AufteilungsBerechnung != null && AufteilungsBerechnung.Art != AufteilungsManager.AUFTEILUNGSART.Keine) ? AufteilungsBerechnung.Gesamtanteil : default(float?);
 			}
 		}
 		[GEObüro.ML.ml_Category(37, "Aufteilung")]

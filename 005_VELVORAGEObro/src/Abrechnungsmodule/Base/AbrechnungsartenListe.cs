@@ -1022,6 +1022,44 @@ ORDER BY Sortierung;",
 		}
 
 		/// <summary>
+		/// A value typed into the list goes into the line item of its row, and the estimate is
+		/// calculated again. The computed columns (Gesamtpreis, Rabattausgabe) are only recalculated.
+		/// </summary>
+		private void cs_AfterCommit(CustomDataGridColumnStyle sender, DataGridColumnStyleEventArgs e)
+		{
+			DataRow row = e.Row is DataRowView view ? view.Row : e.Row as DataRow;
+			if (!(row?["_AbrechnungsartBerechnung"] is AbrechnungsartBerechnung berechnung))
+				return;
+
+			object value = row[sender.MappingName];
+			if (!(value is DBNull))
+			{
+				switch (sender.MappingName)
+				{
+					case "Anzahl":
+						berechnung.Anzahl = Convert.ToSingle(value);
+						break;
+					case "Einzelpreis":
+						berechnung.Einzelpreis = Convert.ToDecimal(value);
+						break;
+					case "Einkaufspreis":
+						berechnung.Einkaufspreis = Convert.ToDecimal(value);
+						break;
+					case "Rabatt":
+						berechnung.Rabatt = Convert.ToBoolean(value);
+						break;
+					case "Postentyp":
+						berechnung.Posten = (Postentyp)Convert.ToInt32(value);
+						break;
+					case "Paragraph":
+						berechnung.Paragraph = value.ToString();
+						break;
+				}
+			}
+			AbrechnungsHelper.Rebuild();
+		}
+
+		/// <summary>
 		/// Only with a split mode, and only for content or group rows: single mode marks everything
 		/// except sums, VAT and advance payments; total mode marks only sums and VAT.
 		/// </summary>
@@ -1037,7 +1075,7 @@ ORDER BY Sortierung;",
 					anteilig = berechnung is SummenBerechnung || berechnung is UmsatzsteuerBerechnung;
 					break;
 			}
-			return anteilig && (berechnung.Posten == Postentyp.Inhalt || berechnung.Posten == Postentyp.Gruppe);
+			return anteilig && (berechnung.Posten == Postentyp.Normal || berechnung.Posten == Postentyp.Gruppe);
 		}
 
 		/// <summary>
@@ -1113,7 +1151,7 @@ ORDER BY Sortierung;",
 
 			// Rows whose split is KEINE never raise AufteilungSelected.
 			if (((BaseAufteilung.VERTEILUNG)((DataView)DataGrid.CurrencyManager.List)[DataGrid.CurrentRowIndex].Row["Aufteilung"])
-				!= BaseAufteilung.VERTEILUNG.KEINE)
+				!= BaseAufteilung.VERTEILUNG.Keine)
 			{
 				this.OnAufteilungSelected();
 			}

@@ -59,7 +59,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
         protected Abrechnungsmodul()
         {
-            Initializer.InitDefaults(this);
+            global::Initializer.InitDefaults(this);
         }
 
         [Browsable(false)]
@@ -477,7 +477,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
         public static IAbrechnungsmodul[] CreateDBAbrechnungsmodule()
         {
-            LogWriter.Info(Logger, typeof(Abrechnungsmodul), null, null, "CreateDBAbrechnungsmodule");
+            LogWriter.Info(Logger, typeof(Abrechnungsmodul), (string)null, null, "CreateDBAbrechnungsmodule");
             try
             {
                 WaitController.Show("Abrechnungsmodule", "Laden...", null);
@@ -491,7 +491,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
         public static IAbrechnungsmodul[] CreateDBAbrechnungsmodule(bool checkLizenz)
         {
-            LogWriter.Info(Logger, typeof(Abrechnungsmodul), null, null, "CreateDBAbrechnungsmodule");
+            LogWriter.Info(Logger, typeof(Abrechnungsmodul), (string)null, null, "CreateDBAbrechnungsmodule");
             return createAbrechnungsmodule("SELECT * FROM GBRechnungsmodul;", checkLizenz);
         }
 

@@ -70,7 +70,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		{
 			descriptor = new FilteredCustomTypeDescriptor(this);
 
-			Initializer.InitDefaults(this);
+			global::Initializer.InitDefaults(this);
 		}
 
 		private bool ExistGruppe(Guid ident)
@@ -162,7 +162,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 			// again.
 			mitarbeitergruppen.Clear();
 
-			Initializer.InitDefaults(this);
+			global::Initializer.InitDefaults(this);
 		}
 
 		public override string ToString()

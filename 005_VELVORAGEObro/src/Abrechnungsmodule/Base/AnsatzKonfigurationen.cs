@@ -623,7 +623,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
                 // Only the exact text "Ascending" counts as ascending; null or any other value
                 // shows "absteigend". Example: column "Datum" with order "Ascending" gives "Datum
                 // (aufsteigend)". Without a column name the result is empty whatever the order.
-                string sortOrder = String.Compare(NebenkostenSortOrder, SortOrder.Ascending.ToString()) == 0
+                string sortOrder = String.Compare(NebenkostenSortOrder, System.Windows.Forms.SortOrder.Ascending.ToString()) == 0
                                        ? "aufsteigend"
                                        : "absteigend";
                 if (!string.IsNullOrEmpty(NebenkostenSortierspaltenName))
@@ -1085,7 +1085,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
             // Runs before the assignments below, so those assignments decide the final
             // AnsatzOptionen, Aufteilung and XRechnungVerwendungszweck.
-            Initializer.InitDefaults(this);
+            global::Initializer.InitDefaults(this);
             AnsatzOptionen = new AbrechnungsmodulOptionen();
             Aufteilung = new AnteilsAufteilung();
             VELVORA.Core.Forms.DynamicTypeDescriptor.TypeDescriptor.IntallTypeDescriptor(this);
@@ -1113,6 +1113,18 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
             return decimal.Zero;
             
+        }
+
+        /// <summary>
+        /// One row of the hours table: its duration at the rate of the staff group it is billed as
+        /// (the "abrechnen als" group where set), inside or outside.
+        /// </summary>
+        private decimal GetRechnungsbetragStunden(DataRow row)
+        {
+            object gruppe = row.Table.Columns.Contains("#Mitarbeitergruppe#abrechnen_als") && !(row["#Mitarbeitergruppe#abrechnen_als"] is DBNull)
+                ? row["#Mitarbeitergruppe#abrechnen_als"]
+                : row["#Mitarbeitergruppe"];
+            return GetRechnungsbetragStunden(Convert.ToSingle(row["_Ist#Dauer"]), Convert.ToInt32(gruppe), true.Equals(row["aussen"]));
         }
 
         /// <summary>

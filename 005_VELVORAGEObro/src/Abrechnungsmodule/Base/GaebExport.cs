@@ -1,4 +1,5 @@
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
+using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Domain;
 using System;
 using System.Collections.Generic;
@@ -104,21 +105,21 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
 		private string GetPhone() {
 			return firmaAdresse.GBAdresseKommunikation
-				.Where(k => k.Typ == (int)AdresseKommunikationTyp.Telefon)
+				.Where(k => k.Typ == (int)Kommunikationstyp.Telefon)
 				.Select(k => k.Wert)
 				.FirstOrDefault();
 		}
 
 		private string GetFax() {
 			return firmaAdresse.GBAdresseKommunikation
-				.Where(k => k.Typ == (int)AdresseKommunikationTyp.Fax)
+				.Where(k => k.Typ == (int)Kommunikationstyp.Fax)
 				.Select(k => k.Wert)
 				.FirstOrDefault();
 		}
 
 		private string GetEmail() {
 			return firmaAdresse.GBAdresseKommunikation
-				.Where(k => k.Typ == (int)AdresseKommunikationTyp.Email)
+				.Where(k => k.Typ == (int)Kommunikationstyp.Email)
 				.Select(k => k.Wert)
 				.FirstOrDefault();
 		}

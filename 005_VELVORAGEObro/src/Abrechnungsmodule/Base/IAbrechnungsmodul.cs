@@ -41,6 +41,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		bool IsLizenziert { get; }
 
 		/// <summary>
+		/// A locked module offers no services for new estimates.
+		/// </summary>
+		bool IsGesperrt { get; }
+
+		/// <summary>
 		/// Both account ids are nullable. Null means no account is set, so callers must not treat
 		/// it as zero.
 		/// </summary>

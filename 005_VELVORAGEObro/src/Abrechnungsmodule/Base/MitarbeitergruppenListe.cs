@@ -513,7 +513,7 @@ public partial class MitarbeitergruppenListe : GBBasisListe, IBerechnungControl,
 				}
 				catch (Exception ex)
 				{
-					LogWriter.Trace(logger, this, null, ex, "RefreshTable");
+					LogWriter.Trace(logger, this, (string)null, ex, "RefreshTable");
 				}
 			}
 

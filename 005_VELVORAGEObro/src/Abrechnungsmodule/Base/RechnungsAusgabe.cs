@@ -74,7 +74,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
         public RechnungsAusgabe()
         {
-            Initializer.InitDefaults(this, false);
+            global::Initializer.InitDefaults(this, false);
         }
 
         /// <summary>

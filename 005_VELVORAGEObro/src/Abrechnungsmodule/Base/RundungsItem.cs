@@ -21,7 +21,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
     class RundungsItemFactory
     {
-        public RundungsItem CreateRundungsItem(DataRow row, bool auftragsstunden, bool trupp)
+        /// <summary>
+        /// With trupp, MitarbeiterAnzahl counts the rows whose _Master is this row; without it (the default) each row
+        /// counts as one person.
+        /// </summary>
+        public RundungsItem CreateRundungsItem(DataRow row, bool auftragsstunden, bool trupp = false)
         {
             return new RundungsItem() { 
                 Datum = (DateTime)row["Datum"],

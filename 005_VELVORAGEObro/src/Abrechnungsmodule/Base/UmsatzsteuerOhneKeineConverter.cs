@@ -26,8 +26,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
 		public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
 		{
-			// A drop-down is offered only when VAT is billed net.
-			return GBAbrechnungsmodule.Instance.UstAbrechnung_ == GBAbrechnungsmodule.USTABRECHNUNG.Netto;
+			// A drop-down is offered only when VAT is billed.
+			return GBAbrechnungsmodule.Instance.UstAbrechnung_ != UstAbrechnung.keine;
 		}
 	}
 }

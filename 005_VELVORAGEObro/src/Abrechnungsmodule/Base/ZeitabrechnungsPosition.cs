@@ -28,7 +28,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
 		public ZeitabrechnungsPosition()
 		{
-			Initializer.InitDefaults(this);
+			global::Initializer.InitDefaults(this);
 		}
 
 		/// <summary>

@@ -152,8 +152,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 			// Under IndividuellePosition the item appears only in the row for Umsatzsteuer.Keine,
 			// otherwise only in the row for its own UstSatz. In both cases the Buchungsart must
 			// match too.
-			bool passendeUmsatzsteuer = BerechnungsInfo.UstAbrechnung_ != UmsatzsteuerAbrechnung.IndividuellePosition && umsatzsteuer == UstSatz
-			                            || BerechnungsInfo.UstAbrechnung_ == UmsatzsteuerAbrechnung.IndividuellePosition && umsatzsteuer == Umsatzsteuer.Keine;
+			bool passendeUmsatzsteuer = BerechnungsInfo.UstAbrechnung_ != UstAbrechnung.keine && umsatzsteuer == UstSatz
+			                            || BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.keine && umsatzsteuer == Umsatzsteuer.Keine;
 			if (passendeUmsatzsteuer && buchungsart == this.Buchungsart) {
 				return AbrechnenIntern;
 			}
@@ -177,8 +177,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 				// When the base check fails under fee billing or IndividuellePosition, the item is
 				// calculated only under IndividuellePosition and only for its own tax rate and
 				// Buchungsart.
-				if ((IsGebührenAbrechnungAktiv() || BerechnungsInfo.UstAbrechnung_ == UmsatzsteuerAbrechnung.IndividuellePosition) && !base.canCalculate(umsatzsteuer, buchungsart)) {
-					return BerechnungsInfo.UstAbrechnung_ == UmsatzsteuerAbrechnung.IndividuellePosition && UstSatz == umsatzsteuer && Buchungsart == buchungsart;
+				if ((IsGebührenAbrechnungAktiv() || BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.keine) && !base.canCalculate(umsatzsteuer, buchungsart)) {
+					return BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.keine && UstSatz == umsatzsteuer && Buchungsart == buchungsart;
 				}
 				return true;
 			}

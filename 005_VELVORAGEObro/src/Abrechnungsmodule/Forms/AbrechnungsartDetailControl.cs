@@ -155,7 +155,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 				((AufteilungsControl)dockPanelAufteilung.ControlContainer.Controls[0]).AcceptChanges();
 			}
 			CurrentBerechnung.AnzeigeName = AnzeigeName.Text;
-			CurrentBerechnung.DataState = Core.Contracts.Data.DataStates.Changed;
+			CurrentBerechnung.DataState = Core.Contracts.Data.DataStates.Modified;
 			// An original with no parent is a top-level billing item. Any other original is
 			// replaced as a service property of its parent.
 			if (CurrentBerechnungOriginal.Parent == null)
@@ -451,7 +451,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 			args.Value =
 				new string[]
 				{
-					nameof(Properties.AutomatischZuordnen),
+					nameof(Properties.NebenkostenAutomatik),
 					nameof(Properties.DatumVon),
 					nameof(Properties.DatumBis)
 				};
@@ -887,7 +887,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 		private static List<int> GetMessgehilfenIds(AbrechnungsartBerechnung art)
 		{
 			List<int> messgehilfen = new List<int>();
-			foreach (var mitarbeitergruppe in art.Abrechnungsmodul.Konfiguration.Mitarbeitergruppen)
+			foreach (AbrechnungsmodulKonfiguration.Mitarbeitergruppe mitarbeitergruppe in art.Abrechnungsmodul.Konfiguration.Mitarbeitergruppen)
 			{
 				if (IsMessgehilfengruppe(mitarbeitergruppe) && HasMitarbeitergruppenIds(mitarbeitergruppe))
 				{

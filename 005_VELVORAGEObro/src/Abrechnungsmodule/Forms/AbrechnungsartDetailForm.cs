@@ -254,7 +254,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 
     public void TransferRows(DataTable srcTable, DataTable destTable)
     {
-      _ = this.artikelDetailControl.TransferRows(srcTable, destTable);
+      this.artikelDetailControl.TransferRows(srcTable, destTable);
     }
 
     public void FocusDockpanelFormat(AbrechnungsartBerechnung berechnung)

@@ -247,7 +247,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
             gridColumnAuswahl.ColumnEdit = repositoryItemCheckEditAuswahl;
             gridColumnAuswahl.FieldName = "Auswahl";
             gridColumnAuswahl.Name = "gridColumnAuswahl";
-            gridColumnAuswahl.UnboundType = UnboundColumnType.Boolean;
+            gridColumnAuswahl.UnboundDataType = typeof(bool);
             gridColumnAuswahl.Visible = true;
             gridColumnAuswahl.VisibleIndex = 0;
             gridColumnAuswahl.Width = 50;

@@ -12,6 +12,7 @@ using VELVORA.Core.Forms.Settings;
 using VELVORA.GEObüro.Abrechnungsmodule.Controller;
 using VELVORA.GEObüro.Abrechnungsmodule.Models;
 using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Forms.Initializer;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 {

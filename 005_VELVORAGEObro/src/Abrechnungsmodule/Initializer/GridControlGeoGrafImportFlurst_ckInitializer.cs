@@ -187,4 +187,12 @@ public class GridControlGeoGrafImportFlurstückInitializer
     {
         return (text.Split(".".ToCharArray()).Length == 2) && !text.Contains(",");
     }
+
+    /// <summary>
+    /// Marks a part of the clipboard text that holds no "name,area" pair (such as the header
+    /// before the first "FL="); ImportFlurstücke skips such parts without a message.
+    /// </summary>
+    private sealed class InvalidFormatException : FormatException
+    {
+    }
 }

@@ -410,7 +410,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.KoStat
             else
             {
                 // Den Hauptfensterhandle übergeben
-                WindowsAPI.SendMessage(koStatProcess.MainWindowHandle, 0x400, 0, 0);
+                APIsUser32.SendMessage(koStatProcess.MainWindowHandle, 0x400, IntPtr.Zero, IntPtr.Zero);
             }
         }
 
@@ -418,7 +418,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.KoStat
         {
             // Only partial (Rg_Abschl) and final (SchlussRG) invoices are sent, and only when
             // transfer is requested, the module is active and both kinds of calculations exist.
-            if (kostatParameter.Ausgabe.Rechnungsart == RechnungsArten.Rg_Abschl || kostatParameter.Ausgabe.Rechnungsart == RechnungsArten.SchlussRG)
+            if (kostatParameter.Ausgabe.Rechnungsart == RechnungsArten.Abschlagsrechnung || kostatParameter.Ausgabe.Rechnungsart == RechnungsArten.Schlußrechnung)
             {
                 if (kostatParameter.Ausgabe.ÜbergabeAnKostat && konfiguration.IsKoStatAktiv() && kostatParameter.ExistKOBerechnung())
                 {

@@ -36,6 +36,6 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Models
         /// Reads the column "BenutzerName" and reports it under the name
         /// DokumentMonitorBenutzername.
         /// </summary>
-        public string DokumentMonitorBenutzername { get { return GetValue<string>("BenutzerName", col: "DokumentMonitorBenutzername"); } }
+        public string DokumentMonitorBenutzername { get { return GetValue<string>("BenutzerName", columnName: "DokumentMonitorBenutzername"); } }
     }
 }

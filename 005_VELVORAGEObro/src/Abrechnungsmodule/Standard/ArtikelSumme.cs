@@ -105,7 +105,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 			if(!Parent.IsEmptyState && !ForceAusgabe)
 				foreach(AbrechnungsartBerechnung itm in BerechnungsInfo.Berechnungen)
 				{
-					if(!itm.IsEmptyState && !(itm is SummenBerechnung) && !(itm is UmsatzsteuerBerechnung) && !(itm is VorschussAbschlagBerechnung && GEObüroMain.GBEinstellungen.AnrechnungAusgabeFormat != VELVORA.GEObüro.Data.IO.API.Types.AnzeigeFormatForAnrechnungen.Zusammengefasst))
+					if(!itm.IsEmptyState && !(itm is SummenBerechnung) && !(itm is UmsatzsteuerBerechnung) && !(itm is VorschussAbschlagBerechnung && VorschussAbschlagBerechnung.GetAnrechnungsAusgabe() != Parameter.GEObüroEinstellungen.ANRECHNUNGAUSGABE.Zusammengefasst))
 						if(itm.Buchungsart == Parent.Buchungsart && itm.UstSatz == Parent.UstSatz)
 						{
 							cnt++;

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.Core;
+using VELVORA.GEObüro.Contracts;
 
 namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 {
@@ -92,7 +93,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 			{
 				// A globally switched-off split overrides the per-instance flag, which is kept and
 				// applies again once the mode is switched on.
-				if (AufteilungsManager.AufteilungsArt == AufteilungsManager.AUFTEILUNGSART.Aus)
+				if (AufteilungsManager.AufteilungsArt == AufteilungsManager.AUFTEILUNGSART.Keine)
 					return false;
 
 				return aufteilungAktiv;
@@ -156,7 +157,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 		{
 			// Nothing to bill when there is no payer, when only one party is in the split, or when
 			// the split is off.
-			return Parent.IsEmptyState || Art == AufteilungsManager.AUFTEILUNGSART.Aus || BerechnungsInfo.KostenträgerID <= 0 || Aufteilung.Count <= 1 || !AufteilungAktiv;
+			return Parent.IsEmptyState || Art == AufteilungsManager.AUFTEILUNGSART.Keine || BerechnungsInfo.KostenträgerID <= 0 || Aufteilung.Count <= 1 || !AufteilungAktiv;
 		}
 
 		protected override decimal getGesamtBetrag(List<CalculateItem> itemList, decimal betrag, Umsatzsteuer umsatzsteuer, Buchungsart buchungsart, decimal ustZwischenSumme, decimal zwischenGesamtSumme)
@@ -190,7 +191,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 					{
 						// Only items with the same booking type and VAT rate, accepted by the
 						// filter, are added.
-						if (item.Buchungsart == Buchungsart && item.Umsatzsteuer == UstSatz && IsBerechnungForBasisBetrag(item.Berechnung))
+						if (item.Buchungsart == (BuchungsArt_V2)Buchungsart && item.Umsatzsteuer == UstSatz && IsBerechnungForBasisBetrag(item.Berechnung))
 						{
 							basisBetrag += item.Betrag;
 							buchungsbetrag += item.Buchungsbetrag;

@@ -144,7 +144,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
 			rundungsManager.Process();
 
-			foreach (var mitarbeitergruppe in Abrechnungsmodul.Konfiguration.Mitarbeitergruppen)
+			foreach (AbrechnungsmodulKonfiguration.Mitarbeitergruppe mitarbeitergruppe in Abrechnungsmodul.Konfiguration.Mitarbeitergruppen)
 			{
 				if (mitarbeitergruppe.AußenAbgerechnet && mitarbeitergruppe.MitarbeitergruppenIDs != null)
 				{

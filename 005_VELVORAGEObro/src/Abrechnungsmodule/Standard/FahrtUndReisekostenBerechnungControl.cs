@@ -252,12 +252,12 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         }
 
         /// <summary>
-        /// Only in the AnzahlAußendiensttageImDokument mode does a changed number of days recompute
+        /// Only in the Einstellung mode does a changed number of days recompute
         /// the kilometres to bill; in other modes the kilometre value stays as entered.
         /// </summary>
         private void repositoryItemSpinEditAnzahlAußendiensttage_ValueChanged(object sender, EventArgs e)
         {
-            if (((FahrtUndReisekostenBerechnung.BerechnungsVorgaben)comboBoxVorgabe.SelectedValue) == FahrtUndReisekostenBerechnung.BerechnungsVorgaben.AnzahlAußendiensttageImDokument)
+            if (((FahrtUndReisekostenBerechnung.BerechnungsVorgaben)comboBoxVorgabe.SelectedValue) == FahrtUndReisekostenBerechnung.BerechnungsVorgaben.Einstellung)
             {
                 FahrtUndReisekostenBerechnung fahrtUndReisekostenBerechnung = (FahrtUndReisekostenBerechnung)Abrechnungsart;
                 if ((fahrtUndReisekostenBerechnung != null) && (gridControl1.DataSource != null))

@@ -212,6 +212,26 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
             item.Add(new XElement("Qty", this.Anzahl));
         }
 
+        /// <summary>
+        /// A discounted item carries its discount in per cent (DiscountPcnt, dot separator, e.g.
+        /// 12.5). Where the discount was entered as a discounted unit price, the per cent value is
+        /// worked out from the two prices. An item without a discount gets no element.
+        /// </summary>
+        protected virtual void AddRabatt(XElement item)
+        {
+            if (RabattBerechnung == null)
+                return;
+
+            float rabattProzent = RabattBerechnung.ProzentDefinition
+                ? RabattBerechnung.RabattProzent
+                : new Rabatt().GetRabattProzent(RabattBerechnung.Einzelpreis, RabattBerechnung.RabattEinzelpreis);
+            if (rabattProzent == 0)
+                return;
+
+            var formatProvider = new NumberFormatInfo { NumberDecimalSeparator = "." };
+            item.Add(new XElement("DiscountPcnt", rabattProzent.ToString("0.##", formatProvider)));
+        }
+
         private XElement AddNewItemList(XElement boQBody)
         {
             boQBody.AddFirst(new XElement("Itemlist"));

@@ -86,8 +86,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard {
         ganzB.Parent = this;
         chList.Add(ganzB);
 
-        // Setting LastByCount marks the overall row as last. The parent is also marked first.
-        setFirstLast(chList, Filtered: false, LastByCount: true);
+        // The overall row, last in the list, is marked last; the parent, not a child, is marked first.
+        setFirstLast(chList, setFirst: false, setLast: true);
         this.First = true;
         this.VirtualChildren = chList.ToArray();
       }

@@ -17,6 +17,15 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 		/// Numbering starts at 1, so zero is not a valid kind.
 		/// </summary>
 		Tagegelder = 3,
-		Fahrtkosten = 4
+		Fahrtkosten = 4,
+		/// <summary>
+		/// The last of the built-in kinds; the kinds above it are billed as regular additional
+		/// costs.
+		/// </summary>
+		DIVERSE = Fahrtkosten,
+		/// <summary>
+		/// Costs entered with a free text, which the invoice line shows.
+		/// </summary>
+		Freitext = 5
 	}
 }

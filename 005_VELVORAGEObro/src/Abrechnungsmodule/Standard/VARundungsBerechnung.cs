@@ -41,7 +41,7 @@ public class VARundungsBerechnung : StandardAbrechnungsartBerechnung, IStaticBer
     private bool IsAngebot()
     {
         return BerechnungsInfo.Ausgabe.Rechnungsart == RechnungsArten.Angebot ||
-                BerechnungsInfo.Ausgabe.Rechnungsart == RechnungsArten.DatumslistenAngebot;
+                BerechnungsInfo.Ausgabe.Rechnungsart == RechnungsArten.Angebot_Runden;
     }
 
     protected override AbrechnungsartBerechnung getAusgabeBerechnung(Umsatzsteuer umsatzsteuer, Buchungsart buchungsart, bool withVirtual)

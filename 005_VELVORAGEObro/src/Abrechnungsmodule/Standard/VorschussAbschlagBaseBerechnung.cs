@@ -17,7 +17,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard {
 			get { return GetValue<int?>( "#Adresse", columnName: "AdressId" ); }
 			set {
 				if ( AdressId == value ) return;
-				SetValue( "#Adresse", value, columnName: "AdressId" );
+				SetValue( "#Adresse", value, args: "AdressId" );
 				OnPropertyChanged(nameof(AdressId));
 			}
 		}
@@ -26,7 +26,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard {
 			get { return GetValue<bool?>( "Auswahl", columnName: "Auswahl" ); }
 			set { 
 				if ( Auswahl == value ) return;
-				SetValue( "Auswahl", value, columnName: "Auswahl" );
+				SetValue( "Auswahl", value, args: "Auswahl" );
 				OnPropertyChanged(nameof(Auswahl));
 			}
 		}

@@ -284,7 +284,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 			bool AnrechnungBrutto = GEObüroMain.GBEinstellungen.Anrechnung == GEObüroEinstellungen.ANRECHNUNG.Bruttobetrag;
 			// The tax rate chosen here only selects the booking path; under gross crediting the
 			// credits run on the reduced rate, otherwise on the normal rate.
-			UstSatz = AnrechnungBrutto ? Umsatzsteuer.Ermaessigt : Umsatzsteuer.Normal;
+			UstSatz = AnrechnungBrutto ? Umsatzsteuer.Verringert : Umsatzsteuer.Normal;
 
 			
 			if ( !IsVirtual && BerechnungsInfo.IsKostenträgerAusgewählt() )
@@ -311,7 +311,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 				{
 					Last = false;
 					var list = virtualChildrenList.ToArray();
-					setFirstLast(new List<AbrechnungsartBerechnung>(list), first: false);
+					setFirstLast(new List<AbrechnungsartBerechnung>(list), setFirst: false, setLast: true);
 					VirtualChildren = virtualChildrenList.ToList().ToArray();
 				} else
 				{
@@ -337,8 +337,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 				}
 				Skonto.ForceBetrag = skonto;
 				SkontoUst.ForceBetrag = skontoUst;
-				Skonto.buchungsartV2 = getrennt ? BuchungsArt_V2.Nettobetrag : BuchungsArt_V2.Erloese_StaetigesAOK_LTC;
-				SkontoUst.buchungsartV2 = BuchungsArt_V2.Bruttobetrag;
+				Skonto.buchungsartV2 = getrennt ? BuchungsArt_V2.Abschlag_angerechnet_netto : BuchungsArt_V2.Abschlag_angerechnet;
+				SkontoUst.buchungsartV2 = BuchungsArt_V2.Umsatzsteuer_angerechnet;
             }
 		}
 
@@ -403,16 +403,16 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         {
 			if (IsUmsatzsteuerBetrag)
 			{
-				return BuchungsArt_V2.Bruttobetrag;
+				return BuchungsArt_V2.Umsatzsteuer_angerechnet;
 			}
 			
 			if (IsNettoBetrag)
 			{
-				return BuchungsArt_V2.Nettobetrag;
+				return BuchungsArt_V2.Abschlag_angerechnet_netto;
 			}
 
 			// Used when both flags are set, which is the combined single-node form.
-			return BuchungsArt_V2.Erloese_StaetigesAOK_LTC;
+			return BuchungsArt_V2.Abschlag_angerechnet;
 			
         }
 

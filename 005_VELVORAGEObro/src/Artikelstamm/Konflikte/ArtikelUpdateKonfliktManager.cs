@@ -52,7 +52,7 @@ namespace VELVORA.GEObüro.Artikelstamm.Konflikte
                     // The command is built for this row and runs on the adapter's connection and
                     // transaction, so it commits or rolls back with the rest of the batch.
                     var cmd = artikelstamm.CommandBuilder.GetUpdateCommand(e.Row, useColumnsForParameterNames: false);
-                    cmd.Parameters.ReplaceDateTimeTypeIn();
+                    OleDbDateTimeCompatibility.ReplaceDateTimeTypeIn(cmd.Parameters);
                     cmd.Connection = e.Command.Connection;
                     cmd.Transaction = e.Command.Transaction;
                     cmd.ExecuteNonQuery();
@@ -133,9 +133,9 @@ namespace VELVORA.GEObüro.Artikelstamm.Konflikte
             {
                 vorgehen = artikelKonflikt.Resolve(aktion, konflikt, newKurzName);
             }
-            if (context.IsRegisteredWithKey<IKonfliktSolution>(key: vorgehen))
+            if (context.IsRegisteredWithKey<IKonfliktSolution>(vorgehen))
             {
-                context.ResolveKeyed<IKonfliktSolution>(key: vorgehen).Process(konflikt);
+                context.ResolveKeyed<IKonfliktSolution>(vorgehen).Process(konflikt);
             }
         }
 

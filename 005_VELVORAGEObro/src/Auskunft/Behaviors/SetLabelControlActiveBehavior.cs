@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils.Extensions;
 using DevExpress.XtraEditors;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms;

@@ -20,7 +20,7 @@ namespace VELVORA.GEObüro.Auskunft.DAL
                     return;
 
                 auskunftResultsExceededLimit = value;
-                InvokeOnPropertyChanged(ctx => ctx.AuskunftResultsExceededLimit);
+                OnPropertyChanged(nameof(AuskunftResultsExceededLimit));
             }
         }
 

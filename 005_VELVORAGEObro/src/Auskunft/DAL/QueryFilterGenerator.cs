@@ -226,15 +226,12 @@ namespace VELVORA.GEObüro.Auskunft.DAL
         }
 
         /// <summary>
-        /// This filter runs only when the user has some order rights and the company filter is
-        /// switched on.
+        /// This filter runs only when the company filter is switched on (every order right the
+        /// user can hold, Auftrags_Rechte, is one with orders).
         /// </summary>
         private void FilterAuftragFirma(Query query, string auftragIdColumnName)
         {
             if (string.IsNullOrEmpty(auftragIdColumnName))
-                return;
-
-            if (parameter.UserAuftragsRechte == AuftragsRechte.None)
                 return;
 
             if (!parameter.QueryParameter.FilterFirma)

@@ -41,7 +41,7 @@ namespace VELVORA.GEObüro.BsPortalBw.Forms
             AddFilterFor(filter, viewModel.DataSource.Kostenträger?.Id);
 
             // Reloads the lookup once, after both IDs are in place.
-            filter.Load(reset: true);
+            filter.Load(withFilter: true);
         }
 
         private void AddFilterFor(FilterModel model, int? id)

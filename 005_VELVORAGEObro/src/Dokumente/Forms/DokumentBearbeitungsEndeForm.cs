@@ -26,7 +26,7 @@ namespace VELVORA.GEObüro.Dokumente.Forms
                 Close();
             };
 
-            new FormSizeInitializer(this, layoutControl1, FormResizeMode.FitLayoutSize);
+            new FormSizeInitializer(this, layoutControl1, FormResizeMode.None);
 
             SetzeIcon(model);
         }

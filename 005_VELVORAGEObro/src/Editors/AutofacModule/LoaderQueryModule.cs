@@ -428,7 +428,7 @@ namespace VELVORA.GEObüro.Editors.AutofacModule
             // constructor. Without one, the name "GBAuftrag#Projekt" cannot be resolved.
             if (auftragFilter != null)
             {
-                builder.Register(c => CreateAuftragLoaderQuery(() => auftragFilter.GetAuftragFilterExpression(withNull: true)))
+                builder.Register(c => CreateAuftragLoaderQuery(() => auftragFilter.GetAuftragFilterExpression("GBAuftrag.ID")))
                    .Named<ILoaderQuery>("GBAuftrag#Projekt");
             }
 

@@ -6,8 +6,10 @@ using System.Data.OleDb;
 using System.Linq;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
+using VELVORA.Core.Data.QueryExtensions;
 using VELVORA.Core.Extensions;
 using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.DAL;
@@ -57,13 +59,18 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
         #endregion
 
         /// <summary>
+        /// The invoice query of this repository; its Id is the ID of the invoice loaded.
+        /// </summary>
+        private IIdSupporting IdQuery => (IIdSupporting)Query;
+
+        /// <summary>
         /// The line-item query is built from this repository's Query, so the line items loaded
         /// belong to the same invoice.
         /// </summary>
         public EingangsrechnungsRepository(IDbConnector connector, IFirmaSelection firma, Lazy<IGEObüroParameter> parameter) : base(connector, new EingangsrechnungQuery())
         {
             this.parameter = parameter;
-            EingangsrechnungsPositionsQuery query = new EingangsrechnungsPositionsQuery(Query);
+            EingangsrechnungsPositionsQuery query = new EingangsrechnungsPositionsQuery(IdQuery);
             Positionen = new EingangsrechnungsPositionsRepository(connector, query, firma);
         }
 
@@ -120,7 +127,8 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
 
         /// <summary>
         /// Copies the invoice's own GBBuchung rows as payment postings: amount negated, date
-        /// replaced by the payment date, and Buchungsart set to Eingangsrechung.
+        /// replaced by the payment date, and Buchungsart set to Zahlung (-1), which the due list
+        /// (FälligkeitsListeQuery) sums up as paid.
         /// </summary>
         private DataTable GetBuchungenFromEingangsrechnung(DateTime datum, int eingangsRechnungId)
         {
@@ -129,7 +137,7 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
 	-Betrag Betrag,
 	#Konto,
 	UStSatz,
-	{(int)Buchungsart.Eingangsrechung} #Buchungsart,
+	{(int)BuchungsArt.Zahlung} #Buchungsart,
 	buchen,
 	Belegnr,
 	RechnungsNr,
@@ -207,7 +215,7 @@ WHERE #Eingangsrechnung={eingangsRechnungId};
                 // The invoice row is marked unchanged and Query.Id is set to its ID before the
                 // line items are saved, so the line items are saved against that ID.
                 rechnungsRow.AcceptChanges();
-                Query.Id = rechnungsRow["ID"];
+                IdQuery.Id = rechnungsRow["ID"];
                 Positionen.Save();
             }
         }
@@ -217,7 +225,7 @@ WHERE #Eingangsrechnung={eingangsRechnungId};
         /// </summary>
         public int CountGebuchteBuchungen()
         {
-            string id = Query.Id.ToString();
+            string id = IdQuery.Id.ToString();
             var sql = $"\r\nselect count(ID) \r\nfrom GBBuchung \r\nwhere #Eingangsrechnung={id} and buchen=0\r\n";
             return (int)connector.CreateCommand(sql).ExecuteScalar();
         }
@@ -229,7 +237,7 @@ WHERE #Eingangsrechnung={eingangsRechnungId};
         /// </summary>
         public void Delete(IEingangsrechnung item)
         {
-            string id = Query.Id.ToString();
+            string id = IdQuery.Id.ToString();
 
             string sql = $@";
 declare @nebenkosten table(id int);

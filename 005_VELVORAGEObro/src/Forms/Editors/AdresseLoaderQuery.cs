@@ -54,7 +54,7 @@ namespace VELVORA.GEObüro.Forms.Editors
             {
                 if (NurMitKreditor)
                 {
-                    return " AND ".JoinWithoutEmpty(new string[]{ArchiviertCondition.GetArchiviertCondition(tabellenNameAdresse), "GBAdresse.#Konto#Kreditor is not null" });
+                    return StringExtensions.JoinWithoutEmpty(" AND ", new string[]{ArchiviertCondition.GetArchiviertCondition(tabellenNameAdresse), "GBAdresse.#Konto#Kreditor is not null" });
                 }
                 return ArchiviertCondition.GetArchiviertCondition(tabellenNameAdresse);
             }

@@ -91,7 +91,7 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
 
       if (id > 0)
       {
-        adresse = new Adresse {ID = id}.Format(formater);
+        adresse = new global::VELVORA.GEObüro.Data.RTF.Symbols.Adresse {ID = id}.Format(formater);
       }
       else
       {

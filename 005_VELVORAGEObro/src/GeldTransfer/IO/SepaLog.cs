@@ -4,10 +4,12 @@ using System.Linq;
 using System;
 using System.IO;
 using VELVORA.GEObüro.Windows.Forms;
-using Properties = System.Reflection.PropertyInfo;
 
 namespace VELVORA.GEObüro.GeldTransfer.IO
 {
+  // Declared inside the namespace, so that it comes before the namespace VELVORA.GEObüro.Properties.
+  using Properties = System.Reflection.PropertyInfo;
+
   /// <summary>
   /// Writes the exported items as XML rows, one element per ISepaItem property, for display through
   /// an XSL stylesheet.

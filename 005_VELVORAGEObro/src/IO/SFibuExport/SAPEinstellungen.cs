@@ -229,11 +229,11 @@ namespace VELVORA.GEObüro.IO.SFibuExport
             set
             {
                 this.keineUstBuchen = value;
-                // Turning off VAT also resets the account name output to None, so set
+                // Turning off VAT also resets the account name output to aus, so set
                 // KeineUstBuchen before KontonamenAusgeben when both are assigned.
                 if (value == true)
                 {
-                    kontonamenAusgeben = KontonamenAusgabe.None;
+                    kontonamenAusgeben = KontonamenAusgabe.aus;
                 }
             }
         }
@@ -352,14 +352,14 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         }
 
         /// <summary>
-        /// A write-only bool switch that maps true to AlleKontonamen and false to None.
+        /// A write-only bool switch that maps true to als_Kostenstelle and false to aus.
         /// </summary>
         [Browsable(false)]
         public bool KostenstelleAusgeben
         {
             set
             {
-                this.kontonamenAusgeben = (value ? KontonamenAusgabe.AlleKontonamen : KontonamenAusgabe.None);
+                this.kontonamenAusgeben = (value ? KontonamenAusgabe.als_Kostenstelle : KontonamenAusgabe.aus);
             }
         }
 
@@ -384,14 +384,14 @@ namespace VELVORA.GEObüro.IO.SFibuExport
 
         private VVREFAusgabe vvrefAusgeben;
         /// <summary>
-        /// A write-only bool switch: true maps to Immer, false to EineBuchung; it never produces
-        /// None, the declared default.
+        /// A write-only bool switch: true maps to immer, false to erste_Zeile; it never produces
+        /// nein, the declared default.
         /// </summary>
         public bool VvrefImmerAusgeben
         {
             set
             {
-                this.vvrefAusgeben = (value ? VVREFAusgabe.Immer : VVREFAusgabe.EineBuchung);
+                this.vvrefAusgeben = (value ? VVREFAusgabe.immer : VVREFAusgabe.erste_Zeile);
             }
         }
         [DefaultValue(VVREFAusgabe.nein)]

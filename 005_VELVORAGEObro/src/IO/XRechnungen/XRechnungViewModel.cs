@@ -194,8 +194,8 @@ namespace VELVORA.GEObüro.IO.XRechnungen
             this.userCommunicator = userCommunicator;
             this.controller = controller;
 
-            // Default auf Büroadresse setzen
-            FirmenAdressId = geobüroEinstellungen.Büroadresse;
+            // Default auf Büroadresse setzen (-1 while the settings name no office address)
+            FirmenAdressId = geobüroEinstellungen.Büroadresse as int? ?? -1;
 
             // CanExecute runs Verify, which can load XRechnungData and show errors as a side
             // effect.
@@ -223,7 +223,7 @@ namespace VELVORA.GEObüro.IO.XRechnungen
         }
 
         private IXRechnungData CreateXRechnungData() =>
-            controller.CreateXRechnungData(() => Symbols.Adresse.UsePostfach, FirmenAdressId);
+            controller.CreateXRechnungData(() => global::VELVORA.GEObüro.Data.RTF.Symbols.Adresse.UsePostfach, FirmenAdressId);
 
         private void LoadXRechnungData()
         {
@@ -240,9 +240,9 @@ namespace VELVORA.GEObüro.IO.XRechnungen
             if (arten != null)
             {
                 RechnungsArten rechnungsArt = arten.GetValueOrDefault();
-                if (rechnungsArt == RechnungsArten.Rechnung
+                if (rechnungsArt == RechnungsArten.Nebenrechnung
                     || rechnungsArt == RechnungsArten.Abschlagsrechnung
-                    || rechnungsArt == RechnungsArten.AbschlagsschlussRechnung)
+                    || rechnungsArt == RechnungsArten.Schlußrechnung)
                 {
                     return true;
                 }
@@ -452,7 +452,7 @@ namespace VELVORA.GEObüro.IO.XRechnungen
                 .FirstOrDefault();
             List<VorschussAbschlagBerechnung> abschläge = GetAbschlägeUndVorschüsseOrNull(abschlag);
             return AbrechnungsartBerechnung.BerechnungsInfo.Ausgabe.Rechnungsart ==
-                RechnungsArten.AbschlagsschlussRechnung
+                RechnungsArten.Schlußrechnung
                 && abschläge != null
                 && abschläge.Count > 0;
         }

@@ -94,7 +94,7 @@ namespace VELVORA.GEObüro.Kontoauszüge.Forms
                 builder.Register(c =>
                 {
                     var configurator = c.Resolve<DefaultLookUpEditConfigurator>();
-                    configurator.FindFilter = new KontoFilter(configurator.FindFilter, KontoTyp.Bankkonten, true, true);
+                    configurator.FindFilter = new KontoFilter(configurator.FindFilter, KontoTyp.Bank, true, true);
                     configurator.HiddenFields.AddRange(["NAME", "#KONTOTYP"]);
                     return configurator;
 

@@ -20,7 +20,7 @@ namespace VELVORA.GEObüro.Lizenzen.Views
                     || s.EndsWith("BS.IST", System.StringComparison.OrdinalIgnoreCase)
                     || s.EndsWith("BS.ISTX", System.StringComparison.OrdinalIgnoreCase))
                 {
-                    AboutForm.CreateLizenzController(CoreFactory.CreateUserCommunicator(control)).FileImportCommand.Execute(s);
+                    Windows.Forms.AboutForm.CreateLizenzController(CoreFactory.CreateUserCommunicator(control)).FileImportCommand.Execute(s);
                 }
             }).Add(control);
         }

@@ -4,8 +4,8 @@ using VELVORA.Core.Contracts;
 namespace VELVORA.GEObüro.Suche.Policies
 {
     /// <summary>
-    /// Policy for rows with Status HatBemerkung. It opens the Bemerkung column on top of the base
-    /// columns.
+    /// Policy for rows with Status HatAdressat. It opens the Adressat column (#Adresse) on top of
+    /// the base columns.
     /// </summary>
     internal class AdressatPolicy : IPolicy
     {

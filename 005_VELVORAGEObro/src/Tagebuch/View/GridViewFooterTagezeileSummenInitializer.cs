@@ -36,8 +36,8 @@ namespace VELVORA.GEObüro.Tagebuch.View
             // Unsubscribes first so the footer items are added only once, even if BeforeLoad is
             // raised again.
             autoGridColumnInitializer1.BeforeLoad -= AutoGridColumnInitializer1_BeforeLoad;
-            var summaryOnStundenGeleistetColumn = nameof(TagebuchGridvModel.StundenGeleistet);
-            var summaryOnStundenAbzurechnenColumn = nameof(TagebuchGridvModel.StundenAbzurechnen);
+            var summaryOnStundenGeleistetColumn = nameof(global::VELVORA.GEObüro.Contracts.DAL.ITagezeileNodeItem.StundenGeleistet);
+            var summaryOnStundenAbzurechnenColumn = nameof(global::VELVORA.GEObüro.Contracts.DAL.ITagezeileNodeItem.StundenAbzurechnen);
             // This custom item takes its total from the view model in CustomSummaryCalculate
             // rather than from the cells.
             itemGesamtstunden = gridView1.Columns[summaryOnStundenGeleistetColumn].Summary.Add(SummaryItemType.Custom, summaryOnStundenGeleistetColumn, "Geleistet: {0:N2} h");
@@ -61,11 +61,11 @@ namespace VELVORA.GEObüro.Tagebuch.View
             // model's totals, so they also refresh the footer.
             switch (e.Column.FieldName)
             {
-                case nameof(TagebuchGridvModel.StundenGeleistet):
-                case nameof(TagebuchGridvModel.StundenAbzurechnen):
-                case nameof(TagebuchGridvModel.Start):
-                case nameof(TagebuchGridvModel.Bis):
-                case nameof(TagebuchGridvModel.Pause):
+                case nameof(global::VELVORA.GEObüro.Contracts.DAL.ITagezeileNodeItem.StundenGeleistet):
+                case nameof(global::VELVORA.GEObüro.Contracts.DAL.ITagezeileNodeItem.StundenAbzurechnen):
+                case nameof(global::VELVORA.GEObüro.Contracts.DAL.ITagezeileNodeItem.Start):
+                case nameof(global::VELVORA.GEObüro.Contracts.DAL.ITagezeileNodeItem.Bis):
+                case nameof(global::VELVORA.GEObüro.Contracts.DAL.ITagezeileNodeItem.Pause):
                     ((GridView)sender).UpdateTotalSummary();
                     break;
             }

@@ -148,7 +148,7 @@ namespace VELVORA.GEObüro.TechnischeDatenExplorer.Initializers
                 return;
             }
 
-            TreeListNode rootNode = treeList.Nodes[0];
+            TreeListNode rootNode = (TreeListNode)treeList.Nodes[0];
 
             if (!rootNode.Expanded)
             {

@@ -132,7 +132,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.BL
         private bool AskIfVorgangShouldBeClosed(int anzahl)
         {
             var question = anzahl == 1 ? "1 Vor-Ort Termin schließen?" : $"{anzahl} Vor-Ort Termine schließen?";
-            return userCommunicator.Value.Question("Vor-Ort Termine schließen", question, showCancelButton: true);
+            return userCommunicator.Value.QuestionCancel("Vor-Ort Termine schließen", question) == true;
         }
 
         private string ShowClosedMessage(int anzahl)

@@ -139,7 +139,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.DAL
 		null")
         		.Select("GBAuftrag.ID")
                 .From("GBAuftragGemarkung")
-                .Join("GBLinkGemarkungAdresse", "GBLinkGemarkungAdresse.#Gemarkung", "GBAuftragGemarkung.#Gemarkung", joinType: "inner join");
+                .Join("GBLinkGemarkungAdresse", "GBLinkGemarkungAdresse.#Gemarkung", "GBAuftragGemarkung.#Gemarkung", type: "inner join");
 
             AddAuftragJoin(query, "GBAuftragGemarkung");
 
@@ -167,7 +167,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.DAL
                 .SelectRaw("CAST((case when Nachname is not null and Nachname2 is not null then 1 else 0 end) AS BIT) Person")
                 .Select("GBAuftragGemarkung.#Gemarkung", "GBAuftragGemarkung.Flur", "GBAuftragGemarkung.Flurstück", "GBAuftragAdresse.#Auftrag")
                 .From("GBAuftragAdresse")
-                .Join("GBAdresse", "GBAdresse.ID", "GBAuftragAdresse.#Adresse", joinType: "inner join")
+                .Join("GBAdresse", "GBAdresse.ID", "GBAuftragAdresse.#Adresse", type: "inner join")
                 .LeftJoin("GBAuftragGemarkung", j => j
                         .On("GBAuftragGemarkung.#Auftrag", "GBAuftragAdresse.#Auftrag")
                         .On("GBAuftragGemarkung.#Adresse", "GBAuftragAdresse.#Adresse"));
@@ -188,7 +188,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.DAL
             query.Join("GBAuftrag", j => j
                 .On($"{tableName}.#Auftrag", "GBAuftrag.ID")
                 .OrWhereNotNull("GBAuftrag.Abschnitt")
-                .On($"{tableName}.#Auftrag", "GBAuftrag.#Auftrag#Hauptauftrag"), joinType: "inner join")
+                .On($"{tableName}.#Auftrag", "GBAuftrag.#Auftrag#Hauptauftrag"), type: "inner join")
                 .Where("gbauftrag.id", auftragsId);
         }
 

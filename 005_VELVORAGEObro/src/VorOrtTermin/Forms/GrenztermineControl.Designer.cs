@@ -221,7 +221,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             this.gridControl1.MainView = this.gridViewMain;
             ((System.Windows.Forms.Control)(this.gridControl1)).Margin = new System.Windows.Forms.Padding(2);
             ((System.Windows.Forms.Control)(this.gridControl1)).Name = "gridControl1";
-            ((DevExpress.XtraEditors.Container.EditorContainer)(this.gridControl1)).RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] { this.repositoryItemButtonEditLadungen, this.repositoryItemTimeEdit1 });
+            this.gridControl1.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] { this.repositoryItemButtonEditLadungen, this.repositoryItemTimeEdit1 });
             ((System.Windows.Forms.Control)(this.gridControl1)).Size = new System.Drawing.Size(1026, 869);
             ((System.Windows.Forms.Control)(this.gridControl1)).TabIndex = 4;
             this.gridControl1.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] { this.gridViewMain, this.gridViewDetails });
@@ -296,8 +296,8 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             // 
             this.repositoryItemTimeEdit1.AutoHeight = false;
             ((DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)(this.repositoryItemTimeEdit1)).Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            ((DevExpress.Data.Mask.Internal.MaskSettings<DevExpress.XtraEditors.Mask.MaskType>)(this.repositoryItemTimeEdit1.MaskSettings)).Set("mask", "t");
-            ((DevExpress.Data.Mask.Internal.MaskSettings<DevExpress.XtraEditors.Mask.MaskType>)(this.repositoryItemTimeEdit1.MaskSettings)).Set("useAdvancingCaret", true);
+            this.repositoryItemTimeEdit1.MaskSettings.Set("mask", "t");
+            this.repositoryItemTimeEdit1.MaskSettings.Set("useAdvancingCaret", true);
             this.repositoryItemTimeEdit1.Name = "repositoryItemTimeEdit1";
             this.repositoryItemTimeEdit1.UseMaskAsDisplayFormat = true;
             // 
@@ -395,7 +395,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             ((System.Windows.Forms.Control)(this.simpleButtonAnwenden)).Location = new System.Drawing.Point(24, 185);
             ((System.Windows.Forms.Control)(this.simpleButtonAnwenden)).Name = "simpleButtonAnwenden";
             ((System.Windows.Forms.Control)(this.simpleButtonAnwenden)).Size = new System.Drawing.Size(179, 22);
-            ((DevExpress.XtraEditors.BaseControl)(this.simpleButtonAnwenden)).StyleController = this.layoutControl1;
+            this.simpleButtonAnwenden.StyleController = this.layoutControl1;
             ((System.Windows.Forms.Control)(this.simpleButtonAnwenden)).TabIndex = 10;
             ((System.Windows.Forms.Control)(this.simpleButtonAnwenden)).Text = "Anwenden";
             // 
@@ -404,11 +404,11 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             ((System.Windows.Forms.Control)(this.checkEditTermineImZeitbereich)).Location = new System.Drawing.Point(24, 69);
             ((DevExpress.XtraEditors.BaseEdit)(this.checkEditTermineImZeitbereich)).MenuManager = this.barManager1;
             ((System.Windows.Forms.Control)(this.checkEditTermineImZeitbereich)).Name = "checkEditTermineImZeitbereich";
-            ((DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)(this.checkEditTermineImZeitbereich.Properties)).Caption = "Alle Termine im Zeitbereich";
+            this.checkEditTermineImZeitbereich.Properties.Caption = "Alle Termine im Zeitbereich";
             this.checkEditTermineImZeitbereich.Properties.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.RadioButton;
             this.checkEditTermineImZeitbereich.Properties.RadioGroupIndex = 0;
             ((System.Windows.Forms.Control)(this.checkEditTermineImZeitbereich)).Size = new System.Drawing.Size(179, 20);
-            ((DevExpress.XtraEditors.BaseControl)(this.checkEditTermineImZeitbereich)).StyleController = this.layoutControl1;
+            this.checkEditTermineImZeitbereich.StyleController = this.layoutControl1;
             ((System.Windows.Forms.Control)(this.checkEditTermineImZeitbereich)).TabIndex = 9;
             ((DevExpress.XtraEditors.BaseEdit)(this.checkEditTermineImZeitbereich)).TabStop = false;
             // 
@@ -484,11 +484,11 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             ((System.Windows.Forms.Control)(this.checkEditNurAktuelleTermine)).Location = new System.Drawing.Point(24, 45);
             ((DevExpress.XtraEditors.BaseEdit)(this.checkEditNurAktuelleTermine)).MenuManager = this.barManager1;
             ((System.Windows.Forms.Control)(this.checkEditNurAktuelleTermine)).Name = "checkEditNurAktuelleTermine";
-            ((DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)(this.checkEditNurAktuelleTermine.Properties)).Caption = "Nur aktuelle Termine";
+            this.checkEditNurAktuelleTermine.Properties.Caption = "Nur aktuelle Termine";
             this.checkEditNurAktuelleTermine.Properties.CheckBoxOptions.Style = DevExpress.XtraEditors.Controls.CheckBoxStyle.RadioButton;
             this.checkEditNurAktuelleTermine.Properties.RadioGroupIndex = 0;
             ((System.Windows.Forms.Control)(this.checkEditNurAktuelleTermine)).Size = new System.Drawing.Size(179, 20);
-            ((DevExpress.XtraEditors.BaseControl)(this.checkEditNurAktuelleTermine)).StyleController = this.layoutControl1;
+            this.checkEditNurAktuelleTermine.StyleController = this.layoutControl1;
             ((System.Windows.Forms.Control)(this.checkEditNurAktuelleTermine)).TabIndex = 8;
             ((DevExpress.XtraEditors.BaseEdit)(this.checkEditNurAktuelleTermine)).TabStop = false;
             // 
@@ -499,7 +499,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             ((DevExpress.XtraEditors.BaseEdit)(this.dateEditBis)).MenuManager = this.barManager1;
             ((System.Windows.Forms.Control)(this.dateEditBis)).Name = "dateEditBis";
             ((System.Windows.Forms.Control)(this.dateEditBis)).Size = new System.Drawing.Size(179, 20);
-            ((DevExpress.XtraEditors.BaseControl)(this.dateEditBis)).StyleController = this.layoutControl1;
+            this.dateEditBis.StyleController = this.layoutControl1;
             ((System.Windows.Forms.Control)(this.dateEditBis)).TabIndex = 6;
             // 
             // dateEditVon
@@ -509,7 +509,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             ((DevExpress.XtraEditors.BaseEdit)(this.dateEditVon)).MenuManager = this.barManager1;
             ((System.Windows.Forms.Control)(this.dateEditVon)).Name = "dateEditVon";
             ((System.Windows.Forms.Control)(this.dateEditVon)).Size = new System.Drawing.Size(179, 20);
-            ((DevExpress.XtraEditors.BaseControl)(this.dateEditVon)).StyleController = this.layoutControl1;
+            this.dateEditVon.StyleController = this.layoutControl1;
             ((System.Windows.Forms.Control)(this.dateEditVon)).TabIndex = 5;
             // 
             // layoutControlGroup4

@@ -37,15 +37,15 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
 
             // Keys are grid field names, so each must match a column FieldName exactly;
             // Dictionary.Add throws on a duplicate key.
-            dict.Add("Status", $"#{nameof(GrenztermineStatus)}");
+            dict.Add("Status", "#GrenztermineStatus");
             dict.Add("AuftragId", $"#{nameof(Auftrag)}");
-            dict.Add("GemarkungsId", $"#{nameof(Gemarkung)}");
-            dict.Add("Öbvi", $"#{nameof(Mitarbeiter)}#{nameof(VorOrtTermin)}");
+            dict.Add("GemarkungsId", "#Gemarkung");
+            dict.Add("Öbvi", "#Mitarbeiter#VorOrtTermin");
             dict.Add("BearbeiterId", "#Benutzer#Bearbeiter");
 
-            dict.Add("DokumentId", $"#{nameof(Dokument)}");
+            dict.Add("DokumentId", "#Dokument");
             dict.Add("BeteiligteStatus", "#GrenztermineBeteiligteStatus");
-            dict.Add("VorgangsartId", $"#{nameof(Vorgangsart)}#{nameof(Grenztermine)}");
+            dict.Add("VorgangsartId", "#Vorgangsart#Grenztermine");
             dict.Add("AdresseId", $"#{nameof(Adresse)}");
         }
 

@@ -21,7 +21,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Init
 
         private void Init()
         {
-            var _ = new GrenztermineMasterDetailBehavior(control.GridViewMain, viewModel, control.AutoGridColumnInitializer);
+            _ = new GrenztermineMasterDetailBehavior(control.GridViewMain, viewModel, control.AutoGridColumnInitializer);
             _ = new GrenztermineSelectionBehavior(control.GridViewMain, viewModel);
         }
 

@@ -63,7 +63,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Init
             var id = viewModel.CurrentRow.ID;
             onRefreshData.Invoke();
             // The row is looked up by ID because row handles change when the data is reloaded.
-            var handle = control.GridViewMain.LocateByValue(nameof(GrenztermineResult.ID), id);
+            var handle = control.GridViewMain.LocateByValue(nameof(IGrenztermineItem.ID), id);
             control.GridViewMain.ExpandMasterRow(handle);
             control.FindForm().Activate();
         }

@@ -17,7 +17,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Policies
     {
         private readonly IGBZugriffsrecht grenztermineRechte;
         private readonly GrenztermineViewModel grenztermineViewModel;
-        private string[] editierbareSpaltenNamen = [ nameof(GrenztermineResult.Datum), nameof(GrenztermineResult.AuftragId), nameof(GrenztermineResult.Ort), nameof(GrenztermineResult.Öbvi)];
+        private string[] editierbareSpaltenNamen = [ nameof(IGrenztermineItem.Datum), nameof(IGrenztermineItem.AuftragId), nameof(IGrenztermineItem.Ort), nameof(IGrenztermineItem.Öbvi)];
 
         public GrenzterminePolicy(GrenztermineViewModel grenztermineViewModel, [KeyFilter(Zugriffsrechte.Vorlagen)] IGBZugriffsrecht grenztermineRechte)
         { //Vorlagenrechte weil Ladung eine Vorlage ist
@@ -33,18 +33,18 @@ namespace VELVORA.GEObüro.VorOrtTermin.Policies
             var termin = value as IGrenztermineItem;
             switch (name)
             {
-                case nameof(GrenztermineResult.BearbeiterId):
+                case nameof(IGrenztermineItem.BearbeiterId):
                     // On an existing row the editor can only be changed while the appointment date
                     // is after today, so a date equal to today locks it. A new row is always
                     // editable, and an existing row with no value is not.
                     if (value != null && !isNewRow) editierbar = termin.Datum > DateTime.Today; else editierbar = isNewRow;
                     break;
-                case nameof(GrenztermineResult.VorgangsartId):
+                case nameof(IGrenztermineItem.VorgangsartId):
                     // The process type is opened up for new rows only; on other rows the fixed
                     // list decides.
                     if (isNewRow) { editierbar = true; }
                     break;
-                case nameof(GrenztermineResult.Ladungen):
+                case "Ladungen":
                     // The Ladungen cell follows the open command, so it is editable exactly when
                     // that command could run for this row.
                     editierbar = grenztermineViewModel.OpenLadungenCommand.CanExecute(termin);

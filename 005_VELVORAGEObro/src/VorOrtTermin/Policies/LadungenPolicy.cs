@@ -10,7 +10,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Policies
     {
         public bool IsEditable(object value, string name, bool isNewRow)
         {
-            return name == nameof(VELVORA.GEObüro.VorOrtTermin.Forms.LadungenViewInfo.Send);
+            return name == nameof(VELVORA.GEObüro.Contracts.Data.ILadungenItem.Send);
         }
 
         public bool IsDeletable(object value)

@@ -272,7 +272,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 					arrList.Add(a);
 				}
 			}
-			comboBoxAbfragen.Items.AddRange(arrList.ToArray(typeof(SuchAbfrage)));
+			comboBoxAbfragen.Items.AddRange((object[])arrList.ToArray(typeof(SuchAbfrage)));
 			comboBoxAbfragen.DisplayMember = "AbfrageName";
 		}
 

@@ -456,7 +456,6 @@ namespace VELVORA.GEObüro.Windows.Forms
             komponenten.Add(new Komponente(typeof(Autofac.ContainerBuilder), Komponente.Licence.MITAutofac) { Url = "https://autofac.org/" });
             komponenten.Add(new Komponente(typeof(AutoMapper.Mapper), Komponente.Licence.MIT) { Url = "https://automapper.org/" });
             komponenten.Add(new Komponente(typeof(Z.EntityFramework.Plus.BatchUpdateManager), Komponente.Licence.MIT) { Url = "http://entityframework-plus.net" });
-            komponenten.Add(new Komponente(typeof(Z.Expressions.Eval), Komponente.Licence.MIT) { Url = "https://github.com/zzzprojects/Eval-Expression.NET" });
             komponenten.Add(new Komponente(typeof(System.Data.Entity.DbContext), Komponente.Licence.Apache2EF) { Url = "https://github.com/aspnet/EntityFramework6" });
             komponenten.Add(new Komponente(typeof(s2industries.ZUGFeRD.AdditionalReferencedDocument), Komponente.Licence.Apache2) { Url = "https://github.com/stephanstapel/ZUGFeRD-csharp" });
             komponenten.Add(new Komponente(typeof(Newtonsoft.Json.JsonConverter), Komponente.Licence.MainSoft) { Url = "https://www.newtonsoft.com/json" });

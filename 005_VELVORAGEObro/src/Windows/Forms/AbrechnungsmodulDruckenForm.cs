@@ -94,7 +94,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
       layoutControl1.AllowCustomization = false;
       _ = new CenterLayoutItemInitializer(this, emptySpaceItem1, emptySpaceItem2);
-      _ = new FormSizeInitializer(this, layoutControl1, FormResizeMode.Both);
+      _ = new FormSizeInitializer(this, layoutControl1, FormResizeMode.Full);
 
       // With a maximum size of 0,0 DevExpress applies no upper limit, so the memo grows with the
       // Hinweis group when the form is resized.
@@ -116,7 +116,7 @@ namespace VELVORA.GEObüro.Windows.Forms
       //// SettingsController
 
       /// Design
-      _ = new FormSettingsInitializer(this, "Ausgabeart generieren Form", STR_FormGuid,
+      new FormSettingsInitializer(this, "Ausgabeart generieren Form", STR_FormGuid,
       connector, parameter.UserID).SettingsController.SettingItemProvider
         .AddSettingItem("2C6C6ED5-8498-4683-9E18-6DFBDF9940DF", this);
 

@@ -149,7 +149,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
 		private void Init()
 		{
-			new FormSizeInitializer(this, AuftragKopierenFormlayoutControl1ConvertedLayout, VELVORA.Core.Forms.FormResizeMode.Unchanged);
+			new FormSizeInitializer(this, AuftragKopierenFormlayoutControl1ConvertedLayout, VELVORA.Core.Forms.FormResizeMode.None);
 		}
 
 		/// <summary>
@@ -1111,7 +1111,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				{
 					// A given number gets its check digit appended here; when nummer is null the
 					// source number is kept as is.
-					nummer = new AuftragsNummernPrüfziffer().Build((string)nummer);
+					nummer = new AuftragsNummernPrüfziffer().Build((string)nummer, null);
 				}
 				else
 				{

@@ -33,6 +33,23 @@ namespace VELVORA.GEObüro.Windows.Forms
                     BorderThickness = checkEditRahmen.Checked ? Convert.ToSingle(textEditBorderThickness.EditValue) : 0,
                 };
             }
+            set
+            {
+                // Fills the editors from a layout; null (no layout given) leaves them as they are.
+                // The frame box is set before the thickness, because toggling it resets the
+                // thickness.
+                if (value == null)
+                {
+                    return;
+                }
+
+                fontEditAllTables.EditValue = value.FontNameAllTables;
+                textEditFontSizeAllTables.EditValue = value.FontSizeAllTables;
+                colorEditBgColorAllTableHeader.Color = System.Drawing.Color.FromArgb(value.HeaderBackgroundColor);
+                colorEditFontColorAllTableHeader.Color = System.Drawing.Color.FromArgb(value.HeaderFontColor);
+                checkEditRahmen.Checked = value.BorderThickness > 0;
+                textEditBorderThickness.EditValue = value.BorderThickness;
+            }
         }
 
         #endregion

@@ -21,7 +21,6 @@ namespace VELVORA.GEObüro.Windows.Forms
         private DefaultCommand printCommand;
         private DefaultCommand navigateToNextCommand;
         private DefaultCommand navigateToPreviousCommand;
-        private int updateCount;
         private bool isFormReadyForUse;
         private bool isFloating;
 
@@ -106,26 +105,6 @@ namespace VELVORA.GEObüro.Windows.Forms
         public void SetReadyForLoading()
         {
             ObjektController?.SetReadyForLoading();
-        }
-
-        public void BeginUpdate()
-        {
-            updateCount++;
-            SuspendLayout();
-        }
-
-        public void EndUpdate()
-        {
-            if (updateCount == 0)
-                return;
-
-            updateCount--;
-            ResumeLayout();
-        }
-
-        public bool IsUpdating()
-        {
-            return updateCount > 0;
         }
 
         public void SetFormIsReadyForUse()

@@ -2431,8 +2431,8 @@ namespace VELVORA.GEObüro.Windows.Forms
 				getSelect(Kommunikationstyp.Telefon, "Telefon", 0, true) + 
 				" union " + getSelect(Kommunikationstyp.Handy, "Handy", 1, true) + 
 				" union " + getSelect(Kommunikationstyp.Telefon, "SonstigeTel", 2, false) + 
-				" union " + getSelect(Kommunikationstyp.Telefax, "Fax", 3, true) + 
-				" union " + getSelect(Kommunikationstyp.EMail, "Email", 4, true) + 
+				" union " + getSelect(Kommunikationstyp.Fax, "Fax", 3, true) + 
+				" union " + getSelect(Kommunikationstyp.Email, "Email", 4, true) + 
 				" union " + getSelect(Kommunikationstyp.URL, "Web", 5, true) );
 			
 			// PNr-Spalte in der Datenbank löschen
@@ -2446,7 +2446,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
 			// die gefüllten PNr in der neuen Tabelle PFlegen
 			string				sql = "select ID,Wert,_Wert from GBAdresseKommunikation where typ in ({0},{1},{2});";
-			sql = string.Format(sql, (int)Kommunikationstyp.Telefon, (int)Kommunikationstyp.Handy, (int)Kommunikationstyp.Telefax);
+			sql = string.Format(sql, (int)Kommunikationstyp.Telefon, (int)Kommunikationstyp.Handy, (int)Kommunikationstyp.Fax);
 
 			OleDbDataAdapter	da = GBDB.Instance.CreateDataAdapter(sql, delegate(OleDbDataAdapter d)
 			{
@@ -2590,7 +2590,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			GBDB.Instance.CommitTransaction();
 			try
 			{
-				GBDatenpflege.Do( GBDatenpflege.Aktion.ADRESSEN, true, this );
+				GBDatenpflege.Do( GBDatenpflege.Aktion.Adresskonvertierung, true, this );
 			}
 			catch
 			{

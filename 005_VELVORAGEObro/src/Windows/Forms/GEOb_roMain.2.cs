@@ -390,7 +390,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             var connector = new DbConnectorAdapter(VELVORA.GEObüro.Data.OleDb.GBDB.Instance);
             var erinnerungenRepository = new DAL.ErinnerungenRepository(GBForm.GEObüroParameter.UserID, connector);
             var searchQueryRepository = new SuchAbfragenRepository(connector);
-            var mitarbeiterRepository = new MitarbeiterRepository(connector);
+            var mitarbeiterRepository = new MitarbeiterRepository(connector, new VELVORA.GEObüro.Data.AdressDataManager());
 
             // The user licence monitor exists only under a per-user licence. Otherwise
             // benutzerLizenzMonitor is not assigned here.

@@ -228,7 +228,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                 lizenzManager = manager ?? CreateDefaultLizenzManager();
 
                 lizenzManager.NoValidLizenzFound += LizenzManager_NoValidLizenzFound;
-                lizenzManager.Init(moduleOhneLizenz, showWriteErrors: true);
+                lizenzManager.Init(moduleOhneLizenz, moduleCheck: true);
             }
         }
 
@@ -643,7 +643,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
                     if (isNotLocked)
                     {
-                        _ = dokumentBearbeitungsEndeController.AcceptChanges(monitorItem);
+                        dokumentBearbeitungsEndeController.AcceptChanges(new Dokumente.Data.IDokumentMonitorItem[] { monitorItem });
                         continue;
                     }
 

@@ -92,13 +92,13 @@ namespace VELVORA.GEObüro.Windows.Forms
 
         private bool CheckAbrechnungsmodule(SelectEventArgs args)
         {
-            LogWriter.Info(Logger, this, null, null, "CheckAbrechnungsmodule");
+            LogWriter.Info(Logger, this, (string)null, null, "CheckAbrechnungsmodule");
             string str = args.ElementTyp.ToLower();
             // Only these three dialogs depend on the billing modules. For them the automatic
             // module import must have succeeded before they open.
             if ((str == "abrechnungsmodule") || (str == "artikelstamm") || (str == "einstellungen"))
             {
-                Abrechnungsmodul module = Abrechnungsmodul.CreateDBAbrechnungsmodule();
+                IAbrechnungsmodul[] module = Abrechnungsmodul.CreateDBAbrechnungsmodule();
                 if ((module == null) || Abrechnungsmodul.ErrorDuringUpdate)
                 {
                     string text = ml.ml_string(0x85e, "Der Dialog kann nicht geöffnet werden, da der automatische Import der Abrechnungsmodule fehlgeschlagen ist.");
@@ -639,7 +639,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             listCategory.JumpItems.Clear();
             // The history is reversed so that its last entries come first. At most two
             // non-placeholder entries become jump-list tasks.
-            historie = historie.Reverse().ToArray();
+            historie = Enumerable.Reverse(historie).ToArray();
             BaseComboBox.ComboItem[] items = (from item in historie
                                               let comboItem = item as BaseComboBox.ComboItem
                                               where (comboItem != null) && (comboItem.Name != "Neuer Eintrag")

@@ -117,6 +117,9 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		// The caption hiding depends on which items are large, so SetLargeIcons must run first;
 		// swapping these two lines leaves captions on buttons that are not yet large.
 		barStyleChanger.HideCaptionForLargeButtonItemsWithStandardStyle(); //Das muss hinter der Große-Icons-Aktion stehen.
+		// The stored caption choice is applied after the hiding above and kept for the settings.
+		barStyleChanger.CaptionsVisible = barCaptionsVisible;
+		barStyleChanger.PropertyChanged += (_, __) => barCaptionsVisible = barStyleChanger.CaptionsVisible;
 
 		OpenStartPage();
 		if (splash != null)
@@ -236,7 +239,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		this.Activated += GEObüroMain_Activated_FormDetail_SetReadyForLoading;
 		SetActiveMdiFormReadyForLoading(this);
 
-		barButtonItemUpdateSuche.Enabled = UpdateCheckIni.Exists();
+		barButtonItemUpdateSuche.Enabled = new UpdateCheckIni(LizenzManager).Exist();
 
 		Action<string, string> updateFormObjektGuid = (tabelle, id) =>
 		{
@@ -456,10 +459,10 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		}
 	}
 
-	private Terminkalender.Forms.TerminKalenderKonfiguration TerminKalenderKonfiguration
+	private VELVORA.Terminkalender.Forms.TerminKalenderKonfiguration TerminKalenderKonfiguration
 	{
 		// Created on first access and kept afterwards.
-		get { return this.terminKalenderKonfiguration ??= Terminkalender.Forms.TerminKalenderKonfiguration.Create(); }
+		get { return this.terminKalenderKonfiguration ??= VELVORA.Terminkalender.Forms.TerminKalenderKonfiguration.Create(); }
 		set { this.terminKalenderKonfiguration = value; }
 	}
 

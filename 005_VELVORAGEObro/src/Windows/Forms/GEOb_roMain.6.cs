@@ -858,6 +858,14 @@ namespace VELVORA.GEObüro.Windows.Forms
                     return (int)gbform.FirmaFilterCombobox.SelectedValue;
                 }
             }
+            set
+            {
+                // Selects the company in the filter box; without the box nothing changes.
+                if (gbform.FirmaFilterCombobox != null)
+                {
+                    gbform.FirmaFilterCombobox.SelectedValue = value;
+                }
+            }
         }
 
         /// <summary>
@@ -926,7 +934,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                         // The export has its own container, disposed after the dialog closes.
                         using (var container = DatabaseDocumentsExportConfig.CreateBuilder().Build())
                         {
-                            container.Resolve<IViewController>().Show(ViewTypes.Datenbankdokument_auslagern);
+                            container.Resolve<IViewController>().Show(ViewTypes.DocumentExportParameter);
                         }
                     }
                     catch (Exception ex)
@@ -954,7 +962,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                         LogToTrimbleEventOpen(barButtonItemImportZipDokumente);
                         using (var container = new ZipDocumentImportConfig().IoC)
                         {
-                            container.Resolve<IViewController>().Show(ViewTypes.ZipDocumentImport);
+                            container.Resolve<IViewController>().Show(ViewTypes.ZipImportParameter);
                         }
                     }
                     catch (Exception ex)

@@ -289,7 +289,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                                 {
                                     Invoke(new Action(() =>
                                     {
-                                        dokumentBearbeitungsEndeController.AcceptChanges(item);
+                                        dokumentBearbeitungsEndeController.AcceptChanges(new Dokumente.Data.IDokumentMonitorItem[] { item });
                                     }));
                                 }
                             }

@@ -125,7 +125,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
         barButtonItemBeenden.ImageOptions.ImageIndex = ((int)(resources.GetObject("barButtonItemBeenden.ImageOptions.ImageIndex")));
         barButtonItemBeenden.ImageOptions.LargeImageIndex = ((int)(resources.GetObject("barButtonItemBeenden.ImageOptions.LargeImageIndex")));
         modulExtender.SetLizenz(barButtonItemBeenden, new Components.LizenzControllerExtender.Modul[] {
-            Components.LizenzControllerExtender.Modul.KEIN});
+            Components.LizenzControllerExtender.Modul.FREE});
         barButtonItemBeenden.Name = "barButtonItemBeenden";
         barButtonItemBeenden.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(barButtonItemBeenden_ItemClick);
         // 
@@ -481,7 +481,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
         barSubItemDokumenteInBearbeitung.LinksPersistInfo.AddRange(new LinkPersistInfo[] {
             new LinkPersistInfo(barButtonItemDokumentMonitor, true)});
         barSubItemDokumenteInBearbeitung.Name = "barSubItemDokumenteInBearbeitung";
-        barItemExtender.SetWrapperTyp(barSubItemDokumenteInBearbeitung, Contracts.WrapperTyp.DokumenteInArbeitListe);
+        barItemExtender.SetWrapperTyp(barSubItemDokumenteInBearbeitung, Contracts.WrapperTyp.DokumenteInBearbeitung);
         // 
         // barButtonItemDokumentMonitor
         // 

@@ -238,7 +238,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             this.barSubItemExterneProgramme.CategoryGuid = new System.Guid("90a1774b-eff9-41f2-bbe5-80334822232c");
             this.barSubItemExterneProgramme.Id = 111;
             this.barSubItemExterneProgramme.Name = "barSubItemExterneProgramme";
-            this.barItemExtender.SetWrapperTyp(this.barSubItemExterneProgramme, VELVORA.GEObüro.Contracts.WrapperTyp.DropDown);
+            this.barItemExtender.SetWrapperTyp(this.barSubItemExterneProgramme, VELVORA.GEObüro.Contracts.WrapperTyp.ExterneProgramme);
             // 
             // barButtonItemZusätzlicheAdressdaten
             // 

@@ -181,7 +181,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             barSubItemIndividuelleStatistik.CategoryGuid = new Guid("1c24a9bf-5ec2-4ea3-995e-0785073ead25");
             barSubItemIndividuelleStatistik.Id = 159;
             barSubItemIndividuelleStatistik.Name = "barSubItemIndividuelleStatistik";
-            barItemExtender.SetWrapperTyp(barSubItemIndividuelleStatistik, WrapperTyp.IndividuelleStatistiken);
+            barItemExtender.SetWrapperTyp(barSubItemIndividuelleStatistik, WrapperTyp.IndivStatistik);
             modulExtender.SetZugriffsrechtName(barSubItemIndividuelleStatistik, "Individuelle_Statistik");
             // 
             // barSubItemExtras

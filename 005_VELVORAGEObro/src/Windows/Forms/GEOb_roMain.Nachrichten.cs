@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Data.OleDb;

@@ -630,7 +630,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             this.barEditItemAuftragsfilter.Edit = this.repositoryItemImageComboBox1;
             this.barEditItemAuftragsfilter.Id = 175;
             this.barEditItemAuftragsfilter.Name = "barEditItemAuftragsfilter";
-            this.barItemExtender.SetWrapperTyp(this.barEditItemAuftragsfilter, VELVORA.GEObüro.Contracts.WrapperTyp.Liste);
+            this.barItemExtender.SetWrapperTyp(this.barEditItemAuftragsfilter, VELVORA.GEObüro.Contracts.WrapperTyp.Auftragsfilter);
             // 
             // repositoryItemImageComboBox1
             // 
@@ -646,7 +646,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             this.barEditItemDruckjobs.Edit = this.repositoryItemImageComboBox4;
             this.barEditItemDruckjobs.Id = 177;
             this.barEditItemDruckjobs.Name = "barEditItemDruckjobs";
-            this.barItemExtender.SetWrapperTyp(this.barEditItemDruckjobs, VELVORA.GEObüro.Contracts.WrapperTyp.Print);
+            this.barItemExtender.SetWrapperTyp(this.barEditItemDruckjobs, VELVORA.GEObüro.Contracts.WrapperTyp.Druckauftrag);
             // 
             // repositoryItemImageComboBox4
             // 
@@ -682,7 +682,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             this.modulExtender.SetLizenz(this.barEditItemFirma, new VELVORA.GEObüro.Windows.Forms.Components.LizenzControllerExtender.Modul[] {
             VELVORA.GEObüro.Windows.Forms.Components.LizenzControllerExtender.Modul.BSMULTIAuftragsRecht});
             this.barEditItemFirma.Name = "barEditItemFirma";
-            this.barItemExtender.SetWrapperTyp(this.barEditItemFirma, VELVORA.GEObüro.Contracts.WrapperTyp.FilterKey);
+            this.barItemExtender.SetWrapperTyp(this.barEditItemFirma, VELVORA.GEObüro.Contracts.WrapperTyp.Firma);
             // 
             // repositoryItemImageComboBox3
             // 

@@ -829,7 +829,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				mapi.Logon(new IntPtr(0));
 				foreach(var entry in mails)
 				{
-					mapi.AddRecip(entry, null, MapiRecipientType.TO);
+					mapi.AddRecip(entry, null, MapiRecipientType.To);
 				}
 				string msgText = VELVORA.GEObüro.ML.ml.ml_string(3280, "Die angefügte Datei enthält einen Kalendereintrag für MS-Outlook\n(oder kompatible Systeme).\nWenn Sie die Datei öffnen und dann speichern,\nwird der Eintrag in Ihren Kalender übernommen.");
 				mapi.Attach(tempDateiname);

@@ -23,7 +23,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             }
 
             //Create clone of container
-            navigatorContext = IoC.CreateBuilder().Build();
+            navigatorContext = GEObüro.Editors.IoC.CreateBuilder().Build();
 
             GEObüroMain.gbform.Disposed += (_, __) =>
             {

@@ -133,7 +133,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             // Replacing the items drops all checks. Every element must be a ValuePair, or ToArray
             // throws.
             checkedListBox1.Items.Clear();
-            checkedListBox1.Items.AddRange(list.ToArray(typeof(ValuePair)));
+            checkedListBox1.Items.AddRange((object[])list.ToArray(typeof(ValuePair)));
         }
     }
 }

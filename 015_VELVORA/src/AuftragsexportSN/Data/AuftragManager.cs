@@ -1,3 +1,5 @@
+using VELVORA.AuftragsexportSNExport.Config;
+
 namespace VELVORA.AuftragsexportSN.Data
 {
 	public class AuftragManager

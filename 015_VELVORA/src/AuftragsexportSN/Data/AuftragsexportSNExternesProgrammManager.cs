@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace VELVORA.AuftragsexportSN.Data
 {
-	public class AuftragsexportSNExternesProgrammManager : IAuftragsexportSNExternesProgrammManager
+	public class AuftragsexportSNExternesProgrammManager : IAuftragsexportSNExternesProgrammManager, IAuftragsexportSNExternesProgrammService
 	{
 		public const string DisplayName = "AuftragsexportSN";
 		/// <summary>
@@ -47,6 +47,19 @@ namespace VELVORA.AuftragsexportSN.Data
 		public void AddAuftragsexportSNItemToExterneProgrammeInRegistry()
 		{
 			externeProgrammeManager.AddExternesProgrammInRegistry(DisplayName, GetPathToExe(), CommandParameter);
+		}
+
+		/// <summary>
+		/// GEObüro 2026 and later read numbered entries, GEObüro 2025 a single one.
+		/// </summary>
+		public void AddAuftragsexportSNItemToExterneProgrammeInRegistry2026()
+		{
+			externeProgrammeManager.AddExternesProgrammInRegistry2026(DisplayName, GetPathToExe(), CommandParameter);
+		}
+
+		public void AddAuftragsexportSNItemToExterneProgrammeInRegistry2025()
+		{
+			externeProgrammeManager.AddExternesProgrammInRegistry2025(DisplayName, GetPathToExe(), CommandParameter);
 		}
 	}
 }

@@ -337,7 +337,7 @@ namespace VELVORA.AuftragsexportSNExport.BL
         private static bool IsSkippedProperty(PropertyInfo prop)
         {
             // abmarkungQuelle is always shown, even if it would match one of the skip rules below.
-            if (prop.Name == nameof(PortalSNExport.Model.PortalSn.anlagenType.abmarkungQuelle))
+            if (prop.Name == nameof(PortalSNExport.Model.PortalSn.abmarkungGrenzpunkte.abmarkungQuelle))
             {
                 return false;
             }

@@ -1,14 +1,9 @@
 using System;
 using System.IO;
-using PortalSNExport.Model.Shared;
-using VELVORA.PortalSnExport.Model.GB;
 using VELVORA.PortalSnExport.Model.PortalSn;
 using PortalSNExport.Model.PortalSn;
 using System.Xml.Serialization;
 using VELVORA.AuftragsexportSN;
-using VELVORA.GB.Contracts;
-using VELVORA.GB.Data;
-using VELVORA.GB.IO;
 
 namespace VELVORA.PortalSnExport.Data
 {

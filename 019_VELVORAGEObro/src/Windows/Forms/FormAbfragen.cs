@@ -122,7 +122,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				.AddDokumente(gridView1, () => dataTableAbfrage)
 				.AddAdresse(gridView1, this, () => dataTableAbfrage, Refresh)
 				.AddAufträge(gridView1, this, () => dataTableAbfrage, Refresh)
-				.AddVisualisieren(gridView1, () => dataTableAbfrage, () => VisualisierungsArt.Karte)
+				.AddVisualisieren(gridView1, () => dataTableAbfrage, () => VisualisierungsArt.Abschnitt)
 				;
 
 			// Beim ersten Start lade direkt die Abfrage
@@ -559,7 +559,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			}
 			catch (Exception ex)
 			{
-				LogWriter.Debug(Logger, this, null, ex);
+				LogWriter.Debug(Logger, this, (string)null, ex);
 				ShowMessage(ex);
 			}
 			finally
@@ -587,7 +587,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			}
 			catch (Exception ex)
 			{
-				LogWriter.Debug(Logger, this, null, ex);
+				LogWriter.Debug(Logger, this, (string)null, ex);
 				ShowMessage(ex);
 			}
 		}

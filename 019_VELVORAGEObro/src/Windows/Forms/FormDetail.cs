@@ -1160,10 +1160,13 @@ public partial class FormDetail : GBForm
 		ProcessAutoLoad();
 	}
 
-	private void ProcessAutoLoad()
+	/// <summary>
+	/// Loads the data at once when AutoLoad is set; returns whether it did.
+	/// </summary>
+	public bool ProcessAutoLoad()
 	{
 		if(!AutoLoad)
-			return;
+			return false;
 
 		try
 		{
@@ -1174,6 +1177,7 @@ public partial class FormDetail : GBForm
         {
 			IsAutoLoadActive = false;
 		}
+		return true;
 	}
 
 	public bool IsAutoLoadActive { get; set; }
@@ -1640,7 +1644,7 @@ public partial class FormDetail : GBForm
 	    return FocusedControl != null;
     }
 
-    private bool IsActiveMdiChild()
+    public bool IsActiveMdiChild()
     {
 	    return GEObüroMain.gbform.ActiveMdiForm == this;
     }

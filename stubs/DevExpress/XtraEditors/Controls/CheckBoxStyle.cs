@@ -3,5 +3,5 @@
 namespace DevExpress.XtraEditors.Controls;
 
 public enum CheckBoxStyle {
-    Default, Radio
+    Default, Radio, RadioButton
 }

@@ -4,4 +4,5 @@ namespace DevExpress.XtraEditors.Controls;
 
 public class EditorButtonImageOptions {
     public Image Image { get; set; }
+    public ImageLocation Location { get; set; }
 }

@@ -3,8 +3,11 @@
 namespace DevExpress.XtraEditors.Controls;
 
 public class ImageComboBoxItem {
+    public ImageComboBoxItem() { }
     public ImageComboBoxItem(string description, object value) { Description = description; Value = value; }
+    public ImageComboBoxItem(string description, object value, int imageIndex) : this(description, value) { ImageIndex = imageIndex; }
     public string Description { get; set; }
     public object Value { get; set; }
+    public int ImageIndex { get; set; } = -1;
     public override string ToString() => Description;
 }

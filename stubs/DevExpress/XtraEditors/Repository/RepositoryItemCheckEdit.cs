@@ -11,6 +11,9 @@ public class RepositoryItemCheckEdit : RepositoryItem {
     /// <summary>The text beside the check box.</summary>
     public string Caption { get => caption; set => Set(ref caption, value); }
     public object ValueGrayed { get; set; }
+    /// <summary>The edit values of the checked and the unchecked state (true and false unless set).</summary>
+    public object ValueChecked { get; set; } = true;
+    public object ValueUnchecked { get; set; } = false;
     public CheckStyles CheckStyle { get; set; }
     public bool AutoWidth { get; set; }
     public CheckEditImageOptions ImageOptions { get; } = new CheckEditImageOptions();

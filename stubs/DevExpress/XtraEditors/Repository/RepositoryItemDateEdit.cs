@@ -7,8 +7,12 @@ public class RepositoryItemDateEdit : RepositoryItemPopupBase {
     public bool ShowWeekNumbers { get; set; }
     public bool ShowToday { get; set; } = true;
     public object NullDate { get; set; }
+    /// <summary>The earliest and latest date the editor offers; kept as set.</summary>
+    public DateTime MinValue { get; set; }
+    public DateTime MaxValue { get; set; }
     public CalendarView CalendarView { get; set; }
     public DefaultBoolean VistaEditTime { get; set; }
+    public DefaultBoolean CalendarTimeEditing { get; set; }
     public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
     protected override BaseEdit CreateEditorCore() => new DateEdit();
     public event EventHandler TodayClick;

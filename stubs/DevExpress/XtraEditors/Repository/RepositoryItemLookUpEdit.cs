@@ -6,6 +6,7 @@ namespace DevExpress.XtraEditors.Repository;
 public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase {
     public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
     public bool ShowHeader { get; set; } = true;
+    public int SortColumnIndex { get; set; }
     public bool ShowFooter { get; set; } = true;
     public bool ShowLines { get; set; } = true;
     public bool UseDropDownRowsAsMaxCount { get; set; }

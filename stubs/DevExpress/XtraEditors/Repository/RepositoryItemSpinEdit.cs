@@ -12,4 +12,7 @@ public class RepositoryItemSpinEdit : RepositoryItemButtonEdit {
     public bool IsFloatValue { get => isFloatValue; set => Set(ref isFloatValue, value); }
     public decimal Increment { get; set; } = 1;
     protected override BaseEdit CreateEditorCore() => new SpinEdit();
+    /// <summary>Raised by the number box after its value changed.</summary>
+    public event EventHandler ValueChanged;
+    internal void RaiseValueChanged(object sender) => ValueChanged?.Invoke(sender, EventArgs.Empty);
 }

@@ -19,6 +19,7 @@ public class RepositoryItemTextEdit : RepositoryItem {
     public CharacterCasing CharacterCasing { get; set; }
     public MaskProperties Mask { get; } = new MaskProperties();
     public MaskSettings MaskSettings { get; } = new MaskSettings();
+    public bool UseMaskAsDisplayFormat { get => Mask.UseMaskAsDisplayFormat; set => Mask.UseMaskAsDisplayFormat = value; }
     protected override BaseEdit CreateEditorCore() => new TextEdit();
     /// <summary>Typed text as a value: numbers and dates by the mask, else the text.</summary>
     internal override object ParseText(object sender, string text, object oldValue) {

@@ -4,4 +4,6 @@ namespace DevExpress.XtraGrid.Columns;
 
 public class ColumnAnnotationAttributes {
     public bool HasDisplayAttribute { get; set; }
+    /// <summary>The display name that the data annotations give the column.</summary>
+    public string Name { get; set; }
 }

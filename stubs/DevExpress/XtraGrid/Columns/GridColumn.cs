@@ -11,6 +11,8 @@ public class GridColumn : Component {
     public string Name { get; set; }
     public string FieldName { get; set; } = "";
     public string Caption { get; set; }
+    public ShowButtonModeEnum ShowButtonMode { get; set; }
+    public GridColumnImageOptions ImageOptions { get; } = new GridColumnImageOptions();
     public int Width { get; set; } = 75;
     public int MaxWidth { get; set; }
     public int MinWidth { get; set; }

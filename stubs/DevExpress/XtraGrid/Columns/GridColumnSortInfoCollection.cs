@@ -7,5 +7,6 @@ namespace DevExpress.XtraGrid.Columns;
 public class GridColumnSortInfoCollection : Collection<GridColumnSortInfo> {
     protected override void InsertItem(int index, GridColumnSortInfo item) { item.Column.SortOrder = item.SortOrder; base.InsertItem(index, item); }
     public void AddRange(GridColumnSortInfo[] sortInfos) { foreach (var i in sortInfos) Add(i); }
+    public GridColumnSortInfo Add(GridColumn column, DevExpress.Data.ColumnSortOrder sortOrder) { var info = new GridColumnSortInfo(column, sortOrder); Add(info); return info; }
     public void ClearAndAddRange(GridColumnSortInfo[] sortInfos) { Clear(); AddRange(sortInfos); }
 }

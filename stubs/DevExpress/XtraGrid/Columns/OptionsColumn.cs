@@ -14,4 +14,7 @@ public class OptionsColumn {
     public DefaultBoolean AllowGroup { get; set; }
     public bool ShowCaption { get; set; } = true;
     public bool ShowInCustomizationForm { get; set; } = true;
+    public bool AllowIncrementalSearch { get; set; } = true;
+    public DefaultBoolean AllowMerge { get; set; }
+    public bool AllowShowHide { get; set; } = true;
 }

@@ -6,4 +6,5 @@ namespace DevExpress.XtraLayout.Utils;
 public class BaseItemCollection : Collection<BaseLayoutItem> {
     public BaseItemCollection() { }
     public BaseItemCollection(IEnumerable<BaseLayoutItem> items) : base(items.ToList()) { }
+    public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) Add(i); }
 }

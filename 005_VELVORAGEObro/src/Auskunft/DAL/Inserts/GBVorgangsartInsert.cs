@@ -49,7 +49,7 @@ namespace VELVORA.GEObüro.Auskunft.DAL.Inserts
             query
                 .Join(TableName, j => j.On(TableName + ".ID", TableNameFTSMatches + ".ID"), "inner join")
 
-                .Join(nameof(GBVorgang), $"{nameof(GBVorgang)}.#{nameof(GBVorgang.Vorgangsart)}", $"{nameof(GBVorgangsart)}.ID", "=", "inner join")
+                .Join(nameof(GBVorgang), $"{nameof(GBVorgang)}.#Vorgangsart", $"{nameof(GBVorgangsart)}.ID", "=", "inner join")
 
                 .Join(tableResults + " AS foundData",
                     j => j.On("foundData.ID", nameof(GBVorgang) + ".ID"),
@@ -65,9 +65,9 @@ namespace VELVORA.GEObüro.Auskunft.DAL.Inserts
             query
                 .Join(TableName, j => j.On(TableName + ".ID", TableNameFTSMatches + ".ID"), "inner join")
 
-                .Join(nameof(GBVorgang), $"{nameof(GBVorgang)}.#{nameof(GBVorgang.Vorgangsart)}", $"{nameof(GBVorgangsart)}.ID", "=", "inner join")
+                .Join(nameof(GBVorgang), $"{nameof(GBVorgang)}.#Vorgangsart", $"{nameof(GBVorgangsart)}.ID", "=", "inner join")
 
-                .Join(nameof(GBAdresse), $"{nameof(GBAdresse)}.ID", $"{nameof(GBVorgang)}.#{nameof(GBVorgang.Adresse)}", "=", "inner join")
+                .Join(nameof(GBAdresse), $"{nameof(GBAdresse)}.ID", $"{nameof(GBVorgang)}.#Adresse", "=", "inner join")
 
                 .Join(tableResults + " AS foundData",
                    j => j.On("foundData.ID", nameof(GBAdresse) + ".ID"),
@@ -83,9 +83,9 @@ namespace VELVORA.GEObüro.Auskunft.DAL.Inserts
             query
                 .Join(TableName, j => j.On(TableName + ".ID", TableNameFTSMatches + ".ID"), "inner join")
 
-                .Join(nameof(GBVorgang), $"{nameof(GBVorgang)}.#{nameof(GBVorgang.Vorgangsart)}", $"{nameof(GBVorgangsart)}.ID", "=", "inner join")
+                .Join(nameof(GBVorgang), $"{nameof(GBVorgang)}.#Vorgangsart", $"{nameof(GBVorgangsart)}.ID", "=", "inner join")
 
-                .Join(nameof(GBAuftrag), j => j.On(nameof(GBAuftrag) + ".ID", $"{nameof(GBVorgang)}.#{nameof(GBVorgang.Auftrag)}"), "inner join")
+                .Join(nameof(GBAuftrag), j => j.On(nameof(GBAuftrag) + ".ID", $"{nameof(GBVorgang)}.#Auftrag"), "inner join")
 
                 .Join(tableResults + " AS foundData",
                     j => j.On("foundData.ID", nameof(GBAuftrag) + ".ID"),

@@ -519,7 +519,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 					builder.RegisterModule(new DataExportModule(true));
 					builder.RegisterModule(new SFibuExportModule(GEObüroMain.LizenzManager, GEObüroMain.GBEinstellungen.SFibuFormat));
 					builder.Register<ISchriftverkehrsParameter>(c => new SchriftverkehrsParameter(schrift, rechnungsnummer));
-					using (IContainer container = builder.Build()){
+					using (Autofac.IContainer container = builder.Build()){
 						ISFibuInfo sFibuInfo = container.Resolve<ISFibuInfo>();
 						_buchungszeichen = sFibuInfo.GetBuchzeichen();
 					}

@@ -37,6 +37,16 @@ namespace VELVORA.Core.Forms
 
         private void ProgressInfo_BeginProgress(object sender, EventArgs e)
         {
+            SetProgressStartValues();
+        }
+
+        /// <summary>
+        /// Puts the bar at its start, as BeginProgress does; for a form made while BeginProgress
+        /// is being raised, which it no longer receives.
+        /// </summary>
+        public void SetProgressStartValues()
+        {
+            progressBarControl.Properties.Maximum = Math.Max(1, progressInfo.ProgressStepCount);
             progressBarControl.Position = 0;
         }
 

@@ -76,10 +76,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
 
 		protected void OnClick(BarItemLink link)
         {
-			// The base click handling runs first, then compression for the job found at click
-			// time.
-			base.OnClick(link, null);
-
+			// Compresses for the job found at click time. (The call of a base click handling with
+			// a second argument is gone: no base class of this item holds one, and the click that
+			// leads here is already the item's own ItemClick.)
 			if (this.autoCompressActive)
 			{
 				int auftragsId = AuftragId;

@@ -97,7 +97,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
         protected override void OnItemClick(BarItemLink link)
         {
             if(autoDecompressActive)
-                Decompress(new ArrayList(SuchPfade.ToArray().Reverse().ToList()));
+                Decompress(new ArrayList(Enumerable.Reverse(SuchPfade.ToArray()).ToList()));
 
             base.OnItemClick(link);
         }

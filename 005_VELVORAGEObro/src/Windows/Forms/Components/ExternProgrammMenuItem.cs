@@ -111,7 +111,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
                 }
 
                 int auftragsid =  AuftragsMenuItem.GetLastAuftragsID();
-                string parameter = Navigation.Components.TechnischeDatenWrapper.ersetzer.Konvertiere(
+                string parameter = TechnischeDatenWrapper.ersetzer.Konvertiere(
                     ExternesProgramm.Parameter, auftragsid);
 
                 // bsalb and bsnas expect OEM-encoded arguments; see ConvertToOEM.

@@ -45,7 +45,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
             if (!Directory.Exists(GEObüroMain.GBEinstellungen.Statistikpfad))
                 return;
 
-            LogWriter.Debug(Logger, this, null, null, "RebuildItems");
+            LogWriter.Debug(Logger, this, (string)null, null, "RebuildItems");
 
             SetTimeStamp();
             SetLizenziertesModul();
@@ -199,7 +199,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
 
         private void SetSelectOnForm(FormDetail f, string datei)
         {
-            SelectEventArgs args = new SelectEventArgs(null, datei);
+            SelectEventArgs args = new SelectEventArgs((string)null, datei);
             f.ObjektController.SetSelect(args);
         }
 

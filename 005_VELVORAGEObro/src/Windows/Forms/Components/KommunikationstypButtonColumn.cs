@@ -33,8 +33,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
             imageHash.Add((int)Kommunikationstyp.Telefon, telefonEdit.Image);
             imageHash.Add((int)Kommunikationstyp.Handy, handyEdit.Image);
             imageHash.Add((int)Kommunikationstyp.Fax, faxEdit.Image);
-            imageHash.Add((int)Kommunikationstyp.EMail, emailEdit.Image);
-            imageHash.Add((int)Kommunikationstyp.WebAdresse, webEdit.Image);
+            imageHash.Add((int)Kommunikationstyp.Email, emailEdit.Image);
+            imageHash.Add((int)Kommunikationstyp.URL, webEdit.Image);
 
             this.Parent = parent;
             button = (Button)edit;
@@ -66,11 +66,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
                             faxEdit.Text = value;
                             faxEdit.PerformClick();
                             break;
-                        case Kommunikationstyp.EMail:
+                        case Kommunikationstyp.Email:
                             emailEdit.Text = value;
                             emailEdit.PerformClick();
                             break;
-                        case Kommunikationstyp.WebAdresse:
+                        case Kommunikationstyp.URL:
                             webEdit.Text = value;
                             webEdit.PerformClick();
                             break;

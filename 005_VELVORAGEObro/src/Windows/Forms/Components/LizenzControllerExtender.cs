@@ -217,7 +217,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
 
         public LizenzControllerExtender()
         {
-            Initializer.InitDefaults(this, true);
+            global::Initializer.InitDefaults(this, true);
             defaultItem = createItem();
             converter = TypeDescriptor.GetConverter(typeof(Modul));
         }
@@ -266,7 +266,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
         /// <summary>
         /// Writing always creates an own entry, so the shared default item is never changed.
         /// </summary>
-        public void SetLizenz(Component component, Modul[] module)
+        public void SetLizenz(Component component, params Modul[] module)
         {
             getOrCreateLizenzItem(component).Module = module;
         }

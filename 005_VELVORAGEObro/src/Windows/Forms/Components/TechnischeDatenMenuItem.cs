@@ -8,7 +8,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components {
         private TechnischeDatenWrapper wrapper;
         private int auftragID = -1;
 
-        public TechnischeDatenMenuItem(TechnischeDatenWrapper wrapper) : base(wrapper.BarItem) {
+        public TechnischeDatenMenuItem(TechnischeDatenWrapper wrapper) : base(wrapper.BarSubItem) {
             this.wrapper = wrapper;
         }
 

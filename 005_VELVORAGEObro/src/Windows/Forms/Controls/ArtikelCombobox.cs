@@ -58,7 +58,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         public ArtikelCombobox()
         {
-            Initializer.InitDefaults(this, false);
+            global::Initializer.InitDefaults(this, false);
             if (!Designer.DesignMode)
             {
                 ShowIcons = true;

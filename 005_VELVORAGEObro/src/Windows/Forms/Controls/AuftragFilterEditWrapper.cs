@@ -19,6 +19,7 @@ using VELVORA.GEObüro.Rechtegruppe.Enums;
 using VELVORA.GEObüro.ML;
 
 using VELVORA.GEObüro.IO;
+using VELVORA.GEObüro.IO.ERechnungen;
 using VELVORA.GEObüro.Auftragsliste;
 using VELVORA.GEObüro.Data;
 using VELVORA.Core.Forms;
@@ -758,7 +759,7 @@ where al.#Adressliste={0} and k.typ=3", adrListeId);
             string typeStr = System.Enum.GetName(item.Typ.GetType(), item.Typ);
 
             // Without the delete right, the handler returns silently before asking the user.
-            var recht = GEObüroMain.getZugriffsRecht(typeStr, updateRecht: true).Löschen.Erlaubt;
+            var recht = GEObüroMain.getZugriffsRecht(typeStr, true).Löschen.Erlaubt;
             if (!recht)
                 return;
 

@@ -301,7 +301,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			
 			if (Adresstypen.CheckedItems.Count == 0)
 			{
-			    MessageBox.Show( ML.ml_string(2767, "kein Adresstyp gewählt") );
+			    MessageBox.Show( ML.ml.ml_string(2767, "kein Adresstyp gewählt") );
 				Adresstypen.Focus();
 				return true;
 			}
@@ -316,12 +316,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			DataRow newRow = ((DataRowView) AdressenListe.Bm.Current).Row;
 			
 			
-			GBAuftragAdresseListe.Adresstyp lTyp = null;
+			GBAuftrag.GBAuftragAdresseListe.Adresstyp lTyp = null;
 			AdressTypenCheckComboBox dummy = new AdressTypenCheckComboBox();
 			foreach (ListViewItem item in Adresstypen.CheckedItems)
 			{
 				if (lTyp == null)
-					lTyp = new GBAuftragAdresseListe.Adresstyp((int)item.Tag, dummy);
+					lTyp = new GBAuftrag.GBAuftragAdresseListe.Adresstyp((int)item.Tag, dummy);
 				else
 					lTyp.Add((int)item.Tag);
 				item.Checked = false;
@@ -359,7 +359,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			if (AdressenListe.Bm.Count == 0)
 			{
-                if (MessageBox.Show(ML.ml_string(2768, "Es sind keine Adressen zugeordnet. Wirklich weiter ?"), Schrittname.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                if (MessageBox.Show(ML.ml.ml_string(2768, "Es sind keine Adressen zugeordnet. Wirklich weiter ?"), Schrittname.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     AdressenListe.SaveChanges();
                     return true;
@@ -373,7 +373,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			switch (countAuftraggeber())
 			{
 				case 0:
-                    if (MessageBox.Show(ML.ml_string(2769, "Es wurde kein Auftraggeber zugeordnet. Wirklich weiter ?"), Schrittname.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBox.Show(ML.ml.ml_string(2769, "Es wurde kein Auftraggeber zugeordnet. Wirklich weiter ?"), Schrittname.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
 					    AdressenListe.SaveChanges();
 					    return true;
@@ -386,7 +386,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					AdressenListe.SaveChanges();
 					return true;
 				default:
-                    if (MessageBox.Show(ML.ml_string(2770, "Es sind mehrere Auftraggeber zugeordnet. Wirklich weiter ?"), Schrittname.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBox.Show(ML.ml.ml_string(2770, "Es sind mehrere Auftraggeber zugeordnet. Wirklich weiter ?"), Schrittname.Text, MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						AdressenListe.SaveChanges();
 						return true;

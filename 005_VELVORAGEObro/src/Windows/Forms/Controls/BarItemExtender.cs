@@ -78,49 +78,49 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 BarItemWrapper bwrapper = null;
                 switch (typ)
                 {
-                    case WrapperTyp.AuftragComboBox:
+                    case WrapperTyp.Auftragsfilter:
                         if (component is BarEditItem)
                         {
                             bwrapper = new AuftragFilterEditWrapper((BarEditItem)component);
                         }
                         break;
-                    case WrapperTyp.FirmaComboBox:
+                    case WrapperTyp.Firma:
                         if (component is BarEditItem)
                         {
                             bwrapper = new FirmaFilterEditWrapper((BarEditItem)component);
                         }
                         break;
-                    case WrapperTyp.DruckauftragComboBox:
+                    case WrapperTyp.Druckauftrag:
                         if (component is BarEditItem)
                         {
                             bwrapper = new DruckauftragEditWrapper((BarEditItem)component);
                         }
                         break;
-                    case WrapperTyp.TechnischeDatenListe:
+                    case WrapperTyp.TechnischeDaten:
                         if (component is BarSubItem)
                         {
                             bwrapper = new TechnischeDatenWrapper((BarSubItem)component);
                         }
                         break;
-                    case WrapperTyp.ExterneProgrammeListe:
+                    case WrapperTyp.ExterneProgramme:
                         if (component is BarSubItem)
                         {
                             bwrapper = new ExterneProgrammeWrapper((BarSubItem)component);
                         }
                         break;
-                    case WrapperTyp.RechnungsliteVorlagen:
+                    case WrapperTyp.Rechnung:
                         if (component is BarSubItem)
                         {
                             bwrapper = new RechnungWrapper((BarSubItem)component);
                         }
                         break;
-                    case WrapperTyp.IndividuelleStatistik:
+                    case WrapperTyp.IndivStatistik:
                         if (component is BarSubItem)
                         {
                             bwrapper = new IndividuelleStatistikWrapper((BarSubItem)component);
                         }
                         break;
-                    case WrapperTyp.DokumentenWrapper:
+                    case WrapperTyp.DokumenteInBearbeitung:
                         if (component is BarSubItem)
                         {
                             // The documents wrapper reads its rights through a delegate, so the

@@ -49,8 +49,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 			// Runs on every menu change. Assigning a new menu again adds the entries again and
 			// subscribes Popup again.
-			this.menuItemExpand = MenuItemFactory.CreateContextMenuItem(ml.ml_string(2796, "aufklappen"), new System.EventHandler(this.expandItem_Click));
-			this.menuItemCollapse = MenuItemFactory.CreateContextMenuItem(ml.ml_string(1980, "zuklappen"), new System.EventHandler(this.collapseItem_Click));
+			this.menuItemExpand = MenuItemFactory.CreateContextMenuItem(ml.ml_string(2796, "aufklappen"), new System.EventHandler(this.expandItem_Click), -1, "GEObüroMain");
+			this.menuItemCollapse = MenuItemFactory.CreateContextMenuItem(ml.ml_string(1980, "zuklappen"), new System.EventHandler(this.collapseItem_Click), -1, "GEObüroMain");
 			this.menuItemExpandTrenner = MenuItemFactory.CreateContextMenuItem("-");
 			ContextMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { this.menuItemExpand, 
                                                                                   this.menuItemCollapse, 

@@ -462,6 +462,23 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             return result;
         }
 
+        /// <summary>
+        /// Draws the check box of a bool cell greyed out when a PaintBoolCellEditable subscriber
+        /// cancels; other cells are drawn as usual.
+        /// </summary>
+        private void CustomGridControl_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
+        {
+            if (e.Column?.ColumnType != typeof(bool) || OnPaintBoolCellEditable(e))
+            {
+                return;
+            }
+            int size = 13;
+            Rectangle box = new Rectangle(e.Bounds.X + (e.Bounds.Width - size) / 2, e.Bounds.Y + (e.Bounds.Height - size) / 2, size, size);
+            ButtonState state = ButtonState.Inactive | (e.CellValue is true ? ButtonState.Checked : ButtonState.Normal);
+            ControlPaint.DrawCheckBox(e.Graphics, box, state);
+            e.Handled = true;
+        }
+
         private void CustomGridControl_ShowingEditor(object sender, CancelEventArgs e)
         {
             GridView view = sender as GridView;

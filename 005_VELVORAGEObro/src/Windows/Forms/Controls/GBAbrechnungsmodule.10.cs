@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
+using VELVORA.GEObüro.Abrechnungsmodule;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Forms;
@@ -289,8 +290,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         private bool IsUmsatzsteuerBuchung(AbrechnungsartBerechnung.CalculateItem item)
         {
             return item.Buchungsart == BuchungsArt_V2.Umsatzsteuer ||
-                   item.Buchungsart == BuchungsArt_V2.Mehrwertsteuer ||
-                   item.Buchungsart == BuchungsArt_V2.UmsatzsteuerEU;
+                   item.Buchungsart == BuchungsArt_V2.Umsatzsteuer_angerechnet ||
+                   item.Buchungsart == BuchungsArt_V2.Umsatzsteuer_nachgefordert;
         }
 
         private XRechnungRechnungsposition CreateRechnungsposition(AbrechnungsartBerechnung.CalculateItem calcItem)
@@ -314,7 +315,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // Mehrwertsteuer bookings are added to the prepayment sum, not to the tax total;
                 // only Umsatzsteuer bookings go into summeTaxtotalAmount.
                 decimal summeChargeTotalAmount = AbrechnungsartenListe.AbrechnungsHelper.BuchungsListe
-                    .Where(item => item.Buchungsart == BuchungsArt_V2.Mehrwertsteuer)
+                    .Where(item => item.Buchungsart == BuchungsArt_V2.Umsatzsteuer_angerechnet)
                     .Select(item => item.Buchungsbetrag).Sum();
                 decimal summeAbschlaegeInklDiscs = summeLineExtensionAmountAbschlag + summeChargeTotalAmount;
                 decimal summeTaxtotalAmount = AbrechnungsartenListe.AbrechnungsHelper.BuchungsListe

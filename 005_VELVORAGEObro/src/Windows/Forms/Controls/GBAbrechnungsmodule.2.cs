@@ -12,7 +12,8 @@ using VELVORA.Core.Forms.Configure;
 using VELVORA.Core.Forms.DynamicTypeDescriptor;
 using VELVORA.Core.Forms.Initializer;
 using VELVORA.Core.Forms.Settings;
-using static VELVORA.Core.Forms.Views.WaitView;
+using VELVORA.Core.Forms.Acrobat;
+using WaitView = VELVORA.Core.Forms.Views.WaitView;
 using VELVORA.GEObüro;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
@@ -30,6 +31,7 @@ using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Forms.Settings;
 using VELVORA.GEObüro.IO.XRechnungen;
 using VELVORA.GEObüro.ML;
+using VELVORA.GEObüro.Mircosoft.Office;
 using VELVORA.GEObüro.Abrechnungsmodule;
 using VELVORA.GEObüro.Schriftverkehr;
 using VELVORA.GEObüro.Settings;
@@ -49,7 +51,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private readonly XtraSerializationHelper dockPanelSerializationHelper = new XtraSerializationHelper();
 		private List<Abrechnungsmodul> currentModulOptionen = new List<Abrechnungsmodul>();
         private readonly KoStatManager koStatManager;
-		private readonly bool bestFit = true;
+		private bool bestFit = true;
 		private bool invalidateVoransicht = true;
 		private readonly EventDisposer eventDisposer = new EventDisposer();
 		private XRechnungViewModel xRechnungViewModel;
@@ -117,7 +119,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			try
 			{
 				// The wait dialog is always hidden in finally, even when initialization throws.
-				WaitController.Show("Abrechnungsmodule", "Initialisierung...");
+				WaitView.WaitController.Show("Abrechnungsmodule", "Initialisierung...");
 
 				comboboxAuftrag.ForceNurLaufendeEinträge = null;
 				new LayoutAutoResetInitializer(dockManager1);
@@ -202,7 +204,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			}
 			finally
 			{
-				WaitController.Hide();
+				WaitView.WaitController.Hide();
 			}
         }
 
@@ -302,7 +304,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			}
 			finally
 			{
-				WaitController.Hide();
+				WaitView.WaitController.Hide();
 				RefreshKostatButton();
 			}
 		}
@@ -311,7 +313,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			return o =>
 			{
-				using (var form = new GridControlForm(new GridControlViewModel(o, () => WaitController.Show("Kostat", "Senden der Daten"))))
+				using (var form = new GridControlForm(new GridControlViewModel(o, () => WaitView.WaitController.Show("Kostat", "Senden der Daten"))))
 				{
 					form.Text = "Kostat-Daten senden";
 					// Cancel aborts the whole send by throwing instead of returning.

@@ -360,9 +360,9 @@ union ALL
                     CheckPostentyp(ref fehlerMessage); //Ist nur bei Schlussrechnungen oder Abschlagsrechnungen relevant.
                     if (fehlerMessage == null)
                     {
-                        if (rechngsAusgabe.Rechnungsart == RechnungsArten.Rechnung
-                            || rechngsAusgabe.Rechnungsart == RechnungsArten.Abschlag
-                            || rechngsAusgabe.Rechnungsart == RechnungsArten.Forderung)
+                        if (rechngsAusgabe.Rechnungsart == RechnungsArten.Schlußrechnung
+                            || rechngsAusgabe.Rechnungsart == RechnungsArten.Abschlagsrechnung
+                            || rechngsAusgabe.Rechnungsart == RechnungsArten.Nebenrechnung)
                         {
                             // Preview stays allowed without the right to write invoices.
                             if (GEObüroMain.meineRechte.Keine_Rechnungen && !voransicht)

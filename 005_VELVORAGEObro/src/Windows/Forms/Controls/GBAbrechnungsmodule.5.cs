@@ -146,7 +146,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             {
                 if (modul.Optionen != null)
                 {
-                    Initializer.InitDefaults(modul.Optionen);
+                    global::Initializer.InitDefaults(modul.Optionen);
                 }
             });
         }

@@ -309,7 +309,7 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 			{
 				case AnsatzKonfigurationen.Automatik.Nebenkosten:
 					return berecnungKoGebähren;
-				case AnsatzKonfigurationen.Automatik.Gebühren:
+				case AnsatzKonfigurationen.Automatik.Kostenordnung:
 					return berecnungNekoGebühren;
 				default:
 					return string.Format("{0} AND {1}", berecnungKoGebähren, berecnungNekoGebühren);
@@ -426,7 +426,7 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 		{
 			// -1 selects no cost bearer, so the print is not tied to one bearer.
 			comboBoxKostenträger.SelectedValue=-1;
-			DoPrint();
+			DoPrint(false);
 		}
 
 
@@ -439,7 +439,7 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 				if (item.RechnungsnummerID != null && !item.Valid)
 				{
 					comboBoxKostenträger.SelectedValue=item.Wert;
-					DoPrint();
+					DoPrint(false);
 				}
 			}
 		}
@@ -619,7 +619,7 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 
 		private void OpenAs(string filePath) 
 		{
-			var fm = new FileManager(filePath);
+			var fm = new VELVORA.Core.IO.FileManager(filePath);
 			fm.OpenAs();
 		}
 
@@ -806,7 +806,7 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 					// Non-standard calculations always open through their parent, if there is one,
 					// in a modeless window.
 					var berechnungForm = berechnung.Parent ?? berechnung;
-					ShowAbrechnungsartNonModal(berechnungForm, true, added, forceLoadDefaultValues: forceLoadDefaultValues);
+					ShowAbrechnungsartNonModal(berechnungForm, true, added, showAufteilung: false, forceLoadDefaultValues: forceLoadDefaultValues);
 				}
 			}
 		}

@@ -619,7 +619,7 @@ ORDER BY GBRechnung.Datum
         {
             //Schließen des AbrArtenForm
             CloseAbrechnungsartForm();
-            AufteilungsManager.Reset();
+            Abrechnungsmodule.Standard.AufteilungsBerechnung.AufteilungsManager.Reset();
             //UI-Initialisierung
             comboBoxKostenträger_SelectedIndexChanged(this, EventArgs.Empty);
         }

@@ -233,7 +233,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         private bool IsRechnungsAusgabe()
         {
-            return ausgabe.Rechnungsart == RechnungsArten.Rechnung || ausgabe.Rechnungsart == RechnungsArten.Gutschrift || ausgabe.Rechnungsart == RechnungsArten.Teilrechnung;
+            return ausgabe.Rechnungsart == RechnungsArten.Schlußrechnung || ausgabe.Rechnungsart == RechnungsArten.Nebenrechnung || ausgabe.Rechnungsart == RechnungsArten.Abschlagsrechnung;
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         // Quotes and service descriptions take quote numbers. Everything else
                         // takes invoice numbers, offering to overwrite the bearer's existing
                         // invoice.
-                        var rechNr = ausgabe.Rechnungsart == RechnungsArten.Angebot || ausgabe.Rechnungsart == RechnungsArten.Leistungsbeschreibung
+                        var rechNr = ausgabe.Rechnungsart == RechnungsArten.Angebot || ausgabe.Rechnungsart == RechnungsArten.Angebot_Runden
                                          ? GetBeschreibbareAngebotsNummer(voransicht)
                                          : GetBeschreibbareRechnungsNummer(voransicht, kostenträgerItem.RechnungsnummerID);
 
@@ -506,7 +506,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             xRechnungViewModel.Aufteilungsart = Aufteilungsart;
             xRechnungViewModel.Rechnungsart = Ausgabe.Rechnungsart;
 
-            return xRechnungViewModel.CreateERechnungCommand.CanExecute();
+            return xRechnungViewModel.CreateERechnungCommand.CanExecute(null);
         }
 
         private string GetBeschreibbareRechnungsNummer(bool voransicht, int? rechnungsId)
@@ -811,7 +811,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             ERechnungFields eRechnungFields = xrechnungKonfigration.ERechnungFields;
             optionen.SetERechnungFields(eRechnungFields);
 
-            if (ausgabe.Rechnungsart == RechnungsArten.Angebot || ausgabe.Rechnungsart == RechnungsArten.Leistungsbeschreibung)
+            if (ausgabe.Rechnungsart == RechnungsArten.Angebot || ausgabe.Rechnungsart == RechnungsArten.Angebot_Runden)
             {
                 optionen.Angebotsnummer = rechNr;
             }

@@ -16,6 +16,7 @@ using VELVORA.GEObüro.Contracts.Data.ERechnung;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Data.RTF;
 using VELVORA.GEObüro.Events;
+using VELVORA.GEObüro.Mircosoft.Office;
 using VELVORA.GEObüro.ML;
 using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Schriftverkehr;
@@ -31,7 +32,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
-using AufteilungsBerechnungManager = VELVORA.GEObüro.Abrechnungsmodule.Standard.AufteilungsBerechnung.AufteilungsManager;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls;
 
@@ -44,7 +44,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 		schriftverkehrsAssistent.AddObjekt(new AbrechnungsObjekt(this));
 		RechnungsAusgabe rechnungsAusgabe = (RechnungsAusgabe)comboBoxAusgabe.SelectedValue;
 		schriftverkehrsAssistent.Text = rechnungsAusgabe.Name;
-		if (rechnungsAusgabe.Rechnungsart == RechnungsArten.Rechnung || rechnungsAusgabe.Rechnungsart == RechnungsArten.Angebot)
+		if (rechnungsAusgabe.Rechnungsart == RechnungsArten.Schlußrechnung || rechnungsAusgabe.Rechnungsart == RechnungsArten.Angebot)
 		{
 			GBComboBoxRechnungsdaten.RechnungsdatenComboItem rechnungsdatenComboItem = (GBComboBoxRechnungsdaten.RechnungsdatenComboItem)comboBoxAnsatz.SelectedItem;
 			if (rechnungsdatenComboItem.Art == GBComboBoxRechnungsdaten.RechnungsdatenComboItem.ART.Angebot && rechnungsdatenComboItem.NummerID > -1)
@@ -176,8 +176,8 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 		float zählerAnteil = 1f;
 		if (AufteilungsManager.AufteilungsArt == AufteilungsManager.AUFTEILUNGSART.Gesamtsumme)
 		{
-			nennerAnteil = AufteilungsBerechnungManager.GesamtAufteilung.GetGesamtAnteilsWert();
-			zählerAnteil = AufteilungsBerechnungManager.GesamtAufteilung.GetAnteilsWert(AbrechnungsartBerechnung.BerechnungsInfo.KostenträgerID);
+			nennerAnteil = AufteilungsBerechnung.AufteilungsManager.GesamtAufteilung.GetGesamtAnteilsWert();
+			zählerAnteil = AufteilungsBerechnung.AufteilungsManager.GesamtAufteilung.GetAnteilsWert(AbrechnungsartBerechnung.BerechnungsInfo.KostenträgerID);
 		}
 		RechnungsAusgabe rechnungsAusgabe = comboBoxAusgabe.SelectedValue as RechnungsAusgabe;
 		// The order ID is concatenated into the SQL text. When the order type has no revenue
@@ -222,10 +222,11 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 		rechnungsOptionen.VariablenHash.Add("sumsonnet", gesamtSummenBerechnung.SummeSonstiges.ToString("C"));
 		if (AbrechnungsartBerechnung.BerechnungsInfo.Ausgabe.Rechnungsart == RechnungsArten.Angebot)
 		{
-			// If offer rounding is turned off, both variables show zero in currency format instead
-			// of being left out. The template can therefore use them in any case.
-			rechnungsOptionen.VariablenHash.Add("endbetrag_gerundet", (GEObüroMain.GBEinstellungen.AusgabeAngebotRundungen2 == RundenAngebote.Ja) ? GesamtSummenBerechnung.RundungGesamtBetragStatic.ToString("C") : 0m.ToString("C"));
-			rechnungsOptionen.VariablenHash.Add("rundungsbetrag", (GEObüroMain.GBEinstellungen.AusgabeAngebotRundungen2 == RundenAngebote.Ja) ? GesamtSummenBerechnung.RundungsBetragStatic.ToString("C") : 0m.ToString("C"));
+			// Unless the rounding goes out through the template command, both variables show zero
+			// in currency format instead of being left out. The template can therefore use them in
+			// any case.
+			rechnungsOptionen.VariablenHash.Add("endbetrag_gerundet", (GEObüroMain.GBEinstellungen.AusgabeAngebotRundungen2 == AusgabeRundung.über_Vorlagenkommando) ? GesamtSummenBerechnung.RundungGesamtBetragStatic.ToString("C") : 0m.ToString("C"));
+			rechnungsOptionen.VariablenHash.Add("rundungsbetrag", (GEObüroMain.GBEinstellungen.AusgabeAngebotRundungen2 == AusgabeRundung.über_Vorlagenkommando) ? GesamtSummenBerechnung.RundungsBetragStatic.ToString("C") : 0m.ToString("C"));
 		}
 		VorschussAbschlagBerechnung vorschussAbschlagBerechnung = null;
 		foreach (AbrechnungsartBerechnung abrechnungsartBerechnung in Berechnungen)
@@ -293,7 +294,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 		{
 			// On a partial invoice the revenues are also moved to the advance-payment account. For
 			// all other types only the advance-payment entries are changed.
-			if (rechnungsOptionen.Rechnungsart == RechnungsArten.Teilrechnung)
+			if (rechnungsOptionen.Rechnungsart == RechnungsArten.Abschlagsrechnung)
 			{
 				rechnungsOptionen.ReplaceKontoInErlösen(abschlagskonto.Value);
 			}
@@ -310,7 +311,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 	{
 		// A partial invoice always needs an advance-payment account, so a temporary calculation is
 		// created when the list has none.
-		if (optionen.Rechnungsart == RechnungsArten.Teilrechnung && vorschussAbschlag == null)
+		if (optionen.Rechnungsart == RechnungsArten.Abschlagsrechnung && vorschussAbschlag == null)
 		{
 			vorschussAbschlag = (VorschussAbschlagBerechnung)AbrechnungsartenListe.AbrechnungsHelper.StandardAbrechnungsmodul.CreateBerechnung("c8d24009-febd-4f6a-bcc3-66fe7b0fa671");
 			vorschussAbschlag.InitBerechnung();
@@ -362,7 +363,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 				// For a final invoice, an offer or a preview, the first ÖRF module decides. For
 				// any other invoice type with combining forbidden, the search goes on so that a
 				// second, different module still raises the error above.
-				if (!voransicht && Ausgabe.Rechnungsart != RechnungsArten.Rechnung && Ausgabe.Rechnungsart != RechnungsArten.Angebot)
+				if (!voransicht && Ausgabe.Rechnungsart != RechnungsArten.Schlußrechnung && Ausgabe.Rechnungsart != RechnungsArten.Angebot)
 				{
 					if (GEObüroMain.GBEinstellungen.AllowKombinationInRechnungen)
 					{
@@ -529,7 +530,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 
 	private void AutoSetNebenkosten(AnsatzKonfigurationen.AutoAuswahl auswahl, string rowFilter = null)
 	{
-		if (auswahl == AnsatzKonfigurationen.AutoAuswahl.Immer || (isNeu && auswahl == AnsatzKonfigurationen.AutoAuswahl.Neu))
+		if (auswahl == AnsatzKonfigurationen.AutoAuswahl.Ja || (isNeu && auswahl == AnsatzKonfigurationen.AutoAuswahl.Neu))
 		{
 			// Commits a row that is still being edited in the grid before the selection is set.
 			gridControlContainerNebenkosten.GridControl.MainView.UpdateCurrentRow();
@@ -572,8 +573,8 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 	{
 		InitDatenTables(NebenkostenTableHelper, delegate(DataRow row)
 		{
-			// The "_Erlöse" flag turns revenue rows into debit and all other rows into credit.
-			Buchungsart buchungsart = row["_Erlöse"].Equals(true) ? Buchungsart.Debet : Buchungsart.Kredit;
+			// The "_Erlöse" flag turns revenue rows into Erlös and all other rows into Auslagen.
+			Buchungsart buchungsart = row["_Erlöse"].Equals(true) ? Buchungsart.Erlös : Buchungsart.Auslagen;
 			return GetNebenkostenBerechnung((int)row["#Nebenkostenart"], (Umsatzsteuer)row["_UstSatz"], buchungsart);
 		});
 		InitDatenTables(StundenTableHelper, (DataRow row) => GetStundenBerechnung());

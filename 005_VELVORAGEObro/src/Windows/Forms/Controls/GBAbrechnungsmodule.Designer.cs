@@ -422,7 +422,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // 
             // htmlDesignerKopf
             // 
-            this.htmlDesignerKopf.ActiveView = VELVORA.Core.Forms.Html.HtmlEditControl.ViewType.DesignView;
+            this.htmlDesignerKopf.ActiveView = VELVORA.Core.Forms.Html.HtmlEditControl.ViewType.Designer;
             resources.ApplyResources(this.htmlDesignerKopf, "htmlDesignerKopf");
             this.htmlDesignerKopf.BodyHtml = null;
             this.htmlDesignerKopf.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
@@ -434,7 +434,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // 
             // htmlDesignerFuss
             // 
-            this.htmlDesignerFuss.ActiveView = VELVORA.Core.Forms.Html.HtmlEditControl.ViewType.DesignView;
+            this.htmlDesignerFuss.ActiveView = VELVORA.Core.Forms.Html.HtmlEditControl.ViewType.Designer;
             resources.ApplyResources(this.htmlDesignerFuss, "htmlDesignerFuss");
             this.htmlDesignerFuss.BodyHtml = null;
             this.htmlDesignerFuss.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
@@ -1151,7 +1151,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // 
             // comboBoxKostenträger
             // 
-            this.comboBoxKostenträger.AuftragsID = ((long)(0));
+            this.comboBoxKostenträger.AuftragsID = 0;
             this.lateDataBindProvider.SetControlPropertyName(this.comboBoxKostenträger, "SelectedValue");
             this.validateExtender.SetEmptyAllowed(this.comboBoxKostenträger, true);
             this.comboBoxKostenträger.HideContextMenuHistory = true;

@@ -27,6 +27,7 @@ using VELVORA.GEObüro.Forms.Extensions;
 using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Forms.Settings;
 using VELVORA.GEObüro.IO.XRechnungen;
+using VELVORA.GEObüro.Mircosoft.Office;
 using VELVORA.GEObüro.Schriftverkehr;
 using VELVORA.GEObüro.Settings;
 using VELVORA.GEObüro.Terminkalender;

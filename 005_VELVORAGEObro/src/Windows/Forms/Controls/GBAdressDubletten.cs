@@ -689,7 +689,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     stammdatenbestand,
                     ohneHausnummer,
                     checkBoxAuchArchivierte.CheckState == CheckState.Checked,
-                    row => AdressDataManager.GetAdressName(row));
+                    row => AdressDataManager.GetAdressName(row, null));
 
                 // Extra column added to the normalised table before grouping. The table's column
                 // set is fixed from here on.
@@ -731,8 +731,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             var formDetail = FormDetail;
             var command = new DefaultCommand(
-                execute: (o) => AdressenVerschmelzen(),
-                canExecute: (o) => formDetail.MergeCommand.CanExecute(o) &&
+                (o) => AdressenVerschmelzen(),
+                (o) => formDetail.MergeCommand.CanExecute(o) &&
                                                  CanVerschmelzen());
             // Merging is possible only on the result tab with more than one address checked. Both
             // tab changes and check changes re-evaluate the command.

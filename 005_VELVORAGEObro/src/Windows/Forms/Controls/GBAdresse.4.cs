@@ -10,7 +10,6 @@ using VELVORA.GEObüro.Forms;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Contracts;
 using VELVORA.GEObüro.Collections;
-using static VELVORA.GEObüro.BL.Settings;
 using VELVORA.Core.Forms.Settings;
 using VELVORA.Core;
 using VELVORA.Core.Commands;

@@ -742,7 +742,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 							}
 							else if (lowl.IndexOf(':') >= 0 || lowl.IndexOf("www", 0, StringComparison.OrdinalIgnoreCase) >= 0)
 							{
-								kommKat = Contracts.Data.Kommunikationstyp.Web;
+								kommKat = Contracts.Data.Kommunikationstyp.URL;
 							}
 
 							var newValues = new KontaktdatenParameter(kommKat, string.Empty, lowl, 0);
@@ -845,7 +845,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			try
 			{
 				Firma firma = new Firma(null);
-				int idFirma = firma.GetCurrentFirmaId(false);
+				int? idFirma = firma.GetCurrentFirmaId(false);
 
 				DataRow row = ds.Tables[0].Rows[0];
 				// nur bei nicht gelöschten Adressen

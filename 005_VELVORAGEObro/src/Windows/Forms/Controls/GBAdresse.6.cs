@@ -246,7 +246,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             var rb = new ContainerBuilder();
 
-            IoC.Register(rb, true);
+            GEObüro.Editors.IoC.Register(rb, true);
             // Adds a named repository item on top of the common registrations from IoC.Register.
             rb.RegisterType<RepositoryItemGridLookUpEdit>().Named<RepositoryItem>("GBAdresskonfiguration");
 
@@ -304,9 +304,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             dc.BindTo(textEditStraße, "Strasse");
             dc.BindTo(textEditVorname, "Vorname");
             dc.BindTo(textEditVorname2, "Vorname2");
-            dc.Add(memoEditBemerkung, "Bemerkung");
-            dc.Add(memoEditBriefanrede, "Briefanrede");
-            dc.Add(memoEditFirma, "Firma");
+            dc.BindTo(memoEditBemerkung, "Bemerkung");
+            dc.BindTo(memoEditBriefanrede, "Briefanrede");
+            dc.BindTo(memoEditFirma, "Firma");
         }
 
         private void SetMaxLength(DataColumnCollection columns)
@@ -348,7 +348,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             controller = new AdresseController(table => FormPLZPrüfung.SelectTableRow(table, null));
 
-            LookUpEditBase vorlageRootBtn = editorWrapperControlVorlage.Edit;
+            LookUpEditBase vorlageRootBtn = (LookUpEditBase)editorWrapperControlVorlage.Edit;
             vorlageRootBtn.Properties.TextEditStyle = TextEditStyles.Standard;
             vorlageRootBtn.Properties.ImmediatePopup = true;
 

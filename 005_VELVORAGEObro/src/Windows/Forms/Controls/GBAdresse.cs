@@ -460,7 +460,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     kommunikationstyp = Kommunikationstyp.Email;
                     break;
                 case "web":
-                    kommunikationstyp = Kommunikationstyp.Internet;
+                    kommunikationstyp = Kommunikationstyp.URL;
                     break;
                 // "telefon" and any unrecognised name both end up as Telefon, so a misspelt name
                 // is stored as a phone entry.

@@ -138,7 +138,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			GBComboBox combo = ((FormDetail)this.FindForm()).AuswahlCombo as GBComboBox;
 			if (combo!=null) {
 				object selectedValue = combo.SelectedValue;
-				auftrag = new Auftrag();
+				auftrag = new Data.RTF.Symbols.Auftrag();
 				foreach (int id in liste) {
 					// The combo selection is switched to each order in turn so the base print uses
 					// that order. The original selection is restored afterwards.
@@ -280,7 +280,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// Main-order addresses are included only when both the main-order reference and the
 			// section are set; one of them alone is not enough.
 			var withHauptauftrag = !auftrag.DataRow.IsNull("#Auftrag#Hauptauftrag") && !auftrag.DataRow.IsNull("Abschnitt");
-			using (var reader = new Adresse.AdressDataReader(auftrag.ID, string.Empty, withHauptauftrag, (bool)chkAnsprech.Checked)) {
+			using (var reader = new Data.RTF.Symbols.Adresse.AdressDataReader(auftrag.ID, string.Empty, withHauptauftrag, (bool)chkAnsprech.Checked)) {
 				rp.OpenTag("table");
 				rp.OpenTag("tr");
 				rp.Tag("th", ml.ml_string(1119, "Adresstyp"));
@@ -311,9 +311,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						//Alle Kommunikationsdaten holen
 						StringBuilder kontakt = new StringBuilder();
 						addKommunikationsRows(kontakt, filter, GBKommunikationstyp.Telefon, komTable);
-						addKommunikationsRows(kontakt, filter, GBKommunikationstyp.EMail, komTable);
+						addKommunikationsRows(kontakt, filter, GBKommunikationstyp.Email, komTable);
 						addKommunikationsRows(kontakt, filter, GBKommunikationstyp.Fax, komTable);
-						addKommunikationsRows(kontakt, filter, GBKommunikationstyp.Internet, komTable);
+						addKommunikationsRows(kontakt, filter, GBKommunikationstyp.URL, komTable);
 						rp.Tag("td", kontakt.ToString());
 						rp.CloseTag();
 					}

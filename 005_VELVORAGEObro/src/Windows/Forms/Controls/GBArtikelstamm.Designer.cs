@@ -265,7 +265,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
       // 
       // abrechnungsartHtmlEditControl1
       // 
-      this.abrechnungsartHtmlEditControl1.ActiveView = VELVORA.Core.Forms.Html.HtmlEditControl.ViewType.HTML;
+      this.abrechnungsartHtmlEditControl1.ActiveView = VELVORA.Core.Forms.Html.HtmlEditControl.ViewType.Code;
       this.abrechnungsartHtmlEditControl1.EditMode = false;
       resources.ApplyResources(this.abrechnungsartHtmlEditControl1, "abrechnungsartHtmlEditControl1");
       this.abrechnungsartHtmlEditControl1.Name = "abrechnungsartHtmlEditControl1";

@@ -47,7 +47,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 switch (c.ColumnName)
                 {
                     case "#Mitarbeiter":
-                        (cs as DataGridComboBoxColumn).HinterenTeilDrucken = DataGridComboBoxColumn.Druckausgabe.HinterenTeil;
+                        (cs as DataGridComboBoxColumn).HinterenTeilDrucken = DataGridComboBoxColumn.Druckausgabe.HinterTab;
                         break;
                     
                 }

@@ -38,7 +38,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				}
 			}
 			this.Bearbeiter.SelectedValue = GBForm.UserID;
-			Status.AddHiddenStatus(new [] { VorgangsStatus.DatenQuelle, VorgangsStatus.Erledigt });
+			Status.AddHiddenStatus(new [] { VorgangsStatus.einfach, VorgangsStatus.geschlossen });
 
 			ReadyForLoadingChanged += (_, __) => { Requery(); };
 			Load += GBAufgabenListe_Load_Sorting;

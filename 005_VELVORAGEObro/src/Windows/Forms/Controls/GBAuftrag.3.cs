@@ -48,7 +48,6 @@ using System.Xml.Linq;
 using CheckState = System.Windows.Forms.CheckState;
 using CollectionBase = System.Collections.CollectionBase;
 using GEO = VELVORA.GEObüro;
-using GroupBox = VELVORA.Core.Forms.Controls.GroupBox;
 using ml = VELVORA.GEObüro.ML.ml;
 using Point = System.Drawing.Point;
 
@@ -489,7 +488,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             // The map name is written only with save rights on the graphics page and an editable
             // field, and only when it differs, to avoid needless change marks.
-            if (GEObüroMain.getZugriffsRecht("Auftrag_Grafik", writeAccess: true).Speichern.Erlaubt
+            if (GEObüroMain.getZugriffsRecht("Auftrag_Grafik", true).Speichern.Erlaubt
                 && !ViewModel.Auftrag.IsReadOnly("WMSName"))
             {
                 if (ViewModel.Auftrag.WMSName != e.Selection.ToString())

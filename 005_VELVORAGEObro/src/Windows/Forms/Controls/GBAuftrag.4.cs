@@ -81,7 +81,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private void checkBoxErledigt_CheckedChanged(object sender, System.EventArgs e)
 		{
 			// The completion grade can only be edited while the order is marked as done.
-			textboxErledigungsgrad.ReadOnly = !checkBoxErledigt.Checked;
+			textboxErledigungsgrad.ReadOnly = !(checkBoxErledigt.Checked is true);
 		}
 
 		private void textboxFestpreis_TextChanged(object sender, System.EventArgs e)

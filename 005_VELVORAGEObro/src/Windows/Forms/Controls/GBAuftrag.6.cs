@@ -18,6 +18,7 @@ using VELVORA.GEObüro.ExpressSchriftverkehr;
 using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
+using VELVORA.GEOgraf.Data;
 using VELVORA.Ressource;
 using NLog;
 using System.Data;
@@ -83,7 +84,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             if (context == null)
             {
-                Autofac.ContainerBuilder builder = IoC.CreateBuilder();
+                Autofac.ContainerBuilder builder = GEObüro.Editors.IoC.CreateBuilder();
                 this.context = builder.Build();
             }
 

@@ -433,7 +433,7 @@ FROM GBTagezeile
 JOIN GBTätigkeitsart ON GBTätigkeitsart.ID=#Tätigkeitsart AND {0}
 LEFT OUTER JOIN GBMitarbeiter ON GBMitarbeiter.ID=#Mitarbeiter 
 WHERE #Auftrag IN ({1}) 
-GROUP BY isnull(#Mitarbeitergruppe#abrechnen_als,#Mitarbeitergruppe), #Auftrag, GBTätigkeitsart.aussen", Queries.GBTagezeile.FilterForNoInfo("GBTätigkeitsart"), auftragsIDs);
+GROUP BY isnull(#Mitarbeitergruppe#abrechnen_als,#Mitarbeitergruppe), #Auftrag, GBTätigkeitsart.aussen", Data.Queries.GBTagezeile.FilterForNoInfo("GBTätigkeitsart"), auftragsIDs);
 
           object priceKey = Auftrag.Stundensatz.SelectedValue ?? -1;
           string priceStmt = "CASE WHEN A.Aussen =1 OR t.AUSSEN=1 THEN GBMitarbeitergruppeStundensatz.StundensatzAussen ELSE GBMitarbeitergruppeStundensatz.StundensatzInnen END";

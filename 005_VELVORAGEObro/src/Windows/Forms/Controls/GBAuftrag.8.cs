@@ -692,7 +692,7 @@ left join GBGEOgrafHistorie ON t.#GEOgrafHistorie=GBGEOgrafHistorie.ID";
 				if ( !(IsAuftragsProjekt) )
 				{
 					//Sagt, welcher Auftrag grad in Eingabe ist, um doppelte Eingangsrechnungen abzufangen
-					Vorgang.TrackChangesAuftragID = (e.ElementTyp == "Auftrag") ? Convert.ToInt32(e.ElementId) : 0;
+					Windows.Forms.Controls.Vorgang.TrackChangesAuftragID = (e.ElementTyp == "Auftrag") ? Convert.ToInt32(e.ElementId) : 0;
 				}
 			}
 
@@ -732,7 +732,7 @@ left join GBGEOgrafHistorie ON t.#GEOgrafHistorie=GBGEOgrafHistorie.ID";
 					return;
 
 				//Falls kein Vorgang geöffnet wurde, dann nicht requeryen
-				if (!Vorgang.Changed)
+				if (!Windows.Forms.Controls.Vorgang.Changed)
 					return;
 
 				//Damit beim Neuerstellen (_Nichtigkeit) des Vorgangs der neue Vorgang noch in der Liste verbleibt
@@ -744,7 +744,7 @@ left join GBGEOgrafHistorie ON t.#GEOgrafHistorie=GBGEOgrafHistorie.ID";
 
 			protected override void Requery()
 			{
-				Vorgang.Changed = false;
+				Windows.Forms.Controls.Vorgang.Changed = false;
 				base.Requery();
 			}
 

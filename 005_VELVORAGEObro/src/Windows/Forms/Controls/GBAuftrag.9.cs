@@ -41,6 +41,7 @@ using VELVORA.GEObüro.Tagebuch;
 using VELVORA.GEObüro.Tagebuch.Behaviors;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
+using VELVORA.IO;
 using VELVORA.Terminkalender;
 using VELVORA.Trafo;
 using Microsoft.Win32;
@@ -143,9 +144,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     }
                 }
                 value = row["Frist"];
-                v.Frist = value is DateTime frist ? frist : Vorgang.DateTimeNotSet;
+                v.Frist = value is DateTime frist ? frist : Windows.Forms.Controls.Vorgang.DateTimeNotSet;
                 value = row["Ende"];
-                v.Ende = value is DateTime ende ? ende : Vorgang.DateTimeNotSet;
+                v.Ende = value is DateTime ende ? ende : Windows.Forms.Controls.Vorgang.DateTimeNotSet;
 
                 value = row["Geplant"];
                 if (value is DateTime geplant)
@@ -196,7 +197,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 bool isPlanned = row["Datum", DataRowVersion.Original] is DBNull; //nur geplante Vorgänge (z.B. Termine) dürfen gelöscht werden
 
                 //Terminverknüpfung
-                Vorgang.DeleteConnectedAppointments(vorgangsId, null);
+                Windows.Forms.Controls.Vorgang.DeleteConnectedAppointments(vorgangsId, null);
 
                 // For Vorgangsart 6 to 9 with a parent process, the booking of type 4 on the
                 // parent's invoice is removed for the whole day of the original Datum. This branch
@@ -332,9 +333,9 @@ WHERE GBVorgang.ID is NULL AND GBDruckliste.ID IS NULL AND GBDokumentInfo.ID IS 
                     }
 
                     value = row["Frist"];
-                    v.Frist = value is DateTime frist ? frist : Vorgang.DateTimeNotSet;
+                    v.Frist = value is DateTime frist ? frist : Windows.Forms.Controls.Vorgang.DateTimeNotSet;
                     value = row["Ende"];
-                    v.Ende = value is DateTime ende ? ende : Vorgang.DateTimeNotSet;
+                    v.Ende = value is DateTime ende ? ende : Windows.Forms.Controls.Vorgang.DateTimeNotSet;
 
                     v.Bemerkung = row["Bemerkung"] as string;
 

@@ -1,7 +1,9 @@
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraLayout;
+using VELVORA.Biometrics;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.Settings;
+using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Behaviors;
 using VELVORA.Core.Forms.Configure;
@@ -387,7 +389,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private void GBAuftrag_ParentChanged_SetDefaultSettings(object? sender, EventArgs e)
 		{
-            SettingsController settingsController = ((FormDetail)FindForm()).SettingsController;
+            ISettingsController settingsController = ((FormDetail)FindForm()).SettingsController;
 
 			new PredefinedStoreSettings(settingsController);
 		}

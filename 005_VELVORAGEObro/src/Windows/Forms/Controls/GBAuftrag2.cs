@@ -17,6 +17,8 @@ using VELVORA.Core.Forms.Extensions;
 using System.Windows.Input;
 using VELVORA.GEObüro.Data.Models;
 using VELVORA.Core;
+using VELVORA.Core.Data;
+using VELVORA.Core.Data.QueryExtensions;
 using VELVORA.GEObüro.Dokumente;
 using DevExpress.XtraLayout;
 using System.Linq.Expressions;
@@ -114,13 +116,13 @@ public partial class GBAuftrag : ZusammenfassungGBObjekt, IAuftragControl, ISett
 
         private bool IsRechnungVorgangsart(int vorgangsart)
         {
-            return new int[] { (int)Vorgangsart.Angebotsrechnung, (int)Vorgangsart.Rechnung }.Contains(vorgangsart);
+            return new int[] { (int)Contracts.Vorgangsart.XRechnung, (int)Contracts.Vorgangsart.ZUGFeRD }.Contains(vorgangsart);
         }
 
 
         private void AddMenuItemRechnungsdatenImport(int vorgangsart, List<ContextMenuItem> mItems)
         {
-            if (vorgangsart == (int)Vorgangsart.Ansatz)
+            if (vorgangsart == (int)Contracts.Vorgangsart.Rechnungsdaten)
             {
                 mItems.Add(CreateContextMenu(RechnungsdatenImportieren.Text, RechnungsdatenImportieren.Icon, menuRechnungsdatenImport_Click));
             }
@@ -128,7 +130,7 @@ public partial class GBAuftrag : ZusammenfassungGBObjekt, IAuftragControl, ISett
 
         void AddMenuItemSchriftverkehr(int vorgangsart, List<ContextMenuItem> mItems)
         {
-            if (vorgangsart == (int)Vorgangsart.XMLImportNeu)
+            if (vorgangsart == (int)Contracts.Vorgangsart.XmlSchriftverkehr)
             {
                 mItems.Add(CreateContextMenu(ml.ml_string(4681, "Schriftverkehr ..."), Ressource.Icons16.Print_All_Pages_16x16, menuXmlSchriftverkehr_Click));
             }
@@ -513,10 +515,10 @@ public partial class GBAuftrag : ZusammenfassungGBObjekt, IAuftragControl, ISett
                 DateTime geplant;
                 switch ((int)row["Status"])
                 {
-                    case (int)StatusTyp.Überschritten:
+                    case (int)Contracts.VorgangsStatus.überschritten:
                         e.ForeBrush = GBComboBoxVorgang.BRUSH_Überschritten;
                         break;
-                    case (int)StatusTyp.GeplantPünktlich:
+                    case (int)Contracts.VorgangsStatus.geplant:
                         geplant = (DateTime)row["geplant"];
                         // Cuts the planned time back to midnight and adds one day, so a step
                         // planned for 14:30 turns overdue only once the following day has begun,
@@ -580,7 +582,7 @@ public partial class GBAuftrag : ZusammenfassungGBObjekt, IAuftragControl, ISett
             if (column.ColumnName == "Korrespondenznr") return;
             // Step types numbered below Änderungsrechnung are copied as 0, so a copied row never
             // keeps such a type.
-            if (column.ColumnName == "#Vorgangsart" && (int)data < (int)Vorgangsart.Änderungsrechnung)
+            if (column.ColumnName == "#Vorgangsart" && (int)data < (int)Contracts.Vorgangsart.AuftragFertig)
             {
                 data = 0;
             }

@@ -11,6 +11,7 @@ using VELVORA.GEObüro.AuftragAdresse.Behaviors;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.Windows.Forms.Initializer;
+using VELVORA.GEOgraf.Data;
 using VELVORA.Ressource;
 
 

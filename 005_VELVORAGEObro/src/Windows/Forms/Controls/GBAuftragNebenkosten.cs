@@ -83,8 +83,8 @@ public class GBAuftragNebenkosten : MultiObjektView<MultiObjektViewModel>
             DefaultGridControlWithBar.GridView,
             DragDropEffects.Move,
             rowValue => ((DataRowView)rowValue).Row,
-            containCopy: false,
-            additionalqueryDataContainer: () => new KeyValuePair<Type, object>[] {new KeyValuePair<Type, object>(typeof(GBControl),this) }
+            false,
+            () => new KeyValuePair<Type, object>[] {new KeyValuePair<Type, object>(typeof(GBControl),this) }
         );
     }
 

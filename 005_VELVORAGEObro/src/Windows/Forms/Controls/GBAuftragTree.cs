@@ -920,7 +920,7 @@ ORDER BY GEÄNDERT_AM DESC
             {
                 while (oleDbDataReader.Read())
                 {
-                    var item = new ContextMenuItem(oleDbDataReader[1].ToString(), menuItemRechnungsAnsatzAnzeigen_Click, Shortcut.None);
+                    var item = new ContextMenuItem(oleDbDataReader[1].ToString(), menuItemRechnungsAnsatzAnzeigen_Click);
                     item.Tag = oleDbDataReader[0];
 
 
@@ -945,7 +945,7 @@ ORDER BY GEÄNDERT_AM DESC
 
             foreach (AbrechnungsmoduleBase.RechnungsAusgabe item in GEObüroMain.GBEinstellungen.RechnungsAusgabeCollection)
             {
-                var menuItem = new ContextMenuItem(item.Name, menuItemRechnungsAnsatz_Click, Shortcut.None);
+                var menuItem = new ContextMenuItem(item.Name, menuItemRechnungsAnsatz_Click);
 
                 menuItem.Tag = item;
                 menuItemRechnungsAnsatz.MenuItems.Add(menuItem);
@@ -980,7 +980,7 @@ ORDER BY GEÄNDERT_AM DESC
 
         private void CreateAnsatz(Abrechnungsmodule.Base.RechnungsAusgabe ausgabe, GBAbrechnungsmodule abrechnungsModule)
         {
-            GBZugriffsrecht rech = GEObüroMain.GetZugriffsRecht(GEObüro.Contracts.Zugriffsrechte.Abrechnungsmodule_Erzeugen, true);
+            GBZugriffsrecht rech = GEObüroMain.GetZugriffsRecht(GEObüro.Contracts.Zugriffsrechte.Abrechnungsmodule, true);
 
             // A draft is only created when the user has both the new right and the save right for
             // billing modules.

@@ -282,7 +282,7 @@ left join (
 
 			),2),0) abzurechnen 
 	from gbtagezeile
-	join GBTätigkeitsart ON GBTätigkeitsart.ID=gbtagezeile.#Tätigkeitsart AND " + Queries.GBTagezeile.FilterForNoInfo("GBTätigkeitsart") + @"
+	join GBTätigkeitsart ON GBTätigkeitsart.ID=gbtagezeile.#Tätigkeitsart AND " + Data.Queries.GBTagezeile.FilterForNoInfo("GBTätigkeitsart") + @"
 	join gbauftrag on gbauftrag.id=gbtagezeile.#auftrag 
 	join gbmitarbeiter on gbmitarbeiter.id=gbtagezeile.#mitarbeiter 
 	join gbmitarbeitergruppeStundensatz 

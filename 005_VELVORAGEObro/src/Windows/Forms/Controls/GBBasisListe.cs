@@ -550,13 +550,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         var dPd = GEObüroMain.GBEinstellungen.DatenPfad;
                         List<string> pathList = new List<string>();
                         VariablenErsetzer er = new VariablenErsetzer();
-                        foreach (var prog in GEObüroMain.GBEinstellungen.Programm)
+                        foreach (TechnischesProgramm prog in GEObüroMain.GBEinstellungen.Programm)
                         {
                             // teckPfade kann potentiell einen SemikolonSeperierten Pfad haben.
                             pathList.AddRange(er.Konvertiere(prog.TechPfade, auftragsId).Split(";".ToCharArray()));
                         }
 
-                        foreach (var pfad in dPd)
+                        foreach (TechnischerDatenPfad pfad in dPd)
                         {
                             pathList.Add(er.Konvertiere(pfad.Pfad, auftragsId));
                         }
@@ -989,7 +989,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// Returns null for an empty table, so no sum row is ever added to it. If rows are selected
         /// and summiereSelectedRows is set, only the selected rows are summed.
         /// </summary>
-        public DataRow AddSumme(DataTable t, string[] columns)
+        public DataRow AddSumme(DataTable t, params string[] columns)
         {
             if (t.Rows.Count == 0)
             {
@@ -1458,7 +1458,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     }
                     else
                     {
-                        cs = new DataGridTextBoxColumn();
+                        cs = new VELVORA.Core.Forms.Components.DataGridTextBoxColumn();
                         if (dataType.StartsWith("System.Int"))
                         {
                             cs.Width = 50;
@@ -2310,7 +2310,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         private void createFilters()
         {
-            LogWriter.Debug(Logger, this, null, null, "createFilters");
+            LogWriter.Debug(Logger, this, (string)null, null, "createFilters");
             this.SaveDefaultFilterSet();
 
             ansicht.DataSource = null;
@@ -2478,7 +2478,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         protected void activateCurrentAnsicht()
         {
-            LogWriter.Trace(Logger, this, null, null, "activateCurrentAnsicht");
+            LogWriter.Trace(Logger, this, (string)null, null, "activateCurrentAnsicht");
             storeLastFilterSet();
             if (allowResetDataSource && DataSet is not null && Grid.DataSource != DataSet.Tables[0])
             {
@@ -2655,7 +2655,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             if (lastFilterSet != null && Grid.TableStyles.Count > 0)
             {
-                LogWriter.Trace(Logger, this, null, null, "storeLastFilterSet");
+                LogWriter.Trace(Logger, this, (string)null, null, "storeLastFilterSet");
                 lastFilterSet.SaveFromTableStyle(Grid.TableStyles[0]);
             }
         }

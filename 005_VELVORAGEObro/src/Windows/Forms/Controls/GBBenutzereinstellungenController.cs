@@ -104,8 +104,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             repositoryBenutzereinstellungen.DeleteGEObüroMainSettingsFor(parameter.UserID);
         }
         /// <summary>
-        /// Changing the value stores it through Save; assigning the same value does nothing and
-        /// skips the save.
+        /// Changing the value raises PropertyChanged; assigning the same value does nothing. It is set
+        /// while a save deletes rows, so it must not save again.
         /// </summary>
         public bool CloseView
         {
@@ -115,7 +115,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if (closeView==value)
                     return;
                 closeView = value;
-                Save(anc.CloseView);
+                OnPropertyChanged(nameof(CloseView));
             }
         }
 

@@ -32,7 +32,7 @@ public class GBBenutzereinstellungenViewModel : GridViewModel
               userCommunicator: userCommunicator,
               zugriffsrecht: zugriffsrecht,
               waitController: waitController,
-              firmaSelection: null)
+              firma: null)
     {
         this.controller = controller;
 

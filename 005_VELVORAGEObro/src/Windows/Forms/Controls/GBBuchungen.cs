@@ -291,7 +291,7 @@ order by GBBuchung.ID desc";
       var builder = new Autofac.ContainerBuilder();
       builder.RegisterModule(new AutoFacModules.DataExportModule(true));
       builder.RegisterModule(new AutoFacModules.BuchungsExportModule(voransicht, 
-        VELVORA.GEObüro.Contracts.Buchungen.ExportArt.Buchungsübersicht, datum));
+        VELVORA.GEObüro.Contracts.Buchungen.ExportArt.Rechnungen, datum));
       try {
         using (var container = builder.Build()) {
           var export = container.Resolve<GEObüro.IO.Buchungen.BuchungExport>();

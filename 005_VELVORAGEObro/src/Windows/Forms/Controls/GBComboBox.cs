@@ -322,13 +322,13 @@ public class GBComboBox : ItemToolTipComboBox, ISettings
 
 	private void Copy_Click(object sender, EventArgs e)
 	{
-		// The empty string is the lParam the message expects; only the window handle matters.
-		SendMessage(Handle, WM_COPY, IntPtr.Zero, string.Empty);
+		// The message takes no parameters; only the window handle matters.
+		APIsUser32.SendMessage(Handle, WM_COPY, IntPtr.Zero, IntPtr.Zero);
 	}
 
 	private void Paste_Click(object sender, EventArgs e)
 	{
-		SendMessage(Handle, WM_PASTE, IntPtr.Zero, string.Empty);
+		APIsUser32.SendMessage(Handle, WM_PASTE, IntPtr.Zero, IntPtr.Zero);
 
 		// Pasted text goes through the same search as typed text when autocomplete is on.
 		if(autocompleteEnabled)

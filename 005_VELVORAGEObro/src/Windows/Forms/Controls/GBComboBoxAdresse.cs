@@ -221,7 +221,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				idname = "GBAdresse.ID";
 				AllowNewValue = true;
 				base.Sorted = false;
-				toolTipText = new AdresseToolTipText(GBDB.Instance, (Func<DataRow, string>)((DataRow row) => Adresse.AdresseFormat(row, GEObüroMain.GBEinstellungen.Adressentipformat.Replace("\\n", Environment.NewLine))));
+				toolTipText = new AdresseToolTipText(GBDB.Instance, (Func<DataRow, string>)((DataRow row) => Data.RTF.Symbols.Adresse.AdresseFormat(row, GEObüroMain.GBEinstellungen.Adressentipformat.Replace("\\n", Environment.NewLine))));
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// Created again on first access if it is null; in design mode no tooltip text object is
         /// returned.
         /// </summary>
-        private AuftragToolTipText toolTipText = new AuftragToolTipText(GBDB.Instance, (id) => Adresse.GetFormat(id));
+        private AuftragToolTipText toolTipText = new AuftragToolTipText(GBDB.Instance, (id) => Data.RTF.Symbols.Adresse.GetFormat(id));
         private AuftragToolTipText ToolTipText 
         {
             get 
@@ -43,7 +43,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 }
                 if (toolTipText == null)
                 {
-                    toolTipText = new AuftragToolTipText(GBDB.Instance, (id) => Adresse.GetFormat(id));
+                    toolTipText = new AuftragToolTipText(GBDB.Instance, (id) => Data.RTF.Symbols.Adresse.GetFormat(id));
                 }
                 return toolTipText;
             }

@@ -97,7 +97,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // later.
                 FirmaFilterCombobox_SelectedIndexChanged(null, null);
             }
-            Func<DataRow, string> adressformatter = row => Adresse.AdresseFormat(row, GEObüroMain.GBEinstellungen.Adressentipformat.Replace("\\n", Environment.NewLine));
+            Func<DataRow, string> adressformatter = row => Data.RTF.Symbols.Adresse.AdresseFormat(row, GEObüroMain.GBEinstellungen.Adressentipformat.Replace("\\n", Environment.NewLine));
             toolTipText = new MitarbeiterToolTipText(GBDB.Instance, () => GEObüroMain.meineRechte.Mitarbeiteradressen_sperren, adressformatter);
         }
 

@@ -177,7 +177,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             if (GEObüroMain.gbform != null && GEObüroMain.gbform.FirmaFilterCombobox != null)
                 GEObüroMain.gbform.FirmaFilterCombobox.BarEditItem.EditValueChanged += new EventHandler(FirmaFilterCombobox_SelectedIndexChanged);
 
-            maxDropDownWidth = 600;
+            DropDownWidth = 600;
 
             // Clicking "last" reloads the list, keeping the current selection as the id to
             // include.
@@ -484,9 +484,9 @@ join GBAdresse a on a.ID = r.#Adresse ", firmaid, firma);
         }
 
         /// <summary>
-        /// With the default Block type and a SingleType filter, only block accounts are listed.
+        /// With the default Bank type and a SingleType filter, only bank accounts are listed.
         /// </summary>
-        KontoTyp type = KontoTyp.Block;
+        KontoTyp type = KontoTyp.Bank;
         public KontoTyp KontoType
         {
             get { return type; }
@@ -534,10 +534,10 @@ join GBAdresse a on a.ID = r.#Adresse ", firmaid, firma);
             switch (KontoFilter)
             {
                 case KontoFilterTyp.BilanzErfolg:
-                    sb.Append("#Kontotyp IN (" + (int)KontoTyp.Erfolg + ", " + (int)KontoTyp.Bilanz + ")");
+                    sb.Append("#Kontotyp IN (" + (int)KontoTyp.Erlöskonto + ", " + (int)KontoTyp.Kostenkonto + ")");
                     break;
                 case KontoFilterTyp.Buchung:
-                    sb.Append("#Kontotyp != " + (int)KontoTyp.Block);
+                    sb.Append("#Kontotyp != " + (int)KontoTyp.Bank);
                     break;
                 case KontoFilterTyp.SingleType:
                     sb.Append("#Kontotyp = " + ((int)KontoType).ToString());

@@ -56,7 +56,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     argbFarbe = Color.Red.ToArgb();
                     break;
                 // Credit notes and copies share green.
-                case Contracts.RechnungsArten.Gutschrift:
+                case Contracts.RechnungsArten.Nebenrechnung:
                 case Contracts.RechnungsArten.Kopie:
                     argbFarbe = Color.Green.ToArgb();
                     break;
@@ -72,7 +72,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 case Contracts.RechnungsArten.Rueckstand:
                     argbFarbe = Color.LightGray.ToArgb();
                     break;
-                case Contracts.RechnungsArten.Storno:
+                case Contracts.RechnungsArten.Stornierung:
                     argbFarbe = Color.Orange.ToArgb();
                     break;
                 case Contracts.RechnungsArten.Testdruck:

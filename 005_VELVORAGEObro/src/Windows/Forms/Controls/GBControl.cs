@@ -845,7 +845,7 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
             {
                 // Without the bookkeeping module and with the standard format, bookings never
                 // block deletion.
-                if (!GEObüroMain.LizenzManager.Module.BS_FIBU && GEObüroMain.GBEinstellungen.SFibuFormat == SFIBUFormat.Standard)
+                if (!GEObüroMain.LizenzManager.Module.BS_FIBU && GEObüroMain.GBEinstellungen.SFibuFormat == SFIBUFormat.keine)
                     return true;
 
                 string cmdText = "Select count(*) from " + ForeignTabName + " where buchen=1 and "

@@ -13,6 +13,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
         }
 
+        /// <summary>
+        /// Throws by default, so each view names the controller it works with.
+        /// </summary>
+        protected virtual Core.Contracts.Controller.IDefaultController CreateController()
+        {
+            throw new System.NotImplementedException("Bitte noch einen Controller definieren");
+        }
+
         public override void InitializeForFirstUsage()
         {
             base.InitializeForFirstUsage();

@@ -160,7 +160,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         protected override void Merge()
         {
             // Only a district node can be merged; for any other location type nothing happens.
-            if (controller.CurrentLocationType == GemarkungsLocationTypes.Gemarkung)
+            if (controller.CurrentLocationType == (int)Gemarkungen.Data.Models.BaseGemarkungsRepository.Typen.Gemarkung)
             {
                 // Assumes CurrentLocationId has a value whenever the location type is a district.
                 _currentelem = new SelectEventArgs("Gemarkung", controller.CurrentLocationId.Value);

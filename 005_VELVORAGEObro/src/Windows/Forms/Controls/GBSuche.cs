@@ -23,7 +23,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using VELVORA.GEObüro.Windows.Forms.Suche;
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
     /// <summary>

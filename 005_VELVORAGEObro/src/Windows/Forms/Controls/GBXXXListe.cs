@@ -18,8 +18,6 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Resources = VELVORA.GEObüro.Resources.GEObüroResourcen;
-using PredefinierteFilter = VELVORA.GEObüro.Data.GBPredefinierteFilter;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using System.Xml.Linq;

@@ -44,6 +44,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             base.Dispose(disposing);
         }
 
+        /// <summary>
+        /// The tab page shown now; each object with tab pages names its own.
+        /// </summary>
+        protected virtual LayoutControlGroup GetSelectedTabPage() => null;
+
         protected virtual void tab_SelectedIndexChanged(object sender, EventArgs e)
         {
             SetVisibilityForZusammenfassung();

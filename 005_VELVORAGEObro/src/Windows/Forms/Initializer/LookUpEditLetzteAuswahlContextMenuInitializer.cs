@@ -90,7 +90,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
             {
                 var icon = GetIconFromForm();
                 // Reversed so the most recently added entry appears at the top.
-                foreach (ComboItem item in items.Reverse())
+                foreach (ComboItem item in System.Linq.Enumerable.Reverse(items))
                 {
                     // The stored value goes in Tag and is read back when the entry is clicked.
                     var newElement = new ContextMenuItem(item.Name) { Icon = icon, Tag = item.Wert };

@@ -1,6 +1,3 @@
-using VELVORA.AuftragsexportSN.Model.PortalSn.Exceptions;
-using VELVORA.AuftragsexportSN.Model.PortalSn.Sachkosten;
-using VELVORA.AuftragsexportSN.Model.PortalSn.Umbenennung;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,4 +1,3 @@
-using VELVORA.AuftragsexportSN.Model.PortalSn.Exceptions;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

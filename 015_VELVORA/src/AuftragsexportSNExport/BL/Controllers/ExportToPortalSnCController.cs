@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using VELVORA.AuftragsexportSN.Contracts;
-using VELVORA.AuftragsexportSNExport.DAL;
+using VELVORA.PortalSnExport.Data;
 
 namespace VELVORA.AuftragsexportSNExport.BL.Controllers
 {

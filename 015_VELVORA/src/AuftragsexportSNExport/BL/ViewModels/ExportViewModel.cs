@@ -1,5 +1,5 @@
 using VELVORA.AuftragsexportSN.Contracts;
-using VELVORA.AuftragsexportSN.Model.PortalSn;
+using PortalSNExport.Model.PortalSn;
 using VELVORA.AuftragsexportSNExport.BL.Controllers;
 using VELVORA.AuftragsexportSNExport.Contracts.Controllers;
 using VELVORA.AuftragsexportSNExport.Contracts.ViewModels;

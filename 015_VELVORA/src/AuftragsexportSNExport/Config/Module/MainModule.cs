@@ -418,7 +418,7 @@ namespace VELVORA.AuftragsexportSNExport.Config.Module
 			builder.RegisterType<ApplicationExitService>()
 				.As<IApplicationExitService>()
 				.SingleInstance();
-			builder.RegisterType<AuftragsexportSNExternesProgrammService>()
+			builder.RegisterType<AuftragsexportSNExternesProgrammManager>()
 				.As<IAuftragsexportSNExternesProgrammService>()
 				.SingleInstance();
 			builder.RegisterType<GEObüroExterneProgrammeManager>()

@@ -507,8 +507,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // KontoErlöskonto
             // 
             resources.ApplyResources(this.KontoErlöskonto, "KontoErlöskonto");
-            this.KontoErlöskonto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.Freisach;
-            this.KontoErlöskonto.KontoType = VELVORA.GEObüro.Contracts.KontoTyp.Erlöse;
+            this.KontoErlöskonto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.Invalid;
+            this.KontoErlöskonto.KontoType = VELVORA.GEObüro.Contracts.KontoTyp.Erlöskonto;
             this.KontoErlöskonto.Name = "KontoErlöskonto";
             this.KontoErlöskonto.Typ = "Konto";
             // 

@@ -11,6 +11,8 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     public string Name { get; set; }
     public object Tag { get; set; }
     public string LevelName { get; set; } = "";
+    public int DetailHeight { get; set; } = 350;
+    public string ViewCaption { get; set; } = "";
     public GridControl GridControl { get; set; }
     public BaseView ParentView { get; internal set; }
     public bool IsDetailView => ParentView != null;
@@ -25,6 +27,8 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     public void BeginDataUpdate() { }
     public void EndDataUpdate() => GridControl?.RefreshDataSource();
     public virtual void RefreshData() => GridControl?.RefreshDataSource();
+    /// <summary>Creates a column for each field of the data source; a view without columns has none to create.</summary>
+    public virtual void PopulateColumns() { }
     /// <summary>The named parts whose settings a stored layout holds.</summary>
     internal virtual IEnumerable<KeyValuePair<string, object>> LayoutParts => new KeyValuePair<string, object>[0];
     public void SaveLayoutToStream(Stream stream) => LayoutSerializer.Save(LayoutParts, OptionsLayout.LayoutVersion, stream);
@@ -37,6 +41,7 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     public event LayoutUpgradeEventHandler LayoutUpgrade;
     public event EventHandler DataSourceChanged;
     public event KeyEventHandler KeyDown;
+    public event KeyPressEventHandler KeyPress;
     public event MouseEventHandler MouseDown;
     public event MouseEventHandler MouseUp;
     public event MouseEventHandler MouseMove;
@@ -45,6 +50,7 @@ public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     internal void RaiseLayoutUpgrade(string previousVersion) => LayoutUpgrade?.Invoke(this, new LayoutUpgradeEventArgs(previousVersion));
     internal void RaiseDataSourceChanged() => DataSourceChanged?.Invoke(this, EventArgs.Empty);
     internal void RaiseKeyDown(KeyEventArgs e) => KeyDown?.Invoke(this, e);
+    internal void RaiseKeyPress(KeyPressEventArgs e) => KeyPress?.Invoke(this, e);
     internal void RaiseMouseDown(MouseEventArgs e) => MouseDown?.Invoke(this, e);
     internal void RaiseMouseUp(MouseEventArgs e) => MouseUp?.Invoke(this, e);
     internal void RaiseMouseMove(MouseEventArgs e) => MouseMove?.Invoke(this, e);

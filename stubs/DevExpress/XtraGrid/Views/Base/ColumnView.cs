@@ -47,11 +47,17 @@ public class ColumnView : BaseView {
         CustomUnboundColumnData?.Invoke(this, e);
         return e.Value;
     }
+    /// <summary>The handle of the first row whose field holds the value, else InvalidRowHandle.</summary>
+    public int LocateByValue(string fieldName, object value) { for (var i = 0; i < List.Count; i++) if (Equals(GetRowCellValue(i, fieldName), value)) return i; return GridControl.InvalidRowHandle; }
+    /// <summary>The handle of the first row from startRowHandle on whose column value equals the value, else InvalidRowHandle.</summary>
+    public int LocateByValue(int startRowHandle, GridColumn column, object value) { for (var i = Math.Max(0, startRowHandle); i < List.Count; i++) if (Equals(GetRowCellValue(i, column), value)) return i; return GridControl.InvalidRowHandle; }
     public object GetRowCellValue(int rowHandle, string fieldName) { var row = GetRow(rowHandle); return row == null ? null : TypeDescriptor.GetProperties(row).Find(fieldName, false)?.GetValue(row); }
     public string GetRowCellDisplayText(int rowHandle, GridColumn column) => column.RealColumnEdit.GetDisplayText(GetRowCellValue(rowHandle, column));
     public string GetRowCellDisplayText(int rowHandle, string fieldName) => GetRowCellDisplayText(rowHandle, Columns[fieldName]);
     public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
     public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
+    /// <summary>The value of the focused cell (null without a focused column).</summary>
+    public object GetFocusedValue() => FocusedColumn == null ? null : GetFocusedRowCellValue(FocusedColumn);
     public string GetFocusedRowCellDisplayText(GridColumn column) => GetRowCellDisplayText(FocusedRowHandle, column);
     /// <summary>Writes a value into the row and raises CellValueChanged.</summary>
     public virtual void SetRowCellValue(int rowHandle, GridColumn column, object value) {
@@ -66,7 +72,7 @@ public class ColumnView : BaseView {
     public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(FocusedRowHandle, column, value);
     public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, fieldName, value);
     /// <summary>Makes a column for each field of the data source.</summary>
-    public void PopulateColumns() => PopulateColumns(DataSource);
+    public override void PopulateColumns() => PopulateColumns(DataSource);
     public void PopulateColumns(object dataSource) {
         Columns.Clear();
         var i = 0;

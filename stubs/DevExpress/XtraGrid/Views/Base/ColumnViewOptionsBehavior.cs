@@ -12,4 +12,5 @@ public class ColumnViewOptionsBehavior {
     public bool FocusLeaveOnTab { get; set; }
     public EditorShowMode EditorShowMode { get; set; }
     public bool AllowIncrementalSearch { get; set; }
+    public bool AutoExpandAllGroups { get; set; }
 }

@@ -10,6 +10,9 @@ public class CustomColumnSortEventArgs : EventArgs {
     public object Value2 { get; }
     public int ListSourceRowIndex1 { get; }
     public int ListSourceRowIndex2 { get; }
+    /// <summary>The data objects of the two rows compared.</summary>
+    public object RowObject1 { get; set; }
+    public object RowObject2 { get; set; }
     public int Result { get; set; }
     public bool Handled { get; set; }
 }

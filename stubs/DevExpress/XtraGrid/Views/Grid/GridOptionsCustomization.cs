@@ -8,4 +8,5 @@ public class GridOptionsCustomization {
     public bool AllowGroup { get; set; } = true;
     public bool AllowColumnResizing { get; set; } = true;
     public bool AllowSort { get; set; } = true;
+    public bool AllowFilter { get; set; } = true;
 }

@@ -5,6 +5,6 @@ namespace DevExpress.XtraGrid.Views.Grid;
 
 public class GridOptionsDetail {
     public bool AllowExpandEmptyDetails { get; set; }
-    public DefaultBoolean ShowDetailTabs { get; set; }
+    public bool ShowDetailTabs { get; set; } = true;
     public bool EnableMasterViewMode { get; set; } = true;
 }

@@ -7,7 +7,7 @@ public class GridOptionsMenu {
     public bool EnableColumnMenu { get; set; } = true;
     public bool EnableContextMenu { get; set; } = true;
     public bool EnableGroupPanelMenu { get; set; } = true;
-    public bool ShowAddNewSummaryItem { get; set; }
+    public DevExpress.Utils.DefaultBoolean ShowAddNewSummaryItem { get; set; }
     public bool ShowAutoFilterRowItem { get; set; } = true;
     public bool ShowConditionalFormattingItem { get; set; }
     public bool ShowDateTimeGroupIntervalItems { get; set; } = true;

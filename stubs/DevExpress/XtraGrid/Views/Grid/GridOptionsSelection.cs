@@ -8,5 +8,10 @@ public class GridOptionsSelection : DevExpress.XtraGrid.Views.Base.ColumnViewOpt
     public bool EnableAppearanceFocusedCell { get; set; } = true;
     public bool EnableAppearanceHideSelection { get; set; } = true;
     public int CheckBoxSelectorColumnWidth { get; set; }
+    /// <summary>The field that holds whether a row is checked in the check box column.</summary>
+    public string CheckBoxSelectorField { get; set; } = "";
+    public DevExpress.Utils.DefaultBoolean ShowCheckBoxSelectorInColumnHeader { get; set; }
+    public DevExpress.Utils.DefaultBoolean ShowCheckBoxSelectorInPrintExport { get; set; }
+    public bool ResetSelectionClickOutsideCheckboxSelector { get; set; }
     public bool UseIndicatorForSelection { get; set; } = true;
 }

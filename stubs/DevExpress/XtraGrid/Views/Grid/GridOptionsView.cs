@@ -4,7 +4,7 @@ using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid.Views.Grid;
 
-public class GridOptionsView {
+public class GridOptionsView : ColumnViewOptionsView {
     public bool ColumnAutoWidth { get; set; } = true;
     public NewItemRowPosition NewItemRowPosition { get; set; }
     public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
@@ -17,4 +17,6 @@ public class GridOptionsView {
     public bool ShowColumnHeaders { get; set; } = true;
     public DefaultBoolean ShowHorizontalLines { get; set; }
     public DefaultBoolean ShowVerticalLines { get; set; }
+    public bool AllowCellMerge { get; set; }
+    public bool ShowAutoFilterRow { get; set; }
 }

@@ -22,6 +22,11 @@ public class GridView : ColumnView {
     public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
     public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
     public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+    /// <summary>The rules of conditional formatting; the stand-in keeps them but does not apply them.</summary>
+    public GridFormatRuleCollection FormatRules { get; } = new GridFormatRuleCollection();
+    public void ClearSorting() { SortInfo.Clear(); foreach (var c in Columns) c.SortOrder = DevExpress.Data.ColumnSortOrder.None; }
+    /// <summary>Copies the selected cells as text.</summary>
+    public void CopyToClipboard() { var content = Grid?.GetClipboardContent(); if (content != null) Clipboard.SetDataObject(content); }
     public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
     public GridOptionsNavigation OptionsNavigation { get; } = new GridOptionsNavigation();
     public int DetailHeight { get; set; }
@@ -74,6 +79,7 @@ public class GridView : ColumnView {
     void Hook(DataGridView grid) {
         hooked = true;
         grid.KeyDown += (s, e) => RaiseKeyDown(e);
+        grid.KeyPress += (s, e) => RaiseKeyPress(e);
         grid.MouseDown += (s, e) => RaiseMouseDown(e);
         grid.MouseUp += (s, e) => RaiseMouseUp(e);
         grid.MouseMove += (s, e) => RaiseMouseMove(e);
@@ -195,12 +201,50 @@ public class GridView : ColumnView {
     public void CollapseAllDetails() { }
     public void CollapseAllGroups() { }
     public void ExpandAllGroups() { }
+    public void ExpandGroupLevel(int level) { }
     public bool GetMasterRowExpanded(int rowHandle) => false;
     /// <summary>The stand-in shows no detail rows: it only tells the handlers.</summary>
     public void SetMasterRowExpanded(int rowHandle, bool expanded) => (expanded ? MasterRowExpanded : MasterRowCollapsed)?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0));
     public void SetMasterRowExpandedEx(int rowHandle, int relationIndex, bool expanded) { }
     public bool GetRowExpanded(int rowHandle) => false;
     public void SetRowExpanded(int rowHandle, bool expanded) { }
+    public void SetRowExpanded(int rowHandle, bool expanded, bool expandAllChildren) { }
+    /// <summary>The grouping level of a row; the stand-in shows no group rows, so every row is at level 0.</summary>
+    public int GetRowLevel(int rowHandle) => 0;
+    /// <summary>The stand-in groups no rows, so no handle is a group row.</summary>
+    public bool IsGroupRow(int rowHandle) => false;
+    /// <summary>
+    /// Computes the total (footer) summaries of the columns into their SummaryValue: Sum, Count and
+    /// Average over the rows' values, Custom through CustomSummaryCalculate (Start, Calculate per
+    /// row, Finalize, all as total summary). The stand-in draws no footer.
+    /// </summary>
+    public void UpdateTotalSummary() {
+        foreach (var column in Columns.ToList())
+            foreach (var item in column.Summary) {
+                var values = Enumerable.Range(0, DataRowCount).Select(r => GetRowCellValue(r, item.FieldName ?? column.FieldName)).ToList();
+                if (item.SummaryType == SummaryItemType.Custom) {
+                    object total = null;
+                    var start = new DevExpress.Data.CustomSummaryEventArgs(item, DevExpress.Data.CustomSummaryProcess.Start, true, GridControl.InvalidRowHandle, null);
+                    CustomSummaryCalculate?.Invoke(this, start);
+                    total = start.TotalValue;
+                    foreach (var v in values) {
+                        var calc = new DevExpress.Data.CustomSummaryEventArgs(item, DevExpress.Data.CustomSummaryProcess.Calculate, true, GridControl.InvalidRowHandle, v) { TotalValue = total };
+                        CustomSummaryCalculate?.Invoke(this, calc);
+                        total = calc.TotalValue;
+                    }
+                    var fin = new DevExpress.Data.CustomSummaryEventArgs(item, DevExpress.Data.CustomSummaryProcess.Finalize, true, GridControl.InvalidRowHandle, null) { TotalValue = total };
+                    CustomSummaryCalculate?.Invoke(this, fin);
+                    item.SummaryValue = fin.TotalValue;
+                    continue;
+                }
+                var numbers = values.Where(v => v != null && v != DBNull.Value).Select(v => Convert.ToDecimal(v)).ToList();
+                item.SummaryValue = item.SummaryType switch {
+                    SummaryItemType.Count => (object)values.Count,
+                    SummaryItemType.Average => numbers.Count == 0 ? null : (object)numbers.Average(),
+                    _ => numbers.Sum()
+                };
+            }
+    }
     public bool IsMasterRow(int rowHandle) => false;
     public int GetRelationCount(int rowHandle) => 0;
     public int GetRelationIndex(int rowHandle, string relationName) => -1;

@@ -4,4 +4,5 @@ namespace DevExpress.XtraGrid.Views.Grid;
 
 public class HeaderObjectInfoArgs {
     public bool AllowColoring { get; set; }
+    public string Caption { get; set; }
 }

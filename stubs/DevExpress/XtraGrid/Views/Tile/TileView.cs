@@ -30,4 +30,6 @@ public class TileView : ColumnView {
     public int GetChildRowHandle(int groupRowHandle, int childIndex) { var rows = ChildRows(groupRowHandle); return childIndex >= 0 && childIndex < rows.Count ? rows[childIndex] : GridControl.InvalidRowHandle; }
     /// <summary>The stand-in has no edit form of its own: it tells the handlers that the form closed unchanged.</summary>
     public void ShowEditForm() => EditFormHidden?.Invoke(this, new DevExpress.XtraGrid.Views.Grid.EditFormHiddenEventArgs(FocusedRowHandle, DevExpress.XtraGrid.Views.Grid.EditFormResult.Cancel, null));
+    /// <summary>Removes the row of the tile from the data source.</summary>
+    public void DeleteRow(int rowHandle) { if (IsValidRowHandle(rowHandle) && RaiseRowDeleting(rowHandle)) List.RemoveAt(rowHandle); }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.Terminkalender.DAL;
 

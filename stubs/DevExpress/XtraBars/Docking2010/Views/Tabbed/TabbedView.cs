@@ -6,7 +6,7 @@ using DevExpress.Utils.Serializing;
 namespace DevExpress.XtraBars.Docking2010.Views.Tabbed;
 
 /// <summary>The MDI child forms as documents; the stand-in shows them as plain MDI windows, without tabs.</summary>
-public class TabbedView : BaseView {
+public class TabbedView : BaseView, ISupportXtraSerializer {
     public TabbedView() { Controller = new TabbedViewController(this); }
     public TabbedView(IContainer container) : this() { container.Add(this); }
     protected override BaseDocument CreateDocument(Form form) => new Document { Form = form };
@@ -16,4 +16,6 @@ public class TabbedView : BaseView {
     public DefaultBoolean FloatDocumentsAlwaysOnTop { get; set; }
     public void SaveLayoutToStream(Stream stream, bool forceSaving) => LayoutSerializer.Save(new KeyValuePair<string, object>[0], "", stream);
     public void RestoreLayoutFromStream(Stream stream, bool forceRestoring) => LayoutSerializer.Restore(new KeyValuePair<string, object>[0], stream, v => true);
+    public void SaveLayoutToStream(Stream stream) => SaveLayoutToStream(stream, false);
+    public void RestoreLayoutFromStream(Stream stream) => RestoreLayoutFromStream(stream, false);
 }

@@ -28,6 +28,7 @@ public class ImageListManager : Component, IExtenderProvider
     public static ImageList LargeImageList => ImageListRepository.Instance.LargeImageList;
 
     public static int GetImageIndex(string name, int index) => ImageListRepository.Instance.GetImageIndex(name, index);
+    public static int GetImageIndex(string name) => GetImageIndex(name, 0);
 
     public static Image GetImage(string name, int index) => ImageList.Images[GetImageIndex(name, index)];
 

@@ -1,6 +1,6 @@
-// Stand-in for DevExpress (DevExpress.XtraBars.BackstageViewButtonItem): plain Windows Forms, no look and feel of its own.
+// Stand-in for DevExpress (DevExpress.XtraBars.Ribbon.BackstageViewButtonItem): plain Windows Forms, no look and feel of its own.
 
-namespace DevExpress.XtraBars;
+namespace DevExpress.XtraBars.Ribbon;
 
 public class BackstageViewButtonItem {
     public bool Enabled { get; set; } = true;

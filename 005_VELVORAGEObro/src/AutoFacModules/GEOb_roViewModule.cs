@@ -1,0 +1,56 @@
+using System.Windows.Forms;
+using Autofac;
+using VELVORA.Core.Config;
+using VELVORA.Core.Contracts;
+using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Forms;
+using VELVORA.GEObüro.Windows.Forms;
+
+namespace VELVORA.GEObüro.AutoFacModules
+{
+    /// <summary>
+    /// The program's view registrations (ProgramStarter registers it first): the splash screen,
+    /// the main view runner, the main window as the view "Main", the logon view, and the
+    /// program's view modules (logon, tooltips, postcode check, e-invoice editor, document
+    /// export).
+    /// </summary>
+    public class GEObüroViewModule : ViewModule
+    {
+        public GEObüroViewModule()
+        {
+        }
+
+        protected override void Load(ContainerBuilder builder)
+        {
+            base.Load(builder);
+
+            // The nested modules come first: PLZKoordinatenModule and XRechnungEditorModule derive
+            // from ViewModule and register its defaults again (DummySplashScreen, MainViewRunner),
+            // and the last registration wins, so the program's own ones follow below. Their
+            // constructors also take over the static ViewModule.Instance, which is set back.
+            builder.RegisterModule(new LogonModule());
+            builder.RegisterModule(new ToolTipModule());
+            builder.RegisterModule(new PLZKoordinatenModule());
+            builder.RegisterModule(new XRechnungEditorModule());
+            builder.RegisterModule(new DatabaseDocumentExport.DocumentExportViewModule());
+            Instance = this;
+
+            // GEObüroMain.splashForm is the splash the database and logon steps hide and show
+            // again; it is the same instance as the container's.
+            builder.RegisterType<SplashScreen>().As<ISplashScreen>().AsSelf().SingleInstance()
+                .OnActivated(e => GEObüroMain.splashForm = e.Instance);
+
+            builder.RegisterType<GEObüroMainViewRunner>().As<IMainViewRunner>().InstancePerLifetimeScope();
+
+            // The main window is the application view named "Main" (MainViewRunner shows it by
+            // that name); control views find it as the form named "MainForm".
+            builder.RegisterType<GEObüroMain>().AsSelf();
+            RegisterApplicationView<GEObüroMain, ViewTypes>(builder, ViewTypes.Main);
+            builder.Register(c => (Form)GEObüroMain.gbform).Named<Form>("MainForm").ExternallyOwned();
+
+            // Modal; a cancelled logon returns false (no OperationCanceledException), which
+            // GEObüroMainViewRunner turns into the silent end of the program.
+            RegisterFormView<LogonForm, ViewTypes>(builder, ViewTypes.Logon, modal: true, cancelExceptionActive: false);
+        }
+    }
+}
