@@ -483,6 +483,14 @@ namespace VELVORA.GEObüro
                 public Konto(int nummer) { _nummer = nummer; }
                 public int Nummer => _nummer;
                 /// <summary>
+                /// Kein Konto; zwei Konten sind gleich, wenn ihre Nummern gleich sind.
+                /// </summary>
+                public static readonly Konto Empty = new Konto();
+                public static bool operator ==(Konto a, Konto b) => ReferenceEquals(a, b) || (a is not null && b is not null && a.Nummer == b.Nummer);
+                public static bool operator !=(Konto a, Konto b) => !(a == b);
+                public override bool Equals(object obj) => obj is Konto konto && konto.Nummer == Nummer;
+                public override int GetHashCode() => Nummer;
+                /// <summary>
                 /// Liest die Kontonummer aus dem Installationseintrag <paramref name="name"/> und liefert das
                 /// Konto mit dieser Nummer; ohne Eintrag oder passendes Konto ein leeres Konto.
                 /// </summary>

@@ -95,9 +95,9 @@ namespace VELVORA.GEObüro.Lohndaten
         private bool CheckFormat()
         {
             bool succeeded = true;
-            // None means no format is set; the settings dialog is opened so the user can choose
+            // Keine means no format is set; the settings dialog is opened so the user can choose
             // one.
-            if (GetLohn() == Parameter.GEObüroEinstellungen.LohnexportEnum.None)
+            if (GetLohn() == Parameter.GEObüroEinstellungen.LohnexportEnum.Keine)
             {
                 userCommunicator.Value.Error("Lohndaten", "Wählen Sie zunächst ein Exportformat.");
                 settingsUI.ShowEinstellungen();

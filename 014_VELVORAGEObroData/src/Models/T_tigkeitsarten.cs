@@ -31,5 +31,32 @@ namespace VELVORA.GEObüro.Data.Models
                 .Select(row => ((int)row["ID"], row["aussen"] is bool aussen && aussen))
                 .ToList();
         }
+
+        /// <summary>
+        /// The activity types whose hours the cost statistics (KoStat) count apart from the
+        /// billed hours: FODIS1, FODIS2, FODIS and Übernahmeerfassung, each recognised by its
+        /// name. The table is loaded on the first call.
+        /// </summary>
+        public IEnumerable<Tätigkeitsart> GetFodis1Tätigkeitsarten() => GetTätigkeitsartenNamens("FODIS1");
+
+        public IEnumerable<Tätigkeitsart> GetFodis2Tätigkeitsarten() => GetTätigkeitsartenNamens("FODIS2");
+
+        public IEnumerable<Tätigkeitsart> GetFodisTätigkeitsarten() => GetTätigkeitsartenNamens("FODIS");
+
+        public IEnumerable<Tätigkeitsart> GetÜbernahmeerfassungTätigkeitsarten() => GetTätigkeitsartenNamens("Übernahmeerfassung");
+
+        private IEnumerable<Tätigkeitsart> GetTätigkeitsartenNamens(string name)
+        {
+            if (DataTable == null)
+            {
+                Load();
+            }
+
+            return DataTable.Rows.Cast<DataRow>()
+                .Where(row => row.RowState != DataRowState.Deleted
+                    && string.Equals(row["Name"].ToString().Trim(), name, System.StringComparison.OrdinalIgnoreCase))
+                .Select(row => new Tätigkeitsart(row))
+                .ToList();
+        }
     }
 }

@@ -3,7 +3,9 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors;
 
-public class CheckedListBoxControl : CheckedListBox {
+public class CheckedListBoxControl : CheckedListBox, ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() { }
     public CheckedListBoxControl() { Items = new CheckedListBoxItemCollection(this); }
     public new CheckedListBoxItemCollection Items { get; }
     internal ObjectCollection BaseItems => base.Items;

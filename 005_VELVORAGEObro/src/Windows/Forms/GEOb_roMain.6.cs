@@ -140,11 +140,11 @@ namespace VELVORA.GEObüro.Windows.Forms
 
         bool ShouldSentMailSaved(IntPtr wparam)
         {
-            // Immer always saves; NachgefragtMitDefault asks the user with yes preselected; any
+            // Immer always saves; Fragen asks the user with yes preselected; any
             // other mode leaves sollSpeichern false.
             GEObüroEinstellungen.EmailSpeichernModi mode = GBEinstellungen.EmailSpeichern;
             bool sollSpeichern = mode == GEObüroEinstellungen.EmailSpeichernModi.Immer;
-            if (mode == GEObüroEinstellungen.EmailSpeichernModi.NachgefragtMitDefault)
+            if (mode == GEObüroEinstellungen.EmailSpeichernModi.Fragen)
             {
                 // The question is parented to the Outlook window given by wparam so it appears
                 // above Outlook and not behind it.

@@ -30,7 +30,7 @@ namespace VELVORA.GEObüro.Windows.Forms {
     public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IFirmaSelection, IApplicationUIController, ISettingsUI {
         #region Felder
         private DruckController druckController;
-        public static DatenbankInfo DBInfo;
+        public static DatabaseInfo DBInfo;
         public static GEObüroMain gbform;
         private static GEObüroEinstellungen gbEinstellungen = null;
         /// <summary>

@@ -5,6 +5,7 @@ using VELVORA.Core.Contracts;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms;
 using VELVORA.GEObüro.AutoFacModules;
+using VELVORA.GEObüro.Dokumente;
 
 namespace VELVORA.AuftragsexportSNExport.Config
 {

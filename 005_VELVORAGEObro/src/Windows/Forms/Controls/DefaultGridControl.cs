@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 
+using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
@@ -43,5 +44,31 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         public AutoGridColumnInitializer AutoGridColumnInitializer { get; }
 
         public AutoGridColumnManager AutoGridColumnManager => AutoGridColumnInitializer.AutoGridColumnManager;
+
+        /// <summary>
+        /// Whether the grid only shows its rows; its cells take no input then.
+        /// </summary>
+        public bool GridViewReadOnly
+        {
+            get => GridView.OptionsBehavior.ReadOnly;
+            set => GridView.OptionsBehavior.ReadOnly = value;
+        }
+
+        /// <summary>
+        /// Whether the grid offers a row for new entries.
+        /// </summary>
+        public bool NewItemAllowed
+        {
+            get => GridView.OptionsBehavior.AllowAddRows == DefaultBoolean.True;
+            set => GridView.OptionsBehavior.AllowAddRows = value ? DefaultBoolean.True : DefaultBoolean.False;
+        }
+
+        /// <summary>
+        /// Names the foreign key behind a grid field, so the field gets the lookup editor of that key.
+        /// </summary>
+        public void AddForeignKey(string fieldName, string foreignKeyColumnName)
+        {
+            AutoGridColumnManager.ForeignKeyColumnNames.Add(fieldName, foreignKeyColumnName);
+        }
     }
 }

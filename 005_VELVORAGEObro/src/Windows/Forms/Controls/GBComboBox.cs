@@ -30,6 +30,17 @@ public class GBComboBox : ItemToolTipComboBox, ISettings
 	private const int WM_PASTE = 0x0302;
 	private const int WM_MOUSEWHEEL = 0x020A;
 
+	/// <summary>
+	/// Values of the fixed entries a search puts before the loaded ones: the empty entry, &lt;kein&gt;
+	/// (no object) and &lt;irgendein&gt; (any object). Loaded entries have positive IDs.
+	/// </summary>
+	public enum Kommando
+	{
+		NO_COMBO_ITEM = -3,
+		NO_OBJECT = -2,
+		ONE_OCCURRENCE = -1
+	}
+
 	/// <summary>ShortcutMenu-Eintrag für "Zuletzt verwendete"</summary>
 	protected MenuItem menuItemZuletztVerwendet;
 

@@ -166,13 +166,12 @@ public class GBTagezeile : MultiObjektView<TagezeileViewModel>
         // zeigt versteckte Tätigkeiten an, falls Benutzerrechte vorhanden
         var repoItemTätigkeitsart = adapter.GetConfigurator("GBTätigkeitsart");
         // Hidden activity types are filtered out, but users with the right for protected
-        // activities can still see them; the order cannot be changed through this behavior.
+        // activities can still see them.
         new FilterTätigkeitsartBehavior(
             gridView, 
             repoItemTätigkeitsart,
             () => ViewModel.HiddenTätigkeitsarten,
-            () => GEObüroMain.meineRechte.Geschützte_Tätigkeiten,
-            allowAuftragModify: false);
+            () => GEObüroMain.meineRechte.Geschützte_Tätigkeiten);
         
         var repoItemMitarbeitergruppe = adapter.GetConfigurator("GBMitarbeitergruppe");
         // Hidden employee groups are removed from the billing group list.

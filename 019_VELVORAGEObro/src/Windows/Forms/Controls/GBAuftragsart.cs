@@ -157,7 +157,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             // An empty filter is only meant for the first load; the blocked-filter reset below
             // makes blocked entries show as well.
-            Navigator.Filter = ""; // Nur beim ersten Laden leer sein (ist default), wenn sonst leer will man auch die Gesperrten
+            (Navigator as GBComboBoxAuftragsart).Filter = ""; // Nur beim ersten Laden leer sein (ist default), wenn sonst leer will man auch die Gesperrten
             (Navigator as GBComboBoxAuftragsart).ResetGesperrtFilter();
 
             DataTable dt = new DataTable();
@@ -184,7 +184,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // cell to lose focus.
             new CheckEditImmediateCloseEditorInitializer(repositoryItemCheckEdit1, gridView1);
 
-            mitarbeitergruppenQuery = new AuftragsartMitarbeitergruppeQuery(-1);
+            mitarbeitergruppenQuery = new AuftragsartMitarbeitergruppeQuery { AuftragsartId = -1 };
             mitarbeitergruppenRepository = new AuftragsartMitarbeitergruppeRepository(GBDB.Instance, mitarbeitergruppenQuery);
             autoGridColumnInitializerAbrechnenAls.AutoGridColumnManager.ForeignKeyColumnNames.Add("MitarbeitergruppeId", "#Mitarbeitergruppe");
             new CheckEditImmediateCloseEditorInitializer(repositoryItemCheckEditMitarbeitergruppeAuswahl, gridViewAbrechnenAls);
@@ -267,7 +267,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             this.tabPage1 = new VELVORA.GEObüro.Windows.Forms.Controls.GBTabPage();
             this.Auftragsdaten = new VELVORA.GEObüro.Windows.Forms.Controls.GBAuftragsart.AuftragsdatenListBox();
             this.PlanungTab = new System.Windows.Forms.TabPage();
-            this.Planung = new VELVORA.GEObüro.Serviceprojects.Auftragsarten.Presenter.Controls.PlanungTreeControl();
+            this.Planung = new PlanungTreeControl();
             this.tabPageVorgangsart = new System.Windows.Forms.TabPage();
             this.gridControlVorgangsarten = new DevExpress.XtraGrid.GridControl();
             this.gridView1 = new DevExpress.XtraGrid.Views.Grid.GridView();
