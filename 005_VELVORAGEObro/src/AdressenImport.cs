@@ -344,7 +344,7 @@ namespace VELVORA.GEObüro
                     r["Sortierung"] = sort++;
                     r["Wert"] = k.Wert;
                     // Phone, fax and mobile numbers also store a formatted form in _Wert.
-                    if (k.Typ == Kommunikationstyp.Telefon || k.Typ == Kommunikationstyp.Fax || k.Typ == Kommunikationstyp.Mobiltelefon)
+                    if (k.Typ == Kommunikationstyp.Telefon || k.Typ == Kommunikationstyp.Fax || k.Typ == Kommunikationstyp.Handy)
                     {
                         r["_Wert"] = manager.GetFormatedNumber(r["Wert"].ToString());
                     }

@@ -40,10 +40,7 @@ namespace VELVORA.GEObüro
     {
         public partial class GEObüroEinstellungen : Konfiguration, ITechnischeDatenProgramme, ISteuerInfo, IGEObüroEinstellungen, IKoordinatenProcessor, IRechnungsOptionenKonfiguration, IBasisPfad, ITagegeldAutomatikParameter, IKoStatKonfiguration, ITagebuchParameter, IMahnInfo
         {
-            // The categories carry their German text, taken from the other settings with the same
-            // id; descriptions and display names given by id alone come from the translation
-            // resources (the property name is shown where there is no entry).
-            [ml_Category(958, "Auftrag"), ml_Description(5311), ml_DisplayName(5312)]
+            [ml_Category(958), ml_Description(5311), ml_DisplayName(5312)]
             public Vorgangsart VorgangsartArchivieren
             {
                 get
@@ -63,7 +60,7 @@ namespace VELVORA.GEObüro
                 }
             }
 
-            [ml_Category(958, "Auftrag"), ml_Description(5313), ml_DisplayName(5314)]
+            [ml_Category(958), ml_Description(5313), ml_DisplayName(5314)]
             public Vorgangsart VorgangsartDearchivieren
             {
                 get
@@ -87,7 +84,7 @@ namespace VELVORA.GEObüro
                 return this.VorgangsartAbschnittAngelegt != null && this.VorgangsartAbschnittAngelegt.ID > 0;
             }
 
-            [ml_Category(958, "Auftrag"), ml_Description(5315), ml_DisplayName(5316)]
+            [ml_Category(958), ml_Description(5315), ml_DisplayName(5316)]
             public Vorgangsart VorgangsartAbschnittAngelegt
             {
                 get
@@ -107,11 +104,11 @@ namespace VELVORA.GEObüro
             /// <summary>
             /// Controlling-Summe wird auf RGSumme_NettoOhneRabatt oder RGSumme_BruttoOhneRabatt gesetzt
             /// </summary>
-            [ml_Category(1145, "Management-Cockpit"), ml_Description(12333), ml_DisplayName(12334)]
+            [ml_Category(1145), ml_Description(12333), ml_DisplayName(12334)]
             [DefaultValue(ControllingRechnungssummeTyp.Netto)]
             public ControllingRechnungssummeTyp ControllingRechnungssumme { get; set; }
 
-            [ml_Category(674, "Allgemein")]
+            [ml_Category(674)]
             [Description("Bei 'MDaemon' wird beim Übergeben von gesendeten Mails aus Outlook der Empfänger abweichend ermittelt. \r\nBei 'Kerio' wird beim Übergeben von empfangenen E-Mails aus Outlook der Sender abweichend ermittelt.")]
             [ml_DisplayName(5321)]
             [DefaultValue(MailServerType.Default)]
@@ -124,18 +121,18 @@ namespace VELVORA.GEObüro
                 set => GEObüro.IO.OutlookItem.OutlookServer = value;
             }
 
-            [ml_Category(674, "Allgemein"), ml_Description(5322), ml_DisplayName(5323)]
+            [ml_Category(674), ml_Description(5322), ml_DisplayName(5323)]
             [DefaultValue(EmailSpeichernModi.Fragen)]
             public EmailSpeichernModi EmailSpeichern { get; set; }
 
-            [ml_Category(674, "Allgemein")]
+            [ml_Category(674)]
             [RechnungsdatenAttribute()]
             [Description("Konto, das für die Auswertung der Liste für das Katasteramt herangezogen wird")]
             [DisplayName("Konto für Katasteramtsgebühren")]
             [DefaultValue(null)]
             public Konto KontoKatasteramtsgebühren { get; set; }
 
-            [ml_Category(674, "Allgemein"), ml_DisplayName(5325)]
+            [ml_Category(674), ml_DisplayName(5325)]
             [Description("Beim Hinzufügen einer Datei per Drag and Drop zu einem Auftrag oder einer Adresse wird die hier eingestellte Vorgangsart ausgewählt.")]
             public Vorgangsart VorgangsartDateiDrop
             {
@@ -155,7 +152,7 @@ namespace VELVORA.GEObüro
                 }
             }
 
-            [ml_Category(674, "Allgemein"), ml_Description(5326), ml_DisplayName(5327)]
+            [ml_Category(674), ml_Description(5326), ml_DisplayName(5327)]
             public Vorgangsart VorgangsartEmail
             {
                 get
@@ -172,7 +169,7 @@ namespace VELVORA.GEObüro
                 }
             }
 
-            [ml_Category(674, "Allgemein"), ml_Description(5328), ml_DisplayName(5329)]
+            [ml_Category(674), ml_Description(5328), ml_DisplayName(5329)]
             public Vorgangsart VorgangsartAusgehendeEmail
             {
                 get
@@ -189,7 +186,7 @@ namespace VELVORA.GEObüro
                 }
             }
 
-            [ml_Category(958, "Auftrag")]
+            [ml_Category(958)]
             [ml_Description(5338)]
             [Editor(typeof(VorlagenPfadEditor), typeof(UITypeEditor))]
             [ml_DisplayName(1172)]
@@ -208,30 +205,30 @@ namespace VELVORA.GEObüro
                 set { this.abbVorlage = Path.GetFileName(value); }
             }
 
-            [ml_Category(674, "Allgemein"), ml_DisplayName(5333)]
+            [ml_Category(674), ml_DisplayName(5333)]
             [Description("legt fest, ob E-Mails immer mit Anhang gespeichert werden sollen.")]
             [DefaultValue(EmailMitAnhangTyp.Fragen)]
             public EmailMitAnhangTyp EmailMitAnhang { get; set; }
 
-            [ml_Category(674, "Allgemein"), ml_Description(5334), ml_DisplayName(5335)]
+            [ml_Category(674), ml_Description(5334), ml_DisplayName(5335)]
             [DefaultValue(10)]
             public int EmailVersandPause { get; set; }
 
-            [ml_Category(674, "Allgemein")]
+            [ml_Category(674)]
             [Description("Legt fest, ob bei von GEObüro erzeugten Mails die Standard - Signatur von Outlook in die Mail eingefügt werden soll. Diese Einstellung gilt nur für die Druckeinstellung E - Mail: \"pdf\" und \"rtf\".")]
             [DisplayName("Outlook-Signatur für E-Mails mit Anhang")]
             [TypeConverter(typeof(JaNeinConverter))]
             [DefaultValue(false)]
             public Boolean OutlookSignatureForMails { get; set; }
 
-            [ml_Category(674, "Allgemein")]
+            [ml_Category(674)]
             [Description("Wenn Ja, werden PDF-Dateien nicht mehr über eine externe PDF-Anwendung (z.B. Foxit Reader) gedruckt. Dies kann optische Abweichungen zwischen Anzeige- und Druckergebnis haben.\r\nNach dem Ändern dieser Einstellung muss GEObüro bzw. der PrintManager neu gestartet werden.")]
             [DisplayName("Pdf-Dateien intern drucken")]
             [TypeConverter(typeof(JaNeinConverter))]
             [DefaultValue(false)]
             public Boolean PrintPdfIntern { get; set; }
 
-            [ml_Category(958, "Auftrag")]
+            [ml_Category(958)]
             [DisplayName("Unterauftragsnummer Mindestlänge")]
             [Description("Über diesen Parameter wird die Mindeststellenanzahl für Unterauftragsnummern angegeben.")]
             public Int32 UnterAuftragsNummerStellen
@@ -252,7 +249,7 @@ namespace VELVORA.GEObüro
 
 
 
-            [ml_Category(958, "Auftrag")]
+            [ml_Category(958)]
             [DefaultValue(true)]
             [DisplayName("Geschäftsbuch-Datenmenge")]
             [TypeConverter(typeof(GeschäftsbuchDatenmengeConverter))]
@@ -266,7 +263,7 @@ namespace VELVORA.GEObüro
                 set => GeschäftsbuchQuery.AuftragAngelegtAutomatik = value;
             }
 
-            [ml_Category(437, "Adressen"), ml_Description(5342), ml_DisplayName(5343)]
+            [ml_Category(437), ml_Description(5342), ml_DisplayName(5343)]
             [TypeConverter(typeof(GenericExpandableObjectConverter<Briefanreden>))]
             public Briefanreden BriefanredenDef
             {
@@ -274,7 +271,7 @@ namespace VELVORA.GEObüro
                 set { anreden = value; }
             }
 
-            [ml_Category(437, "Adressen")]
+            [ml_Category(437)]
             [Description("Definition der Vorlage aus dem 'Adressen'-Verzeichnis, die verwendet werden soll, wenn im Adressdialog ein Dokument erzeugt wird. Standardwert=Adressaufkleber.rtf")]
             [Editor(typeof(VorlagenPfadEditor), typeof(UITypeEditor))]
             [DisplayName("Adressendetail-Vorlage")]
@@ -291,12 +288,12 @@ namespace VELVORA.GEObüro
                 }
             }   
 
-            [ml_Category(437, "Adressen"), ml_Description(5344), ml_DisplayName(5345)]
+            [ml_Category(437), ml_Description(5344), ml_DisplayName(5345)]
             [DefaultValue(false)]
             [TypeConverter(typeof(JaNeinConverter))]
             public Boolean AdressenComboboxPersonZuerst { get; set; }
 
-            [ml_Category(437, "Adressen"), ml_Description(5346), ml_DisplayName(5347)]
+            [ml_Category(437), ml_Description(5346), ml_DisplayName(5347)]
             public Int32 AdressenWortIndexLänge
             {
                 get
@@ -355,7 +352,7 @@ namespace VELVORA.GEObüro
                 }
             }
 
-            [ml_Category(437, "Adressen"), ml_Description(5348), ml_DisplayName(5349), ml_DefaultValue(5350)]
+            [ml_Category(437), ml_Description(5348), ml_DisplayName(5349), ml_DefaultValue(5350)]
             [Editor(typeof(WortIndexEditor), typeof(UITypeEditor))]
             public String Dubletten
             {
@@ -363,7 +360,7 @@ namespace VELVORA.GEObüro
                 set;
             }
 
-            [ml_Category(437, "Adressen"), ml_DisplayName(5351), ml_Description(5352)]
+            [ml_Category(437), ml_DisplayName(5351), ml_Description(5352)]
             [DefaultValue(true)]
             [TypeConverter(typeof(JaNeinConverter))]
             public Boolean KostenträgerPrüfen
@@ -372,11 +369,11 @@ namespace VELVORA.GEObüro
                 set { kostenträgerPrüfen = value; }
             }
 
-            [ml_Category(5245, "Lohnbuchhaltung"), ml_Description(5355), ml_DisplayName(5356)]
+            [ml_Category(5245), ml_Description(5355), ml_DisplayName(5356)]
             [DefaultValue(LohnexportEnum.LO_IMP)]
             public LohnexportEnum Lohn { get; set; }
 
-            [ml_Category(5245, "Lohnbuchhaltung"), ml_Description(5357), ml_DisplayName(5358)]
+            [ml_Category(5245), ml_Description(5357), ml_DisplayName(5358)]
             [TypeConverter(typeof(MoneyConverter))]
             public Decimal Priv_Km
             {
@@ -395,12 +392,12 @@ namespace VELVORA.GEObüro
             }
 
 
-            [ml_Category(1009, "Tagebuch"), ml_Description(5359), ml_DisplayName(5360)]
+            [ml_Category(1009), ml_Description(5359), ml_DisplayName(5360)]
             [TypeConverter(typeof(JaNeinConverter))]
             [DefaultValue(true)]
             public Boolean WerktagsSollStunden { get; set; }
 
-            [ml_Category(1009, "Tagebuch"), ml_DisplayName(5361), ml_Description(5362)]
+            [ml_Category(1009), ml_DisplayName(5361), ml_Description(5362)]
             [TypeConverter(typeof(GenericExpandableObjectConverter<Stechuhr>))]
             public Stechuhr StechuhrOptions
             {
@@ -423,7 +420,7 @@ namespace VELVORA.GEObüro
             }
 
 
-            [ml_Category(5245, "Lohnbuchhaltung"), ml_DisplayName(5363), ml_Description(5364)]
+            [ml_Category(5245), ml_DisplayName(5363), ml_Description(5364)]
             [Editor(typeof(VerzeichnisEditor), typeof(UITypeEditor))]
             public String Lohnpfad
             {
@@ -433,7 +430,7 @@ namespace VELVORA.GEObüro
                 set { this._Lohnpfad = SplitBasispfad(value); }
             }
 
-            [ml_Category(437, "Adressen"), ml_DisplayName(5365), ml_Description(5366)]
+            [ml_Category(437), ml_DisplayName(5365), ml_Description(5366)]
             public String Adressenclipboardformat
             {
                 get
@@ -483,7 +480,7 @@ namespace VELVORA.GEObüro
 
             }
 
-            [ml_Category(437, "Adressen"), ml_DisplayName(5367), ml_Description(5368)]
+            [ml_Category(437), ml_DisplayName(5367), ml_Description(5368)]
             public String Adressentipformat
             {
                 get
@@ -509,13 +506,13 @@ namespace VELVORA.GEObüro
             }
             }
 
-            [ml_Category(437, "Adressen"), ml_DisplayName(5369), ml_Description(5370)]
+            [ml_Category(437), ml_DisplayName(5369), ml_Description(5370)]
             [TypeConverter(typeof(JaNeinConverter))]
             [DefaultValue(true)]
             public Boolean AdresslistenzuordnungÜbernehmen { get; set; }
 
 
-            [ml_Category(5070, "Anbindung technischer Daten"), ml_DisplayName(1283), ml_Description(5371)]
+            [ml_Category(5070), ml_DisplayName(1283), ml_Description(5371)]
             [Editor(typeof(ExterneProgrammeCollectionEditor), typeof(UITypeEditor))]
             [XmlIgnore()]
             public ExternesProgrammCollection ExterneProgrammeEx
@@ -580,7 +577,7 @@ namespace VELVORA.GEObüro
                 }
             }
 
-            [ml_Category(5070, "Anbindung technischer Daten"), ml_DisplayName(5372), ml_Description(5373)]
+            [ml_Category(5070), ml_DisplayName(5372), ml_Description(5373)]
             [Editor(typeof(CustomCollectionEditor), typeof(UITypeEditor))]
             public TechnischesProgrammCollection Programm
             {
@@ -628,7 +625,7 @@ namespace VELVORA.GEObüro
                 set { this.techProgramm = value; }
             }
 
-            [ml_Category(5070, "Anbindung technischer Daten"), ml_DisplayName(5374), ml_Description(5375)]
+            [ml_Category(5070), ml_DisplayName(5374), ml_Description(5375)]
             [Editor(typeof(TechnPfadEditor), typeof(UITypeEditor))]
             public string TechPfade
             {

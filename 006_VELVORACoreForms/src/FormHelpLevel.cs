@@ -8,6 +8,14 @@ namespace VELVORA.Core.Forms
         Form,
         TabPage,
         TabPageAsBookmark,
-        Control
+        Control,
+        /// <summary>
+        /// Help for the control in focus: as Control.
+        /// </summary>
+        Context = Control,
+        /// <summary>
+        /// Help down to the tab page in focus: as TabPage.
+        /// </summary>
+        AllHelp = TabPage
     }
 }

@@ -14,5 +14,9 @@ namespace VELVORA.Core.Forms
         /// </summary>
         int GetDefaultColumnWidth(System.Type dataType);
         void SetColumnReadOnly(GridColumn gridColumn, bool value);
+        /// <summary>
+        /// Names of the columns shown as dates (without time of day).
+        /// </summary>
+        System.Collections.Generic.List<string> DateFields { get; }
     }
 }

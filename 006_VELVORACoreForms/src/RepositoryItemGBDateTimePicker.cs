@@ -31,5 +31,24 @@ namespace VELVORA.Core.Forms
             Mask.EditMask = "g";
             Mask.UseMaskAsDisplayFormat = true;
         }
+
+        /// <summary>
+        /// Shows and takes the date with the abbreviated weekday in front, e.g. "Mo, 13.12.2026".
+        /// </summary>
+        public void SetMaskForAbbreviatedWeekdayCommaDate()
+        {
+            Mask.MaskType = MaskType.DateTimeAdvancingCaret;
+            Mask.EditMask = "ddd, dd.MM.yyyy";
+            Mask.UseMaskAsDisplayFormat = true;
+        }
+
+        /// <summary>
+        /// The earliest date the editor offers (an editor's EditValue); anything but a date lifts the bound.
+        /// </summary>
+        public object MinDate
+        {
+            get => MinValue;
+            set => MinValue = value is System.DateTime datum ? datum : System.DateTime.MinValue;
+        }
     }
 }

@@ -44,5 +44,21 @@ namespace VELVORA.Core.Data
         {
             return connector.ExecuteScalar<decimal>(Queries.Database.SelectBelegterDatenbankspeicherInGByte) / ExpressDatenbankspeicherInGByte * 100m;
         }
+
+        /// <summary>
+        /// The most the data files may hold, in MB: the Express edition's limit; 0 for editions without one.
+        /// </summary>
+        public int GetMaxDatabaseSizeMB()
+        {
+            return IsSqlServerExpress() ? (int)(ExpressDatenbankspeicherInGByte * 1024m) : 0;
+        }
+
+        /// <summary>
+        /// What the data files take, in MB.
+        /// </summary>
+        public float GetUsedSize()
+        {
+            return (float)(connector.ExecuteScalar<decimal>(Queries.Database.SelectBelegterDatenbankspeicherInGByte) * 1024m);
+        }
     }
 }

@@ -18,6 +18,13 @@ namespace VELVORA.Core.Data
         public FilteredQueryBuilder QueryBuilder { get; }
 
         /// <summary>
+        /// While set (the archived records are shown), every filter model reads its rows again on each Load.
+        /// </summary>
+        public static bool ReloadHash { get; set; }
+
+        protected override bool MustReload => ReloadHash;
+
+        /// <summary>
         /// Whether the rows are limited: true while the filter holds ids.
         /// </summary>
         public bool ActiveFilter => QueryBuilder.IDFilter.Count > 0;

@@ -13,7 +13,7 @@ namespace VELVORA.Core.Data
 
         public void Load()
         {
-            if (isLoaded)
+            if (isLoaded && !MustReload)
             {
                 return;
             }
@@ -40,5 +40,10 @@ namespace VELVORA.Core.Data
         }
 
         protected abstract void ReloadData();
+
+        /// <summary>
+        /// True: Load reads the data again even when it is loaded.
+        /// </summary>
+        protected virtual bool MustReload => false;
     }
 }

@@ -75,15 +75,13 @@ namespace VELVORA.GEObüro.ML
 
 		/// <summary>
 		/// Returns the passed text unchanged while translation is off, otherwise the resource entry
-		/// "_&lt;StringID&gt;", so both must say the same thing. Where the resources hold no entry
-		/// for the id (or the program carries no translation resources at all), the passed German
-		/// text is returned.
+		/// "_&lt;StringID&gt;", so both must say the same thing.
 		/// </summary>
 		public static string ml_string(int StringID, string Text)
 		{
 			if (translationActive)
 			{
-				return ml_resource(StringID) ?? Text;
+				return ml_resource(StringID);
 			}
 			return Text;
 		}
@@ -91,17 +89,8 @@ namespace VELVORA.GEObüro.ML
 		public static string ml_resource(int StringID)
 		{
 			// Keys have the form "_" plus the number, e.g. 123 gives "_123"; the result is null
-			// when no entry with that key exists, and also when the program carries no resource
-			// file "VELVORA.GEObüro.DAL.MultiLang" (none of the parts holds one), instead of
-			// MissingManifestResourceException.
-			try
-			{
-				return ResMgr.GetString("_" + StringID.ToString());
-			}
-			catch (MissingManifestResourceException)
-			{
-				return null;
-			}
+			// when no entry with that key exists.
+			return ResMgr.GetString("_" + StringID.ToString());
 	    }
 	}
 

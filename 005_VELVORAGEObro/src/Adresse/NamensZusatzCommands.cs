@@ -16,7 +16,7 @@ namespace VELVORA.GEObüro.Adresse
 
         private void NachnameZusatz(TextEdit edit)
         {
-            var controller = new NamensZusatzController(new Data.AdressDataManager(Data.OleDb.GBDB.Instance, null));
+            var controller = new NamensZusatzController(new GEObüro.Data.AdressDataManager(GEObüro.Data.OleDb.GBDB.Instance, null));
             var viewmodel = new NamenszusatzViewModel(controller);
             controller.Model = viewmodel;
 

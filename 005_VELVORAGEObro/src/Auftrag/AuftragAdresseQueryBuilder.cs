@@ -16,13 +16,13 @@ namespace VELVORA.GEObüro.Auftrag
         }
 
         /// <summary>
-        /// Selected mode and None mode add nothing. Only Abschnitt mode joins GBAuftrag and adds
+        /// Detail (selected) mode and Projekt mode add nothing. Only Zusammenfassung (Abschnitt) mode joins GBAuftrag and adds
         /// the Abschnitt column.
         /// </summary>
         public void AddAuftragsJoinAndAbschnittColumns(Query auftragsQuery, string alias = "t")
         {
-            if (idSelections.Value.SelectionMode == SelectionType.Selected) return;
-            if (idSelections.Value.SelectionMode == SelectionType.Abschnitt)
+            if (idSelections.Value.SelectionMode == SelectionType.Detail) return;
+            if (idSelections.Value.SelectionMode == SelectionType.Zusammenfassung)
             {
                 alias = Alias.Format(alias);
                 AddGBAuftragJoin(auftragsQuery, alias);
@@ -36,7 +36,7 @@ namespace VELVORA.GEObüro.Auftrag
         /// </summary>
         public void AddGroupByAbschnitt(Query auftragsQuery)
         {
-            if (idSelections.Value.SelectionMode != SelectionType.Abschnitt) return;
+            if (idSelections.Value.SelectionMode != SelectionType.Zusammenfassung) return;
             auftragsQuery.GroupByRaw(AbschnittColumn);
         }
 
@@ -45,7 +45,7 @@ namespace VELVORA.GEObüro.Auftrag
         /// </summary>
         public void AddWhereRecursive(Query query,  string alias = null)
         {
-            if (idSelections.Value.SelectionMode != SelectionType.Abschnitt) return;
+            if (idSelections.Value.SelectionMode != SelectionType.Zusammenfassung) return;
             alias = Alias.Format(alias);
             AddAbschnitteHauptauftragWhere(query, alias);
         }
@@ -55,12 +55,12 @@ namespace VELVORA.GEObüro.Auftrag
             var abschnitteQuery = AbschnitteAndHauptAuftragQuery();
             // OrWhereIn is ORed with the existing conditions, so the sections' rows are added to
             // the rows already matched for the main orders.
-            query.OrWhereIn(alias + "#" + nameof(GBAuftrag.Auftrag), abschnitteQuery);
+            query.OrWhereIn(alias + "#Auftrag", abschnitteQuery);
         }
 
         private void AddGBAuftragJoin(Query query, string alias)
         {
-            query.Join(nameof(GBAuftrag), $"{nameof(GBAuftrag)}.ID", alias + "#" + nameof(GBAuftrag.Auftrag), "=", "inner join");
+            query.Join("GBAuftrag", "GBAuftrag.ID", alias + "#Auftrag", "=", "inner join");
         }
 
 
@@ -72,8 +72,8 @@ namespace VELVORA.GEObüro.Auftrag
         {
             return new Query()
                 .Select("ID")
-                .From(nameof(GBAuftrag))
-                .WhereNotNull(nameof(GBAuftrag.Abschnitt))
+                .From("GBAuftrag")
+                .WhereNotNull("Abschnitt")
                 .WhereIn("#Auftrag#Hauptauftrag", idSelections.Value.Ids);
         }
 
@@ -86,14 +86,14 @@ namespace VELVORA.GEObüro.Auftrag
         /// Example: Abschnitt 3 with name "Nord" gives "3 Nord". A null name gives "3 ". A null
         /// Abschnitt gives ''.
         /// </summary>
-        private string AbschnittColumn => $@"isnull(cast ([{nameof(GBAuftrag.Abschnitt)}] as varchar) + ' ' + isnull([{nameof(GBAuftrag.Abschnittname)}],''),'')";
+        private string AbschnittColumn => @"isnull(cast ([Abschnitt] as varchar) + ' ' + isnull([Abschnittname],''),'')";
 
         /// <summary>
         /// Applies in every selection mode, unlike the other methods.
         /// </summary>
         public void AddWhere(Query query, string alias = null)
         {
-            var columnName = Alias.Format(alias) + "#" + nameof(GBAuftrag.Auftrag);
+            var columnName = Alias.Format(alias) + "#Auftrag";
             query.WhereIn(columnName, idSelections.Value.Ids);
         }
     }

@@ -106,15 +106,15 @@ namespace VELVORA.GEObüro.Auftrag
         /// <summary>
         /// Matches the "#Auftrag" column that the query builders filter on.
         /// </summary>
-        public string FkColumnName => "#" + nameof(GBAuftrag.Auftrag);
+        public string FkColumnName => "#Auftrag";
 
         private SelectionType GetSelectionType()
         {
             // The project view wins over the summary view. For example, with both active the mode
-            // is None.
-            if (IsProjektAnsichtActive) return SelectionType.None;
-            if (IsZusammenfassungsAnsichtActive) return SelectionType.Abschnitt;
-            return SelectionType.Selected;
+            // is Projekt.
+            if (IsProjektAnsichtActive) return SelectionType.Projekt;
+            if (IsZusammenfassungsAnsichtActive) return SelectionType.Zusammenfassung;
+            return SelectionType.Detail;
         }
 
         #region INotifyPropertyChanged Members

@@ -78,7 +78,7 @@ namespace VELVORA.GEObüro.Auftragsboard
 		internal bool CanCloseVorgang(IAuftragsboardItem item)
 		{
 			// Invoice-type steps cannot be closed from the board.
-			return !VorgangsController.IsRechnungsVorgangsart(item.VorgangsartId, true, false);
+			return !Vorgangs.VorgangsController.IsRechnungsVorgangsart(item.VorgangsartId, true, false);
 		}
 
 		public void StartAssistent()
@@ -106,7 +106,7 @@ namespace VELVORA.GEObüro.Auftragsboard
 		private bool CanStartAssistentByZugriffsrecht()
 		{
 			var vorgangsartenZugriffsrecht = GEObüroMain.GetZugriffsRecht(Zugriffsrechte.Vorgangsart);
-			var filterzugriffsrecht = GEObüroMain.GetZugriffsRecht(Zugriffsrechte.GBFilter);
+			var filterzugriffsrecht = GEObüroMain.getZugriffsRecht("GBFilter");
 			return vorgangsartenZugriffsrecht.Aufrufen.Erlaubt
 				&& vorgangsartenZugriffsrecht.Speichern.Erlaubt
 				&& filterzugriffsrecht.Speichern.Erlaubt;

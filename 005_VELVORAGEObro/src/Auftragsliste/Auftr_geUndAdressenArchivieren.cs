@@ -1,4 +1,5 @@
 using VELVORA.Core.Contracts.Data;
+using VELVORA.Core.Data;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.IO.ERechnungen;
 using VELVORA.GEObüro.Windows.Forms;

@@ -94,7 +94,7 @@ namespace VELVORA.GEObüro.Auftragsliste
             var table = new DataTable();
 
             // The rows are ordered by parent order ID, descending, before deletion starts.
-            var query = GBAuftrag.GetNummernFor(filter.GetWhere()) + " order by #Auftrag#Hauptauftrag desc";
+            var query = VELVORA.GEObüro.Data.Queries.GBAuftrag.GetNummernFor(filter.GetWhere()) + " order by #Auftrag#Hauptauftrag desc";
             using (OleDbDataAdapter adapter = connector.CreateDataAdapter(query))
             {
                 adapter.Fill(table);

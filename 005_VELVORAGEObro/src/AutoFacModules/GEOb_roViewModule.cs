@@ -10,9 +10,9 @@ namespace VELVORA.GEObüro.AutoFacModules
 {
     /// <summary>
     /// The program's view registrations (ProgramStarter registers it first): the splash screen,
-    /// the main view runner, the main window as the view "Main", the logon view, and the
-    /// program's view modules (logon, tooltips, postcode check, e-invoice editor, document
-    /// export).
+    /// the main view runner, the main window as the view "Main", the logon view, the program's
+    /// classes and keyed views (ProgrammKlassenModule, AnsichtenModule), and the program's view
+    /// modules (logon, tooltips, postcode check, e-invoice editor, document export).
     /// </summary>
     public class GEObüroViewModule : ViewModule
     {
@@ -23,6 +23,11 @@ namespace VELVORA.GEObüro.AutoFacModules
         protected override void Load(ContainerBuilder builder)
         {
             base.Load(builder);
+
+            // The program's classes as the screens take them (their own registrations below and
+            // in the other modules come first), and what the screens take by key.
+            builder.RegisterModule(new ProgrammKlassenModule());
+            builder.RegisterModule(new AnsichtenModule());
 
             // The nested modules come first: PLZKoordinatenModule and XRechnungEditorModule derive
             // from ViewModule and register its defaults again (DummySplashScreen, MainViewRunner),
@@ -51,6 +56,21 @@ namespace VELVORA.GEObüro.AutoFacModules
             // Modal; a cancelled logon returns false (no OperationCanceledException), which
             // GEObüroMainViewRunner turns into the silent end of the program.
             RegisterFormView<LogonForm, ViewTypes>(builder, ViewTypes.Logon, modal: true, cancelExceptionActive: false);
+        }
+
+        /// <summary>
+        /// The main window's scope (GEObüroMain.IoC, the parent of every screen that FormDetail
+        /// opens) holds the editors' registrations (repository item adapter, loaders, lookups):
+        /// they read the settings and the database while registering, which the start has opened
+        /// and the logon has passed by the time the main window is made.
+        /// </summary>
+        protected override void RegisterForView<V>(V view, ContainerBuilder builder)
+        {
+            base.RegisterForView(view, builder);
+            if (Equals(view, ViewTypes.Main))
+            {
+                Editors.IoC.Register(builder, registerDbConnector: false);
+            }
         }
     }
 }

@@ -61,14 +61,14 @@ namespace VELVORA.GEObüro.Editors
 
         private void ConfigureStatusColumn(GridColumn statusColumn)
         {
-            // A check edit with user-defined pictures shows print states: checked is Gedruckt,
-            // unchecked is Ungedruckt and grayed is Nachgedruckt.
+            // A check edit with user-defined pictures shows print states: checked is Erledigt
+            // (printed), unchecked is Bereit and grayed is Zurückgestellt.
             RepositoryItemCheckEdit repositoryEdit = new RepositoryItemCheckEdit
                                                          {
                                                              CheckStyle = CheckStyles.UserDefined,
-                                                             PictureChecked = DruckStatusImageProvider.GetImageFor(Contracts.DruckStatus.Gedruckt),
-                                                             PictureUnchecked = DruckStatusImageProvider.GetImageFor(Contracts.DruckStatus.Ungedruckt),
-                                                             PictureGrayed = DruckStatusImageProvider.GetImageFor(Contracts.DruckStatus.Nachgedruckt)
+                                                             PictureChecked = DruckStatusImageProvider.GetImageFor(Contracts.DruckStatus.Erledigt),
+                                                             PictureUnchecked = DruckStatusImageProvider.GetImageFor(Contracts.DruckStatus.Bereit),
+                                                             PictureGrayed = DruckStatusImageProvider.GetImageFor(Contracts.DruckStatus.Zurückgestellt)
                                                          };
 
             // Registering the item with the grid control lets the column use it as its ColumnEdit.

@@ -25,11 +25,11 @@ namespace VELVORA.GEObüro.Editors
         {
             switch (status)
             {
-                case GrenztermineBeteiligteStatus.Ausstehend: return Icons16.Warning_16x16;
-                case GrenztermineBeteiligteStatus.Zugestimmt: return Icons16.Tick_16x16;
-                case GrenztermineBeteiligteStatus.Abgelehnt: return Icons16.Information_red_16x16;
-                case GrenztermineBeteiligteStatus.Widerrufen: return Icons16.status_einfach_16x16;
-                case GrenztermineBeteiligteStatus.Beantragt: return Icons16.Task_Schedule_16x16;
+                case GrenztermineBeteiligteStatus.Wartet: return Icons16.Warning_16x16;
+                case GrenztermineBeteiligteStatus.Geschlossen: return Icons16.Tick_16x16;
+                case GrenztermineBeteiligteStatus.Überschritten: return Icons16.Information_red_16x16;
+                case GrenztermineBeteiligteStatus.Einfach: return Icons16.status_einfach_16x16;
+                case GrenztermineBeteiligteStatus.Geplant: return Icons16.Task_Schedule_16x16;
 
                 // Unlisted states have no icon.
                 default: return null;

@@ -25,11 +25,11 @@ namespace VELVORA.GEObüro.Editors
         {
             switch (status)
             {
-                case GrenztermineStatus.Beantragt: return Icons16.Task_Schedule_16x16;
-                case GrenztermineStatus.Terminiert: return Icons16.status_yellow_16x16;
-                case GrenztermineStatus.Protokollpflichtig: return Icons16.status_einfach_16x16;
-                case GrenztermineStatus.Vertragt: return Icons16.Warning_16x16;
-                case GrenztermineStatus.Protokolliert: return Icons16.Tick_16x16;
+                case GrenztermineStatus.Geplant: return Icons16.Task_Schedule_16x16;
+                case GrenztermineStatus.Geladen: return Icons16.status_yellow_16x16;
+                case GrenztermineStatus.Heute: return Icons16.status_einfach_16x16;
+                case GrenztermineStatus.Wartet: return Icons16.Warning_16x16;
+                case GrenztermineStatus.Abgeschlossen: return Icons16.Tick_16x16;
                 // Unlisted states have no icon.
                 default: return null;
             }

@@ -33,19 +33,19 @@ namespace VELVORA.GEObüro.Editors
 
             switch (status)
             {
-                case VorgangsStatus.Einfach:
+                case VorgangsStatus.einfach:
                     result = VELVORA.Ressource.Icons16.status_einfach_16x16;
                     break;
-                case VorgangsStatus.UnvollstKosten:
+                case VorgangsStatus.geplant:
                     result = VELVORA.Ressource.Icons16.Task_Schedule_16x16;
                     break;
-                case VorgangsStatus.VollstKosten:
+                case VorgangsStatus.geschlossen:
                     result = VELVORA.Ressource.Icons16.Tick_16x16;
                     break;
-                case VorgangsStatus.Unbekannt:
+                case VorgangsStatus.wartet:
                     result = VELVORA.Ressource.Icons16.Warning_16x16;
                     break;
-                case VorgangsStatus.Falsch:
+                case VorgangsStatus.überschritten:
                     result = VELVORA.Ressource.Icons16.Information_red_16x16;
                     break;
                 // Status values without a case here show no icon instead of throwing.

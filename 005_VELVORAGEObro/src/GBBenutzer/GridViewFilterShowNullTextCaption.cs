@@ -1,5 +1,6 @@
 using System.Collections;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
 
 namespace VELVORA.GEObüro.GBBenutzer

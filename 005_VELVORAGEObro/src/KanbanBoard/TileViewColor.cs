@@ -1,5 +1,5 @@
 using DevExpress.Utils;
-using VELVORA.Core.Extensions;
+using DevExpress.Utils.Extensions;
 using System.Drawing;
 
 namespace VELVORA.GEObüro.KanbanBoard

@@ -126,8 +126,8 @@ namespace VELVORA.GEObüro.ManagementCockpit
 		/// PropertyChanged is raised for Umsatz again.
 		/// </summary>
 		public string Umsatz => (UmsatzNeedsUnbezahlteRechnungen()
-									? umsatzMitUnbezahltenRechnungenAktuellesJahr
-									: umsatzOhneUnbezahlteRechnungenAktuellesJahr).Value.ToString("C");
+									? umsatzMitUnbezahltenRechnungenAktuellesJahr.Value
+									: umsatzOhneUnbezahlteRechnungenAktuellesJahr.Value).ToString("C");
 
 		public object DataSourceFehlendeTagebücher => fehlendeTagebücher.Table;
 		public object DataSourceMitarbeiterHeute => mitarbeiterHeute.Table;

@@ -1,6 +1,7 @@
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using VELVORA.GEObüro.BL.TruppEingeben;
+using VELVORA.GEObüro.Contracts.DAL;
 using VELVORA.GEObüro.XtraGrid;
 using System;
 
@@ -28,8 +29,8 @@ namespace VELVORA.GEObüro.TruppEingeben
         private void AutoGridColumnInitializer1_BeforeLoad(object sender, EventArgs e)
         {
             autoGridColumnInitializer1.BeforeLoad -= AutoGridColumnInitializer1_BeforeLoad;
-            var nameGesamtstunden = nameof(viewModel.Tagezeilen.SelectedRows.StundenGeleistet);
-            var nameGesamtstundenAbzurechnen = nameof(viewModel.Tagezeilen.SelectedRows.StundenAbzurechnen);
+            var nameGesamtstunden = nameof(ITagezeileNodeItem.StundenGeleistet);
+            var nameGesamtstundenAbzurechnen = nameof(ITagezeileNodeItem.StundenAbzurechnen);
 
             itemGesamtstunden = gridView1.Columns[nameGesamtstunden].Summary.Add(DevExpress.Data.SummaryItemType.Custom, nameGesamtstunden, "Geleistet: {0:N2} h");
             itemGesamtstundenAbzurechnen = gridView1.Columns[nameGesamtstundenAbzurechnen].Summary.Add(DevExpress.Data.SummaryItemType.Sum, nameGesamtstundenAbzurechnen, "Abzurechnen: {0:N2} h");
@@ -44,11 +45,11 @@ namespace VELVORA.GEObüro.TruppEingeben
         private void GridView1_CellValueChanged_ForUpdateGesamtstunden(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
         {
             var fieldName = e.Column.FieldName;
-            if (fieldName == nameof(viewModel.Tagezeilen.SelectedRows.StundenGeleistet)
-                || fieldName == nameof(viewModel.Tagezeilen.SelectedRows.StundenAbzurechnen)
-                || fieldName == nameof(viewModel.Tagezeilen.SelectedRows.Start)
-                || fieldName == nameof(viewModel.Tagezeilen.SelectedRows.Bis)
-                || fieldName == nameof(viewModel.Tagezeilen.SelectedRows.Pause))
+            if (fieldName == nameof(ITagezeileNodeItem.StundenGeleistet)
+                || fieldName == nameof(ITagezeileNodeItem.StundenAbzurechnen)
+                || fieldName == nameof(ITagezeileNodeItem.Start)
+                || fieldName == nameof(ITagezeileNodeItem.Bis)
+                || fieldName == nameof(ITagezeileNodeItem.Pause))
             {
                 ((GridView)sender).UpdateTotalSummary();
             }

@@ -379,7 +379,7 @@ namespace VELVORA.GEObüro.Views
 
         private bool IsAuftragOrAbschnittSelected()
         {
-            return Ids.Length == 1 && SelectionMode == SelectionType.SingleAbschnitt;
+            return Ids.Length == 1 && SelectionMode == SelectionType.Single;
         }
 
         /// <summary>

@@ -262,8 +262,9 @@ namespace VELVORA.GEObüro.Vorgangs
         }
 
 		/// <summary>
-		/// A null or non-int status does nothing. Done, no status and in-progress items are closed;
-		/// open items are started. A null callback skips that branch.
+		/// A null or non-int status does nothing. Running items (wartet, einfach, überschritten) are
+		/// closed; planned items (geplant) are started; closed items are left alone. A null callback
+		/// skips that branch.
 		/// </summary>
 		private void ErkenneVorgangstatus(DataRow row, Action<DataRow> onSchließeVorgang, Action<DataRow> onStarteVorang)
         {
@@ -272,13 +273,13 @@ namespace VELVORA.GEObüro.Vorgangs
 
             switch (status)
             {
-                case VorgangsStatus.Erledigt:
-                case VorgangsStatus.keinStatus:
-                case VorgangsStatus.inBearbeitung:
+                case VorgangsStatus.wartet:
+                case VorgangsStatus.einfach:
+                case VorgangsStatus.überschritten:
                     onSchließeVorgang?.Invoke(row);
                     break;
 
-                case VorgangsStatus.offen:
+                case VorgangsStatus.geplant:
                     onStarteVorang?.Invoke(row);
                     break;
             }

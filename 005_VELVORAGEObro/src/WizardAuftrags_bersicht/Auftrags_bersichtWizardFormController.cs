@@ -6,7 +6,6 @@ using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Rechtegruppe.Data;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.DAL.Rechtegruppe.Models;
-using VELVORA.GEObüro.Contracts;
 
 namespace VELVORA.GEObüro.WizardAuftragsübersicht
 {
@@ -19,7 +18,7 @@ namespace VELVORA.GEObüro.WizardAuftragsübersicht
         private readonly VorgangsartItemRepository vorgangsartItemRepository;
         private readonly RechtegruppeRepository rechtegruppeRepository;
         private readonly RechtekonfigurationsFactory rechtekonfigurations;
-        private readonly string classNameOfAuftragsboard = Zugriffsrechte.auftragsboard.ToString();
+        private readonly string classNameOfAuftragsboard = "auftragsboard";
         /// <summary>
         /// Lazy so both view-model properties share one loaded table and the repository is loaded
         /// only once.

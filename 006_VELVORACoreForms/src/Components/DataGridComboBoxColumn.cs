@@ -21,7 +21,8 @@ namespace VELVORA.Core.Forms.Components
             [Description("HinterTab")]
             HinterTab,
             [Description("Alles")]
-            Alles
+            Alles,
+            kompletterWert = Alles
         }
         protected bool TranslationEnabled;
         public Druckausgabe HinterenTeilDrucken;

@@ -85,6 +85,16 @@ namespace VELVORA.Core.Forms.Controls
         protected int drawStringOffsetX;
 
         /// <summary>
+        /// How far below the top of an item its text is drawn.
+        /// </summary>
+        protected int drawStringOffsetY;
+
+        /// <summary>
+        /// The format items are drawn with (StringFormat).
+        /// </summary>
+        protected StringFormat stringFormat => StringFormat;
+
+        /// <summary>
         /// The table or kind of entity whose entries the box lists.
         /// </summary>
         [DefaultValue(null)]
@@ -211,6 +221,20 @@ namespace VELVORA.Core.Forms.Controls
 
             Items.Clear();
             empty = true;
+        }
+
+        /// <summary>
+        /// Fills the box with the values of the enum type, each under the text its type converter gives.
+        /// </summary>
+        public void SetDataSourceFor(Type enumType)
+        {
+            ClearItems(true);
+            var converter = TypeDescriptor.GetConverter(enumType);
+            foreach (var wert in Enum.GetValues(enumType))
+            {
+                Items.Add(new ComboItem(converter.ConvertToString(wert), wert));
+            }
+            empty = Items.Count == 0;
         }
 
         /// <summary>

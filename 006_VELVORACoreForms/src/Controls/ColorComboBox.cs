@@ -50,6 +50,14 @@ namespace VELVORA.Core.Forms.Controls
         {
             public Color Color { get; set; } = Color.Empty;
 
+            /// <summary>
+            /// Back to the colour of an entry without a colour of its own.
+            /// </summary>
+            public void SetStandardColor()
+            {
+                Color = Color.Empty;
+            }
+
             public virtual int GetMarginWidth() => 20;
 
             public virtual void Draw(Graphics gfx, Rectangle rcDraw, bool rightToLeft)

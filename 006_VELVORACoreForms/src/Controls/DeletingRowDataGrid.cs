@@ -11,7 +11,7 @@ namespace VELVORA.Core.Forms.Controls
     /// each selected row, and rows whose event is cancelled stay. Where CustomDeleteRows is handled,
     /// the grid leaves the deleting of the remaining rows to that handler.
     /// </summary>
-    public class DeletingRowDataGrid : SelectableDataGrid
+    public class DeletingRowDataGrid : MoveableRowDataGrid
     {
         public event RowHandler DeletingRow;
 

@@ -19,6 +19,18 @@ namespace VELVORA.Core.Forms.Controls
         /// </summary>
         public bool ActivePrompt { get; set; }
 
+        /// <summary>
+        /// Selects the whole text when the box gets the focus.
+        /// </summary>
+        public bool FocusSelect { get; set; }
+
+        protected override void OnGotFocus(System.EventArgs e)
+        {
+            base.OnGotFocus(e);
+            if (FocusSelect)
+                SelectAll();
+        }
+
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);

@@ -6,7 +6,7 @@ namespace VELVORA.Core.Forms.Controls
     /// A combo box that loads its items in portions: when the list opens empty, and when the
     /// selection reaches the last loaded item.
     /// </summary>
-    public class VirtualComboBox : BaseComboBox
+    public class VirtualComboBox : ReadOnlyComboBox
     {
         /// <summary>
         /// Loads the next portion of items.

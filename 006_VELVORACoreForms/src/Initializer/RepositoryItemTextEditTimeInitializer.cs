@@ -22,6 +22,13 @@ namespace VELVORA.Core.Forms.Initializer
     {
         private List<String> timeFields;
 
+        /// <summary>
+        /// Without a field list every editor it initializes gets the time setup.
+        /// </summary>
+        public RepositoryItemTextEditTimeInitializer() : this(null)
+        {
+        }
+
         public RepositoryItemTextEditTimeInitializer(List<String> timeFields)
         {
             this.timeFields = timeFields;
@@ -37,7 +44,11 @@ namespace VELVORA.Core.Forms.Initializer
             }
         }
 
-        private void Init(RepositoryItemTextEdit edit, Type dataType)
+        /// <summary>
+        /// Without a data type the type of the editor's first data binding decides how the time is
+        /// stored.
+        /// </summary>
+        public void Init(RepositoryItemTextEdit edit, Type dataType = null)
         {
             edit.Mask.MaskType = MaskType.RegEx;
             // Accepts hours 0 to 23 with an optional leading zero and minutes 00 to 59, e.g.

@@ -88,6 +88,10 @@ namespace VELVORA.Core.Forms.Settings
         public event Action<string, string> ItemRenamed;
         public event Action<GridControlSettings<string>> RestoringSettings;
         public event Action<GridControlSettings<string>> RestoredSettings;
+        /// <summary>
+        /// After the current layout was stored in a view, so that the owner can add what it keeps with it.
+        /// </summary>
+        public event Action<GridControlSettings<string>> SavedSettings;
         public event Action<object> ShowOptions;
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -118,10 +122,12 @@ namespace VELVORA.Core.Forms.Settings
             {
                 standard = new GridControlSettings<string> { Id = NextId(), Name = StandardName, Data = SaveLayout() };
                 Items.Insert(0, standard);
+                SavedSettings?.Invoke(standard);
             }
             else if (standard.Data == null)
             {
                 standard.Data = SaveLayout();
+                SavedSettings?.Invoke(standard);
             }
         }
 
@@ -151,6 +157,7 @@ namespace VELVORA.Core.Forms.Settings
             if (item != null)
             {
                 item.Data = SaveLayout();
+                SavedSettings?.Invoke(item);
             }
         }
 
@@ -162,6 +169,7 @@ namespace VELVORA.Core.Forms.Settings
                 return;
             }
             var item = new GridControlSettings<string> { Id = NextId(), Name = name, Data = SaveLayout() };
+            SavedSettings?.Invoke(item);
             Items.Add(item);
             ItemAdded?.Invoke(item);
             SelectedItemName = name;

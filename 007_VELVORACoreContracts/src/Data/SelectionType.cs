@@ -12,6 +12,12 @@ namespace VELVORA.Core.Contracts.Data
         Detail,
         Projekt,
         Zusammenfassung,
-        UserSelectable
+        UserSelectable,
+        // modes the order and address parts ask for (GEObüro AuftragAdresseSynchronizer,
+        // MasterAuftragAdresseFilteredByAuftragQuery, VorgangsQueryBuilder); nothing sets them yet
+        Multi,
+        AuftragInklHauptauftrag,
+        Ids,
+        SelectionToLoad
     }
 }

@@ -47,7 +47,8 @@ namespace VELVORA.GEObüro.Data.Models
 
         private IEnumerable<Tätigkeitsart> GetTätigkeitsartenNamens(string name)
         {
-            if (DataTable == null)
+            // The table has no columns until it was loaded.
+            if (DataTable.Columns.Count == 0)
             {
                 Load();
             }

@@ -59,9 +59,9 @@ namespace MultiLang
         {
             if (translationActive)
             {
-                // A missing entry (or missing translation resources: none of the parts holds
-                // the file "VELVORA.GEObüro.DAL.MultiLang") falls back to the German text.
-                return ml_resource(StringID) ?? Text;
+                // Returns whatever the resource lookup yields for the ID, so a missing entry
+                // replaces the German text rather than falling back to it.
+                return ml_resource(StringID);
             }
 
             return Text;
@@ -72,16 +72,8 @@ namespace MultiLang
         /// </summary>
         public static string ml_resource(int StringID)
         {
-            // Resource keys are the ID with a leading underscore, e.g. 42 becomes "_42". Null when
-            // there is no entry or no resource file.
-            try
-            {
-                return ResMgr.GetString("_" + StringID.ToString());
-            }
-            catch (MissingManifestResourceException)
-            {
-                return null;
-            }
+            // Resource keys are the ID with a leading underscore, e.g. 42 becomes "_42".
+            return ResMgr.GetString("_" + StringID.ToString());
         }
 
     }

@@ -9,12 +9,15 @@ namespace DevExpress.DashboardWin;
 /// Shows a dashboard: the stand-in lists its title and data sources and runs no query, so each
 /// data source is shown as not loaded.
 /// </summary>
-public class DashboardViewer : Control {
+public class DashboardViewer : Control, System.ComponentModel.ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() { }
     Dashboard dashboard;
     /// <summary>The host of the item viewers; it stays empty.</summary>
     readonly Panel itemHost = new Panel { Dock = DockStyle.Fill };
     readonly Label text = new Label { Dock = DockStyle.Top, AutoSize = false, Height = 80 };
     public DashboardViewer() { Controls.Add(itemHost); Controls.Add(text); }
+    public DashboardViewer(System.ComponentModel.IContainer container) : this() { container?.Add(this); }
     public Dashboard Dashboard { get => dashboard; set { dashboard = value; ShowDashboard(); if (value != null) DashboardLoaded?.Invoke(this, new DashboardLoadedEventArgs(value)); } }
     public bool AllowPrintDashboardItems { get; set; }
     public DashboardPrintPreviewOptions PrintPreviewOptions { get; } = new DashboardPrintPreviewOptions();

@@ -12,6 +12,7 @@ public class AppearanceObject {
     public Color ForeColor { get; set; }
     public Color BorderColor { get; set; }
     public Font Font { get; set; } = Control.DefaultFont;
+    public Image Image { get; set; }
     public AppearanceOptions Options { get; } = new AppearanceOptions();
     public TextOptions TextOptions { get; } = new TextOptions();
     /// <summary>Takes the colours and the font of another appearance.</summary>

@@ -2,6 +2,8 @@
 
 namespace DevExpress.Utils;
 
+/// <summary>A tool tip of several items; serializable, as designer resources hold it.</summary>
+[Serializable]
 public class SuperToolTip {
     public int MaxWidth { get; set; }
     public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();

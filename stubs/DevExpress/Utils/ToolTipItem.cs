@@ -2,6 +2,7 @@
 
 namespace DevExpress.Utils;
 
+[Serializable]
 public class ToolTipItem {
     public string Text { get; set; }
     public DefaultBoolean AllowHtmlText { get; set; }

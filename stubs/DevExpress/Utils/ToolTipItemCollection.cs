@@ -2,6 +2,7 @@
 
 namespace DevExpress.Utils;
 
+[Serializable]
 public class ToolTipItemCollection : System.Collections.ObjectModel.Collection<ToolTipItem> {
     public ToolTipItem Add(string text) { var item = new ToolTipItem { Text = text }; Add(item); return item; }
     public ToolTipTitleItem AddTitle(string text) { var item = new ToolTipTitleItem { Text = text }; Add(item); return item; }

@@ -47,6 +47,8 @@ public class BarItem : Component {
     public Font Font => ItemAppearance.Normal.Font;
     public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
     public List<BarItemLink> Links { get; } = new List<BarItemLink>();
+    /// <summary>The links of the item that are shown.</summary>
+    public List<BarItemLink> GetVisibleLinks() => Links.Where(l => l.Visible).ToList();
     /// <summary>A tool strip item that raises ItemClick.</summary>
     internal virtual ToolStripItem CreateToolStripItem() => new ToolStripButton(Caption, Image, (s, e) => PerformClick()) { Enabled = Enabled, Visible = Visibility != BarItemVisibility.Never };
     internal virtual BarItemLink CreateLink() => new BarItemLink(this);
@@ -54,6 +56,7 @@ public class BarItem : Component {
     protected virtual void OnClick(BarItemLink link) {
         ItemPress?.Invoke(this, new ItemClickEventArgs(this, link));
         ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+        Manager?.RaiseItemClick(this, link);
         if (command != null && command.CanExecute(CommandParameter)) command.Execute(CommandParameter);
     }
     public event ItemClickEventHandler ItemClick;

@@ -16,6 +16,9 @@ public class BarManager : Component, ISupportInitialize, ISupportXtraSerializer,
     public Control Form { get; set; }
     public BarCollection Bars { get; } = new BarCollection();
     public BarItems Items { get; } = new BarItems();
+    /// <summary>Raised after the ItemClick of any of the manager's items.</summary>
+    public event ItemClickEventHandler ItemClick;
+    internal void RaiseItemClick(BarItem item, BarItemLink link) => ItemClick?.Invoke(this, new ItemClickEventArgs(item, link));
     public object Images { get; set; }
     public object LargeImages { get; set; }
     public BarAndDockingController Controller { get; set; }

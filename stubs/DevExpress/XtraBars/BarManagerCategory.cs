@@ -1,7 +1,8 @@
 // Stand-in for DevExpress (DevExpress.XtraBars.BarManagerCategory): plain Windows Forms, no look and feel of its own.
 namespace DevExpress.XtraBars;
 
-/// <summary>A named group of bar items.</summary>
+/// <summary>A named group of bar items; serializable, as designer resources hold it.</summary>
+[Serializable]
 public class BarManagerCategory {
     public BarManagerCategory(string name) { Name = name; }
     public string Name { get; set; }

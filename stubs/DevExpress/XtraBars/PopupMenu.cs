@@ -13,6 +13,7 @@ public class PopupMenu : Component, IDXDropDownControl, BarLinksHolder {
     public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
     public BarItemLink AddItem(BarItem item) { var link = new BarItemLink(item); ItemLinks.Add(link); return link; }
     public void AddItems(params BarItem[] items) { foreach (var item in items) AddItem(item); }
+    public void RemoveLink(BarItemLink link) => ItemLinks.Remove(link);
     /// <summary>Shows the items in a context menu strip after BeforePopup.</summary>
     public void ShowPopup(Point screenPosition) {
         var e = new CancelEventArgs();

@@ -4,6 +4,8 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors;
 
 public class CheckedListBoxControl : CheckedListBox, ISupportInitialize {
+    /// <summary>The stand-in draws items as plain text.</summary>
+    public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
     public void BeginInit() { }
     public void EndInit() { }
     public CheckedListBoxControl() { Items = new CheckedListBoxItemCollection(this); }

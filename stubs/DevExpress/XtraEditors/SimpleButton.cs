@@ -19,6 +19,7 @@ public class SimpleButton : BaseButton {
     public string ToolTip { get => toolTip; set { toolTip = value; (tip ??= new ToolTip()).SetToolTip(this, value); } }
     string toolTip;
     ToolTip tip;
+    public DevExpress.Utils.ToolTipAnchor ToolTipAnchor { get; set; }
     public bool AutoWidthInLayoutControl { get; set; }
     /// <summary>A click executes the command; the button is enabled while the command can execute.</summary>
     public System.Windows.Input.ICommand Command { get => command; set { if (command != null) command.CanExecuteChanged -= CommandCanExecuteChanged; command = value; if (value != null) { value.CanExecuteChanged += CommandCanExecuteChanged; Enabled = value.CanExecute(null); } } }

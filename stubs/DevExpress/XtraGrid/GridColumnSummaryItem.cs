@@ -6,5 +6,8 @@ namespace DevExpress.XtraGrid;
 public class GridColumnSummaryItem : GridSummaryItem {
     public GridColumnSummaryItem() { }
     public GridColumnSummaryItem(SummaryItemType summaryType, string fieldName, string displayFormat) { SummaryType = summaryType; FieldName = fieldName; DisplayFormat = displayFormat; }
+    public GridColumnSummaryItem(SummaryItemType summaryType, SummaryMode mode, string fieldName, string displayFormat) : this(summaryType, fieldName, displayFormat) { Mode = mode; }
+    /// <summary>Which rows the summary covers; the stand-in's footer computation (GridView.UpdateTotalSummary) takes all rows.</summary>
+    public SummaryMode Mode { get; set; }
     public object SummaryValue { get; set; }
 }

@@ -43,6 +43,7 @@ public class GridControl : UserControl, ISupportInitialize, ISupportXtraSerializ
     public DevExpress.XtraEditors.ControlNavigator EmbeddedNavigator { get; } = new DevExpress.XtraEditors.ControlNavigator();
     public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     public ToolTipController ToolTipController { get; set; }
+    public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
     /// <summary>The stand-in does not print.</summary>
     public bool IsPrinting => false;
     public void BeginUpdate() => SuspendLayout();

@@ -4,6 +4,9 @@ using DevExpress.Data;
 namespace DevExpress.XtraGrid;
 
 public class GridSummaryItem {
+    public GridSummaryItem() { }
+    public GridSummaryItem(SummaryItemType summaryType, string fieldName, string displayFormat, object tag) { SummaryType = summaryType; FieldName = fieldName; DisplayFormat = displayFormat; Tag = tag; }
+    public object Tag { get; set; }
     public SummaryItemType SummaryType { get; set; }
     public string FieldName { get; set; }
     public string DisplayFormat { get; set; }

@@ -25,7 +25,11 @@ public class BaseLayoutItem : Component, ISupportInitialize, IBindableComponent 
     public DevExpress.XtraLayout.Utils.Padding Spacing { get; set; }
     public DevExpress.XtraLayout.Utils.Padding Padding { get; set; }
     public object Tag { get; set; }
-    public LayoutVisibility Visibility { get => visibility; set { visibility = value; Owner?.PerformLayout(); } }
+    public LayoutVisibility Visibility { get => visibility; set { var wasVisible = Visible; visibility = value; Owner?.PerformLayout(); if (Visible != wasVisible) (Visible ? Shown : Hidden)?.Invoke(this, EventArgs.Empty); } }
+    /// <summary>Raised when a change of Visibility shows the item.</summary>
+    public event EventHandler Shown;
+    /// <summary>Raised when a change of Visibility hides the item.</summary>
+    public event EventHandler Hidden;
     public bool Visible => Visibility != LayoutVisibility.Never && Visibility != LayoutVisibility.OnlyInCustomization && (Parent?.Visible ?? true);
     public LayoutGroup Parent { get; internal set; }
     public LayoutControl Owner { get => owner ?? Parent?.Owner; internal set => owner = value; }

@@ -24,6 +24,8 @@ public class LayoutControl : Panel, ISupportInitialize, IStyleController, ISuppo
     public LayoutControlItem GetItemByControl(Control control) => Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
     public bool AllowCustomization { get; set; } = true;
     public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
+    /// <summary>The stand-in has no customization form of its own, so nothing is shown.</summary>
+    public void ShowCustomizationForm() { }
     public string LayoutVersion { get; set; } = "";
     public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
     public OptionsSerialization OptionsSerialization { get; } = new OptionsSerialization();

@@ -8,6 +8,8 @@ public class LayoutControlItem : LayoutItem {
     public ContentAlignment ImageAlignment { get; set; } = ContentAlignment.MiddleLeft;
     public TextAlignModeItem TextAlignMode { get; set; }
     public bool FillControlToClientArea { get; set; } = true;
+    public ItemImageOptions ImageOptions { get; } = new ItemImageOptions();
+    public bool AllowHtmlStringInCaption { get; set; }
     public LayoutControlItem() { }
     public LayoutControlItem(LayoutControl layoutControl, Control control) { Control = control; layoutControl.Root.Insert(this, null, InsertType.Bottom); layoutControl.PerformLayout(); }
     Control control;

@@ -7,4 +7,5 @@ public class LayoutControlOptionsView {
     public bool DrawItemBorders { get; set; }
     public bool UseParentAutoScaleFactor { get; set; }
     public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
+    public ControlMaxSizeCalcMode ControlDefaultMaxSizeCalcMode { get; set; }
 }

@@ -7,4 +7,8 @@ public class LayoutFocusHelper {
     internal LayoutControl Owner { get; set; }
     /// <summary>Focuses the first control of the layout in tab order.</summary>
     public void FocusFirst() => Owner?.SelectNextControl(null, true, true, true, false);
+    /// <summary>The first control of the layout in tab order, or null.</summary>
+    public Control GetFirstControl() => Owner?.GetNextControl(null, true);
+    /// <summary>The control after the given one in tab order, or null.</summary>
+    public Control GetNextControl(Control control) => Owner?.GetNextControl(control, true);
 }

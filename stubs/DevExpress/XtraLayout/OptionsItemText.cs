@@ -5,4 +5,5 @@ namespace DevExpress.XtraLayout;
 /// <summary>How the texts of a group's items are placed.</summary>
 public class OptionsItemText {
     public int TextToControlDistance { get; set; }
+    public TextAlignModeGroup TextAlignMode { get; set; }
 }

@@ -9,4 +9,7 @@ public class SplitterItem : BaseLayoutItem {
     public bool IsCollapsed { get; set; }
     public int Position { get; set; }
     public SplitterItemResizeMode ResizeMode { get; set; }
+    public bool Inverted { get; set; }
+    public bool AllowHide { get; set; } = true;
+    public SplitterItemFixedStyles FixedStyle { get; set; }
 }

@@ -3,6 +3,15 @@
 namespace DevExpress.XtraNavBar;
 
 public class NavBarGroup {
+    public NavBarGroup() { ItemLinks = new NavBarItemLinkCollection(this); }
+    public NavBarItemLinkCollection ItemLinks { get; }
+    NavBarItemLink selectedLink;
+    /// <summary>The link shown as selected; null selects none.</summary>
+    public NavBarItemLink SelectedLink { get => selectedLink; set { if (selectedLink == value) return; selectedLink = value; (NavBar ?? value?.Item?.NavBar)?.RefreshLinks(); } }
+    public Image SmallImage { get; set; }
+    public Image LargeImage { get; set; }
+    public bool NavigationPaneVisible { get; set; } = true;
+    public NavBarImage GroupCaptionUseImage { get; set; }
     public NavBarControl NavBar { get; set; }
     public string Caption { get; set; }
     public string Name { get; set; }

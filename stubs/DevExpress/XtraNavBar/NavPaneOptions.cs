@@ -4,4 +4,8 @@ namespace DevExpress.XtraNavBar;
 
 public class NavPaneOptions {
     public int ExpandedWidth { get; set; }
+    public bool ShowGroupImageInHeader { get; set; }
+    public bool ShowOverflowButton { get; set; } = true;
+    public bool ShowOverflowPanel { get; set; } = true;
+    public bool ShowSplitter { get; set; } = true;
 }

@@ -4,5 +4,6 @@ using DevExpress.PivotGrid.DataBinding;
 namespace DevExpress.XtraPivotGrid;
 
 public class DataSourceColumnBinding : DataSourceColumnBindingBase {
+    public DataSourceColumnBinding() { }
     public DataSourceColumnBinding(string columnName) { ColumnName = columnName; }
 }

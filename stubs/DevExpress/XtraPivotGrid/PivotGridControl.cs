@@ -15,6 +15,8 @@ public class PivotGridControl : DataGridView, ISupportInitialize, ISupportXtraSe
     public PivotGridOptionsDataField OptionsDataField { get; } = new PivotGridOptionsDataField();
     public PivotGridOptionsLayout OptionsLayout { get; } = new PivotGridOptionsLayout();
     public PivotGridOptionsView OptionsView { get; } = new PivotGridOptionsView();
+    public PivotGridOptionsPrint OptionsPrint { get; } = new PivotGridOptionsPrint();
+    public PivotGridOptionsData OptionsData { get; } = new PivotGridOptionsData();
     public void BeginUpdate() => SuspendLayout();
     /// <summary>Writes the shown cells, with the visible column headers, as an HTML page.</summary>
     public void ExportToHtml(Stream stream, DevExpress.XtraPrinting.HtmlExportOptions options) {

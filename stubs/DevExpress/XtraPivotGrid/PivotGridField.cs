@@ -27,4 +27,10 @@ public class PivotGridField : DevExpress.PivotGrid.Internal.IPivotGridField {
     public bool Visible { get; set; } = true;
     public PivotSortMode SortMode { get; set; }
     public FormatInfo CellFormat { get; } = new FormatInfo();
+    public int MinWidth { get; set; }
+    public PivotGridFieldOptionsEx Options { get; } = new PivotGridFieldOptionsEx();
+    public string GrandTotalText { get; set; }
+    public bool TopValueShowOthers { get; set; }
+    public PivotGridFieldAppearances Appearance { get; } = new PivotGridFieldAppearances();
+    public bool IsColumn => Area == PivotArea.ColumnArea;
 }

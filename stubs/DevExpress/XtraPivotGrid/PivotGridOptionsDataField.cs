@@ -4,4 +4,5 @@ namespace DevExpress.XtraPivotGrid;
 public class PivotGridOptionsDataField {
     public PivotDataArea Area { get; set; }
     public int AreaIndex { get; set; } = -1;
+    public int RowHeaderWidth { get; set; }
 }

@@ -5,4 +5,7 @@ public class PivotGridOptionsView {
     public bool ShowCustomTotalsForSingleValues { get; set; }
     public bool ShowGrandTotalsForSingleValues { get; set; }
     public bool ShowTotalsForSingleValues { get; set; }
+    public int RowTreeOffset { get; set; }
+    public int RowTreeWidth { get; set; }
+    public bool ShowColumnTotals { get; set; } = true;
 }

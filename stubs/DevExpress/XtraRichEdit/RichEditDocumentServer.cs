@@ -9,11 +9,21 @@ namespace DevExpress.XtraRichEdit;
 public class RichEditDocumentServer : IDisposable {
     public Document Document { get; } = new Document();
 
-    /// <summary>Replaces the document by the plain text.</summary>
+    /// <summary>The plain text of the document; setting it replaces the document by the text.</summary>
     public string Text {
+        get { using (var box = new RichTextBox { Rtf = Document.Rtf }) return box.Text; }
         set {
             Document.Rtf = Document.EmptyRtf;
             Document.AppendText(value ?? string.Empty);
+        }
+    }
+
+    /// <summary>Replaces the document by the text of the HTML: the tags are dropped, line and paragraph breaks kept.</summary>
+    public string HtmlText {
+        set {
+            var html = System.Text.RegularExpressions.Regex.Replace(value ?? string.Empty, @"<\s*(br|/p|/div|/tr|/li)\b[^>]*>", "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            html = System.Text.RegularExpressions.Regex.Replace(html, "<[^>]*>", string.Empty);
+            Text = System.Net.WebUtility.HtmlDecode(html);
         }
     }
 

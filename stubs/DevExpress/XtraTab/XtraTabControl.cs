@@ -10,6 +10,9 @@ public class XtraTabControl : TabControl, ISupportInitialize {
     public XtraTabPage SelectedTabPage { get => SelectedTab as XtraTabPage; set => SelectedTab = value; }
     protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(SelectedTabPage)); }
     public event TabPageChangedEventHandler SelectedPageChanged;
+    /// <summary>Raised when a page has been selected, with the page.</summary>
+    public new event TabPageEventHandler Selected;
+    protected override void OnSelected(TabControlEventArgs e) { base.OnSelected(e); Selected?.Invoke(this, new TabPageEventArgs(e.TabPage as XtraTabPage, e.TabPageIndex)); }
     /// <summary>Raised before another page is selected; a cancel keeps the current page.</summary>
     public event TabPageChangingEventHandler SelectedPageChanging;
     protected override void OnSelecting(TabControlCancelEventArgs e) {

@@ -4,6 +4,7 @@ namespace DevExpress.XtraTab;
 
 public class XtraTabPage : TabPage {
     public XtraTabPageImageOptions ImageOptions { get; } = new XtraTabPageImageOptions();
+    public PageAppearance Appearance { get; } = new PageAppearance();
     XtraTabControl owner;
     int index;
     /// <summary>The tab control that holds the page, also while the page is hidden.</summary>

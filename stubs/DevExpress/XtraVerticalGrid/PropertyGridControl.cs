@@ -16,6 +16,7 @@ public class PropertyGridControl : PropertyGrid, ISupportXtraSerializer, ISuppor
     public void BeginUpdate() => SuspendLayout();
     /// <summary>Reads the properties of the selected object again, so that added or changed properties are shown.</summary>
     public void RetrieveFields() => Refresh();
+    public VGridRows Rows { get; } = new VGridRows();
     public void EndUpdate() { ResumeLayout(); Refresh(); }
     /// <summary>A row for each property of the selected object.</summary>
     public List<BaseRow> VisibleRows => SelectedObject == null ? new List<BaseRow>() : TypeDescriptor.GetProperties(SelectedObject).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable).Select(p => (BaseRow)new PGridEditorRow(p.Name)).ToList();

@@ -6,7 +6,9 @@ namespace DevExpress.XtraWizard;
 /// Shows one page at a time with Back, Next and Finish buttons. Next and Back move to the
 /// neighbouring page unless a handler of their event sets Handled; Finish raises FinishClick.
 /// </summary>
-public class WizardControl : Control {
+public class WizardControl : Control, System.ComponentModel.ISupportInitialize {
+    public void BeginInit() { }
+    public void EndInit() { }
     BaseWizardPage selectedPage;
     readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
     readonly Button finish = new Button { Text = "Fertig stellen", AutoSize = true };

@@ -5,6 +5,8 @@ namespace Microsoft.Office.Interop.Outlook
     {
         string Name { get; }
 
+        string EntryID { get; }
+
         string FolderPath { get; }
 
         OlItemType DefaultItemType { get; }

@@ -260,7 +260,7 @@ namespace VELVORA.GEObüro.Adresse.Kontaktdaten
 			// Phone types take the formatted copy from the source row. Other types store no
 			// formatted value.
 			row[ "_Wert" ] = ( ( typNeu == Kommunikationstyp.Telefon )
-			                   || ( typNeu == Kommunikationstyp.Mobil )
+			                   || ( typNeu == Kommunikationstyp.Handy )
 			                   || ( typNeu == Kommunikationstyp.Fax ) )
 				                 ? typRow[ "_Wert" ]
 				                 : null;
@@ -402,7 +402,7 @@ namespace VELVORA.GEObüro.Adresse.Kontaktdaten
 			switch ( typ )
 			{
 				case Kommunikationstyp.Telefon:
-				case Kommunikationstyp.Mobil:
+				case Kommunikationstyp.Handy:
 					Command.Execute( TelefonAnrufen.CreateCommand( wert,
 					                                               new CallerParameter( ) ),
 					                 null );
@@ -415,7 +415,7 @@ namespace VELVORA.GEObüro.Adresse.Kontaktdaten
 					Command.Execute( EmailErzeugen.CreateCommand( wert ),
 					                 null );
 					break;
-				case Kommunikationstyp.Internet:
+				case Kommunikationstyp.URL:
 					Command.Execute( UrlAufrufen.CreateCommand( wert ),
 					                 null );
 					break;
@@ -527,7 +527,7 @@ namespace VELVORA.GEObüro.Adresse.Kontaktdaten
 			switch ( typ )
 			{
 				case (int)Kommunikationstyp.Telefon:
-				case (int)Kommunikationstyp.Mobil:
+				case (int)Kommunikationstyp.Handy:
 				case (int)Kommunikationstyp.Fax:
 					return true;
 				default: return false;

@@ -1,7 +1,6 @@
 using VELVORA.Core.ComponentModel;
 using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
-using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;
 using System;
@@ -38,7 +37,7 @@ namespace VELVORA.GEObüro.Adresse.Models
                 // column XRechnungAusgabeFormat. The other properties rely on GetValue resolving
                 // the column from the caller's name, so renaming a property requires renaming its
                 // column.
-                int? value = GetValue<int?>(nameof(XRechnungKonfigurationDataTable.XRechnungAusgabeFormat), null);
+                int? value = GetValue<int?>("XRechnungAusgabeFormat", null);
                 if (value == null)
                     return null;
 
@@ -53,7 +52,7 @@ namespace VELVORA.GEObüro.Adresse.Models
                 if (Ausgabeformat == value)
                     return;
 
-                SetValue(nameof(XRechnungKonfigurationDataTable.XRechnungAusgabeFormat), value);
+                SetValue("XRechnungAusgabeFormat", value);
                 OnPropertyChanged(nameof(Ausgabeformat));
             }
         }
@@ -430,7 +429,7 @@ namespace VELVORA.GEObüro.Adresse.Models
                 // rows, so an address without an e-mail entry stays without one until a value is
                 // entered.
                 emailRow = TryCreateKommunikationsRow(emailRow, Kommunikationstyp.Email);
-                SetValue(nameof(IAdresse.IKommunikationsdaten.Wert), value, emailRow.Row);
+                SetValue("Wert", value, emailRow.Row);
 
                 OnPropertyChanged(nameof(Email));
             }
@@ -453,7 +452,7 @@ namespace VELVORA.GEObüro.Adresse.Models
         /// </summary>
         private string GetWertFromDataRow(DataRowView dataRowView)
         {
-            return dataRowView[nameof(KommunikationsdatenRow.Wert)]?.ToString() ?? string.Empty;
+            return dataRowView["Wert"]?.ToString() ?? string.Empty;
         }
 
         [Category("Kontakt")]
@@ -468,7 +467,7 @@ namespace VELVORA.GEObüro.Adresse.Models
                     return;
 
                 telefonRow = TryCreateKommunikationsRow(telefonRow, Kommunikationstyp.Telefon);
-                SetValue(nameof(IAdresse.IKommunikationsdaten.Wert), value, telefonRow.Row);
+                SetValue("Wert", value, telefonRow.Row);
                 OnPropertyChanged(nameof(Telefon));
             }
         }
@@ -486,7 +485,7 @@ namespace VELVORA.GEObüro.Adresse.Models
             dataRowView = CreateKommunikationsRowView();
             // The type is written after EndEdit has already committed the row. This later edit on
             // the row view is then closed by SetValue or by the data layer.
-            dataRowView[nameof(KommunikationsdatenRow.Typ)] = (int)kommunikationstyp;
+            dataRowView["Typ"] = (int)kommunikationstyp;
 
             return dataRowView;
         }
@@ -599,7 +598,7 @@ namespace VELVORA.GEObüro.Adresse.Models
         private int GetTyp(DataRowView drv)
         {
             // Unboxes directly to int. A DBNull or non-int Typ column would throw here.
-            return (int)drv[nameof(KommunikationsdatenRow.Typ)];
+            return (int)drv["Typ"];
         }
 
         /// <summary>

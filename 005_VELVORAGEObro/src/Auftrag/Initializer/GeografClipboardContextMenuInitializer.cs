@@ -3,7 +3,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using VELVORA.GEObüro.Windows.Forms;
 using System;
-using System.Windows;
+using System.Windows.Forms;
 using Ressource = VELVORA.Ressource;
 
 namespace VELVORA.GEObüro.Auftrag.Initializer

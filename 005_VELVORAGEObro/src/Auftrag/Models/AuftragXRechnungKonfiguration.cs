@@ -2,6 +2,7 @@ using VELVORA.Core.ComponentModel;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Base.Enums;
 using s2industries.ZUGFeRD;
+using Enums = VELVORA.GEObüro.Abrechnungsmodule.Base.Enums;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -103,9 +104,9 @@ namespace VELVORA.GEObüro.Auftrag.Models
 			{
 				// A missing value stays null, meaning no remark type is chosen. It does not fall
 				// back to the enum's zero member.
-				var nullableInt = GetValue<int?>(nameof(XRechnungBemerkungsart));
+				var nullableInt = GetValue<int?>(nameof(Enums.XRechnungBemerkungsart));
 				if (!nullableInt.HasValue) return null;
-				return (XRechnungBemerkungsart)nullableInt.Value;
+				return (Enums.XRechnungBemerkungsart)nullableInt.Value;
 			}
 			set
 			{
@@ -113,7 +114,7 @@ namespace VELVORA.GEObüro.Auftrag.Models
 				if (this.Bemerkungsart == value)
 					return;
 
-				SetValue(nameof(XRechnungBemerkungsart), value);
+				SetValue(nameof(Enums.XRechnungBemerkungsart), value);
 				OnPropertyChanged(nameof(Bemerkungsart));
 			}
 		}
@@ -139,13 +140,13 @@ namespace VELVORA.GEObüro.Auftrag.Models
 		[PropertyOrder( 4 )]
 		public string? Geschäftsnummer
 		{
-			get => GetValue<string>(nameof(XRechnungGeschäftsnummer));
+			get => GetValue<string>("XRechnungGeschäftsnummer");
 			set
 			{
 				if (string.Equals(Geschäftsnummer, value, StringComparison.Ordinal))
 					return;
 
-				SetValue(nameof(XRechnungGeschäftsnummer), value);
+				SetValue("XRechnungGeschäftsnummer", value);
 				OnPropertyChanged(nameof(Geschäftsnummer));
 			}
 		}
@@ -244,13 +245,13 @@ namespace VELVORA.GEObüro.Auftrag.Models
 		[PropertyOrder( 23 )]
 		public string? LieferinfoStraßeHausnummer
 		{
-			get => GetValue<string>(nameof(XRechnungLieferStraßeHausnummer));
+			get => GetValue<string>("XRechnungLieferStraßeHausnummer");
 			set
 			{
 				if (string.Equals(LieferinfoStraßeHausnummer, value, StringComparison.Ordinal))
 					return;
 
-				SetValue(nameof(XRechnungLieferStraßeHausnummer), value);
+				SetValue("XRechnungLieferStraßeHausnummer", value);
 				OnPropertyChanged(nameof(LieferinfoStraßeHausnummer));
 			}
 		}
@@ -260,13 +261,13 @@ namespace VELVORA.GEObüro.Auftrag.Models
 		[PropertyOrder( 24 )]
 		public string? LieferinfoAdressZusatz1
 		{
-			get => GetValue<string>(nameof(XRechnungLieferinfoAdressZusatz1));
+			get => GetValue<string>("XRechnungLieferinfoAdressZusatz1");
 			set
 			{
 				if (string.Equals(LieferinfoAdressZusatz1, value, StringComparison.Ordinal))
 					return;
 
-				SetValue(nameof(XRechnungLieferinfoAdressZusatz1), value);
+				SetValue("XRechnungLieferinfoAdressZusatz1", value);
 				OnPropertyChanged(nameof(LieferinfoAdressZusatz1));
 			}
 		}
@@ -276,13 +277,13 @@ namespace VELVORA.GEObüro.Auftrag.Models
 		[PropertyOrder( 25 )]
 		public string? LieferinfoAdressZusatz2
 		{
-			get => GetValue<string>(nameof(XRechnungLieferinfoAdressZusatz2));
+			get => GetValue<string>("XRechnungLieferinfoAdressZusatz2");
 			set
 			{
 				if (string.Equals(LieferinfoAdressZusatz2, value, StringComparison.Ordinal))
 					return;
 
-				SetValue(nameof(XRechnungLieferinfoAdressZusatz2), value);
+				SetValue("XRechnungLieferinfoAdressZusatz2", value);
 				OnPropertyChanged(nameof(LieferinfoAdressZusatz2));
 			}
 		}

@@ -72,6 +72,14 @@ namespace VELVORA.GEObüro.Auftrag.Tagezeile
 			return row["_Ist#Dauer"] is DBNull;
 		}
 
+		/// <summary>
+		/// Called only after the null check; a zero duration of any numeric type counts as zero.
+		/// </summary>
+		private bool IsGeleistetZero(DataRow row)
+		{
+			return System.Convert.ToDecimal(row["_Ist#Dauer"]) == 0m;
+		}
+
 		private DataRow GetDataRow(GridView view, int rowHandle)
 		{
 			return view.GetRow(rowHandle) is DataRowView dataRowView

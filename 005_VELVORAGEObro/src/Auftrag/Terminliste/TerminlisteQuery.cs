@@ -43,7 +43,7 @@ namespace VELVORA.GEObüro.Auftrag.Terminliste
 
 		private string GetSelect()
 		{
-			var ressource = RessourceHelper.GetRessourceSelectQuery(ignoreAllowed: false);
+			var ressource = RessourceHelper.GetRessourceSelectQuery(nurAktiveRessourcen: false, firmaFilterAktiv: false);
 			var ressourceQuery = CreateRessourceQuery(ressource);
 			var terminQuery = CreateTerminQuery(ressourceQuery);
 

@@ -208,7 +208,7 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
                 // A blocked type that the row already had before the edit is kept; only newly
                 // entered ones are removed. For example, original "A X", entered "A X Y" with X
                 // and Y blocked, gives "A X".
-                var originalAdresstypen = rowAccessor.GetAdresstypenFromRow(row, useOriginal: true);
+                var originalAdresstypen = rowAccessor.GetAdresstypenFromRow(row, original: true);
                 var originalAdresstypenList = ExtractAdresstypenFrom(originalAdresstypen).ToList();
 
                 var diff = DiffAdresstypen(eingegebeneGesperrte, originalAdresstypenList);
@@ -395,7 +395,7 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
             Action action = () =>
             {
                 var detailsColumnId = rowAccessor.GetForeignKeyIdFromRow(row);
-                string adresstypen = rowAccessor.GetAdresstypenFromRow(row, useOriginal: false);
+                string adresstypen = rowAccessor.GetAdresstypenFromRow(row, original: false);
                 var adresstypIds = GetAdresstypIds(adresstypen);
 
                 // First sync the details table and then the master column (see below)

@@ -1,6 +1,7 @@
 using Autofac.Features.AttributeFilters;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
+using VELVORA.Core.Data.QueryExtensions;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using SqlKata;
@@ -97,7 +98,7 @@ WHERE #Auftrag IN ({auftragIds}) AND #Adresse={Convert.ToInt32(adresseId)}
                 .WhereIn("#Auftrag", idSelections.Value.Ids)
                 .Where("#Adresse", adresseId);
 
-            var anzahlVorgängeMitAdresse = connector.ExecuteNonQuery(query);
+            var anzahlVorgängeMitAdresse = connector.ExecuteScalar<int>(query);
 
             return anzahlVorgängeMitAdresse;
         }

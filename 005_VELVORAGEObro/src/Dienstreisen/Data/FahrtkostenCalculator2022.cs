@@ -66,10 +66,9 @@ namespace VELVORA.GEObüro.Dienstreisen.Data
 
         private Fahrzeugart GetFahrzeugArt(DataRow dr)
         {
-            // A missing or non-int vehicle type counts as Unbekannt and is charged at the car
-            // rate.
+            // A missing or non-int vehicle type counts as Kfz and is charged at the car rate.
             if (!(dr["_fahrzeugArt"] is int fahrzeugArt))
-                return Fahrzeugart.Unbekannt;
+                return Fahrzeugart.Kfz;
 
             return (Fahrzeugart)fahrzeugArt;
         }

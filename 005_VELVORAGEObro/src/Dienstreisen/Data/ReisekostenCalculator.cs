@@ -168,7 +168,7 @@ namespace VELVORA.GEObüro.Dienstreisen.Data
         {
             return new Dictionary<DienstreiseVersion, IFahrtkostenCalculator>
             {
-                { DienstreiseVersion.BeforeFrom2022, new FahrtkostenCalculator2013(GEObüroMain.GBEinstellungen.DienstreiseBefore2022) },
+                { DienstreiseVersion.Before2022, new FahrtkostenCalculator2013(GEObüroMain.GBEinstellungen.DienstreiseBefore2022) },
                 { DienstreiseVersion.From2022, new FahrtkostenCalculator2022(GEObüroMain.GBEinstellungen.DienstreiseFrom2022) }
             };
         }

@@ -4,6 +4,7 @@ using VELVORA.Core.Data.Extensions;
 using VELVORA.Core.Data.QueryExtensions;
 using VELVORA.GEObüro.Dienstreisen.Data;
 using VELVORA.GEObüro.Reports;
+using Druckausgabe = VELVORA.Core.Forms.Components.DataGridComboBoxColumn.Druckausgabe;
 using System;
 using System.Data;
 
@@ -303,7 +304,7 @@ namespace VELVORA.GEObüro.Dienstreisen.Dienstplan
             }
 
             var begründung = gridView.GetRowCellDisplayText(rowHandle, "#Begründung");
-            begründung = rp.cutTabs(begründung, Druckausgabe.Normal);
+            begründung = rp.cutTabs(begründung, Druckausgabe.Alles);
             if (!string.IsNullOrEmpty(begründung))
             {
                 // The reason is put in front of the remark in bold, and the result is wrapped in
@@ -334,15 +335,17 @@ namespace VELVORA.GEObüro.Dienstreisen.Dienstplan
             // The driver's name is underlined to tell the driver apart from the other staff.
             var style = fahrer ? "style=\"text-decoration:underline;\"" : string.Empty;
             var text = gridView.GetRowCellDisplayText(rowHandle, "#Mitarbeiter");
-            rp.Tag("td", style, rp.cutTabs(text, Druckausgabe.MitarbeiterPersonalNr));
+            // The whole display text is printed (the print modes Normal and MitarbeiterPersonalNr are
+            // not in Druckausgabe; Alles keeps the text as shown).
+            rp.Tag("td", style, rp.cutTabs(text, Druckausgabe.Alles));
 
             text = gridView.GetRowCellDisplayText(rowHandle, "#BeginnEndeOrt#BeginnOrt");
             // Start and end place each get their own column; the remark row below spans all three
             // columns.
-            rp.Tag("td", rp.cutTabs(text, Druckausgabe.Normal));
+            rp.Tag("td", rp.cutTabs(text, Druckausgabe.Alles));
 
             text = gridView.GetRowCellDisplayText(rowHandle, "#BeginnEndeOrt#EndeOrt");
-            rp.Tag("td", rp.cutTabs(text, Druckausgabe.Normal));
+            rp.Tag("td", rp.cutTabs(text, Druckausgabe.Alles));
 
             rp.CloseTag();
         }

@@ -436,13 +436,13 @@ namespace VELVORA.GEObüro.Editors.AutofacModule
             switch (GEObüroMain.meineRechte.AuftragsRechte)
             {
                 case Auftrags_Rechte.nur_eigene_Firma:
-                    auftragsrecht = Auftragsrecht.FirmaOhneGrenztermine;
+                    auftragsrecht = Auftragsrecht.Alle;
                     break;
                 case Auftrags_Rechte.nur_eigene_Abteilung:
-                    auftragsrecht = Auftragsrecht.EigeneAufträgeOhneSachbearbeiter;
+                    auftragsrecht = Auftragsrecht.EigeneAbteilung;
                     break;
                 case Auftrags_Rechte.nur_eigene_Aufträge:
-                    auftragsrecht = Auftragsrecht.Eigene;
+                    auftragsrecht = Auftragsrecht.EigeneAufträge;
                     break;
                 case Auftrags_Rechte.alle:
                     auftragsrecht = Auftragsrecht.Alle;

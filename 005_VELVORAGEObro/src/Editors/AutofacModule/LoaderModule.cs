@@ -87,19 +87,19 @@ namespace VELVORA.GEObüro.Editors.AutofacModule
             })).Named<IRepositoryItemLoader>("GBDruckStatus").Named<IRepositoryItemLoader>("DruckStatus");
             builder.Register((c) => new DictionaryLoader(new Dictionary<string, object>
             {
-                [nameof(GrenztermineStatus.Termin)] = GrenztermineStatus.Termin,
-                [nameof(GrenztermineStatus.Verhandlung)] = GrenztermineStatus.Verhandlung,
-                [nameof(GrenztermineStatus.Besprechung)] = GrenztermineStatus.Besprechung,
-                [nameof(GrenztermineStatus.Untergegangen)] = GrenztermineStatus.Untergegangen,
+                [nameof(GrenztermineStatus.Geplant)] = GrenztermineStatus.Geplant,
+                [nameof(GrenztermineStatus.Geladen)] = GrenztermineStatus.Geladen,
+                [nameof(GrenztermineStatus.Heute)] = GrenztermineStatus.Heute,
+                [nameof(GrenztermineStatus.Wartet)] = GrenztermineStatus.Wartet,
                 [nameof(GrenztermineStatus.Abgeschlossen)] = GrenztermineStatus.Abgeschlossen,
             })).Named<IRepositoryItemLoader>("GBGrenztermineStatus").Named<IRepositoryItemLoader>("GrenztermineStatus");
             builder.Register((c) => new DictionaryLoader(new Dictionary<string, object>
             {
-                [nameof(GrenztermineBeteiligteStatus.Unterlagen)] = GrenztermineBeteiligteStatus.Unterlagen,
-                [nameof(GrenztermineBeteiligteStatus.Fachlich)] = GrenztermineBeteiligteStatus.Fachlich,
-                [nameof(GrenztermineBeteiligteStatus.Foto)] = GrenztermineBeteiligteStatus.Foto,
-                [nameof(GrenztermineBeteiligteStatus.Gesehen)] = GrenztermineBeteiligteStatus.Gesehen,
-                [nameof(GrenztermineBeteiligteStatus.Approved)] = GrenztermineBeteiligteStatus.Approved
+                [nameof(GrenztermineBeteiligteStatus.Wartet)] = GrenztermineBeteiligteStatus.Wartet,
+                [nameof(GrenztermineBeteiligteStatus.Geschlossen)] = GrenztermineBeteiligteStatus.Geschlossen,
+                [nameof(GrenztermineBeteiligteStatus.Überschritten)] = GrenztermineBeteiligteStatus.Überschritten,
+                [nameof(GrenztermineBeteiligteStatus.Einfach)] = GrenztermineBeteiligteStatus.Einfach,
+                [nameof(GrenztermineBeteiligteStatus.Geplant)] = GrenztermineBeteiligteStatus.Geplant
             })).Named<IRepositoryItemLoader>("GBGrenztermineBeteiligteStatus").Named<IRepositoryItemLoader>("GrenztermineBeteiligteStatus");
             // The keys are display texts and the values are the short booking codes that get
             // stored.

@@ -682,7 +682,7 @@ LEFT JOIN GBGemarkungsLand ON GBGemarkungsLand.ID=links.#GemarkungsLand
                                            {
                                                // The vehicle type labels come from the enum's
                                                // TypeConverter and are built into the SQL. Values
-                                               // other than PKW and Kraftrad are shown as
+                                               // other than Kfz and Fahrrad are shown as
                                                // "undefiniert", and null is shown as an empty
                                                // string.
                                                TypeConverter converter = TypeDescriptor.GetConverter(typeof(Fahrzeugart));
@@ -690,8 +690,8 @@ LEFT JOIN GBGemarkungsLand ON GBGemarkungsLand.ID=links.#GemarkungsLand
                                                var fahrzeugartText = $@"
 CASE
 	WHEN {cFahrzeugArt} IS NULL THEN ''
-	WHEN {cFahrzeugArt} = {(int)Fahrzeugart.PKW} THEN '{converter.ConvertToString(Fahrzeugart.PKW)}'
-  WHEN {cFahrzeugArt} = {(int)Fahrzeugart.Kraftrad} THEN '{converter.ConvertToString(Fahrzeugart.Kraftrad)}'
+	WHEN {cFahrzeugArt} = {(int)Fahrzeugart.Kfz} THEN '{converter.ConvertToString(Fahrzeugart.Kfz)}'
+  WHEN {cFahrzeugArt} = {(int)Fahrzeugart.Fahrrad} THEN '{converter.ConvertToString(Fahrzeugart.Fahrrad)}'
 	ELSE 'undefiniert'
 END";
 

@@ -266,9 +266,9 @@ CASE
   WHEN {{0}} = {2} THEN {{1}} + '{3}'
 	ELSE {{1}} + '{4}'
 END",
-                    (int)ANREDE.Manner_, typConverter.ConvertToString(ANREDE.Manner_),
-                    (int)ANREDE.Frau_, typConverter.ConvertToString(ANREDE.Frau_),
-                    typConverter.ConvertToString(ANREDE.Ehepaar_));
+                    (int)ANREDE.Herr, typConverter.ConvertToString(ANREDE.Herr),
+                    (int)ANREDE.Frau, typConverter.ConvertToString(ANREDE.Frau),
+                    typConverter.ConvertToString(ANREDE.Divers));
             var abschließenderSeparator = string.Format(personenPart, "#PAnrede", Separator);
             // A first name appends ", Vorname". Without one, the salutation suffix and the
             // separator follow instead.

@@ -219,7 +219,7 @@ namespace VELVORA.GEObüro.Lohndaten.DAL
 		public string GetAbrechnungszeitraum()
 		{
 			string result = null;
-			Lohnart lohnart = new Lohnart(connector);
+			var lohnart = new IO.LohnExport.Lohnart(connector);
 			foreach (DataRow row in DataTable.Rows)
 			{
 				if (row["#Mitarbeiter"] is DBNull && (int)row["_LohnartID"] == lohnart.Abrechnungszeitraum

@@ -45,4 +45,14 @@ internal partial class ManagementDescriptionButtonInitializer
                 return description;
         return null;
     }
+
+    /// <summary>
+    /// The data source of the chart whose caption the control shows; a caption that names no
+    /// chart is taken as the name itself.
+    /// </summary>
+    private string GetName(Control control)
+    {
+        var caption = control.Text ?? string.Empty;
+        return drillSourceCaptionStorage.GetDataSourceName(caption) ?? caption;
+    }
 }

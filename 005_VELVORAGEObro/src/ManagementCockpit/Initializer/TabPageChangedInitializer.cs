@@ -19,9 +19,9 @@ internal class TabPageChangedInitializer
             if (args.ActiveView == view) tabbedControlGroup.SelectedTabPage = layoutGroup;
         };
 
-        tabbedControlGroup.SelectedPageChanged += (_, e) =>
+        tabbedControlGroup.SelectedPageChanged += (_, _) =>
         {
-            if (e.Page == layoutGroup) controller.ActiveView = view;
+            if (tabbedControlGroup.SelectedTabPage == layoutGroup) controller.ActiveView = view;
         };
     }
 }

@@ -42,7 +42,7 @@ namespace VELVORA.GEObüro.Personalmonatsliste.DAL
             // employees missing now.
             gearbeiteteTage.Clear();
             personalKalkulator.FillMitarbeiterAuswertung(DataTable, startDate, endDate, 
-                false, new DateTime?(), new DateTime?(), gearbeiteteTage, false);
+                false, null, null, gearbeiteteTage, false);
             // The key on ID lets the balances repository look rows up with Rows.Find.
             DataTable.PrimaryKey = new[] { DataTable.Columns["ID"] };
             // Accepts the computed values so they don't count as unsaved changes.

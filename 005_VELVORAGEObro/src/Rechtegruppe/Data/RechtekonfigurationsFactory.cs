@@ -102,7 +102,7 @@ where GBBenutzer.ID={userId}
             // throwing, so callers must check for null before saving.
             try
             {
-                return rechtekonfiguration.ToXml(false, Encoding.Default, Encoding.UTF8, true);
+                return Serializer.ToXml(rechtekonfiguration, false, Encoding.Default, Encoding.UTF8, true);
             }
             catch (Exception e)
             {

@@ -226,7 +226,7 @@ namespace VELVORA.GEObüro.Rechtegruppe.Data
                 new GBZugriffsrecht(ML.ml.ml_string(1285, "Erinnerungen"), CreateRechteObjekte(vorgabe, null, null, null, null, null, null), "Erinnerungen"),
                 new GBZugriffsrecht(ML.ml.ml_string(4794, "UpdateSuche"), CreateRechteObjekte(vorgabe, null, null, null, null, null, null), "UpdateSuche"),
                 new GBZugriffsrecht("Neuigkeiten", CreateRechteObjekte(vorgabe, null, null, null, null, null, null), "Neuigkeiten"),
-                new GBZugriffsrecht("Druck Manager", CreateRechteObjekte(vorgabe, null, null, null, null, null, null), Zugriffsrechte.DruckManager),
+                new GBZugriffsrecht("Druck Manager", CreateRechteObjekte(vorgabe, null, null, null, null, null, null), "DruckManager"),
                 new GBZugriffsrecht("Namenszusatz", CreateRechteObjekte(vorgabe, null, vorgabe, vorgabe, vorgabe, vorgabe, vorgabe), "Namenszusatz"),
                 new GBZugriffsrecht("Über GEObüro", CreateRechteObjekte(vorgabe, null, null, null, null, null, null), "ÜberGEObüro"),
                 new GBZugriffsrecht("Lizenz aktualisieren", CreateRechteObjekte(vorgabe, null, null, null, null, null, null), "LizenzAktualisieren")

@@ -19,6 +19,14 @@ namespace VELVORA.GEObüro.StatistikAufträge.Auftragsbestand
         {
             Name = "AuftragsbestandControl";
             PivotGridControl = new PivotGridControl { Name = "pivotGridControl", Dock = DockStyle.Fill };
+            // The fields of the query's columns: order type and order as rows, staff group as
+            // columns, the open (positiv) and exceeded (negativ) amounts as data.
+            AuftragsartField = CreateField("pivotGridFieldAuftragsart", "#Auftragsart", "Auftragsart", PivotArea.RowArea, 0);
+            PivotGridControl.Fields.Add(AuftragsartField);
+            PivotGridControl.Fields.Add(CreateField("pivotGridFieldAuftrag", "#Auftrag", "Auftrag", PivotArea.RowArea, 1));
+            PivotGridControl.Fields.Add(CreateField("pivotGridFieldMitarbeitergruppe", "Mitarbeitergruppe", "Mitarbeitergruppe", PivotArea.ColumnArea, 0));
+            PivotGridControl.Fields.Add(CreateField("pivotGridFieldPositiv", "positiv", "positiv", PivotArea.DataArea, 0));
+            PivotGridControl.Fields.Add(CreateField("pivotGridFieldNegativ", "negativ", "negativ", PivotArea.DataArea, 1));
             Controls.Add(PivotGridControl);
             Stichtag = new DateEdit { Name = "stichtag" };
             EuroCheckEdit = new CheckEdit { Name = "euroCheckEdit", Text = "Euro" };
@@ -35,9 +43,24 @@ namespace VELVORA.GEObüro.StatistikAufträge.Auftragsbestand
 
         public PivotGridControl PivotGridControl { get; }
 
+        public PivotGridField AuftragsartField { get; }
+
         public DateEdit Stichtag { get; }
 
         public CheckEdit EuroCheckEdit { get; }
+
+        private static PivotGridField CreateField(string name, string spalte, string caption, PivotArea area, int areaIndex)
+        {
+            return new PivotGridField
+            {
+                Name = name,
+                FieldName = spalte,
+                Caption = caption,
+                DataBinding = new DataSourceColumnBinding(spalte),
+                Area = area,
+                AreaIndex = areaIndex
+            };
+        }
 
         /// <summary>
         /// The fields positiv and negativ show amounts in euro or hours with two decimals.

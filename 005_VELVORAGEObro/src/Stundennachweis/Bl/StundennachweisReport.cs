@@ -45,7 +45,7 @@ namespace VELVORA.GEObüro.Stundennachweis.Bl
                     {
                         rp.OpenTag("table");
                         {
-                            rp.WriteColGroup("align=\"left\"", "align=\"right\"");
+                            rp.WriteColGroup(new[] { "align=\"left\"", "align=\"right\"" });
                             rp.WritePaar("Gesamtstunden/Monat", viewModel.StundenOfMonth);
                             rp.WritePaar("Sollstunden/Monat", viewModel.SollStundenOfMonth);
                             rp.WritePaar("Mehr/Minderstunden", viewModel.MehrMinderStundenOfMonth);

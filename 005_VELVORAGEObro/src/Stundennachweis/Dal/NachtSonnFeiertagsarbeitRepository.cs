@@ -48,7 +48,7 @@ namespace VELVORA.GEObüro.Stundennachweis.Dal
         {
             // The end bound is the first day of the next month, e.g. 2024-02-01 for 2024-01-01.
             var lastDayOfMonth = firstDayOfMonth.AddMonths(1);
-            return personalKalkulator.CalcZuschussStunden(DataTable,firstDayOfMonth, lastDayOfMonth, filterForDatesWithinMonth: true);
+            return personalKalkulator.CalcZuschussStunden(DataTable, firstDayOfMonth, lastDayOfMonth, auchAusgewertete: true);
         }
     }
 }

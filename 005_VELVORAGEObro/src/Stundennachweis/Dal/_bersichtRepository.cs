@@ -900,7 +900,14 @@ where
 
     public int GetKeyIndexOf(string id)
     {
-        return DataTableRepository.GetKeyIndexOf(DataTable, id);
+        // The index of the row whose primary key equals id, or -1 (as DataTableRepository does).
+        var key = DataTable.PrimaryKey.FirstOrDefault();
+        if (key == null)
+        {
+            return -1;
+        }
+        var row = DataTable.Rows.Find(Convert.ChangeType(id, key.DataType));
+        return row == null ? -1 : DataTable.Rows.IndexOf(row);
     }
 
     public IDbConnectorTransaction CreateTransaction()

@@ -17,6 +17,11 @@ namespace VELVORA.GEObüro.Vorgangs.Dal
 
         public int Id => GetValue<int>("ID");
 
+        /// <summary>
+        /// The start date is the Datum column; a planned item that has not started has none.
+        /// </summary>
+        public DateTime? GetStartDatum() => Datum;
+
         public int? Auftrag
         {
             get => GetValue<int?>("#Auftrag");

@@ -16,6 +16,11 @@ namespace VELVORA.GEObüro.Windows.Forms
         }
 
         /// <summary>
+        /// The bar manager whose items the styles are set on.
+        /// </summary>
+        public BarManager BarManager => barManager;
+
+        /// <summary>
         /// Hides the caption of large buttons whose links outside the main menu all use the
         /// Standard paint style.
         /// </summary>

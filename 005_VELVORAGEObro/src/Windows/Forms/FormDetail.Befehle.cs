@@ -19,6 +19,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         private DefaultCommand newCommand;
         private DefaultCommand saveCommand;
         private DefaultCommand printCommand;
+        private DefaultCommand mergeCommand;
         private DefaultCommand navigateToNextCommand;
         private DefaultCommand navigateToPreviousCommand;
         private bool isFormReadyForUse;
@@ -60,6 +61,12 @@ namespace VELVORA.GEObüro.Windows.Forms
         public DefaultCommand SaveCommand => saveCommand ??= new DefaultCommand(_ => SaveChanges(), _ => ObjektControl != null);
 
         public DefaultCommand PrintCommand => printCommand ??= new DefaultCommand(_ => ObjektController?.OnDrucken(), _ => ObjektControl != null);
+
+        /// <summary>
+        /// Merging records (Verschmelzen) needs the right to merge on the screen's objects.
+        /// </summary>
+        public DefaultCommand MergeCommand => mergeCommand ??= new DefaultCommand(_ => ObjektController?.OnVerschmelzen(),
+            _ => ObjektControl != null && GEObüroMain.getZugriffsRecht(ObjektController?.Name, true)?.Verschmelzen?.Erlaubt == true);
 
         public DefaultCommand NavigateToNextCommand => navigateToNextCommand ??=
             new DefaultCommand(_ => NavigatorManager?.NavigateToNext(), _ => NavigatorManager?.CanNavigateToNext() ?? false);

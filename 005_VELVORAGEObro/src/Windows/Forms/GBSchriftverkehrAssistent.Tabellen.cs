@@ -1,8 +1,14 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using SchriftNET;
+using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Data.Rtf.Symbols;
+using VELVORA.GEObüro.Data.RTF.Symbols;
+using VELVORA.GEObüro.IO;
+using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.Windows.Forms
 {
@@ -15,10 +21,12 @@ namespace VELVORA.GEObüro.Windows.Forms
         /// the assistant's Adresstyp; 3rd "J" also the subordinate addresses),</item>
         /// <item>"grenztermine": the participants of the boundary appointment (2nd "J" spouses
         /// separately, 3rd the address role, 4th "J" parcels joined),</item>
-        /// <item>"xml": the elements of the XML data of the letter named by the 2nd parameter.</item>
+        /// <item>"xml": the elements of the XML data of the letter named by the 2nd parameter,</item>
+        /// <item>"abrechnung": the lines of the invoice whose HTML detail table is being made (the
+        /// billing screen that owns the assistant, while its HTML output runs).</item>
         /// </list>
         /// \spalte(n) gives column n of the current record; for XML \spalte(n, "name") the child
-        /// element of that name.
+        /// element of that name; for the invoice cell n of the line.
         /// </summary>
         public class SchriftTableHandler : TableHandler
         {
@@ -61,6 +69,13 @@ namespace VELVORA.GEObüro.Windows.Forms
                             IstJa(Parameter, 1),
                             Parameter.Length > 2 ? Parameter[2] : assistent.Adresstyp,
                             IstJa(Parameter, 3));
+                        hatDatensatz = Reader.Read();
+                        break;
+                    case "abrechnung":
+                        var abrechnung = assistent.ownerControl as GBAbrechnungsmodule ?? GBAbrechnungsmodule.Instance;
+                        if (abrechnung == null || !abrechnung.IsHtmlAusgabe)
+                            return false;
+                        Reader = new AbrechnungsTableDataReader(abrechnung.AbrechnungsartenListe.AbrechnungsHelper.TableAbrechnungsarten);
                         hatDatensatz = Reader.Read();
                         break;
                     case "xml":
@@ -118,6 +133,8 @@ namespace VELVORA.GEObüro.Windows.Forms
                     return spalte?.Value ?? string.Empty;
                 }
 
+                if (Reader is AbrechnungsTableDataReader abrechnungsReader)
+                    return abrechnungsReader.GetZelle(nr);
                 if (Reader == null || nr < 0 || nr >= Reader.FieldCount)
                     return string.Empty;
                 return Convert.ToString(Reader.GetValue(nr));
@@ -166,7 +183,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
             public int RecordsAffected => Table?.Rows.Count ?? 0;
 
-            public void Close()
+            public virtual void Close()
             {
                 Table = null;
             }
@@ -237,6 +254,168 @@ namespace VELVORA.GEObüro.Windows.Forms
             }
 
             public IDataReader GetData(int i) => null;
+        }
+
+        /// <summary>
+        /// The lines of an invoice as the records of the \tabelle("abrechnung") command of the HTML
+        /// detail template. Each line of the overview (its output calculation with its VAT rate and
+        /// running total) is written into the output table through the calculation's print format:
+        /// every table row (TR) of the format becomes one record, its cells (TD) the columns. With
+        /// <see cref="Details"/> the virtual children of a calculation (hours per staff group, split
+        /// shares, discounts) follow it as lines of their own.
+        /// <para>
+        /// The public properties of the current calculation are symbols of the template
+        /// (<see cref="GetSymbole"/>), so that a cell such as "\anzahl" reads the current line.
+        /// </para>
+        /// </summary>
+        public class AbrechnungsTableDataReader : TableDataReader
+        {
+            /// <summary>
+            /// Whether the detail lines (the virtual children of the calculations) are read; set by
+            /// the \details command of the template.
+            /// </summary>
+            public static bool Details = true;
+
+            private readonly HashSet<DataRow> detailZeilen = new HashSet<DataRow>();
+            private readonly BerechnungsSymbole symbole;
+
+            public AbrechnungsTableDataReader(DataTable abrechnungsarten)
+                : base(AbrechnungsartBerechnung.CreateAusgabeTable())
+            {
+                var berechnungen = new List<AbrechnungsartBerechnung>();
+                foreach (DataRow zeile in abrechnungsarten.Rows)
+                {
+                    var berechnung = zeile[Abrechnungsart.AusgabeBerechnungsSpaltenName] as AbrechnungsartBerechnung;
+                    if (berechnung == null)
+                        continue;
+                    // As in the calculation of the amounts: no rate on the line means the
+                    // calculation's own rate.
+                    var ust = zeile[Abrechnungsart.UmsatzsteuerSpaltenName] is Umsatzsteuer u && u != Umsatzsteuer.Keine ? u : berechnung.UstSatz;
+                    Ausgeben(berechnung, ust, zeile, false, berechnungen);
+                }
+                symbole = new BerechnungsSymbole(berechnungen.Distinct().ToArray());
+            }
+
+            /// <summary>
+            /// The calculation of the current line.
+            /// </summary>
+            public AbrechnungsartBerechnung CurrentAbrechnungsart { get; private set; }
+
+            /// <summary>
+            /// The current line is the first of its calculation.
+            /// </summary>
+            public bool IsArtikelStart => CurrentAbrechnungsart != null && AktuelleZeile[Abrechnungsart.IsArtikelStartSpaltenName] is true;
+
+            /// <summary>
+            /// The number of cells of the current line.
+            /// </summary>
+            public int ZellenAnzahl => Zellen?.Count ?? 0;
+
+            private ArrayList Zellen => CurrentAbrechnungsart != null ? AktuelleZeile[Abrechnungsart.HTMLSpaltenName] as ArrayList : null;
+
+            /// <summary>
+            /// Cell nr (from 0) of the current line; empty past its last cell.
+            /// </summary>
+            public string GetZelle(int nr)
+            {
+                var zellen = Zellen;
+                return zellen != null && nr >= 0 && nr < zellen.Count ? Convert.ToString(zellen[nr]) : string.Empty;
+            }
+
+            /// <summary>
+            /// The symbols of the properties of the calculations; they read the current line's
+            /// calculation.
+            /// </summary>
+            public Objekt.ObjektSymbol[] GetSymbole()
+            {
+                return symbole.Alle;
+            }
+
+            /// <summary>
+            /// The next line; detail lines are passed over while <see cref="Details"/> is off. The
+            /// current calculation is in HTML output while its line is read.
+            /// </summary>
+            public override bool Read()
+            {
+                bool gelesen;
+                do
+                {
+                    gelesen = base.Read();
+                }
+                while (gelesen && !Details && detailZeilen.Contains(AktuelleZeile));
+
+                SetCurrent(gelesen ? AktuelleZeile[Abrechnungsart.BerechnungsSpaltenName] as AbrechnungsartBerechnung : null);
+                return gelesen;
+            }
+
+            public override void Close()
+            {
+                SetCurrent(null);
+                base.Close();
+            }
+
+            private void SetCurrent(AbrechnungsartBerechnung berechnung)
+            {
+                if (CurrentAbrechnungsart != null)
+                    CurrentAbrechnungsart.IsHTMLAusgabe = false;
+                CurrentAbrechnungsart = berechnung;
+                if (berechnung != null)
+                    berechnung.IsHTMLAusgabe = true;
+                if (symbole != null)
+                    symbole.PropertyObject = berechnung;
+            }
+
+            /// <summary>
+            /// Writes the lines of the calculation (one per row of its print format) and, below it,
+            /// those of its virtual children, marked as detail lines.
+            /// </summary>
+            private void Ausgeben(AbrechnungsartBerechnung berechnung, Umsatzsteuer ust, DataRow übersichtsZeile, bool detail, List<AbrechnungsartBerechnung> berechnungen)
+            {
+                berechnungen.Add(berechnung);
+                int anfang = Table.Rows.Count;
+                berechnung.FillAusgabeTable(ust, Table, übersichtsZeile, HtmlZeilen(berechnung.DruckFormat));
+                for (int i = anfang; i < Table.Rows.Count; i++)
+                {
+                    Table.Rows[i][Abrechnungsart.IsArtikelStartSpaltenName] = i == anfang;
+                    if (detail)
+                        detailZeilen.Add(Table.Rows[i]);
+                }
+
+                if (berechnung.VirtualChildren != null)
+                {
+                    foreach (var kind in berechnung.VirtualChildren)
+                    {
+                        Ausgeben(kind, ust, übersichtsZeile, true, berechnungen);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// The rows of an HTML table, each a list of its cells' contents.
+            /// </summary>
+            private static ArrayList HtmlZeilen(string format)
+            {
+                if (string.IsNullOrEmpty(format))
+                    return new ArrayList();
+                using (var parser = new ParserFactory().CreateHtmlTableParser(format))
+                {
+                    parser.Parse();
+                    return parser.ZeilenListe;
+                }
+            }
+
+            /// <summary>
+            /// Gives access to the property symbols of the calculations.
+            /// </summary>
+            private class BerechnungsSymbole : PropertyObjektSymbole
+            {
+                public BerechnungsSymbole(object[] berechnungen)
+                    : base(berechnungen)
+                {
+                }
+
+                public ObjektSymbol[] Alle => Symbole;
+            }
         }
     }
 }

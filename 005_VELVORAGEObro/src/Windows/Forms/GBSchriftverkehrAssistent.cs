@@ -30,7 +30,7 @@ namespace VELVORA.GEObüro.Windows.Forms
     /// back.
     /// </para>
     /// </summary>
-    public partial class GBSchriftverkehrAssistent : BaseForm
+    public partial class GBSchriftverkehrAssistent : BaseForm, Contracts.IO.ISchriftverkehrsParser
     {
         private static readonly NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
 
@@ -40,6 +40,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         private readonly List<string> makroDateien = new List<string>();
         private readonly List<FolgeJob> folgeJobs = new List<FolgeJob>();
         private readonly ListBox listBoxProtokoll;
+        private readonly Control ownerControl;
         private IKommandoParser parser;
         private Benutzer benutzer;
 
@@ -82,6 +83,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         public GBSchriftverkehrAssistent(Control owner)
             : this(false)
         {
+            ownerControl = owner;
             Owner = owner?.FindForm();
         }
 

@@ -300,9 +300,9 @@ namespace VELVORA.GEObüro.Windows.Forms
 
             new TabbedViewInitializer(this.tabbedView1);
 
-            // Telephony is initialised only in AuftragsInformer start mode, and only after the
-            // window has been shown.
-            if (StartModus == StartModi.AuftragsInformer)
+            // Telephony is initialised only in the standard start mode (not for diary entry), and
+            // only after the window has been shown.
+            if (StartModus == StartModi.Standard)
             {
                 Shown += GEObüroMain_InitTapi_Shown;
             }

@@ -1,6 +1,5 @@
 using VELVORA.GEObüro.BL;
 using System;
-using System.Windows;
 using System.Linq;
 using DevExpress.XtraWizard;
 using DevExpress.XtraEditors;
@@ -154,7 +153,7 @@ namespace VELVORA.GEObüro.WizardAuftragsübersicht.Forms
 
 		private void ShowVorgangsartAuswahlWarnung()
 		{
-			MessageBox.Show("Bitte wählen Sie mindestens eine Vorgangsart aus.", "Vorgangsart Auswahl");
+			System.Windows.Forms.MessageBox.Show("Bitte wählen Sie mindestens eine Vorgangsart aus.", "Vorgangsart Auswahl");
 		}
 
 		private void SetDataSourceToVorgangsartenNichtAnzeigenControl()

@@ -108,7 +108,11 @@ namespace VELVORA.AuftragsexportSN.Forms
             var panel = new Panel { Dock = DockStyle.Fill, Padding = new Padding(10), Visible = false, Tag = titel };
             // Docked controls are laid out from the last added, so the text comes last to stand on top.
             for (int i = controls.Length - 1; i >= 0; i--)
+            {
+                if (controls[i].Dock == DockStyle.None)
+                    controls[i].Dock = DockStyle.Top;
                 panel.Controls.Add(controls[i]);
+            }
             panel.Controls.Add(new Label { Text = text, Dock = DockStyle.Top, Height = 70 });
             content.Controls.Add(panel);
             pages[page] = panel;
@@ -117,10 +121,8 @@ namespace VELVORA.AuftragsexportSN.Forms
 
         private SimpleButton CreateButton(string text, DefaultCommand command)
         {
-            var button = new SimpleButton { Text = text, Width = 160, Height = 28, Dock = DockStyle.None };
+            var button = new SimpleButton { Text = text, Width = 160, Height = 28 };
             button.AddCommand(command);
-            // The buttons of a page stand below its text.
-            button.Dock = DockStyle.Top;
             return button;
         }
 

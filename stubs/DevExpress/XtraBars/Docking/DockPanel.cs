@@ -6,6 +6,7 @@ public class DockPanel : Panel {
     public DockVisibility Visibility { get => Visible ? DockVisibility.Visible : DockVisibility.Hidden; set => Visible = value != DockVisibility.Hidden; }
     public DockPanel() { }
     public static bool OptimizeBoundsCalculation { get; set; }
+    public double SavedSizeFactor { get; set; }
     public DockPanel(bool createContainer, DockingStyle dock, DockManager manager) { DockManager = manager; Dock = dock; if (createContainer) CreateControlContainer(); }
     public DockManager DockManager { get; set; }
     /// <summary>Float leaves the panel undocked; the other styles dock it as the Windows Forms styles of that name.</summary>

@@ -3,4 +3,5 @@ namespace DevExpress.XtraEditors.ButtonsPanelControl;
 
 public class ButtonImageOptions {
     public Image Image { get; set; }
+    public Size SvgImageSize { get; set; }
 }

@@ -3,5 +3,5 @@
 namespace DevExpress.XtraEditors.Controls;
 
 public enum CheckStyles {
-    Standard, Radio, UserDefined
+    Standard, Radio, UserDefined, Default
 }

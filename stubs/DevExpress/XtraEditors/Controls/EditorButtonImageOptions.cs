@@ -5,4 +5,6 @@ namespace DevExpress.XtraEditors.Controls;
 public class EditorButtonImageOptions {
     public Image Image { get; set; }
     public ImageLocation Location { get; set; }
+    public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
+    public Size SvgImageSize { get; set; }
 }

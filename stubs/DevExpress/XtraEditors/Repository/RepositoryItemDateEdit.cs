@@ -5,6 +5,7 @@ namespace DevExpress.XtraEditors.Repository;
 
 public class RepositoryItemDateEdit : RepositoryItemPopupBase {
     public bool ShowWeekNumbers { get; set; }
+    public DevExpress.XtraEditors.VistaCalendarViewStyle VistaCalendarViewStyle { get; set; }
     public bool ShowToday { get; set; } = true;
     public object NullDate { get; set; }
     /// <summary>The earliest and latest date the editor offers; kept as set.</summary>

@@ -6,7 +6,7 @@ namespace DevExpress.XtraEditors.Repository;
 public class RepositoryItemGridLookUpEditBase : RepositoryItemLookUpEditBase {
     public new GridLookUpEditBase OwnerEdit => (GridLookUpEditBase)base.OwnerEdit;
     public GridView View { get; set; } = new GridView();
-    public GridView PopupView => View;
+    public GridView PopupView { get => View; set => View = value; }
     /// <summary>The editors the popup grid's columns use.</summary>
     public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
     /// <summary>Makes a view column for each field of the data source.</summary>

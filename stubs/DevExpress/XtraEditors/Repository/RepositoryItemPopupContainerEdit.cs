@@ -4,6 +4,7 @@ namespace DevExpress.XtraEditors.Repository;
 
 public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase {
     public PopupContainerControl PopupControl { get; set; }
+    public bool UsePopupControlMinSize { get; set; }
     protected override BaseEdit CreateEditorCore() => new PopupContainerEdit();
     internal object RaiseQueryResultValue(object sender, object value) { var e = new DevExpress.XtraEditors.Controls.QueryResultValueEventArgs(value); QueryResultValue?.Invoke(sender, e); return e.Value; }
     /// <summary>Asks for the value the popup gives when it closes.</summary>

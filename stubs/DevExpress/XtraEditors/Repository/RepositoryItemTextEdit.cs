@@ -6,6 +6,8 @@ using DevExpress.XtraEditors.Mask;
 namespace DevExpress.XtraEditors.Repository;
 
 public class RepositoryItemTextEdit : RepositoryItem {
+    /// <summary>Kept only; the stand-in's editors can always take the focus.</summary>
+    public bool AllowFocused { get; set; } = true;
     public new TextEdit OwnerEdit => (TextEdit)base.OwnerEdit;
     int maxLength;
     char passwordChar;

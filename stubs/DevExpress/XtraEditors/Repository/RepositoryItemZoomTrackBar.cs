@@ -4,4 +4,9 @@ namespace DevExpress.XtraEditors.Repository;
 
 public class RepositoryItemZoomTrackBar : RepositoryItemTrackBar {
     protected override BaseEdit CreateEditorCore() => new ZoomTrackBarControl();
+    /// <summary>The value in the middle of the scale.</summary>
+    public int Middle { get; set; }
+    public Orientation Orientation { get; set; }
+    public ScrollThumbStyle ScrollThumbStyle { get; set; }
+    public bool ShowValueToolTip { get; set; }
 }

@@ -39,8 +39,13 @@ public class GridColumn : Component {
     public ColumnSortOrder SortOrder { get; set; }
     public ColumnSortMode SortMode { get; set; }
     public int GroupIndex { get; set; } = -1;
+    /// <summary>Groups the view by the column, after the columns it is grouped by already.</summary>
+    public void Group() { if (GroupIndex < 0) GroupIndex = View == null ? 0 : View.Columns.Cast<GridColumn>().Count(c => c.GroupIndex >= 0); }
     public FormatInfo DisplayFormat { get; } = new FormatInfo();
     public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();
+    /// <summary>The first summary item of the column; a column without one gets an empty item.</summary>
+    public GridColumnSummaryItem SummaryItem { get { if (Summary.Count == 0) Summary.Add(new GridColumnSummaryItem()); return Summary[0]; } }
+    public ColumnFilterMode FilterMode { get; set; }
     public ColumnAnnotationAttributes ColumnAnnotationAttributes { get; set; }
     public string ToolTip { get; set; }
     public string GetCaption() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;

@@ -44,7 +44,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using static VELVORA.GEObüro.Auftrag.AuftragViewModel;
-using static VELVORA.GEObüro.Windows.Forms.AuftragSuche;
 
 #nullable enable
 

@@ -163,7 +163,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // containers.
             if (context == null)
             {
-                var builder = IoC.CreateBuilder();
+                var builder = GEObüro.Editors.IoC.CreateBuilder();
                 context = builder.Build();
             }
             var editorWrapper = context.Resolve<GEObüroRepositoryItemAdapter>();

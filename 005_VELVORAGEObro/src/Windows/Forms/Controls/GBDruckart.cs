@@ -1456,13 +1456,13 @@ WHERE #Druckart=?;
 				druck.MailAnhänge = string.Empty;
 			}
 
-			druck.MailAnhängeMitUnterverzeichnissen = gbCheckBoxMailAnhängeMitUnterverzeichnissen.Enabled == true && gbCheckBoxMailAnhängeMitUnterverzeichnissen.Checked;
+			druck.MailAnhängeMitUnterverzeichnissen = gbCheckBoxMailAnhängeMitUnterverzeichnissen.Enabled == true && true.Equals(gbCheckBoxMailAnhängeMitUnterverzeichnissen.Checked);
 			druck.MailArt = Mail.SelectedIndex;
-			druck.MailBearbeiten = Bearbeiten.Enabled == true && Bearbeiten.Checked;
-			druck.MailDialogÖffnen = gbCheckBoxMailVersandoptionenAnzeigen.Enabled == true && gbCheckBoxMailVersandoptionenAnzeigen.Checked;
-			druck.FaxMerken = Fax.Checked;
-			druck.RtfToPdfByWord = RtfToPdfByWord.Checked;
-			druck.EmbeddingXRechnung = gbCheckBoxEmbeddXRechnung.Checked;
+			druck.MailBearbeiten = Bearbeiten.Enabled == true && true.Equals(Bearbeiten.Checked);
+			druck.MailDialogÖffnen = gbCheckBoxMailVersandoptionenAnzeigen.Enabled == true && true.Equals(gbCheckBoxMailVersandoptionenAnzeigen.Checked);
+			druck.FaxMerken = true.Equals(Fax.Checked);
+			druck.RtfToPdfByWord = true.Equals(RtfToPdfByWord.Checked);
+			druck.EmbeddingXRechnung = true.Equals(gbCheckBoxEmbeddXRechnung.Checked);
 			druck.ProcessAppAfterPrinting = this.buttonEditAppAfterPrint.EditValue as string;
 			druck.ProcessAppAfterPdfExport = this.buttonEditAppAfterPdfExport.EditValue as string;
 		}

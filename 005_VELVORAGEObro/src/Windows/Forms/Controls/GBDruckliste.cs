@@ -25,6 +25,7 @@ using DevExpress.XtraGrid;
 using VELVORA.GEObüro.ViewModels;
 using Timer = System.Windows.Forms.Timer;
 using VELVORA.Core.Forms.Settings;
+using DevExpress.XtraGrid.Views.Base;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

@@ -43,6 +43,7 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
 using System.Windows.Forms;
+using static VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
@@ -308,7 +309,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private void AttachEditorWrapper()
 		{
 			var containerBuilder = new ContainerBuilder();
-			IoC.Register(containerBuilder, true);
+			GEObüro.Editors.IoC.Register(containerBuilder, true);
 			// The container is owned by this control and is disposed in Dispose.
 			context = containerBuilder.Build(ContainerBuildOptions.None);
 			repositoryAdapter = context.Resolve<GEObüroRepositoryItemAdapter>();
@@ -363,21 +364,21 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			controller.Loaded -= Controller_Loaded_PropertyChangedForDataBinding;
 			var binder = new ControlDataBinder(eingangsRechnungBindingSource, "EditValue");
 			_ = controller.Item;
-			binder.BindTo(dateTimePickerRechnungsDatum, nameof(VELVORA.GEObüro.Data.EingangsRechnung.RechnungsDatum));
-			binder.BindTo(editorWrapperControlLieferant.Edit, nameof(VELVORA.GEObüro.Data.EingangsRechnung.LieferantId));
-			binder.BindTo(textEditRechnungsnr, nameof(VELVORA.GEObüro.Data.EingangsRechnung.RechnungsNummer));
-			binder.BindTo(textEditBelegnummer, nameof(VELVORA.GEObüro.Data.EingangsRechnung.BelegNr));
-			binder.BindTo(memoEditBemerkung, nameof(VELVORA.GEObüro.Data.EingangsRechnung.Bemerkung));
-			binder.BindTo(textEditSkonto, nameof(VELVORA.GEObüro.Data.EingangsRechnung.Skonto));
-			binder.BindTo(checkEditLastschrift, nameof(VELVORA.GEObüro.Data.EingangsRechnung.Lastschrift));
-			binder.BindTo(editorWrapperControlKostenstelle.Edit, nameof(VELVORA.GEObüro.Data.EingangsRechnung.KostenstelleId));
-			binder.BindTo(dateTimePickerFälligAm, nameof(VELVORA.GEObüro.Data.EingangsRechnung.FälligAm));
-			binder.BindTo(dateTimePickerAngewiesenAm, nameof(VELVORA.GEObüro.Data.EingangsRechnung.AngewiesenAm));
-			binder.BindTo(dateTimePickerBezahltAm, nameof(VELVORA.GEObüro.Data.EingangsRechnung.BezahltAm));
-			binder.BindTo(dateTimePickerGeprüftAm, nameof(VELVORA.GEObüro.Data.EingangsRechnung.GeprüftAm));
-			binder.BindTo(editorWrapperControlPrüfer.Edit, nameof(VELVORA.GEObüro.Data.EingangsRechnung.PrüferId));
-			binder.BindTo(editorWrapperControlAuftrag.Edit, nameof(VELVORA.GEObüro.Data.EingangsRechnung.AuftragsId));
-			binder.BindTo(editorWrapperControlDokument.Edit, nameof(VELVORA.GEObüro.Data.EingangsRechnung.DokumentId));
+			binder.BindTo(dateTimePickerRechnungsDatum, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.RechnungsDatum));
+			binder.BindTo(editorWrapperControlLieferant.Edit, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.LieferantId));
+			binder.BindTo(textEditRechnungsnr, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.RechnungsNummer));
+			binder.BindTo(textEditBelegnummer, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.BelegNr));
+			binder.BindTo(memoEditBemerkung, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.Bemerkung));
+			binder.BindTo(textEditSkonto, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.Skonto));
+			binder.BindTo(checkEditLastschrift, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.Lastschrift));
+			binder.BindTo(editorWrapperControlKostenstelle.Edit, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.KostenstelleId));
+			binder.BindTo(dateTimePickerFälligAm, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.FälligAm));
+			binder.BindTo(dateTimePickerAngewiesenAm, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.AngewiesenAm));
+			binder.BindTo(dateTimePickerBezahltAm, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.BezahltAm));
+			binder.BindTo(dateTimePickerGeprüftAm, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.GeprüftAm));
+			binder.BindTo(editorWrapperControlPrüfer.Edit, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.PrüferId));
+			binder.BindTo(editorWrapperControlAuftrag.Edit, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.AuftragsId));
+			binder.BindTo(editorWrapperControlDokument.Edit, nameof(VELVORA.GEObüro.Eingangsrechnung.Data.Eingangsrechnung.DokumentId));
 			new ButtonCommandInitializer(buttonDeleteDokument, controller.DeleteDokumentCommand);
 			new ButtonCommandInitializer(simpleButtonAddDokument, controller.AddDokumentCommand);
 			new ButtonCommandInitializer(buttonScanDokument, controller.ScanDokumentCommand);

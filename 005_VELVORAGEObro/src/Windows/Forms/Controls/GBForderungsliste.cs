@@ -147,7 +147,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // created before InitializeComponent has any say and owned by this control.
             if (context is null)
             {
-                var builder = IoC.CreateBuilder();
+                var builder = GEObüro.Editors.IoC.CreateBuilder();
                 context = builder.Build();
             }
             var gEObüroRepositoryItemAdapter = context.Resolve<GEObüroRepositoryItemAdapter>();

@@ -30,7 +30,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // The start item with value -1 stands for "all districts" and stays at index 0 after
             // every requery.
             var defaultGemarkung = new Core.Forms.Controls.BaseComboBox.ComboItem("*   <alle>", -1);
-            gemarkungsstatistikControl.ComboBoxGemarkung.SetStartItems(defaultGemarkung);
+            gemarkungsstatistikControl.ComboBoxGemarkung.SetStartItems(new[] { defaultGemarkung });
         }
 
         private void InitEvents ()

@@ -31,7 +31,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     /// </summary>
     public class GBKfzEinsatz : BaseGBKfzEinsatz
     {
-        private PivotGridControl pivotGridControl1;
+        private DevExpress.XtraPivotGrid.PivotGridControl pivotGridControl1;
         private PivotGridField pivotGridFieldJahr;
         private PivotGridField pivotGridFieldMonat;
         private PivotGridField pivotGridFieldKfz;

@@ -94,7 +94,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private VELVORA.Core.Forms.Controls.GBIntegerTextBox Mahnstufe;
 		private VELVORA.GEObüro.Windows.Forms.Controls.GBMultiLineTextBox txtBemerkung;
 		private GBComboBoxEingangsrechnung Eingangsrechnung;
-		private VELVORA.GEObüro.Windows.Forms.Components.PercentalTextboxManager percentalTextboxManager;
+		private PercentalTextboxManager percentalTextboxManager;
 		private VELVORA.GEObüro.Forms.Settings.ControlPathProvider controlPathProvider1;
 
 		#endregion
@@ -220,7 +220,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// The container is built once and disposed in Dispose.
 			if (context == null)
 			{
-				var builder = IoC.CreateBuilder();
+				var builder = GEObüro.Editors.IoC.CreateBuilder();
 				// Resolving "GBEingangsrechnung" in this container returns the query for open
 				// incoming invoices, so the wrapper with that ResolveName only offers open ones.
 				builder.Register(c => c.ResolveNamed<ILoaderQuery>("GBEingangsrechnungOffen")).Named<ILoaderQuery>("GBEingangsrechnung");
@@ -1659,7 +1659,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				betragEingegeben = Betrag.Text;
 			if (Betrag.Text is not null)
 				showDetails();
-			Betrag.SelectionStart = textbox.Text.Length;
+			Betrag.SelectionStart = ((TextBox)textbox).Text.Length;
 			Betrag.SelectionLength = 0;
 		}
 		private void Rechnung_SelectedIndexChanged(object sender, EventArgs e)
@@ -2046,7 +2046,7 @@ WHERE #Eingangsrechnung={id} AND #Buchungsart={(int)BuchungsArt.Abbuchung}
 				// including cancelling the distribution dialog, rolls everything back in finally.
 				GBDB.Instance.BeginTransaction();
 				this.SuspendDrawing();
-				var buchungVariables = new { Datum = Datum.Value, BelegNr = BelegNr.Text, GegenKonto = GegenKonto.SelectedValue, RechnungId = Rechnung.SelectedValue, Text = (radioAusgang.Checked ? txtTextAusgang : txtTextEingang).Text, AuftragId = this.Auftrag.SelectedValue, AdressId = this.Adresse.SelectedValue };
+				var buchungVariables = new { Datum = Datum.Value, BelegNr = BelegNr.Text, GegenKonto = GegenKonto.SelectedValue, RechnungId = Rechnung.SelectedValue, Text = (radioAusgang.Checked ? txtTextAusgang : txtTextEingang).Text as string, AuftragId = this.Auftrag.SelectedValue, AdressId = this.Adresse.SelectedValue };
 				int rechnungsId = -1;
 				int? auftragId = null;
 				#region Belegnr, Konto, USt, Alle Buchungen, Abschluss
@@ -2500,7 +2500,7 @@ WHERE GBBuchung.Id = {idBuchungGegenkonto}
 		{
 			AddToBuchtable(betrag,
 				Datum.Value, BelegNr.Text, konto, GegenKonto.SelectedValue, ustsatz, Rechnung.SelectedValue,
-				Auftrag.SelectedValue, Adresse.SelectedValue, buchungsText ?? (radioAusgang.Checked ? txtTextAusgang : txtTextEingang).Text);
+				Auftrag.SelectedValue, Adresse.SelectedValue, buchungsText ?? (radioAusgang.Checked ? txtTextAusgang : txtTextEingang).Text as string);
 		}
 		/// <summary>
 		/// Fügt eine neue Zeile in die Buchungstabelle ein.

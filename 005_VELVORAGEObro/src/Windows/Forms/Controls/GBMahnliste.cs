@@ -95,7 +95,7 @@ public class GBMahnliste : GridControlView<MahnlisteViewModel>
    {
       // Uses the repository configurator registered under GBMahnungen to filter the reminder
       // lookup.
-      var configurator = mahnlisteControl.AutoGridColumnInitializer.AutoGridColumnManager.RepositoryItemAdapter.GetConfigurator(nameof(GBMahnungen));
+      var configurator = mahnlisteControl.AutoGridColumnInitializer.AutoGridColumnManager.RepositoryItemAdapter.GetConfigurator("GBMahnungen");
       new FilterMahnungenBehavior(mahnlisteControl.GridView, configurator);
    }
    private void InitMahnenChanged()

@@ -2,6 +2,7 @@ using VELVORA.GEObüro.BL.Nebenkosten;
 using VELVORA.GEObüro.Contracts.Nebenkosten;
 using VELVORA.GEObüro.Factories;
 using VELVORA.GEObüro.Windows.Forms;
+using VELVORA.GEObüro.Reports;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Settings;
 using VELVORA.Core.Forms;
@@ -65,7 +66,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     private void RebuildFilterForAuftragAndReload(int auftragID)
     {
       AutoGridColumnManager autoGridColumnManager = this.control.AutoGridColumnManagerInitializer.AutoGridColumnManager;
-      List<string> filterListFor = autoGridColumnManager.RepositoryItemAdapter.GetFilterListFor("GBAuftrag");
+      ICollection<string> filterListFor = autoGridColumnManager.RepositoryItemAdapter.GetFilterListFor("GBAuftrag");
       // No reload is needed when the current order filter already contains this order.
       if (filterListFor != null && filterListFor.Contains(auftragID.ToString()))
         return;

@@ -95,7 +95,7 @@ public class GBObjekt : GBControl
 
         void LeaveAction( object _, EventArgs __ )
         {
-            LogWriter.Debug( Logger, this, null, null, "RegisterForNavigatorChange" );
+            LogWriter.Debug( Logger, this, (string)null, null, "RegisterForNavigatorChange" );
 
             if ( BaseDataRowViewModel.UserActionBlocked )
             {

@@ -23,6 +23,7 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Reports;
 using NLog;
 using static VELVORA.Core.Forms.CoreFactory;
+using static VELVORA.GEObüro.Parameter;
 using static VELVORA.GEObüro.Windows.Forms.GEObüroMain;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using VELVORA.Core.Data;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.Forms.Controls;
+using static VELVORA.GEObüro.Parameter;
 using VELVORA.GEObüro.Abrechnungsmodule.Initializer;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.BL.ERechnung;
@@ -468,7 +469,7 @@ where GBRechnung.ID = {this.Rechnung.SelectedValue}
             bool success = true;
             if (vorlage.Length > 0) {
                 if (ass == null) {
-                    ass = getNewSchriftverkehrsAssistent();
+                    ass = getNewSchriftverkehrsAssistent(false);
                     ass.Suchpfad = ( GEObüroMain.GBEinstellungen.Vorlagenpfad + "Rechnung\\" + ";" + ass.Suchpfad );
                     ass.BeforeTransactionCommit += ass_BeforeTransactionCommit;
                     ass.AfterTransactionStarted += ass_AfterTransactionStarted;

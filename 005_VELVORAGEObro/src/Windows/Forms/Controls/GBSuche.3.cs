@@ -19,6 +19,11 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Suche;
 using VELVORA.GEObüro.Suche.IO;
 using DataView = System.Data.DataView;
+using static VELVORA.Core.Forms.Views.WaitView;
+using System.Collections;
+using System.Text;
+using System.Data.OleDb;
+using VELVORA.GEObüro.Data.OleDb;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls;
 
@@ -778,4 +783,126 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
 
     }
 
+    /// <summary>
+    /// Fügt die Unteradressen der Ergebnisse hinzu
+    /// </summary>
+    private void ReloadForUnteradressen(DataTable dataTableErgebnisse, string sql)
+    {
+        ArrayList ids = new();
+        foreach (DataRow row in dataTableErgebnisse.Rows)
+        {
+            ids.Add(row["_Adresse"]);
+        }
+
+        ids = GetUnteradressenIDs(ids, ids);
+
+        if (ids.Count > 0)
+        {
+            if (!string.IsNullOrEmpty(join))
+            {
+                sql = sql.Replace(join, "");
+            }
+
+            @where = string.Empty;
+
+            addquery(Adresse_archivierte_Adressen);
+            addquery(Adresse_laufende_Adressen);
+
+            addwhere("GBAdresse.ID in (" + string.Join(",", ids.ToArray()) + ") ", true);
+
+            string v = sql.Substring(beforeQuery.Length).Replace(", Umsatz", "");
+
+            int iwhere = v.IndexOf("where");
+            string temp = v.Substring(0, iwhere);
+
+            int iorder = v.IndexOf("order");
+            string temprder = v.Substring(iorder);
+
+            sql = beforeQuery + temp + @where + temprder;
+            
+            controller.AddLoadErgebnisse(sql);
+            ergebnisViewModel.ShowErgebnisse();
+        }
+    }
+
+    private ArrayList GetUnteradressenIDs(ArrayList alle, ArrayList ids)
+    {
+        var ret = new ArrayList();
+        if (ids.Count > 0)
+        {
+            string idstr = string.Join(",", ids.ToArray());
+            string script = "select ID from GBAdresse where #adresse#übergeordnet in (" + idstr + ")";
+            using (var cmd = GBDB.Instance.CreateCommand(script))
+            {
+                using (var dr = cmd.ExecuteReader())
+                {
+                    var row = new ArrayList();
+                    while (dr.Read())
+                    {
+                        var id = dr["ID"];
+                        if (!alle.Contains(id))
+                        {
+                            alle.Add(id);
+                            row.Add(id);
+                        }
+                    }
+                    ret.AddRange(row);
+                    var sub = GetUnteradressenIDs(alle, row);
+                    ret.AddRange(sub);
+                }
+            }
+        }
+
+        return ret;
+    }
+
+    public static string GetUnterobjektIDs(object objID, UnterobjektArt objArt)
+    {
+        var s = new StringBuilder(objID.ToString());
+
+        getUnterobjektIDs(s, new[] {objID}, objArt);
+
+        return s.ToString();
+    }
+
+    private static void getUnterobjektIDs(StringBuilder s, object[] ids, UnterobjektArt obj)
+    {
+        StringBuilder script;
+        if (obj == UnterobjektArt.Adressen)
+        {
+            script = new StringBuilder("SELECT ID FROM GBAdresse WHERE #Adresse#übergeordnet IN (");
+        }
+        else
+        {
+            script = new StringBuilder("SELECT ID FROM GBAuftrag WHERE #Auftrag#Hauptauftrag IN (");
+        }
+
+        foreach (object o in ids)
+        {
+            script.Append(o);
+            script.Append(',');
+        }
+
+        script[script.Length - 1] = ')';
+
+        var idlist = new ArrayList();
+
+        using (OleDbCommand cmd = GBDB.Instance.CreateCommand(script.ToString()))
+        {
+            using (OleDbDataReader dr = cmd.ExecuteReader())
+            {
+                while (dr.Read())
+                {
+                    s.Append(',');
+                    s.Append(dr.GetValue(0));
+                    idlist.Add(dr.GetValue(0));
+                }
+            }
+        }
+
+        if (idlist.Count > 0)
+        {
+            getUnterobjektIDs(s, idlist.ToArray(), obj);
+        }
+    }
 }

@@ -25,6 +25,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using ComboItem = VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem;
+using static VELVORA.GEObüro.Parameter;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
@@ -817,7 +818,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     abfragen.Add(sa);
                 }
             }
-            Abfragen.Items.AddRange(abfragen.ToArray(typeof(SuchAbfrage)));
+            Abfragen.Items.AddRange((object[])abfragen.ToArray(typeof(SuchAbfrage)));
             Abfragen.DisplayMember = "AbfrageName";
             selbst_gesetzt = true;
         }

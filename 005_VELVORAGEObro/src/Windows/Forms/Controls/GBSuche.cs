@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
+using static VELVORA.GEObüro.Parameter;
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {
     /// <summary>

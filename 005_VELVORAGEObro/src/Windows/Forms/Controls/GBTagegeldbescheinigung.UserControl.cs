@@ -68,13 +68,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
         /// </summary>
         private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GBTagegeldbescheinigung));
-            this.groupBox1 = new VELVORA.GEObüro.Windows.Forms.GBGroupBox();
-            this.gbComboBoxMitarbeiter = new VELVORA.GEObüro.Windows.Forms.GBComboBoxMitarbeiter();
+            this.groupBox1 = new VELVORA.GEObüro.Windows.Forms.Controls.GBGroupBox();
+            this.gbComboBoxMitarbeiter = new VELVORA.GEObüro.Windows.Forms.Controls.GBComboBoxMitarbeiter();
             this.datumVon = new VELVORA.Core.Forms.GBDateTimePicker();
-            this.gbLabel2 = new VELVORA.GEObüro.Windows.Forms.GBLabel();
-            this.gbLabel1 = new VELVORA.GEObüro.Windows.Forms.GBLabel();
+            this.gbLabel2 = new VELVORA.GEObüro.Windows.Forms.Controls.GBLabel();
+            this.gbLabel1 = new VELVORA.GEObüro.Windows.Forms.Controls.GBLabel();
             this.datumBis = new VELVORA.Core.Forms.GBDateTimePicker();
-            this.gbLabel3 = new VELVORA.GEObüro.Windows.Forms.GBLabel();
+            this.gbLabel3 = new VELVORA.GEObüro.Windows.Forms.Controls.GBLabel();
       this.groupBox1.SuspendLayout();
       this.SuspendLayout();
       // 

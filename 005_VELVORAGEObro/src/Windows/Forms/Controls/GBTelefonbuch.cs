@@ -651,7 +651,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
                 afd.Plz = plz.Text;
                 afd.Vorwahl = vorwahl.Text;
                 afd.VorwahlTyp = Telefonbuch.AreaCodeType.Vorwahl;
-                afd.SuchTyp = (bool)phonetische_suche.Checked ? Telefonbuch.SearchType.PhonetischeSuche : Telefonbuch.SearchType.NormaleSuche;
+                afd.SuchTyp = (bool)phonetische_suche.Checked ? Telefonbuch.SearchType.Phonetisch : Telefonbuch.SearchType.Standard;
             }
             else if (tabControlSuchwerte.SelectedTab == tabPageRevers)
             {

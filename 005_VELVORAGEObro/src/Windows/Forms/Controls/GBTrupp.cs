@@ -5,6 +5,7 @@ using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Controls;
+using VELVORA.GEObüro.Domain;
 using VELVORA.GEObüro.Data.OleDb;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls

@@ -1586,7 +1586,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				{
 					((VELVORA.Core.Forms.Controls.BaseComboBox)adressComboBox).SelectedValue = null;
 					int id = (int)((VELVORA.Core.Forms.Controls.BaseComboBox)auftragComboBox).SelectedValue;
-					((VELVORA.Core.Forms.Controls.GEObüroComboBox)adressComboBox).Filter = GBAuftrag.AuftragsAdressenFilter(id);
+					((VELVORA.Core.Forms.Controls.GEObüroComboBox)adressComboBox).Filter = GBAuftrag.AuftragsAdressenFilter(new[] { id });
 				}
 				else
 				{

@@ -34,6 +34,7 @@ using VELVORA.GEObüro.Windows.Forms.Initializer;
 using VELVORA.GEObüro.XRechnungEditor;
 using VELVORA.GEObüro.XtraGrid;
 using static VELVORA.Core.Forms.Views.WaitView;
+using VELVORA.GEObüro.Domain;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

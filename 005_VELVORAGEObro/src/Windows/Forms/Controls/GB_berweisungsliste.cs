@@ -50,7 +50,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 return;
 
             ((CustomDataGrid)DataGrid).AllowNew = false;
-            ausgeführtLöschen = MenuItemFactory.CreateContextMenuItem(ml.ml_string(2047, "zurücksetzen"), menuEdit_Click);
+            ausgeführtLöschen = MenuItemFactory.CreateContextMenuItem(ml.ml_string(2047, "zurücksetzen"), menuEdit_Click, -1, "GEObüroMain");
             Grid.ContextMenu = new ContextMenu(new[] { ausgeführtLöschen });
             Grid.ContextMenu.Popup += ContextMenu_Popup_ausgeführtLöschen;
             MappingHeaderTextHash.Add("KONTO", ml.ml_string(4853, "IBAN/Konto"));

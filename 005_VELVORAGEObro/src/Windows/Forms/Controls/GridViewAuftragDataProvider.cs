@@ -9,6 +9,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.ML;
 using f = System.Windows.Forms;
+using static VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

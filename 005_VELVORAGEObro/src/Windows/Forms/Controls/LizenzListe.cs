@@ -10,6 +10,7 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms.Components;
 using VELVORA.Ressource;
 using VELVORA.Core.Forms.Components;
+using VELVORA.Win32API;
 
 namespace VELVORA.GEObüro.Windows.Forms.Controls
 {

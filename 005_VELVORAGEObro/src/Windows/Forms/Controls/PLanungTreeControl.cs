@@ -563,7 +563,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // The container is created once per control and disposed in Dispose.
             if (context == null)
             {
-                var builder = IoC.CreateBuilder();
+                var builder = GEObüro.Editors.IoC.CreateBuilder();
                 context = builder.Build();
             }
 

@@ -17,10 +17,17 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     {
         protected DevExpress.XtraPivotGrid.PivotGridControl pivotGrid;
 
+        /// <summary>
+        /// The panel above the grid that holds the options of a derived view.
+        /// </summary>
+        protected DevExpress.XtraEditors.PanelControl panel1;
+
         public PivotGridControl()
         {
             pivotGrid = new DevExpress.XtraPivotGrid.PivotGridControl { Name = "pivotGrid", Dock = DockStyle.Fill };
+            panel1 = new DevExpress.XtraEditors.PanelControl { Name = "panel1", Dock = DockStyle.Top };
             Controls.Add(pivotGrid);
+            Controls.Add(panel1);
             pivotGrid.CellDoubleClick += PivotGrid_CellDoubleClick;
         }
 

@@ -29,12 +29,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             FormDetail fd = null;
             try
             {
-                fd = FormDetail.CreateFormDetail("Scan", null, null, "Scan");
+                fd = FormDetail.CreateFormDetail("Scan", null, null, "Scan", -1, false);
             }
             catch (Exception ex)
             {
                 //lassen wir dann halt und ignorieren es
-                LogWriter.Debug(Logger, this, null, ex, "scan");
+                LogWriter.Debug(Logger, this, (string)null, ex, "scan");
             }
             if (fd != null)
             {

@@ -742,7 +742,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             // The sum row exists only during the report and is removed afterwards without leaving
             // a change.
-            DataRow sum = AddSumme("Stunden", "Auftragstunden", "Km");
+            DataRow sum = AddSumme(new[] { "Stunden", "Auftragstunden", "Km" });
             Grid.TableStyles[0].GridColumnStyles[0].NullText = string.Empty;
             bool ret = base.WriteReport(rp);
             // wg sort reset values of computed columns

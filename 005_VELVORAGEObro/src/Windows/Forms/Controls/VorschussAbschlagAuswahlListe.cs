@@ -33,7 +33,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // Rows come from existing invoices, so adding or deleting them in the grid is blocked.
             DataGrid.AllowDelete = false;
             DataGrid.AllowNew = false;
-            HideSpalten("Auswahl");
+            HideSpalten(new[] { "Auswahl" });
         }
 
         /// <summary>

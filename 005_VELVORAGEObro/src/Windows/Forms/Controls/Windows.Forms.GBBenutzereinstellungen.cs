@@ -7,6 +7,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     using VELVORA.Core.Data;
     using VELVORA.Core.Forms;
     using VELVORA.Core.Forms.Extensions;
+    using VELVORA.Core.Forms.Settings;
     using VELVORA.GEObüro.Windows.Forms.Initializer;
     using System;
     using System.Collections.Generic;

@@ -369,6 +369,53 @@ namespace VELVORA.GEObüro.ViewModels
             this.PropertyChanged?.Invoke(this, e);
         }
 
+        /// <summary>
+        /// Stores the value and raises PropertyChanged for the calling property; returns false,
+        /// and raises nothing, when the value is equal to the stored one.
+        /// </summary>
+        protected bool SetField<T>(ref T field, T value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (System.Collections.Generic.EqualityComparer<T>.Default.Equals(field, value))
+            {
+                return false;
+            }
+
+            var before = field;
+            field = value;
+            OnPropertyChanged(propertyName, before, value);
+            return true;
+        }
+
+        /// <summary>
+        /// Like SetField, with the property name given first.
+        /// </summary>
+        protected void SetValue<T>(string propertyName, ref T field, T value)
+        {
+            SetField(ref field, value, propertyName);
+        }
+
+        /// <summary>
+        /// Like SetField; onChanged runs after PropertyChanged, and only for a real change.
+        /// </summary>
+        protected void SetValue<T>(string propertyName, ref T field, T value, Action onChanged)
+        {
+            if (SetField(ref field, value, propertyName))
+            {
+                onChanged?.Invoke();
+            }
+        }
+
+        /// <summary>
+        /// Raises PropertyChanged for the property of an expression like <c>() => Name</c>, even
+        /// when its value has not changed.
+        /// </summary>
+        protected void RaisePropertyChanged<T>(System.Linq.Expressions.Expression<Func<T>> property)
+        {
+            var body = property.Body is System.Linq.Expressions.UnaryExpression unary ? unary.Operand : property.Body;
+            var name = ((System.Linq.Expressions.MemberExpression)body).Member.Name;
+            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+
         protected virtual bool OnPrinting(object o)
         {
             var printing = this.Printing;

@@ -18,7 +18,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     using System.Drawing;
     using System.IO;
     using System.Windows.Forms;
-    using static VELVORA.Core.Forms.Views.WaitView;
 
     public class GBSerienbriefe : VorlageSchriftverkehrsControl
     {
@@ -488,7 +487,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // generation throws.
                 try
                 {
-                    WaitController.Show("Serienbriefe", "Generieren...", null);
+                    global::VELVORA.Core.Forms.Views.WaitView.WaitController.Show("Serienbriefe", "Generieren...", null);
                     ContainerBuilder builder = new ContainerBuilder();
                     SerienbriefModule module = this.CreateModule(voransicht);
                     builder.RegisterModule(module);
@@ -502,7 +501,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 finally
                 {
                     GEObüroMain.gbform.DruckController.Load();
-                    WaitController.Hide();
+                    global::VELVORA.Core.Forms.Views.WaitView.WaitController.Hide();
                 }
             }
         }
@@ -530,7 +529,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             GBSchriftverkehrAssistent assistent = this.getNewSchriftverkehrsAssistent(nurAdressen);
             // Every letter gets today's date.
-            assistent.Datum = new DateTime?(DateTime.Today);
+            assistent.Datum = DateTime.Today;
             // The template folder comes first, then the configured template path, joined by ';'.
             assistent.Suchpfad = this.comboVorlagen.Pfad + ';' + GEObüroMain.GBEinstellungen.Vorlagenpfad;
             return assistent;

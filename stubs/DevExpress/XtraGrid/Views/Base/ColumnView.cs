@@ -10,6 +10,8 @@ using DevExpress.XtraGrid.Views.Grid;
 namespace DevExpress.XtraGrid.Views.Base;
 
 public class ColumnView : BaseView {
+    /// <summary>The rules of conditional formatting; the stand-in keeps them but does not apply them.</summary>
+    public DevExpress.XtraGrid.GridFormatRuleCollection FormatRules { get; } = new DevExpress.XtraGrid.GridFormatRuleCollection();
     public ColumnView() { Columns = new GridColumnCollection(this); }
     public GridColumnCollection Columns { get; }
     internal override IEnumerable<KeyValuePair<string, object>> LayoutParts => Columns.Select(c => new KeyValuePair<string, object>(string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name, c));
@@ -32,6 +34,8 @@ public class ColumnView : BaseView {
     public int DataRowCount => List.Count;
     public override int RowCount => List.Count;
     public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < List.Count;
+    /// <summary>Takes the row out of the grid's selection.</summary>
+    public void UnselectRow(int rowHandle) { var grid = GridControl?.Grid; if (grid != null && rowHandle >= 0 && rowHandle < grid.RowCount) grid.Rows[rowHandle].Selected = false; }
     public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? List[rowHandle] : null;
     public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
     public object GetFocusedRow() => GetRow(FocusedRowHandle);

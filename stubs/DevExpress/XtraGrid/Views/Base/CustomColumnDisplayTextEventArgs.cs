@@ -9,4 +9,6 @@ public class CustomColumnDisplayTextEventArgs : EventArgs {
     public int ListSourceRowIndex { get; }
     public object Value { get; }
     public string DisplayText { get; set; }
+    /// <summary>The stand-in draws no group rows, so this is false unless the raiser says otherwise.</summary>
+    public bool IsForGroupRow { get; set; }
 }

@@ -9,4 +9,5 @@ public class CustomRowCellEditEventArgs : EventArgs {
     public int RowHandle { get; }
     public GridColumn Column { get; }
     public RepositoryItem RepositoryItem { get; set; }
+    public object CellValue { get; set; }
 }

@@ -6,6 +6,8 @@ using DevExpress.XtraGrid.Columns;
 namespace DevExpress.XtraGrid.Views.Grid;
 
 public class GridGroupSummaryItemCollection : Collection<GridGroupSummaryItem> {
+    /// <summary>The item of the field, or null.</summary>
+    public GridGroupSummaryItem this[string fieldName] => this.FirstOrDefault(i => i.FieldName == fieldName);
     public void AddRange(GridSummaryItem[] items) { foreach (var i in items.OfType<GridGroupSummaryItem>()) Add(i); }
     public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showInColumn, string format) { var i = new GridGroupSummaryItem { SummaryType = type, FieldName = fieldName, ShowInGroupColumnFooter = showInColumn, DisplayFormat = format }; Add(i); return i; }
 }

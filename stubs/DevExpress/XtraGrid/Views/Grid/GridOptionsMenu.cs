@@ -14,5 +14,5 @@ public class GridOptionsMenu {
     public bool ShowExpandCollapseItems { get; set; } = true;
     public bool ShowGroupSortSummaryItems { get; set; } = true;
     public bool ShowGroupSummaryEditorItem { get; set; }
-    public ShowSummaryItemMode ShowSummaryItemMode { get; set; }
+    public DevExpress.Utils.DefaultBoolean ShowSummaryItemMode { get; set; }
 }

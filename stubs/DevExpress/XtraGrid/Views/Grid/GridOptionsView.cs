@@ -19,4 +19,5 @@ public class GridOptionsView : ColumnViewOptionsView {
     public DefaultBoolean ShowVerticalLines { get; set; }
     public bool AllowCellMerge { get; set; }
     public bool ShowAutoFilterRow { get; set; }
+    public DefaultBoolean ColumnHeaderAutoHeight { get; set; }
 }

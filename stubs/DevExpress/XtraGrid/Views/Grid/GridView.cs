@@ -22,8 +22,10 @@ public class GridView : ColumnView {
     public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
     public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
     public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
-    /// <summary>The rules of conditional formatting; the stand-in keeps them but does not apply them.</summary>
-    public GridFormatRuleCollection FormatRules { get; } = new GridFormatRuleCollection();
+    /// <summary>The stand-in draws no groups, so a group has no summary value.</summary>
+    public object GetGroupSummaryValue(int rowHandle, GridGroupSummaryItem item) => null;
+    /// <summary>The stand-in shows no find panel.</summary>
+    public void HideFindPanel() { }
     public void ClearSorting() { SortInfo.Clear(); foreach (var c in Columns) c.SortOrder = DevExpress.Data.ColumnSortOrder.None; }
     /// <summary>Copies the selected cells as text.</summary>
     public void CopyToClipboard() { var content = Grid?.GetClipboardContent(); if (content != null) Clipboard.SetDataObject(content); }
@@ -35,6 +37,10 @@ public class GridView : ColumnView {
     public new OptionsLayoutGrid OptionsLayout { get; } = new OptionsLayoutGrid();
     protected override OptionsLayoutBase GetOptionsLayout() => OptionsLayout;
     public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+    public GridViewPrintAppearances AppearancePrint { get; } = new GridViewPrintAppearances();
+    public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
+    /// <summary>The text of the empty group panel; the stand-in shows no group panel.</summary>
+    public string GroupPanelText { get; set; }
     public List<GridColumn> GroupedColumns => Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToList();
     public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
     public DrawFocusRectStyle FocusRectStyle { get; set; }
@@ -145,7 +151,7 @@ public class GridView : ColumnView {
     }
     /// <summary>Where a point of the grid lies: which row and column.</summary>
     public GridHitInfo CalcHitInfo(Point point) {
-        var info = new GridHitInfo { HitPoint = point };
+        var info = new GridHitInfo { HitPoint = point, View = this };
         var hit = Grid?.HitTest(point.X, point.Y);
         if (hit == null) return info;
         info.Column = hit.ColumnIndex >= 0 ? Grid.Columns[hit.ColumnIndex].Tag as GridColumn : null;
@@ -162,7 +168,6 @@ public class GridView : ColumnView {
     public bool IsCellSelected(int rowHandle, GridColumn column) => GetSelectedCells().Any(c => c.RowHandle == rowHandle && c.Column == column);
     public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);
     public void SelectRow(int rowHandle) { if (Grid != null && rowHandle >= 0 && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = true; }
-    public void UnselectRow(int rowHandle) { if (Grid != null && rowHandle >= 0 && rowHandle < Grid.RowCount) Grid.Rows[rowHandle].Selected = false; }
     public void SelectAll() => Grid?.SelectAll();
     public void ClearSelection() => Grid?.ClearSelection();
     public void AddNewRow() { if (List is IBindingList list && list.AllowNew) { list.AddNew(); FocusedRowHandle = list.Count - 1; RaiseInitNewRow(list.Count - 1); } }
@@ -191,7 +196,7 @@ public class GridView : ColumnView {
     public void UpdateSummary() { }
     public void BeginSort() { }
     public void EndSort() => RaiseEndSorting();
-    public string FindFilterText { get; private set; } = "";
+    public string FindFilterText { get; set; } = "";
     public void ApplyFindFilter(string filter) => FindFilterText = filter ?? "";
     public void ClearFindFilter() => FindFilterText = "";
     public void ClearColumnsFilter() => ActiveFilterString = "";

@@ -7,6 +7,7 @@ namespace DevExpress.XtraGrid.Views.Grid;
 public class GridViewAppearances : IEnumerable<AppearanceObject> {
     public AppearanceObject Row { get; } = new AppearanceObject();
     public AppearanceObject SelectedRow { get; } = new AppearanceObject();
-    public IEnumerator<AppearanceObject> GetEnumerator() => new[] { Row, SelectedRow }.AsEnumerable().GetEnumerator();
+    public AppearanceObject FooterPanel { get; } = new AppearanceObject();
+    public IEnumerator<AppearanceObject> GetEnumerator() => new[] { Row, SelectedRow, FooterPanel }.AsEnumerable().GetEnumerator();
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 }

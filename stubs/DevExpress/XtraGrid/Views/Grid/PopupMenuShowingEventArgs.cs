@@ -10,4 +10,6 @@ public class PopupMenuShowingEventArgs : EventArgs {
     public GridViewMenu Menu { get; set; }
     public GridHitInfo HitInfo { get; }
     public bool Allow { get; set; } = true;
+    /// <summary>Where the menu was asked for, in the grid's coordinates.</summary>
+    public Point Point => HitInfo?.HitPoint ?? Point.Empty;
 }

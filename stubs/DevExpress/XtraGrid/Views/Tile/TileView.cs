@@ -10,6 +10,9 @@ public class TileView : ColumnView {
     public DevExpress.Utils.ContextItemCollection ContextButtons { get; } = new DevExpress.Utils.ContextItemCollection();
     public DevExpress.Utils.ContextButtonOptions ContextButtonOptions { get; } = new DevExpress.Utils.ContextButtonOptions();
     public TileViewOptionsTiles OptionsTiles { get; } = new TileViewOptionsTiles();
+    public TileViewAppearances Appearance { get; } = new TileViewAppearances();
+    public void BeginSort() { }
+    public void EndSort() => RaiseEndSorting();
     public TileViewOptionsKanban OptionsKanban { get; } = new TileViewOptionsKanban();
     public TileViewOptionsHtmlTemplate OptionsHtmlTemplate { get; } = new TileViewOptionsHtmlTemplate();
     public List<DevExpress.XtraEditors.TableLayout.TableColumnDefinition> TileColumns { get; } = new List<DevExpress.XtraEditors.TableLayout.TableColumnDefinition>();

@@ -47,6 +47,12 @@ namespace VELVORA.Core.Forms.Controls
         [DefaultValue(150)]
         public int DropDownHeigth { get; set; } = 150;
 
+        /// <summary>
+        /// Width of the drop-down list in pixels; 0 or less: the width of the box.
+        /// </summary>
+        [DefaultValue(0)]
+        public int DropDownWidth { get; set; }
+
         public bool ReadOnly
         {
             get => m_editbox.ReadOnly;
@@ -94,7 +100,7 @@ namespace VELVORA.Core.Forms.Controls
                 dropDown.Close();
                 return;
             }
-            host.Size = new System.Drawing.Size(Width, DropDownHeigth);
+            host.Size = new System.Drawing.Size(DropDownWidth > 0 ? DropDownWidth : Width, DropDownHeigth);
             listBox.Size = host.Size;
             dropDown.Show(this, 0, Height);
         }

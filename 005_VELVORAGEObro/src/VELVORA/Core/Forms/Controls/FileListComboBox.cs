@@ -8,8 +8,9 @@ namespace VELVORA.Core.Forms.Controls
 {
     /// <summary>
     /// Lists the files that match Suchmuster ("*.rtf", several joined by ';') in the folders of Pfad (joined by
-    /// ';'). Where folders hold files of the same name, the one in the earlier folder is listed. The list is read
-    /// when the control is created and again whenever Pfad or Suchmuster changes after that.
+    /// ';'), shown by their name (MitEndung: with extension, MitPfad: with folder). Where folders hold files of the
+    /// same name, the one in the earlier folder is listed. The list is read when the control is created, again
+    /// whenever Pfad or Suchmuster changes after that, and by Requery.
     /// </summary>
     public class FileListComboBox : TextCompletionComboBox
     {
@@ -18,18 +19,25 @@ namespace VELVORA.Core.Forms.Controls
         /// </summary>
         public class DateiInformation
         {
-            public DateiInformation(string datei)
+            private readonly string anzeige;
+
+            public DateiInformation(string datei, bool mitPfad, bool mitEndung)
             {
                 Datei = datei;
+                anzeige = mitEndung ? Path.GetFileName(datei) : Path.GetFileNameWithoutExtension(datei);
+                if (mitPfad)
+                    anzeige = Path.Combine(Path.GetDirectoryName(datei) ?? "", anzeige);
             }
 
             public string Datei { get; }
 
-            public override string ToString() => Path.GetFileName(Datei);
+            public override string ToString() => anzeige;
         }
 
         private string pfad = "";
         private string suchmuster = "*.*";
+        private bool mitPfad;
+        private bool mitEndung = true;
 
         [DefaultValue("")]
         public virtual string Pfad
@@ -55,6 +63,38 @@ namespace VELVORA.Core.Forms.Controls
             }
         }
 
+        [DefaultValue(false)]
+        public bool MitPfad
+        {
+            get => mitPfad;
+            set
+            {
+                mitPfad = value;
+                if (Created)
+                    Einlesen();
+            }
+        }
+
+        [DefaultValue(true)]
+        public bool MitEndung
+        {
+            get => mitEndung;
+            set
+            {
+                mitEndung = value;
+                if (Created)
+                    Einlesen();
+            }
+        }
+
+        /// <summary>
+        /// Reads the list of files again.
+        /// </summary>
+        public void Requery()
+        {
+            Einlesen();
+        }
+
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
@@ -74,7 +114,7 @@ namespace VELVORA.Core.Forms.Controls
                     foreach (string datei in Directory.GetFiles(verzeichnis, muster.Trim()).OrderBy(d => d, StringComparer.CurrentCultureIgnoreCase))
                     {
                         if (namen.Add(Path.GetFileName(datei)))
-                            dateien.Add(new DateiInformation(datei));
+                            dateien.Add(new DateiInformation(datei, mitPfad, mitEndung));
                     }
                 }
             }
