@@ -360,10 +360,10 @@ namespace VELVORA.GEObüro
                 }
                 set
                 {
-                    // The value is kept locally. (It was also pushed to a static of a
-                    // ReadOnlyComboBox control, which no part holds; the controls that open on
-                    // double click read GBEinstellungen.ÖffnenMitDoppelklick themselves.)
+                    // The value is kept locally and also pushed to the static of ReadOnlyComboBox,
+                    // so existing and new combo boxes follow the setting.
                     this.öffnenMitDoppelklick = value;
+                    ReadOnlyComboBox.ÖffnenMitDoppelklick = value;
                 }
             }
 

@@ -1,4 +1,7 @@
+using System;
+using System.Linq.Expressions;
 using System.Windows.Forms;
+using VELVORA.Core.Components;
 
 namespace VELVORA.Core.Forms
 {
@@ -21,6 +24,14 @@ namespace VELVORA.Core.Forms
         public Binding BindTo(Control control, string dataMember, string controlProperty = null)
         {
             return control.DataBindings.Add(controlProperty ?? this.controlProperty, dataSource, dataMember, true, DataSourceUpdateMode.OnPropertyChanged);
+        }
+
+        /// <summary>
+        /// Binds to the property of an expression like <c>() => ViewModel.Name</c>.
+        /// </summary>
+        public Binding BindTo<T>(Control control, Expression<Func<T>> property, string controlProperty = null)
+        {
+            return BindTo(control, this.GetPropertyName(property), controlProperty);
         }
     }
 }

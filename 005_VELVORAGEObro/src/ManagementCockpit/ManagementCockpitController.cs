@@ -7,7 +7,7 @@ namespace VELVORA.GEObüro.ManagementCockpit
     /// Joins the overview page and the dashboard views of the cockpit: which of the two is shown,
     /// the dashboard order that the settings keep, and the commands of the dashboard views.
     /// </summary>
-    public class ManagementCockpitController
+    public class ManagementCockpitController : IPrintingController
     {
         public enum View
         {
@@ -60,6 +60,16 @@ namespace VELVORA.GEObüro.ManagementCockpit
         public DefaultCommand RemoveCommand => ansichtenController.RemoveCommand;
 
         public DefaultCommand SaveCommand => ansichtenController.SaveCommand;
+
+        /// <summary>
+        /// Printing and its preview act on the view shown: the overview page or the dashboard.
+        /// </summary>
+        public DefaultCommand PrintCommand => ActivePrintingController.PrintCommand;
+
+        public DefaultCommand ShowPrintPreviewCommand => ActivePrintingController.ShowPrintPreviewCommand;
+
+        private IPrintingController ActivePrintingController =>
+            activeView == View.Übersicht ? übersichtController : ansichtenController;
 
         /// <summary>
         /// Loads the figures of the overview and the list of dashboards.

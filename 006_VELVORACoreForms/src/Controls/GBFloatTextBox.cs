@@ -29,6 +29,10 @@ namespace VELVORA.Core.Forms.Controls
         /// <summary>
         /// The entered number; 0 when the box is empty or holds no number.
         /// </summary>
-        public float Value => Text is float value ? value : 0;
+        public float Value
+        {
+            get => Text is float value ? value : 0;
+            set => Text = value;
+        }
     }
 }

@@ -32,7 +32,7 @@ public class GridViewDistinctDataInitializer
     /// <param name="gridView">The <see cref="GridView"/> to apply the behavior to.</param>
     /// <param name="checkEdit">Optional <see cref="CheckEdit"/> to toggle the visibility of the grid.</param>
     /// <param name="editFields">The fields considered as edit fields.</param>
-    public GridViewDistinctDataInitializer(GridView gridView, CheckEdit checkEdit = null, string[] editFields = null)
+    public GridViewDistinctDataInitializer(GridView gridView, CheckEdit checkEdit = null, params string[] editFields)
     {
         gridViewVisible = () => checkEdit?.Checked ?? true;
         this.gridView = gridView;

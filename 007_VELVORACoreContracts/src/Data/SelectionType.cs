@@ -18,6 +18,11 @@ namespace VELVORA.Core.Contracts.Data
         Multi,
         AuftragInklHauptauftrag,
         Ids,
-        SelectionToLoad
+        SelectionToLoad,
+        // modes that the program's grids ask for (MultiObjektView shows the Abschnitt column for a
+        // WhereClause selection, ZusammenfassungsGridControlViewManager hides the object column for
+        // Current); nothing sets them yet
+        WhereClause,
+        Current
     }
 }

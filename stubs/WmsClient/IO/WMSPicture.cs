@@ -23,8 +23,12 @@ namespace Wms.Client.IO
         public Image GetImage(int width, int height)
         {
             using (var client = new WebClient())
-            using (var stream = new MemoryStream(client.DownloadData(GetMapUrl(width, height))))
-                return Image.FromStream(stream);
+            {
+                if (Retriever.Proxy != null)
+                    client.Proxy = Retriever.Proxy;
+                using (var stream = new MemoryStream(client.DownloadData(GetMapUrl(width, height))))
+                    return Image.FromStream(stream);
+            }
         }
 
         private string GetMapUrl(int width, int height)

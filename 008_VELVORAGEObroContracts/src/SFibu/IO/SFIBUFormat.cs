@@ -24,5 +24,7 @@ namespace VELVORA.GEObüro.Contracts.SFibu.IO
         HH_DOPPIK,
         XFinanz,
         SAP_RG,
+        Zonder,
+        ZonderExtern,
     }
 }

@@ -183,7 +183,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				.Register(c =>
 				{
 					var kontoManager = c.Resolve<DefaultLookUpEditConfigurator>();
-					kontoManager.FindFilter = new KontoFilter(kontoManager.FindFilter, KontoTyp.Kosten, false, false);
+					kontoManager.FindFilter = new KontoFilter(kontoManager.FindFilter, KontoTyp.Kostenkonto, false, false);
 					kontoManager.HiddenFields.AddRange(new[] { "NAME", "#KONTOTYP", "GESPERRT" });
 					return kontoManager;
 				})
@@ -209,7 +209,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			eingangsrechnungsRepository.Positionen.VerifyBuchungen = GEObüroMain.LizenzManager.Module.BSDOKU;
 			controller = new EingangsrechnungsController(rg, eingangsrechnungsRepository, CoreFactory.CreateUserCommunicator(this), DokumentenManagement.Instance, () => Firma.Id, new ERechnungEingangsrechnungImporter());
 			Controller = controller;
-			controller.IsEinnahmenÜberschussVerfahrenActive = GEObüroMain.GBEinstellungen.FibuVerfahren == Contracts.Buchungen.FibuVerfahren.Einnahmenüberschussrechnung;
+			controller.IsEinnahmenÜberschussVerfahrenActive = GEObüroMain.GBEinstellungen.FibuVerfahren == Contracts.Buchungen.FibuVerfahren.EinnahmenÜberschuss;
 			// The invoice is reloaded only after a save that was not cancelled by an error, so the
 			// user's edits stay on screen after a failed save.
 			Controller.Saved += (_, __) =>

@@ -778,7 +778,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             ContainerBuilder builder = new ContainerBuilder();
             builder.RegisterModule(new DataExportModule(true));
-            builder.RegisterModule(new BuchungsExportModule(voransicht, ExportArt.All, datum));
+            builder.RegisterModule(new BuchungsExportModule(voransicht, ExportArt.Eingangsrechnungen, datum));
             using (var container = builder.Build())
             {
                 // Export raises BuchFileWritten while it runs, so the overview is printed before

@@ -85,14 +85,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             switch (column.FieldName)
             {
-                case nameof(ForderungslisteSearchResult.Rechnungsbetrag):
-                case nameof(ForderungslisteSearchResult.Betrag):
-                case nameof(ForderungslisteSearchResult.Offen):
+                case nameof(ForderungslisteItem.Rechnungsbetrag):
+                case nameof(ForderungslisteItem.Betrag):
+                case nameof(ForderungslisteItem.Offen):
                     // Currency formatting for amount columns; the cast assumes the auto column
                     // manager created a plain text editor for these fields.
                     new TextEditCurrencyFormatInitializer((RepositoryItemTextEdit)column.ColumnEdit);
                     break;
-                case nameof(ForderungslisteSearchResult.Prozent):
+                case nameof(ForderungslisteItem.Prozent):
                     // Percent format with the flag false and 0 decimal places, so a value shows as
                     // a whole percentage.
                     new TextEditProzentFormatInitializer((RepositoryItemTextEdit)column.ColumnEdit, false, 0);
@@ -256,7 +256,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             ((DefaultGridColumnManager)(object)forderungslisteControl
                 .AutoGridColumnInitializer
                 .AutoGridColumnManager.Manager)
-                .DateFields.AddRange(new[] { nameof(ForderungslisteSearchResult.Datum), nameof(ForderungslisteSearchResult.Frist) });
+                .DateFields.AddRange(new[] { nameof(ForderungslisteItem.Datum), nameof(ForderungslisteItem.Frist) });
         }
 
         public override bool WriteReport(ReportWriter rp)
@@ -288,7 +288,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             string datum = forderungslisteControl.GBDateTimePickerDatum.Text;
             // With element name "Forderungsliste" and date text "31.12.2023" this gives
             // "Forderungsliste zum 31.12.2023", using the localized pattern if one exists.
-            return string.Format(ML.ml_string(1737, "{0} zum {1}"), elementName, datum);
+            return string.Format(ML.ml.ml_string(1737, "{0} zum {1}"), elementName, datum);
         }
 
         public override string getKategorieName()

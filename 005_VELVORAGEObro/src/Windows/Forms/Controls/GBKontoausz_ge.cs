@@ -230,7 +230,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			repositoryAdapter = context.Resolve<GEObüroRepositoryItemAdapter>();
 			var executor = context.Resolve<IExecutor>();
 			// Rechnungen, auf deren Vorgang noch nicht storniert wurden, sind nicht zur Bezahlung möglich.
-			((RechnungFilter)((LookUpEditConfigurator)repositoryAdapter.GetConfigurator("GBRechnung")).FindFilter).FilterTyp = RechnungFilterTyp.NichtStorniert;
+			((RechnungFilter)((LookUpEditConfigurator)repositoryAdapter.GetConfigurator("GBRechnung")).FindFilter).FilterTyp = RechnungFilterTyp.OffeneRechnungenFilter;
 			editorWrapperControl1.Attach(repositoryAdapter, executor);
 			editorWrapperControlRechnung.Attach(repositoryAdapter, executor);
 		}
@@ -656,7 +656,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // Konto
             // 
             this.Konto.IsExclusiveFilter = true;
-            this.Konto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.UnterschiedlicheAusNummer;
+            this.Konto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.SingleType;
             this.Konto.KontoType = VELVORA.GEObüro.Contracts.KontoTyp.Bank;
             resources.ApplyResources(this.Konto, "Konto");
             this.Konto.Name = "Konto";
@@ -811,7 +811,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // 
             // GegenKonto
             // 
-            this.GegenKonto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.Keine;
+            this.GegenKonto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.Alle;
             this.GegenKonto.KontoType = VELVORA.GEObüro.Contracts.KontoTyp.Bank;
             resources.ApplyResources(this.GegenKonto, "GegenKonto");
             this.GegenKonto.Name = "GegenKonto";
@@ -1515,10 +1515,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			(sender as MenuItem).Checked = !(sender as MenuItem).Checked;
 			if ((sender as MenuItem).Checked)
-				Konto.KontoFilter = KontoFilterTyp.Keine;
+				Konto.KontoFilter = KontoFilterTyp.Alle;
 			else
 			{
-				Konto.KontoFilter = KontoFilterTyp.UnterschiedlicheAusNummer;
+				Konto.KontoFilter = KontoFilterTyp.SingleType;
 				Konto.KontoType = KontoTyp.Bank;
 				Konto.IsExclusiveFilter = true;
 			}
@@ -1907,7 +1907,7 @@ ORDER BY UstSatz Desc
 
 		private static bool IsEinnahmeÜberschussVerfahrenActive()
 		{
-			return GEObüroMain.GBEinstellungen.FibuVerfahren == FibuVerfahren.Einnahmenüberschuss;
+			return GEObüroMain.GBEinstellungen.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss;
 		}
 
 		#region Helpers: Skonto Enabled
@@ -2007,14 +2007,14 @@ ORDER BY UstSatz Desc
 			string sql = $@"
 SELECT TOP 1 ID
 FROM gbBuchung
-WHERE #Eingangsrechnung={id} AND #Buchungsart={(int)BuchungsArt.Abbuchung}
+WHERE #Eingangsrechnung={id} AND #Buchungsart={(int)BuchungsArt.Zahlung}
 ";
 			return GBDB.Instance.CreateCommand(sql).ExecuteScalar() != null;
 		}
 
 		private bool IsEinnahmeÜberschussRechnung()
 		{
-			return GEObüroMain.GBEinstellungen.FibuVerfahren == FibuVerfahren.Einnahmenüberschuss && Eingangsrechnung.SelectedValue is int;
+			return GEObüroMain.GBEinstellungen.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss && Eingangsrechnung.SelectedValue is int;
 		}
 
 		public override void SaveChanges()
@@ -2072,7 +2072,7 @@ WHERE #Rechnung = {0};
 						lastBuchungId = cmd.ExecuteScalar() as int?;
 					}
 
-					Buchung(offenerBetrag, (int)Konto.SelectedValue, 0, BuchungsArt.Abbuchung, ci.FirmaId);
+					Buchung(offenerBetrag, (int)Konto.SelectedValue, 0, BuchungsArt.Zahlung, ci.FirmaId);
 
 					AusBuchung(percentalTextboxManager.ProzentualerWert, _ausbuchen ? restWert : 0, ci.FirmaId);
 
@@ -2335,7 +2335,7 @@ WHERE gbeingangsrechnung.ID={Eingangsrechnung.SelectedValue};
 			foreach (DataRow row in table.Rows)
 			{
 				// For each gross posting of the incoming invoice, a payment row is copied with a
-				// negated amount. It gets the statement date, booking type Abbuchung and the bank
+				// negated amount. It gets the statement date, booking type Zahlung and the bank
 				// account as counter account.
 				int idBuchungGegenkonto = (int)row["ID"];
 				decimal modBetrag = (decimal)row["Betrag"];
@@ -2353,7 +2353,7 @@ WHERE gbeingangsrechnung.ID={Eingangsrechnung.SelectedValue};
 				string sql2 = $@"
 SELECT #Rechnung, CAST('{t1}' as DateTime) Datum,
 	-Betrag Betrag, #Konto, USTSatz,
-	{(int)BuchungsArt.Abbuchung} #Buchungsart,
+	{(int)BuchungsArt.Zahlung} #Buchungsart,
 	cast(1 as bit) as buchen,
 	Belegnr,
 	? as Buchungstext,
@@ -2381,7 +2381,7 @@ WHERE GBBuchung.Id = {idBuchungGegenkonto}
 
 		private void BuchungEingangsrechnungBilanzierung(decimal betrag, int? firmaId)
 		{
-			Buchung(betrag, (int)Konto.SelectedValue, USTSatz.Text, BuchungsArt.Abbuchung, firmaId);
+			Buchung(betrag, (int)Konto.SelectedValue, USTSatz.Text, BuchungsArt.Zahlung, firmaId);
 			// Neu in 2.24.14: Skonto bei Eingangsrechnung möglich
 			if (percentalTextboxManager.ProzentualerWert != 0)
 			{
@@ -2407,14 +2407,14 @@ WHERE GBBuchung.Id = {idBuchungGegenkonto}
 			if (skonto == 0 && betrag == 0)
 				return;
 
-			// Groups the invoice's postings by rate, type and account. The ordering maps skonto
-			// rows to -1 under a descending sort, so existing skonto rows come last and the other
+			// Groups the invoice's postings by rate, type and account. The ordering maps the tax
+			// rows to -1 under a descending sort, so the tax rows come last and the other
 			// rows run from the highest rate down.
 			string sql = "select sum(betrag) posten, ustsatz, #buchungsart, #Konto from GBBuchung where #buchungsart "
 				+ (radioAusgang.Checked ? ("between 0 and 100 and #Rechnung=" + Rechnung.SelectedValue?.ToString())
-				: "= "+ ((int)BuchungsArt.EingangsrechnungBrutto).ToString() +" and #Eingangsrechnung=" + Eingangsrechnung.SelectedValue?.ToString())
+				: "= "+ ((int)BuchungsArt.Aufwand).ToString() +" and #Eingangsrechnung=" + Eingangsrechnung.SelectedValue?.ToString())
 				+ " group by ustsatz, #buchungsart, #Konto order by case when #buchungsart="
-				+ ((int)BuchungsArt.Skonto).ToString() + " then -1 else ustsatz end desc";
+				+ ((int)BuchungsArt.Umsatzsteuer).ToString() + " then -1 else ustsatz end desc";
 			DataTable t = new DataTable();
 			using (OleDbDataAdapter da = GBDB.Instance.CreateDataAdapter(sql))
 			{
@@ -2434,7 +2434,7 @@ WHERE GBBuchung.Id = {idBuchungGegenkonto}
 			if (skontoAusbuchungsBetrag != 0)
 			{
 				// The collected tax is booked against the last row of the sorted table, which is a
-				// skonto row if any exist, otherwise the row with the lowest rate. The table must
+				// tax row if any exist, otherwise the row with the lowest rate. The table must
 				// not be empty at this point.
 				DataRow r = t.Rows[t.Rows.Count - 1];
 				Buchung(skontoAusbuchungsBetrag, (int)r["#Konto"], r["ustsatz"], 203, firmaId);
@@ -2448,9 +2448,9 @@ WHERE GBBuchung.Id = {idBuchungGegenkonto}
 			foreach (DataRow r in t.Rows)
 			{
 				var ustsatz = (float)r["ustsatz"];
-				// The booking type is offset from the original row's type by Zuweisung, so each
+				// The booking type is offset from the original row's type by Ausgebucht, so each
 				// write-off row keeps track of which kind of posting it came from.
-				int ba = (int)BuchungsArt.Zuweisung + (int)r["#Buchungsart"];
+				int ba = (int)BuchungsArt.Ausgebucht + (int)r["#Buchungsart"];
 
 				if (betrag != 0)
 				{
@@ -2633,7 +2633,7 @@ and
 		private void HinweisMahnung4()
 		{
 			GBComboBoxOffeneRechnung.ComboItemRechnung ci = Rechnung.Items[Rechnung.SelectedIndex] as GBComboBoxOffeneRechnung.ComboItemRechnung;
-			string sql = "select count(*) from gbvorgang where #auftrag=" + ci.Auftrag + " and korrespondenznr=" + ci.Nummer + " and #vorgangsart=" + (int)VELVORA.GEObüro.Vorgang.Vorgangsart.Mahnung4;
+			string sql = "select count(*) from gbvorgang where #auftrag=" + ci.Auftrag + " and korrespondenznr=" + ci.Nummer + " and #vorgangsart=" + (int)VELVORA.GEObüro.Contracts.Vorgangsart.Mahnung4;
 			if ((int)GBDB.Instance.CreateCommand(sql).ExecuteScalar() > 0)
 			{
 				this.InfoMessage(ml.ml_string(3911, "Hinweis: die Rechnung befindet sich in der 4. Mahnstufe.\nbenachrichtigen Sie evtl. beauftragte Inkasso-Dienstleister"));

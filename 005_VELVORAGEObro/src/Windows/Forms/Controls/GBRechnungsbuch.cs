@@ -659,7 +659,7 @@ drop table #rechnungsbuch";
 				if (!(rows[k]["_rechnung"].Equals(rows[i]["_rechnung"])) ||
 					((int)((BuchungsArt)rows[i]["#Buchungsart"]) > 200
 					&& (int)((BuchungsArt)rows[k]["#Buchungsart"]) < 200) ||
-					baType == BuchungsArt.Eingabe &&
+					baType == BuchungsArt.Erlös &&
 					baType == (BuchungsArt)rows[k]["#Buchungsart"] &&
 					ust != GetUstsatz(rows, k)
 					)
@@ -672,7 +672,7 @@ drop table #rechnungsbuch";
 				int iRechnungsart = (int)rows[k]["_rechnungsartid"];
 				switch (baType)
 				{
-					case BuchungsArt.Eingabe:
+					case BuchungsArt.Erlös:
 						// lastrechnung takes the first invoice number of type 3 or 4 with booking
 						// type exactly 1 and is the starting point for the gap check below.
 						if (lastrechnung == 0)
@@ -695,16 +695,15 @@ drop table #rechnungsbuch";
 							add(r, iFirst + 1, d);
 						}
 						break;
-					case BuchungsArt.UmsatzsteuerMenge:
-						// Tax amounts go to "USt" (iFirst+5 is reached via offset 2 only for
-						// Auslagen); with a rate of zero the amount is booked as "USt-frei"
-						// instead.
+					case BuchungsArt.Auslage:
+						// Auslagen go to "Auslagen"; with a rate of zero they are booked as
+						// "USt-frei" instead.
 						add(r, iFirst + (ust != 0 ? 2 : 6), d);
 						break;
-					case BuchungsArt.Zahlungseingang:
+					case BuchungsArt.Umsatzsteuer:
 						add(r, iFirst + 5, d);
 						break;
-					case BuchungsArt.Erlös:
+					case BuchungsArt.Mahngebühr:
 						add(r, iFirst + 6, d);
 						break;
 					default:
@@ -919,7 +918,7 @@ drop table #rechnungsbuch";
 						sfibuBuilder.RegisterModule(new DataExportModule(true));
 						// The export module gets !endgültig, i.e. a provisional flag for a trial
 						// run.
-						sfibuBuilder.RegisterModule(new BuchungsExportModule(!endgültig, ExportArt.Forderungen, (DateTime)Datum.Value));
+						sfibuBuilder.RegisterModule(new BuchungsExportModule(!endgültig, ExportArt.Rechnungen, (DateTime)Datum.Value));
 						using (IContainer scannerIocContainer = sfibuBuilder.Build())
 						{
 							scannerIocContainer.Resolve<BuchungExport>().Export(!endgültig);
@@ -943,11 +942,11 @@ where gbbuchung.datum<'{0}' and buchen=1 and #Buchungsart>0";
 							s += " and (gbrechnung.#Firma=" + iFirma + " or GBBuchung.#Firma=" + iFirma + ")";
 						}
 
-						if (GBEinstellungen.SFibuFormat == SFIBUFormat.Zonder || GBEinstellungen.SFibuFormat == SFIBUFormat.ZonderExtern)
+						if (GBEinstellungen.SFibuFormat == SFIBUFormat.SAP_BS || GBEinstellungen.SFibuFormat == SFIBUFormat.SAP_BS_CO)
 						{
-							// Zonder selects non-external orders (Extern = 0 excluded),
-							// ZonderExtern only those with Extern = 0.
-							int i_extern = GBEinstellungen.SFibuFormat == SFIBUFormat.ZonderExtern ? 0 : 1;
+							// SAP_BS marks the bookings of external orders (Extern = 1),
+							// SAP_BS_CO only those with Extern = 0.
+							int i_extern = GBEinstellungen.SFibuFormat == SFIBUFormat.SAP_BS_CO ? 0 : 1;
 							s += string.Format(" AND ISNULL(GBAuftragUserdaten.Extern, 0) = {0}", i_extern);
 						}
 

@@ -117,7 +117,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// 
 			resources.ApplyResources(this.konto, "konto");
 			this.konto.KontoType = VELVORA.GEObüro.Contracts.KontoTyp.Bank;
-			this.konto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.USTLos;
+			this.konto.KontoFilter = VELVORA.GEObüro.Forms.Editors.KontoFilterTyp.SingleType;
 			this.konto.IsExclusiveFilter = true;
 			this.konto.Name = "konto";
 			this.konto.Numeric = true;

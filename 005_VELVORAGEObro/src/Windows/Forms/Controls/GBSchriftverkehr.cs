@@ -79,9 +79,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         private void InitForeignKeyColumnNames()
         {
-            SchriftverkehrControl.AddForeignKey(nameof(Schriftverkehrsitem.AdresseId), "#Adresse");
-            SchriftverkehrControl.AddForeignKey(nameof(Schriftverkehrsitem.Vorlage), "#Vorlage");
-            SchriftverkehrControl.AddForeignKey(nameof(Schriftverkehrsitem.BenutzerBearbeiterId), "#Benutzer#Bearbeiter");
+            SchriftverkehrControl.AddForeignKey(nameof(ISchriftverkehrsItem.AdresseId), "#Adresse");
+            SchriftverkehrControl.AddForeignKey(nameof(ISchriftverkehrsItem.Vorlage), "#Vorlage");
+            SchriftverkehrControl.AddForeignKey(nameof(ISchriftverkehrsItem.BenutzerBearbeiterId), "#Benutzer#Bearbeiter");
         }
 
         private void InitAutoFill()
@@ -102,9 +102,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         private void InitDistinctData()
         {
             distinctInitializer = new GridViewDistinctDataInitializer(SchriftverkehrControl.GridView, null,
-                nameof(Schriftverkehrsitem.Vorlage),
-                nameof(Schriftverkehrsitem.BenutzerBearbeiterId),
-                nameof(Schriftverkehrsitem.Adresstyp));
+                nameof(ISchriftverkehrsItem.Vorlage),
+                nameof(ISchriftverkehrsItem.BenutzerBearbeiterId),
+                nameof(ISchriftverkehrsItem.Adresstyp));
         }
 
         private void LoadUserIdIntoBearbeiterLookUpForDefaultValue(SchriftverkehrControl control, IGEObüroParameter parameter)
@@ -193,7 +193,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         private void ExecuteBindingFor(string propertyName)
         {
-            if (propertyName == nameof(IDataRow.DataSource))
+            if (propertyName == nameof(ViewModel.DataSource))
             {
                 try
                 {
@@ -244,7 +244,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             void GridView_CellValueChanged_CommandInvalidate(object sender, CellValueChangedEventArgs e)
             {
-                if (e.Column.FieldName != nameof(Schriftverkehrsitem.Vorlage))
+                if (e.Column.FieldName != nameof(ISchriftverkehrsItem.Vorlage))
                 {
                     return;
                 }
@@ -314,7 +314,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             foreach (GridColumn col in SchriftverkehrControl.GridView.Columns)
             {
-                if (col.FieldName == nameof(Schriftverkehrsitem.Adresstyp))
+                if (col.FieldName == nameof(ISchriftverkehrsItem.Adresstyp))
                 {
                     ViewModel.AdressTypColumnIsVisible = col.Visible;
                 }

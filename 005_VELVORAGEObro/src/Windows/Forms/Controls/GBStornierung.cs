@@ -632,10 +632,11 @@ order by USTSatz desc";
             InsertStornoBuchungen(neueRechID);
             ReactivateVZAs(stor.StornierteRechnungsId);
 
-            // If nothing was paid, the original invoice is closed as cancelled at once. Otherwise
-            // its invoice data is deleted and the end date of its process is cleared.
+            // If nothing was paid, the original invoice is closed at once and its invoice data is
+            // deleted. Otherwise its billed hours and costs are set unbilled again and the end date
+            // of its process is cleared.
             if (Bezahlt.Value == 0) {
-                GBKontoauszüge.CloseRechnung(stor.StornierteRechnungsId, DateTime.Now, isStorno: true);
+                GBKontoauszüge.CloseRechnung(stor.StornierteRechnungsId, DateTime.Now, rechnungsdatenLöschen: true);
                 return;
             }
 
@@ -649,7 +650,7 @@ where ID = {stor.StornierteRechnungsId}
                 if (reader.Read() && reader[0] != null && int.TryParse(reader[0] + "", out int _id)) {
                     var rechOpt = new RechnungsOptionen(_id);
                     var rechnung = new Rechnung(rechOpt);
-                    rechnung.LöscheRechnungsdaten(rechOpt.RechnungsdatenID, isStornoVomRechnungsobjekt:true);
+                    rechnung.LöscheRechnungsdaten(rechOpt.RechnungsdatenID, löscheNurAbgerechnet: true);
                 }
             }
 

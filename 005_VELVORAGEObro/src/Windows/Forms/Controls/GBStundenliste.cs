@@ -307,7 +307,7 @@ from
 		GBTagezeile.#Auftrag _Auftrag,
 		sum(GBTagezeile.Soll#Dauer) Stunden
 	from GBTagezeile
-	" + GBTagezeile.GetFilterForAbzurechnendeStunden("GBTagezeile") + @"
+	" + Data.Queries.GBTagezeile.GetFilterForAbzurechnendeStunden("GBTagezeile") + @"
 	join GBMitarbeiter on GBTagezeile.#Mitarbeiter = GBMitarbeiter.ID
 	where GBTagezeile.#Auftrag is not null
 ";

@@ -39,7 +39,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             new ShowDetailsByCellDoubleClick(this.stundennachweisControl);
             new OpenTagebuchByDoubleClickInDataCell(this.stundennachweisControl.SummeGridView, ViewModel);
-            new CellEinheitenAnzeigen(stundennachweisControl.SummeGridView, stundennachweisControl.AutoGridColumnManager.Manager);
+            new CellEinheitenAnzeigen(stundennachweisControl.SummeGridView, (DefaultGridColumnManager)stundennachweisControl.AutoGridColumnManager.Manager);
             new SetColumnWidth(stundennachweisControl, g => g.FieldName == "Beschreibung");
             // Loads immediately when the employee cannot be changed, since no selection is needed
             // first.

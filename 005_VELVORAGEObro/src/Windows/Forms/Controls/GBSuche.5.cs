@@ -36,6 +36,135 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     {
         #region private Methoden
 
+        /// <summary>
+        /// Builds the select of the chosen search object from the criteria on its pages: the joins
+        /// of obligatory criteria first, then the turnover tables of the address search, the join
+        /// and where part of every filled criterion, and last the company and order-list filter.
+        /// Without AbfrageUnlimited the result is limited to 10,000 rows. An address select names
+        /// its turnover column as ", Umsatz" and always has a where and an order part, because
+        /// ReloadForUnteradressen rebuilds the statement from these parts.
+        /// </summary>
+        private string buildselect()
+        {
+            beforeQuery = string.Empty;
+            join = string.Empty;
+            where = string.Empty;
+            afterQuery = string.Empty;
+
+            if (suchObjekt == null || suchObjekt.Name == "SQL")
+            {
+                return string.Empty;
+            }
+
+            var seiten = tabSuche.TabPages.Cast<XtraTabPage>().Where(p => p != tabErgebnis).ToList();
+            seiten.ForEach(addObligatorischeJoins);
+            bool mitUmsatz = checkUmsatz();
+            seiten.ForEach(addKriterien);
+            queryListe();
+
+            string spalten, from;
+            switch (suchObjekt.Name)
+            {
+                case "Auftrag":
+                    // Each order repeats once per address, parcel and user data row; the numbers
+                    // of these rows let checkBoxFirstRow keep only the first row of each order.
+                    spalten = "GBAuftrag.ID, GBAuftrag.ID as [#Auftrag], GBAuftrag.Abschnittname, GBAuftrag.#Auftragsart, GBAuftrag.Betreff, GBAuftrag.Objekt, GBAuftrag.Lage, "
+                        + "GBAuftrag.#Mitarbeiter#verantwortlich, adr.#Adresse, adr.#Adresstyp, gbauftraggemarkung.#Gemarkung, gbauftraggemarkung.Flur, gbauftraggemarkung.Flurstück";
+                    from = "GBAuftrag "
+                        + "left join (select *, row_number() over (partition by #Auftrag order by #Adresstyp, ID) as [ADR-Zeile] from GBAuftragAdresse) adr on adr.#Auftrag = GBAuftrag.ID "
+                        + "left join (select *, row_number() over (partition by #Auftrag order by ID) as [FLSTCK-Zeile] from GBAuftragGemarkung) gbauftraggemarkung on gbauftraggemarkung.#Auftrag = GBAuftrag.ID "
+                        + "left join GBGemarkungsLinks on GBGemarkungsLinks.#Gemarkung = gbauftraggemarkung.#Gemarkung "
+                        + "left join (select *, row_number() over (partition by _#Auftrag order by _#Auftrag) as [AU-Zeile] from GBAuftragUserdaten) GBAuftragUserdaten on GBAuftragUserdaten._#Auftrag = GBAuftrag.ID";
+                    order = "GBAuftrag.Nummer, GBAuftrag.Abschnitt, adr.[ADR-Zeile], gbauftraggemarkung.[FLSTCK-Zeile]";
+                    break;
+                case "Adresse":
+                    spalten = "GBAdresse.ID, GBAdresse.ID as [#Adresse], GBAdresse.ID as _Adresse, GBAdresse.Kurzname, GBAdresse.Name1, GBAdresse.Strasse, GBAdresse.PLZ, GBAdresse.Ort, "
+                        + "GBAdresse.#Adresse#übergeordnet, GBAdresse.Bemerkung" + (mitUmsatz ? ", Umsatz" : string.Empty);
+                    from = "GBAdresse left join GBAdresseUserdaten on GBAdresseUserdaten._#Adresse = GBAdresse.ID";
+                    order = "GBAdresse.Name1, GBAdresse.ID";
+                    break;
+                case "Rechnung":
+                    // Summe adds the bookings of types 0 to 200, gezahlt the payments (type -1),
+                    // as the process list counts them.
+                    spalten = "GBRechnung.ID, GBRechnung.ID as [#Rechnung], GBRechnung.Nummer, GBVorgang.Datum, GBRechnung.#Auftrag, GBVorgang.#Adresse, GBVorgang.#Vorgangsart, "
+                        + "GBRechnung.Buchungszeichen, GBRechnung.#Kostenstelle, GBVorgang.Frist, GBVorgang.Ende"
+                        + (GEObüroMain.meineRechte.Keine_Geldbeträge ? string.Empty : ", t.Summe, t.gezahlt, t.Summe - t.gezahlt as Offen");
+                    from = "GBRechnung join GBVorgang on GBVorgang.ID = GBRechnung.#Vorgang join GBAuftrag on GBAuftrag.ID = GBRechnung.#Auftrag "
+                        + "left join (select #Rechnung, convert(money, sum(case when #Buchungsart between 0 and 200 then Betrag else 0 end)) Summe, "
+                        + "convert(money, sum(case when #Buchungsart = -1 then -Betrag else 0 end)) gezahlt from GBBuchung group by #Rechnung) t on t.#Rechnung = GBRechnung.ID";
+                    order = "GBRechnung.Nummer";
+                    break;
+                case "Tagebuch":
+                    // Rows without an order stay in the result, so GBAuftrag is joined left.
+                    spalten = "GBTagezeile.ID, GBTagezeile.Datum, GBTagezeile.#Mitarbeiter, GBTagezeile.#Auftrag, GBTagezeile.#Tätigkeitsart, GBTagezeile.Start_Uhrzeit, "
+                        + "GBTagezeile.Soll#Dauer, GBTagezeile.Bemerkung, GBTagezeile.abgerechnet";
+                    from = "GBTagezeile left join GBAuftrag on GBAuftrag.ID = GBTagezeile.#Auftrag";
+                    order = "GBTagezeile.Datum, GBTagezeile.#Mitarbeiter";
+                    break;
+                case "Dokument":
+                    spalten = "GBDokument.ID, GBDokument.ID as [#Dokument], GBDokument.Name, GBDokument.Dokumenttyp, GBVorgang.Datum, GBVorgang.#Vorgangsart, GBVorgang.#Auftrag, GBVorgang.#Adresse";
+                    from = "GBDokument left join GBDokumentInfo on GBDokumentInfo.#Dokument = GBDokument.ID left join GBVorgang on GBVorgang.#Dokument = GBDokument.ID";
+                    order = "GBDokument.Name, GBDokument.ID";
+                    break;
+                case "Termin":
+                    spalten = "GBTermin.ID, GBTermin.Betreff, GBTermin.Ort, GBTermin.Datum_von, GBTermin.Datum_bis, GBTermin.#Terminart, GBTermin.#Auftrag, GBTermin.#Adresse";
+                    from = "GBTermin";
+                    order = "GBTermin.Datum_von, GBTermin.ID";
+                    break;
+                case "Mitarbeiter":
+                    spalten = "GBMitarbeiter.*";
+                    from = "GBMitarbeiter left join GBMitarbeiterUserdaten on GBMitarbeiterUserdaten._#Mitarbeiter = GBMitarbeiter.ID";
+                    order = "GBMitarbeiter.ID";
+                    break;
+                case "Gemarkung":
+                    spalten = "GBGemarkung.*";
+                    from = "GBGemarkung left join GBGemarkungsLinks on GBGemarkungsLinks.#Gemarkung = GBGemarkung.ID";
+                    order = "GBGemarkung.Name, GBGemarkung.ID";
+                    break;
+                default:
+                    // The general table search ("Auftrag*") selects the whole table it names.
+                    spalten = suchObjekt.TabName + ".*";
+                    from = suchObjekt.TabName;
+                    order = suchObjekt.TabName + ".ID";
+                    break;
+            }
+
+            string top = ergebnisViewModel.AbfrageUnlimited ? string.Empty : "top 10000 ";
+            string nach = afterQuery.Length > 0 ? "; " + afterQuery : string.Empty;
+            return $"{beforeQuery}select {top}{spalten} from {from} {join}{where} order by {order}{nach}";
+        }
+
+        /// <summary>
+        /// Adds the joins of the criteria marked obligatory, whether they are filled or not.
+        /// </summary>
+        private void addObligatorischeJoins(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                addjoin(child, true);
+                addObligatorischeJoins(child);
+            }
+        }
+
+        /// <summary>
+        /// Adds every criterion below c. A search panel is one criterion with its operator and
+        /// values, so its parts are not visited on their own.
+        /// </summary>
+        private void addKriterien(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                if (child == gridControlBearbeitungsstand || getSuchInfo(child) != null)
+                {
+                    addquery(child);
+                }
+                if (!(child is SuchPanel))
+                {
+                    addKriterien(child);
+                }
+            }
+        }
+
         private void queryListe()
         {
             // Es werden immer die Aufträge der gerade ausgewählten Firma angezeigt. Diese Bedingung wird nun hinzugefügt.

@@ -9,7 +9,9 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Reports;
 using VELVORA.Trafo;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using VELVORA.Core.Contracts.Data;
 using System.Windows.Forms;
 using NLog;
 
@@ -64,6 +66,34 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             Adressen,
             [ml_Description(159, "Aufträge")]
             Aufträge
+        }
+
+        /// <summary>
+        /// The order's id followed by the ids of its sections (the orders with an Abschnitt whose
+        /// main order it is), comma separated, e.g. "12,15,16". A given connector runs the query
+        /// inside its open transaction; without one GBDB.Instance does.
+        /// </summary>
+        public static string GetAuftragIdAndAbschnittIDsAsCsv(int auftragId, IDbConnector connector = null)
+        {
+            var ids = new List<int> { auftragId };
+            ids.AddRange(GetSubOrders(auftragId, connector ?? GBDB.Instance));
+            return string.Join(",", ids);
+        }
+
+        private static IEnumerable<int> GetSubOrders(int auftragId, IDbConnector connector)
+        {
+            // The id is an int, so interpolating it cannot inject text.
+            var sql = $@"
+select ID
+from GBAuftrag
+where abschnitt is not null and #Auftrag#Hauptauftrag={auftragId}";
+
+            using var cmd = connector.CreateCommand(sql);
+            using var reader = cmd.ExecuteReader();
+            while (reader.Read())
+            {
+                yield return reader.GetInt32(0);
+            }
         }
 
         private void ReportGenerator_WriteContent(object sender, VELVORA.Core.EventArgs<ReportWriter> e)

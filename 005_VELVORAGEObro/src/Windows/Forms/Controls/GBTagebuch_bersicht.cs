@@ -648,11 +648,11 @@ WHERE Tagebuchpflicht=1;
         tmp.SetSelect(new SelectEventArgs(sqlStatement));
 
         DataTable tabelleStdSum = tmp.DataSet!.Tables[0];
-        pka.CalcZuschussStunden(tabelleStdSum, startDatum, endeDatum, ignoreUrlaubsAnsprueche: true);
+        pka.CalcZuschussStunden(tabelleStdSum, startDatum, endeDatum, auchAusgewertete: true);
 
         DataSet dsMitarbeiterTagesstunden = new();
         DataSet dsTagestamm = new();
-        pka.FillMitarbeiterAuswertung(tabelleStdSum, startDatum, endeDatum, ignoreUrlaubsAnsprueche: true, dsMitarbeiterTagesstunden, dsTagestamm);
+        pka.FillMitarbeiterAuswertung(tabelleStdSum, startDatum, endeDatum, auchAusgewertete: true, dsMitarbeiterTagesstunden, dsTagestamm, null);
 
         ValidateMitarbeiterInAngegebenenZeitraum(tabelleStdSum);
 
@@ -1146,7 +1146,7 @@ WHERE Tagebuchpflicht=1;
 
             if (!5.Equals(dr["#Tätigkeitsart"]))
             {
-                if (false.Equals(dr[Queries.GBTagezeile.InfoColumn]))
+                if (false.Equals(dr[Data.Queries.GBTagezeile.InfoColumn]))
                 {
                     tagessummeStd += std;
                 }

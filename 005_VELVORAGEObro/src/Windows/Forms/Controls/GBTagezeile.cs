@@ -220,8 +220,8 @@ public class GBTagezeile : MultiObjektView<TagezeileViewModel>
         new GridControlDragInitializer<DataRow>(DefaultGridControlWithBar.GridView,
             DragDropEffects.Move,
             rowValue => ((DataRowView)rowValue).Row,
-            containCopy: false,
-            additionalqueryDataContainer: () => new KeyValuePair<Type, object>[]
+            useDragDropInfo: false,
+            dragAdditionalObjects: () => new KeyValuePair<Type, object>[]
                 { new(typeof(GBControl), this) }
         );
     }

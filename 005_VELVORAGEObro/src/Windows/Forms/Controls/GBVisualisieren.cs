@@ -110,7 +110,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // nach Umschalten auf Umkreissuche alle Einstellungen (Umkreiskriterien) laden...
 
                 // ...ansonsten die im Cache gespeicherten laden:
-                f.SettingsController?.Restore(saveIntermediateSettings: true);
+                f.SettingsController?.Restore();
             };
             this.controller.ShowVisualisierung += (_, __) =>
             {

@@ -1274,7 +1274,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			}
 			if (this.Vorgang_Dok.Text == this.importDokument)
 			{
-				if (GEObüroMain.GBEinstellungen.AktionNachImport == ImportAktion.Kennzeichnen)
+				if (GEObüroMain.GBEinstellungen.AktionNachImport == ImportAktion.umbenennen)
 				{
 					string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(this.importDokument);
 					string extension = Path.GetExtension(this.importDokument);

@@ -331,7 +331,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			int konto = GetKonto();
 			// Two bookings per request: the net amount on the revenue account, and the VAT on the
 			// account whose geoKonto is -1.
-			speichereBuchung(rechnungID, vorsch.VorschussNetto, konto, GEObüro.Contracts.Buchungen.BuchungsArt.Nebenkosten);
+			speichereBuchung(rechnungID, vorsch.VorschussNetto, konto, GEObüro.Contracts.Buchungen.BuchungsArt.Erlös);
 			speichereBuchung(rechnungID, vorsch.VorschussMwSt, GetKonto(-1), GEObüro.Contracts.Buchungen.BuchungsArt.Umsatzsteuer);
 			WriteERechnung(rechnungID);
 		}
@@ -515,7 +515,7 @@ VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?);
 
 		#region IXRechnungParameter Members
 
-		public string AuftragsNummer => ass.Auftrag.Auftragsnummer();
+		public string AuftragsNummer => ass.Auftrag.Auftragsnummer(null);
 
 		public int SellerAdressId => GEObüroMain.GBEinstellungen.GetRechnungsAbsenderAdresse().Value;
 
@@ -529,24 +529,22 @@ VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?);
 			=> new List<XRechnungRechnungsposition>()
 			{
 					new XRechnungRechnungsposition(
-							articleName: "Pauschale",
-							priceWithoutVat: this.vorsch.VorschussNetto,
-							vatRate: Convert.ToDecimal(this.ustSatz),
-							menge: 1,
-							isVatExemptPerGrant: false,
-							discountPercentage: null)
+							name: "Pauschale",
+							einzelpreis: this.vorsch.VorschussNetto,
+							ustSatz: Convert.ToDecimal(this.ustSatz),
+							anzahlInRechnungGestellt: 1)
 			};
 
 		public VELVORA.GEObüro.Contracts.Data.ERechnung.IXRechnungSummen XRechnungSummen
 			=> new XRechnungSummen(
-					teilerfüllungPreisOhneSteuer: this.vorsch.VorschussNetto,
-					summeAbschläge: 0,
-					abzugBereitsGezahlt: 0,
-					steuerbarerUmsatz: this.vorsch.VorschussNetto,
-					steuerbetrag: this.vorsch.VorschussMwSt,
-					rechnungspreisNetto: this.vorsch.VorschussSumme,
-					rundungsbetrag: 0,
-					preisMitSteuer: this.vorsch.VorschussSumme);
+					summeNetto: this.vorsch.VorschussNetto,
+					summeDokumentenAbgaben: 0,
+					summeNettoNachlässe: 0,
+					summeUstBasis: this.vorsch.VorschussNetto,
+					summeUst: this.vorsch.VorschussMwSt,
+					summeRechnungGesamt: this.vorsch.VorschussSumme,
+					betragBereitsGezahlt: 0,
+					betragAusstehend: this.vorsch.VorschussSumme);
 
 		#endregion
 	}

@@ -242,7 +242,7 @@ WHERE {2}#auftrag IN (
         public void ChangeKostenträger()
         {
             object item = SelectedItem;
-            using (KostenträgerForm form = new KostenträgerForm(itemList))
+            using (KostenträgerForm form = new KostenträgerForm(itemList) { AuftragsID = AuftragsID })
             {
                 if (form.ShowDialog(FindForm()) == DialogResult.OK)
                 {

@@ -180,7 +180,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			{
 				VergleichsOperatorCombobox.VergleichsItem item = Combobox.SelectedItem as VergleichsOperatorCombobox.VergleichsItem;
 				// Wenn ein Vergleichsoperator angegeben soll die Bedingung ermittelt werden.
-				if (item != null && (VergleichsOperatorCombobox.VergleichsOperator)item.Wert != VergleichsOperatorCombobox.VergleichsOperator.UNGEACHTET)
+				if (item != null && (VergleichsOperatorCombobox.VergleichsOperator)item.Wert != VergleichsOperatorCombobox.VergleichsOperator.NONE)
 				{
                     object[] parameters = new object[item.RequiredParameters];
                     if (parameters.Length > 0)
@@ -259,13 +259,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             if (withAbfrageUnterObjekte())
             {
 				op = comboWert == VergleichsOperatorCombobox.VergleichsOperator.KLEINER_GLEICH
-                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.KLEINER
-                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.GROESSER_GLEICH
-                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.GROESSER ? "IN" : "NOT IN";
+                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.KLEINER_ALS
+                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.GRÖSSER_GLEICH
+                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.GRÖSSER_ALS ? "IN" : "NOT IN";
             }
             else
             {
-                op = item.GetOperatorName();
+                op = item.GetOperatorName(false);
             }
 
             System.Text.StringBuilder bedingung = new System.Text.StringBuilder();
@@ -289,8 +289,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 bedingung.Append(" and ");
                 bedingung.Append(getParameterString(parameter[1]));
             }
-            else if (comboWert == VergleichsOperatorCombobox.VergleichsOperator.IST_NULL
-                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.IST_NICHT_NULL)
+            else if (comboWert == VergleichsOperatorCombobox.VergleichsOperator.ISNULL
+                     || comboWert == VergleichsOperatorCombobox.VergleichsOperator.ISNOTNULL)
             {
                 // Operatoren ohne Vergleichswert
                 bedingung.Append(op);

@@ -31,7 +31,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		public TagestammListe():base()
 		{
 			InitializeComponent();
-            MappingHeaderTextHash.Add("PRIVAT KFZ", ML.ml_string(1905, "Privat KFZ"));
+            MappingHeaderTextHash.Add("PRIVAT KFZ", ML.ml.ml_string(1905, "Privat KFZ"));
         }
 
 		public DateTime vonDatum
@@ -143,7 +143,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			{
 				wrongTest = this.ds.Tables[0].Rows.Count == 0;
 				if(wrongTest)
-					ErrorMessage(ML.ml_string(2714, "Bitte geben Sie Mitarbeiterdaten ein."));
+					ErrorMessage(ML.ml.ml_string(2714, "Bitte geben Sie Mitarbeiterdaten ein."));
 			}
             if (!wrongTest)
             {
@@ -160,7 +160,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                             !(row["Zulage3"] is System.DBNull) ||
                             !(row["Auslagen"] is System.DBNull))
                         {
-                            row.RowError = ML.ml_string(2718, "Die Werte für Abfahrt und Rückkehr müssen gesetzt sein!");
+                            row.RowError = ML.ml.ml_string(2718, "Die Werte für Abfahrt und Rückkehr müssen gesetzt sein!");
                             wrongTest = true;
                         }
                     }
@@ -171,7 +171,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     {
                         if (existingMitarbeiter.Contains(mitarbeiter))
                         {
-                            row.RowError = ML.ml_string(2719, "Der Mitarbeiter existiert bereits in der Tabelle!");
+                            row.RowError = ML.ml.ml_string(2719, "Der Mitarbeiter existiert bereits in der Tabelle!");
                             wrongTest = true;
                         }
                         else
@@ -179,7 +179,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     }
                     else
                     {
-                        row.RowError = ML.ml_string(2721, "Sie müssen einen Mitarbeiter angeben!");
+                        row.RowError = ML.ml.ml_string(2721, "Sie müssen einen Mitarbeiter angeben!");
                         wrongTest = true;
                     }
                 }
@@ -328,7 +328,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     catch (ArgumentException)
                     {
                         // A malformed formula leaves the amounts unchanged.
-                        MessageBox.Show(GEObüroMain.gbform, ML.ml_string(2722, "Die Definition des Tagegeldtarifs ist nicht korrekt."), ML.ml_string(1255, "Tagegeldtarif"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(GEObüroMain.gbform, ML.ml.ml_string(2722, "Die Definition des Tagegeldtarifs ist nicht korrekt."), ML.ml.ml_string(1255, "Tagegeldtarif"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }
@@ -373,7 +373,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     string[] regelParams = regeln[i].Split(':');
                     // Throws ArgumentException if a rule does not have exactly one ":".
                     if (regelParams.Length != 2)
-                        throw new ArgumentException(ML.ml_string(2711, "ungültige Tagegeldformel"));
+                        throw new ArgumentException(ML.ml.ml_string(2711, "ungültige Tagegeldformel"));
                     if (regelParams[0][0] == '>')
                     {
                         grad = -grad;

@@ -354,7 +354,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 lastCheckedAuftrag = null;
             }
             // Bearbeiten blockieren, wenn Datum älter als Gesperrt_seit (GBAuftrag)
-            bool tageEingabeSperren = GEObüroMain.GBEinstellungen.TageEingabeSperren == VELVORA.GEObüro.Contracts.Tagebuch.TAGEEINGABESPERREN.egal;
+            bool tageEingabeSperren = GEObüroMain.GBEinstellungen.TageEingabeSperren == VELVORA.GEObüro.Contracts.Tagebuch.TAGEEINGABESPERREN.ohne_Warnung;
             if (!tageEingabeSperren)
             {
                 if (row.RowState == DataRowState.Added
@@ -387,7 +387,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         {
                             // With this setting the user may confirm and save anyway. Every other
                             // value blocks the save with an error.
-                            if (GEObüroMain.GBEinstellungen.TageEingabeSperren == Contracts.Tagebuch.TAGEEINGABESPERREN.egalKeineMeldung)
+                            if (GEObüroMain.GBEinstellungen.TageEingabeSperren == Contracts.Tagebuch.TAGEEINGABESPERREN.mit_Warnung)
                             {
                                 // Speichern fragen.
                                 if (!row["#Auftrag"].Equals(lastCheckedAuftrag))
@@ -932,7 +932,7 @@ from GBTagezeile";
                         comboboxAuftrag.Order += " desc";
                         // The company filter is active unless the user may book for other
                         // companies and only has rights for their own company.
-                        comboboxAuftrag.FirmaFilterActive = (!GEObüroMain.meineRechte.Tagebuch_auch_Fremdfirma || GEObüroMain.meineRechte.AuftragsRechte != AuftragsRechte.siehe_eigene_firma);
+                        comboboxAuftrag.FirmaFilterActive = (!GEObüroMain.meineRechte.Tagebuch_auch_Fremdfirma || GEObüroMain.meineRechte.AuftragsRechte != Rechtegruppe.Enums.Auftrags_Rechte.nur_eigene_Firma);
                         comboboxAuftrag.Enter -= ComboboxAuftragEnter;
                         comboboxAuftrag.Enter += ComboboxAuftragEnter;
                         columnStyle.AfterCommit -= AuftragsColumn_AfterCommit;

@@ -29,7 +29,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             GBLabel l = new GBLabel();
             l.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l.Text = ML.ml_string(1699, "Kriterium");
+            l.Text = ML.ml.ml_string(1699, "Kriterium");
             this.ueberschriftPanel.Controls.Add(l);
 
             // The header labels are placed left to right with a 10 pixel gap; fillControls later
@@ -38,14 +38,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             l = new GBLabel();
             l.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l.Text = ML.ml_string(994, "von");
+            l.Text = ML.ml.ml_string(994, "von");
             l.Left = right;
             right = l.Right + 10;
             this.ueberschriftPanel.Controls.Add(l);
 
             l = new GBLabel();
             l.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l.Text = ML.ml_string(989, "bis");
+            l.Text = ML.ml.ml_string(989, "bis");
             l.Left = right;
             right = l.Right + 10;
             this.ueberschriftPanel.Controls.Add(l);
@@ -163,13 +163,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if (element is GBComboBox)
                 {
                     // item hinzufügen die Kein Detail abbilden
-                    ((VirtualComboBox)(element as GBComboBox)).SetStartItems(new BaseComboBox.ComboItem[] { new BaseComboBox.ComboItem("", (int)GBComboBox.Kommando.NO_COMBO_ITEM), new BaseComboBox.ComboItem(ML.ml_string(1701, "<kein>"), (int)GBComboBox.Kommando.NO_OBJECT), new BaseComboBox.ComboItem(ML.ml_string(2706, "<irgendein>"), (int)GBComboBox.Kommando.ONE_OCCURRENCE) });
+                    ((VirtualComboBox)(element as GBComboBox)).SetStartItems(new BaseComboBox.ComboItem[] { new BaseComboBox.ComboItem("", (int)GBComboBox.Kommando.NO_COMBO_ITEM), new BaseComboBox.ComboItem(ML.ml.ml_string(1701, "<kein>"), (int)GBComboBox.Kommando.NO_OBJECT), new BaseComboBox.ComboItem(ML.ml.ml_string(2706, "<irgendein>"), (int)GBComboBox.Kommando.ONE_OCCURRENCE) });
                 }
                 //checkbox zum Ein/Ausschalten der unterobjekte hinzufügen
                 if (element is GBComboBoxAdresse || element is GBComboBoxAuftrag)
                 {
                     GBCheckBox unterObjektCB = new GBCheckBox();
-                    unterObjektCB.Text = ML.ml_string(2707, "mit Unterobjekten");
+                    unterObjektCB.Text = ML.ml.ml_string(2707, "mit Unterobjekten");
                     unterObjektCB.Name = "Unterobjekt_" + element.Name;
                     panel.Name = "Panel_" + element.Name;
                     unterObjektCB.Tag = string.Empty;

@@ -105,7 +105,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             if (intSelRows.Length == 0)
             {
                 // set to user own data
-                var supportedDataRow = ViewModel.DataSource.Select("[#Benutzer]=" + GBForm.UserID.ToString());
+                var supportedDataRow = ((DataTable)ViewModel.DataSource).Select("[#Benutzer]=" + GBForm.UserID.ToString());
                 foreach (var item in supportedDataRow)
                 {
                     yield return item;

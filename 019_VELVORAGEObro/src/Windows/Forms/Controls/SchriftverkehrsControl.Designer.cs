@@ -90,7 +90,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			global::VELVORA.GEObüro.Windows.Forms.FormDetail formDetail = base.FindForm() as global::VELVORA.GEObüro.Windows.Forms.FormDetail;
 			if (formDetail != null)
 			{
-				global::VELVORA.GEObüro.Data.GBZugriffsrecht zugriffsRecht = global::VELVORA.GEObüro.Windows.Forms.GEObüroMain.getZugriffsRecht(formDetail.ObjektControl.Name, includeSysAdmin: true);
+				global::VELVORA.GEObüro.Data.GBZugriffsrecht zugriffsRecht = global::VELVORA.GEObüro.Windows.Forms.GEObüroMain.getZugriffsRecht(formDetail.ObjektControl.Name, true);
 				if (zugriffsRecht != null && zugriffsRecht.Drucken != null && zugriffsRecht.Drucken.Erlaubt)
 				{
 					ButtonPrint.Enabled = true;

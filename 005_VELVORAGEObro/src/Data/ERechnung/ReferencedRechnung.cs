@@ -1,7 +1,7 @@
 using System;
 using VELVORA.GEObüro.Contracts.Data.ERechnung;
 
-namespace VELVORA.GEObüro.IO.XRechnungen
+namespace VELVORA.GEObüro.Data.ERechnung
 {
     /// <summary>
     /// An earlier instalment or advance invoice that an e-invoice refers to, with its amounts.
