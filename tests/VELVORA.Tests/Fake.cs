@@ -8,12 +8,13 @@ namespace VELVORA.Tests
 {
     /// <summary>
     /// An interface whose members answer the values given by name (default otherwise) and that
-    /// records the names of the methods called.
+    /// records the names and arguments of the methods called.
     /// </summary>
     internal class Fake<T> : RealProxy where T : class
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public List<string> Calls { get; } = new List<string>();
+        public List<object[]> Arguments { get; } = new List<object[]>();
 
         private Fake() : base(typeof(T)) { }
 
@@ -31,6 +32,7 @@ namespace VELVORA.Tests
         {
             var call = (IMethodCallMessage)msg;
             Calls.Add(call.MethodName);
+            Arguments.Add(call.Args);
             var name = call.MethodName.StartsWith("get_") ? call.MethodName.Substring(4) : call.MethodName;
             var returnType = ((MethodInfo)call.MethodBase).ReturnType;
             if (!values.TryGetValue(name, out var result) && returnType.IsValueType && returnType != typeof(void))
