@@ -150,6 +150,7 @@ public class SFibuCIP : SFibu
         write(-30, abteilung);
 
         string ort;
+        string plz;
 
         if (fibuRow["strasse"] is string s)
         {
@@ -159,7 +160,7 @@ public class SFibuCIP : SFibu
             write(-4, sr.Hausnummer);
             write(-4, sr.Zusatz.Trim());
 
-            fibuRow["plz"].ToString();
+            plz = fibuRow["plz"].ToString();
             ort = fibuRow["ort"].ToString();
         }
         else
@@ -170,12 +171,12 @@ public class SFibuCIP : SFibu
             printSpaces(4);
             printSpaces(4);
             
-            fibuRow["postfachplz"].ToString();
+            plz = fibuRow["postfachplz"].ToString();
             ort = fibuRow["postfachort"].ToString();
         }
 
         write(-3, fibuRow["Nation"]);
-        write(6, fibuRow["PLZ"]);
+        write(6, plz);
 
         write(-30, ort);
 

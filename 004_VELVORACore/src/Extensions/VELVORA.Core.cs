@@ -284,6 +284,12 @@ namespace VELVORA.Core.Extensions
 
             return res;
         }
+
+        /// <summary>
+        /// A select without a table (such as "SELECT -1 [#Abteilung]" in a union) has no FROM.
+        /// </summary>
+        public override string CompileFrom(SqlResult ctx)
+            => ctx.Query.HasComponent("from", EngineCode) ? base.CompileFrom(ctx) : string.Empty;
     }
 
     public static class BrimetoAnalyticsLogExtensions

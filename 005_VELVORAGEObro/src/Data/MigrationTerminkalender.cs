@@ -593,12 +593,12 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                             info.WeekOfMonth = WeekOfMonth.None;
                             break;
                     }
-                    // ComboBoxTag 4 to 10 maps to indices 0 to 6, for example 4 gives Monday and 9
-                    // gives Sunday. Note that the array lists Sunday before Saturday.
+                    // ComboBoxTag 3 to 9 names Sunday to Saturday, as in GetNextDate: 4 gives index 0
+                    // (Monday), 9 gives Saturday and 3 wraps round to Sunday.
                     var tagindex = ComboBoxTag - 4;
                     if (tagindex < 0)
                         tagindex += 7;
-                    info.WeekDays = new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Sunday, WeekDays.Saturday }[tagindex];
+                    info.WeekDays = new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Saturday, WeekDays.Sunday }[tagindex];
                     info.Periodicity = JedesXMonats2;
                 }
                 else
@@ -805,7 +805,7 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                     int tagindex = ComboBoxTag - 4;
                     if (tagindex < 0)
                         tagindex += 7;
-                    info.WeekDays = new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Sunday, WeekDays.Saturday }[tagindex];
+                    info.WeekDays = new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Saturday, WeekDays.Sunday }[tagindex];
                     // The month number comes from the position in the list, January being 1, not
                     // from the enum's underlying value.
                     info.Month = info.Month = new List<Month>(new Month[] { Month.Januar, Month.Februar, Month.März, Month.April, Month.Mai,

@@ -74,7 +74,7 @@ public class HistoryManager
         {
             // Stepping i back re-checks the element that shifted into the removed slot.
             if (arrayList[i] is ComboItem cItem &&
-                cItem.Wert?.ToString() == item.ToString())
+                cItem.Wert?.ToString() == ((item as ComboItem)?.Wert ?? item).ToString())
                 arrayList.RemoveAt(i--);
         }
 

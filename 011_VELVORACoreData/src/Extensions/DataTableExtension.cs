@@ -77,12 +77,12 @@ namespace VELVORA.Core.Data.Extensions
         /// </summary>
         public static BindingList<TInterface> ToBindingList<TInterface, TClass>(this DataTable dataTable, IRepositoryManager<TInterface> manager) where TClass : class, TInterface
         {
-            return new RepositoryBindingList<TInterface>(dataTable.AsEnumerable().Select(row => row.CreateItem<TInterface, TClass>()).ToList(), manager);
+            return new RepositoryBindingList<TInterface>(dataTable.GetActiveRows().Select(row => row.CreateItem<TInterface, TClass>()).ToList(), manager);
         }
 
         public static BindingList<TClass> ToBindingList<TClass>(this DataTable dataTable, IRepositoryManager<TClass> manager) where TClass : class
         {
-            return new RepositoryBindingList<TClass>(dataTable.AsEnumerable().Select(row => row.CreateItem<TClass>()).ToList(), manager);
+            return new RepositoryBindingList<TClass>(dataTable.GetActiveRows().Select(row => row.CreateItem<TClass>()).ToList(), manager);
         }
     }
 }

@@ -12,7 +12,8 @@ public class RecurrenceInfo {
     public RecurrenceType Type { get; set; } = RecurrenceType.Daily;
     /// <summary>Every how many units (days, weeks, months, years) the series recurs.</summary>
     public int Periodicity { get; set; } = 1;
-    public WeekDays WeekDays { get; set; } = WeekDays.Monday;
+    /// <summary>No day until set: a weekly series adds its days one by one.</summary>
+    public WeekDays WeekDays { get; set; }
     /// <summary>The day of the month of a monthly or yearly series.</summary>
     public int DayNumber { get; set; } = 1;
     /// <summary>The month (1 to 12) of a yearly series.</summary>

@@ -49,6 +49,15 @@ namespace VELVORA.Tests.CoreData
             repository.DataTable.ToBindingList<IKontoItem, KontoItem>(repository.Manager);
 
         [Fact]
+        public void Items_LeaveOutDeletedRows()
+        {
+            var repository = CreateRepository();
+            repository.DataTable.Rows[0].Delete();
+
+            Assert.Equal(new[] { "Bank" }, Items(repository).Select(item => item.Name));
+        }
+
+        [Fact]
         public void Items_ReadAndWriteTheirRowsAndTheRepositoryTracksTheChanges()
         {
             var repository = CreateRepository();

@@ -35,14 +35,12 @@ namespace VELVORA.Tests.GEObuero.Start
         [Fact]
         public void TheContainerServesTheProgramsRunnersAndStartSteps()
         {
-            using var starter = new Starter();
+            // left undisposed: disposing the main view runner logs the user off, a database step
+            var starter = new Starter();
             starter.Run();
 
             Assert.IsType<GEObüroRunner>(starter.IoC.Resolve<IApplicationRunner>());
-            using (var scope = starter.IoC.BeginLifetimeScope())
-            {
-                Assert.IsType<GEObüroMainViewRunner>(scope.Resolve<IMainViewRunner>());
-            }
+            Assert.IsType<GEObüroMainViewRunner>(starter.IoC.BeginLifetimeScope().Resolve<IMainViewRunner>());
 
             // The steps that the runner resolves on its way (made here, they would run the checks).
             Assert.Equal(typeof(Requirements), Implementation<IRequirements>(starter.IoC));

@@ -158,10 +158,17 @@ namespace VELVORA.KommandoParser.HTML
             return char.IsLetter(c) || c == '_';
         }
 
+        /// <summary>
+        /// \ENDIF ends after its five letters: where the first pass keeps a block for the second and drops the
+        /// \IF(...) of a true block right after it, that block's text follows the kept \ENDIF directly.
+        /// </summary>
         private static int NameEnde(string s, int i)
         {
+            int anfang = i;
             while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_'))
                 i++;
+            if (i - anfang > 5 && string.Compare(s, anfang, "endif", 0, 5, StringComparison.OrdinalIgnoreCase) == 0)
+                return anfang + 5;
             return i;
         }
 

@@ -138,11 +138,12 @@ namespace VELVORA.KommandoParser.WordHtml
 
         /// <summary>
         /// Reads the next character of a command's text at i: tags before it go to tags (any tag where alleTags
-        /// is set, else only tags that may stand inside a word), an entity gives its character.
+        /// is set, else only tags that may stand inside a word), an entity gives its character. A "&lt;" that
+        /// starts no tag (a comparison such as "&lt;&gt;" or "&lt; 5") is a character.
         /// </summary>
         private static bool Lesen(string s, ref int i, StringBuilder tags, bool alleTags, out char c)
         {
-            while (i < s.Length && s[i] == '<')
+            while (i + 1 < s.Length && s[i] == '<' && (char.IsLetter(s[i + 1]) || s[i + 1] == '/' || s[i + 1] == '!'))
             {
                 int ende = s.IndexOf('>', i);
                 if (ende < 0 || (!alleTags && !IsWortTag(s, i)))

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Linq;
+using VELVORA.GEObüro.Abrechnungsmodule.Base;
+using VELVORA.GEObüro.Abrechnungsmodule.Data;
+using VELVORA.GEObüro.Abrechnungsmodule.Standard;
+using Xunit;
+using CalculateItem = VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung.CalculateItem;
+
+namespace VELVORA.Tests.GEObuero.Abrechnung
+{
+    /// <summary>
+    /// The calculations of a billing module: an item with its fee lines (fee per unit with a
+    /// minimum fee, a surcharge, a percentage of another line, rounding to the cent), the booking
+    /// items they leave for the invoice and the VAT line over them. Each is calculated as the
+    /// invoice table calculates its rows; the account check that follows needs the database.
+    /// </summary>
+    [Collection(nameof(Abrechnungsmodule))]
+    public class AbrechnungsmodulTests
+    {
+        public AbrechnungsmodulTests()
+        {
+            AbrechnungsartBerechnung.BerechnungsInfo = Fake<IBerechnungsInfo>.Of(("UstAbrechnung_", UstAbrechnung.neu),
+                ("KostenträgerID", -1), ("KostenträgerItems", new IKostenträgerItem[0]));
+            AbrechnungsartBerechnung.SteuerInfo = Fake<ISteuerInfo>.Of(("Umsatzsteuer", 19f), ("UmsatzsteuerErmäßigt", 7f));
+        }
+
+        private class Leistung : KOBerechnung
+        {
+            public Leistung(params AbrechnungsartBerechnung[] positionen)
+            {
+                UstSatz = Umsatzsteuer.Normal;
+                foreach (var position in positionen)
+                {
+                    // A sub-item whose article gives no VAT rate takes its parent's (as loaded).
+                    position.UstSatz = Umsatzsteuer.Keine;
+                    addChild(position);
+                }
+            }
+
+            public decimal Berechne(List<CalculateItem> buchungen)
+            {
+                InitBerechnung();
+                return calculate(buchungen, 0, UstSatz, Buchungsart, 0, 0);
+            }
+        }
+
+        private class Mehrwertsteuer : UmsatzsteuerBerechnung
+        {
+            public decimal Berechne(List<CalculateItem> buchungen, decimal zwischensumme)
+            {
+                UstSatz = Umsatzsteuer.Normal;
+                InitBerechnung();
+                return calculate(buchungen, 0, UstSatz, Buchungsart, zwischensumme, zwischensumme);
+            }
+        }
+
+        [Fact]
+        public void Leistung_ComputesItsFeeLinesTheirBookingsAndTheVat()
+        {
+            var grundgebühr = new GebührMitMindestgebührPosition(45m, 200m) { Anzahl = 3 };
+            var zuschlag = new ZuschlagsPosition { Gebühr = 40m, Anzahl = 2, Zuschlag = 15m };
+            var erschwernis = new ProzentBerechnung { BasisBerechnung = grundgebühr, ProzentF = 12.5f };
+            var kopien = new GebührenPosition(0.105m) { Anzahl = 25 };
+            var leerePosition = new GebührenPosition(80m) { Anzahl = 0 };
+            var leistung = new Leistung(grundgebühr, zuschlag, erschwernis, kopien, leerePosition);
+            var buchungen = new List<CalculateItem>();
+
+            decimal netto = leistung.Berechne(buchungen);
+
+            Assert.Equal(322.63m, netto);
+            Assert.True(grundgebühr.IsMindestgebühr);
+            Assert.Equal(new[] { (200m, (AbrechnungsartBerechnung)grundgebühr), (95m, zuschlag), (25m, erschwernis), (2.63m, kopien) },
+                buchungen.Select(b => (b.Buchungsbetrag, b.Berechnung)));
+            Assert.Equal(61.30m, new Mehrwertsteuer().Berechne(buchungen, netto));
+        }
+    }
+
+    [CollectionDefinition(nameof(Abrechnungsmodule), DisableParallelization = true)]
+    public class Abrechnungsmodule
+    {
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Data;
+using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Dienstreisen.Data;
+using VELVORA.GEObüro.Windows.Forms;
+using Xunit;
+using Einstellungen = VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
+
+namespace VELVORA.Tests.GEObuero.Auftrag
+{
+    /// <summary>
+    /// The calculator reads the program's settings through GEObüroMain; the tests that set them run
+    /// apart from all others.
+    /// </summary>
+    [CollectionDefinition(nameof(ProgrammEinstellungen), DisableParallelization = true)]
+    public class ProgrammEinstellungen
+    {
+    }
+
+    /// <summary>
+    /// A business trip's costs: the allowance from its tax-free and taxable parts, and the mileage
+    /// of a private vehicle at the rates of the trip's version (before 2022 or from 2022).
+    /// </summary>
+    [Collection(nameof(ProgrammEinstellungen))]
+    public class DienstreiseTests
+    {
+        private static DataTable Reisen()
+        {
+            var table = new DataTable();
+            foreach (var name in new[] { "#Mitarbeiter", "#Mitarbeiter#Mitfahrer", "_dienstadr", "_wohnadr", "Version", "km_privat", "km_Mitfahrer", "km_unbefestigte_Straßen", "_fahrzeugArt" })
+                table.Columns.Add(name, typeof(int));
+            foreach (var name in new[] { "_privat", "Fahrer", "_zugelassen", "Gepäck", "erhebliches_dienstliches_Interesse" })
+                table.Columns.Add(name, typeof(bool));
+            foreach (var name in new[] { "Dienstreise#Datum", "Abfahrt", "Rückkehr" })
+                table.Columns.Add(name, typeof(DateTime));
+            foreach (var name in new[] { "Tagegeld", "TGsteuerfrei", "TGsteuerpflichtig", "Fahrtkosten" })
+                table.Columns.Add(name, typeof(decimal));
+            table.Columns.Add("Beginn", typeof(float));
+            table.Columns.Add("Ende", typeof(float));
+            table.Columns.Add("_faktor", typeof(float));
+            table.Columns.Add("_Gemeinde", typeof(string));
+            return table;
+        }
+
+        private static DataRow Reise(DataTable table, DienstreiseVersion version, float faktor, decimal steuerfrei, decimal steuerpflichtig)
+        {
+            var row = table.NewRow();
+            row["#Mitarbeiter"] = 3;
+            row["Version"] = (int)version;
+            row["_faktor"] = faktor;
+            row["TGsteuerfrei"] = steuerfrei;
+            row["TGsteuerpflichtig"] = steuerpflichtig;
+            row["_privat"] = true;
+            row["Fahrer"] = true;
+            row["erhebliches_dienstliches_Interesse"] = false;
+            table.Rows.Add(row);
+            return row;
+        }
+
+        [Fact]
+        public void Dienstreise_BerechnetTagegeldUndFahrtkostenNachDerVersionDerReise()
+        {
+            var table = Reisen();
+            var reise2021 = Reise(table, DienstreiseVersion.Before2022, 1f, 14m, 6m);
+            reise2021["_zugelassen"] = true;
+            reise2021["Gepäck"] = true;
+            reise2021["km_privat"] = 100;
+            reise2021["km_Mitfahrer"] = 100;
+            var reise2022 = Reise(table, DienstreiseVersion.From2022, 0.5f, 28m, 0m);
+            reise2022["km_privat"] = 100;
+            reise2022["km_unbefestigte_Straßen"] = 10;
+            var mitfahrer = Reise(table, DienstreiseVersion.Before2022, 1f, 10m, 0m);
+            mitfahrer["#Mitarbeiter#Mitfahrer"] = 5;
+            mitfahrer["km_privat"] = 80;
+            mitfahrer["km_Mitfahrer"] = 50;
+
+            // Mono cannot read the enum defaults that the contracts assembly (umlaut in its name)
+            // gives other settings; the trip settings set their own defaults.
+            GEObüroMain.GBEinstellungenStatic = new Einstellungen(false);
+            try
+            {
+                new ReisekostenCalculator().Calculate(table);
+            }
+            finally
+            {
+                GEObüroMain.GBEinstellungenStatic = null;
+            }
+
+            // (14 + 6) x 1; 100 km at 0.35 + 0.02 for luggage, 100 passenger km at 0.02
+            Assert.Equal(20m, reise2021["Tagegeld"]);
+            Assert.Equal(39m, reise2021["Fahrtkosten"]);
+            // (28 + 0) x 0.5; (100 km at 0.30 + 10 km unpaved at 0.05) x 0.5
+            Assert.Equal(14m, reise2022["Tagegeld"]);
+            Assert.Equal(15.25m, reise2022["Fahrtkosten"]);
+            // a passenger gets only the passenger kilometres, no allowance of his own
+            Assert.Equal(0m, mitfahrer["Tagegeld"]);
+            Assert.Equal(1m, mitfahrer["Fahrtkosten"]);
+            Assert.Equal(DBNull.Value, mitfahrer["km_privat"]);
+        }
+
+        [Theory]
+        [InlineData(true, 35)]     // licensed vehicle without luggage
+        [InlineData(false, 25)]    // vehicle not licensed
+        public void Fahrtkosten2013_NachZulassung(bool zugelassen, double fahrtkosten)
+        {
+            var row = Reisen().Rows.Add();
+            row["_zugelassen"] = zugelassen;
+            row["Gepäck"] = false;
+            row["km_privat"] = 100;
+            row["_faktor"] = 1f;
+
+            Assert.Equal((decimal)fahrtkosten, new FahrtkostenCalculator2013(new DienstreiseSettingsBefore2022()).GetFahrtkosten(row));
+        }
+
+        [Theory]
+        [InlineData(null, 35)]     // considerable official interest
+        [InlineData(1, 25)]        // a bicycle keeps its rate
+        public void Fahrtkosten2022_MitErheblichemDienstlichemInteresse(int? fahrzeugArt, double fahrtkosten)
+        {
+            var row = Reisen().Rows.Add();
+            row["erhebliches_dienstliches_Interesse"] = true;
+            row["_fahrzeugArt"] = (object)fahrzeugArt ?? DBNull.Value;
+            row["km_privat"] = 100;
+            row["_faktor"] = 1f;
+
+            Assert.Equal((decimal)fahrtkosten, new FahrtkostenCalculator2022(new DienstreiseSettingsFrom2022()).GetFahrtkosten(row));
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using VELVORA.Core.IO;
+using VELVORA.GEObüro;
+using VELVORA.GEObüro.IO;
+using Xunit;
+
+namespace VELVORA.Tests.GEObuero.Orte
+{
+    /// <summary>
+    /// The technical-data folders of an order: a program's paths (with the order's placeholders)
+    /// turned into the order's own folders, which the compress menu and the archiving pack.
+    /// The paths are written as the settings hold them, with backslashes (MONO_IOMAP maps them).
+    /// </summary>
+    public class TechnischeDatenPfadTests : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "velvora-orte-" + Guid.NewGuid());
+
+        public TechnischeDatenPfadTests()
+        {
+            Directory.CreateDirectory(root);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(root, true);
+        }
+
+        [Fact]
+        public void Compress_PacksEachOrdersOwnFolder()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "42", "Messung"));
+            File.WriteAllText(Path.Combine(root, "42", "Messung", "plan.dwg"), "Plan");
+            Directory.CreateDirectory(Path.Combine(root, "43"));
+            var programm = new TechnischesProgramm { TechPfade = root + @"\$i ; " + root + @"\Archiv\$i\;" };
+            var pfade = programm.Pfade.Cast<PfadInfo>().ToList();
+            Assert.Equal(new[] { root + @"\$i\", root + @"\Archiv\$i\" }, pfade.Select(p => p.Pfad));
+
+            var technischeDaten = new TechnischeDaten(null, new TechnischeDatenVerifier());
+            foreach (var auftrag in new[] { 42, 43 })
+                technischeDaten.Compress(auftrag, "_gbtb.zip", pfade);
+
+            using (var unzip = new Unzip(Path.Combine(root, "42", "_gbtb.zip")))
+                Assert.Equal(new[] { "Messung/plan.dwg" }, unzip.Files.Where(f => !f.EndsWith("/")));
+            // An empty folder is not packed, a missing one is passed over.
+            Assert.Empty(Directory.GetFiles(Path.Combine(root, "43")));
+            Assert.False(Directory.Exists(Path.Combine(root, "Archiv")));
+        }
+
+        [Theory]
+        [InlineData(@"\\server\daten\$i\", @"\\server\daten\42\")]        // a UNC path keeps its two backslashes
+        [InlineData(@"{root}\\$i\\\Plan", @"{root}\42\Plan")]               // doubled backslashes collapse
+        [InlineData(@"{root}\$i_*\", @"{root}\42_Musterstraße")]             // a wildcard takes the existing folder
+        [InlineData(@"{root}\$i-*\", @"{root}\42-\")]                        // else the wildcards are dropped
+        public void GetKonvertiertenPfad_ResolvesTheOrdersFolder(string pfad, string erwartet)
+        {
+            Directory.CreateDirectory(Path.Combine(root, "42_Musterstraße"));
+
+            var konvertiert = new TechnischeDatenPfadBuilder().GetKonvertiertenPfad(pfad.Replace("{root}", root), 42);
+
+            // Mono hands back a found folder with its own separator.
+            Assert.Equal(erwartet.Replace("{root}", root).Replace('\\', '/'), konvertiert.Replace('\\', '/'));
+        }
+    }
+}

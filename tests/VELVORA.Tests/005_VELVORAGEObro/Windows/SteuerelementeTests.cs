@@ -1,0 +1,104 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Windows.Forms.Controls;
+using Xunit;
+
+namespace VELVORA.Tests.GEObuero.Windows
+{
+    /// <summary>
+    /// Rules of the main window's controls that later screens rest on.
+    /// </summary>
+    public class SteuerelementeTests
+    {
+        private static DataTable Tagezeilen()
+        {
+            var tabelle = new DataTable("Tagezeilen");
+            tabelle.Columns.Add("Datum", typeof(DateTime));
+            tabelle.Columns.Add("Stunden", typeof(double));
+            foreach (var spalte in new[] { "TGsteuerfrei", "TGsteuerpflichtig", "Zulage1", "Zulage2", "Zulage3", "Auslagen" })
+                tabelle.Columns.Add(spalte, typeof(decimal));
+            tabelle.Columns.Add("km", typeof(int));
+            tabelle.Columns.Add("Formel", typeof(string));
+            void Zeile(int tag, double stunden, decimal steuerfrei, object km) =>
+                tabelle.Rows.Add(new DateTime(2024, 3, tag), stunden, steuerfrei, 0m, 0m, 0m, 0m, 1.5m, km, "8:6;14:12");
+            Zeile(5, 3.0, 0m, DBNull.Value);
+            Zeile(4, 5.5, 6m, 40);
+            Zeile(4, 4.0, 6m, DBNull.Value);
+            Zeile(6, 15.0, 12m, 120);
+            return tabelle;
+        }
+
+        /// <summary>
+        /// The daily allowance certificate (GBTagegeldbescheinigung) groups the diary lines by day
+        /// with these field lists, then sums the days of a tariff band.
+        /// </summary>
+        [Fact]
+        public void TheDailyAllowanceSumsTheLinesOfEachDayAndThenTheDaysOfABand()
+        {
+            var helper = new DataSetHelper();
+
+            var tage = helper.SelectGroupByInto("Summen", Tagezeilen(),
+                "Datum,Sum(Stunden) Stunden,Sum(TGsteuerfrei) steuerfrei, Sum(TGsteuerpflichtig) steuerpflichtig, Sum(km) km,Formel," +
+                " Sum(Zulage1) Zulage1, Sum(Zulage2) Zulage2, Sum(Zulage3) Zulage3, Sum(Auslagen) Auslagen", "", "Datum");
+            var band = helper.SelectGroupByInto("SteuerfreiSumme", tage, "Sum(steuerfrei) steuerfrei", "Stunden >= 8 AND Stunden < 14", "");
+            var km = helper.SelectGroupByInto("sumTable", tage, "sum(km)", "", "");
+            var keiner = helper.SelectGroupByInto("leer", tage, "sum(km)", "Stunden > 24", "");
+
+            Assert.Equal(new[] { 4, 5, 6 }, tage.Rows.Cast<DataRow>().Select(r => ((DateTime)r["Datum"]).Day));
+            Assert.Equal(new object[] { 9.5, 3.0, 15.0 }, tage.Rows.Cast<DataRow>().Select(r => r["Stunden"]));
+            Assert.Equal(new object[] { 40, DBNull.Value, 120 }, tage.Rows.Cast<DataRow>().Select(r => r["km"]));
+            Assert.Equal(new object[] { 3m, 1.5m, 1.5m }, tage.Rows.Cast<DataRow>().Select(r => r["Auslagen"]));
+            Assert.Equal("8:6;14:12", tage.Rows[0]["Formel"]);
+            Assert.Equal(12m, band.Rows[0][0]);
+            Assert.Equal(160, km.Rows[0]["km"]);
+            Assert.Equal(0, keiner.Rows.Count);
+        }
+
+        private class Koordinatenfeld : CustomTextEditControl
+        {
+            public char Tippe(char zeichen)
+            {
+                var e = new KeyPressEventArgs(zeichen);
+                OnKeyPress(e);
+                return e.KeyChar;
+            }
+        }
+
+        [Theory]
+        [InlineData('.', true, ',')]
+        [InlineData(',', true, ',')]
+        [InlineData('7', true, '7')]
+        [InlineData('.', false, '.')]
+        public void ACoordinateFieldTypesTheDecimalSeparatorOfTheCulture(char getippt, bool korrigieren, char geschrieben)
+        {
+            Assert.Equal(geschrieben, new Koordinatenfeld { DezimaltrennzeichenKorrigieren = korrigieren }.Tippe(getippt));
+        }
+
+        [Fact]
+        public void EachWrapperTypeBelongsToOneBarItemOfItsKind()
+        {
+            var extender = new BarItemExtender();
+            var auftragsfilter = new BarEditItem();
+            var zweiterFilter = new BarEditItem();
+            var untermenü = new BarSubItem();
+
+            extender.SetWrapperTyp(auftragsfilter, WrapperTyp.Auftragsfilter);
+            extender.SetWrapperTyp(zweiterFilter, WrapperTyp.Auftragsfilter);
+            extender.SetWrapperTyp(untermenü, WrapperTyp.Druckauftrag);
+
+            Assert.IsType<AuftragFilterEditWrapper>(extender.GetWrapper(auftragsfilter));
+            Assert.Equal(WrapperTyp.Auftragsfilter, extender.GetWrapperTyp(auftragsfilter));
+            Assert.Equal(WrapperTyp.None, extender.GetWrapperTyp(zweiterFilter));
+            Assert.Null(extender.GetWrapper(untermenü));
+            Assert.Equal(WrapperTyp.None, extender.GetWrapperTyp(untermenü));
+
+            extender.SetWrapperTyp(auftragsfilter, WrapperTyp.None);
+            extender.SetWrapperTyp(zweiterFilter, WrapperTyp.Auftragsfilter);
+            Assert.Equal(WrapperTyp.Auftragsfilter, extender.GetWrapperTyp(zweiterFilter));
+        }
+    }
+}
