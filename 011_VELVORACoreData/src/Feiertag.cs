@@ -15,6 +15,11 @@ namespace VELVORA.Core.Data
         public bool Frei { get; set; }
         public string Name { get; set; }
 
+        /// <summary>For the settings' XML serializer.</summary>
+        public Feiertag()
+        {
+        }
+
         public Feiertag(string name)
         {
             Name = name;

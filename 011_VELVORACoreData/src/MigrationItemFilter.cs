@@ -14,7 +14,7 @@ namespace VELVORA.Core.Data
     /// </summary>
     public class MigrationItemFilter : IMigrationItemFilter
     {
-        private const string RepeatSuffix = "_Repeat";
+        private const string RepeatSuffix = "_REPEAT";
         private readonly IMigration[] migrations;
         private HashSet<string> migratedItems;
 

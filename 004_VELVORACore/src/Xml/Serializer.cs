@@ -71,7 +71,9 @@ namespace VELVORA.Core.Xml
                 if (encoding != outEncoding)
                     buffer = Encoding.Convert(encoding, outEncoding, buffer);
 
-                return outEncoding.GetString(buffer);
+                // A byte order mark that the writer put first (Mono's default encoding is UTF-8 with
+                // one) is no part of the text: readers of the string would fail on it.
+                return outEncoding.GetString(buffer).TrimStart('\uFEFF');
             }
             catch (Exception ex)
             {

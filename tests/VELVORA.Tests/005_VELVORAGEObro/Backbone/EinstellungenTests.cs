@@ -1,0 +1,54 @@
+using System;
+using System.Linq;
+using VELVORA.Core.Data;
+using VELVORA.Core.Xml;
+using Xunit;
+using static VELVORA.GEObüro.Parameter;
+
+namespace VELVORA.Tests.GEObuero.Backbone
+{
+    /// <summary>
+    /// The program's settings (GEObüroEinstellungen), kept as XML under "GBEinstellungen" in
+    /// GBParameter. Settings with their defaults read old values from the database (evtlConvert),
+    /// so these tests make them without defaults.
+    /// </summary>
+    public class EinstellungenTests
+    {
+        /// <summary>
+        /// Konfiguration.Save and LoadFromDb write and read the settings, their holidays among them
+        /// (Feiertage: statutory ones and free days), through the XML serializer.
+        /// </summary>
+        [Fact]
+        public void TheHolidaysOfTheSettingsAreReadBackFromTheirXml()
+        {
+            var feiertage = new[]
+            {
+                new Feiertag("Neujahr", new DateTime(2025, 1, 1), false),
+                new Feiertag("Betriebsausflug", new DateTime(2025, 6, 13), true)
+            };
+
+            var xml = Serializer.ToXml(feiertage);
+            var gelesen = (Feiertag[])Serializer.XmlTo(xml, typeof(Feiertag[]));
+
+            Assert.Equal(new[] { "Neujahr", "Betriebsausflug" }, gelesen.Select(f => f.Name));
+            Assert.Equal(new[] { new DateTime(2025, 6, 13) }, gelesen.Where(f => f.Frei).Select(f => f.Datum));
+        }
+
+        /// <summary>
+        /// Combo boxes show the short name for the tables listed (table name without its "GB"),
+        /// each word followed by a space as the settings' migration writes the list.
+        /// </summary>
+        [Theory]
+        [InlineData("GBVorgangsart", true)]
+        [InlineData("GBMitarbeiter", true)]
+        [InlineData("GBAdresse", false)]
+        [InlineData("GBArt", false)]
+        [InlineData("GB", false)]
+        public void TheShortNameIsShownForTheTablesListed(string tabelle, bool kurzname)
+        {
+            var einstellungen = new GEObüroEinstellungen(false) { KurznameInCombo = "Vorgangsart Mitarbeiter " };
+
+            Assert.Equal(kurzname, einstellungen.ShouldShowKurznameFor(tabelle));
+        }
+    }
+}
