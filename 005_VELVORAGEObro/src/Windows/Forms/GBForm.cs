@@ -53,8 +53,9 @@ namespace VELVORA.GEObüro.Windows.Forms
                 );
         });
         
+        // the empty name: Mono's Control.Name keeps a null (.NET's reads it back as ""), and FormName reads the name
         public GBForm()
-            : this(null)
+            : this(string.Empty)
         {
         }
 

@@ -8,7 +8,7 @@ namespace DevExpress.XtraGrid.Views.Base;
 public class BaseView : Component, ISupportXtraSerializer, ISupportInitialize {
     public void BeginInit() { }
     public void EndInit() => GridControl?.RefreshDataSource();
-    public string Name { get; set; }
+    public string Name { get; set; } = "";
     public object Tag { get; set; }
     public string LevelName { get; set; } = "";
     public int DetailHeight { get; set; } = 350;
