@@ -1,27 +1,23 @@
 using System.Globalization;
-using System.Runtime.CompilerServices;
+using System.Reflection;
+using System.Threading;
+using Xunit.Sdk;
 
-namespace System.Runtime.CompilerServices
-{
-    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
-    internal sealed class ModuleInitializerAttribute : Attribute
-    {
-    }
-}
+[assembly: VELVORA.Tests.GermanCulture]
 
 namespace VELVORA.Tests
 {
     /// <summary>
     /// The program runs in German, and MultiLang.ml returns its texts only under de-DE: every test
-    /// thread starts in that culture.
+    /// runs in that culture, whichever of the runner's threads it runs on.
     /// </summary>
-    internal static class GermanCulture
+    [System.AttributeUsage(System.AttributeTargets.Assembly)]
+    internal sealed class GermanCultureAttribute : BeforeAfterTestAttribute
     {
-        [ModuleInitializer]
-        internal static void Set()
+        public override void Before(MethodInfo methodUnderTest)
         {
-            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
-            CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("de-DE");
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
         }
     }
 }

@@ -75,8 +75,6 @@ namespace VELVORA.Tests.GEObuero.Windows
         [InlineData('.', false, '.')]
         public void ACoordinateFieldTypesTheDecimalSeparatorOfTheCulture(char getippt, bool korrigieren, char geschrieben)
         {
-            // the thread's culture, which other tests' screens may have switched
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             Assert.Equal(geschrieben, new Koordinatenfeld { DezimaltrennzeichenKorrigieren = korrigieren }.Tippe(getippt));
         }
 
