@@ -8,6 +8,7 @@ using VELVORA.Core.Data;
 using VELVORA.Core.Exceptions;
 using VELVORA.Core.Extensions;
 using VELVORA.Core.IO;
+using VELVORA.Core.Types;
 using VELVORA.GEObüro.BL;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
@@ -61,13 +62,11 @@ namespace VELVORA.GEObüro
             GBDatenpflege.DoIt(true);
         }
 
-        /// <summary>
-        /// Native-image generation (ngen) for GEObüro.exe, Terminkalender.exe, Printmanager.exe and
-        /// Tagelog.exe. The Ngen helper that did it is in no part, and ngen.exe exists only with
-        /// the .NET Framework on Windows; the step only speeds up later starts, so it is left out.
-        /// </summary>
         private void Ngen()
         {
+            var ngen = new Ngen();
+            ngen.GenerateWithHashLog("GEObüro.exe", new[] { "GEObüro.exe", "Terminkalender.exe", "Printmanager.exe",
+                                "Tagelog.exe" }, "A", debug: true);
         }
 
         private static void CheckSqlServerVersion()

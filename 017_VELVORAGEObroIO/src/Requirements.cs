@@ -2,7 +2,6 @@ using Autofac;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Exceptions;
 using VELVORA.Core.Reflection;
-using VELVORA.Core.Helpers;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.IO;
 using Microsoft.Win32;

@@ -59,6 +59,8 @@ namespace VELVORA.GEObüro.Data
 
         public override Type BindToType(string assem, string type)
         {
+            // The libraries' assemblies are named without "ü" (VELVORA.GEObro.Contracts, ...).
+            assem = assem.Replace("VELVORA.GEObüro.", "VELVORA.GEObro.");
             if (assem.StartsWith("VELVORA.GEOLib,") || assem.StartsWith("geolib,"))
             {
                 assem = geolibAssemblyName;
@@ -71,17 +73,17 @@ namespace VELVORA.GEObüro.Data
             if (type.Contains("Windows.Forms.Controls.GBAdresseKommunikationListe+Kommunikationstyp"))
             {
                 assem = assem.Replace("VELVORA.GEObüro",
-                                      "VELVORA.GEObüro.Contracts");
+                                      "VELVORA.GEObro.Contracts");
             }
             else if (type.StartsWith("VELVORA.GEObüro.Windows.Forms.Controls.BarItemWrapper+TagIdent"))
             {
                 assem = assem.Replace("VELVORA.GEObüro",
-                                      "VELVORA.GEObüro.Forms");
+                                      "VELVORA.GEObro.Forms");
             }
             else if (type.StartsWith("VELVORA.GEObüro.Windows.Forms.Controls.BarItemExtender+WrapperTyp"))
             {
                 assem = assem.Replace("VELVORA.GEObüro",
-                                      "VELVORA.GEObüro.Contracts");
+                                      "VELVORA.GEObro.Contracts");
             }
 
             type = type.Replace("AuftragFilterCombobox+AUFTRAG",

@@ -1,3 +1,5 @@
+// Stand-in for the maker's licence reader (VELVORA.Win32API.Lizenz): the reader of the licence file's signed
+// content is not here, so Init refuses every licence file and no module is licensed.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,4 @@
+// Stand-in for the maker's licence reader (VELVORA.Win32API.Modul): one module licence, as a licence file grants it.
 using System;
 
 namespace VELVORA.Win32API
