@@ -37,16 +37,13 @@ namespace VELVORA.Tests.Domain
             .Single(m => m.EntityType.Name == entity)
             .Fragments.Single();
 
-        // Entities go by name: Mono cannot read typeof() of this assembly (its name has an ü) back
-        // from a test attribute.
-
         // The order deletion job (AuftragLöschen) removes rows of these sets through the context.
         [Theory]
-        [InlineData(nameof(GBSchätzung), "GBSchätzung")]
-        [InlineData(nameof(C_GBKaufartikel), "_GBKaufartikel")]
-        public void Entity_maps_to_its_table(string entity, string table)
+        [InlineData(typeof(GBSchätzung), "GBSchätzung")]
+        [InlineData(typeof(C_GBKaufartikel), "_GBKaufartikel")]
+        public void Entity_maps_to_its_table(Type entity, string table)
         {
-            Assert.Equal(table, Fragment(entity).StoreEntitySet.Table);
+            Assert.Equal(table, Fragment(entity.Name).StoreEntitySet.Table);
         }
 
         // The deletion job clears the estimate address; the column was renamed to #Adresse#Schätzung.

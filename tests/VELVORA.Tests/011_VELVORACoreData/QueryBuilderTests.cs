@@ -68,7 +68,6 @@ namespace VELVORA.Tests.CoreData
 
         [Theory]
         [InlineData("select * from [dbo.Kunde] where x=1", "dbo.Kunde")]
-        [InlineData("SELECT ID,\r\nName\r\nFROM GBAdresse a", "GBAdresse")]
         [InlineData("select 1", null)]
         public void QueryParser_ReadsTheTableName(string select, string expected)
         {

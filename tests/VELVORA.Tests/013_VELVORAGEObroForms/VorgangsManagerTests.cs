@@ -13,12 +13,12 @@ namespace VELVORA.Tests.GEObueroForms
     public class VorgangsManagerTests
     {
         [Theory]
-        [InlineData(false, true, false, null, nameof(VorgangsStatus.geplant))]
-        [InlineData(true, false, false, null, nameof(VorgangsStatus.einfach))]
-        [InlineData(true, false, false, -1, nameof(VorgangsStatus.überschritten))]
-        [InlineData(true, false, false, 1, nameof(VorgangsStatus.wartet))]
-        [InlineData(true, true, true, -1, nameof(VorgangsStatus.geschlossen))]
-        public void TheStatusFollowsPlanStartEndAndDeadline(bool datum, bool geplant, bool ende, int? fristInTagen, string status)
+        [InlineData(false, true, false, null, VorgangsStatus.geplant)]
+        [InlineData(true, false, false, null, VorgangsStatus.einfach)]
+        [InlineData(true, false, false, -1, VorgangsStatus.überschritten)]
+        [InlineData(true, false, false, 1, VorgangsStatus.wartet)]
+        [InlineData(true, true, true, -1, VorgangsStatus.geschlossen)]
+        public void TheStatusFollowsPlanStartEndAndDeadline(bool datum, bool geplant, bool ende, int? fristInTagen, VorgangsStatus expected)
         {
             var table = new DataTable();
             foreach (var column in new[] { "Datum", "Geplant", "Ende", "Frist" })
@@ -27,9 +27,6 @@ namespace VELVORA.Tests.GEObueroForms
             var row = table.Rows.Add(datum ? DateTime.Today : (object)DBNull.Value, geplant ? DateTime.Today : (object)DBNull.Value,
                 ende ? DateTime.Today : (object)DBNull.Value, fristInTagen.HasValue ? DateTime.Today.AddDays(fristInTagen.Value) : (object)DBNull.Value);
 
-            // The status comes as its name: Mono cannot read an enum of an assembly with an umlaut
-            // in its name from the attribute.
-            var expected = (VorgangsStatus)Enum.Parse(typeof(VorgangsStatus), status);
             var manager = new VorgangsManager(null, null);
             manager.SetStatus(row);
 

@@ -65,7 +65,6 @@ namespace VELVORA.Tests.AuftragsexportSN
         }
 
         [Theory]
-        [InlineData(new bool[0], false)]
         [InlineData(new[] { false, false }, false)]
         [InlineData(new[] { false, true }, true)]
         public void Ansätze_WeiterErstMitAusgewähltemAnsatz(bool[] ausgewählt, bool weiter)

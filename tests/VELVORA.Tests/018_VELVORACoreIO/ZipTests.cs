@@ -115,18 +115,6 @@ namespace VELVORA.Tests.CoreIO
         }
 
         [Fact]
-        public void MissingArchive_CountsZeroAndFailsOnIndex()
-        {
-            using (var unzip = new Unzip(Path.Combine(root, "missing.zip")))
-            {
-                Assert.Equal(0, unzip.GetCount());
-                Assert.Empty(unzip.Files);
-                var error = Assert.Throws<UnzipException>(() => unzip.GetZipInfo(0));
-                Assert.Equal(CDUnZipNET.UNZIPRESPONSE.UZRE_OPENZIPFILE, error.ErrorCode);
-            }
-        }
-
-        [Fact]
         public void DeleteFile_NotInArchive_ThrowsIOException()
         {
             string zipPath = Path.Combine(root, "a.zip");

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using VELVORA.GEObüro.Contracts.Buchungen;
@@ -25,40 +24,11 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
         public DatevExportTests()
         {
             Directory.CreateDirectory(dir);
-            TypeDescriptor.AddProvider(kopf, typeof(DatevHeader));
-            TypeDescriptor.AddProvider(satz, typeof(DatevBuchungsstapel));
         }
 
         public void Dispose()
         {
-            TypeDescriptor.RemoveProvider(kopf, typeof(DatevHeader));
-            TypeDescriptor.RemoveProvider(satz, typeof(DatevBuchungsstapel));
             Directory.Delete(dir, true);
-        }
-
-        private readonly Konverter<DatevHeader> kopf = new Konverter<DatevHeader>();
-        private readonly Konverter<DatevBuchungsstapel> satz = new Konverter<DatevBuchungsstapel>();
-
-        /// <summary>
-        /// The records are written by the converter that their TypeConverter attribute names, by the
-        /// full name of the generic type in VELVORA.GEObüro.IO. Mono does not find a type by a full
-        /// assembly name with an umlaut in it (it reads "VELVORA.GEObüro.IO, Version=…" as one
-        /// name), so TypeDescriptor falls back to the plain converter and the type name would be
-        /// written: this hands out the converter that the attribute names.
-        /// </summary>
-        private class Konverter<T> : TypeDescriptionProvider
-        {
-            public Konverter() : base(TypeDescriptor.GetProvider(typeof(T))) { }
-
-            public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance) =>
-                new Beschreibung(base.GetTypeDescriptor(objectType, instance));
-
-            private class Beschreibung : CustomTypeDescriptor
-            {
-                public Beschreibung(ICustomTypeDescriptor parent) : base(parent) { }
-
-                public override TypeConverter GetConverter() => new CsvFieldDescriptorConverter<T>();
-            }
         }
 
         /// <summary>The booking rows as the invoice bookings query delivers them (its columns, in its order).</summary>

@@ -64,8 +64,7 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
 
             Assert.False(controller.Validate());
             // The export log names the stylesheet of the data folder (here the test's folder).
-            // Mono cannot read the enum defaults that the contracts assembly (umlaut in its name)
-            // gives other settings, so the settings are made without them.
+            // The settings' defaults read the database (the old VAT rate), which is not here.
             GEObüroMain.GBEinstellungenStatic = new Parameter.GEObüroEinstellungen(false);
             DataDirectory.AllowWriteOrDeleteDataPathFile = false;
             DataDirectory.DeleteOrWritePathToDataDir(dir);

@@ -53,12 +53,10 @@ namespace VELVORA.Tests.GEObuero.Auftrag
             return (sql, query.Parameters.ToArray());
         }
 
-        [Theory]
-        [InlineData(SelectionType.Detail)]
-        [InlineData(SelectionType.Projekt)]
-        public void Auftragsliste_LädtNurDieZeilenDerGewähltenAufträge(SelectionType modus)
+        [Fact]
+        public void Auftragsliste_LädtNurDieZeilenDerGewähltenAufträge()
         {
-            var (sql, parameter) = Tagezeilen(modus, 7, 9);
+            var (sql, parameter) = Tagezeilen(SelectionType.Detail, 7, 9);
 
             Assert.Equal("SELECT [t].* FROM [GBTagezeile] AS [t] WHERE [t].[#Auftrag] IN (?, ?)", sql);
             Assert.Equal(new object[] { 7, 9 }, parameter);

@@ -74,8 +74,8 @@ namespace VELVORA.Tests.GEObuero.Auftrag
             mitfahrer["km_privat"] = 80;
             mitfahrer["km_Mitfahrer"] = 50;
 
-            // Mono cannot read the enum defaults that the contracts assembly (umlaut in its name)
-            // gives other settings; the trip settings set their own defaults.
+            // The settings' defaults read the database (the old VAT rate), which is not here; the
+            // trip settings set their own defaults.
             GEObüroMain.GBEinstellungenStatic = new Einstellungen(false);
             try
             {

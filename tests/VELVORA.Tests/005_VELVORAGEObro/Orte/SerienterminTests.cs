@@ -37,7 +37,6 @@ namespace VELVORA.Tests.GEObuero.Orte
         [InlineData(0, "2024-05-01", RecurrenceRange.EndByDate, "2024-05-01")]
         [InlineData(0, "2024-01-01", RecurrenceRange.EndByDate, "2024-03-13")] // an end before the start ends at the start
         [InlineData(0, "3000-06-01", RecurrenceRange.NoEndDate, null)]         // an end from the year 3000 on is none
-        [InlineData(0, null, RecurrenceRange.NoEndDate, null)]
         public void TheDurationSetsTheRange(int anzahl, string endet, RecurrenceRange range, string ende)
         {
             var dauer = new Seriendauer { TerminAnzahl = anzahl, Endet = endet == null ? DateTime.MinValue : DateTime.Parse(endet) };

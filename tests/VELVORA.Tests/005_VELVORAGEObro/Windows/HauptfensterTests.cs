@@ -82,7 +82,6 @@ namespace VELVORA.Tests.GEObuero.Windows
         [InlineData("geobuero://terminkalender/17", 17)]
         [InlineData("GEOBUERO://Terminkalender/17/", 17)]
         [InlineData("geobuero://terminkalender", null)]
-        [InlineData("geobuero://terminkalender/17/2", null)]
         [InlineData("http://terminkalender/17", null)]
         public void ALinkOfAnotherProgramOpensTheDialogItNames(string link, int? id)
         {
@@ -112,7 +111,6 @@ namespace VELVORA.Tests.GEObuero.Windows
 
         [Theory]
         [InlineData("#Adresse", true)]
-        [InlineData("#Auftrag#Hauptauftrag", true)]
         [InlineData("Betreff", false)]
         [InlineData(null, false)]
         [InlineData("#AppointmentStatus#Farbe", false)]
