@@ -9,13 +9,33 @@ using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Views;
+using VELVORA.GEObüro.Adresse;
+using VELVORA.GEObüro.Auftrag;
+using VELVORA.GEObüro.Auftrag.Bemerkung;
+using VELVORA.GEObüro.Auftrag.GEOgrafHistorie;
+using VELVORA.GEObüro.Auftrag.Nebenkosten;
+using VELVORA.GEObüro.Auftrag.Nebenkosten.Dal;
+using VELVORA.GEObüro.Auftrag.Tagezeile;
+using VELVORA.GEObüro.Auftrag.Tagezeile.Dal;
+using VELVORA.GEObüro.Auftrag.Terminliste;
+using VELVORA.GEObüro.Auslagenliste;
+using VELVORA.GEObüro.BL.ViewModel;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.RTF.Symbols;
 using VELVORA.GEObüro.Dokumente.Data;
+using VELVORA.GEObüro.Flurstücksinfo;
+using VELVORA.GEObüro.Kurzarbeitübersicht;
+using VELVORA.GEObüro.Laufzeiten;
+using VELVORA.GEObüro.StatistikAufträge.Gemarkungsstatistik;
+using VELVORA.GEObüro.Tagebuchdifferenz;
+using VELVORA.GEObüro.Terminplan;
+using VELVORA.GEObüro.Verrechnungsliste;
 using VELVORA.GEObüro.ViewModels;
+using VELVORA.GEObüro.VorgangAdressliste;
+using VELVORA.GEObüro.Zeiterfassung;
 using VELVORA.GEObüro.ZusätzlicheAuftragsDaten.Dal;
 using VELVORA.GEObüro.VorOrtTermin;
 using VELVORA.GEObüro.VorOrtTermin.DAL;
@@ -69,6 +89,8 @@ namespace VELVORA.GEObüro.AutoFacModules
                 .InstancePerLifetimeScope();
 
             RegisterTabellen(builder);
+            RegisterAuswertungen(builder);
+            RegisterListen(builder);
             RegisterVorOrtTermine(builder);
 
             // The user-defined fields of orders, addresses and staff: FormDetail adds the module of
@@ -93,6 +115,7 @@ namespace VELVORA.GEObüro.AutoFacModules
             RegisterTabelle(builder, ViewTypes.DokumentBemerkung, "GBDokumentBemerkung", "DokumentBemerkung");
             RegisterTabelle(builder, ViewTypes.Fachamtskennnummer, "GBFachamtskennnummer", "Fachamtskennnummer");
             RegisterTabelle(builder, ViewTypes.Firma, "GBFirma", "Firma");
+            RegisterTabelle(builder, ViewTypes.Flurstücksinfo, "GBFlurstücksinfo", "Flurstücksinfo");
             RegisterTabelle(builder, ViewTypes.Funktion, "GBFunktion", "Funktion");
             RegisterTabelle(builder, ViewTypes.GBAbteilung, "GBAbteilung", "Abteilung");
             RegisterTabelle(builder, ViewTypes.GBComputer, "GBComputer", "Computer");
@@ -131,6 +154,140 @@ namespace VELVORA.GEObüro.AutoFacModules
             builder.Register(c => new DefaultController(c.Resolve<VorgangsartItemRepository>()))
                 .Keyed<IDefaultController>(ViewTypes.Vorgangsart)
                 .InstancePerLifetimeScope();
+
+            // The parcel infos take the keyed view model, and the policy that keeps the given rows.
+            builder.RegisterType<GBFlurstücksinfo>()
+                .WithAttributeFiltering()
+                .WithParameter(ResolvedParameter.ForKeyed<GridViewModel>(ViewTypes.Flurstücksinfo))
+                .WithParameter((p, c) => p.ParameterType == typeof(IPolicy), (p, c) => c.Resolve<FlurstücksinfoPolicy>())
+                .InstancePerLifetimeScope();
+        }
+
+        /// <summary>
+        /// The views whose query selects its rows by the filter that the view model sets on it
+        /// (period, district, order, ...).
+        /// </summary>
+        private static void RegisterAuswertungen(ContainerBuilder builder)
+        {
+            RegisterAbfrage<GemarkungsstatistikQuery>(builder, ViewTypes.Gemarkungsstatistik);
+            RegisterAbfrage<KurzarbeitübersichtQuery>(builder, ViewTypes.Kurzarbeitübersicht);
+            RegisterAbfrage<LaufzeitenQuery>(builder, ViewTypes.Laufzeiten);
+            RegisterAbfrage<TagebuchdifferenzQuery>(builder, ViewTypes.Tagebuchdifferenz);
+            RegisterAbfrage<VorgangAdresslisteQuery>(builder, ViewTypes.VorgangAdressliste);
+            RegisterAbfrage<ZeiterfassungQuery>(builder, ViewTypes.Zeiterfassung);
+            // The schedule leaves out the orders that the main window's order filter hides.
+            RegisterController(builder, ViewTypes.Terminplan, c =>
+            {
+                var auftragFilter = c.Resolve<IAuftragFilter>();
+                return new TerminplanRepository(c.Resolve<IDbConnector>(), new TerminplanQuery(c.Resolve<IFirmaSelection>(),
+                    () => auftragFilter.GetAuftragFilterExpression("GBAuftrag.ID", true, false)));
+            });
+
+            // The settlement list sums up per firm the details that its view model's controller loads.
+            builder.Register(c => new DataTableRepository(c.Resolve<IDbConnector>(), c.Resolve<VerrechnungslisteDetailsQuery>()))
+                .Keyed<IDataTableRepository>(ViewTypes.Verrechnungsliste)
+                .InstancePerLifetimeScope();
+            RegisterController(builder, ViewTypes.Verrechnungsliste, c => c.ResolveKeyed<IDataTableRepository>(ViewTypes.Verrechnungsliste));
+            builder.RegisterType<VerrechnungslisteRepository>()
+                .WithParameter(ResolvedParameter.ForKeyed<IDataTableRepository>(ViewTypes.Verrechnungsliste))
+                .InstancePerLifetimeScope();
+            builder.RegisterType<VerrechnungslisteViewModel>()
+                .WithAttributeFiltering()
+                .WithParameter(ResolvedParameter.ForKeyed<IDefaultController>(ViewTypes.Verrechnungsliste))
+                .InstancePerLifetimeScope();
+
+            builder.Register(c => new AuslagenlisteRepository(c.Resolve<IDbConnector>(), c.Resolve<AuslagenlisteQuery>()))
+                .InstancePerLifetimeScope();
+        }
+
+        private static void RegisterAbfrage<TQuery>(ContainerBuilder builder, ViewTypes ansicht) where TQuery : ISelectQuery
+        {
+            RegisterController(builder, ansicht, c => new DataTableRepository(c.Resolve<IDbConnector>(), c.Resolve<TQuery>()));
+        }
+
+        /// <summary>
+        /// The lists of the orders or addresses chosen in GBAuftrag and GBAdresse (their tabs): each
+        /// list's query reads the ids of its own view model, whose key column the new rows take.
+        /// </summary>
+        private static void RegisterListen(ContainerBuilder builder)
+        {
+            RegisterListe(builder, ViewTypes.Adressliste, Zugriffsrechte.Adresse_AdresseAdressliste, "#Adresse",
+                (c, ids) => Controller(c, new AdresseTableQuery("GBAdresseAdressliste", new AdresseQueryBuilder(ids))));
+            RegisterListe(builder, ViewTypes.Auftragsliste, Zugriffsrechte.Auftrag_AuftragAuftragsliste, "#Auftrag",
+                (c, ids) => Controller(c, new AuftragTableQuery("GBAuftragAuftragsliste", new AuftragAdresseQueryBuilder(ids), ids)));
+            RegisterListe(builder, ViewTypes.LagerortHistorie, Zugriffsrechte.Auftrag_LagerortHistorie, "#Auftrag",
+                (c, ids) => Controller(c, new AuftragTableQuery("GBLagerortHistorie", new AuftragAdresseQueryBuilder(ids), ids)));
+            RegisterListe(builder, ViewTypes.GEOgrafHistorie, Zugriffsrechte.Auftrag_GEOgraf, null,
+                (c, ids) => Controller(c, new GEOgrafHistorieQuery(new AuftragAdresseQueryBuilder(ids), ids)));
+            // The orders of the project chosen in the tree (GBAuftrag loads it by the tree's id).
+            RegisterListe(builder, ViewTypes.GBAufträgeListe, Zugriffsrechte.Auftrag_Aufträge, null,
+                (c, ids) => Controller(c, new ProjektAufträgeQuery()));
+            RegisterListe(builder, ViewTypes.Bemerkung, Zugriffsrechte.Auftrag_Bemerkung, "#Auftrag",
+                (c, ids) => new DataRowItemController<int[]>(new BemerkungRepository(c.Resolve<IDbConnector>(),
+                    new AuftragTableQuery("GBBemerkung", new AuftragAdresseQueryBuilder(ids), ids), c.Resolve<IGEObüroParameter>(),
+                    () => GEObüroMain.GBEinstellungen.BearbeiterBemerkungEnabled), new[] { -1 }));
+
+            // The lists whose controller and repository the container makes take their query by key.
+            RegisterListe(builder, ViewTypes.AuftragNebenkosten, Zugriffsrechte.Auftrag_Nebenkosten, "#Auftrag",
+                (c, ids) => c.Resolve<AuftragNebenkostenController>());
+            builder.Register(c =>
+                {
+                    var ids = Ids(c, s => s.ResolveKeyed<MultiObjektViewModel>(ViewTypes.AuftragNebenkosten));
+                    return new AuftragNebenkostenQuery(new AuftragAdresseQueryBuilder(ids), ids);
+                })
+                .Keyed<ISelectQuery>(ViewTypes.AuftragNebenkosten);
+            builder.Register(c => c.Resolve<TagezeileViewModel>()).Keyed<MultiObjektViewModel>(ViewTypes.Tagebuch).ExternallyOwned();
+            builder.Register(c =>
+                {
+                    var ids = Ids(c, s => s.Resolve<TagezeileViewModel>());
+                    return new TagezeileQuery(new AuftragAdresseQueryBuilder(ids), ids);
+                })
+                .Keyed<ISelectQuery>(ViewTypes.Tagezeile);
+            builder.Register(c =>
+                {
+                    var ids = Ids(c, s => s.Resolve<TerminlisteViewModel>());
+                    return new DataTableRepository(c.Resolve<IDbConnector>(), new TerminlisteQuery(new AuftragAdresseQueryBuilder(ids), ids));
+                })
+                .Keyed<IDataTableRepository>(ViewTypes.Terminliste)
+                .InstancePerLifetimeScope();
+
+            foreach (var ansicht in new[] { ViewTypes.Adressliste, ViewTypes.Auftragsliste, ViewTypes.GEOgrafHistorie, ViewTypes.LagerortHistorie })
+            {
+                RegisterGrid(builder, ansicht, null);
+            }
+            foreach (var ansicht in new[] { ViewTypes.GBAufträgeListe, ViewTypes.Bemerkung, ViewTypes.AuftragNebenkosten, ViewTypes.Tagebuch, ViewTypes.Terminliste })
+            {
+                builder.Register(c => new DefaultGridControlWithBar())
+                    .Keyed<DefaultGridControlWithBar>(ansicht)
+                    .InstancePerLifetimeScope();
+            }
+        }
+
+        private static void RegisterListe(ContainerBuilder builder, ViewTypes ansicht, Zugriffsrechte recht, string fkSpalte,
+            Func<IComponentContext, Lazy<IIdSelections>, IDataRowItemController<int[]>> controller)
+        {
+            builder.Register(c => new MultiObjektViewModel(controller(c, Ids(c, s => s.ResolveKeyed<MultiObjektViewModel>(ansicht))),
+                    c.Resolve<Lazy<IUserCommunicator>>(), c.ResolveKeyed<IGBZugriffsrecht>(recht), fkSpalte))
+                .Keyed<MultiObjektViewModel>(ansicht)
+                .InstancePerLifetimeScope();
+        }
+
+        /// <summary>
+        /// The rows of a list's query; a list starts with the id -1 until ids are chosen (as
+        /// TerminlisteController).
+        /// </summary>
+        private static IDataRowItemController<int[]> Controller(IComponentContext c, ISelectQuery query)
+        {
+            return new DataRowItemController<int[]>(new DataTableRepository(c.Resolve<IDbConnector>(), query), new[] { -1 });
+        }
+
+        /// <summary>
+        /// The ids that a list's query reads: those of the list's view model, made in the same scope.
+        /// </summary>
+        private static Lazy<IIdSelections> Ids(IComponentContext c, Func<IComponentContext, IIdSelections> viewModel)
+        {
+            var scope = c.Resolve<IComponentContext>();
+            return new Lazy<IIdSelections>(() => viewModel(scope));
         }
 
         /// <summary>
@@ -150,9 +307,7 @@ namespace VELVORA.GEObüro.AutoFacModules
 
         private static void RegisterGridViewModel(ContainerBuilder builder, ViewTypes ansicht, string recht, Func<IComponentContext, IBaseRepository> repository)
         {
-            builder.Register(c => new DefaultController(repository(c)))
-                .Keyed<IDefaultController>(ansicht)
-                .InstancePerLifetimeScope();
+            RegisterController(builder, ansicht, repository);
             builder.Register(c => new GridViewModel(
                     c.ResolveKeyed<IDefaultController>(ansicht),
                     c.Resolve<IMergeService>(),
@@ -160,6 +315,13 @@ namespace VELVORA.GEObüro.AutoFacModules
                     GEObüroMain.getZugriffsRecht(recht),
                     c.Resolve<IWaitController>()))
                 .Keyed<GridViewModel>(ansicht)
+                .InstancePerLifetimeScope();
+        }
+
+        private static void RegisterController(ContainerBuilder builder, ViewTypes ansicht, Func<IComponentContext, IBaseRepository> repository)
+        {
+            builder.Register(c => new DefaultController(repository(c)))
+                .Keyed<IDefaultController>(ansicht)
                 .InstancePerLifetimeScope();
         }
 
