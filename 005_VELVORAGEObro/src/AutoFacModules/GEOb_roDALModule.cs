@@ -3,7 +3,21 @@ using System.Linq;
 using System.Reflection;
 using Autofac;
 using VELVORA.Core.Config;
+using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.DI;
+using VELVORA.Core.Data;
+using VELVORA.GEObüro.Adressliste;
+using VELVORA.GEObüro.Aufgaben;
+using VELVORA.GEObüro.Aufgaben.Dal;
+using VELVORA.GEObüro.Auftragsboard;
+using VELVORA.GEObüro.Auftragsboard.Dal;
+using VELVORA.GEObüro.Auftragsliste;
+using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Contracts.Data;
+using VELVORA.GEObüro.DAL;
+using VELVORA.GEObüro.Data;
+using VELVORA.GEObüro.KanbanBoard;
+using VELVORA.GEObüro.Windows.Forms;
 
 namespace VELVORA.GEObüro.AutoFacModules
 {
@@ -13,7 +27,8 @@ namespace VELVORA.GEObüro.AutoFacModules
     /// DbConnectorAdapter, which leaves the shared connection open when a scope ends. It replaces
     /// Core.Config's UdlDbConnector registration. The program's classes marked
     /// [ComponentService(type)] are registered as that type, those marked
-    /// [ScopedComponentService(type)] once per lifetime scope.
+    /// [ScopedComponentService(type)] once per lifetime scope. The lists' controllers are told
+    /// their rows, and the task and order board queries the user's rights.
     /// </summary>
     public class GEObüroDALModule : DALModule
     {
@@ -26,6 +41,41 @@ namespace VELVORA.GEObüro.AutoFacModules
             base.Load(builder);
             builder.RegisterModule(new DataBaseModule());
             RegisterComponentServices(builder, typeof(GEObüroDALModule).Assembly);
+
+            // The lists' controllers: those of one item kind read different lists, so each is
+            // told its own.
+            RegisterListe<AdresslisteController, IListenItem>(builder, c => c.Resolve<AdresslisteRepository>());
+            RegisterListe<AuftragslisteController, IListenItem>(builder, c => c.Resolve<AuftragslisteRepository>());
+            RegisterListe<AufgabenController, AufgabeItem, IAufgabeItem, AufgabenQuery>(builder);
+            RegisterListe<AufgabenGruppenController, AufgabenGruppeItem, IAufgabenGruppeItem, AufgabenGruppenQuery>(builder);
+            RegisterListe<AuftragsboardController, AuftragsboardItem, IAuftragsboardItem, AuftragsboardQuery>(builder);
+            RegisterListe<VorgangsartGruppenController, AufgabenGruppeItem, IAufgabenGruppeItem, VorgangsartGruppenQuery>(builder);
+
+            // The task board and the order board (Auftragsübersicht) show what the user's rights
+            // let him see: only his own tasks, the steps of his rights, without the order filter.
+            builder.Register(c => new AufgabenQuery(c.Resolve<IFirmaSelection>(),
+                    () => GEObüroMain.meineRechte.NurEigeneAufgaben ? GBForm.UserID : (int?)null))
+                .AsSelf().InstancePerLifetimeScope();
+            builder.Register(c => new AuftragsboardQuery(c.Resolve<IFirmaSelection>(),
+                    GEObüroMain.meineRechte.AuftragsrechteFürAuftragsübersichtDeaktiviert ? null : c.Resolve<IAuftragFilter>(),
+                    GEObüroMain.meineRechte.VorgangsRechteFürAuftragsübersicht, c.Resolve<IGEObüroParameter>()))
+                .AsSelf().InstancePerLifetimeScope();
+        }
+
+        private static void RegisterListe<TController, TItem>(ContainerBuilder builder, Func<IComponentContext, IItemRepository<TItem>> repository)
+        {
+            builder.RegisterType<TController>()
+                .WithParameter((p, c) => p.ParameterType == typeof(IItemRepository<TItem>), (p, c) => repository(c))
+                .InstancePerLifetimeScope();
+        }
+
+        /// <summary>
+        /// A list that no repository class holds: the rows of its query.
+        /// </summary>
+        private static void RegisterListe<TController, T, TItem, TQuery>(ContainerBuilder builder)
+            where T : class, TItem where TItem : IDataRow where TQuery : ISelectQuery
+        {
+            RegisterListe<TController, TItem>(builder, c => new DataRowItemRepository<T, TItem>(c.Resolve<IDbConnector>(), c.Resolve<TQuery>()));
         }
 
         /// <summary>

@@ -2,9 +2,12 @@ using System.Windows.Forms;
 using Autofac;
 using VELVORA.Core.Config;
 using VELVORA.Core.Contracts;
+using VELVORA.Core.Forms.Views;
 using VELVORA.GEObüro.Contracts;
+using VELVORA.GEObüro.Contracts.Data.ERechnung;
 using VELVORA.GEObüro.Forms;
 using VELVORA.GEObüro.Windows.Forms;
+using VELVORA.GEObüro.Windows.Forms.Controls;
 
 namespace VELVORA.GEObüro.AutoFacModules
 {
@@ -12,7 +15,8 @@ namespace VELVORA.GEObüro.AutoFacModules
     /// The program's view registrations (ProgramStarter registers it first): the splash screen,
     /// the main view runner, the main window as the view "Main", the logon view, the program's
     /// classes and keyed views (ProgrammKlassenModule, AnsichtenModule), and the program's view
-    /// modules (logon, tooltips, postcode check, e-invoice editor, document export).
+    /// modules (logon, tooltips, postcode check, e-invoice editor, document export), the feedback
+    /// view, and the billing screen as its e-invoice's parameters.
     /// </summary>
     public class GEObüroViewModule : ViewModule
     {
@@ -56,6 +60,14 @@ namespace VELVORA.GEObüro.AutoFacModules
             // Modal; a cancelled logon returns false (no OperationCanceledException), which
             // GEObüroMainViewRunner turns into the silent end of the program.
             RegisterFormView<LogonForm, ViewTypes>(builder, ViewTypes.Logon, modal: true, cancelExceptionActive: false);
+
+            // The feedback prompt, by the name the main window asks for; modal, and cancelling it
+            // throws OperationCanceledException, which the main window catches.
+            builder.Register(c => new FormView(c.Resolve<FeedbackForm>(), true)).Named<IView>("Feedback");
+
+            // The e-invoice of a billing screen (GBAbrechnungsmodule, GBStornierung, GBVorschuss)
+            // takes its parameters from that screen: the control of the scope FormDetail opens.
+            builder.Register(c => (IXRechnungParameter)c.Resolve<GBControl>());
         }
 
         /// <summary>
