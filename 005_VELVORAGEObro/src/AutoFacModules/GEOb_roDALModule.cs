@@ -6,6 +6,7 @@ using VELVORA.Core.Config;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.DI;
 using VELVORA.Core.Data;
+using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Adressliste;
 using VELVORA.GEObüro.Aufgaben;
 using VELVORA.GEObüro.Aufgaben.Dal;
@@ -16,6 +17,7 @@ using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.DAL;
 using VELVORA.GEObüro.Data;
+using VELVORA.GEObüro.HOAI.Honorartafeln;
 using VELVORA.GEObüro.KanbanBoard;
 using VELVORA.GEObüro.Windows.Forms;
 
@@ -28,7 +30,8 @@ namespace VELVORA.GEObüro.AutoFacModules
     /// Core.Config's UdlDbConnector registration. The program's classes marked
     /// [ComponentService(type)] are registered as that type, those marked
     /// [ScopedComponentService(type)] once per lifetime scope. The lists' controllers are told
-    /// their rows, and the task and order board queries the user's rights.
+    /// their rows, the task and order board queries the user's rights, and the fee tables the HOAI
+    /// billing module.
     /// </summary>
     public class GEObüroDALModule : DALModule
     {
@@ -60,6 +63,11 @@ namespace VELVORA.GEObüro.AutoFacModules
                     GEObüroMain.meineRechte.AuftragsrechteFürAuftragsübersichtDeaktiviert ? null : c.Resolve<IAuftragFilter>(),
                     GEObüroMain.meineRechte.VorgangsRechteFürAuftragsübersicht, c.Resolve<IGEObüroParameter>()))
                 .AsSelf().InstancePerLifetimeScope();
+
+            // The HOAI's rules of the fee tables (which positions are the HOAI's own, its standard
+            // tables) are the HOAI billing module's: the plug-in HO*.dll that the licence BSHO
+            // loads, the licence that also enables the fee tables' screen.
+            builder.Register(c => Abrechnungsmodul.GetAbrechnungsmoduleFromAssemblies().OfType<IHoai>().First());
         }
 
         private static void RegisterListe<TController, TItem>(ContainerBuilder builder, Func<IComponentContext, IItemRepository<TItem>> repository)
