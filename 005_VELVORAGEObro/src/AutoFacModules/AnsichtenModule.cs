@@ -10,6 +10,8 @@ using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Views;
 using VELVORA.GEObüro.Adresse;
+using VELVORA.GEObüro.Adresse.Umsätze;
+using VELVORA.GEObüro.Adresse.Umsätze.Dal;
 using VELVORA.GEObüro.Auftrag;
 using VELVORA.GEObüro.Auftrag.Bemerkung;
 using VELVORA.GEObüro.Auftrag.GEOgrafHistorie;
@@ -249,6 +251,14 @@ namespace VELVORA.GEObüro.AutoFacModules
                     return new DataTableRepository(c.Resolve<IDbConnector>(), new TerminlisteQuery(new AuftragAdresseQueryBuilder(ids), ids));
                 })
                 .Keyed<IDataTableRepository>(ViewTypes.Terminliste)
+                .InstancePerLifetimeScope();
+            // The turnover of the chosen addresses, by the switches of its view model.
+            builder.Register(c =>
+                {
+                    var ids = Ids(c, s => s.Resolve<UmsätzeViewModel>());
+                    return Controller(c, new UmsätzeQuery(new AdresseQueryBuilder(ids), new Lazy<IUmsätzeViewModel>(() => (IUmsätzeViewModel)ids.Value)));
+                })
+                .Keyed<IDataRowItemController<int[]>>(ViewTypes.Umsätze)
                 .InstancePerLifetimeScope();
 
             foreach (var ansicht in new[] { ViewTypes.Adressliste, ViewTypes.Auftragsliste, ViewTypes.GEOgrafHistorie, ViewTypes.LagerortHistorie })
