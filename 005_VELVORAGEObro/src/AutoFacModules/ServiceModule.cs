@@ -1,8 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
 using Autofac;
+using Autofac.Builder;
+using Autofac.Features.AttributeFilters;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
+using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.Services;
+using VELVORA.Core.Data;
 using VELVORA.Core.Forms;
 using VELVORA.Core.Forms.Services;
 using VELVORA.Core.Forms.Views;
@@ -16,7 +23,28 @@ using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.BsPortalBw;
 using VELVORA.GEObüro.Data.OleDb;
 using VELVORA.GEObüro.BL;
+using VELVORA.GEObüro.BL.Behaviors;
 using VELVORA.GEObüro.BL.Controller;
+using VELVORA.GEObüro.BL.Nebenkosten;
+using VELVORA.GEObüro.BL.Tagebuch;
+using VELVORA.GEObüro.BL.Tagebuch.ViewModels;
+using VELVORA.GEObüro.BL.TruppEingeben;
+using VELVORA.GEObüro.Auftrag.Tagezeile;
+using VELVORA.GEObüro.Auftrag.Terminliste;
+using VELVORA.GEObüro.DAL.Tagebuch;
+using VELVORA.GEObüro.Dienstreisen.Data;
+using VELVORA.GEObüro.Dienstreisen.Dienstplan;
+using VELVORA.GEObüro.Forms;
+using VELVORA.GEObüro.Kurzarbeitübersicht;
+using VELVORA.GEObüro.Personalmonatsliste.DAL;
+using VELVORA.GEObüro.Personalmonatsliste.ViewModel;
+using VELVORA.GEObüro.Rechtegruppe;
+using VELVORA.GEObüro.Rechtegruppe.BL;
+using VELVORA.GEObüro.Rechtegruppe.Policies;
+using VELVORA.GEObüro.StatistikAufträge.Nachbearbeitungen;
+using VELVORA.GEObüro.Stundennachweis.Bl;
+using VELVORA.GEObüro.Stundennachweis.Dal;
+using VELVORA.GEObüro.Terminplan;
 using VELVORA.GEObüro.BsPortalBw;
 using VELVORA.GEObüro.BsPortalBw.Forms;
 using VELVORA.GEObüro.IO.Services;
@@ -100,5 +128,91 @@ public class ServiceModule : Core.Config.ServiceModule
 
         builder.RegisterType<ProcessService>().As<IProcessService>().SingleInstance();
         #endregion
+
+        RegisterAnsichtenWerte(builder);
+    }
+
+    /// <summary>
+    /// The values that the diary, time and staff screens take in their constructors and that no
+    /// service supplies: settings, rights and the main window's methods, by parameter name.
+    /// </summary>
+    private static void RegisterAnsichtenWerte(ContainerBuilder builder)
+    {
+        // Eigene_Tagebücher: the user works on his own diaries only.
+        Func<bool> mitarbeiterWechseln = () => !GEObüroMain.meineRechte.Eigene_Tagebücher;
+        Func<bool> uhrzeit = () => GEObüroMain.GBEinstellungen.TagezeileUhrzeit;
+        Action<DateTime, int> nebenkosten = GEObüroMain.OpenNebenkostenWith;
+
+        RegisterMitWerten<TagebuchTagezeileController>(builder, ("showUhrzeit", c => uhrzeit));
+        RegisterMitWerten<TruppEingebenTagezeileController>(builder, ("showUhrzeit", c => uhrzeit));
+        RegisterMitWerten<TruppEingebenViewModel>(builder, ("openNebenkosten", c => nebenkosten));
+        RegisterMitWerten<GBTagebuchViewModel>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
+            ("keinTagegeldErfassen", c => new Func<bool>(() => GEObüroMain.meineRechte.Kein_Tagegeld)),
+            ("löschenErlaubt", c => new Func<bool>(() => GEObüroMain.GetZugriffsRecht(Zugriffsrechte.Tagebuch).Löschen.Erlaubt)),
+            ("openNebenkosten", c => nebenkosten));
+        RegisterMitWerten<ÖsterreichTagegeldBehavior>(builder,
+            ("außenTätigkeitsartenIds", c => new Func<List<int>>(c.Resolve<TätigkeitsartRepository>().GetAußenTätigkeitsartenIds)));
+        RegisterMitWerten<NebenkostenEingebenVerifier>(builder,
+            ("isTagebuchGesperrt", c => new Func<DataRow, string, bool>(TagezeileListe.IsTagebuchGesperrt)));
+
+        // The order's diary lines are moved to an order chosen in an order combo box.
+        RegisterMitWerten<TagezeileController>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln));
+        RegisterMitWerten<AuftragSelectService>(builder, ("controlProviderFactory",
+            c => new Func<IControlProvider<int?>>(() => new ComboBoxProvider(new GBComboBoxAuftrag { Dock = DockStyle.Fill }))))
+            .As<IAuftragSelectService>();
+        RegisterMitWerten<TerminlisteController>(builder, ("openAppointment", c => new Action<int>(id => GEObüroMain.gbform.Edit("Termin", id))));
+        RegisterMitWerten<TerminplanViewModel>(builder, ("getKeineGeldbeträge", c => new Func<bool>(() => GEObüroMain.meineRechte.Keine_Geldbeträge)));
+        RegisterMitWerten<KurzarbeitübersichtViewModel>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
+            ("getBüroadresse", c => new Func<string>(() => new Parameter.GEObüroEinstellungen.AdressConverter().ConvertToString(GEObüroMain.GBEinstellungen.Büroadresse))),
+            ("getStammnummer", c => new Func<string>(() => GEObüroMain.GBEinstellungen.Stammnummer)));
+
+        // The reworked orders are filtered by their main order (HID) through the order filter.
+        RegisterMitWerten<NachbearbeitungenRepository>(builder, ("query",
+            c => new NachbearbeitungenQuery(() => GEObüroMain.gbform.AuftragFilterCombobox.GetAuftragFilterExpression("HID"))));
+        RegisterMitWerten<NachbearbeitungenController>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln));
+        RegisterMitWerten<NachbearbeitungenViewModel>(builder,
+            ("getAuftragFilterText", c => new Func<string>(() => GEObüroMain.gbform.AuftragFilterCombobox.GetSelectedFilterName())));
+
+        RegisterMitWerten<PersonalmonatslisteSaldenQuery>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
+            ("getUserId", c => new Func<int>(() => GBForm.UserID)));
+        RegisterMitWerten<PersonalmonatslisteViewModel>(builder,
+            ("processDruckJobs", c => new Action(() => GEObüroMain.gbform.DruckController.ProcessDruckJobs())));
+        RegisterMitWerten<StundennachweisViewModel>(builder, ("mitarbeiterReadOnly", c => GEObüroMain.meineRechte.Eigene_Tagebücher));
+        Func<bool> tätigkeitKurzname = () => GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBTätigkeitsart");
+        RegisterMitWerten<StundenZuTätigkeitenOrAuftragQuery>(builder, ("showKurzname", c => tätigkeitKurzname));
+        RegisterMitWerten<StundenZuTätigkeitenOrAuftragRepository>(builder, ("showKurzname", c => tätigkeitKurzname));
+        // The DIFF hours share the query of the other hours, which sets its month and target hours.
+        RegisterMitWerten<StundennachweisRepository>(builder,
+            ("auslagenZulagenRepository", c => new DataTableRepository(c.Resolve<IDbConnector>(), c.Resolve<TagestammAuslagenZulagenQuery>())),
+            ("stundenZuAuftragOrTätigkeitNurDIFF", c => new DataTableRepository(c.Resolve<IDbConnector>(), c.Resolve<StundenZuTätigkeitenOrAuftragQuery>())));
+        RegisterMitWerten<GBStundennachweis>(builder, ("report", c => c.Resolve<StundennachweisReport>()));
+        RegisterMitWerten<RechtegruppeViewModel>(builder, ("refreshGeobüroRechte", c => new Action(GEObüroMain.RefreshRechte)));
+        RegisterMitWerten<GBRechtegruppe>(builder, ("dialogrechtePolicy", c => c.Resolve<DialogrechtePolicy>()),
+            ("report", c => c.Resolve<RechtegruppeReport>()));
+
+        // The roster's head: the office address (its firm and place) as the travel costs print it.
+        RegisterMitWerten<DienstplanReport>(builder,
+            ("getBüroadresseFirmaText", c =>
+            {
+                var adressen = c.Resolve<AdresseRepository>();
+                return new Func<string>(() => adressen.GetBy(GEObüroMain.GBEinstellungen.Büroadresse as int? ?? -1)?.Firma);
+            }),
+            ("getBüroadresseOrtText", c => new Func<string>(() => DienstreiseRepository.GetOrt(GEObüroMain.GBEinstellungen.Büroadresse as int? ?? -1))),
+            ("getShowKurznameForBeginnEndeOrt", c => new Func<bool>(() => GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBBeginnEndeOrt"))),
+            ("getShowKurznameForBegründung", c => new Func<bool>(() => GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBBegründung"))));
+    }
+
+    /// <summary>
+    /// A class made as ProgrammKlassenModule makes it, with the given constructor values.
+    /// </summary>
+    private static IRegistrationBuilder<T, ConcreteReflectionActivatorData, SingleRegistrationStyle> RegisterMitWerten<T>(
+        ContainerBuilder builder, params (string name, Func<IComponentContext, object> wert)[] werte)
+    {
+        var registration = builder.RegisterType<T>().AsSelf().WithAttributeFiltering().InstancePerLifetimeScope();
+        foreach (var (name, wert) in werte)
+        {
+            registration.WithParameter((p, c) => p.Name == name, (p, c) => wert(c));
+        }
+        return registration;
     }
 }
