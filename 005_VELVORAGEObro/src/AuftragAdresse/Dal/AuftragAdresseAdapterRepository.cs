@@ -32,6 +32,11 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
             hauptaufträge.DataTable.TableName = GBAuftragAdresseFilteredByHauptauftragRepository.AuftragAdresseHauptauftragTableName;
         }
 
+        /// <summary>
+        /// The repositories of all its tables; the verifier clears their errors.
+        /// </summary>
+        public Repositories Repositories => repositories;
+
         public event EventHandler Loaded
         {
             add => master.Loaded += value;
