@@ -61,7 +61,9 @@ namespace VELVORA.GEObüro.AutoFacModules
     /// <summary>
     /// The program's start and business registrations: the command-line parameters, the
     /// requirements check, the start manager, the licence managers, the settings, the services
-    /// and documents modules, and what the main window needs (print queue, process messages).
+    /// and documents modules, what the main window needs (print queue, process messages), the
+    /// values that the screens' classes take (settings, rights, the main window's filters) and
+    /// the lists of the order and address screens' selection.
     /// IInitialization stays Core.Config's (BLModule): no part holds a program class for it.
     /// The modules that take run-time arguments (SFibuExportModule, BuchungsExportModule,
     /// GeldTransferModule, SerienbriefModule) or read the database while registering (the
