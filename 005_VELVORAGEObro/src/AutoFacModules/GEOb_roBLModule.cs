@@ -266,7 +266,7 @@ namespace VELVORA.GEObüro.AutoFacModules
         /// A program class as ProgrammKlassenModule makes it (attribute filters, once per
         /// lifetime scope), with the values the container cannot find, by parameter name.
         /// </summary>
-        private static IRegistrationBuilder<T, ConcreteReflectionActivatorData, SingleRegistrationStyle> Klasse<T>(
+        internal static IRegistrationBuilder<T, ConcreteReflectionActivatorData, SingleRegistrationStyle> Klasse<T>(
             ContainerBuilder builder, params (string name, Func<IComponentContext, object> wert)[] werte)
         {
             var registration = builder.RegisterType<T>().AsSelf().WithAttributeFiltering().InstancePerLifetimeScope();

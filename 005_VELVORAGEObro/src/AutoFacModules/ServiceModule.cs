@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Autofac;
-using Autofac.Builder;
-using Autofac.Features.AttributeFilters;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Controller;
 using VELVORA.Core.Contracts.Data;
@@ -143,55 +141,55 @@ public class ServiceModule : Core.Config.ServiceModule
         Func<bool> uhrzeit = () => GEObüroMain.GBEinstellungen.TagezeileUhrzeit;
         Action<DateTime, int> nebenkosten = GEObüroMain.OpenNebenkostenWith;
 
-        RegisterMitWerten<TagebuchTagezeileController>(builder, ("showUhrzeit", c => uhrzeit));
-        RegisterMitWerten<TruppEingebenTagezeileController>(builder, ("showUhrzeit", c => uhrzeit));
-        RegisterMitWerten<TruppEingebenViewModel>(builder, ("openNebenkosten", c => nebenkosten));
-        RegisterMitWerten<GBTagebuchViewModel>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
+        GEObüroBLModule.Klasse<TagebuchTagezeileController>(builder, ("showUhrzeit", c => uhrzeit));
+        GEObüroBLModule.Klasse<TruppEingebenTagezeileController>(builder, ("showUhrzeit", c => uhrzeit));
+        GEObüroBLModule.Klasse<TruppEingebenViewModel>(builder, ("openNebenkosten", c => nebenkosten));
+        GEObüroBLModule.Klasse<GBTagebuchViewModel>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
             ("keinTagegeldErfassen", c => new Func<bool>(() => GEObüroMain.meineRechte.Kein_Tagegeld)),
             ("löschenErlaubt", c => new Func<bool>(() => GEObüroMain.GetZugriffsRecht(Zugriffsrechte.Tagebuch).Löschen.Erlaubt)),
             ("openNebenkosten", c => nebenkosten));
-        RegisterMitWerten<ÖsterreichTagegeldBehavior>(builder,
+        GEObüroBLModule.Klasse<ÖsterreichTagegeldBehavior>(builder,
             ("außenTätigkeitsartenIds", c => new Func<List<int>>(c.Resolve<TätigkeitsartRepository>().GetAußenTätigkeitsartenIds)));
-        RegisterMitWerten<NebenkostenEingebenVerifier>(builder,
+        GEObüroBLModule.Klasse<NebenkostenEingebenVerifier>(builder,
             ("isTagebuchGesperrt", c => new Func<DataRow, string, bool>(TagezeileListe.IsTagebuchGesperrt)));
 
         // The order's diary lines are moved to an order chosen in an order combo box.
-        RegisterMitWerten<TagezeileController>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln));
-        RegisterMitWerten<AuftragSelectService>(builder, ("controlProviderFactory",
+        GEObüroBLModule.Klasse<TagezeileController>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln));
+        GEObüroBLModule.Klasse<AuftragSelectService>(builder, ("controlProviderFactory",
             c => new Func<IControlProvider<int?>>(() => new ComboBoxProvider(new GBComboBoxAuftrag { Dock = DockStyle.Fill }))))
             .As<IAuftragSelectService>();
-        RegisterMitWerten<TerminlisteController>(builder, ("openAppointment", c => new Action<int>(id => GEObüroMain.gbform.Edit("Termin", id))));
-        RegisterMitWerten<TerminplanViewModel>(builder, ("getKeineGeldbeträge", c => new Func<bool>(() => GEObüroMain.meineRechte.Keine_Geldbeträge)));
-        RegisterMitWerten<KurzarbeitübersichtViewModel>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
+        GEObüroBLModule.Klasse<TerminlisteController>(builder, ("openAppointment", c => new Action<int>(id => GEObüroMain.gbform.Edit("Termin", id))));
+        GEObüroBLModule.Klasse<TerminplanViewModel>(builder, ("getKeineGeldbeträge", c => new Func<bool>(() => GEObüroMain.meineRechte.Keine_Geldbeträge)));
+        GEObüroBLModule.Klasse<KurzarbeitübersichtViewModel>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
             ("getBüroadresse", c => new Func<string>(() => new Parameter.GEObüroEinstellungen.AdressConverter().ConvertToString(GEObüroMain.GBEinstellungen.Büroadresse))),
             ("getStammnummer", c => new Func<string>(() => GEObüroMain.GBEinstellungen.Stammnummer)));
 
         // The reworked orders are filtered by their main order (HID) through the order filter.
-        RegisterMitWerten<NachbearbeitungenRepository>(builder, ("query",
+        GEObüroBLModule.Klasse<NachbearbeitungenRepository>(builder, ("query",
             c => new NachbearbeitungenQuery(() => GEObüroMain.gbform.AuftragFilterCombobox.GetAuftragFilterExpression("HID"))));
-        RegisterMitWerten<NachbearbeitungenController>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln));
-        RegisterMitWerten<NachbearbeitungenViewModel>(builder,
+        GEObüroBLModule.Klasse<NachbearbeitungenController>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln));
+        GEObüroBLModule.Klasse<NachbearbeitungenViewModel>(builder,
             ("getAuftragFilterText", c => new Func<string>(() => GEObüroMain.gbform.AuftragFilterCombobox.GetSelectedFilterName())));
 
-        RegisterMitWerten<PersonalmonatslisteSaldenQuery>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
+        GEObüroBLModule.Klasse<PersonalmonatslisteSaldenQuery>(builder, ("allowMitarbeiterChanging", c => mitarbeiterWechseln),
             ("getUserId", c => new Func<int>(() => GBForm.UserID)));
-        RegisterMitWerten<PersonalmonatslisteViewModel>(builder,
+        GEObüroBLModule.Klasse<PersonalmonatslisteViewModel>(builder,
             ("processDruckJobs", c => new Action(() => GEObüroMain.gbform.DruckController.ProcessDruckJobs())));
-        RegisterMitWerten<StundennachweisViewModel>(builder, ("mitarbeiterReadOnly", c => GEObüroMain.meineRechte.Eigene_Tagebücher));
+        GEObüroBLModule.Klasse<StundennachweisViewModel>(builder, ("mitarbeiterReadOnly", c => GEObüroMain.meineRechte.Eigene_Tagebücher));
         Func<bool> tätigkeitKurzname = () => GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBTätigkeitsart");
-        RegisterMitWerten<StundenZuTätigkeitenOrAuftragQuery>(builder, ("showKurzname", c => tätigkeitKurzname));
-        RegisterMitWerten<StundenZuTätigkeitenOrAuftragRepository>(builder, ("showKurzname", c => tätigkeitKurzname));
+        GEObüroBLModule.Klasse<StundenZuTätigkeitenOrAuftragQuery>(builder, ("showKurzname", c => tätigkeitKurzname));
+        GEObüroBLModule.Klasse<StundenZuTätigkeitenOrAuftragRepository>(builder, ("showKurzname", c => tätigkeitKurzname));
         // The DIFF hours share the query of the other hours, which sets its month and target hours.
-        RegisterMitWerten<StundennachweisRepository>(builder,
+        GEObüroBLModule.Klasse<StundennachweisRepository>(builder,
             ("auslagenZulagenRepository", c => new DataTableRepository(c.Resolve<IDbConnector>(), c.Resolve<TagestammAuslagenZulagenQuery>())),
             ("stundenZuAuftragOrTätigkeitNurDIFF", c => new DataTableRepository(c.Resolve<IDbConnector>(), c.Resolve<StundenZuTätigkeitenOrAuftragQuery>())));
-        RegisterMitWerten<GBStundennachweis>(builder, ("report", c => c.Resolve<StundennachweisReport>()));
-        RegisterMitWerten<RechtegruppeViewModel>(builder, ("refreshGeobüroRechte", c => new Action(GEObüroMain.RefreshRechte)));
-        RegisterMitWerten<GBRechtegruppe>(builder, ("dialogrechtePolicy", c => c.Resolve<DialogrechtePolicy>()),
+        GEObüroBLModule.Klasse<GBStundennachweis>(builder, ("report", c => c.Resolve<StundennachweisReport>()));
+        GEObüroBLModule.Klasse<RechtegruppeViewModel>(builder, ("refreshGeobüroRechte", c => new Action(GEObüroMain.RefreshRechte)));
+        GEObüroBLModule.Klasse<GBRechtegruppe>(builder, ("dialogrechtePolicy", c => c.Resolve<DialogrechtePolicy>()),
             ("report", c => c.Resolve<RechtegruppeReport>()));
 
         // The roster's head: the office address (its firm and place) as the travel costs print it.
-        RegisterMitWerten<DienstplanReport>(builder,
+        GEObüroBLModule.Klasse<DienstplanReport>(builder,
             ("getBüroadresseFirmaText", c =>
             {
                 var adressen = c.Resolve<AdresseRepository>();
@@ -200,19 +198,5 @@ public class ServiceModule : Core.Config.ServiceModule
             ("getBüroadresseOrtText", c => new Func<string>(() => DienstreiseRepository.GetOrt(GEObüroMain.GBEinstellungen.Büroadresse as int? ?? -1))),
             ("getShowKurznameForBeginnEndeOrt", c => new Func<bool>(() => GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBBeginnEndeOrt"))),
             ("getShowKurznameForBegründung", c => new Func<bool>(() => GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBBegründung"))));
-    }
-
-    /// <summary>
-    /// A class made as ProgrammKlassenModule makes it, with the given constructor values.
-    /// </summary>
-    private static IRegistrationBuilder<T, ConcreteReflectionActivatorData, SingleRegistrationStyle> RegisterMitWerten<T>(
-        ContainerBuilder builder, params (string name, Func<IComponentContext, object> wert)[] werte)
-    {
-        var registration = builder.RegisterType<T>().AsSelf().WithAttributeFiltering().InstancePerLifetimeScope();
-        foreach (var (name, wert) in werte)
-        {
-            registration.WithParameter((p, c) => p.Name == name, (p, c) => wert(c));
-        }
-        return registration;
     }
 }
