@@ -70,6 +70,7 @@ namespace VELVORA.GEObüro.AutoFacModules
                 .As<IO.IExecutable>()
                 .ExternallyOwned();
             builder.Register(c => GEObüroMain.gbform.AuftragFilterCombobox)
+                .AsSelf()
                 .As<IAuftragFilter>()
                 .As<IAdressFilter>()
                 .ExternallyOwned();

@@ -50,7 +50,6 @@ using VELVORA.GEObüro.Vorgangs.Dal;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using BemerkungPolicy = VELVORA.GEObüro.Auftrag.Bemerkung.BemerkungPolicy;
-using BemerkungRepository = VELVORA.GEObüro.Auftrag.Bemerkung.BemerkungRepository;
 using LohnexportEnum = VELVORA.GEObüro.Parameter.GEObüroEinstellungen.LohnexportEnum;
 using VorgangsController = VELVORA.GEObüro.Vorgangs.VorgangsController;
 using VorgangsQuery = VELVORA.GEObüro.Vorgangs.Dal.VorgangsQuery;
@@ -164,9 +163,8 @@ namespace VELVORA.GEObüro.AutoFacModules
             Klasse<AkteRepository>(builder, ("GetUserId", c => (Func<int>)(() => GBForm.UserID)));
             Klasse<PivotGridControlColumnInitializer>(builder, ("isExecuteOnDoubleClick", c => (Func<bool>)(() => GEObüroMain.gbform.ExecuteOnDoubleClick)));
 
-            // The full-text search: the main window's order and firm filters, as its filter labels
-            // show them (SetLabelFilteringEnabledBehavior), and its search box.
-            builder.Register(c => GEObüroMain.gbform.AuftragFilterCombobox).ExternallyOwned();
+            // The full-text search: the main window's firm filter (its order filter: AnsichtenModule),
+            // as its filter labels show them (SetLabelFilteringEnabledBehavior), and its search box.
             builder.Register(c => GEObüroMain.gbform.FirmaFilterCombobox).ExternallyOwned();
             Klasse<AuskunftController>(builder,
                 ("hasArchiviertFilter", c => (Func<bool>)(() => !GEObüroMain.gbform.AuftragFilterCombobox.ShowAlleAufträge)),
@@ -212,7 +210,6 @@ namespace VELVORA.GEObüro.AutoFacModules
             Klasse<BemerkungPolicy>(builder,
                 ("defaultPolicy", c => AuswahlPolicy(c.ResolveKeyed<BL.ViewModel.MultiObjektViewModel>(ViewTypes.Bemerkung))),
                 ("getBearbeiterBemerkungEnabled", c => (Func<bool>)(() => GEObüroMain.GBEinstellungen.BearbeiterBemerkungEnabled)));
-            Klasse<BemerkungRepository>(builder, ("getBearbeiterBemerkungEnabled", c => (Func<bool>)(() => GEObüroMain.GBEinstellungen.BearbeiterBemerkungEnabled)));
 
             // The order addresses' verifier checks the tables that the adapter holds.
             builder.Register(c => c.Resolve<AuftragAdresseAdapterRepository>().Repositories);
