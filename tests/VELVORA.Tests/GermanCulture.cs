@@ -4,6 +4,8 @@ using System.Threading;
 using Xunit.Sdk;
 
 [assembly: VELVORA.Tests.GermanCulture]
+// Mono's Windows Forms and libgdiplus do not bear forms used from several threads at once: one test class after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace VELVORA.Tests
 {
