@@ -160,9 +160,10 @@ select distinct(#Auftrag) from cte
                     DeleteStammdaten(db, aufträgeUndAbschnitteIds);
                     // This is a deferred query, so every step below re-reads the order rows. It
                     // therefore has to stay ahead of DeleteAufträge.
-                    var aufträge = GetAufträge(aufträgeUndAbschnitteIds, db);
-                    // Uses the combined list directly without filtering it again.
-                    DeleteKaufartikel(aufträgeUndAbschnitteIds, db);
+                    int[] gefilterteAufträgeUndAbschnitteIds = GetFilteredAufträge(aufträgeUndAbschnitteIds);
+                    var aufträge = GetAufträge(gefilterteAufträgeUndAbschnitteIds, db);
+                    // Uses the combined list filtered again, like the steps above.
+                    DeleteKaufartikel(gefilterteAufträgeUndAbschnitteIds, db);
                     // Sub-orders outside the selection lose their reference to the main order, so
                     // they survive its deletion.
                     RemoveHauptauftragBeiUnteraufträgen(db, aufträge);
