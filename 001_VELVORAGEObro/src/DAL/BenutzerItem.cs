@@ -85,7 +85,7 @@ namespace VELVORA.GEObüro.DAL
 		}
 		public bool? Gesperrt
 		{
-			get => GetValue<bool?>(null);
+			get => GetValue<bool?>("Gesperrt");
 			set
 			{
 				if (Gesperrt == value)
