@@ -61,11 +61,17 @@ namespace VELVORA.GEObüro.DAL
 					// Signing after assigning overwrites any signature taken from the row, and
 					// truncates seconds in Datum before the insert.
 					BuchungSigner.Sign(gbBuchung);
-					AddParameterToCommand(spaltenNamen, cmdInsert, gbBuchung);
-					Execute(gbBuchung, cmdInsert);
-					// An OleDbParameter can belong to only one collection, so it must be removed
-					// before it is added again for the next row.
-					cmdInsert.Parameters.Clear();
+					try
+					{
+						AddParameterToCommand(spaltenNamen, cmdInsert, gbBuchung);
+						Execute(gbBuchung, cmdInsert);
+					}
+					finally
+					{
+						// An OleDbParameter can belong to only one collection, so it must be removed
+						// before it is added again for the next row.
+						cmdInsert.Parameters.Clear();
+					}
 				}
 			}
 		}
@@ -101,9 +107,15 @@ VALUES ({parameterItems},{parameter.UserID});
 				// Signs in place, so the caller's booking receives the new Signatur and a Datum
 				// without seconds.
 				BuchungSigner.Sign(buchung);
-				AddParameterToCommand(spaltenNamen, cmdInsert, buchung);
-				Execute(buchung, cmdInsert);
-				cmdInsert.Parameters.Clear();
+				try
+				{
+					AddParameterToCommand(spaltenNamen, cmdInsert, buchung);
+					Execute(buchung, cmdInsert);
+				}
+				finally
+				{
+					cmdInsert.Parameters.Clear();
+				}
 			}
 		}
 
@@ -134,7 +146,7 @@ VALUES ({parameterItems},{parameter.UserID});
 				// A column without a prebuilt parameter throws KeyNotFoundException here, before
 				// GetValue's own check.
 				OleDbParameter param = dictionary[spaltenName];
-				param.Value = GetValue(buchung, spaltenName);
+				param.Value = GetValue(buchung, spaltenName) ?? DBNull.Value;
 				cmdInsert.Parameters.Add(param);
 			}
 		}
@@ -244,13 +256,13 @@ VALUES ({parameterItems},{parameter.UserID});
 						buchung.RechnungsNr = val as string;
 						break;
 					case "#konto#gegenkonto":
-						buchung.C_Konto_Gegenkonto = (int)val;
+						buchung.C_Konto_Gegenkonto = val as int?;
 						break;
 					case "#eingangsrechnung":
-						buchung.C_Eingangsrechnung = (int)val;
+						buchung.C_Eingangsrechnung = val as int?;
 						break;
 					case "#nebenkosten":
-						buchung.C_Nebenkosten = (int)val;
+						buchung.C_Nebenkosten = val as int?;
 						break;
 					case "#kostenstelle":
 						buchung.C_Kostenstelle = val as int?;
