@@ -58,8 +58,7 @@ namespace VELVORA.GEObüro.DAL
 				using (Stream stream = client.OpenRead(checkIni.InfoURL))
 					using (StreamReader reader = new StreamReader(stream, responseEncoding, true))
 					{
-						char[] buffer = new char[1024];
-						reader.Read(buffer, 0, buffer.Length);
+						char[] buffer = reader.ReadToEnd().ToCharArray();
 						return buffer;
 					}
 		}
