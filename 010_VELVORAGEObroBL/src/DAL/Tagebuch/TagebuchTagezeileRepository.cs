@@ -116,7 +116,7 @@ namespace VELVORA.GEObüro.DAL.Tagebuch
 									}
 								}
 							}
-							else
+							else if (!isOnlySortColumnChanged(row))
 							{
 								// ansonsten nur global anpassen
 								row["_master"] = DBNull.Value;
