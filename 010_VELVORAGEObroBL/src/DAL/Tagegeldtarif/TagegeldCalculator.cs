@@ -24,14 +24,14 @@ namespace VELVORA.GEObüro.DAL.Tagegeldtarif
 			this.repository = repository;
 		}
 
-		public (decimal? tagegeldPflichtig, decimal? tagegeldFrei) CalcTagegeld(int mitarbeiterId, DateTime abfahrt, DateTime rückkehr)
+		public (decimal? tagegeldFrei, decimal? tagegeldPflichtig) CalcTagegeld(int mitarbeiterId, DateTime abfahrt, DateTime rückkehr)
 		{
 			var formel = GetTagegeldFormelFor(mitarbeiterId);
 			var freiFormel = GetTagegeldFreiFormel();
 			return CalcTagegeld(abfahrt, rückkehr, formel, freiFormel);
 		}
 
-		private (decimal? tagegeldPflichtig, decimal? tagegeldFrei) CalcTagegeld(DateTime abfahrt, DateTime rückkehr, string formel, string freiFormel)
+		private (decimal? tagegeldFrei, decimal? tagegeldPflichtig) CalcTagegeld(DateTime abfahrt, DateTime rückkehr, string formel, string freiFormel)
 		{
 			// Without both formulas no allowance is computed.
 			if (string.IsNullOrEmpty(formel) || string.IsNullOrEmpty(freiFormel))
@@ -49,7 +49,7 @@ namespace VELVORA.GEObüro.DAL.Tagegeldtarif
 			return CalcTagegeld(formel, freiFormel, stunden);
 		}
 
-		private (decimal? tagegeldPflichtig, decimal? tagegeldFrei) CalcTagegeld(string formel, string freiFormel, double stunden)
+		private (decimal? tagegeldFrei, decimal? tagegeldPflichtig) CalcTagegeld(string formel, string freiFormel, double stunden)
 		{
 			try
 			{
@@ -59,8 +59,7 @@ namespace VELVORA.GEObüro.DAL.Tagegeldtarif
 				// 28 full and 24 free give 24 free, 4 taxable.
 				decimal freiWert = (decimal)Math.Min(berechneterSteuerPflichtigerWert, berechneterSteuerFreierWert);
 				decimal pflichtWert = (decimal)berechneterSteuerPflichtigerWert - freiWert;
-				// The tuple is returned as (free, taxable), which is the reverse of the declared
-				// names (tagegeldPflichtig, tagegeldFrei).
+				// The tuple is returned as (free, taxable), as its names say.
 				return (freiWert, pflichtWert);
 			}
 			catch (ArgumentException ex)
@@ -175,7 +174,15 @@ namespace VELVORA.GEObüro.DAL.Tagegeldtarif
 			if (multiply)
 				result = result.Substring(1);
 
-			double dResult = Convert.ToDouble(result.Replace("€", ""), CultureInfo.InvariantCulture);
+			double dResult;
+			try
+			{
+				dResult = Convert.ToDouble(result.Replace("€", ""), CultureInfo.InvariantCulture);
+			}
+			catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+			{
+				throw new ArgumentException("Die Definition des Tagegeldtarifs ist nicht korrekt. " + formel, ex);
+			}
 			if (multiply)
 				dResult = dResult * wert;
 			return dResult;
