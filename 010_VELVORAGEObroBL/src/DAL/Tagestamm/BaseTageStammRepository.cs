@@ -214,6 +214,10 @@ END";
         /// </summary>
         public DateTime? GetAusgewertetBisFrom(int? mitarbeiterId)
         {
+            if (mitarbeiterId is null)
+            {
+                return null;
+            }
             var cmd = $@"
 SELECT AusgewertetBis
 FROM GBMitarbeiter
