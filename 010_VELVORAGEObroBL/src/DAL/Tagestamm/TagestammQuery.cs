@@ -29,7 +29,7 @@ namespace VELVORA.GEObüro.DAL.Tagestamm
 SELECT *
 FROM GBTageStamm
 WHERE #Mitarbeiter in ({mitarbeiter})
-	and Datum >= '{datumVon.ToIso8601()}'
+	and Datum >= '{datumVon.Date.ToIso8601()}'
 	and Datum <= '{loadBis.ToIso8601()}'
 			";
 		}
