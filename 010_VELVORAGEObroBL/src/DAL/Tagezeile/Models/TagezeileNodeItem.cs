@@ -19,7 +19,7 @@ namespace VELVORA.GEObüro.DAL.Tagezeile.Models
 
         public int Id { get => GetValue<int>(); }
         
-        [Column("MitarbeiterId")]
+        [Column("#Mitarbeiter")]
         public int? MitarbeiterId
         {
             get => GetValue<int?>("#Mitarbeiter");
