@@ -44,12 +44,11 @@ namespace VELVORA.GEObüro.DAL.TruppEingeben.Models
 			}
 		}
 
-		[Column("MitarbeiterId")]
+		[Column("#Mitarbeiter")]
 		public int? MitarbeiterId
 		{
-			// Read as int, not int?, although the property is nullable, while the setter writes a
-			// nullable value.
-			get { return GetValue<int>("#Mitarbeiter"); }
+			// Read as int?, matching the nullable value the setter writes.
+			get { return GetValue<int?>("#Mitarbeiter"); }
 			set
 			{
 				// The unchanged value returns early, so no change notice is raised for a repeated
