@@ -309,7 +309,7 @@ namespace VELVORA.GEObüro.DAL.TruppEingeben
 		{
 			// Only rows still in the Added state are cleared, so rows already saved remain even if
 			// flagged true.
-			var autoCreatedRows = DataTable.Rows.Cast<DataRow>().Where(row => row.RowState == DataRowState.Added && true.Equals(row[STR_AutoCreated])).ToList();
+			var autoCreatedRows = DataTable.Rows.Cast<DataRow>().Where(row => row.RowState == DataRowState.Added && bool.TrueString.Equals(row[STR_AutoCreated])).ToList();
 			foreach (var autoCreatedRow in autoCreatedRows)
 				DataTable.Rows.Remove(autoCreatedRow);
 		}
@@ -331,7 +331,7 @@ namespace VELVORA.GEObüro.DAL.TruppEingeben
 
 		public bool ExistAußendienststunden()
 		{
-			var tätigkeitsartIds = ToBindingList().Select(i => i.TätigkeitsartId.Value).ToArray();
+			var tätigkeitsartIds = ToBindingList().Where(i => i.TätigkeitsartId.HasValue).Select(i => i.TätigkeitsartId.Value).ToArray();
 			return tätigkeitsartRepository.ExistAußen(tätigkeitsartIds);
 		}
 
