@@ -40,9 +40,9 @@ namespace VELVORA.GEObüro.DAL.ViewModels
         public DateTime Datum => GetValue<DateTime>("Datum");
         public bool öffentlich_rechtlich => GetValue<bool>("öffentlich_rechtlich");
         /// <summary>
-        /// Read as int and then widened, so this property is never null.
+        /// Read as nullable, so an empty link can come back as null.
         /// </summary>
-        public Int32? RechnungIdAngerechnetIn => GetValue<Int32>("#Rechnung#angerechnet_in");
+        public Int32? RechnungIdAngerechnetIn => GetValue<Int32?>("#Rechnung#angerechnet_in");
         public DateTime? KoDatum => GetValue<DateTime?>("koDatum");
         public string KoLand => GetValue<string>("koLand");
         public string Buchungszeichen => GetValue<string>("Buchungszeichen");
