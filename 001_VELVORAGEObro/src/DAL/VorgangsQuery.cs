@@ -112,7 +112,7 @@ left join GBGEOgrafHistorie ON t.#GEOgrafHistorie=GBGEOgrafHistorie.ID";
                 // Filter must be a complete SQL condition without the WHERE keyword.
                 if (Filter?.Length > 0)
                 {
-                    subquery += $" where {Filter}";
+                    subquery += $" where ({Filter})";
                 }
 
                 return subquery;
@@ -148,7 +148,7 @@ left join GBGEOgrafHistorie ON t.#GEOgrafHistorie=GBGEOgrafHistorie.ID";
                 string select = "SELECT " + SelectBase ;
                 if (!string.IsNullOrWhiteSpace(constraint))
                 {
-                    select = select + $" WHERE {constraint}";
+                    select = select + (Filter?.Length > 0 ? $" AND {constraint}" : $" WHERE {constraint}");
                 }
                 return select;
             }
