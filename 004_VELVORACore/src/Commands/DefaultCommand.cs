@@ -77,7 +77,7 @@ namespace VELVORA.Core.Commands
         return false;
 
       if (canExecuteHandler == null)
-        return true;
+        return additionalCanExecuteCommands.All(c => c.CanExecute(parameter));
 
       // A change in the combined result raises CanExecuteChanged from inside CanExecute itself;
       // the first evaluation always raises, because the cache starts null.
