@@ -153,13 +153,11 @@ namespace VELVORA.Core.Xml
             // Closing flushes the writer; before that the stream may lack trailing bytes.
             writer.Close();
             saving = false;
-            byte[] byteArray = ms.GetBuffer();
+            byte[] byteArray = ms.ToArray();
             System.Text.StringBuilder result = new System.Text.StringBuilder();
-            foreach (var byteEntry in byteArray)
-            {
-                // Each byte becomes the char with the same code, 0 to 255.
-                result.Append(Convert.ToChar(byteEntry));
-            }
+            // The bytes are decoded with the same encoding the writer used. A byte order mark that
+            // the writer put first (Mono's default encoding is UTF-8 with one) is no part of the text.
+            result.Append(System.Text.Encoding.Default.GetString(byteArray).TrimStart('\uFEFF'));
             return result.ToString();
         }
 
