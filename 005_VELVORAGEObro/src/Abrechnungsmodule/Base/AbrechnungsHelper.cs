@@ -206,6 +206,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
             this.TableAbrechnungsarten.Columns.Add("_UstZwischensumme", typeof(decimal));
             this.TableAbrechnungsarten.Columns.Add("_Zwischensumme", typeof(decimal));
             this.TableAbrechnungsarten.Columns.Add("Aufteilung", typeof(BaseAufteilung.VERTEILUNG));
+            this.TableAbrechnungsarten.Columns.Add("_IsSumme", typeof(bool));
 
             // The four source flags default to false, so rows that are not set explicitly count as
             // plain rows.
