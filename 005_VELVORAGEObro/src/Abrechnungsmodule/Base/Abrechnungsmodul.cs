@@ -310,12 +310,13 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
         public static IEnumerable<string> GetLizensierteKlassennamen()
         {
             // If nothing is cached yet, a load is only triggered when no standard module instance
-            // exists; otherwise the cache is read as it is. The result is null if loading is
-            // skipped, and ToList then throws.
+            // exists; otherwise the cache is read as it is. If loading is skipped and nothing is
+            // cached, no class names are returned.
             var module = (assembliesAbrechnungsmodule != null
                              ? assembliesAbrechnungsmodule.ToList()
                              :
-                             GetAbrechnungsmoduleFromAssemblies(StandardAbrechnungsmodul.Instance != null)
+                             (GetAbrechnungsmoduleFromAssemblies(StandardAbrechnungsmodul.Instance != null)
+                              ?? new IAbrechnungsmodul[0])
                                 .ToList()).Where(m => m.IsLizenziert);
             foreach (var modul in module)
             {
