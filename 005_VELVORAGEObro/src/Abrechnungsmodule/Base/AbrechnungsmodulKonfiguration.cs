@@ -131,11 +131,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 			{
 				if (mitarbeitergruppe.Typ == gruppenTyp)
 				{
-					// A group matches when at least one flag agrees, not both. For example,
-					// innen=true, aussen=false matches a group with InnenAbgerechnet=false and
-					// AußenAbgerechnet=false. Among several matches, collection order decides.
-					if (innen.Equals(mitarbeitergruppe.InnenAbgerechnet) ||
-						aussen.Equals(mitarbeitergruppe.AußenAbgerechnet))
+					// A group matches when it bills at least one of the requested kinds of hours;
+					// a flag that is false on both sides does not count. Among several matches,
+					// collection order decides.
+					if ((innen && mitarbeitergruppe.InnenAbgerechnet) ||
+						(aussen && mitarbeitergruppe.AußenAbgerechnet))
 					{
 						return mitarbeitergruppe;
 					}
@@ -380,20 +380,19 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 			{
 				// Ident is copied, not regenerated, so the copy still matches GetGruppeByGuid and
 				// the invoice-data check for the same group.
-				var mitarbeitergruppe = new Mitarbeitergruppe
-				{
-					AußenAbgerechnet = AußenAbgerechnet,
-					DynStundensatz = DynStundensatz,
-					InnenAbgerechnet = InnenAbgerechnet,
-					Kurzname = Kurzname,
-					Name = Name,
-					Position = Position,
-					StundenSatz = StundenSatz,
-					TagegeldSatz = TagegeldSatz,
-					Typ = Typ,
-					anzahl = anzahl,
-					Ident = Ident
-				};
+				var mitarbeitergruppe = (Mitarbeitergruppe)Activator.CreateInstance(GetType());
+				mitarbeitergruppe.AußenAbgerechnet = AußenAbgerechnet;
+				mitarbeitergruppe.DynStundensatz = DynStundensatz;
+				mitarbeitergruppe.InnenAbgerechnet = InnenAbgerechnet;
+				mitarbeitergruppe.Kurzname = Kurzname;
+				mitarbeitergruppe.Name = Name;
+				mitarbeitergruppe.Position = Position;
+				mitarbeitergruppe.StundenSatz = StundenSatz;
+				mitarbeitergruppe.TagegeldSatz = TagegeldSatz;
+				mitarbeitergruppe.Typ = Typ;
+				mitarbeitergruppe.anzahl = anzahl;
+				mitarbeitergruppe.Ident = Ident;
+				mitarbeitergruppe.Rundungsart = Rundungsart;
 
 				// The ID array is copied element by element so the copy and the original never
 				// share one array. A null array stays null in the copy.
