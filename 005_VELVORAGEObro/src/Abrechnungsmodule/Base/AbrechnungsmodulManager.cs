@@ -102,9 +102,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
                 finally
                 {
                     WaitController.Hide();
+                    EndImport();
                 }
-
-                EndImport();
             }
         }
 
@@ -272,7 +271,7 @@ WHERE #Rechnungsmodul = ?";
         private bool IsLeistungsverzeichnis(DataRow row)
         {
             // e.g.VELVORA.GEObüro.Abrechnungsmodule.LV.LVAbrechnungsmodul
-            return row["_Klassenname"].ToString() !=
+            return row["_Klassenname"].ToString() ==
              "VELVORA.GEObüro.Abrechnungsmodule.LV.LVAbrechnungsmodul";
         }
 
