@@ -1221,9 +1221,9 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
                 if (this.kostenträgerItems != null)
                     this.kostenträgerItems = null;
 
-                // Going through the property raises PropertyChanged("AnsatzOptionen") during
-                // disposal, unlike the fields cleared above.
-                if (AnsatzOptionen != null)
+                // Going through the property raises PropertyChanged("AnsatzOptionen") during an
+                // explicit Dispose, unlike the fields cleared above. The finalizer skips it.
+                if (disposing && AnsatzOptionen != null)
                     AnsatzOptionen = null;
             }
             disposed = true;
