@@ -243,8 +243,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 			for (int i = 0; i < list.Count; i++)
 			{
 				Anteil Anteil = list[i];
-				aufteilungsBetrag -= Anteil.Wert;
-				list.RemoveAt(i--);
+				if (Anteil.Wert != 0)
+				{
+					aufteilungsBetrag -= Anteil.Wert;
+					list.RemoveAt(i--);
+				}
 			}
 
 			if (list.Count > 0)
