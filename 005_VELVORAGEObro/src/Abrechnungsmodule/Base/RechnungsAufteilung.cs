@@ -70,7 +70,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
         /// <summary>
         /// Exposes the entries as [key, value] pairs for serialization. The setter adds them
-        /// without updating gesamt.
+        /// and updates gesamt.
         /// </summary>
         [System.ComponentModel.DefaultValue(null), System.ComponentModel.Browsable(false)]
         public object[] KostenträgerHash
@@ -93,6 +93,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
                 foreach (object[] eintrag in value)
                 {
                     kostenträgerHash.Add(eintrag[0], eintrag[1]);
+                    gesamt += Convert.ToDouble(eintrag[1]);
                 }
             }
         }
