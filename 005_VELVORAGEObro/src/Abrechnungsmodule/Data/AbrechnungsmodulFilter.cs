@@ -149,9 +149,9 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data {
             string kurzVersionMod = modul.Kurzname.Substring(2);
             System.Collections.Generic.KeyValuePair<string, int> kurzVersion;
             if (neusteKO.TryGetValue(kurzNameMod, out kurzVersion)) {
-              // Ordinal string comparison of the suffix, so "9" sorts after "10"; only the version
-              // directly replaced is kept in letzteKO.
-              if (kurzVersionMod.CompareTo(kurzVersion.Key) > 0) {
+              // Numeric comparison of the suffix when both are numbers, so "10" sorts after "9";
+              // only the version directly replaced is kept in letzteKO.
+              if (CompareVersion(kurzVersionMod, kurzVersion.Key) > 0) {
                 //es gibt eine neuere Version
                 letzteKO[kurzNameMod] = kurzVersion.Value;
                 neusteKO[kurzNameMod] = new System.Collections.Generic.KeyValuePair<string, int>(kurzVersionMod, modul.ID);
@@ -169,6 +169,13 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data {
         }
       }
       return ret;
+    }
+
+    private static int CompareVersion(string a, string b) {
+      int na, nb;
+      if (int.TryParse(a, out na) && int.TryParse(b, out nb))
+        return na.CompareTo(nb);
+      return a.CompareTo(b);
     }
 
     #endregion
