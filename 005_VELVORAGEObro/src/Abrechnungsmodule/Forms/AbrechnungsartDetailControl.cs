@@ -1354,9 +1354,15 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 				dockManager.ActivePanel = panel;
 				if (berechnung != null)
 				{
-					// The node is always selected in the text tree, even when the format panel is
-					// the one being activated.
-					treeViewAbrechnungsartText.SelectNode(berechnung);
+					// The node is selected in the tree that belongs to the panel being activated.
+					if (panel == dockPanelFormat)
+					{
+						treeViewAbrechnungsartFormat.SelectNode(berechnung);
+					}
+					else
+					{
+						treeViewAbrechnungsartText.SelectNode(berechnung);
+					}
 				}
 				action?.Invoke();
 			}));
