@@ -102,8 +102,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
         {
             if (controller.SelectedAngebot != null)
             {
-                // Uses the list position as the row handle.
-                gridView1.FocusedRowHandle = controller.DataSource.IndexOf(controller.SelectedAngebot);
+                // Maps the list position to the row handle of the current sort and filter.
+                gridView1.FocusedRowHandle = gridView1.GetRowHandle(controller.DataSource.IndexOf(controller.SelectedAngebot));
             }
         }
 
