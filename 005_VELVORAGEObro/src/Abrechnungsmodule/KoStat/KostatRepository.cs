@@ -27,6 +27,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.KoStat
         public void Load(int ansatzId)
         {
             ((IIdSupporting)Query).Id = ansatzId;
+            ((KostatQuery)Query).OnlyForSending = false;
             Load();
         }
 
