@@ -100,6 +100,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
         {
             if (helper != TableHelper)
             {
+                RemoveTableHelperEvents();
                 TableHelper = helper;
                 InitGrid();
             }
