@@ -547,7 +547,7 @@ OR
 		}
 
 		/// <summary>
-		/// Only the table and the callback are released, and only when disposing is true.
+		/// Only the filter handlers, the table and the callback are released, and only when disposing is true.
 		/// </summary>
 		private void Dispose(bool disposing)
 		{
@@ -558,6 +558,8 @@ OR
 				if (disposing)
 				{
 					// Dispose managed resources.
+					this.DetachEvents();
+
 					if (DataTable != null)
 					{
 						DataTable.Dispose();
