@@ -215,8 +215,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
 		protected override decimal getBetrag(decimal betrag, decimal ustZwischenSumme, decimal zwischenGesamtSumme)
 		{
-			// Fahrtkosten uses KmSatz, which is in cent, while Reisekosten is added as it stands.
-			return Fahrtkosten + Reisekosten;
+			// Fahrtkosten uses KmSatz, which is in cent, so it is converted before Reisekosten is added.
+			return Fahrtkosten / 100m + Reisekosten;
 		}
 
 		public AbrechnungsartControl CreateControl()
