@@ -36,7 +36,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
             for (int i = 1; i < Ebene; i++)
             {
                 var previousBoQBody = boqBody;
-                boqBody = GetLastBoQBodyOrNull(boqCtgy);
+                boqBody = boqCtgy == null ? null : GetLastBoQBodyOrNull(boqCtgy);
                 if (boqBody != null) boqCtgy = GetLastBoQCtgyOrNull(boqBody);
                 else
                 {
