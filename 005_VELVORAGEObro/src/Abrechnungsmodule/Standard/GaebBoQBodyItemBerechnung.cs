@@ -87,16 +87,17 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         {
             //BoQBody > Itemlist > Item > Qty
             var strQty = xElement.Element("Qty")?.Value;
-            // A missing or empty Qty gives 0. Dots are turned into commas before parsing with the
-            // current culture, so "12.5" is parsed as "12,5".
-            Anzahl = !string.IsNullOrEmpty(strQty) ? float.Parse(strQty.Replace(".", ",")) : 0;
+            // A missing or empty Qty gives 0. Commas are turned into dots before parsing with the
+            // invariant culture, so "12,5" is parsed as "12.5".
+            Anzahl = !string.IsNullOrEmpty(strQty) ? float.Parse(strQty.Replace(",", "."), CultureInfo.InvariantCulture) : 0;
         }
 
         //Fall 1: Item ohne DetailTxt, mit OutlineText
         private void SetAnzeigeText(XElement completeText)
         {
             var xOutlineText = completeText.Element("OutlineText");
-            // OutlineText must exist. Tags are stripped from its serialized XML, including its own
+            if (xOutlineText == null) return;
+            // Without OutlineText nothing is set. Tags are stripped from its serialized XML, including its own
             // outer tags.
             AnzeigeName = RemoveHtmlTags(xOutlineText.ToString())?.Trim();
         }
@@ -179,7 +180,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
             }
             boqBody = GetBoQBody(boqCtgy);
             var countItems = boqBody.Elements().Count();
-            // Searches every descendant of the category and takes the last Itemlist.
+            // Takes the last Itemlist directly in the category's body.
             XElement itemList = GetItemList(boqCtgy);
             if (itemList == null)
             {
@@ -240,7 +241,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
         private XElement GetItemList(XElement boQCtgy)
         {
-            var itemList = boQCtgy.Descendants("Itemlist").LastOrDefault();
+            var itemList = GetBoQBody(boQCtgy)?.Elements("Itemlist").LastOrDefault();
             return itemList;
         }
 
