@@ -145,9 +145,9 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
                 else
                 {
                     var row = destTable.NewRow();
-                    // The source table names this column MitarbeitergruppeName, while the new
-                    // table uses Mitarbeitergruppe.
-                    row["Mitarbeitergruppe"] = srcRow["MitarbeitergruppeName"];
+                    // The source table may name this column MitarbeitergruppeName or, when built
+                    // by this class, Mitarbeitergruppe as the new table does.
+                    row["Mitarbeitergruppe"] = srcTable.Columns.Contains("MitarbeitergruppeName") ? srcRow["MitarbeitergruppeName"] : srcRow["Mitarbeitergruppe"];
                     row["Dauer"] = srcRow["Dauer"];
                     row["#Mitarbeitergruppe"] = srcRow["#Mitarbeitergruppe"];
                     row["Stundensatz"] = srcRow["Stundensatz"];
