@@ -221,8 +221,8 @@ public class SummenBerechnung : RowListBerechnung, INettoUstBetrag
             {
                 if (berechnung is INettoUstBetrag nettoUstBetragBerechnung)
                 {
-                    NettoBetrag += nettoUstBetragBerechnung.NettoBetrag;
-                    UstBetrag += nettoUstBetragBerechnung.UstBetrag;
+                    nettoBetrag += nettoUstBetragBerechnung.NettoBetrag;
+                    ustBetrag += nettoUstBetragBerechnung.UstBetrag;
                 }
                 // Non-empty advance or partial payments also add their children and virtual
                 // children, one level at a time through recursion.
