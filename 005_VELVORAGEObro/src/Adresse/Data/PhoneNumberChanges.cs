@@ -49,8 +49,10 @@ namespace VELVORA.GEObüro.Adresse.Data
 
       private string GetNewDurchwahl(string changingPhoneNumber)
       {
-         Parse(changingPhoneNumber, out var oldStammnummer, out var oldDurchwahl);
-         return changingPhoneNumber.Remove(0, oldStammnummer.Length);
+         var changingPhoneNumberDigits = GetDigitsFrom(changingPhoneNumber);
+         var changingStammnummerDigits = GetStammnummerFromDigits(originalPhoneNumberDigits, changingPhoneNumberDigits);
+         var changingStammnummer = GetStammnummerByDurchwahlDigits(changingPhoneNumber, changingPhoneNumberDigits.Remove(0, changingStammnummerDigits.Length));
+         return changingPhoneNumber.Remove(0, changingStammnummer.Length);
       }
 
       private string GetNewStammnummer(string changingPhoneNumber)
