@@ -84,6 +84,7 @@ namespace VELVORA.GEObüro.Adresse.Forms.Initializer
          if (IsNewRow(rowHandle))
          {
             gridView.AddNewRow();
+            rowHandle = gridView.FocusedRowHandle;
          }
          gridView.SetRowCellValue(rowHandle, "Typ", typ);
       }
