@@ -508,8 +508,14 @@ namespace VELVORA.GEObüro.Adresse.Models
             {
                 // EndEdit commits the pending view row into the table. Without it, the row stays a
                 // pending addition and the next AddNew or CancelEdit on the view would discard it.
-                AcceptRowIntoDataTable(result);
-                EndAddingNewKommunikationsRow();
+                try
+                {
+                    AcceptRowIntoDataTable(result);
+                }
+                finally
+                {
+                    EndAddingNewKommunikationsRow();
+                }
             }
 
             return result;
