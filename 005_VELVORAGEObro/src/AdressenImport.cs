@@ -343,6 +343,7 @@ namespace VELVORA.GEObüro
                     r["Typ"] = (int)k.Typ;
                     r["Sortierung"] = sort++;
                     r["Wert"] = k.Wert;
+                    r["Name"] = k.Name;
                     // Phone, fax and mobile numbers also store a formatted form in _Wert.
                     if (k.Typ == Kommunikationstyp.Telefon || k.Typ == Kommunikationstyp.Fax || k.Typ == Kommunikationstyp.Handy)
                     {
