@@ -146,11 +146,13 @@ namespace VELVORA.GEObüro.Artikelstamm.Data
 		/// </summary>
 		public void ReplaceAll()
 		{
-			SetFirstArtikel();
+			bool hasArtikel = artikelstammController.DataSourceArtikel.Any();
+			if (hasArtikel)
+				SetFirstArtikel();
 			int numReplaces = 0;
 
 			// When the two texts are equal the loop is skipped and zero replacements are reported.
-			if (ReplaceText != SearchText)
+			if (hasArtikel && ReplaceText != SearchText)
 			{
 				do
 				{
