@@ -1,3 +1,4 @@
+using System.Collections;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
@@ -23,8 +24,10 @@ namespace VELVORA.GEObüro.Artikelstamm.Initializer
         /// </summary>
         private string GetErrorText(UniqueKeyConstraintException exception)
         {
+            IDictionary values = (object)exception.Values as IDictionary;
+            string kurzname = values != null ? values["Kurzname"] as string : null;
             return string.Format(ml.ml_string(4920, "Im ausgewählten Leistungsverzeichnis existiert der Artikel mit dem Kurznamen \"{0}\" bereits.\nDer Kurzname muss innerhalb eines Leistungsverzeichnisses eindeutig sein.\n"),
-                exception.Values["Kurzname"] as string);
+                kurzname ?? string.Empty);
         }
 
         private void gridView_InvalidValueException(object sender, InvalidValueExceptionEventArgs e)
