@@ -81,8 +81,8 @@ namespace VELVORA.GEObüro.Artikelstamm.Konflikte
                 catch (Exception ex)
                 {
                     // During an import, rows that should not update existing ones are skipped
-                    // whatever the error; other actions go through Replace.
-                    var vorgehen = ShouldSkip(e.Row, aktion) ? KonfliktVorgehen.Skip : KonfliktVorgehen.Replace;
+                    // whatever the error; for other actions the user is asked.
+                    var vorgehen = ShouldSkip(e.Row, aktion) ? KonfliktVorgehen.Skip : KonfliktVorgehen.None;
                     if (IsUniqueKurznameException(ex) || vorgehen == KonfliktVorgehen.Skip)
                     {
                         try
@@ -120,8 +120,8 @@ namespace VELVORA.GEObüro.Artikelstamm.Konflikte
         }
 
         /// <summary>
-        /// With vorgehen None the user is asked; a decision without a registered solution does
-        /// nothing, so the loop writes the row again.
+        /// With vorgehen None the user is asked, and Cancel aborts; a decision without a registered
+        /// solution does nothing, so the loop writes the row again.
         /// </summary>
         private void ExecuteSolution(DataRow row, Aktion aktion, KonfliktVorgehen vorgehen)
         {
@@ -132,6 +132,11 @@ namespace VELVORA.GEObüro.Artikelstamm.Konflikte
             if (vorgehen == KonfliktVorgehen.None)
             {
                 vorgehen = artikelKonflikt.Resolve(aktion, konflikt, newKurzName);
+                // Cancel has no solution; it stops the update instead of asking again.
+                if (vorgehen == KonfliktVorgehen.Cancel)
+                {
+                    throw new OperationCanceledException();
+                }
             }
             if (context.IsRegisteredWithKey<IKonfliktSolution>(vorgehen))
             {
