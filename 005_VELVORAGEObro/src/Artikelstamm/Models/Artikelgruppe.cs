@@ -30,8 +30,8 @@ namespace VELVORA.GEObüro.Artikelstamm.Models
 
         public bool Ausblenden
         {
-            // This is a direct cast, so a DBNull in the column throws instead of reading as false.
-            get => (bool) row["Ausblenden"];
+            // A DBNull in the column reads as false.
+            get => row["Ausblenden"] as bool? ?? false;
             set => row["Ausblenden"] = value;
         }
 
