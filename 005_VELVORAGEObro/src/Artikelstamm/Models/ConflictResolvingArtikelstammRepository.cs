@@ -52,9 +52,10 @@ namespace VELVORA.GEObüro.Artikelstamm.Models
             var shouldUpdateExisting = false;
             if (ExistsDuplicateArtikel(artikel))
             {
-                shouldUpdateExisting = 
-                    (bool) GetArtikelFor(artikel.Kurzname, artikel.RechnungsmodulId)
-                          .First(o => o.RowState == System.Data.DataRowState.Unchanged)["Aktualisieren"];
+                var existing = GetArtikelFor(artikel.Kurzname, artikel.RechnungsmodulId)
+                          .FirstOrDefault(o => o.RowState == System.Data.DataRowState.Unchanged
+                                               || o.RowState == System.Data.DataRowState.Modified);
+                shouldUpdateExisting = existing != null && (bool) existing["Aktualisieren"];
             }
             return shouldUpdateExisting;
         }
