@@ -156,6 +156,7 @@ WHERE ID={artikelId}";
             dataRow["_Klassenname"] = "VELVORA.GEObüro.Abrechnungsmodule.LV.LVAbrechnungsmodul";
             // Generated short names are 12 characters taken from a new GUID.
             dataRow["Kurzname"] = GetNewKurzname();
+            dataRow["Ausblenden"] = false;
             return dataRow;
         }
 
@@ -186,7 +187,7 @@ WHERE ID={artikelId}";
 
         private bool ExistsModulName(string modulName)
         {
-            var rows = dataTable.Select(String.Format("[Name] = '{0}' AND [_Klassenname] = 'VELVORA.GEObüro.Abrechnungsmodule.LV.LVAbrechnungsmodul'", modulName?.Replace("'", "''")));
+            var rows = dataTable.Select(String.Format("[Name] = '{0}'", modulName?.Replace("'", "''")));
             return rows.Count() > 0;
         }
 
