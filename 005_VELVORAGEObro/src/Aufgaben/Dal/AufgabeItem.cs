@@ -170,7 +170,9 @@ namespace VELVORA.GEObüro.Aufgaben.Dal
                     return;
 
                 SetValue(value, null, "Beschreibung");
+                beschreibungRtfLesbar = null;
                 OnPropertyChanged("BeschreibungRtf");
+                OnPropertyChanged("BeschreibungRtfLesbar");
             }
         }
 
