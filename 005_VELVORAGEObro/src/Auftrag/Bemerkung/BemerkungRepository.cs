@@ -43,7 +43,7 @@ namespace VELVORA.GEObüro.Auftrag.Bemerkung
             }
         }
 
-        private bool IsDefaultDate(DataRow row) => row["Datum"] == row["Datum", DataRowVersion.Default];
+        private bool IsDefaultDate(DataRow row) => row["Datum"].Equals(row.Table.Columns["Datum"].DefaultValue);
         private bool IsCurrentUser(DataRow row) => row["#Benutzer#Bearbeiter", DataRowVersion.Original].Equals(parameter.UserID);
 
         protected override void OnLoaded()
