@@ -136,7 +136,7 @@ namespace VELVORA.GEObüro.Auftrag.Tagezeile
             // FocusedItem at first access, not when it is created.
             hiddenTätigkeitsarten = new(() =>
             {
-                var auftragId = FocusedItem.AuftragId;
+                var auftragId = FocusedItem?.AuftragId;
 
                 // An entry without an order hides nothing; the list is null.
                 if (!auftragId.HasValue) return default;
@@ -149,7 +149,7 @@ namespace VELVORA.GEObüro.Auftrag.Tagezeile
         {
             hiddenMitarbeitergruppen = new(() =>
             {
-                var auftragId = FocusedItem.AuftragId;
+                var auftragId = FocusedItem?.AuftragId;
 
                 if (!auftragId.HasValue) return default;
 
