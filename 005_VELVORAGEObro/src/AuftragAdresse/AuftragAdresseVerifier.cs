@@ -118,7 +118,7 @@ namespace VELVORA.GEObüro.AuftragAdresse
         {
             // Only the first master row with the id receives the error; if none exists the error
             // is dropped.
-            var matches = masterAuftragAdresseRepository.DataTable.AsEnumerable().Where(row => GetFkId(row) == adresseId);
+            var matches = masterAuftragAdresseRepository.DataTable.AsEnumerable().Where(row => !IsRowDeleted(row) && GetFkId(row) == adresseId);
             if (matches.Any()) matches.First().RowError = rowError;
         }
 
