@@ -56,8 +56,8 @@ public class GridViewSortAdresstypenSpalten
 
         // The detail column holds a single int ID, while the master columns hold text, hence the
         // two GetSortValueFrom overloads.
-        int valueX = adresstypenRepository.GetSortValueFrom((int)e.Value1);
-        int valueY = adresstypenRepository.GetSortValueFrom((int)e.Value2);
+        int valueX = adresstypenRepository.GetSortValueFrom(e.Value1 as int? ?? -1);
+        int valueY = adresstypenRepository.GetSortValueFrom(e.Value2 as int? ?? -1);
         e.Result = valueX.CompareTo(valueY);
         // Equal sort values leave Handled false, so the grid falls back to its default comparison
         // of the raw values.
@@ -71,8 +71,8 @@ public class GridViewSortAdresstypenSpalten
             return;
         }
 
-        int valueX = adresstypenRepository.GetSortValueFrom((string)e.Value1);
-        int valueY = adresstypenRepository.GetSortValueFrom((string)e.Value2);
+        int valueX = adresstypenRepository.GetSortValueFrom(Convert.ToString(e.Value1));
+        int valueY = adresstypenRepository.GetSortValueFrom(Convert.ToString(e.Value2));
         e.Result = valueX.CompareTo(valueY);
         e.Handled = e.Result != 0;
     }
