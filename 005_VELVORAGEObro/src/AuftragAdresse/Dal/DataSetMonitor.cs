@@ -419,6 +419,10 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
                 // is stored.
                 var detailsColumnId = rowAccessor.GetForeignKeyIdFromRow(row);
                 ChangeAllDetailsColumnIdsInAuftragAdresseDetailsToNewDetailsColumnId(detailsColumnId, newDetailsColumnId);
+                foreach (var infoRow in rowAccessor.GetAllRowsForDetailsColumnId(dataSetHandler.AuftragAdresseInfoDatatable, detailsColumnId))
+                {
+                    infoRow[rowAccessor.FkAuftragOrAdresseIdFieldName] = newDetailsColumnId;
+                }
             };
 
             Sync(action);
@@ -466,12 +470,14 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
 
         private void SynchronizeAdressInfoToAuftragsAdresseInfoTable(int? detailsColumnIdOriginal, int detailsColumnId, string bemerkung, int? adresseVertreterId)
         {
-            // The info row is looked up under the original key, so that after a key change it is
-            // moved rather than duplicated. Rows without an original version fall back to the
-            // current key.
+            // The info row is looked up under the current key first, then under the original key,
+            // so that after a key change it is moved rather than duplicated. Rows without an
+            // original version use only the current key.
             int oldColId = detailsColumnIdOriginal ?? detailsColumnId;
 
-            var infoRow = rowAccessor.GetAllRowsForDetailsColumnId(dataSetHandler.AuftragAdresseInfoDatatable, oldColId)
+            var infoRow = rowAccessor.GetAllRowsForDetailsColumnId(dataSetHandler.AuftragAdresseInfoDatatable, detailsColumnId)
+                          .FirstOrDefault()
+                          ?? rowAccessor.GetAllRowsForDetailsColumnId(dataSetHandler.AuftragAdresseInfoDatatable, oldColId)
                           .FirstOrDefault();
 
             if (infoRow == null)
