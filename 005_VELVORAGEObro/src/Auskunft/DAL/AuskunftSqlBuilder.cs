@@ -208,9 +208,11 @@ CREATE TABLE " + tableName + @"(
         {
             // Grouping by ID and requiring max(_n)=1 for every n keeps only the IDs where each
             // term matched somewhere across the inserted rows. This is an AND over the terms, even
-            // when they matched in different source tables. When there are no terms the string is
-            // empty, and the HAVING clause is left with nothing after it.
+            // when they matched in different source tables. When there are no terms the HAVING
+            // clause uses a condition that matches no group.
             var havingMaxColumnsHaveValue = string.Join(" AND ", matchedColumnNames.Select((tc) => $"max({tc}) = 1"));
+            if (string.IsNullOrEmpty(havingMaxColumnsHaveValue))
+                havingMaxColumnsHaveValue = returnsNothingWhere;
 
             // Every branch returns the same seven columns in the same order, because UNION ALL
             // requires it. RowNumber is NULL in every branch except the final count row.
@@ -350,8 +352,9 @@ FROM (
             // built below.
             var columnNames = new[] {columnNameId}.Concat(matchedColumnNames).ToArray();
             var query = new Query()
-                .SelectRaw(tableName + ".ID")
-                .SelectRaw(columnDefinition);
+                .SelectRaw(tableName + ".ID");
+            if (!string.IsNullOrEmpty(columnDefinition))
+                query.SelectRaw(columnDefinition);
 
             AddFromForFulltextIndex(query, tableName);
 
