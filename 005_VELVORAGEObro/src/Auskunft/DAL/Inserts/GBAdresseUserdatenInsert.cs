@@ -30,19 +30,19 @@ namespace VELVORA.GEObüro.Auskunft.DAL.Inserts {
 		}
 
 		private void AddJoinForSearchAdresse(Query query) {
-			// Match ids are matched against the #Adresse column of the user data, not its ID.
+			// Match ids are matched against the _#Adresse column, the key of the user data.
 			query
-				.Join(TableName, j => j.On(TableName + ".#Adresse", TableNameFTSMatches + ".ID"))
-				.Join("GBAdresse", "GBAdresse.ID", "GBAuftragAdresse.#Adresse");
+				.Join(TableName, j => j.On(TableName + "._#Adresse", TableNameFTSMatches + ".ID"))
+				.Join("GBAdresse", "GBAdresse.ID", TableName + "._#Adresse");
 		}
 
 		/// <summary>
-		/// This path references GBAuftragAdresse in its join condition without joining that table
-		/// itself.
+		/// This path reaches the order through the GBAuftragAdresse link table.
 		/// </summary>
 		private void AddJoinForSearchAuftrag(Query query) {
 			query
-				.Join(TableName, j => j.On(TableName + ".#Adresse", TableNameFTSMatches + ".ID"))
+				.Join(TableName, j => j.On(TableName + "._#Adresse", TableNameFTSMatches + ".ID"))
+				.Join("GBAuftragAdresse", "GBAuftragAdresse.#Adresse", TableName + "._#Adresse")
 				.Join("GBAuftrag", "GBAuftrag.ID", "GBAuftragAdresse.#Auftrag");
 		}
 
