@@ -1,6 +1,7 @@
 using VELVORA.Core.Contracts.Data;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace VELVORA.GEObüro.Auslagenliste
 {
@@ -72,12 +73,12 @@ ORDER BY GBNebenkosten.Datum";
             string datumFilter = null;
             string datumVonFilter = null;
             if (DatumVon.HasValue)
-                datumVonFilter = $"GBNebenkosten.Datum >= '{DatumVon.Value}'";
+                datumVonFilter = $"GBNebenkosten.Datum >= '{DatumVon.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}'";
 
             string datumBisFilter = null;
 
             if (DatumBis.HasValue)
-                datumBisFilter = $"GBNebenkosten.Datum <= '{DatumBis.Value}'";
+                datumBisFilter = $"GBNebenkosten.Datum <= '{DatumBis.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}'";
 
             if (!string.IsNullOrEmpty(datumVonFilter) || !string.IsNullOrEmpty(datumBisFilter))
                 datumFilter = JoinWithAnd(datumVonFilter, datumBisFilter);
