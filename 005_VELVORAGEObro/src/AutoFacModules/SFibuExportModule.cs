@@ -357,20 +357,19 @@ namespace VELVORA.GEObüro.AutoFacModules
         private static IDictionary<float, int> CreateUstDictionary()
         {
             var result = new Dictionary<float, int>();
-            // Dictionary.Add throws on a duplicate key, so an old rate equal to the current rate,
-            // or a regular rate equal to the reduced rate, fails the registration. Because the map
-            // adds 0 last, a current rate of 0 fails too.
-            result.Add(GEObüroMain.GBEinstellungen.Umsatzsteuer, 0);
+            // The indexer overwrites a duplicate key, so when two rates are equal the entry set
+            // last wins. Because the map sets 0 last, a rate of 0 always maps to 2.
+            result[GEObüroMain.GBEinstellungen.Umsatzsteuer] = 0;
             if (GEObüroMain.GBEinstellungen.UmsatzsteuerAltCache > 0)
             {
-                result.Add(GEObüroMain.GBEinstellungen.UmsatzsteuerAltCache, 0);
+                result[GEObüroMain.GBEinstellungen.UmsatzsteuerAltCache] = 0;
             }
-            result.Add(GEObüroMain.GBEinstellungen.UmsatzsteuerErmäßigt, 1);
+            result[GEObüroMain.GBEinstellungen.UmsatzsteuerErmäßigt] = 1;
             if (GEObüroMain.GBEinstellungen.UmsatzsteuerErmäßigtAltCache > 0)
             {
-                result.Add(GEObüroMain.GBEinstellungen.UmsatzsteuerErmäßigtAltCache, 1);
+                result[GEObüroMain.GBEinstellungen.UmsatzsteuerErmäßigtAltCache] = 1;
             }
-            result.Add(0, 2);
+            result[0] = 2;
             return result;
         }
     }
