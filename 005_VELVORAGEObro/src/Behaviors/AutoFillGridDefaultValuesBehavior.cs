@@ -115,6 +115,10 @@ namespace VELVORA.GEObüro.Behaviors
 
         private void SetDefaultValue(GridView gridView, GridColumn column, int rowHandle)
         {
+            if (column == null)
+            {
+                return;
+            }
             if (this.defaultValuesOfColumns.TryGetValue(column.FieldName, out object defaultValue))
             {
                 // A cell that already has a value is never overwritten.
