@@ -52,7 +52,12 @@ namespace VELVORA.GEObüro.Behaviors
         {
             string auftragIds;
             int[] ids = this.getAuftragIds();
-            // An empty array goes to the else branch, where ids[0] throws.
+            // An empty array selects no order, so no address matches.
+            if (ids.Length == 0)
+            {
+                return "-1";
+            }
+
             if (ids.Length > 1)
             {
                 auftragIds = Data.IdConverter.ConvertToCsv(ids);
