@@ -88,6 +88,11 @@ namespace VELVORA.GEObüro.Behaviors
 
         private string GetAuftragIdsFromAdressId(string adressId)
         {
+            if (string.IsNullOrEmpty(adressId))
+            {
+                return string.Empty;
+            }
+
             string sql = $@"
 select #Auftrag
 from GBAuftragAdresse
