@@ -200,9 +200,9 @@ namespace VELVORA.GEObüro.Behaviors
 
         private bool CanDragDrop(int droppedRowHandle, int targetRowHandle)
         {
-            // This is true whenever either handle is positive, so only two equal handles at or
-            // below zero are rejected.
-            return droppedRowHandle != targetRowHandle || droppedRowHandle > 0 || targetRowHandle > 0;
+            // This is true only for two different data row handles; group rows and empty space
+            // (negative handles) are rejected.
+            return droppedRowHandle != targetRowHandle && droppedRowHandle >= 0 && targetRowHandle >= 0;
         }
 
         private void SetNewItemPosition(DataTable dataTable, int droppedRowPosition, int newPosition)
@@ -239,6 +239,10 @@ namespace VELVORA.GEObüro.Behaviors
         {
             foreach (DataRow dataRow in dataTable.Rows)
             {
+                if (dataRow.RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
                 IncrementSortierung(droppedRowPosition, newPosition, dataRow);
             }
         }
@@ -268,6 +272,10 @@ namespace VELVORA.GEObüro.Behaviors
         {
             foreach (DataRow dataRow in dataTable.Rows)
             {
+                if (dataRow.RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
                 DecrementSortierung(droppedRowPosition, newPosition, dataRow);
             }
         }
