@@ -95,7 +95,7 @@ namespace VELVORA.GEObüro.BwPortal
         {
             // Only bookings with C_Buchungsart above zero count. For example, amounts 100 (type 1)
             // and 40 (type 0) give 100.
-            return context.GBBuchung.Where(buchung => buchung.C_Rechnung == rechnungId && buchung.C_Buchungsart > 0).Select(buchung => buchung.Betrag).Sum();
+            return context.GBBuchung.Where(buchung => buchung.C_Rechnung == rechnungId && buchung.C_Buchungsart > 0).Select(buchung => (decimal?)buchung.Betrag).Sum() ?? 0m;
         }
 
         private int? GetEnaioIdForAuftrag(int auftragId)
