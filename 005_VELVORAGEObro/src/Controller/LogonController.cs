@@ -215,8 +215,6 @@ namespace VELVORA.GEObüro.Controller
                 TryToAssignUserByFingerprint(guid);
 
                 Verify();
-
-                Verified?.Invoke();
             }
             catch (Exception ex)
             {
