@@ -275,7 +275,7 @@ namespace VELVORA.GEObüro.Controller
             }
         }
 
-        private DataTable GetTable(DataRow[] liste) => geoMapData.GetSummenDataRow(liste[0]).Table;
+        private DataTable GetTable(DataRow[] liste) => liste.Select(r => geoMapData.GetSummenDataRow(r)).FirstOrDefault(r => r is not null)?.Table;
 
         /// <summary>
         /// The fallback order is "#Auftrag", then "_Auftrag", then "ID". "ID" is returned even when
@@ -325,14 +325,17 @@ namespace VELVORA.GEObüro.Controller
 
         public void AddAufträge(DataRow[] liste, bool asDragableMarker)
         {
-            // Returns early because GetTable reads the first element.
             if (liste.Length == 0)
             {
                 return;
             }
 
-            // Column names are resolved once from the first row's table and used for every row.
+            // Column names are resolved once from the first summary row's table and used for every row.
             var table = GetTable(liste);
+            if (table is null)
+            {
+                return;
+            }
             var idSpalte = GetIdSpalte(table);
             var nameSpalte = GetNameSpalte(table, idSpalte);
             var falscheAdressen = new List<string>();
@@ -367,23 +370,32 @@ namespace VELVORA.GEObüro.Controller
                     // The ID column must hold an int here, or the cast throws.
                     position = GetPositionFromLage(lage, asDragableMarker, (int)summenDataRow[idSpalte]);
 
-                    if (position is null)
+                    if (position is null || position == NichtsGefunden)
                     {
                         falscheAdressen.Add(lage);
                     }
                 }
+                else
+                {
+                    // A location that found nothing before is not geocoded again.
+                    position = NichtsGefunden;
+                }
 
                 if (position is not null)
                 {
-                    try
+                    // The fallback position is only a marker, never the order's coordinates.
+                    if (position != NichtsGefunden)
                     {
-                        // Any error while saving is replaced by a message about the
-                        // coordinate-system setting, and the inner exception is not kept.
-                        geoMapData.SavePosition(position.Value, summenDataRow, rechtswert, hochwert);
-                    }
-                    catch (Exception)
-                    {
-                        throw new Exception($"Die Google-Koordinate konnte nicht in das gewünschte Koordinatensystem transformiert werden. Bitte kontrollieren Sie das verwendete Koordinatensystem in den GEObüro-Einstellungen (Kategorie Auftrag).");
+                        try
+                        {
+                            // Any error while saving is replaced by a message about the
+                            // coordinate-system setting, and the inner exception is not kept.
+                            geoMapData.SavePosition(position.Value, summenDataRow, rechtswert, hochwert);
+                        }
+                        catch (Exception)
+                        {
+                            throw new Exception($"Die Google-Koordinate konnte nicht in das gewünschte Koordinatensystem transformiert werden. Bitte kontrollieren Sie das verwendete Koordinatensystem in den GEObüro-Einstellungen (Kategorie Auftrag).");
+                        }
                     }
 
                     var id = summenDataRow[idSpalte].ToString();
@@ -449,10 +461,10 @@ namespace VELVORA.GEObüro.Controller
                         point = geocoding.GetKoordinatenForLage(reverseLage);
                     }
                     
-                    // Both operands are always evaluated here. The office address is tried only
-                    // when every earlier step for this segment found nothing and the caller
+                    // All operands are always evaluated here. The office address is tried only
+                    // for the last segment, when every earlier step found nothing and the caller
                     // allowed it.
-                    if (IsNullOrEmpty(point) & mitBüroAdresse)
+                    if (IsNullOrEmpty(point) & mitBüroAdresse & i == lagen.Length - 1)
                     {
                         lage = GetBüroAdresseLage();
                         if (lage != null)
@@ -572,13 +584,15 @@ namespace VELVORA.GEObüro.Controller
 
             var provider = GetProvider(SelectedMapType);
 
-            // When the provider lacks the selected type, only the map type is switched to the
-            // provider's default here. MapController.Provider is not touched in this call.
+            // When the provider lacks the selected type, the map type is first switched to the
+            // provider's default, and that map is then used.
             if (provider is null)
             {
                 SelectedMapType = dictMaps[SelectedProvider].DefaultMapType;
+                provider = GetProvider(SelectedMapType);
             }
-            else if (provider != MapController.Provider)
+
+            if (provider is not null && provider != MapController.Provider)
             {
                 MapController.Provider = provider;
                 MapController.MaxZoom = dictMaps[SelectedProvider].GetMaxZoom(SelectedMapType);
