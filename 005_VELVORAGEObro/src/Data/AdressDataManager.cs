@@ -188,7 +188,7 @@ public class AdressDataManager : IAdressDataManager, IDisposable
             {
                 table = new DataTable();
 
-                using (var da = GBDB.Instance.CreateDataAdapter($"SELECT * FROM {tableName};"))
+                using (var da = connector.CreateDataAdapter($"SELECT * FROM {tableName};"))
                 {
                     da.Fill(table);
                 }
@@ -261,7 +261,7 @@ public class AdressDataManager : IAdressDataManager, IDisposable
             {
                 da.Dispose();
             }
-            da = GBDB.Instance.CreateDataAdapter(select, d=> {  _cb = new CommandBuilder(d, true, false); });
+            da = connector.CreateDataAdapter(select, d=> {  _cb = new CommandBuilder(d, true, false); });
             da.SelectCommand.CommandText = "SELECT * from gbadresse";
             da.SelectCommand.CommandText = select;
             da.RowUpdating += OnUpdating;
@@ -456,7 +456,7 @@ public class AdressDataManager : IAdressDataManager, IDisposable
             {
                 isSplit = true;
                 zusatz = keyValue.Value;
-                nachname = name.Substring(keyValue.Value.Length + 1);
+                nachname = name.Substring(keyValue.Value.Trim().Length + 1);
             }
         }
 
