@@ -83,7 +83,14 @@ namespace VELVORA.GEObüro.Data
 			}
 
 			var tagegeldtarifIdElement = new XElement("TagegeldtarifId", tagegeldtarifID);
-			var dienstreiseSettings = new XElement(nodeName, tagegeldtarifIdElement);
+			var dienstreiseSettings = root.Element(nodeName);
+			if (dienstreiseSettings != null)
+			{
+				dienstreiseSettings.Add(tagegeldtarifIdElement);
+				return;
+			}
+
+			dienstreiseSettings = new XElement(nodeName, tagegeldtarifIdElement);
 			root.Add(dienstreiseSettings);
 		}
 
