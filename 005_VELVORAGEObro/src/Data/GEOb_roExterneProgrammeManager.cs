@@ -24,11 +24,16 @@ namespace VELVORA.GEObüro.Data
             return value?.Replace("'", "''");
         }
 
+        private static string EscapeXml(string value)
+        {
+            return value?.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
+        }
+
         public bool ExistExternesProgrammInDatabase(string displayName)
         {
-            // CHARINDEX finds the name anywhere in the XML text, so a name that is part of another
-            // entry or tag also counts as present.
-            string command = "SELECT CHARINDEX('" + EscapeSql(displayName) + "',Wert) from GBParameter where Name='GBEinstellungen'";
+            // CHARINDEX looks for the whole MenuName element, so only an entry with exactly this
+            // name counts as present.
+            string command = "SELECT CHARINDEX('<MenuName>" + EscapeSql(EscapeXml(displayName)) + "</MenuName>',Wert) from GBParameter where Name='GBEinstellungen'";
             // No settings row gives null, which becomes 0 and therefore false.
             long isKnown = dbConnector.Value.ExecuteScalar<long?>(command).GetValueOrDefault();
 
@@ -47,13 +52,12 @@ namespace VELVORA.GEObüro.Data
         public void AddExternesProgrammInDatabase(string displayName, string befehl, string parameter)
         {
             // Works on plain text: the new entry is put in front of the closing tag, so nothing is
-            // added when no ExterneProgramme element exists. Values are escaped for SQL only, not
-            // for XML.
+            // added when no ExterneProgramme element exists. Values are escaped for XML and SQL.
             string command = @"UPDATE GBParameter
 SET Wert = REPLACE(Wert, '</ExterneProgramme>', '<ExternesProgramm>
-      <MenuName>" + EscapeSql(displayName) + @"</MenuName>
-      <Befehl>" + EscapeSql(befehl) + @"</Befehl>
-      <Parameter>" + EscapeSql(parameter) + @"</Parameter>
+      <MenuName>" + EscapeSql(EscapeXml(displayName)) + @"</MenuName>
+      <Befehl>" + EscapeSql(EscapeXml(befehl)) + @"</Befehl>
+      <Parameter>" + EscapeSql(EscapeXml(parameter)) + @"</Parameter>
     </ExternesProgramm>
   </ExterneProgramme>')
 where Name = 'GBEinstellungen'";
@@ -117,7 +121,8 @@ where Name = 'GBEinstellungen'";
 
         /// <summary>
         /// Imports every entry first and deletes afterwards. Entries that were skipped, whether
-        /// incomplete or already present, are deleted as well.
+        /// incomplete or already present, are deleted as well; a complete entry that is still not
+        /// in the database, because the update found no ExterneProgramme element, stays.
         /// </summary>
         public void TryImportExternesProgrammFromRegistry()
         {
@@ -130,6 +135,11 @@ where Name = 'GBEinstellungen'";
 
             for (int i = 1; i < index; i++)
             {
+                if (TryToFindGwcItemInRegistry(i, out var menuName, out _, out _) && !ExistExternesProgrammInDatabase(menuName))
+                {
+                    continue;
+                }
+
                 DeleteSingleItemFromRegistry(i);
             }
         }

@@ -20,12 +20,13 @@ namespace VELVORA.GEObüro.Data
 		}
 
 		/// <summary>
-		/// CHARINDEX returns the 1-based position of the name inside the stored settings XML, or 0
-		/// if it is absent. So any substring hit counts, and no matching row also gives false.
+		/// CHARINDEX returns the 1-based position of the whole MenuName element inside the stored
+		/// settings XML, or 0 if it is absent. So only an entry with exactly this name counts, and
+		/// no matching row also gives false.
 		/// </summary>
 		public bool ExistExternesProgrammInDatabase(string displayName)
 		{
-			var query = $@"SELECT CHARINDEX('{EscapeSql(displayName)}',Wert) from GBParameter where Name='GBEinstellungen'";
+			var query = $@"SELECT CHARINDEX('<MenuName>{EscapeSql(EscapeXml(displayName))}</MenuName>',Wert) from GBParameter where Name='GBEinstellungen'";
 			long count = dbConnector.Value.ExecuteScalar<long?>(query) ?? 0;
 			return count > 0;
 		}
@@ -39,9 +40,9 @@ namespace VELVORA.GEObüro.Data
 			var query =
 $@"UPDATE GBParameter
 SET Wert = REPLACE(Wert, '</ExterneProgramme>', '<ExternesProgramm>
-      <MenuName>{EscapeSql(displayName)}</MenuName>
-      <Befehl>{EscapeSql(befehl)}</Befehl>
-      <Parameter>{EscapeSql(parameter)}</Parameter>
+      <MenuName>{EscapeSql(EscapeXml(displayName))}</MenuName>
+      <Befehl>{EscapeSql(EscapeXml(befehl))}</Befehl>
+      <Parameter>{EscapeSql(EscapeXml(parameter))}</Parameter>
     </ExternesProgramm>
   </ExterneProgramme>')
 where Name = 'GBEinstellungen'";
@@ -58,6 +59,11 @@ where Name = 'GBEinstellungen'";
 			return value?.Replace("'", "''");
 		}
 
+		private static string EscapeXml(string value)
+		{
+			return value?.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
+		}
+
 		public void AddExternesProgrammInRegistry(string displayName, string befehl, string parameter)
 		{
 			GEObüroRegistry.SetUserValue(menuNameField, displayName);
@@ -66,8 +72,8 @@ where Name = 'GBEinstellungen'";
 		}
 
 		/// <summary>
-		/// The registry values are deleted whether or not the entry already existed in the
-		/// database, so the import runs at most once per user.
+		/// The registry values are deleted once the entry is in the database, whether it was there
+		/// already or just added; they stay when the update found no ExterneProgramme element.
 		/// </summary>
 		public void TryImportExternesProgrammFromRegistry()
 		{
@@ -81,7 +87,10 @@ where Name = 'GBEinstellungen'";
 				AddExternesProgrammInDatabase(displayName, befehl, parameter);
 			}
 
-			DeleteExternesProgrammFromRegistry();
+			if (ExistExternesProgrammInDatabase(displayName))
+			{
+				DeleteExternesProgrammFromRegistry();
+			}
 		}
 
 		private void DeleteExternesProgrammFromRegistry()
