@@ -40,6 +40,7 @@ IF OBJECT_ID ('InsteadOfUpdateGBRechnung', 'TR') IS NOT NULL
 					IF (@firma != @formerFirma) OR (@firma is null AND @formerFirma is not null) OR (@firma is not null AND @formerFirma is null)
 					BEGIN
 						RAISERROR (N'GBRechnung: Es wird versucht die Firmen-Zuordnung einer bestehenden Rechnung zu ändern. Vorgang abgebrochen.',15,1)
+						RETURN
 					END						
 					
 				UPDATE GBRechnung
