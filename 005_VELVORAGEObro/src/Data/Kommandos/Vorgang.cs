@@ -44,9 +44,9 @@ namespace VELVORA.GEObüro.Data.Kommandos
             // the oldest.
             String orderby = " order by  datum" + (offset < 0 ? " desc" : "");
 
-            // Without a process type the date ordering is not appended, so the row picked by the
-            // offset follows whatever order the database returns.
-            String _query = art.Length > 0 ? queryMitVorgangsart + orderby : queryOhneVorgangsart;
+            // With or without a process type the date ordering is appended, so the row picked by the
+            // offset follows the process date order.
+            String _query = art.Length > 0 ? queryMitVorgangsart + orderby : queryOhneVorgangsart + orderby;
             using (var connection = connector.CreateConnection())
             {
                 using (var command = connector.CreateCommand(_query, connection))
