@@ -348,6 +348,8 @@ namespace VELVORA.GEObüro.Data
 		private void OpenAuftragNebenkosten(int auftragsId, object newDate)
 		{
 			FormDetail auftragForm = (FormDetail)OpenAuftrag(auftragsId, "Nebenkosten", newDate);
+			if (auftragForm == null)
+				return;
 
 			// Removing before adding keeps exactly one subscription to the static Saved event when
 			// the same order is opened repeatedly.
