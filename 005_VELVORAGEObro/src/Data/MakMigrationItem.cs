@@ -56,7 +56,7 @@ namespace VELVORA.GEObüro.Data
         /// <summary>
         /// The name is the text before the first '=' and the value is the text after it, both
         /// trimmed. For example, "\Pfad = C:\x" gives name "\Pfad" and value "C:\x". A backslash
-        /// line without '=' makes Substring throw, because IndexOf returns -1.
+        /// line without '=' is not treated as a command.
         /// </summary>
         MakKommando? ParseKommando(string zeile)
         {
@@ -64,6 +64,10 @@ namespace VELVORA.GEObüro.Data
             if (sZeile.StartsWith("\\"))
             {
                 var pos = sZeile.IndexOf("=");
+                if (pos < 0)
+                {
+                    return null;
+                }
                 var name = sZeile.Substring(0, pos).Trim();
                 var value = sZeile.Substring(pos + 1).Trim();
                 return new MakKommando() { Name = name, Value = value };
