@@ -47,7 +47,7 @@ namespace VELVORA.GEObüro.Data
 
 				value = Regex.Replace(value,
 					@"\\tempdir\s*\+\s*""\\gb_""\s*\+\s*\\computer\s*\+\s*",
-					@"\\tempgb+",
+					@"\tempgb+",
 					RegexOptions.IgnoreCase);
 			}
 
