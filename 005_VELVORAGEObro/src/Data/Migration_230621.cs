@@ -118,11 +118,11 @@ CREATE TABLE dbo.GBAuftragAdresseInfo(
 );
 ";
             // This merges all remarks for one order and address into a single row, joined by
-            // carriage returns, to satisfy the unique key. Casting to varchar(max) drops
+            // carriage returns, to satisfy the unique key. Casting to nvarchar(max) keeps
             // characters outside the code page.
             var insert = @"
 INSERT INTO GBAuftragAdresseInfo(#Auftrag,#Adresse,Bemerkung)
-SELECT #Auftrag, #Adresse, string_Agg(cast(Bemerkung as varchar(max)),CHAR(13)) Bemerkung
+SELECT #Auftrag, #Adresse, string_Agg(cast(Bemerkung as nvarchar(max)),CHAR(13)) Bemerkung
 from GBAuftragAdresse
 group by #Auftrag,#Adresse
 ";
