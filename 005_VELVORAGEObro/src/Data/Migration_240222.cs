@@ -39,7 +39,7 @@ namespace VELVORA.GEObüro.Data
     {
       const string functionNebenkosten = @"
 CREATE OR ALTER FUNCTION mmc_Nebenkosten()
-RETURNS @Nebenkosten TABLE (Nummer nvarchar(max),Auftragsart nvarchar(max),#Auftrag int,Art nvarchar(max),Betrag decimal)
+RETURNS @Nebenkosten TABLE (Nummer nvarchar(max),Auftragsart nvarchar(max),#Auftrag int,Art nvarchar(max),Betrag money)
 BEGIN
 
 	insert into @Nebenkosten select firma_gbauftrag.Nummer + ISNULL(' ' + cast(firma_gbauftrag.Abschnitt as varchar(10)),'') + ISNULL(' '  + firma_gbauftrag.Abschnittname,'') Nummer,GBAuftragsart.Name Auftragsart,kosten.*
@@ -57,7 +57,7 @@ END;
 
       const string functionStunden = @"
 CREATE OR ALTER FUNCTION mmc_Stunden()
-RETURNS @Stunden Table(Nummer nvarchar(max),Auftragsart nvarchar(max),#Auftrag int,Art nvarchar(max),Betrag decimal)
+RETURNS @Stunden Table(Nummer nvarchar(max),Auftragsart nvarchar(max),#Auftrag int,Art nvarchar(max),Betrag money)
 BEGIN
 
 	insert into @Stunden select firma_gbauftrag.Nummer + ISNULL(' ' + cast(firma_gbauftrag.Abschnitt as varchar(10)),'') + ISNULL(' '  + firma_gbauftrag.Abschnittname,'') Nummer,GBAuftragsart.Name Auftragsart,kosten.*
@@ -122,7 +122,7 @@ BEGIN
 		AND (firma_GBMitarbeiter.Elternzeit_von IS NULL OR firma_GBMitarbeiter.Elternzeit_von > date OR firma_GBMitarbeiter.Elternzeit_bis IS NULL OR firma_GBMitarbeiter.Elternzeit_bis < date)
 		AND firma_GBMitarbeiter.gesperrt IS NULL
 	) mitarbeiter
-	left JOIN GBTagezeile ON Mitarbeiter.ID=GBTagezeile.#Mitarbeiter AND cast(GBTagezeile.Datum as date)=mitarbeiter.date
+	left JOIN (SELECT DISTINCT #Mitarbeiter, cast(Datum as date) Datum FROM GBTagezeile) GBTagezeile ON Mitarbeiter.ID=GBTagezeile.#Mitarbeiter AND GBTagezeile.Datum=mitarbeiter.date
 	join GBMitarbeiter on GBMitarbeiter.ID=mitarbeiter.ID
 	join GBAdresse on gbadresse.ID=#Adresse
 
