@@ -132,7 +132,7 @@ AS
 		AND (firma_GBMitarbeiter.Elternzeit_von IS NULL OR firma_GBMitarbeiter.Elternzeit_von > date OR firma_GBMitarbeiter.Elternzeit_bis IS NULL OR firma_GBMitarbeiter.Elternzeit_bis < date)
 		AND firma_GBMitarbeiter.gesperrt IS NULL
 	) mitarbeiter
-	left JOIN GBTagezeile ON Mitarbeiter.ID=GBTagezeile.#Mitarbeiter AND cast(GBTagezeile.Datum as date)=mitarbeiter.date
+	left JOIN (SELECT DISTINCT #Mitarbeiter, cast(Datum as date) Datum FROM GBTagezeile) GBTagezeile ON Mitarbeiter.ID=GBTagezeile.#Mitarbeiter AND GBTagezeile.Datum=mitarbeiter.date
 	join GBMitarbeiter on GBMitarbeiter.ID=mitarbeiter.ID
 	join GBAdresse on gbadresse.ID=#Adresse
 "
