@@ -118,7 +118,7 @@ veraltet bit not null default 0;
         /// </summary>
         private MigrationItem ReconfigureGBRechnungUpdateTrigger(Guid guid)
         {
-            // RAISERROR at severity 15 does not end the trigger, so the UPDATE below still runs;
+            // RAISERROR at severity 15 does not end the trigger, so a RETURN follows it;
             // _Nummer is always set from Nummer, which drops any duplicate postfix.
             return new SQLMigrationItem(guid, "Das Updaten bei GBRechnung für Rechnungen mit verschiedenen Firmen-Ids ermöglichen.", 
                     @"
@@ -141,6 +141,7 @@ veraltet bit not null default 0;
 				IF (@firma != @formerFirma) OR (@firma is null AND @formerFirma is not null) OR (@firma is not null AND @formerFirma is null)
 				BEGIN					
 					RAISERROR (N'GBRechnung: Es wird versucht die Firmen-Zuordnung einer bestehenden Rechnung zu ändern. Vorgang abgebrochen.',15,1)
+					RETURN
 				END
 	
 				UPDATE GBRechnung
