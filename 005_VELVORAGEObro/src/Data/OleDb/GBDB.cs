@@ -67,7 +67,7 @@ INNER JOIN
 		private static object connectionLock = new object();
 		private static ILizenzManager lizenzManager = null;
 		/// <summary>
-		/// Built once on the first CreateFactory call and reused afterwards, so a connection string
+		/// Built on the first CreateFactory call (again after UDLFile is assigned) and reused afterwards, so a connection string
 		/// passed to any later call is ignored.
 		/// </summary>
 		private static ConnectionFactory factory = null;
@@ -208,6 +208,7 @@ INNER JOIN
 				udlFileName = value;
 				// must be reopened - could be a new file...
 				Udl = null;
+				factory = null;
 			}
 		}
 
