@@ -764,6 +764,10 @@ order by GBMitarbeiter.Name, Datum", start, ende, where);
 				if(mitEintrag || GEObüroMain.GBEinstellungen.WerktagsSollStunden)
 				{
 					sollstunden += sollAufDatum;
+					if(!mitEintrag && feiertag)
+					{
+						urlaubsstunden += sollAufDatum;
+					}
 				}
 
 				if( mitEintrag )
@@ -783,7 +787,7 @@ order by GBMitarbeiter.Name, Datum", start, ende, where);
 			zeile["zusätzliche_Zettel"] = zusaetzlichGearbeitet;
 			zeile["fehlende_Zettel"] = fehlendeZettel;
 			zeile["Sollstunden"] = sollstunden;
-			// urlaubsstunden is always 0 here, so Feiertage stays the same.
+			// urlaubsstunden holds the target hours of automatic holidays without a sheet.
 			zeile["Feiertage"] = (double)zeile["Feiertage"] + urlaubsstunden;
 		}
 	}
