@@ -984,7 +984,8 @@ where gbvorgangsart.kurzname=?
 								sb.Append(MoneyFormat(dr.GetValue(7)));
 								break;
 							case 'u':	// Username
-								sb.Append(dr.GetString(8));
+								if (!dr.IsDBNull(8))
+									sb.Append(dr.GetString(8));
 								break;
 							case 'd':   // GBVorgang.#Dokument
 								sb.Append(dr["#Dokument"]);
