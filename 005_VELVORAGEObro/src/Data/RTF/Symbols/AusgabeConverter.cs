@@ -32,9 +32,9 @@ namespace VELVORA.GEObüro.Data.Rtf.Symbols
                         o = false.ToString();
                     return ToBoolean(bool.TrueString.ToLower().Equals(o.ToString().ToLower()));
                 case "Decimal":
-                    // Expects a string; dots become commas before parsing, so "12.50" parses as
+                    // A decimal is used as is; in a string, dots become commas before parsing, so "12.50" parses as
                     // 12,50 under a comma-decimal culture and fails or changes value elsewhere.
-                    return ToDecimal(decimal.Parse(((string)o).Replace('.', ',')));
+                    return ToDecimal(o is decimal ? (decimal)o : decimal.Parse(((string)o).Replace('.', ',')));
                 default:
                     return o?.ToString() ?? string.Empty;
             }
