@@ -91,7 +91,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 						format = "dd.MM.yyyy";
 					return d.ToString(format);
 				} catch { }
-				return string.Format(format, (string)value);
+				return format == string.Empty ? (string)value : string.Format(format, (string)value);
 			} else
 				return value.ToString();
 		}
