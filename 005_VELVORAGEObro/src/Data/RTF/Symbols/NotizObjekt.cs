@@ -81,7 +81,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 
             // The stored value is returned even when empty once a row for this ID exists; the
             // column default is used only when no row exists.
-            if (!string.IsNullOrEmpty(value) || AnyDatenFor(tableName, fkColumnName, ID))
+            if (!string.IsNullOrEmpty(value) || AnyDatenFor(tableName, fkColumnName, (int)row["ID"]))
                 return value;
             else 
             {
