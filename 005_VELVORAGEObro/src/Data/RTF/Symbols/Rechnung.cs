@@ -223,9 +223,9 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 		}
 
 		/// <summary>
-		/// Each advance's amount is subtracted. Its own children are subtracted from it in turn, so
-		/// nesting levels alternate in sign. Example: an advance of net 100 with a child of 30
-		/// gives -(100 - 30) = -70. A null list counts as 0.
+		/// Every advance and every node below it is summed with the same sign, and the total is
+		/// negated, as CalcBeträge negates the credited bookings. Example: an advance of net 100
+		/// with a child of 30 gives -(100 + 30) = -130. A null list counts as 0.
 		/// </summary>
 		private decimal GetNettoOrUstBetrag(IEnumerable<AbrechnungsartBerechnung> berechnungen, Func<INettoUstBetrag, decimal> calc){
 			if(berechnungen == null){
@@ -914,7 +914,7 @@ where
 SELECT r.ID, r.#Vorgang
 FROM GBRechnung AS r
 JOIN GBAuftrag AS a ON a.ID = r.#Auftrag
-WHERE a.ID = {0} AND r.Nummer = {1}", hauptauftragID, rechnungsnummer);
+WHERE a.ID = {0} AND r.Nummer = {1}", schrift.Auftrag.ID, rechnungsnummer);
 			} else
 				getIDs = String.Format(@"Select ID, #Vorgang from GBAngebot where [#Auftrag]={0} and Nummer={1}", hauptauftragID, angebotsnummer);
 
@@ -1294,10 +1294,7 @@ AND GBNebenkosten.#Abrechnungsart=3", abschnittIDs);
 			}
 			abschnittIDs = rechnungsOptionen.AuftragID.ToString();
 			if (abschnittVon != abschnittBis && abschnittVon >= 1 && abschnittBis >= 1) {
-				string query = "select ID from GBAuftrag";
-				if (rechnungsOptionen.AlteVersion) {
-					query += String.Format(" where #Auftrag#Hauptauftrag={0} and Abschnitt between {1} and {2}", hauptauftragID, abschnittVon, abschnittBis);
-				}
+				string query = String.Format("select ID from GBAuftrag where #Auftrag#Hauptauftrag={0} and Abschnitt between {1} and {2}", hauptauftragID, abschnittVon, abschnittBis);
 				using (DataTable DT = GBDB.Instance.CreateTableAndFill(query)) {
 					StringBuilder ids = new StringBuilder(abschnittIDs);
 					foreach (DataRow row in DT.Rows) {
