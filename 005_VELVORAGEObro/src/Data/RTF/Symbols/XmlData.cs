@@ -88,7 +88,7 @@ namespace VELVORA.GEObüro.Data.Rtf.Symbols
             string xml = XmlNavigator.Xml;
             string path = Path.Combine (GEObüroMain.TempVerzeichnis , Path.GetRandomFileName()+".xml");
             File.WriteAllText (path, xml);
-            Process.Start (path);
+            Process.Start (new ProcessStartInfo (path) { UseShellExecute = true });
             return "";
         }
 
