@@ -137,7 +137,8 @@ namespace VELVORA.GEObüro.Data
         {
             if (Items.Count > 0)
             {
-                CurrentItem = Items[Items.Count - 1];
+                var index = Items.IndexOf(CurrentItem);
+                CurrentItem = Items[Math.Min(index + 1, Items.Count - 1)];
             }
             return Items.Count > 0;
         }
