@@ -46,7 +46,7 @@ namespace VELVORA.GEObüro.Data
         {
             suchabfragen = suchabfragen.Replace(
                 "<ControlName>Auftrag_Bearbeitungsstand</ControlName>", "<ControlName>gridControlBearbeitungsstand</ControlName>")
-                    .Replace(@"&lt;xs:element name=""Verknüpfung"" type=""xs:string"" default=""AND"" minOccurs=""0"" /&gt;",
+                    .Replace(@"&lt;xs:element name=""Verknüpfung"" type=""xs:string"" default=""AND"" /&gt;",
                               @"&lt;xs:element name=""Verknüpfung"" type=""xs:int"" default=""1"" /&gt;")
                     .Replace(@"&lt;xs:element name=""Verknüpfung"" type=""xs:string"" default=""AND"" minOccurs=""0"" /&gt;", 
                               @"&lt;xs:element name=""Verknüpfung"" type=""xs:int"" default=""1"" minOccurs=""0"" /&gt;")
