@@ -55,8 +55,10 @@ DECLARE @SQLIMG VARCHAR(MAX),
     @FILEDATA VARBINARY(MAX),
     @FILENAME VARCHAR(MAX),
 		@DIRECTORYNAME VARCHAR(MAX),
-    @ObjectToken INT
+    @ObjectToken INT,
+    @HR INT
 
+SET NOCOUNT ON;
 SET @DIRECTORYNAME = '{0}';
 
 DECLARE FILEPATH_CURSOR CURSOR FAST_FORWARD FOR 
@@ -70,13 +72,24 @@ WHILE @@FETCH_STATUS = 0
     BEGIN
 				SET @FILENAME = @DIRECTORYNAME + '\' + @FILENAME;
 
-        EXEC sp_OACreate 'ADODB.Stream', @ObjectToken OUTPUT
-        EXEC sp_OASetProperty @ObjectToken, 'Type', 1
-        EXEC sp_OAMethod @ObjectToken, 'Open'
-        EXEC sp_OAMethod @ObjectToken, 'Write', NULL, @FILEDATA
-        EXEC sp_OAMethod @ObjectToken, 'SaveToFile', NULL, @FILENAME, 2
-        EXEC sp_OAMethod @ObjectToken, 'Close'
-        EXEC sp_OADestroy @ObjectToken
+        EXEC @HR = sp_OACreate 'ADODB.Stream', @ObjectToken OUTPUT
+        IF @HR = 0
+        BEGIN
+            EXEC @HR = sp_OASetProperty @ObjectToken, 'Type', 1
+            IF @HR = 0 EXEC @HR = sp_OAMethod @ObjectToken, 'Open'
+            IF @HR = 0 EXEC @HR = sp_OAMethod @ObjectToken, 'Write', NULL, @FILEDATA
+            IF @HR = 0 EXEC @HR = sp_OAMethod @ObjectToken, 'SaveToFile', NULL, @FILENAME, 2
+            IF @HR = 0 EXEC @HR = sp_OAMethod @ObjectToken, 'Close'
+            EXEC sp_OADestroy @ObjectToken
+        END
+
+        IF @HR <> 0
+        BEGIN
+            CLOSE FILEPATH_CURSOR
+            DEALLOCATE FILEPATH_CURSOR
+            RAISERROR('ADODB.Stream call failed with HRESULT %d.', 16, 1, @HR)
+            RETURN
+        END
 
         FETCH NEXT FROM FILEPATH_CURSOR INTO @FILENAME, @FILEDATA 
     END 
