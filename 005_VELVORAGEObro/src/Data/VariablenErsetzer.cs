@@ -57,8 +57,8 @@ namespace VELVORA.GEObüro.Data
             new AbschnittsnameVariable("$h"),
             new AuftragsIDVariable("$i"),
             new JahreszahlVariable("$j"),
-            new LageVariable("$l"),
             new LänderKennungVariable("$lk"),
+            new LageVariable("$l"),
             new GemeindeVariable("$o"),
             new ProjektVariable("$p"),
             new GemarkungSchluesselVariable("$s"),
@@ -330,6 +330,7 @@ namespace VELVORA.GEObüro.Data
                         if (endIndex > -1)
                         {
                            int seperator = s.IndexOf("-", startIndex + 1, endIndex - startIndex - 1);
+                           bool ersetzt = false;
 
                            if (seperator > -1)
                            {
@@ -375,11 +376,12 @@ namespace VELVORA.GEObüro.Data
 
                                  sb.Append(s.Substring(endIndex));
                                  s = sb.ToString();
+                                 ersetzt = true;
                               }
                            }
                            if (varIndex < s.Length)
                            {
-                              varIndex = s.IndexOf(name, varIndex);
+                              varIndex = s.IndexOf(name, ersetzt ? varIndex : varIndex + 1);
                            }
                            else
                            {
@@ -387,7 +389,7 @@ namespace VELVORA.GEObüro.Data
                            }
                            if (startIndex < s.Length)
                            {
-                              startIndex = s.IndexOf("[", startIndex);
+                              startIndex = s.IndexOf("[", ersetzt ? startIndex : startIndex + 1);
                            }
                            else
                            {
