@@ -17,7 +17,7 @@ public class DatabaseDocumentsExportConfig
 		builder.RegisterModule<DocumentExportViewModule>();
 		builder.RegisterType<Views.ViewController>().As<Views.IViewController>().InstancePerLifetimeScope();
 		// This log is written under the document management temp path.
-		builder.Register(ctx => new TextFileLogger(ctx.Resolve<IDokumentenManagementInfo>().TempPfad, "DatabaseDocumentExport", true)).AsSelf();
+		builder.Register(ctx => new TextFileLogger(ctx.Resolve<IDokumentenManagementInfo>().TempPfad, "DatabaseDocumentExport", true)).AsSelf().Keyed<ILogger>(ViewTypes.DocumentExportParameter);
 		builder.RegisterType<ProgressForm>().AsSelf().InstancePerLifetimeScope();
 		// One controller instance serves both IProgressInfo and itself. Its ILogger is resolved by
 		// the DocumentExportParameter key and cast to TextFileLogger, so that key must yield a
