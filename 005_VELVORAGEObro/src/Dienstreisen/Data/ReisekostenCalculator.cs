@@ -71,8 +71,10 @@ namespace VELVORA.GEObüro.Dienstreisen.Data
             table.Columns["Tagegeld"].ReadOnly = false;
 
             // Company and home-town lookups are cached per employee and repeated only when
-            // #Mitarbeiter changes between rows.
+            // #Mitarbeiter, _dienstadr or _wohnadr changes between rows.
             object lastMitarbeiterID = null;
+            object lastDienstadr = null;
+            object lastWohnadr = null;
             string ortDerWohnadresse = String.Empty;
             string ortDerDienstadresse = String.Empty;
 
@@ -84,7 +86,9 @@ namespace VELVORA.GEObüro.Dienstreisen.Data
                 
                 if (mitarbeiterValid && beginnValid && endeValid)
                 {
-                    if (!dr["#Mitarbeiter"].Equals(lastMitarbeiterID))
+                    if (!dr["#Mitarbeiter"].Equals(lastMitarbeiterID)
+                        || !dr["_dienstadr"].Equals(lastDienstadr)
+                        || !dr["_wohnadr"].Equals(lastWohnadr))
                     {
                         int firma = DienstreiseRepository.GetFirmaId(dr.GetValue<int>("#Mitarbeiter"));
                         // A per-row _dienstadr overrides the employee's company address.
@@ -98,6 +102,8 @@ namespace VELVORA.GEObüro.Dienstreisen.Data
                             ortDerWohnadresse = DienstreiseRepository.GetOrt(wohnadr);
 
                         lastMitarbeiterID = dr["#Mitarbeiter"];
+                        lastDienstadr = dr["_dienstadr"];
+                        lastWohnadr = dr["_wohnadr"];
                     }
 
                     DateTime datum = (DateTime)dr["Dienstreise#Datum"];
