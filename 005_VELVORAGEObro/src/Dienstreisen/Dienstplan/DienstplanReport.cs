@@ -155,9 +155,9 @@ namespace VELVORA.GEObüro.Dienstreisen.Dienstplan
         private bool ExistsDatenFürDatum(DateTime dateTime, GridView gridView)
         {
             // GetNextVisibleRow returns int.MinValue past the last visible row, which ends the
-            // loop. Starting at TopRowIndex means rows scrolled above the top of the view are not
-            // checked.
-            for (var rowIndex = gridView.TopRowIndex; rowIndex != int.MinValue; rowIndex = gridView.GetNextVisibleRow(rowIndex))
+            // loop. Starting at the first visible row means rows scrolled above the top of the
+            // view are checked too.
+            for (var rowIndex = 0; rowIndex != int.MinValue; rowIndex = gridView.GetNextVisibleRow(rowIndex))
             {
                 var handle = gridView.GetVisibleRowHandle(rowIndex);
                 var row = gridView.GetDataRow(handle);
@@ -208,7 +208,7 @@ namespace VELVORA.GEObüro.Dienstreisen.Dienstplan
         {
             // Scans every visible row for each cell, so the cost is vehicles times days times
             // rows. Trips appear in grid display order.
-            for (var dataSourceIndex = gridView.TopRowIndex; dataSourceIndex != int.MinValue; dataSourceIndex = gridView.GetNextVisibleRow(dataSourceIndex))
+            for (var dataSourceIndex = 0; dataSourceIndex != int.MinValue; dataSourceIndex = gridView.GetNextVisibleRow(dataSourceIndex))
             {
                 var rowHandle = gridView.GetVisibleRowHandle(dataSourceIndex);
 
