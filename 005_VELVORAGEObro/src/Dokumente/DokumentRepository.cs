@@ -112,7 +112,14 @@ WHERE ID={dokumentInfoId};
 				{
 					// Copying uses the newest version that holds data; when the document has no
 					// stored data, a Kopie entry is still logged, but no data is written.
-					UpdateDokument(dokument.Id, DokumentStatus.Kopie, bemerkung, dokument.TempFile?.FilePath, writeToFileStream: dokument.TempFile != null);
+					if (dokument.TempFile == null)
+					{
+						UpdateDokumentInfo(dokument.Id, DokumentStatus.Kopie, bemerkung);
+					}
+					else
+					{
+						UpdateDokument(dokument.Id, DokumentStatus.Kopie, bemerkung, dokument.TempFile?.FilePath, writeToFileStream: dokument.TempFile != null);
+					}
 				}
 			}
 		}
@@ -166,7 +173,7 @@ SELECT TOP 1 {(int)DokumentStatus.Kopie} as #Status
 					 ,GBDokumentInfo.[Dokumenttyp]
 FROM GBDokumentInfo WITH (NOLOCK)
 left join GBDokumentInfo d WITH (NOLOCK) ON GBDokumentInfo.ID=d.#DokumentInfo
-WHERE d._Exist_FsDaten = 1 AND GBDokumentInfo.#Dokument={docId} AND (GBDokumentInfo.#Status = {(int)DokumentStatus.Schreiben} OR d.#DokumentInfo IS NOT NULL)
+WHERE GBDokumentInfo._Exist_FsDaten = 1 AND GBDokumentInfo.#Dokument={docId} AND (GBDokumentInfo.#Status = {(int)DokumentStatus.Schreiben} OR d.#DokumentInfo IS NOT NULL)
 ORDER BY GBDokumentInfo.ID desc;
 ";
 			connector.ExecuteNonQuery(sqlDokumentInfo);
@@ -179,10 +186,10 @@ ORDER BY GBDokumentInfo.ID desc;
 
 		public void DeleteDokumentFromFileStream(int dokumentId, string filePath, string bemerkung = null)
 		{
-			// Data is cleared for every version first, then a Delete entry records the removal, so
+			// A Delete entry records the removal first, then data is cleared for every version, so
 			// the history stays but no version keeps content.
-			ClearFilesAndFileTypes(dokumentId);
 			UpdateDokument(dokumentId, DokumentStatus.Delete, bemerkung ?? "Dokumentdaten wurden gelöscht", filePath, writeToFileStream: false);
+			ClearFilesAndFileTypes(dokumentId);
 		}
 
 		private void ClearFilesAndFileTypes(int dokumentId)
@@ -416,14 +423,14 @@ INNER JOIN GBVorgang WITH (NOLOCK) ON GBVorgang.#Dokument = GBDokument.ID";
 
 			if (fromDate.HasValue)
 			{
-				// The date is formatted by the current culture when placed in the SQL text, so the
-				// server's reading of it depends on that format.
-				selectBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value}'");
+				// The date is placed in the SQL text in the ISO 8601 form, so the server reads it
+				// the same way whatever the culture or language.
+				selectBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value.ToString("s")}'");
 			}
 
 			if (toDate.HasValue)
 			{
-				selectBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value}'");
+				selectBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value.ToString("s")}'");
 			}
 
 			var whereCondition = selectBuilder.ToConditionWithAND();
@@ -1376,26 +1383,27 @@ left join GBBenutzer WITH (NOLOCK) ON GBBenutzer.ID=#Benutzer#Bearbeiter
 WHERE GBVorgang.#Dokument={docId};
 ";
 
-			// The command and reader are not disposed here, so the reader stays open after the
-			// method returns.
-			var sqlReader = connector.CreateCommand(selectQuery).ExecuteReader();
-
-			if (sqlReader.Read())
+			// The command and reader are disposed when the method returns.
+			using (var command = connector.CreateCommand(selectQuery))
+			using (var sqlReader = command.ExecuteReader())
 			{
-				return new AuftragInfo
+				if (sqlReader.Read())
 				{
-					Nummer = sqlReader["Nummer"].ToString(),
-					Auftragsart = sqlReader["Auftragsart"].ToString(),
-					Lage = sqlReader["Lage"].ToString(),
-					Betreff = sqlReader["Betreff"].ToString(),
-					Objekt = sqlReader["Objekt"].ToString(),
-					Benutzer = sqlReader["Benutzer"].ToString(),
-					Vorgangsart = sqlReader["Vorgangsart"].ToString(),
-					ID = (int)sqlReader["ID"]
-				};
-			}
+					return new AuftragInfo
+					{
+						Nummer = sqlReader["Nummer"].ToString(),
+						Auftragsart = sqlReader["Auftragsart"].ToString(),
+						Lage = sqlReader["Lage"].ToString(),
+						Betreff = sqlReader["Betreff"].ToString(),
+						Objekt = sqlReader["Objekt"].ToString(),
+						Benutzer = sqlReader["Benutzer"].ToString(),
+						Vorgangsart = sqlReader["Vorgangsart"].ToString(),
+						ID = (int)sqlReader["ID"]
+					};
+				}
 
-			return null;
+				return null;
+			}
 		}
 		public Contracts.Dokumente.AdressInfo GetAdressInfoFrom(int docId)
 		{

@@ -137,8 +137,8 @@ ORDER BY ID desc;
         }
 
         /// <summary>
-        /// Clears data and type on every revision of the document first, then adds a Gelöscht
-        /// revision without stored data. The passed bytes only feed that revision's signature.
+        /// Adds a Gelöscht revision without stored data first, then clears data and type on every
+        /// revision of the document. The passed bytes only feed that revision's signature.
         /// </summary>
         public void DeleteDokumentFromFileStream(int docId, byte[] daten, string bemerkung = null)
         {
@@ -147,8 +147,8 @@ update GBDokumentInfo
 set _FSDaten=null, [Dokumenttyp]=NULL
 where #Dokument={docId};
 ";
-            connector.ExecuteNonQuery(cmd);
             UpdateDokument(docId, DokumentStatus.Gelöscht, bemerkung ?? "Dokumentdaten wurden gelöscht", daten, false);
+            connector.ExecuteNonQuery(cmd);
         }
 
         public void DeleteDokumentFromVorgang(int docId)
@@ -351,11 +351,11 @@ INNER JOIN GBVorgang ON GBVorgang.#Dokument = GBDokument.ID";
 
             if (fromDate.HasValue)
             {
-                conditionBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value}'");
+                conditionBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value.ToString("s")}'");
             }
             if (toDate.HasValue)
             {
-                conditionBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value}'");
+                conditionBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value.ToString("s")}'");
             }
 
             cmd = cmd + " WHERE (" + conditionBuilder.ToConditionWithAND() + ");";
@@ -916,21 +916,24 @@ left join GBBenutzer ON GBBenutzer.ID=#Benutzer#Bearbeiter
 WHERE GBVorgang.#Dokument={docId};
 ";
             // Only the first matching Vorgang is used; null when none exists.
-            var reader = connector.CreateCommand(cmd).ExecuteReader();
-            if (reader.Read())
+            using (var command = connector.CreateCommand(cmd))
+            using (var reader = command.ExecuteReader())
             {
-                var result = new AuftragInfo
+                if (reader.Read())
                 {
-                    Nummer = reader["Nummer"].ToString(),
-                    Auftragsart = reader["Auftragsart"].ToString(),
-                    Lage = reader["Lage"].ToString(),
-                    Betreff = reader["Betreff"].ToString(),
-                    Objekt = reader["Objekt"].ToString(),
-                    Benutzer = reader["Benutzer"].ToString(),
-                    Vorgangsart = reader["Vorgangsart"].ToString(),
-                    ID = (int)reader["ID"]
-                };
-                return result;
+                    var result = new AuftragInfo
+                    {
+                        Nummer = reader["Nummer"].ToString(),
+                        Auftragsart = reader["Auftragsart"].ToString(),
+                        Lage = reader["Lage"].ToString(),
+                        Betreff = reader["Betreff"].ToString(),
+                        Objekt = reader["Objekt"].ToString(),
+                        Benutzer = reader["Benutzer"].ToString(),
+                        Vorgangsart = reader["Vorgangsart"].ToString(),
+                        ID = (int)reader["ID"]
+                    };
+                    return result;
+                }
             }
 
             return null;
@@ -949,8 +952,8 @@ left join GBBenutzer ON GBBenutzer.ID=#Benutzer#Bearbeiter
 WHERE GBVorgang.#Dokument={docId};
 ";
             using (var command = connector.CreateCommand(cmd))
+            using (var reader = command.ExecuteReader())
             {
-                var reader = command.ExecuteReader();
                 if (reader.Read())
                 {
                     return new AdressInfo
