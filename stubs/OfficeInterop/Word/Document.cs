@@ -13,6 +13,8 @@ namespace Microsoft.Office.Interop.Word
 
         public MailMerge MailMerge { get; } = new MailMerge();
 
+        public Range Content { get; set; }
+
         public void SaveAs(ref object fileName, ref object fileFormat, ref object lockComments, ref object password,
             ref object addToRecentFiles, ref object writePassword, ref object readOnlyRecommended, ref object embedTrueTypeFonts,
             ref object saveNativePictureFormat, ref object saveFormsData, ref object saveAsAOCELetter, ref object encoding,
@@ -33,6 +35,10 @@ namespace Microsoft.Office.Interop.Word
         /// The short form that leaves every other option at Word's default.
         /// </summary>
         public void SaveAs(object fileName, object fileFormat = null)
+        {
+        }
+
+        public void ExportAsFixedFormat(string outputFileName, WdExportFormat exportFormat)
         {
         }
 

@@ -10,5 +10,7 @@ namespace Microsoft.Office.Interop.Word
         int End { get; set; }
 
         object Delete(object unit = null, object count = null);
+
+        void ExportFragment(string fileName, WdSaveFormat format);
     }
 }

@@ -3,6 +3,7 @@ namespace Microsoft.Office.Interop.Word
 {
     public enum WdSaveFormat
     {
-        wdFormatPDF
+        wdFormatPDF,
+        wdFormatRTF
     }
 }

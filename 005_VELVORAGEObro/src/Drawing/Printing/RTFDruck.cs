@@ -309,15 +309,24 @@ namespace VELVORA.GEObüro.Drawing.Printing
 		}
 
 		/// <summary>
-		/// Word's ActivePrinter can carry a port suffix, so only the prefix is compared, to avoid
-		/// resetting the same printer.
+		/// Word's ActivePrinter can carry a port suffix, so the name is compared up to that suffix,
+		/// to avoid resetting the same printer.
 		/// </summary>
 		private void SetActivePrinterInWord(DruckKonfiguration konfiguration)
 		{
 			printerName = konfiguration.PrinterName;
 
-			if (!word.ActivePrinter.StartsWith(konfiguration.PrinterName, StringComparison.CurrentCultureIgnoreCase))
+			if (!IsSamePrinter(word.ActivePrinter, konfiguration.PrinterName))
 				word.ActivePrinter = konfiguration.PrinterName;
+		}
+
+		private static bool IsSamePrinter(string activePrinter, string name)
+		{
+			if (string.Equals(activePrinter, name, StringComparison.CurrentCultureIgnoreCase))
+				return true;
+			if (!activePrinter.StartsWith(name + " ", StringComparison.CurrentCultureIgnoreCase))
+				return false;
+			return activePrinter.Substring(name.Length + 1).Count(c => c == ' ') == 1;
 		}
 
 		private int GetPages(RTFDruckDokument rtfDruckDokument)
@@ -441,6 +450,9 @@ namespace VELVORA.GEObüro.Drawing.Printing
 					word = null;
 				}
 
+				if (printerName == null)
+					return;
+
 				// Network names such as "\\srv\P1" are cut after the last backslash to "P1" to
 				// match the registry key name.
 				if (printerName.StartsWith("\\\\"))
@@ -488,9 +500,19 @@ namespace VELVORA.GEObüro.Drawing.Printing
 
 			/// <summary>
 			/// PDF is chosen by the path suffix; otherwise no format is passed to SaveAs.
+			/// Documents the user opened are exported instead, so they stay bound to their own file.
 			/// </summary>
 			public void SaveDokument(string path)
 			{
+				if (!Close)
+				{
+					if (path.EndsWith("pdf", StringComparison.OrdinalIgnoreCase))
+						WdDoc.ExportAsFixedFormat(path, WdExportFormat.wdExportFormatPDF);
+					else
+						WdDoc.Content.ExportFragment(path, WdSaveFormat.wdFormatRTF);
+					return;
+				}
+
 				if (path.EndsWith("pdf", StringComparison.OrdinalIgnoreCase))
 				{
 					object format = WdSaveFormat.wdFormatPDF;

@@ -1,0 +1,8 @@
+// Stands in for Microsoft.Office.Interop.Word: plain, no Word behind it; the formats a document is exported in.
+namespace Microsoft.Office.Interop.Word
+{
+    public enum WdExportFormat
+    {
+        wdExportFormatPDF
+    }
+}
