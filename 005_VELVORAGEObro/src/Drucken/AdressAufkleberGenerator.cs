@@ -50,8 +50,8 @@ namespace VELVORA.GEObüro.Drucken
                         vorlage = GEObüroMain.GBEinstellungen.Vorlagenpfad + "\\" + adressAufkleberDatei;
                     }
                     schriftverkehrAssistent.DoRtfFile(vorlage, false);
-                    // The flag is never reset, so after one Stop every later Generate stops after
-                    // the first address.
+                    // The flag is reset at the start of each Generate, so a Stop only ends the
+                    // current run.
                     if (abort)
                     {
                         break;
@@ -62,6 +62,7 @@ namespace VELVORA.GEObüro.Drucken
 
         public void Generate(int[] ids)
         {
+            abort = false;
             StartAdressaufkleber(ids);
         }
 
