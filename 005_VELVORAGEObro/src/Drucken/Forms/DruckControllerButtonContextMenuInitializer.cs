@@ -62,7 +62,9 @@ namespace VELVORA.GEObüro.Drucken.Forms
             // Enabled state follows the command's CanExecute for the same value, both now and on
             // every CanExecuteChanged.
             void makeEnabled() => item.Enabled = command.CanExecute(value?.Invoke());
-            command.CanExecuteChanged += (_, __) => makeEnabled();
+            EventHandler onCanExecuteChanged = (_, __) => makeEnabled();
+            command.CanExecuteChanged += onCanExecuteChanged;
+            item.Disposed += (_, __) => command.CanExecuteChanged -= onCanExecuteChanged;
             makeEnabled();
 
             return item;
@@ -112,6 +114,8 @@ namespace VELVORA.GEObüro.Drucken.Forms
                 contextMenu.Items.Add(benutzerSeperator);
                 contextMenu.Items.Add(benutzerItem);
 
+                foreach (var oldItem in benutzerItem.DropDown.Items.Cast<ToolStripItem>().ToList())
+                    oldItem.Dispose();
                 benutzerItem.DropDown.Items.Clear();
 
                 foreach (var user in controller.GetUsers())
