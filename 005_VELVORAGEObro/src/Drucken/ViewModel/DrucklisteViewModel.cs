@@ -21,6 +21,7 @@ namespace VELVORA.GEObüro.Drucken.ViewModel
     {
         private Func<IDrucklisteItem[]> getSelectedViewitems;
         private Action<IDrucklisteItem> unSelectItem;
+        private bool busyErrorShown;
 
         public Func<IDrucklisteItem[]> GetSelectedViewitems
         {
@@ -187,14 +188,22 @@ namespace VELVORA.GEObüro.Drucken.ViewModel
         }
 
         /// <summary>
-        /// Used in CanExecute checks, so while the archive move runs an error box can appear each
-        /// time one is evaluated.
+        /// Used in CanExecute checks; while the archive move runs the error box appears only once
+        /// per move.
         /// </summary>
         private bool CanSelectViewItems()
         {
             if (MoveToAblageProgressInfo.ProcessingMoveToAblage)
             {
-                ShowBusyError();
+                if (!busyErrorShown)
+                {
+                    busyErrorShown = true;
+                    ShowBusyError();
+                }
+            }
+            else
+            {
+                busyErrorShown = false;
             }
 
             // Also false while the view has not set the selection delegate, which keeps the
