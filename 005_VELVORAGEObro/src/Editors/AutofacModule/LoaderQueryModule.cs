@@ -827,7 +827,7 @@ LEFT JOIN GBInstrument ON GBInstrument.ID=GBKraftfahrzeug.#Instrument
                                                // needed because "_" is a single-character wildcard
                                                // in LIKE.
                                                var where =
-                                                   "Name='_" + GEObüroMain.UserName +
+                                                   "Name='_" + GEObüroMain.UserName?.Replace("'", "''") +
                                                    "' OR NAME NOT like '!_%' ESCAPE '!'";
                                                return CreateDefaultLoaderQuery(c,
                                                                                tableName,
