@@ -51,6 +51,8 @@ namespace VELVORA.GEObüro.Editors
             valueMember = gridLookUp.Properties.ValueMember;
 
             GridView view = gridLookUp.Properties.View;
+            if (view.Columns.ColumnByFieldName("Status") != null)
+                return;
             GridColumn statusColumn = view.Columns.AddField("Status");
             ConfigureStatusColumn(statusColumn);
 
