@@ -120,6 +120,7 @@ namespace VELVORA.GEObüro.Editors
             {
                 int focusedRow = view.FocusedRowHandle;
                 ToggleCheckState(view, focusedRow);
+                e.Handled = true;
             }
         }
 
