@@ -27,7 +27,7 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
 		{
 			get
 			{
-				return GetValue<DateTime>("Datum");
+				return GetValue<DateTime?>("Datum");
 			}
 
 			set
