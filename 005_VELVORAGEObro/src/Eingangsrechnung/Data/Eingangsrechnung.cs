@@ -34,7 +34,7 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
 
         public int? LieferantId
         {
-            get => GetValue<int>("#Adresse");
+            get => GetValue<int?>("#Adresse");
             set
             {
                 // The object Equals counts two nulls as equal, so assigning null to an empty field
@@ -341,6 +341,7 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
                 // the case type for invoices in the settings.
                 if (ex.Message.StartsWith("Vorgangsart"))
                     throw new Exception("Bitte kontrollieren Sie die Vorgangsart für Eingangsrechnungen in den GEObüro-Einstellungen.");
+                throw;
             }
         }
     }
