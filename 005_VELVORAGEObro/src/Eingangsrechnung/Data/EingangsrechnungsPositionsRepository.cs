@@ -78,7 +78,11 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
 			// created again for the same adapter.
 			adapter.RowUpdating -= Adapter_RowUpdating;
 			adapter.RowUpdating += Adapter_RowUpdating;
-			return base.CreateCommandBuilder(adapter);
+			var commandBuilder = base.CreateCommandBuilder(adapter);
+			// A removed cost link is cleared in the database before the row is written, so the
+			// update must not match the link's original value.
+			commandBuilder.ColumnExceptions.Add(GBBuchung.ColumnNameNebenkosten);
+			return commandBuilder;
 		}
 
 		private void SetNebenkostenIdToBuchung(int nebenkostenId, int buchungsId)
@@ -132,7 +136,8 @@ WHERE {GBBuchung.ColumnNameId}={buchungsId}
 				}
 				else if (nebenkostenId != null && nebenkostenId > 0)
 				{
-					DeleteNebenkosten(nebenkostenId.Value, -1);
+					DeleteNebenkosten(nebenkostenId.Value, e.StatementType == StatementType.Update ? (int)e.Row[GBBuchung.ColumnNameId] : -1);
+					e.Row[GBBuchung.ColumnNameNebenkosten] = DBNull.Value;
 				}
 				// New rows are always signed; existing rows only when the client marks them as
 				// unchanged.
@@ -147,7 +152,7 @@ WHERE {GBBuchung.ColumnNameId}={buchungsId}
 
 		private bool ExistNebenkostenDaten(DataRow row)
 		{
-			return row["#Auftrag"] is int || row["#Nebenkostenart"] is int || row["#Abrechnungsart"] is int;
+			return row["#Nebenkostenart"] is int;
 		}
 
 		private void DeleteNebenkosten(int nebenkostenId, int buchungsId)
