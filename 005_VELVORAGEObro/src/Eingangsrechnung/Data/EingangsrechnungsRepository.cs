@@ -105,7 +105,7 @@ namespace VELVORA.GEObüro.Eingangsrechnung.Data
             if (rechnungsRow.RowState == DataRowState.Deleted)
             {
                 //alle Positionen als gelöscht markieren
-                foreach (DataRow positionsRow in Positionen.DataTable.Rows)
+                foreach (DataRow positionsRow in Positionen.DataTable.Rows.Cast<DataRow>().ToList())
                 {
                     positionsRow.Delete();
                 }
@@ -288,7 +288,7 @@ DELETE GBEingangsrechnung WHERE ID={id};
 select #Konto#Kreditor
 from GBAdresse where ID = {0}
 							";
-            return ((int?)connector.CreateCommand(string.Format(sqlGetGegenkonto, lieferantId)).ExecuteScalar());
+            return (connector.CreateCommand(string.Format(sqlGetGegenkonto, lieferantId)).ExecuteScalar() as int?);
         }
 
         public string GetBelegnummerPrefixOf(int firma)
