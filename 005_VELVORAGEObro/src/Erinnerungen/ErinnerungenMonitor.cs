@@ -112,11 +112,18 @@ namespace VELVORA.GEObüro.Erinnerungen
                             && BaseDataRowViewModel.SystemStarted
                             && !BaseDataRowViewModel.SystemFinished)
                         {
-                            CheckAbfragen(cancellationToken);
+                            try
+                            {
+                                CheckAbfragen(cancellationToken);
 
-                            // Raised on the background task, so handlers that touch the UI must
-                            // marshal to the UI thread.
-                            AbfragenChecked?.Invoke(this, EventArgs.Empty);
+                                // Raised on the background task, so handlers that touch the UI must
+                                // marshal to the UI thread.
+                                AbfragenChecked?.Invoke(this, EventArgs.Empty);
+                            }
+                            catch (Exception ex) when (!(ex is OperationCanceledException))
+                            {
+                                // A failed pass is skipped; the next pass tries again.
+                            }
                         }
 
                         // Cancelling during the wait makes Wait throw an AggregateException that
