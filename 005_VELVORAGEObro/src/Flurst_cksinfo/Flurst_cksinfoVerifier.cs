@@ -68,7 +68,7 @@ namespace VELVORA.GEObüro.Flurstücksinfo
         /// </summary>
         public bool IsKurnameAndNameUnique(DataRowCollection rows, string kurzname, string name, int id)
         {
-            return rows.Cast<DataRow>().Any(row => (IsSameKurzname(row, kurzname) || IsSameName(row, name)) && Except(id, row));
+            return rows.Cast<DataRow>().Any(row => row.RowState != DataRowState.Deleted && (IsSameKurzname(row, kurzname) || IsSameName(row, name)) && Except(id, row));
         }
 
         private bool Except(int id, DataRow r)
