@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -78,8 +79,8 @@ namespace VELVORA.GEObüro.GBBenutzer
 
         private bool IsNotAnActiveDirectoryUser(List<string> adBenutzer, IBenutzerItem item)
         {
-            // Exact, case-sensitive match of Name against the directory account names.
-            return !adBenutzer.Contains(item.Name);
+            // Case-insensitive match of Name against the directory account names.
+            return !adBenutzer.Contains(item.Name, StringComparer.CurrentCultureIgnoreCase);
         }
 
         private bool RowIsNotDeleted(IBenutzerItem item)

@@ -71,10 +71,9 @@ namespace VELVORA.GEObüro.GBBenutzer
 
         private bool IsNotAnActiveDirectoryUser(List<string> adBenutzer, IBenutzerItem item)
         {
-            // The match is exact and case-sensitive on Name, so "Meier" is blocked if the
-            // directory list holds only "meier". An empty list blocks every row that is not
-            // deleted.
-            return !adBenutzer.Contains(item.Name);
+            // Case-insensitive match of Name against the directory account names. An empty
+            // list blocks every row that is not deleted.
+            return !adBenutzer.Contains(item.Name, StringComparer.CurrentCultureIgnoreCase);
         }
 
         private bool RowIsNotDeleted(IBenutzerItem item)
