@@ -148,6 +148,11 @@ namespace VELVORA.GEObüro.GeldTransfer.Data
 						SepaSequenceType sepaSequenceType = (SepaSequenceType)Enum.Parse(typeof(SepaSequenceType), r["SequenceType"].ToString(), true);
 						bool b2b = (bool)r["b2b"];
 						int tageFrist = new SepaFrist().GetTage(sepaSequenceType, b2b);
+						if (!(r["Fällig"] is DateTime))
+						{
+							r.RowError += "Fälligkeitsdatum wurde nicht angegeben.\n";
+							return;
+						}
 						// Example: due on the 20th with a 6-day period gives the 14th; any later
 						// execution date is reported.
 						DateTime minimaleAusführungsdatum = ((DateTime)r["Fällig"]).AddDays(-tageFrist);
