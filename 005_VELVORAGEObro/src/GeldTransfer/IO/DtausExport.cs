@@ -119,8 +119,8 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
         }
       }
       var sw2 = new StreamWriter(exportPath + fileBasename + i + ".prn", false);
-      // LogBuffer is used as a format string, so a brace in a payee name or purpose text would
-      // make string.Format throw.
+      // LogBuffer is used as a format string, so braces in a payee name or purpose text are
+      // doubled when the row is appended to it.
       sw2.Write(string.Format(LogBuffer.ToString(), j));
       sw2.Close();
 
@@ -185,7 +185,7 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
       {
         vwzweck = vwzweck.Substring(0, 378);
       }
-      LogBuffer.Append($"{name} {dr["Konto"]} {dr["BLZ"]} {dr["Betrag"]:c} {vwzweck}\r\n");
+      LogBuffer.Append($"{name} {dr["Konto"]} {dr["BLZ"]} {dr["Betrag"]:c} {vwzweck}\r\n".Replace("{", "{{").Replace("}", "}}"));
 
       List<string> identifier = new List<string>();
       List<string> identifierText = new List<string>();
