@@ -169,9 +169,9 @@ public class GemarkungsExplorer : DevExpress.XtraEditors.XtraUserControl, IGemar
                     .Cast<DataRowView>()
                     .TakeWhile(drv => drv.Row != row)
                     .Count();
-            // Position 0 is skipped, so the first row of the default view is never focused or
-            // selected in the grid here. Only the tree selection above applies to it.
-            if (rowPos > 0)
+            // A row that is not in the default view is not focused or selected in the grid here.
+            // Only the tree selection above applies to it.
+            if (rowPos < gemarkungsController.DataTableGemarkung.DefaultView.Count)
             {
                 // The position is taken in the table's default view and converted as a visible
                 // index. It matches the grid row only while the grid shows the same order and
