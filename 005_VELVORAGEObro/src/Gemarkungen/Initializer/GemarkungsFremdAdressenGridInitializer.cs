@@ -57,14 +57,15 @@ namespace VELVORA.GEObüro.Gemarkungen.Initializer
                     adresstypModel.Load(false);
                 }
                 var adresseLoader = manager.GetLoader("GBAdresse");
+                var adresseModel = (Core.Data.FilterModel)adresseLoader.Model;
 
                 // ActiveFilter is checked again after Load, because the load may have turned it
                 // off; in that case filtering is switched off for the whole initializer.
                 if(adresstypModel.ActiveFilter)
                 {
-                    // Limits the address-type lookup to the address IDs currently in the
+                    // Limits the address lookup to the address IDs currently in the
                     // inherited-address table.
-                    adresstypModel.QueryBuilder.IDFilter.Add(GetAdressIdsFromFremdTable());
+                    adresseModel.QueryBuilder.IDFilter.Add(GetAdressIdsFromFremdTable());
                 }
                 else
                 {
