@@ -51,9 +51,18 @@ namespace VELVORA.GEObüro.Gemarkungen.Initializer
             // Unsubscribing while focusing stops the echo from the explorer's focus change from
             // re-entering this handler.
             searchLookUpEditGemarkung.EditValueChanged -= lookUpEditGemarkung_EditValueChanged;
-            // Assumes EditValue is an int; null would make the unboxing throw.
-            gemarkungsExplorer.FocusOnGemarkungId((int)searchLookUpEditGemarkung.EditValue);
-            searchLookUpEditGemarkung.EditValueChanged += lookUpEditGemarkung_EditValueChanged;
+            try
+            {
+                // EditValue is null when the box is cleared; otherwise it is assumed to be an int.
+                if(searchLookUpEditGemarkung.EditValue != null)
+                {
+                    gemarkungsExplorer.FocusOnGemarkungId((int)searchLookUpEditGemarkung.EditValue);
+                }
+            }
+            finally
+            {
+                searchLookUpEditGemarkung.EditValueChanged += lookUpEditGemarkung_EditValueChanged;
+            }
         }
     }
 }
