@@ -113,9 +113,9 @@ namespace VELVORA.GEObüro.GeoMap
                 {
                     this.trafo = new ProjectionConversion(trafoPfad, auftragsdatenSystem, GoogleSystem);
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
-                    this.trafo = null;
+                    throw new ApplicationException(ex.Message, ex);
                 }
             }
         }
