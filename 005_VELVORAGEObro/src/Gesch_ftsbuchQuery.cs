@@ -462,9 +462,9 @@ namespace VELVORA.GEObüro
 
 			foreach (VorgangsartGeschäftsbuch v in vorgangsartCollection)
 			{
-				// Kurzname-valued entries have no column in the inner query (GetSpaltenWert
-				// returns null), so they must be skipped here too.
-				if (v.Wert != VorgangsartGeschäftsbuch.WertEnum.Kurzname)
+				// Entries without a column in the inner query (GetSpaltenWert
+				// returns null) must be skipped here too.
+				if (GetSpaltenWert(v) != null)
 				{
 					string spalte = GetSpaltenName(v);
 					query.SelectRaw("MAX(" + spalte + ") as " + spalte);
