@@ -212,7 +212,7 @@ namespace VELVORA.GEObüro.HOAI.Honorartafeln.Data
 		}
 		private bool HasRowHonorarzoneValues(DataRow row, int honorarzone)
 		{
-			return row[honorarzone] != null || row[honorarzone + 1] != null;
+			return !row.IsNull(honorarzone) && !row.IsNull(honorarzone + 1);
 		}
 	}
 }
