@@ -157,7 +157,7 @@ namespace VELVORA.GEObüro.HOAI.Honorartafeln
 			AddColumnCommand = new DefaultCommand((o) => this.AddColumn(), (o) => this.CanAddColumn());
 			RemoveColumnCommand = new DefaultCommand((o) => this.RemoveColumn(), (o) => this.CanRemoveColumn());
 			// Save and RecoverAll have no CanExecute predicate, so they are always enabled.
-			NewCommand = new DefaultCommand((o) => this.AddNew(), (o) => this.SelectedLeistung != null);
+			NewCommand = new DefaultCommand((o) => this.AddNew(), (o) => this.SelectedLeistung != null && this.SelectedHonorartafel != null);
 			DeleteCommand = new DefaultCommand((o) => this.Delete(), (o) => this.CanDelete());
 			SaveCommand = new DefaultCommand((o) => this.Save());
 			RecoverAllCommand = new DefaultCommand((o) => this.RecoverAll());

@@ -163,7 +163,7 @@ namespace VELVORA.GEObüro.HOAI.Honorartafeln
 
 			AddColumnCommand = new DefaultCommand(o => AddColumn(), o => CanAddColumn());
 			RemoveColumnCommand = new DefaultCommand(o => RemoveColumn(), o => CanRemoveColumn());
-			NewCommand = new DefaultCommand(o => AddNew(), o => SelectedLeistung != null);
+			NewCommand = new DefaultCommand(o => AddNew(), o => SelectedLeistung != null && SelectedHonorartafel != null);
 			DeleteCommand = new DefaultCommand(o => Delete(), o => CanDelete());
 			SaveCommand = new DefaultCommand(o => Save());
 			RecoverAllCommand = new DefaultCommand(o => RecoverAll());
