@@ -16,9 +16,15 @@ namespace VELVORA.GEObüro.HOAI.Honorartafeln.Initializer
             gridView.FocusedRowChanged += (sender, e) =>
             {
                 ILeistung row = gridView.GetRow(e.FocusedRowHandle) as ILeistung;
+                // The focused row is expected to be an ILeistung; for a handle without a row, the cast
+                // yields null: the display text is cleared and the selected service is kept, since
+                // the controller requires a non-null service.
+                if (row == null)
+                {
+                    textEditLeistung.Text = string.Empty;
+                    return;
+                }
                 controller.SelectedLeistung = row;
-                // Assumes the focused row is an ILeistung; for a handle without a row, the cast
-                // yields null.
                 textEditLeistung.Text = gridView.Columns["ArtikelstammId"].ColumnEdit.GetDisplayText(row.ArtikelstammId);
             };
         }
