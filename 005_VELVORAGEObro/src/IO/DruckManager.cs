@@ -110,7 +110,7 @@ select top 1 #Benutzer,drucken,archivieren,#Druckart,{destDokId},#Auftrag,Datum,
 from GBDruckliste 
 where #Dokument={srcDokId};
 
-SELECT coalesce(Scope_Identity(),@@IDENTITY)"))
+SELECT CASE WHEN @@ROWCOUNT = 0 THEN 0 ELSE coalesce(Scope_Identity(),@@IDENTITY) END"))
             {
                 return Convert.ToInt32(cmd.ExecuteScalar());
             }
