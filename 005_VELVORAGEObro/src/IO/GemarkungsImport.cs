@@ -260,7 +260,7 @@ namespace VELVORA.GEObüro.IO
             {
                 var row = t.Rows[i];
                 // find an existing adress with the same "Kurzname"
-                var exist = dbAdressen.Select(string.Format("Kurzname='{0}'", row["Kurzname"]));
+                var exist = dbAdressen.Select(string.Format("Kurzname='{0}'", row["Kurzname"].ToString().Replace("'", "''")));
                 int? id = null;
                 if (exist.Length > 0)
                 {
