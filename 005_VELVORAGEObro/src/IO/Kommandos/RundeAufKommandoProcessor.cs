@@ -13,7 +13,7 @@ namespace VELVORA.GEObüro.IO.Kommandos
                 double dvalue = Convert.ToDouble(val);
                 // Convert.ToInt32 rounds to even, so 2.5 gives 2 and then rounds up to 3, while
                 // 2.7 gives 3 with no step. Negative values such as -2.3 give -2.
-                double ivalue = Convert.ToDouble(Convert.ToInt32(val));
+                double ivalue = Convert.ToDouble(Convert.ToInt32(dvalue));
                 return (dvalue - ivalue) > 0 ? (ivalue + 1) : ivalue;
             }
             // A null input gives null, not zero.
