@@ -174,6 +174,8 @@ namespace VELVORA.GEObüro.IO
                     {
                         wait.Show(title, desc);
                     }
+
+                    this.connector.CreateCommand("delete from GBLohnexport where buchen=1").ExecuteNonQuery();
                 }
             }
 
