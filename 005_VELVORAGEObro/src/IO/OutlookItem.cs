@@ -242,9 +242,12 @@ namespace VELVORA.GEObüro.IO
             {
                 if (mi.SenderEmailType == "EX" || address.StartsWith("/o=exchange"))
                 {
-                    // A recipient with no Exchange user throws here. The whole recipient loop then
-                    // ends in the caller's catch.
-                    address = ol.GetNamespace("MAPI").CreateRecipient(address).AddressEntry.GetExchangeUser().PrimarySmtpAddress;
+                    // A recipient with no Exchange user keeps its original address.
+                    ExchangeUser exUser = ol.GetNamespace("MAPI").CreateRecipient(address).AddressEntry.GetExchangeUser();
+                    if (exUser != null)
+                    {
+                        address = exUser.PrimarySmtpAddress;
+                    }
                 }
             }
             return address;
