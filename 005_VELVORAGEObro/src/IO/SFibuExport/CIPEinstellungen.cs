@@ -55,9 +55,10 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                 if (s.Length > 0 && s.Length > 1)
                 {
                     var i = s.Length - 1;
-                    // Throws a FormatException if the last word is not an integer, which stops the
-                    // whole conversion.
-                    var convert = Convert.ToInt32(s[i]);
+                    // An entry whose last word is not an integer is skipped.
+                    int convert;
+                    if (!int.TryParse(s[i], out convert))
+                        continue;
 
                     var z = "";
                     // Rejoins all words before the key with single spaces; runs of spaces become
