@@ -29,6 +29,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         public KIRPEinstellungen()
         {
             this.BdubetAusgeben = true;
+            this.MandantNummer = "600";
         }
 
         /// <summary>
