@@ -189,7 +189,7 @@ namespace VELVORA.GEObüro.IO
                     string[] folders = Directory.GetDirectories(directory, path);
                     if (folders.Length > 0)
                     {
-                        pfad = folders[0];
+                        pfad = Path.Combine(folders[0], Path.GetFileName(pfad));
                         foldernExists = true;
                     }
                 }
