@@ -219,6 +219,12 @@ namespace VELVORA.GEObüro.IO
 
         private void StartEnginge()
         {            
+            if (hPhonebook != 0)
+            {
+                TBExit(hPhonebook);
+                hPhonebook = 0;
+            }
+
             string tempPath = Path.GetTempPath();
             StringBuilder sb = new StringBuilder((int)MAXFIELDLENGTH);
             uint maxlength = MAXFIELDLENGTH;
@@ -237,6 +243,12 @@ namespace VELVORA.GEObüro.IO
             // Failure is recognised by a non-empty error text, not by the handle value.
             if (sb.Length > 0)
             {
+                if (hPhonebook != 0)
+                {
+                    TBExit(hPhonebook);
+                    hPhonebook = 0;
+                }
+
                 throw new Exception(sb.ToString());
             }
         }
