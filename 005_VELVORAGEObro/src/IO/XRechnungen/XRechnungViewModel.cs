@@ -409,17 +409,11 @@ namespace VELVORA.GEObüro.IO.XRechnungen
         {
             ReferencedRechnung item = list[rechnungsnummer];
 
-            // Later children only fill amounts that are still zero; nothing is added up. Example:
-            // net 100 then 40 gives 100; net 0 then 40 gives 40.
-            if (item.NettoBetrag == 0)
-            {
-                item.NettoBetrag = GetNettoBetragAusgabe(child);
-            }
+            // Later children add their amounts to the entry. Example:
+            // net 100 then 40 gives 140; net 0 then 40 gives 40.
+            item.NettoBetrag += GetNettoBetragAusgabe(child);
 
-            if (item.UstBetrag == 0)
-            {
-                item.UstBetrag = GetUstBetragAusgabe(child);
-            }
+            item.UstBetrag += GetUstBetragAusgabe(child);
 
             // The date of the last child that has one wins.
             AddDatum(child, item);
