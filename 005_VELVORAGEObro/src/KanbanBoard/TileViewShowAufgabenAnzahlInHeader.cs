@@ -29,9 +29,8 @@ namespace VELVORA.GEObüro.KanbanBoard
                 return;
             }
 
-            // e.Value is passed as a row handle, so this assumes the event supplies the group row
-            // handle there.
-            var count = ((TileView)sender).GetChildRowCount(e.Value);
+            // The event supplies the handle of the group row whose caption is being formatted.
+            var count = ((TileView)sender).GetChildRowCount(e.GroupRowHandle);
             // Singular only for exactly one; zero uses the plural.
             var suffix = count == 1 ? " Eintrag" : " Einträge";
 

@@ -11,4 +11,5 @@ public class CustomColumnDisplayTextEventArgs : EventArgs {
     public string DisplayText { get; set; }
     /// <summary>The stand-in draws no group rows, so this is false unless the raiser says otherwise.</summary>
     public bool IsForGroupRow { get; set; }
+    public int GroupRowHandle { get; set; }
 }

@@ -18,8 +18,6 @@ public class TileView : ColumnView {
     public List<DevExpress.XtraEditors.TableLayout.TableColumnDefinition> TileColumns { get; } = new List<DevExpress.XtraEditors.TableLayout.TableColumnDefinition>();
     public List<DevExpress.XtraEditors.TableLayout.TableRowDefinition> TileRows { get; } = new List<DevExpress.XtraEditors.TableLayout.TableRowDefinition>();
     public List<TileViewItemElement> TileTemplate { get; } = new List<TileViewItemElement>();
-    /// <summary>The number of rows whose group column holds the given value.</summary>
-    public int GetChildRowCount(object groupValue) { var column = ColumnSet.GroupColumn; if (column == null) return 0; var count = 0; for (var i = 0; i < RowCount; i++) if (Equals(GetRowCellValue(i, column.FieldName), groupValue)) count++; return count; }
     public event DevExpress.Utils.ContextItemClickEventHandler ContextButtonClick;
     public event TileViewItemCustomizeEventHandler ItemCustomize;
     public event TileViewItemClickEventHandler ItemClick;
