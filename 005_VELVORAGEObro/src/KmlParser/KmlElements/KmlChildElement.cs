@@ -39,9 +39,10 @@ namespace VELVORA.GEObüro.KmlParser.KmlElements
             {
                 this.value = string.Empty;
             }
-            // Value is inserted without XML escaping, so text containing < or & produces invalid
-            // markup.
-            return string.Format("<{0}>{1}</{0}>\n", this.ident, this.value);
+            // Value is XML-escaped, so text containing < or & still produces valid markup. A CDATA
+            // section, as KmlExporter passes the description, is written as it is.
+            string text = this.value.StartsWith("<![CDATA[") ? this.value : System.Security.SecurityElement.Escape(this.value);
+            return string.Format("<{0}>{1}</{0}>\n", this.ident, text);
         }
 
         #endregion Public Methods
