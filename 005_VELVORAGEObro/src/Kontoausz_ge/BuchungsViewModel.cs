@@ -205,7 +205,9 @@ namespace VELVORA.GEObüro.Kontoauszüge
 		{
 			foreach (DataRow row in table.Rows)
 			{
+				var unchanged = row.RowState == DataRowState.Unchanged;
 				NegiereRow(row, vonColumn, nachColumn);
+				if (unchanged) row.AcceptChanges();
 			}
 		}
 
@@ -244,7 +246,11 @@ namespace VELVORA.GEObüro.Kontoauszüge
 			}
 		}
 
-		private void DataTable_RowDeleted(object sender, DataRowChangeEventArgs e) => SaveCommand.RaiseCanExecuteChanged();
+		private void DataTable_RowDeleted(object sender, DataRowChangeEventArgs e)
+		{
+			SaveCommand.RaiseCanExecuteChanged();
+			OnPropertyChanged(nameof(IBuchungsViewModel.DiffBetrag));
+		}
 
 		private void Buchungen_RowChanged(object sender, DataRowChangeEventArgs e)
 		{
@@ -253,6 +259,7 @@ namespace VELVORA.GEObüro.Kontoauszüge
 				UnSubscribeFromTableEvents();
 				NegiereRow(e.Row, "BetragNegiert", "Betrag");
 				SaveCommand.RaiseCanExecuteChanged();
+				OnPropertyChanged(nameof(IBuchungsViewModel.DiffBetrag));
 			}
 			finally
 			{
