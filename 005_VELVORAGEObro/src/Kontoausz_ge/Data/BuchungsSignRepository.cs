@@ -28,14 +28,17 @@ namespace VELVORA.GEObüro.Kontoauszüge.Data
         protected override void OnLoaded()
         {
             base.OnLoaded();
-            // Needs at least one loaded row; on an empty result Rows[0] throws, so new rows cannot
-            // get their defaults.
-            var row = DataTable.Rows[0];
-            // New rows inherit the invoice, incoming invoice and company of the first loaded row,
-            // so a row added in the grid belongs to the same invoice.
-            DataTable.Columns[GBBuchung.ColumnNameRechnung].DefaultValue = row[GBBuchung.ColumnNameRechnung];
-            DataTable.Columns[GBBuchung.ColumnNameEingangsrechnung].DefaultValue = row[GBBuchung.ColumnNameEingangsrechnung];
-            DataTable.Columns[GBBuchung.ColumnNameFirma].DefaultValue = row[GBBuchung.ColumnNameFirma];
+            // The inherited defaults need at least one loaded row; on an empty result they are
+            // left unset.
+            if (DataTable.Rows.Count > 0)
+            {
+                var row = DataTable.Rows[0];
+                // New rows inherit the invoice, incoming invoice and company of the first loaded row,
+                // so a row added in the grid belongs to the same invoice.
+                DataTable.Columns[GBBuchung.ColumnNameRechnung].DefaultValue = row[GBBuchung.ColumnNameRechnung];
+                DataTable.Columns[GBBuchung.ColumnNameEingangsrechnung].DefaultValue = row[GBBuchung.ColumnNameEingangsrechnung];
+                DataTable.Columns[GBBuchung.ColumnNameFirma].DefaultValue = row[GBBuchung.ColumnNameFirma];
+            }
             DataTable.Columns[GBBuchung.ColumnNameDatum].DefaultValue = DateTime.Now;
             DataTable.Columns[GBBuchung.ColumnNameBetrag].DefaultValue = 0;
             // New rows start with the missing signature marker until SignTable replaces it on
