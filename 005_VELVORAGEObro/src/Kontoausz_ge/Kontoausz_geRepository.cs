@@ -89,12 +89,16 @@ namespace VELVORA.GEObüro.Kontoauszüge
 								// If the previous row was paid more than its Soll, it keeps
 								// exactly Soll and the rest moves here; e.g. Ist 150, Soll 100
 								// gives 100 there and 50 on this row.
-								var prevsoll = (decimal)prevRow["Soll"];
+								var prevsoll = prevRow["Soll"] as decimal?;
 								var previst=(decimal)prevRow["Ist"];
-								if (previst>prevsoll)
+								if (prevsoll.HasValue && previst>prevsoll.Value)
 								{
-									prevRow["Ist"] = prevsoll;
-									newRow["Ist"] = previst - prevsoll;
+									prevRow["Ist"] = prevsoll.Value;
+									newRow["Ist"] = previst - prevsoll.Value;
+								}
+								else
+								{
+									newRow["Ist"] = 0m;
 								}
 							}
 							prevRow = newRow; //remember me for comparison with next invoice.
