@@ -36,8 +36,8 @@ namespace VELVORA.GEObüro.Lohndaten.DAL
 
 		/// <summary>
 		/// One line per entry with an employee: the 6-digit personnel number, the period start
-		/// twice, then the wage block. Datum must be set, and the wage type must be one GetNummer
-		/// maps.
+		/// twice, then the wage block. Datum must be set. Entries whose wage type GetNummer does not
+		/// map are skipped.
 		/// </summary>
 		public string[] GetLoImpLines()
 		{
@@ -46,13 +46,15 @@ namespace VELVORA.GEObüro.Lohndaten.DAL
 			{
 				// MItarbeiter muss vorhanden sein
 				if (row["#Mitarbeiter"] is DBNull) continue;
+				Lohnnummer nr = GetNummer((int)row["_LohnartID"]);
+				if (nr == null) continue;
 
 				StringBuilder line = new StringBuilder();
 				line.Append(CreatePersNr(row["PersonalNr"].ToString()));
 				line.Append(CreateDatum((DateTime)row["Datum"]));
 				line.Append(CreateDatum((DateTime)row["Datum"]));
 
-				export.Add(line.ToString() + CreateZeile(GetNummer((int)row["_LohnartID"]), row["Menge"]));
+				export.Add(line.ToString() + CreateZeile(nr, row["Menge"]));
 			}
 			return export.ToArray();
 		}
