@@ -164,6 +164,11 @@ namespace VELVORA.GEObüro.ManagementCockpit
         {
             // The PDF is written to DruckPfad as "Dashboard - <name>.pdf". It is queued for
             // printing only when AddAsPrintJob returns an id.
+            if (ActiveDashboard == null)
+            {
+                return;
+            }
+
             string file = GetPrintingFilePath();
             dashboardPrinting.Export(file);
 
