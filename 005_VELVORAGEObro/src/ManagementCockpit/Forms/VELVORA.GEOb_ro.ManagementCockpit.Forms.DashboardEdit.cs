@@ -69,6 +69,19 @@ namespace VELVORA.GEObüro.ManagementCockpit.Forms {
         protected override void OnFormClosing(FormClosingEventArgs e) {
             using (var stream = new MemoryStream()) {
                 dashboardDesigner1.Dashboard.SaveToXml(stream);
+                // The layout is written through a copy whose SQL connection parameters are emptied,
+                // so the open dashboard keeps its connections and none are stored in the layout.
+                stream.Position = 0;
+                using (var copy = new Dashboard()) {
+                    copy.LoadFromXml(stream);
+                    foreach (var dataSource in copy.DataSources) {
+                        if (dataSource is DashboardSqlDataSource sqlDataSource) {
+                            sqlDataSource.ConnectionParameters = new CustomStringConnectionParameters();
+                        }
+                    }
+                    stream.SetLength(0);
+                    copy.SaveToXml(stream);
+                }
                 var sr = new StreamReader(stream);
                 // SaveToXml leaves the stream positioned at its end, so it is rewound before
                 // reading; without this ReadToEnd would return an empty string.
