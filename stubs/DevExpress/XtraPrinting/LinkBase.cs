@@ -29,5 +29,7 @@ public abstract class LinkBase : Component {
     /// <summary>Adds the pages of this link to another printing system, as a composite link does.</summary>
     internal void AddPagesTo(PrintingSystemBase ps) => CreatePages(ps);
     public void ShowPreview() { if (PrintingSystem.Pages.Count == 0) CreateDocument(); (PrintingSystem as PrintingSystem ?? new PrintingSystem()).PreviewFormEx.Show(PrintingSystem); }
+    /// <summary>The stand-in's preview is modal either way.</summary>
+    public void ShowPreviewDialog() => ShowPreview();
     public void ExportToPdf(string filePath) { CreateDocument(); PrintingSystem.ExportToPdf(filePath); }
 }

@@ -153,11 +153,11 @@ namespace VELVORA.GEObüro.ManagementCockpit.IO
 
         public void Preview()
         {
-            // The link and its printing system are disposed after ShowPreview returns.
+            // The link and its printing system are disposed after the modal preview closes.
             using (var composLink = new CompositeLink(new PrintingSystem()))
             {
                 ConfigurePrintingFor(composLink);
-                composLink.ShowPreview();
+                composLink.ShowPreviewDialog();
             }
         }
 
