@@ -47,7 +47,7 @@ namespace VELVORA.GEObüro.ManagementCockpit.Initializer
             // check uses parent's bounds in its container's coordinates and keeps the overlay
             // while the cursor is still inside parent.
             var p = GetParent().PointToClient(Cursor.Position);
-            if (((Control)sender).Bounds.Contains(p))
+            if (parent.Bounds.Contains(p))
                 return;
 
             RemoveEvents();
