@@ -26,6 +26,8 @@ namespace VELVORA.GEObüro.ManagementCockpit.Initializer
             radioGroup.SelectedIndexChanged += (object sender, EventArgs args) =>
             {
                 // Each radio item's Value must be a DateRange. The cast throws otherwise.
+                if (radioGroup.SelectedIndex < 0)
+                    return;
                 controller.SelectedRange = (DateRangeController.DateRange)radioGroup.Properties.Items[radioGroup.SelectedIndex].Value;
             };
             controller.PropertyChanged += (object sender, PropertyChangedEventArgs args) =>
