@@ -60,7 +60,7 @@ FROM GBTagezeile
         /// The grouped subquery keeps #Auftrag visible, so the WHERE added later can filter on it.
         /// </summary>
         private readonly string selectAbgerechneteNebenkosten = @"
-	Select GBNebenkosten.Betrag from
+	Select ISNULL(Sum(GBNebenkosten.Betrag),0) Betrag from
 	(SELECT ISNULL(Sum(Betrag),0) 'Betrag'
 	, #Auftrag  
 	FROM GBNebenkosten where GBNebenkosten.abgerechnet = 1
@@ -96,8 +96,8 @@ FROM GBTagezeile
         public decimal GetAbgerechneteNebenkostenBetragBy(string auftragIds)
         {
             string select = FormatForAuftrag(selectAbgerechneteNebenkosten, auftragIds);
-            // With several orders the scalar returns only the first row's amount; with no rows it
-            // is null, which Convert.ToDecimal turns into 0.
+            // The outer sum adds the amounts of all matching orders; with no rows ISNULL
+            // yields 0.
             return Convert.ToDecimal(GetValue(select));
         }
 
@@ -112,6 +112,10 @@ FROM GBTagezeile
         private string FormatForAuftrag(string select, string ids)
         {
             ids = ToIdList(ids);
+            if (string.IsNullOrEmpty(ids))
+            {
+                ids = "NULL";
+            }
             // The join is only needed to reach the main order and section columns of GBAuftrag.
             string joinSelect = AbschnitteZusammenfassen ? "join GBAuftrag on GBAuftrag.ID = #Auftrag " : string.Empty;
             string abschnittsSelect = AbschnitteZusammenfassen ? $" OR (#Auftrag#Hauptauftrag IN ({ids}) AND Abschnitt is NOT NULL) " : string.Empty;
@@ -126,7 +130,8 @@ WHERE ({whereSelect})
 
         private static string ToIdList(string ids)
         {
-            // An empty list yields "IN ()", which is invalid SQL and makes the command fail.
+            // An empty list stays empty; FormatForAuftrag then filters on "IN (NULL)", which
+            // matches no order.
             if (string.IsNullOrEmpty(ids))
             {
                 return ids;
