@@ -106,6 +106,10 @@ namespace VELVORA.GEObüro.ManagementCockpit.Models.Auftrag
         private string GetSelect(string auftragsIds)
         {
             auftragsIds = ToIdList(auftragsIds);
+            if (string.IsNullOrEmpty(auftragsIds))
+            {
+                auftragsIds = "NULL";
+            }
             string joinSelect = AbschnitteZusammenfassen ? "join GBAuftrag on GBAuftrag.ID = #Auftrag " : string.Empty;
             string whereSelect = $"WHERE #Auftrag IN ({auftragsIds}) ";
             string abschnittsSelect = AbschnitteZusammenfassen ? $"OR (#Auftrag#Hauptauftrag IN ({auftragsIds}) AND Abschnitt is NOT NULL) " : string.Empty;
