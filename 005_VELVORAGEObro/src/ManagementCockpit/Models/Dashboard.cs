@@ -12,7 +12,7 @@ namespace VELVORA.GEObüro.ManagementCockpit.Models
     {
         public int ID {
             // A dashboard without a row or without a stored ID reports -1.
-            get { return ((int?)GetValue("ID")).GetValueOrDefault(-1); }
+            get { return (GetValue("ID") as int?).GetValueOrDefault(-1); }
         }
         public string Name 
         {
