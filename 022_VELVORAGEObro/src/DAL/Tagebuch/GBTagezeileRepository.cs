@@ -709,7 +709,7 @@ WHERE GBAuftrag.ID={auftragsId};
                                     }
                                 }
                             }
-                            else
+                            else if (!isOnlySortColumnChanged(row))
                             {
                                 // When the user declines, the line is cut off from its crew, so
                                 // later edits no longer search for partners.
