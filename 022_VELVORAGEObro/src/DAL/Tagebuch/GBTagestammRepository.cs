@@ -117,6 +117,10 @@ END";
 
         public DateTime? GetAusgewertetBisFrom(int? mitarbeiterId)
         {
+            if (mitarbeiterId is null)
+            {
+                return null;
+            }
             string sql = $@"
 SELECT AusgewertetBis
 FROM GBMitarbeiter
