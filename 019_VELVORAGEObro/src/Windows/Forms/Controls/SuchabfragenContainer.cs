@@ -121,14 +121,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			s.Serialize(w, such);
 			w.Close();
 
-			// GetBuffer returns the whole underlying array, which can be longer than the written
-			// data. Dropping zero bytes removes that unused tail.
-			byte[] bufferBytes = ms.GetBuffer();
-			StringBuilder sb = new StringBuilder();
-			foreach (byte signedB in bufferBytes.Where(o => o > 0))
-			{
-				sb.Append(Convert.ToChar(signedB));
-			}
+			// Only the written bytes are decoded, with the same encoding the writer used; a byte
+			// order mark that the writer put first (Mono's default encoding) is no part of the text.
+			StringBuilder sb = new StringBuilder(Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF'));
 
 			// The parameters are positional: value first, then name, which matches both the UPDATE
 			// and the INSERT.
