@@ -81,12 +81,9 @@ where GBBenutzer.ID={userId}
 			// only Size bytes are copied below.
 			byte[] Buffer = memorystream.GetBuffer();
 
-			StringBuilder sb = new StringBuilder();
-			// Each byte becomes one char, so this round-trips only for single-byte encodings like
-			// Encoding.Default.
-			for (int i = 0; i < Size; i++)
-				sb.Append(System.Convert.ToChar(Buffer[i]));
-			return sb.ToString();
+			// The bytes are decoded with the same encoding the writer used; a byte order mark that
+			// the writer put first (Mono's default encoding) is no part of the text.
+			return System.Text.Encoding.Default.GetString(Buffer, 0, (int)Size).TrimStart('\uFEFF');
 
 		}
 
