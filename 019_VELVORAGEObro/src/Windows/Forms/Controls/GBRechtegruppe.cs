@@ -975,14 +975,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             // Werte aus dem aktuellen Stream werden kopiert
             xmlString = ms.GetBuffer();
-            // in einen String konvertiert
-            StringBuilder sb = new StringBuilder();
-            for (int ii = 0; ii < actLength; ii++)
-            {
-                sb.Append(Convert.ToChar(xmlString[ii]));
-            }
-
-            return sb.ToString();
+            // in einen String konvertiert, mit derselben Kodierung wie beim Schreiben
+            return Encoding.Default.GetString(xmlString, 0, (int)actLength).TrimStart('\uFEFF');
         }
 
         /// <summary>
