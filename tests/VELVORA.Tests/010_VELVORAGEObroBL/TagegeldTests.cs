@@ -55,6 +55,15 @@ namespace VELVORA.Tests.GEObueroBL
             Assert.Contains("Error", fake.Calls);
         }
 
+        [Fact]
+        public void Reise_MitUnlesbaremBetragImTarif_ZeigtDenTariffehler()
+        {
+            var user = Fake<IUserCommunicator>.Of(out var fake);
+
+            Assert.Equal((null, null), Reise("07:00", "17:00", "0:0 8:14x", "0:0 8:12", user));
+            Assert.Contains("Error", fake.Calls);
+        }
+
         private static DataTable Tagezeilen(params (float stunden, bool außerorts, int tätigkeitsart)[] zeilen)
         {
             var table = new DataTable();
