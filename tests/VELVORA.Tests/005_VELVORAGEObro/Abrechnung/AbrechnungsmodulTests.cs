@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
@@ -72,6 +73,20 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             Assert.Equal(new[] { (200m, (AbrechnungsartBerechnung)grundgebühr), (95m, zuschlag), (25m, erschwernis), (2.63m, kopien) },
                 buchungen.Select(b => (b.Buchungsbetrag, b.Berechnung)));
             Assert.Equal(61.30m, new Mehrwertsteuer().Berechne(buchungen, netto));
+        }
+
+        [Fact]
+        public void GaebPosition_ImportsAnItemWhoseTextHasNoOutline()
+        {
+            var item = XElement.Parse(@"<Item ID=""I1"" RNoPart=""0010""><Qty>4</Qty><QU>m</QU>
+                <Description><CompleteText><DetailTxt><Text><p>Grenzpunkt abmarken</p></Text></DetailTxt></CompleteText></Description></Item>");
+            var position = new GaebBoQBodyItemBerechnung();
+
+            position.Import(item);
+
+            Assert.Equal(4f, position.Anzahl);
+            Assert.Equal("0010", position.Paragraph);
+            Assert.Contains("Grenzpunkt abmarken", position.Format);
         }
     }
 
