@@ -22,7 +22,8 @@ namespace VELVORA.GEObüro.Auskunft.DAL.Inserts {
 				return;
 			}
 			query
-				.Join(TableName, j => j.On(TableName + ".ID", TableNameFTSMatches + ".ID"));
+				.Join(TableName, j => j.On(TableName + "._#Auftrag", TableNameFTSMatches + ".ID"))
+				.Join("GBAuftrag", "GBAuftrag.ID", TableName + "._#Auftrag");
 		}
 
 		protected override void AddWhereForResultType(AuskunftResultType searchType, Query query) {
