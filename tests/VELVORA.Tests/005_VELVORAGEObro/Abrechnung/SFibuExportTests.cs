@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using VELVORA.GEObüro;
+using VELVORA.GEObüro.AutoFacModules;
+using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.SFibu.Data;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
@@ -82,6 +87,30 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
                 new[] { "1000000042", "Berg,", "Paul", "711", "14.02.2024", "100,00", "4711" },
                 new[] { "Summe:", "69,00" },
             }, liste.Skip(4).Where(felder => felder.Length > 1));
+        }
+
+        [Fact]
+        public void InfomaDoppik_UstSchlüssel_EinUmsatzsteuersatzVonNullStartetDieRegistrierung()
+        {
+            // A firm without VAT: regular rate 0, reduced rate 7. The settings' fields are set
+            // directly, since the setters write to the database, which is not here.
+            var einstellungen = new Parameter.GEObüroEinstellungen(false);
+            const BindingFlags feld = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(Parameter.GEObüroEinstellungen).GetField("_Umsatzsteuer", feld).SetValue(einstellungen, 0f);
+            typeof(Parameter.GEObüroEinstellungen).GetField("_UmsatzsteuerErmäßigt", feld).SetValue(einstellungen, 7f);
+            GEObüroMain.GBEinstellungenStatic = einstellungen;
+            try
+            {
+                var ust = (IDictionary<float, int>)typeof(SFibuExportModule)
+                    .GetMethod("CreateUstDictionary", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+                Assert.Equal(2, ust[0f]);
+                Assert.Equal(1, ust[7f]);
+            }
+            finally
+            {
+                GEObüroMain.GBEinstellungenStatic = null;
+            }
         }
     }
 }
