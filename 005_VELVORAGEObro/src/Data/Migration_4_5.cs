@@ -209,8 +209,8 @@ DEFAULT 1
 		private MigrationItem ReconfigureGBRechnungUpdateTrigger(Guid guid)
 		{
 			// The three-way comparison covers null on either side, because != alone yields unknown
-			// when one value is null. RAISERROR with severity 15 does not stop the batch, so the
-			// UPDATE below still runs. _Nummer is kept when Nummer is unchanged and otherwise
+			// when one value is null. RAISERROR with severity 15 does not stop the batch, so a
+			// RETURN follows it. _Nummer is kept when Nummer is unchanged and otherwise
 			// rebuilt as a text copy of the new Nummer.
 			return new SQLMigrationItem(
 				guid,
@@ -236,6 +236,7 @@ DEFAULT 1
 				IF (@firma != @formerFirma) OR (@firma is null AND @formerFirma is not null) OR (@firma is not null AND @formerFirma is null)
 				BEGIN					
 					RAISERROR (N'GBRechnung: Es wird versucht die Firmen-Zuordnung einer bestehenden Rechnung zu ändern. Vorgang abgebrochen.',15,1)
+					RETURN
 				END
 	
 				UPDATE GBRechnung
