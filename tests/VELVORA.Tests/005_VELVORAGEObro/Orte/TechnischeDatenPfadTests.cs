@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro;
+using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.IO;
 using Xunit;
 
@@ -61,6 +63,16 @@ namespace VELVORA.Tests.GEObuero.Orte
 
             // Mono hands back a found folder with its own separator.
             Assert.Equal(erwartet.Replace("{root}", root).Replace('\\', '/'), konvertiert.Replace('\\', '/'));
+        }
+
+        [Fact]
+        public void Konvertiere_EndsOnAnIndexWithoutRangeAndKeepsTheCountryCodeWhole()
+        {
+            // Without an order every database value is empty; "[3]" has no "-", so it is no range.
+            var konvertierung = Task.Run(() => new VariablenErsetzer().Konvertiere(@"\\server\$a[3]\$lk", -1));
+
+            Assert.True(konvertierung.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(@"\\server\[3]\", konvertierung.Result);
         }
     }
 }
