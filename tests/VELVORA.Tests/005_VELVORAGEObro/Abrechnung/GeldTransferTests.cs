@@ -96,6 +96,23 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
                 new[] { müller, stadt, später, erledigt }.Select(r => r["Ausgeführt"]));
         }
 
+        [Fact]
+        public void DtausExport_WritesTheLogAndCounterWhenPayeeOrPurposeHoldBraces()
+        {
+            DataRow zeile = Zeile("Müller {GmbH}", "0532013000", "37040044", 150m, new DateTime(2024, 6, 3), "Rechnung {4711}");
+            tabelle.AcceptChanges();
+            var info = Fake<IGeldTransferInfo>.Of(("ExportPath", dir), ("TransferArt", GeldTransferArten.Überweisung), ("GetTransferTable", tabelle));
+
+            new DtausExport(info, new GeldTransferHelper()).Export("Vermessungsbüro Berg", 137075030, 50010517);
+
+            string log = File.ReadAllText(Directory.GetFiles(dir, "DTAUS*.prn").Single());
+            Assert.Contains("Nr. 1 vom", log);
+            Assert.Contains("Müller {GmbH} 0532013000 37040044", log);
+            Assert.Contains("Rechnung {4711}", log);
+            Assert.Single(Directory.GetFiles(dir, "DTAUS*.dat"));
+            Assert.Equal(DateTime.Today, zeile["Ausgeführt"]);
+        }
+
         [Theory]
         [InlineData("DE89370400440532013000", "COBADEFFXXX", 10.0, "")]
         [InlineData("DE89370400440532013001", "COBADEFFXXX", 10.0, "Die IBAN ist ungültig.")]
