@@ -98,8 +98,9 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                 // A value without a space has no key and is skipped.
                 if (wertaufteilung.Length <= 1) continue;
                 int index1 = wertaufteilung.Length - 1;
-                // A non-numeric last token throws FormatException and aborts the whole conversion.
-                int schlüssel = Convert.ToInt32(wertaufteilung[index1]);
+                // A value whose last token is not an integer is skipped.
+                int schlüssel;
+                if (!int.TryParse(wertaufteilung[index1], out schlüssel)) continue;
 
                 string anrede = "";
                 // Rejoins with single spaces. Double spaces leave empty tokens, so "Herr  1" gives
