@@ -51,8 +51,10 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                 if (split.Length > 0 && split.Length > 1)
                 {
                     var i = split.Length - 1;
-                    // A non-numeric last word throws a FormatException and aborts the conversion.
-                    var convert = Convert.ToInt32(split[i]);
+                    // An entry whose last word is not an integer is skipped.
+                    int convert;
+                    if (!int.TryParse(split[i], out convert))
+                        continue;
 
                     var z = "";
                     for (var k = 0; k < i; ++k)
