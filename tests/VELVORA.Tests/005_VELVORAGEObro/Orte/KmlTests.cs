@@ -69,5 +69,23 @@ namespace VELVORA.Tests.GEObuero.Orte
             Assert.Equal("ff3264c8", iconStyle.Element(ns + "color").Value);
             Assert.Equal("0.5", iconStyle.Element(ns + "scale").Value);
         }
+
+        [Fact]
+        public void Write_ANameWithAnAmpersandStaysReadable()
+        {
+            var path = Path.Combine(root, "Suchergebnis.kml");
+            var kml = new KmlFile(path);
+            var document = new KmlDocument("GEObüro Suchergebnis", "Suchergebnis vom 15.03.2024", true);
+            document.AddElement(new KmlPlacemark("Müller & Sohn <Neubau>", "<![CDATA[<hr>\n<table>\n\t<tr><td><b>Auftrag</b></td><td>Müller &amp; Sohn</td></tr>\n</table>\n]]>", true));
+            kml.AddElement(document);
+
+            kml.Write();
+
+            XNamespace ns = "http://earth.google.com/kml/2.2";
+            var placemark = XDocument.Load(path).Root.Element(ns + "Document").Element(ns + "Placemark");
+            Assert.Equal("Müller & Sohn <Neubau>", placemark.Element(ns + "name").Value);
+            // The description's CDATA section still carries the HTML table.
+            Assert.StartsWith("<hr>", placemark.Element(ns + "description").Value);
+        }
     }
 }
