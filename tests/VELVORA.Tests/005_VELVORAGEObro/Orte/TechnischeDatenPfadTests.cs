@@ -54,6 +54,7 @@ namespace VELVORA.Tests.GEObuero.Orte
         [InlineData(@"\\server\daten\$i\", @"\\server\daten\42\")]        // a UNC path keeps its two backslashes
         [InlineData(@"{root}\\$i\\\Plan", @"{root}\42\Plan")]               // doubled backslashes collapse
         [InlineData(@"{root}\$i_*\", @"{root}\42_Musterstraße")]             // a wildcard takes the existing folder
+        [InlineData(@"{root}\$i_*\Plan", @"{root}\42_Musterstraße\Plan")]     // and keeps what follows it
         [InlineData(@"{root}\$i-*\", @"{root}\42-\")]                        // else the wildcards are dropped
         public void GetKonvertiertenPfad_ResolvesTheOrdersFolder(string pfad, string erwartet)
         {
