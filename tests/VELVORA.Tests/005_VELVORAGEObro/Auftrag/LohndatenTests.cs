@@ -32,5 +32,22 @@ namespace VELVORA.Tests.GEObuero.Auftrag
 
             Assert.Equal(new[] { "000042" + "20240301" + "20240301" + lohnblock + Ende }, repository.GetLoImpLines());
         }
+
+        [Fact]
+        public void Lohndaten_EineLohnartOhneLoImpNummerWirdÜbersprungen()
+        {
+            var repository = new LohndatenRepository(null, new LohndatenQuery());
+            var table = repository.DataTable;
+            table.Columns.Add("#Mitarbeiter", typeof(int));
+            table.Columns.Add("PersonalNr", typeof(int));
+            table.Columns.Add("Datum", typeof(DateTime));
+            table.Columns.Add("_LohnartID", typeof(int));
+            table.Columns.Add("Menge", typeof(object));
+            // Wage type 17, as LohnExport adds one for a bonus, has no LO_IMP number.
+            table.Rows.Add(4, 42, new DateTime(2024, 3, 15), 17, 25m);
+            table.Rows.Add(4, 42, new DateTime(2024, 3, 15), 1, 7.5);
+
+            Assert.Equal(new[] { "000042" + "20240301" + "20240301" + "04999+00000007.500+00000000.00+00000000.00" + Ende }, repository.GetLoImpLines());
+        }
     }
 }
