@@ -546,9 +546,9 @@ values(?,?,?,?,?,?,?,?,?,?,?,?,?)", transaction.Connection, transaction))
 
 		SELECT frst.Konto
 		FROM GBÜberweisung frst	
-		left join GBÜberweisung fnal on frst.konto=fnal.konto AND fnal.SequenceType='FNAL'
+		left join GBÜberweisung fnal on frst.konto=fnal.konto AND fnal.SequenceType='FNAL' AND fnal.ID>frst.ID
 		WHERE frst.SequenceType='FRST' 
-		AND (fnal.ID IS NULL OR fnal.ID<frst.ID)
+		AND fnal.ID IS NULL
 		GROUP BY frst.Konto
 
 	) ExistierendeÜberweisung ON GBAdresse.Kontonr=ExistierendeÜberweisung.Konto
