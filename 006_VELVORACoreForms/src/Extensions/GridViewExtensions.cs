@@ -94,12 +94,12 @@ public static class GridViewExtensions {
     }
 
     /// <summary>
-    /// Walks the visible rows from TopRowIndex, so expanded rows above the scroll position are not
-    /// collected.
+    /// Walks the visible rows from the first one, so expanded rows above the scroll position are
+    /// collected too.
     /// </summary>
     public static List<int> GetExpandedRowHandles(this GridView view) {
         List<int> RowHandles = new List<int>();
-        int currentRowHandle = view.TopRowIndex;
+        int currentRowHandle = 0;
         for (int i = currentRowHandle; i != DevExpress.XtraGrid.GridControl.InvalidRowHandle; i = view.GetNextVisibleRow(i)) {
             int masterRowHandle = view.GetVisibleRowHandle(i);
             DataRow masterRow = view.GetDataRow(masterRowHandle);
