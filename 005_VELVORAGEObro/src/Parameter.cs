@@ -577,8 +577,9 @@ WHERE Name IN ({0})
 			}
 
 			/// <summary>
-			/// Each byte of the Encoding.Default output becomes the char with the same code
-			/// (0–255), so the string holds exactly one char per encoded byte.
+			/// The Encoding.Default output is decoded with that same encoding; a byte order mark
+			/// that the writer put first (Mono's default encoding is UTF-8 with one) is no part of
+			/// the text.
 			/// </summary>
 			private static String serialize(XmlSerializer serializer, object klassenObjekt)
 			{
@@ -591,13 +592,7 @@ WHERE Name IN ({0})
 				writer.Close();
 				saving = false;
 				byte[] mund = memStream.ToArray();
-				StringBuilder sb = new StringBuilder();
-				foreach (byte b in mund)
-				{
-					sb.Append(Convert.ToChar(b));
-				}
-
-				return sb.ToString();
+				return Encoding.Default.GetString(mund).TrimStart('\uFEFF');
 			}
 
 			protected static bool saving = false;
