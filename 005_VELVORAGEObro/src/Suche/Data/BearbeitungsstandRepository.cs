@@ -168,19 +168,10 @@ namespace VELVORA.GEObüro.Suche.Data
                 // The schema is written with the data so that column types survive a reload.
                 dataSet.WriteXml(xmlWriter, XmlWriteMode.WriteSchema);
             }
-            // GetBuffer returns the whole internal buffer, which can be longer than the written
-            // data. The stream is already closed here, and GetBuffer still works on it.
-            byte[] binaryData = memoryStream.GetBuffer();
-            var result = new StringBuilder();
-
-            foreach (var b in binaryData)
-            {
-                // Each byte becomes one char, so the text matches the Encoding.Default bytes only
-                // for single-byte code pages.
-                result.Append(Convert.ToChar(b));
-            }
-
-            return result.ToString();
+            // Only the written bytes are decoded, with the same encoding the writer used; a byte
+            // order mark that the writer put first (Mono's default encoding) is no part of the text.
+            // The stream is already closed here, and ToArray still works on it.
+            return Encoding.Default.GetString(memoryStream.ToArray()).TrimStart('\uFEFF');
         }
 
         public void LoadFromDataSet(string xmlString)
