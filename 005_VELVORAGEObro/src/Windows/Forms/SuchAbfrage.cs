@@ -186,15 +186,9 @@ namespace VELVORA.GEObüro.Windows.Forms
             writer.Serialize(sw, such);
             sw.Close();
 
-            // GetBuffer returns the whole internal buffer including unused zero bytes; they are
-            // filtered out, and each remaining byte becomes one char, so only single-byte
-            // encodings map exactly.
-            byte[] bytes = ms.GetBuffer();
-            StringBuilder sb = new StringBuilder();
-            foreach (byte o in bytes.Where(o => o > 0))
-            {
-                sb.Append(Convert.ToChar(o));
-            }
+            // Only the written bytes are decoded, with the same encoding the writer used; a byte
+            // order mark that the writer put first (Mono's default encoding) is no part of the text.
+            StringBuilder sb = new StringBuilder(Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF'));
 
             var command = GBDB.Instance.CreateCommand("UPDATE GBParameter SET Wert=? WHERE Name=?");
             command.Parameters.Add("value", System.Data.OleDb.OleDbType.LongVarChar, int.MaxValue).Value = sb.ToString();
