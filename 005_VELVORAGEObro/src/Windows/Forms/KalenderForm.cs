@@ -565,16 +565,11 @@ namespace VELVORA.GEObüro.Windows.Forms
 				MessageBox.Show(exc.ToString());
 			}
 			// GetBuffer returns the whole internal array, which can be longer than the written
-			// data, so the loop stops at count.
+			// data, so only count bytes are decoded.
 			byte[] buf = ms.GetBuffer();
-			StringBuilder builder = new StringBuilder();
-			for (int i = 0; i < count; i++)
-			{
-				// Each byte becomes one char with the same code value. The bytes are not decoded
-				// with the encoding they were written in.
-				builder.Append(Convert.ToChar(buf[i]));
-			}
-			return builder.ToString();
+			// The bytes are decoded with the same encoding the writer used; a byte order mark that
+			// the writer put first (Mono's default encoding) is no part of the text.
+			return Encoding.Default.GetString(buf, 0, (int)count).TrimStart('\uFEFF');
 		}
 
 		#endregion Konvertierung
