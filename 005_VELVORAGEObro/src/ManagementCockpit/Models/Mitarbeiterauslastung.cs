@@ -6,7 +6,7 @@ namespace VELVORA.GEObüro.ManagementCockpit.Models
     {
         /// <summary>
         /// Counts time entries for the current and the previous month, split into order and
-        /// non-order work. Only the current month applies the Info = 0 activity filter.
+        /// non-order work. Both months apply the Info = 0 activity filter.
         /// </summary>
         private const string select = @"
 select Art,Name, SUM(Anzahl) Anzahl
@@ -24,6 +24,9 @@ union ALL
 
 select CASE WHEN #Auftrag IS NULL THEN '{0}' ELSE '{1}' END AS Art, 1 Anzahl, '{3}' Name
 from GBTagezeile firma_GBTagezeile
+
+/* VELVORA.GEObüro.Data.Queries.GBTagezeile.GetFilterForAbzurechnendeStunden */
+JOIN GBTätigkeitsart infoFilter ON infoFilter.ID=firma_GBTagezeile.#Tätigkeitsart AND infoFilter.Info = 0
 where month(Datum) = month(dateadd( MONTH, -1, CONVERT(datetime2(0), SYSDATETIMEOFFSET() AT TIME ZONE 'Central European Standard Time'))) AND year(Datum) = year(dateadd( MONTH, -1, CONVERT(datetime2(0), SYSDATETIMEOFFSET() AT TIME ZONE 'Central European Standard Time')))
 ) stunden
 group by stunden.Art,stunden.Name";
