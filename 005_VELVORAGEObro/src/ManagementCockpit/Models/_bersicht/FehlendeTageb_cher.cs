@@ -64,7 +64,7 @@ namespace VELVORA.GEObüro.ManagementCockpit.Models.Übersicht
 					OR datepart(weekday,date)=6 AND SollStd_SA>0
 					OR datepart(weekday,date)=7 AND SollStd_SO>0)
 			) mitarbeiter
-			left JOIN GBTagezeile ON Mitarbeiter.ID=GBTagezeile.#Mitarbeiter AND cast(GBTagezeile.Datum as date)=mitarbeiter.date
+			left JOIN (SELECT DISTINCT #Mitarbeiter, cast(Datum as date) Datum FROM GBTagezeile) GBTagezeile ON Mitarbeiter.ID=GBTagezeile.#Mitarbeiter AND cast(GBTagezeile.Datum as date)=mitarbeiter.date
 			join GBMitarbeiter on GBMitarbeiter.ID=mitarbeiter.ID AND GBMitarbeiter.Tagebuchpflicht = 1
 			join GBAdresse on gbadresse.ID=#Adresse
 			) fehlend
