@@ -9,14 +9,14 @@ namespace VELVORA.GEObüro.ManagementCockpit.Models.Übersicht
     internal class UmsatzOhneUnbezahlteRechnungen : GenericManagementDescription<decimal>
     {
         /// <summary>
-        /// An invoice with several type -1 bookings appears more than once in the subquery and its
-        /// bookings are then summed that many times.
+        /// An invoice with several type -1 bookings appears only once in the subquery, so its
+        /// bookings are summed once.
         /// </summary>
         private readonly string selectUmsatzExklUnbezahlterRechnungen = @"
 select SUM(GBBuchung.Betrag) Betrag
 from (
 
-	SELECT #Rechnung
+	SELECT DISTINCT #Rechnung
 	FROM GBBuchung 
 	WHERE #Buchungsart = {1}
 ) 
