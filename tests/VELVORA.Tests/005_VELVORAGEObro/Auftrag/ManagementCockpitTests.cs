@@ -75,7 +75,7 @@ namespace VELVORA.Tests.GEObuero.Auftrag
             // no rows: no loss
             Assert.Equal(0m, übersicht.UmsatzverlustLohnkosten);
             var stunden = daten.Abfragen.Single(sql => sql.Contains("'Stunden' Art"));
-            Assert.Contains("between '01.03.2024' AND '31.03.2024'", stunden);
+            Assert.Contains("between '20240301' AND '20240331'", stunden);
             Assert.Contains("[firma_gbauftrag_GBFirma].#Firma=3", stunden);
         }
 
@@ -91,7 +91,7 @@ namespace VELVORA.Tests.GEObuero.Auftrag
             firma.Wechsle(-1);
 
             var stunden = daten.Abfragen.Single(sql => sql.Contains("'Stunden' Art"));
-            Assert.Contains("between '01.03.2024' AND '31.03.2024'", stunden);
+            Assert.Contains("between '20240301' AND '20240331'", stunden);
             Assert.DoesNotContain("#Firma", stunden);
         }
 

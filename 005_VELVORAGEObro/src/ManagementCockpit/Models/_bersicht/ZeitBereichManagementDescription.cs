@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace VELVORA.GEObüro.ManagementCockpit.Models.Übersicht
 {
@@ -21,9 +22,9 @@ namespace VELVORA.GEObüro.ManagementCockpit.Models.Übersicht
 
         private string GetDateSelect(string select)
         {
-            // Short date strings follow the current culture, so the database must parse that
-            // format; the end is a date only, so "between" stops at its midnight.
-            return string.Format(select, dateRange.Start.ToShortDateString(), dateRange.End.ToShortDateString());
+            // Dates are written as culture-independent yyyyMMdd strings, so the database parses them
+            // the same way on every client; the end is a date only, so "between" stops at its midnight.
+            return string.Format(select, dateRange.Start.ToString("yyyyMMdd", CultureInfo.InvariantCulture), dateRange.End.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
     }
 }
