@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.Data.OleDb;
 using System.Xml.Linq;
 
@@ -20,14 +21,26 @@ namespace VELVORA.GEObüro.ManagementCockpit.Xml
 		}
 
 		/// <summary>
-		/// Only Data Source, User ID, Password and Initial Catalog are carried into the SQL Server
+		/// Only Data Source, Integrated Security, User ID, Password and Initial Catalog are carried into the SQL Server
 		/// XPO string. Any other OleDb keywords are dropped.
 		/// </summary>
 		private string CreateXpoConnectionString(string oleDbConnectionString)
 		{
 			var builder = new OleDbConnectionStringBuilder(oleDbConnectionString);
-			var connectionString = String.Format("XpoProvider=MSSqlServer;Data Source={0};User ID={1};Password={2};Initial Catalog={3};Persist Security Info=true"
-													, builder["Data Source"], builder["User ID"], builder["Password"], builder["Initial Catalog"]);
+			var xpoBuilder = new DbConnectionStringBuilder();
+			xpoBuilder["XpoProvider"] = "MSSqlServer";
+			xpoBuilder["Data Source"] = builder["Data Source"];
+			object value;
+			if (builder.TryGetValue("Integrated Security", out value))
+				xpoBuilder["Integrated Security"] = value;
+			if (builder.TryGetValue("User ID", out value))
+				xpoBuilder["User ID"] = value;
+			if (builder.TryGetValue("Password", out value))
+				xpoBuilder["Password"] = value;
+			if (builder.TryGetValue("Initial Catalog", out value))
+				xpoBuilder["Initial Catalog"] = value;
+			xpoBuilder["Persist Security Info"] = "true";
+			var connectionString = xpoBuilder.ConnectionString;
 			return connectionString;
 		}
 
