@@ -4,6 +4,7 @@ using VELVORA.GEObüro.ML;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using System;
+using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Text;
 using System.Windows.Forms;
@@ -62,14 +63,20 @@ namespace VELVORA.GEObüro.Net
 			for (int i = 0; i < ids.Length; ++i)
 				command.Parameters.AddWithValue("?", ids[i]);
 
+			var rows = new Dictionary<string, string[]>();
 			using (OleDbDataReader reader = command.ExecuteReader())
 			{
 				while (reader.Read())
 				{
-					// Rows come back in database order, not in the order of ids; the first row
-					// read becomes the start, later rows the target.
-					SetZielAdresse(reader[1].ToString(), reader[2].ToString(), reader[3].ToString());
+					// Rows come back in database order, so they are collected and applied in the
+					// order of ids; the first becomes the start, later ones the target.
+					rows[reader[0].ToString()] = new[] { reader[1].ToString(), reader[2].ToString(), reader[3].ToString() };
 				}
+			}
+			foreach (object id in ids)
+			{
+				if (rows.TryGetValue(Convert.ToString(id), out string[] row))
+					SetZielAdresse(row[0], row[1], row[2]);
 			}
 
 		}
