@@ -147,11 +147,11 @@ namespace VELVORA.GEObüro {
 				string realName = tabellenName.Substring(2);
 
 				// This is a whole-word match in a space-separated list. It finds a word in the
-				// middle (" Mitarbeiter ") or at the start ("Vorgangsart "). A word that stands
-				// alone or last, with no trailing space, is not found, and the match is
+				// middle (" Mitarbeiter "), at the start ("Vorgangsart "), at the end or standing
+				// alone, and the match is
 				// case-sensitive. A null KurznameInCombo throws.
 				string searchStr = string.Format(" {0} ", realName);
-				return KurznameInCombo.IndexOf(searchStr) >= 0 ||
+				return (" " + KurznameInCombo + " ").IndexOf(searchStr) >= 0 ||
 					KurznameInCombo.StartsWith(realName + " ");
 			}
 

@@ -50,5 +50,16 @@ namespace VELVORA.Tests.GEObuero.Backbone
 
             Assert.Equal(kurzname, einstellungen.ShouldShowKurznameFor(tabelle));
         }
+
+        /// <summary>
+        /// The default list ends in its last word without a space after it.
+        /// </summary>
+        [Fact]
+        public void TheShortNameIsShownForTheLastTableOfTheDefaultList()
+        {
+            var einstellungen = new GEObüroEinstellungen(false) { KurznameInCombo = "Vorgangsart Rechnungsmodul Mitarbeiter" };
+
+            Assert.True(einstellungen.ShouldShowKurznameFor("GBMitarbeiter"));
+        }
     }
 }
