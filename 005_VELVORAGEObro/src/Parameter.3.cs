@@ -425,12 +425,16 @@ WHERE Rechtswert IS NOT NULL and Hochwert IS NOT NULL";
                         {
                             object o = GBDB.Instance.CreateCommand("select _datevXML from GBFirma where GBFirma.ID = " + VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue.ToString())
                                                     .ExecuteScalar();
-                            // A null or empty _datevXML column leaves the cache as it was. The
-                            // block below then creates defaults only when the cache is null.
+                            // A null or empty _datevXML column replaces the cache with a default
+                            // Datev tagged with the selected company's ID.
                             if(!string.IsNullOrEmpty(o as string))
                             {
                                 _datevBSMULTI = (Datev)VELVORA.Core.Xml.Serializer.XmlTo(o as string,typeof(Datev));
                                 _datevBSMULTI.FirmaID = (int)VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue;
+                            }
+                            else
+                            {
+                                _datevBSMULTI = new Datev() { FirmaID = (int)VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue };
                             }
                         }
                         // A company without stored settings gets a default Datev tagged with that
