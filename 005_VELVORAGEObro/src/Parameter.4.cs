@@ -352,7 +352,7 @@ namespace VELVORA.GEObüro
 										// The title field holds the ID of a GBTitel row; a
 										// non-numeric value makes int.Parse throw.
 										string cmdStr = $"select Name from GBTitel where ID={int.Parse(titel, CultureInfo.InvariantCulture)}";
-										abbrev = GBDB.Instance.CreateCommand(cmdStr).ExecuteScalar().ToString();
+										abbrev = GBDB.Instance.CreateCommand(cmdStr).ExecuteScalar()?.ToString() ?? string.Empty;
 										// Degree titles starting with "Dipl", "B." or "M." are
 										// left out of the salutation entirely.
 										if (abbrev.StartsWith("Dipl") || abbrev.StartsWith("B.") || abbrev.StartsWith("M."))
