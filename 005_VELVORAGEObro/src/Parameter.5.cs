@@ -205,6 +205,8 @@ namespace VELVORA.GEObüro
                 /// <returns>Text des Objekts zum anzeigen in den Einstellungsdialogen</returns>
                 public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
                 {
+                    if (value is int)
+                        value = new Vorgangsart((int)value);
                     if (destinationType == typeof(string) && value is Vorgangsart)
                     {
                         Vorgangsart vart = (Vorgangsart)value;
@@ -234,12 +236,12 @@ namespace VELVORA.GEObüro
                 /// <returns>Objekt zur ID des Datenbankobjekts</returns>
                 public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
                 {
-                    // The incoming string is compared with the ID as text, not with the display
-                    // text, because the standard values handed to the grid are IDs.
+                    // The incoming string is compared with the ID as text and with the display
+                    // text, because the standard values handed to the grid are IDs shown as text.
                     if (value is string)
                     {
                         foreach (System.Collections.DictionaryEntry entry in liste)
-                            if (value.ToString() == entry.Key.ToString())
+                            if (value.ToString() == entry.Key.ToString() || value.Equals(entry.Value))
                             {
                                 return new Vorgangsart((int)entry.Key);
                             }
@@ -408,6 +410,8 @@ namespace VELVORA.GEObüro
                 /// <returns>Text des Objekts zum anzeigen in den Einstellungsdialogen</returns>
                 public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
                 {
+                    if (value is int)
+                        value = new Nebenkostenart((int)value);
                     if (destinationType == typeof(string) && value is Nebenkostenart)
                     {
                         Nebenkostenart vart = (Nebenkostenart)value;
@@ -434,12 +438,12 @@ namespace VELVORA.GEObüro
                 /// <returns>Objekt zur ID des Datenbankobjekts</returns>
                 public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
                 {
-                    // The string is matched against the ID text, because the standard values are
-                    // IDs. No match returns null.
+                    // The string is matched against the ID text and the display text, because the
+                    // standard values are IDs shown as text. No match returns null.
                     if (value is string)
                     {
                         foreach (DictionaryEntry entry in liste)
-                            if (value.ToString() == entry.Key.ToString())
+                            if (value.ToString() == entry.Key.ToString() || value.Equals(entry.Value))
                             {return new Nebenkostenart((int)entry.Key);}
                         return null;
                     }
