@@ -406,7 +406,7 @@ namespace VELVORA.GEObüro.Personalmonatsliste.Forms {
             // 
             this.standaloneBarDockControlSaldenliste.CausesValidation = false;
             this.standaloneBarDockControlSaldenliste.Location = new System.Drawing.Point(361, 80);
-            this.standaloneBarDockControlSaldenliste.Manager = this.barManagerStunden;
+            this.standaloneBarDockControlSaldenliste.Manager = this.barManagerSaldenliste;
             this.standaloneBarDockControlSaldenliste.Name = "standaloneBarDockControlSaldenliste";
             this.standaloneBarDockControlSaldenliste.Size = new System.Drawing.Size(613, 20);
             this.standaloneBarDockControlSaldenliste.Text = "standaloneBarDockControl1";
@@ -420,8 +420,6 @@ namespace VELVORA.GEObüro.Personalmonatsliste.Forms {
             this.barManagerStunden.DockControls.Add(this.barDockControlLeft);
             this.barManagerStunden.DockControls.Add(this.barDockControlRight);
             this.barManagerStunden.DockControls.Add(this.standaloneBarDockControlStunden);
-            this.barManagerStunden.DockControls.Add(this.standaloneBarDockControlBeträge);
-            this.barManagerStunden.DockControls.Add(this.standaloneBarDockControlSaldenliste);
             this.barManagerStunden.Form = this;
             // 
             // barAnsichtenStunden
@@ -1266,7 +1264,7 @@ namespace VELVORA.GEObüro.Personalmonatsliste.Forms {
             // 
             this.standaloneBarDockControlBeträge.CausesValidation = false;
             this.standaloneBarDockControlBeträge.Location = new System.Drawing.Point(361, 80);
-            this.standaloneBarDockControlBeträge.Manager = this.barManagerStunden;
+            this.standaloneBarDockControlBeträge.Manager = this.barManagerBeträge;
             this.standaloneBarDockControlBeträge.Name = "standaloneBarDockControlBeträge";
             this.standaloneBarDockControlBeträge.Size = new System.Drawing.Size(613, 20);
             this.standaloneBarDockControlBeträge.Text = "standaloneBarDockControl2";
@@ -1279,6 +1277,7 @@ namespace VELVORA.GEObüro.Personalmonatsliste.Forms {
             this.barManagerBeträge.DockControls.Add(this.barDockControl2);
             this.barManagerBeträge.DockControls.Add(this.barDockControl3);
             this.barManagerBeträge.DockControls.Add(this.barDockControl4);
+            this.barManagerBeträge.DockControls.Add(this.standaloneBarDockControlBeträge);
             this.barManagerBeträge.Form = this;
             // 
             // barAnsichtenBeträge
@@ -1299,6 +1298,7 @@ namespace VELVORA.GEObüro.Personalmonatsliste.Forms {
             this.barManagerSaldenliste.DockControls.Add(this.barDockControl6);
             this.barManagerSaldenliste.DockControls.Add(this.barDockControl7);
             this.barManagerSaldenliste.DockControls.Add(this.barDockControl8);
+            this.barManagerSaldenliste.DockControls.Add(this.standaloneBarDockControlSaldenliste);
             this.barManagerSaldenliste.Form = this;
             // 
             // barAnsichtenSaldenliste
