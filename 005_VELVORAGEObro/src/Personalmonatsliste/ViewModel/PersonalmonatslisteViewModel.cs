@@ -117,7 +117,7 @@ namespace VELVORA.GEObüro.Personalmonatsliste.ViewModel
         }
 
         public DefaultCommand AusgewertetBisActiveChangedCommand { get => aeaendern; private set => base.SetField(ref aeaendern, value); }
-        private UpdateController updateController => new UpdateController();
+        private UpdateController updateController { get; } = new UpdateController();
 
         private void InitDates()
         {
