@@ -50,7 +50,7 @@ namespace VELVORA.GEObüro.Phone
 
 		#region Queue- und Event-Verarbeitung
 
-		private Queue queue = new Queue();
+		private Queue queue = Queue.Synchronized(new Queue());
 		private Thread queueThread;
 		private Control parentControl;
 		private bool ignoreEvent = true;
@@ -325,7 +325,7 @@ namespace VELVORA.GEObüro.Phone
 			{
 				try
 				{
-					// The queue is a non-synchronized Queue that is filled by the TAPI callback
+					// The queue is a synchronized Queue that is filled by the TAPI callback
 					// and emptied here on another thread.
 					while (queue.Count > 0)
 					{
