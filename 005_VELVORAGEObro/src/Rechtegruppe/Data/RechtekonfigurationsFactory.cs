@@ -58,7 +58,7 @@ namespace VELVORA.GEObüro.Rechtegruppe.Data
         private (int RechtegruppeId, string Konfig) GetRechtegruppeIdAndKonfig(string sql)
         {
             using OleDbCommand cmd = this.connector.CreateCommand(sql);
-            OleDbDataReader reader = cmd.ExecuteReader();
+            using OleDbDataReader reader = cmd.ExecuteReader();
 
             // The query joins the user to their group, so a user without a group, or an unknown
             // user ID, ends here.
