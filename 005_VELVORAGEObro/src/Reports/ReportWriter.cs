@@ -462,9 +462,8 @@ namespace VELVORA.GEObüro.Reports
         string ReplaceGBConnect(string html)
         {
             if (connectLink == null) return html;
-            // The groups are greedy, so two markers on one line are matched as a single span from
-            // the first '$' to the last.
-            var pattern = @"\$(.*)\|(.*)\|(.*)\$";
+            // The groups are lazy, so two markers on one line are matched as separate spans.
+            var pattern = @"\$(.*?)\|(.*?)\|(.*?)\$";
             return Regex.Replace(html, pattern, match =>
             {
                 var decoded = HttpUtility.HtmlDecode(match.ToString().Replace("</nobr>", "").Replace("<nobr>", "").Replace("<br/>", ""));

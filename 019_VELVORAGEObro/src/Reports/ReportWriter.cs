@@ -475,10 +475,10 @@ namespace VELVORA.GEObüro.Reports
                 return html;
             }
 
-            // The greedy groups span from the first '$' to the last '$' that follows a '|'
-            // pattern, so the whole match is cleaned of export markup before it is used as the
-            // lookup key.
-            string pattern = @"\$(.*)\|(.*)\|(.*)\$";
+            // The lazy groups end at the next '|' and '$', so two markers on one line are matched
+            // as separate spans, and each match is cleaned of export markup before it is used as
+            // the lookup key.
+            string pattern = @"\$(.*?)\|(.*?)\|(.*?)\$";
             return Regex.Replace(html, pattern, new MatchEvaluator(match =>
                 {
                     // The export wraps cell text in nobr tags and may insert line breaks, so these
