@@ -53,8 +53,9 @@ namespace VELVORA.GEObüro.Services
 
         public void Transformieren(IAuftragRow auftrag)
         {
-            // Archived orders return silently, before any dialog is shown.
-            if (auftrag.Archiviert)
+            // Archived orders and orders without coordinates return silently, before any dialog
+            // is shown.
+            if (auftrag.Archiviert || !ExistKoordinaten(auftrag))
             {
                 return;
             }
