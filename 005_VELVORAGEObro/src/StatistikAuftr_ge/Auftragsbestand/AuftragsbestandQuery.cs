@@ -1,6 +1,7 @@
 using VELVORA.Core.Contracts.Data;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace VELVORA.GEObüro.StatistikAufträge.Auftragsbestand
 {
@@ -27,7 +28,7 @@ namespace VELVORA.GEObüro.StatistikAufträge.Auftragsbestand
             var gbauftragFilterExpression = getAuftragFilterExpression("gbauftrag.ID");
             var hUFilterExpression = getAuftragFilterExpression("u.ID");
 
-            var stichtag = DayAfterStichtag.Date.ToShortDateString();
+            var stichtag = DayAfterStichtag.Date.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
 
             var sql = $@"
 SELECT
@@ -91,7 +92,7 @@ JOIN (
 		s.aussen
 	FROM GBSchätzung s
 	
-	UNION
+	UNION ALL
 	
 	SELECT
 		#auftrag,
