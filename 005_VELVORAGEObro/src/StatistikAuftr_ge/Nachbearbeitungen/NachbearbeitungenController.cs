@@ -13,6 +13,7 @@ using VELVORA.GEObüro.StatistikAufträge.Properties;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace VELVORA.GEObüro.StatistikAufträge.Nachbearbeitungen
 {
@@ -115,7 +116,7 @@ namespace VELVORA.GEObüro.StatistikAufträge.Nachbearbeitungen
         private void ExecuteAuftrag(string tableName, object id)
         {
             var auftragId = (int)((DataRow)GetRow())["_Auftrag"];
-            defaultExecutor.Execute(tableName, id);
+            defaultExecutor.Execute("#Auftrag", auftragId);
         }
 
         private void ExecuteDatum()
@@ -157,8 +158,8 @@ FROM (
 	{GBTagezeile.GetFilterForAbzurechnendeStunden("GBTagezeile")}
 	JOIN GBMitarbeiter ON GBMitarbeiter.ID = GBTagezeile.#Mitarbeiter
 	WHERE GBTagezeile.Datum > GBAuftrag.gesperrt_seit
-		AND GBTagezeile.Datum >= '{DatumVon}'
-		AND GBTagezeile.Datum <= '{DatumBis}'
+		AND GBTagezeile.Datum >= '{DatumVon.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}'
+		AND GBTagezeile.Datum <= '{DatumBis.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}'
 ) t
 WHERE {whereClause}
 ";
