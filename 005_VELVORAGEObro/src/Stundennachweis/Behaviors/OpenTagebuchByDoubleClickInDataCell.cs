@@ -27,6 +27,11 @@ namespace VELVORA.GEObüro.Stundennachweis.Behaviors {
         }
 
         void GBStundennachweis_HeaderDoubleClick_OpenTagebuch(GridColumn gridColumn) {
+            // Only day columns are named by their day number; the description and sum columns
+            // have no day to open.
+            if (!int.TryParse(gridColumn.FieldName, out _))
+                return;
+
             var dayOfMonth = HeaderDateGridColumns.GetDayOfMonth(gridColumn);
 
             Command.Execute(viewModel.OpenTagebuchCommand, dayOfMonth);
