@@ -89,8 +89,7 @@ namespace VELVORA.GEObüro.Stundennachweis.Bl
                             rp.Writer.Write("<td></td>");
                             rp.Writer.Write("<td></td>");
                         }
-
-                        rp.CloseTag();
+                        rp.Writer.Write("</tr>");
 
                         rp.CloseTag();
                     }
