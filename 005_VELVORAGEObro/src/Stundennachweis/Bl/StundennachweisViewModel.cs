@@ -476,9 +476,9 @@ namespace VELVORA.GEObüro.Stundennachweis.Bl
                 }
                 finally
                 {
-                    // Only CurrentId is reset here; the loaded data stays that of the last printed
-                    // employee until the next load.
+                    // The original employee is loaded again so all shown values match it.
                     CurrentId = originalMitarbeiterId;
+                    LoadCommand.Execute(originalMitarbeiterId);
                 }
             }
         }
