@@ -371,9 +371,8 @@ where
             RowType.TagegeldFrei, RowType.TagegeldStpf, RowType.Zulagen1, RowType.Zulagen2, RowType.Zulagen3, RowType.Auslagen
         });
 
-        // Assumes AuslagenZulagenTable is sorted by date with at most one row per day. The cursor
-        // moves forward once per day column whether or not the date matched, so a row only applies
-        // if it lines up with the day walked at that step.
+        // Assumes AuslagenZulagenTable is sorted by date with at most one row per day. Rows dated
+        // before the day walked are passed over, and the cursor moves past a row once it is applied.
         int auslagenRow = 0;
         // Days without a column are skipped before the cursor moves, so they do not consume a row.
         for (DateTime date = firstDayOfMonth; date.Month == firstDayOfMonth.Month; date = date.AddDays(1.0))
@@ -383,6 +382,12 @@ where
             if (index <= 0)
             {
                 continue;
+            }
+
+            while (auslagenRow < AuslagenZulagenTable.Rows.Count &&
+                   ((DateTime)AuslagenZulagenTable.Rows[auslagenRow]["Datum"]).Date < date)
+            {
+                ++auslagenRow;
             }
 
             if (AuslagenZulagenTable.Rows.Count <= 0 ||
@@ -396,9 +401,8 @@ where
             {
                 CopyValues(row, newRowsDict, index);
                 AddRowValueByRowTypeToResult(resultByRowType, newRowsDict, index);
+                ++auslagenRow;
             }
-
-            ++auslagenRow;
         }
 
         SetSumColumn(newRowsDict, resultByRowType);
@@ -497,12 +501,16 @@ where
 
         foreach (DataRow detailDataRow in detailDataTable.Rows)
         {
-            // Throws if a detail date has no day column. The columns are built from this table's
-            // dates, so every date has one.
+            // A detail date without a day column counts only toward the row's sum column.
             string dayNameColumn = GetDayColumnNameFrom(detailDataRow);
 
             double currentStunden = GetStunden(stundenColumnName, detailDataRow);
             stundenSumRow += currentStunden;
+
+            if (!sumRow.Table.Columns.Contains(dayNameColumn))
+            {
+                continue;
+            }
 
             double stundenOfDaySumRow = GetStunden(dayNameColumn, sumRow);
 
