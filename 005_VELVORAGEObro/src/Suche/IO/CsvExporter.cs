@@ -140,7 +140,7 @@ namespace VELVORA.GEObüro.Suche.IO
 			else if(o is DateTime)
 				ret=((DateTime)o).ToShortDateString();
 			else
-				ret=o.ToString().Replace("\"","\"\"");
+				ret=o.ToString();
 
 			return ret;
 		}
