@@ -114,12 +114,12 @@ namespace VELVORA.GEObüro.Suche.IO
                         command.Parameters.AddWithValue("@ID", row[auftragIdColumn]);
                         using (var reader = command.ExecuteReader(CommandBehavior.SingleRow))
                         {
-                            // The result of Read is not checked. If no order matches the ID,
-                            // reading the column values fails.
-                            reader.Read();
+                            // If no order matches the ID, the missing columns are treated as
+                            // having no value.
+                            var found = reader.Read();
                             foreach (string c in temp)
                             {
-                                gmlRow.Add(c, reader[c]);
+                                gmlRow.Add(c, found ? reader[c] : DBNull.Value);
                             }
                         }
                     }
@@ -304,7 +304,7 @@ namespace VELVORA.GEObüro.Suche.IO
             else if (o is DateTime)
                 ret = ((DateTime)o).ToShortDateString();
             else
-                ret = o.ToString().Replace("\"", "\"\"");
+                ret = o.ToString();
 
             return ret;
         }
