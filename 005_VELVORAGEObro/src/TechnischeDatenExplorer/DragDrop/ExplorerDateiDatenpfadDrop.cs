@@ -50,6 +50,7 @@ namespace VELVORA.GEObüro.TechnischeDatenExplorer.DragDrop
             bool wurdeNeueDateiHinzugefügt = false;
             foreach (var filePath in filePaths)
             {
+                if (Directory.Exists(filePath)) continue;
                 var file = new FileInfo(filePath);
                 string neuerDateiPfad = filePath;
                 string filenamePfadString = Path.Combine(directory, file.Name);

@@ -2,10 +2,14 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
+using VELVORA.Core.Contracts;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.IO;
+using VELVORA.GEObüro.TechnischeDatenExplorer.DragDrop;
+using VELVORA.GEObüro.TechnischeDatenExplorer.Models;
 using Xunit;
 
 namespace VELVORA.Tests.GEObuero.Orte
@@ -48,6 +52,24 @@ namespace VELVORA.Tests.GEObuero.Orte
             // An empty folder is not packed, a missing one is passed over.
             Assert.Empty(Directory.GetFiles(Path.Combine(root, "43")));
             Assert.False(Directory.Exists(Path.Combine(root, "Archiv")));
+        }
+
+        [Fact]
+        public void ExplorerDrop_CopiesTheFilesAndPassesOverAFolder()
+        {
+            var quelle = Path.Combine(root, "Quelle");
+            Directory.CreateDirectory(Path.Combine(quelle, "Messung"));
+            File.WriteAllText(Path.Combine(quelle, "plan.dwg"), "Plan");
+            var ziel = Path.Combine(root, "42");
+            var drop = new ExplorerDateiDatenpfadDrop(new Lazy<IUserCommunicator>(() => Fake<IUserCommunicator>.Of()));
+            var dropped = false;
+            drop.Dropped += (_, __) => dropped = true;
+            var daten = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(quelle, "Messung"), Path.Combine(quelle, "plan.dwg") });
+
+            drop.Drop(new DragEventArgs(daten, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy), new TechnischeDatenpfadNode(1, "42", ziel, 0));
+
+            Assert.True(dropped);
+            Assert.Equal(new[] { "plan.dwg" }, Directory.GetFileSystemEntries(ziel).Select(Path.GetFileName));
         }
 
         [Theory]
