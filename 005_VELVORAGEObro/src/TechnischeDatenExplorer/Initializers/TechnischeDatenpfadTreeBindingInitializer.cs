@@ -59,7 +59,7 @@ namespace VELVORA.GEObüro.TechnischeDatenExplorer.Initializers
             {
                 treeList.BeginUpdate();
                 // An ID of -1 matches no node when nothing is selected, so focus is cleared.
-                TreeListNode node = treeList.FindNodeByID(viewModel.SelectedPathNode?.ID ?? -1);
+                TreeListNode node = treeList.FindNodeByKeyID(viewModel.SelectedPathNode?.ID ?? -1);
                 treeList.SetFocusedNode(node);
             }
             finally
