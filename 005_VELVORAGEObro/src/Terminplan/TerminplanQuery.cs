@@ -2,6 +2,7 @@ using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.Core.Contracts.Data;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace VELVORA.GEObüro.Terminplan
 {
@@ -74,12 +75,12 @@ WHERE Ende IS NULL";
                 {
                     // WHERE cannot use the _Zeitpunkt alias, so the expression is repeated here
                     // and in the upper bound.
-                    sql += $" AND CASE WHEN Frist IS NULL THEN Datum ELSE Frist END >= '{DatumVon.Value}'";
+                    sql += $" AND CASE WHEN Frist IS NULL THEN Datum ELSE Frist END >= '{DatumVon.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 }
 
                 if (DatumBis.HasValue)
                 {
-                    sql += $" AND CASE WHEN Frist IS NULL THEN Datum ELSE Frist END <= '{DatumBis.Value}'";
+                    sql += $" AND CASE WHEN Frist IS NULL THEN Datum ELSE Frist END <= '{DatumBis.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)}'";
                 }
 
                 var auftragFilter = getAuftragFilter();
