@@ -91,8 +91,8 @@ namespace VELVORA.Terminkalender.Forms {
                 // When TerminVorlage names an existing file it is used as is; otherwise it is
                 // treated as relative to the configured template folder, so a bare file name
                 // resolves to "Vorlagenpfad\name". A null TerminVorlage makes File.Exists return
-                // false and the combine then receives null.
-                return File.Exists( TerminVorlage ) == true ? TerminVorlage : Path.Combine( GEObüroMain.GBEinstellungen.Vorlagenpfad, TerminVorlage );
+                // false and the combine then receives an empty name, yielding the template folder.
+                return File.Exists( TerminVorlage ) == true ? TerminVorlage : Path.Combine( GEObüroMain.GBEinstellungen.Vorlagenpfad, TerminVorlage ?? string.Empty );
             }
         }
 
