@@ -75,8 +75,8 @@ where gbmitarbeiter.id = {0}",
 
 			// Rest-Werte berechnen
 			RestStundenTag = IstStundenTag - SollStundenTag;
-			RestStundenMonat = IstStundenMonatBisHeute - SollStundenMonatBisHeute;
-			RestStundenMonatBisHeute = IstStundenMonat - SollStundenMonat;
+			RestStundenMonat = IstStundenMonat - SollStundenMonat;
+			RestStundenMonatBisHeute = IstStundenMonatBisHeute - SollStundenMonatBisHeute;
 		}
 
         private void setSollStunden(DataTable arbeitszeitenTable)
