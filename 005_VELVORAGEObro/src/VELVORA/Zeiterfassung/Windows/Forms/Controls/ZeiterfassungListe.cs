@@ -5,6 +5,7 @@ namespace VELVORA.Zeiterfassung.Windows.Forms.Controls
     using System.Data;
     using System.Data.OleDb;
     using System.Drawing;
+    using System.Globalization;
     using System.Windows.Forms;
     using Core.Forms.Components;
     using Core.Forms.Controls;
@@ -97,7 +98,7 @@ namespace VELVORA.Zeiterfassung.Windows.Forms.Controls
             if (mitarbeiterID > -1)
                 SQL += " AND GBStechuhr.#Mitarbeiter=" + mitarbeiterID.ToString();
             SQL += " order by Uhrzeit";
-            SQL = string.Format(SQL, date.ToShortDateString());
+            SQL = string.Format(SQL, date.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
 
             SelectEventArgs se = new SelectEventArgs(SQL);
             base.SetSelect(se);
@@ -162,8 +163,8 @@ namespace VELVORA.Zeiterfassung.Windows.Forms.Controls
                             err = true;
                         }
 
-                        DateTime datum = (DateTime)row["Datum"];
                         DateTime zeit = (DateTime)row["Uhrzeit"];
+                        DateTime datum = row["Datum"] is DateTime ? (DateTime)row["Datum"] : zeit;
                         // Takes the date from Datum and the time from Uhrzeit and drops seconds: a
                         // 12.03. date with a 14:37:52 time becomes 12.03. 14:37:00.
                         zeit = new DateTime(datum.Year, datum.Month, datum.Day, zeit.Hour, zeit.Minute, 0);
