@@ -476,7 +476,7 @@ namespace VELVORA.GEObüro.Views
         {
             controller.DeleteDirectory(pfadNode);
 
-            LoadPfade();
+            LoadAll();
         }
 
         private void Delete(IEnumerable<object> dateien)
