@@ -78,7 +78,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Contracts
 
         private void GridView_RowClick_ExpandRow(object sender, RowClickEventArgs e)
         {
-            if (IsMasterRowExpanded(e.RowHandle))
+            if (gridView.IsMasterRow(e.RowHandle) && !IsMasterRowExpanded(e.RowHandle))
             {
                 gridView.ExpandMasterRow(e.RowHandle);
             }
