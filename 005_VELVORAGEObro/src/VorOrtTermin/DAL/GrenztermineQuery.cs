@@ -40,12 +40,12 @@ namespace VELVORA.GEObüro.VorOrtTermin.DAL
 		{
 			var parameters = new List<object>();
             
-			if (Von != null)
+			if (DatumFilterAktiv && Von != null)
 			{
 				parameters.Add(Von.Value);
 			}
 
-			if (Bis != null)
+			if (DatumFilterAktiv && Bis != null)
 			{
 				parameters.Add(Bis.Value);
 			}
