@@ -56,7 +56,7 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
 
         /// <summary>
         /// Returns the previous Visible flag and VisibleIndex so a caller can restore them by
-        /// passing the pair back in. The default index of -1 leaves no visible position assigned.
+        /// passing the pair back in. The default index of -1 keeps the position set by showing the column.
         /// </summary>
         public (bool width, int index) SetAnwesendColumnVisible(bool visible, int index = -1) => SetColumnVisisble(gridColumnAnwesend, visible, index);
 
@@ -66,7 +66,8 @@ namespace VELVORA.GEObüro.VorOrtTermin.Forms
             var oldIndex = column.VisibleIndex;
 
             column.Visible = visible;
-            column.VisibleIndex = index;
+            if (index >= 0)
+                column.VisibleIndex = index;
 
             return (oldVisible, oldIndex);
         }
