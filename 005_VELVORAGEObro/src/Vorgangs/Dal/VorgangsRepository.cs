@@ -70,7 +70,7 @@ namespace VELVORA.GEObüro.Vorgangs.Dal
 
         public DateTime? GetDatumForVorgang(int id)
         {
-            return (DateTime?)this.GetValueForVorgang(id, "Datum");
+            return this.GetValueForVorgang(id, "Datum") as DateTime?;
         }
 
         private object GetValueForVorgang(int id, string fieldName)
@@ -111,8 +111,8 @@ select #Vorgang
 from GBNebenkosten
 where #Vorgang in ({vorgangsIdsString})
 ";
-            OleDbCommand cmd = GBDB.Instance.CreateCommand(sql);
-            OleDbDataReader reader = cmd.ExecuteReader();
+            using (OleDbCommand cmd = GBDB.Instance.CreateCommand(sql))
+            using (OleDbDataReader reader = cmd.ExecuteReader())
             while (reader.Read())
             {
                 // A Vorgang with several Nebenkosten rows appears once per row, so the result can
@@ -403,14 +403,14 @@ Soll das Dokument '{this.dokumentRepository.GetFileNameFor(dokumentId.Value)}' a
 
             bool datum_isNull = row["Datum", DataRowVersion.Original] is DBNull;
 
-            // A follow-up Vorgang of type 6 to 9 with a parent also removes the parent invoice's
+            // A dated follow-up Vorgang of type 6 to 9 with a parent also removes the parent invoice's
             // type 4 bookings on the same day. Datum must be set here, because the cast throws on
             // DBNull.
             if ((int)row["#Vorgangsart", DataRowVersion.Original] >= 6 && (int)row["#Vorgangsart", DataRowVersion.Original] <= 9 &&
-                row["#Vorgang#übergeordnet", DataRowVersion.Original] is int)
+                row["#Vorgang#übergeordnet", DataRowVersion.Original] is int && !datum_isNull)
             {
                 //Es soll ein durchzuführender Folgevorgang gelöscht werden -> evtl. Rechnungsposition auch löschen
-                string datum = ((DateTime)row["Datum", DataRowVersion.Original]).ToShortDateString();
+                string datum = ((DateTime)row["Datum", DataRowVersion.Original]).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
                 // The range from datum up to datum plus one day covers the whole calendar day,
                 // whatever the time of day.
                 string sql = $@"
