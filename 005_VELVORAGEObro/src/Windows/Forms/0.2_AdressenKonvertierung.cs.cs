@@ -375,7 +375,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			}
 			// A second person with no salutation for the first means the first "person" is the
 			// company name, so person 2 moves up into slot 1 together with its title.
-			if (Firma == null && PAnrede1 == null && Nachname2 != null)
+			if (Firma == null && PAnrede1 == null && !string.IsNullOrEmpty(Nachname2))
 			{
 				// Nachname1 ist Firma
 				Firma = Vorname1 + (Vorname1.Length > 0 ? " " : "") + Nachname1;
@@ -470,9 +470,9 @@ namespace VELVORA.GEObüro.Windows.Forms
 							return true;
 						}
 						// Only whole words count: "Herrmann" matches "Herr" at position 0 but
-						// fails because the next character is not a space. The position check
-						// assumes the match is at the start.
-						if (str[h.Length] == ' ')
+						// fails because the next character is not a space. The character after
+						// the match is checked wherever the match is found.
+						if (idx + h.Length == str.Length || str[idx + h.Length] == ' ')
 						{
 							return true;
 						}
