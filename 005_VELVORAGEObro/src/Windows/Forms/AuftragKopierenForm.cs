@@ -1051,7 +1051,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				DialogResult = DialogResult.None;
 				return;
 			}
-			// Only null is rejected; an empty text reaches the copy step.
+			// The text box gives null for an empty text, so an empty number is rejected here.
 			if (nummer == null)
 			{
 				CoreFactory.CreateUserCommunicator(this).Error("Fehler", ml.ml_string(2232, "Bitte geben Sie eine Auftragsnummer an."));
@@ -1262,10 +1262,10 @@ from GBAuftragGemarkung where #Auftrag=?";
 							}
 						}
 
-						if (true.Equals(gbCheckBoxAlsHauptauftragVonQuelle.Checked)) // kein nullable check state
+						if (copying && true.Equals(gbCheckBoxAlsHauptauftragVonQuelle.Checked)) // kein nullable check state
 						{
 							// Uses this.auftragID, the original source, not the current loop ID,
-							// so in every pass the source order is pointed at the newly created
+							// so in the first pass the source order is pointed at the newly created
 							// order.
 							command.CommandText = $"update GBAuftrag SET #Auftrag#Hauptauftrag = {newAuftragNr} where ID = {this.auftragID}";
 							command.ExecuteNonQuery();
@@ -1409,6 +1409,8 @@ where #auftrag=?";
 			catch (Exception ex)
 			{
 				GBDB.Instance.RollbackTransaction();
+				neueID = -1;
+				DialogResult = DialogResult.None;
 				CoreFactory.CreateUserCommunicator(this).Error(ml.ml_string(2237, "Fehler beim Kopieren"), ex);
 			}
 		}
