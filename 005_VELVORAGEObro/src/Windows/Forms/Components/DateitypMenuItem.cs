@@ -143,7 +143,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
 					// If the default file is missing, every file of the main type is taken here,
 					// and each subdirectory is searched until one returns true.
 					string[] files = Directory.GetFiles(pfad, "*." + programm.Dateityp);
-					gesammelteDateien.AddRange(files);
+					foreach (string f in files)
+						if (!gesammelteDateien.Contains(f))
+							gesammelteDateien.Add(f);
 
 					string[] verzeichnisse = Directory.GetDirectories(pfad);
 
