@@ -129,12 +129,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.RedirectStandardOutput = false;
 
-            string sep = "";
+            string sep = "\"";
             if (executeProgrammName.Length > 0)
-                executeProgrammName = executeProgrammName + sep;
-
-            // The whole path is quoted so names with spaces are started as one file.
-            p.StartInfo.FileName = "\"" + executeProgrammName + executePfad + executeDatei + "\"";
+            {
+                // The program is started with the quoted path as its argument.
+                p.StartInfo.FileName = executeProgrammName;
+                p.StartInfo.Arguments = sep + executePfad + executeDatei + sep;
+            }
+            else
+                // The whole path is quoted so names with spaces are started as one file.
+                p.StartInfo.FileName = sep + executePfad + executeDatei + sep;
             if (programm != null && programm.Parameter.Length > 0)
                 p.StartInfo.Arguments = TechnischeDatenWrapper.ersetzer.Konvertiere(programm.Parameter, this.AuftragId);
             // Shell execute lets documents open in their associated program.
