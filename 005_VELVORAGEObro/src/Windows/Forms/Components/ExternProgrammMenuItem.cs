@@ -141,7 +141,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
         }
 
         /// <summary>
-        /// Reinterprets the ANSI bytes as code page 850, so the target program reads the umlauts
+        /// Encodes the string as code page 850 and reinterprets those bytes as ANSI, so the target program reads the umlauts
         /// correctly.
         /// </summary>
         private string ConvertToOEM(string s)
@@ -151,9 +151,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
                 return null;
             }
             Encoding oem = Encoding.GetEncoding(850);
-            byte[] bytes = Encoding.Default.GetBytes(s);
+            byte[] bytes = oem.GetBytes(s);
 
-            return oem.GetString(bytes);
+            return Encoding.Default.GetString(bytes);
         }
     }
 }
