@@ -21,7 +21,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components {
             string handle = "";
             RTFItemData iData = null;
             if (File.Exists(datei)) {
-                if (datei.IndexOf(".rtf") > 0) {
+                if (datei.ToLower().IndexOf(".rtf") > 0) {
                     iData = new RTFItemData();
                     handle = datei.Substring(datei.LastIndexOf("\\") + 1);
                     handle = handle.Substring(0, handle.ToLower().IndexOf(".rtf"));
