@@ -50,7 +50,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             public object Settings
             {
                 // Throws if no wrapper was created; items are only stored in the extender's hash
-                // after SetComboboxTyp.
+                // once SetComboboxTyp has created one.
                 get { return Wrapper.Settings; }
                 set { Wrapper.Settings = value; }
             }
@@ -272,10 +272,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             {
                 if (!typen.Contains(typ))
                 {
-                    BarItemWrapperItem bwrapper = getWrapperItem(component);
+                    BarItemWrapperItem bwrapper = new BarItemWrapperItem();
                     bwrapper.SetComboboxTyp(component, typ);
-                    hash[component] = bwrapper;
-                    typen.Add(typ);
+                    if (bwrapper.Wrapper != null)
+                    {
+                        hash[component] = bwrapper;
+                        typen.Add(typ);
+                    }
                 }
             }
             else
