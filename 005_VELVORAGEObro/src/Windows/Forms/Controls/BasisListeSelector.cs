@@ -326,14 +326,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         }
 
         /// <summary>
-        /// Distinct values in first-seen order, joined with commas. A DBNull value becomes an empty
-        /// string.
+        /// Distinct values in first-seen order, joined with commas. A DBNull value is skipped.
         /// </summary>
         private string getIDs(DataTable table, string columnName)
         {
             List<string> ids = new List<string>();
             foreach (DataRow row in table.Rows)
             {
+                if (row[columnName] is DBNull)
+                    continue;
                 string id = row[columnName].ToString();
                 if (!ids.Contains(id))
                     ids.Add(id);
