@@ -88,12 +88,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             if (buttonEdit.EditValue == null)
             {
                 foreach (EditorButton eb in buttonEdit.Properties.Buttons)
-                    eb.Visible = eb != deleteButton;
+                    eb.Visible = (eb.Tag as string) != "LöschenButton";
             }
             else
             {
                 foreach (EditorButton eb in buttonEdit.Properties.Buttons)
-                    eb.Visible = eb == deleteButton;
+                    eb.Visible = (eb.Tag as string) == "LöschenButton";
             }
         }
 
@@ -102,12 +102,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             if (barEditItem.EditValue == null)
             {
                 foreach (EditorButton eb in ((RepositoryItemButtonEdit)barEditItem.Edit).Buttons)
-                    eb.Visible = eb != deleteButton;
+                    eb.Visible = (eb.Tag as string) != "LöschenButton";
             }
             else
             {
                 foreach (EditorButton eb in ((RepositoryItemButtonEdit)barEditItem.Edit).Buttons)
-                    eb.Visible = eb == deleteButton;
+                    eb.Visible = (eb.Tag as string) == "LöschenButton";
             }
         }
 
