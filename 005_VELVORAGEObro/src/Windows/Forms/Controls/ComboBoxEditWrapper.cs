@@ -228,6 +228,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// No database query in the designer.
 			if (System.Windows.Forms.Designer.DesignMode) return;
 			editRepos.KeyUp += editRepos_KeyUp;
+			editRepos.DrawItem += edit_DrawItem;
 			this.Requery();
 		}
 
@@ -268,7 +269,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			int itemCount = 0;
 
 			//allaes loeschen?
-			if (empty)
+			if (empty || where != null)
 				editRepos.Items.Clear();
 
 			//empty             where
@@ -391,7 +392,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				var cbItem = item as ComboItem;
 				// The value is compared with Wert.Equals, so the types must match: an int ID never
 				// matches a string.
-				if (cbItem != null && cbItem.Wert.Equals(wert))
+				if (cbItem != null && object.Equals(cbItem.Wert, wert))
 				{
 					return item as ComboItem;
 				}
