@@ -29,8 +29,9 @@ public class DynamicSearchComboBox : GBComboBox
 			{
 				Text = tmp;
 				int l = Text.Length;
-				SelectionStart = text.Length - l;
-				SelectionLength = l;
+				int s = Math.Min(search.Length, l);
+				SelectionStart = s;
+				SelectionLength = l - s;
 			}
 		}
 		else
