@@ -507,8 +507,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// Moves focus to the next tab stop after the tree.
 			do
 				ctrl = FindForm().GetNextControl(ctrl, true);
-			while (!ctrl.TabStop);
-			ctrl.Focus();
+			while (ctrl != null && !ctrl.TabStop);
+			if (ctrl != null)
+				ctrl.Focus();
 		}
 
 		protected override void OnHandleDestroyed(EventArgs e)
