@@ -945,7 +945,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // The short name is checked only for new rows and modified rows.
             if (dr.RowState == DataRowState.Added ||
                 (dr.RowState == DataRowState.Modified &&
-                    dr["Kurzname"] != dr["Kurzname", DataRowVersion.Original]))
+                    !object.Equals(dr["Kurzname"], dr["Kurzname", DataRowVersion.Original])))
             {
                 if (dr["Kurzname"].ToString().Length > 0)
                 {
