@@ -597,7 +597,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						if (pos2 >= 0)
 						{    // hier wird ggf. "Straße" und "Hausnummer" geteilt.
 							string strhnr = lines[iVDAZ];
-							adresseRow["strasse"] = strhnr.Substring(0, pos2 - 1).Trim();
+							adresseRow["strasse"] = strhnr.Substring(0, Math.Max(0, pos2 - 1)).Trim();
 							adresseRow["hausnr"] = strhnr.Substring(pos2).Trim();
 						}
 						else
