@@ -102,16 +102,19 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			SaveAuftragForm();
 
 			FormDetail form = (FormDetail)this.FindForm();
-			// Attached before printing and removed after focusing the combo. If printing throws,
-			// the handler stays attached and the form can no longer be closed.
+			// Attached before printing and removed after focusing the combo. The handler is also
+			// removed if printing throws, so the form can still be closed.
 			form.FormClosing+=WarteAufSchriftverkehrFormClosing;
-			if (GEObüroMain.GBEinstellungen.AbbVorlage.Length>0) {
-				PrintVorlage(voransicht);
-			} else {
-				drucken(voransicht);
+			try {
+				if (GEObüroMain.GBEinstellungen.AbbVorlage.Length>0) {
+					PrintVorlage(voransicht);
+				} else {
+					drucken(voransicht);
+				}
+				form.AuswahlCombo.Focus();
+			} finally {
+				form.FormClosing-=WarteAufSchriftverkehrFormClosing;
 			}
-			form.AuswahlCombo.Focus();
-			form.FormClosing-=WarteAufSchriftverkehrFormClosing;
 		}
 
 		private static void SaveAuftragForm()
@@ -317,10 +320,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						rp.Tag("td", kontakt.ToString());
 						rp.CloseTag();
 					}
-					// The table is closed only inside this branch. With no address IDs, the header
-					// row's table stays open in the report.
-					rp.CloseTag();
 				}
+				// The table is closed whether or not any address IDs were found.
+				rp.CloseTag();
 			}
 		}
 
