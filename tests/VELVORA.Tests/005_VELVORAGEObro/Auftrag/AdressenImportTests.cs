@@ -1,8 +1,11 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using VELVORA.GEObüro;
+using VELVORA.GEObüro.Windows.Forms.Controls;
+using VELVORA.GEOgraf.Data;
 using Xunit;
 
 namespace VELVORA.Tests.GEObuero.Auftrag
@@ -59,6 +62,52 @@ namespace VELVORA.Tests.GEObuero.Auftrag
             Assert.Equal(DBNull.Value, row["Strasse"]);
             Assert.Equal(false, row["Anonym"]);
             Assert.Equal(DBNull.Value, row["Datum_angelegt"]);
+        }
+
+        /// <summary>
+        /// The parcel import of an order (GBAuftrag, from a GEOgraf file) writes one
+        /// GBAuftragGemarkung row per parcel and owner. An owner deleted in the import dialog is
+        /// left out, and importing the file again adds no second row.
+        /// </summary>
+        [Fact]
+        public void Flurstücksimport_SchreibtJeFlurstückUndEigentümerEineZeile()
+        {
+            var daten = new FlurstücksDataSet();
+            var flurstück = daten.Flurstück.NewRow();
+            flurstück["ID"] = 1;
+            flurstück["__Gemarkung"] = 12;
+            flurstück["Flur"] = "3";
+            flurstück["Flurstück"] = "17/2";
+            daten.Flurstück.Rows.Add(flurstück);
+            foreach (var (id, adresse) in new[] { (1, 40), (2, 41) })
+            {
+                var eigentümer = daten.Adressen.NewRow();
+                eigentümer["ID"] = id;
+                eigentümer["__Adresse"] = adresse;
+                daten.Adressen.Rows.Add(eigentümer);
+                daten.AdressenFlurstück.Rows.Add(id, 1, "1");
+            }
+            daten.AcceptChanges();
+            daten.Adressen.Rows.Find(2).Delete();
+
+            var gemarkungen = new DataTable("GBAuftragGemarkung");
+            gemarkungen.Columns.Add("ID", typeof(int)).AutoIncrement = true;
+            foreach (var name in new[] { "#Auftrag", "#Gemarkung", "#Adresse" })
+                gemarkungen.Columns.Add(name, typeof(int));
+            foreach (var name in new[] { "Flur", "Flurstück", "Flurstückslage", "Buchungsblattkennzeichen", "BaulastNr", "Nutzungsart" })
+                gemarkungen.Columns.Add(name, typeof(string));
+            foreach (var name in new[] { "Buchfläche", "Rechtswert", "Hochwert" })
+                gemarkungen.Columns.Add(name, typeof(double));
+
+            var auftrag = (GBAuftrag)FormatterServices.GetUninitializedObject(typeof(GBAuftrag));
+            GC.SuppressFinalize(auftrag);
+            var mitEigentümer = typeof(GBAuftrag).GetMethod("AddFlurstückeMitEigentümer", BindingFlags.NonPublic | BindingFlags.Instance);
+            mitEigentümer.Invoke(auftrag, new object[] { daten.Flurstück, daten.Adressen, gemarkungen, 7 });
+            mitEigentümer.Invoke(auftrag, new object[] { daten.Flurstück, daten.Adressen, gemarkungen, 7 });
+
+            var zeile = Assert.Single(gemarkungen.Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { 7, 12, 40, "3", "17/2" },
+                new[] { zeile["#Auftrag"], zeile["#Gemarkung"], zeile["#Adresse"], zeile["Flur"], zeile["Flurstück"] });
         }
     }
 }

@@ -392,7 +392,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			// A value of -1 marks a row still without an id. Rows with other negative values keep
 			// theirs.
-			var newAdressRows = ds.Adressen.Where(adresse => adresse.__Adresse == -1);
+			var newAdressRows = ds.Adressen.Where(adresse => adresse.RowState != DataRowState.Deleted && adresse.__Adresse == -1);
 			var newGemarkungRows = ds.Flurstück.Where(flurstück => flurstück.__Gemarkung == -1);
 
 			SetGemarkungsIds(newGemarkungRows);
@@ -569,16 +569,23 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// A parcel with several owners produces one row per owner.
 			foreach (VELVORA.GEOgraf.Data.FlurstücksDataSet.AdressenRow adresse in adressenDataTable.Rows)
 			{
+				if (adresse.RowState == DataRowState.Deleted)
+					continue;
 				foreach (VELVORA.GEOgraf.Data.FlurstücksDataSet.AdressenFlurstückRow adressenFlurstückRow in adresse.GetAdressenFlurstückRows())
 				{
 					VELVORA.GEOgraf.Data.FlurstücksDataSet.FlurstückRow flurstückenRow = flurstückDataTable.FindByID(adressenFlurstückRow.FlurstückId);
 					if (flurstückenRow != null)
-						AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstückenRow)["#Adresse"] = adresse.__Adresse;
+						AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstückenRow, adresse.__Adresse);
 				}
 			}
 		}
 
 		private DataRow AddFlurstückToGBAuftragGemarkung(DataTable gbAuftragGemarkungDataTable, int auftragsId, VELVORA.GEOgraf.Data.FlurstücksDataSet.FlurstückRow flurstück)
+		{
+			return AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstück, DBNull.Value);
+		}
+
+		private DataRow AddFlurstückToGBAuftragGemarkung(DataTable gbAuftragGemarkungDataTable, int auftragsId, VELVORA.GEOgraf.Data.FlurstücksDataSet.FlurstückRow flurstück, object adresse)
 		{
 			DataRow newRow = gbAuftragGemarkungDataTable.NewRow();
 			newRow["#Auftrag"] = auftragsId;
@@ -592,6 +599,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			newRow["Hochwert"] = flurstück["Hochwert"];
 			newRow["BaulastNr"] = flurstück.BaulastNr;
 			newRow["Nutzungsart"] = flurstück.Nutzungsart;
+			newRow["#Adresse"] = adresse;
 
 			if (!ExistRow(gbAuftragGemarkungDataTable, newRow))
 				gbAuftragGemarkungDataTable.Rows.Add(newRow);
