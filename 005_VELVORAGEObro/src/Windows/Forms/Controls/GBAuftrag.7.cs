@@ -169,9 +169,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
           Adresstyp typ = null;
           var cbo = (AdressTypenCheckComboBox) edit;
 
-          // Split() with no arguments splits on whitespace, matching the space-separated format of
-          // Adresstyp.ToString.
-          var texte = cbo.Value.Split();
+          // Splitting on whitespace matches the space-separated format of Adresstyp.ToString.
+          var texte = cbo.Value.Split((char[]) null, StringSplitOptions.RemoveEmptyEntries);
 
           if (texte.Length > 0)
           {
@@ -511,11 +510,11 @@ join GBMitarbeitergruppeStundensatz
         string auftragsIDs;
         if (Zusammenfassung)
         {
-          auftragsIDs = GBSuche.GetAuftragIdAndAbschnittIDsAsCsv(int.Parse(e.ElementId), null);
+          auftragsIDs = GBSuche.GetAuftragIdAndAbschnittIDsAsCsv(int.Parse(_auftragsID), null);
         }
         else
         {
-          auftragsIDs = e.ElementId;
+          auftragsIDs = _auftragsID;
         }
 
         // Incidental costs and fixed price are summed over all orders included in the summary.
@@ -952,7 +951,7 @@ join GBMitarbeitergruppeStundensatz
           if (changedValue > auftragsSumme)
           {
             MessageBox.Show(ml.ml_string(2018,"Die angegebenen Stunden dürfen die konstante Planstundensumme nicht übersteigen!"));
-            DataSet.Tables[0].Rows[changedRowIndex]["Planstunden"] = auftragsSumme;
+            cm[changedRowIndex]["Planstunden"] = auftragsSumme;
           }
 
           // Sorting ascending lets small rows reach zero first, and their remainder then moves to
