@@ -215,7 +215,7 @@ where #Mitarbeitergruppe = {gruppenID} AND #Stundensatz = {stundensatzId}";
 					// The extra-costs row is removed and re-added so it sits after the group rows,
 					// ahead of the new sum row.
 					DataSet.Tables[0].Rows.Remove(nebenkostenRow);
-					addNebenkostenRow(DataSet.Tables[0], nebenkostenRow);
+					addNebenkostenRow(DataSet.Tables[0], _nkVorbelegung);
 
 					CreateSumme();
 					addRowEvents();
