@@ -201,11 +201,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                 // For Vorgangsart 6 to 9 with a parent process, the booking of type 4 on the
                 // parent's invoice is removed for the whole day of the original Datum. This branch
-                // casts Datum to DateTime, so such rows are expected to carry a date.
+                // casts Datum to DateTime, so it takes only rows that carry a date.
                 if ((int)row["#Vorgangsart", DataRowVersion.Original] >= 6 && (int)row["#Vorgangsart", DataRowVersion.Original] <= 9 &&
-                    row["#Vorgang#übergeordnet", DataRowVersion.Original] is int)
+                    row["#Vorgang#übergeordnet", DataRowVersion.Original] is int && !isPlanned)
                 {//automatischen Eintrag in Buchungsliste löschen
-                    string datumStirng = ((DateTime)row["Datum", DataRowVersion.Original]).ToShortDateString();
+                    string datumStirng = ((DateTime)row["Datum", DataRowVersion.Original]).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
                     // The range from the date up to one day later covers every time of day on that
                     // date.
                     string cmb2 = string.Format(
@@ -468,6 +468,10 @@ WHERE GBVorgang.ID is NULL AND GBDruckliste.ID IS NULL AND GBDokumentInfo.ID IS 
                             {
                                 int vorgangId = (int)row["ID", DataRowVersion.Original];
                                 DeleteVorgang(row);
+                                if (row.RowState == DataRowState.Detached)
+                                {
+                                    i--;
+                                }
 
                                 // The document id is read after DeleteVorgang, because the query
                                 // looks the process up again in the database.
