@@ -195,10 +195,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             {
                 // These events belong to the main form, which outlives this control. Unsubscribing
                 // stops a disposed tree from receiving filter changes.
-                GEObüroMain.gbform.AuftragFilterCombobox.SelectedIndexChanged -= AuftragFilterCombobox_SelectedIndexChanged;
-                if (GEObüroMain.gbform.FirmaFilterCombobox != null)
+                if (GEObüroMain.gbform != null)
                 {
-                    GEObüroMain.gbform.FirmaFilterCombobox.BarEditItem.EditValueChanged -= AuftragFilterCombobox_SelectedIndexChanged;
+                    GEObüroMain.gbform.AuftragFilterCombobox.SelectedIndexChanged -= AuftragFilterCombobox_SelectedIndexChanged;
+                    if (GEObüroMain.gbform.FirmaFilterCombobox != null)
+                    {
+                        GEObüroMain.gbform.FirmaFilterCombobox.BarEditItem.EditValueChanged -= AuftragFilterCombobox_SelectedIndexChanged;
+                    }
                 }
 
                 if (components != null)
