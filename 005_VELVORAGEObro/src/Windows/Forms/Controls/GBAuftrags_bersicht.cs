@@ -163,9 +163,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			#region Datumsvariablen
 			// The cutoff date is moved one day ahead so that every filter below can use "Datum <
 			// cutoff" and still include everything dated on the chosen day itself. It is formatted
-			// with ToShortDateString, so the SQL literal follows the current culture's short date
-			// format.
-			string stichtag = ((System.DateTime)this.stichtag.Value).Date.AddDays(1).ToShortDateString();
+			// as yyyyMMdd with the invariant culture, so the SQL literal does not depend on the
+			// client's date format.
+			string stichtag = ((System.DateTime)this.stichtag.Value).Date.AddDays(1).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 			bool mitNekostand = (bool)mitNeko.Checked;
 			#endregion
 			#region NKbis
