@@ -202,9 +202,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // The query compares with a strict "less than", so moving to the following day
             // includes the whole cut-off day; a cut-off of 31.3. turns into the bound '1.4.'.
             l_stichtag = l_stichtag.AddDays(1);
-            // The date is written into the SQL as text in the current culture's short format, so
-            // the database must read that format.
-            string datum = l_stichtag.ToShortDateString();
+            // The date is written into the SQL as yyyyMMdd text, which the database reads the same
+            // whatever the client's date format.
+            string datum = l_stichtag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 
             // ALGORITHMUS: Aufträge die an dem Stichtag nicht gesperrt waren, und mindestens eine Leistung enthalten
             string aufträgeMitLeistung = string.Format(@"
@@ -244,7 +244,7 @@ join (
 	select #auftrag, #mitarbeitergruppe, Dauer, s.aussen 
 	from GBSchätzung s 
 	
-	union 
+	union all
 	
 	select #auftrag, #mitarbeitergruppe, sum(-_ist#dauer) Dauer,  gbtätigkeitsart.aussen
 	from gbtagezeile
