@@ -120,7 +120,7 @@ public class GBAuftragsboard : GridControlView<AuftragsboardViewModel>
                 // LoadCommand has filled DataSource finds nothing; SingleOrDefault throws if two
                 // queries share the name.
                 var suchabfrage = (aufgabenboardControl.searchLookUpEditAuftragssuchabfrage.Properties.DataSource as IEnumerable<SuchAbfrage>)
-                    .Where(a => a.AbfrageName == (string)name).SingleOrDefault();
+                    ?.Where(a => a.AbfrageName == (string)name).SingleOrDefault();
 
                 aufgabenboardControl.searchLookUpEditAuftragssuchabfrage.EditValue = suchabfrage;
             }, () => ViewModel.SuchAbfrageFilter?.ToString(),
