@@ -80,6 +80,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
 
             var dateiInfo = (FileListComboBox.DateiInformation)fileListComboBox.SelectedItem;
+            if (bericht != null)
+            {
+                UnSubscribe();
+                bericht.Stop();
+                progressBar.Visible = false;
+            }
             bericht = new AuftragslistenBerichte(dateiInfo.Datei, GBDB.Instance)
             {
                 WithAbschnitten = checkBoxAbschnitte.CheckState == CheckState.Checked
@@ -171,6 +177,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 
                 if (form.DialogResult == DialogResult.OK)
                 {
+                    fileName = form.TextBox.Text;
                     CreateIniFile(fileName);
                     SaveXls(fileName);
                     
