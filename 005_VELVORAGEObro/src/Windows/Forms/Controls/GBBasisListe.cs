@@ -1667,14 +1667,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                             val = string.Format("{0:C}", val);
                         }
 
-                        // val is only null-checked earlier. A null display value reaches GetType
-                        // here.
-                        if (val.GetType() == typeof(bool))
+                        // A null display value is written as an empty cell.
+                        if (val is bool)
                         {
                             val = ((bool)val) ? ml.ml_string(1804, "Ja") : ml.ml_string(1805, "Nein");
                         }
 
-                        var sVal = val.ToString();
+                        var sVal = val?.ToString() ?? string.Empty;
                         bool isMultiline = sVal.IndexOfAny("\r\n".ToCharArray()) > 0;
                         if (isMultiline)
                         {
@@ -1786,7 +1785,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                                 // In the crew entry form, columns are matched by name through
                                 // GetTruppClipColumnNameFor. This works even when the column
                                 // layouts differ.
-                                if (IsTruppEingabeContext())
+                                else if (IsTruppEingabeContext())
                                 {
                                     CopyMatchingRowColumns(clipData, destTable);
                                 }
@@ -2448,16 +2447,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                 if (ff.DialogResult == DialogResult.OK)
                 {
+                    this.filterList = myFilterList;
+                    this.ResetAnsichtsComboboxItems();
+                    this.ansicht.SelectedIndex = ff.ActiveFilterSet;
+
                     this.refreshTableStyle();
 
                     if ((this.FindForm() as GBForm) is GBForm gbForm)
                     {
                         gbForm.SaveSettings();
                     }
-
-                    this.filterList = myFilterList;
-                    this.ResetAnsichtsComboboxItems();
-                    this.ansicht.SelectedIndex = ff.ActiveFilterSet;
                 }
             }
         }
