@@ -132,7 +132,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 {
                     // CloseView returns null only for the main view, so true means the application
                     // itself will close once that view has closed.
-                    CloseView = viewService.CloseView(viewName) is null;
+                    if (viewService.CloseView(viewName) is null)
+                        CloseView = true;
                 }
             }
         }
