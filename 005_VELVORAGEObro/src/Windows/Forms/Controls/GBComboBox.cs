@@ -250,7 +250,7 @@ public class GBComboBox : ItemToolTipComboBox, ISettings
 					{
 						if(c1.Wert.Equals(c2.Wert))
 						{
-							ContextMenuItem cm = new ContextMenuItem(c1.Name, g.letzteClick)
+							ContextMenuItem cm = new ContextMenuItem(GetName(c1.Name), g.letzteClick)
 							{
 								Icon = icon
 							};
