@@ -15,10 +15,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         public IAbrechnungsmodul Modul { get; private set; }
 
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool ShowOnlyArtikel { get; set; }
 
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool ShowHiddenArtikel { get; set; }
 
         public GBComboBoxArtikelstamm()
