@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using VELVORA.GEObüro.Contracts;
@@ -99,6 +101,34 @@ namespace VELVORA.Tests.GEObuero.Windows
             extender.SetWrapperTyp(auftragsfilter, WrapperTyp.None);
             extender.SetWrapperTyp(zweiterFilter, WrapperTyp.Auftragsfilter);
             Assert.Equal(WrapperTyp.Auftragsfilter, extender.GetWrapperTyp(zweiterFilter));
+        }
+
+        /// <summary>
+        /// The storage location box (GBComboBoxLagerort) searches the built paths with LIKE; a
+        /// bracket in a location name is matched as itself.
+        /// </summary>
+        [Fact]
+        public void AStorageLocationSearchFindsANameWithBrackets()
+        {
+            var pfade = new DataTable();
+            pfade.Columns.Add("ID", typeof(int));
+            pfade.Columns.Add("Pfad", typeof(string));
+            pfade.Rows.Add(4, "Lager/Regal [A]/Fach 1");
+            pfade.Rows.Add(5, "Lager/Regal A/Fach 1");
+            var tabelle = typeof(GBComboBoxLagerort).GetField("lagerortTable", BindingFlags.NonPublic | BindingFlags.Static);
+            var suche = typeof(GBComboBoxLagerort).GetMethod("ProcessSearch", BindingFlags.NonPublic | BindingFlags.Instance);
+            var box = (GBComboBoxLagerort)FormatterServices.GetUninitializedObject(typeof(GBComboBoxLagerort));
+            GC.SuppressFinalize(box);
+            var vorher = tabelle.GetValue(null);
+            tabelle.SetValue(null, pfade);
+            try
+            {
+                Assert.Equal("ID IN (0,4)", suche.Invoke(box, new object[] { "Regal [A]" }));
+            }
+            finally
+            {
+                tabelle.SetValue(null, vorher);
+            }
         }
     }
 }

@@ -128,10 +128,31 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
         }
 
+        private static string escapeLikeValue(string value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            StringBuilder sb = new StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                if (c == '*' || c == '%' || c == '[' || c == ']')
+                {
+                    sb.Append('[').Append(c).Append(']');
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+            return sb.ToString();
+        }
+
         protected override string ProcessSearch(string search)
         {
             // Quotes are doubled so the search text stays a literal inside the DataTable filter.
-            var result = lagerortTable.Select("Pfad like '%" + search?.Replace("'", "''") + "%'");
+            var result = lagerortTable.Select("Pfad like '%" + escapeLikeValue(search)?.Replace("'", "''") + "%'");
             // The leading 0 keeps the IN list valid even when no path matches; the trailing comma
             // is removed below.
             StringBuilder idstring = new StringBuilder("0,");
