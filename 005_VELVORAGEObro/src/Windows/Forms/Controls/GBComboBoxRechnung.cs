@@ -185,7 +185,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         }
         protected override void Dispose(bool disposing)
         {
-            if (disposing && GEObüroMain.gbform.FirmaFilterCombobox != null)
+            if (disposing && GEObüroMain.gbform != null && GEObüroMain.gbform.FirmaFilterCombobox != null)
                 GEObüroMain.gbform.FirmaFilterCombobox.BarEditItem.EditValueChanged -= new EventHandler(FirmaFilterCombobox_SelectedIndexChanged);
 
             base.Dispose(disposing);
@@ -209,9 +209,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             int firmaid = -1;
             if (!ReadOnly)
             {
-                // Unlike the outgoing invoice box, there is no null check on FirmaFilterCombobox
-                // here.
-                firmaid = (int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue;
+                // Without the main form or its company filter, no company is filtered.
+                if (GEObüroMain.gbform != null && GEObüroMain.gbform.FirmaFilterCombobox != null)
+                    firmaid = (int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue;
                 if (firmaid != -1)
                     firma = " and #Firma=" + firmaid;
             }
