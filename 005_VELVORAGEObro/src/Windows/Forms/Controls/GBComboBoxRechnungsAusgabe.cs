@@ -30,7 +30,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // loading further items.
             sqlActive = true;
             base.Requery();
-            SelectedIndex = selectedIndex;
+            SelectedIndex = selectedIndex < Items.Count ? selectedIndex : -1;
         }
 
         protected override void GetNextItems()
