@@ -702,8 +702,8 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
                                 }
                             }
                         }
-                        // On order deletion, addresses used only by this order are deleted with
-                        // it.
+                        // On order deletion, deletable addresses used only by this order are
+                        // deleted with it.
                         if (parent.ElementTyp == "Auftrag" && tabName == "GBAuftragAdresse")
                         {
                             abhängigeObjekte = this.GetLöschbareAdressen();
@@ -908,7 +908,9 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
                 foreach (DataRow row in dt.Rows)
                 {
                     int id = Convert.ToInt32(row[0]);
-                    arr.Add(new DelObjekt("Adresse", id, dbConnector));
+                    DelObjekt adresse = new DelObjekt("Adresse", id, dbConnector);
+                    if (adresse.Deletable)
+                        arr.Add(adresse);
                 }
                 return arr;
             }

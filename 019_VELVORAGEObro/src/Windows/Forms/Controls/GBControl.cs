@@ -3416,7 +3416,9 @@ where {columnName} is null and ID={newID}";
                 foreach (DataRow row in dependingObjects.Rows)
                 {
                     int id = Convert.ToInt32(row[0]);
-                    res.Add(new DelObjekt("Adresse", id));
+                    DelObjekt adresse = new DelObjekt("Adresse", id);
+                    if (adresse.Deletable)
+                        res.Add(adresse);
                 }
                 return res;
             }
