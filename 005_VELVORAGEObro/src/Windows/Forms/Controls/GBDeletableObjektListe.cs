@@ -89,7 +89,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 {
                     case 0:
                         ErrorMessage(ML.ml.ml_string(2295, "Bitte wählen Sie ein Objekt aus, das gelöscht werden soll."));
-                        break;
+                        return false;
                     case 1:
                         // Without an ID column no object can be built, so it falls through to the
                         // plain base delete.
@@ -109,11 +109,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         break;
                     default:
                         ErrorMessage(ML.ml.ml_string(2296, "Sie dürfen nur ein Objekt zum Löschen auswählen."));
-                        break;
+                        return false;
                 }
             }
-            // Reached also after the error messages for zero or several rows and when no type is
-            // known, so the base delete still runs then.
+            // Reached when no type is known or a single row has no ID column, so the base delete
+            // runs then.
             return base.Delete();
         }
         #endregion overwrites
