@@ -919,8 +919,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			ds.Tables[0].Rows[0]["Konfig"] = createDruckartString(druck);
 
 			// Looks for another record with the same name and the same computer or user
-			// assignment. A null computer or user is left out of the filter rather than matched as
-			// NULL.
+			// assignment. A null computer or user is matched as NULL, so variants do not count
+			// for the base.
 			if (!checkAll)
 			{
 				// Existiert schon ein solcher Datensatz?
@@ -929,9 +929,17 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				{
 					sql += " and #Computer=?";
 				}
+				else
+				{
+					sql += " and #Computer IS NULL";
+				}
 				if (Benutzer.SelectedValue != null)
 				{
 					sql += " and #Benutzer=?";
+				}
+				else
+				{
+					sql += " and #Benutzer IS NULL";
 				}
                 OleDbCommand cmd = GBDB.Instance.CreateCommand(sql);
 				cmd.Parameters.Add(GBDB.Instance.CreateParameter(NAME.Text?.ToString() ?? string.Empty));
