@@ -178,9 +178,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
       var zugriffsrecht = (GBZugriffsrecht)((GBZugriffsrecht)base.GetZugriffsrecht()).Clone();
       // Each right is granted only if the base allows it, or defines none, and the matching
       // controller command is enabled.
-      zugriffsrecht.Neu.Erlaubt = (zugriffsrecht.Neu == null || zugriffsrecht.Neu.Erlaubt) && controller.NewCommand.Enabled;
-      zugriffsrecht.Löschen.Erlaubt = (zugriffsrecht.Löschen == null || zugriffsrecht.Löschen.Erlaubt) && controller.RemoveCommand.Enabled;
-      zugriffsrecht.Speichern.Erlaubt = (zugriffsrecht.Speichern == null || zugriffsrecht.Speichern.Erlaubt) && controller.SaveCommand.Enabled;
+      zugriffsrecht.Neu = new RechteObjekt((zugriffsrecht.Neu == null || zugriffsrecht.Neu.Erlaubt) && controller.NewCommand.Enabled);
+      zugriffsrecht.Löschen = new RechteObjekt((zugriffsrecht.Löschen == null || zugriffsrecht.Löschen.Erlaubt) && controller.RemoveCommand.Enabled);
+      zugriffsrecht.Speichern = new RechteObjekt((zugriffsrecht.Speichern == null || zugriffsrecht.Speichern.Erlaubt) && controller.SaveCommand.Enabled);
       return zugriffsrecht;
     }
 
