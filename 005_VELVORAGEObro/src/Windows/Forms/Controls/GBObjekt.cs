@@ -211,7 +211,7 @@ public class GBObjekt : GBControl
 
             // The navigator is synced only when the loaded row differs from the form's id, which
             // keeps the navigator from reloading itself in a loop.
-            if ( FormDetail != null && FormDetail.ID != e.ElementId )
+            if ( FormDetail != null && FormDetail.ID != e.ElementId && !( e.ElementId?.Contains( "," ) ?? false ) )
             {
                 ResetId( e );
             }
@@ -703,7 +703,8 @@ public class GBObjekt : GBControl
         {
             using MemoryStream memoryStream = new( ce.Value as byte[] );
             // Image.FromStream normally needs its stream kept open for the image's lifetime.
-            Image value = Image.FromStream( memoryStream );
+            using Image loaded = Image.FromStream( memoryStream );
+            Image value = new Bitmap( loaded );
 
             memoryStream.Close();
             ce.Value = value;

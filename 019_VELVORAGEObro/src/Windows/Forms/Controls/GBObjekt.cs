@@ -620,8 +620,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             else
             {
                 using (MemoryStream stream = new MemoryStream(ce.Value as byte[]))
+                using (Image loaded = Image.FromStream(stream))
                 {
-                    image = Image.FromStream(stream);
+                    image = new Bitmap(loaded);
                     stream.Close();
                     ce.Value = image;
                 }
