@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using Autofac;
 using DevExpress.Utils;
@@ -573,7 +574,7 @@ drop table #rechnungsbuch";
 				sParam = "datum<'{0}' and buchen=1";
 				// Cutoff is exclusive of the following day, so bookings of the whole cutoff date
 				// are included, e.g. cutoff 31.03. gives datum<'01.04.'.
-				sParam = string.Format(sParam, ((DateTime)Datum.Value).Date.AddDays(1).ToShortDateString());
+				sParam = string.Format(sParam, ((DateTime)Datum.Value).Date.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture));
 			}
 			else
 			{
@@ -581,7 +582,7 @@ drop table #rechnungsbuch";
 				if (dateTimePickerVon.Value is DateTime)
 				{
 					string s = "datum>='{0}'";
-					sParam = string.Format(s, dateTimePickerVon.DateTime.Date.ToShortDateString());
+					sParam = string.Format(s, dateTimePickerVon.DateTime.Date.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
 				}
 				if (dateTimePickerBis.Value is DateTime)
 				{
@@ -590,7 +591,7 @@ drop table #rechnungsbuch";
 						sParam += " AND ";
 					}
 					string s = "datum<'{0}'";
-					sParam += string.Format(s, dateTimePickerBis.DateTime.Date.AddDays(1).ToShortDateString());
+					sParam += string.Format(s, dateTimePickerBis.DateTime.Date.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture));
 				}
 				// With neither range date set the filter matches nothing instead of everything.
 				if (sParam.Length == 0)
@@ -939,7 +940,7 @@ where gbbuchung.datum<'{0}' and buchen=1 and #Buchungsart>0";
 						if (GEObüroMain.gbform.FirmaFilterCombobox != null)
 						{
 							int iFirma = (int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue;
-							s += " and (gbrechnung.#Firma=" + iFirma + " or GBBuchung.#Firma=" + iFirma + ")";
+							if (iFirma >= 0) s += " and (gbrechnung.#Firma=" + iFirma + " or GBBuchung.#Firma=" + iFirma + ")";
 						}
 
 						if (GBEinstellungen.SFibuFormat == SFIBUFormat.SAP_BS || GBEinstellungen.SFibuFormat == SFIBUFormat.SAP_BS_CO)
