@@ -693,15 +693,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private string[] createKriterien()
 		{
 			string[] result= new string[2];
-			switch(Operator.Text)
+			string opText = (Operator.SelectedItem is OperatorComboItem) ? ((OperatorComboItem)Operator.SelectedItem).Deutsch : Operator.Text;
+			switch(opText)
 			{
 				case ">=" : case "<=" : case "<>" : case "WIE": case ">" : case "<" : case "=":
 					if(c1 is DateEdit)
 					{
-						if(Operator.Text=="=" ||Operator.Text=="WIE")
+						if(opText=="=" ||opText=="WIE")
 						{
-							result[0]="#"+Convert.ToDateTime(c1.Text).ToString("MM/dd/yyyy")+" 12:00:00AM#";
-							result[1]="#"+Convert.ToDateTime(c1.Text).ToString("MM/dd/yyyy")+" 11:59:59PM#";
+							result[0]="#"+Convert.ToDateTime(c1.Text).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)+" 12:00:00AM#";
+							result[1]="#"+Convert.ToDateTime(c1.Text).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)+" 11:59:59PM#";
 						}
 						else
 						{
@@ -783,7 +784,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					}
 					return ( "'" + c.Text.Replace("'", "''") + "'" );
 				case "System.DateTime":
-					return ( "#" + Convert.ToDateTime(c.Text).ToString("MM/dd/yyyy") + "#" );
+					return ( "#" + Convert.ToDateTime(c.Text).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + "#" );
 				case "System.Double":
 					return ( ((GBDoubleTextBox)c).Value.ToString(CultureInfo.InvariantCulture) );
 				case "System.Single":
