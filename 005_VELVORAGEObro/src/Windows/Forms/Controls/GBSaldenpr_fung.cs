@@ -217,7 +217,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				if (!long.TryParse(Convert.ToString(konto.SelectedValue, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out kontoNr))
 					return;
 				string strSQL;
-				strSQL = string.Format(CultureInfo.InvariantCulture, "select BelegNr, sum (-betrag) Laufsaldo from gbbuchung where buchen=1 and belegnr is not null and #konto={0} group by belegnr", kontoNr);
+				strSQL = string.Format(CultureInfo.InvariantCulture, "select BelegNr, sum (-betrag) Laufsaldo from gbbuchung where buchen=1 and belegnr is not null and #konto={0} group by belegnr order by belegnr", kontoNr);
 				saldenListe.SetSelect(new SelectEventArgs(strSQL));
 				// zuvor readonly Spalten wieder schreibbar machen
 				saldenListe.DataSet.Tables[0].Columns["Laufsaldo"].ReadOnly = false;
