@@ -166,9 +166,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             var itemsToWrite = new List<ISchriftverkehrsItem>();
             for (int i = 0; i < rowCount; i++)
             {
-                if (gridView.IsDataRow(i))
+                var rowHandle = gridView.GetVisibleRowHandle(i);
+                if (gridView.IsDataRow(rowHandle))
                 {
-                    var schriftverkehrsItem = (ISchriftverkehrsItem)gridView.GetRow(i);
+                    var schriftverkehrsItem = (ISchriftverkehrsItem)gridView.GetRow(rowHandle);
 
                     if (string.IsNullOrEmpty(schriftverkehrsItem.Vorlage))
                     {

@@ -203,9 +203,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				grid.BeginSort();
 				for (int i = 0; i < count; i++)
 				{
-					if (grid.IsDataRow(i))//Bei der Gruppierung unsichtbare Elemente bzw. Gruppenelemente müssen ausgelassen werden
+					int rowHandle = grid.GetVisibleRowHandle(i);
+					if (grid.IsDataRow(rowHandle))//Bei der Gruppierung unsichtbare Elemente bzw. Gruppenelemente müssen ausgelassen werden
 					{
-						var row = (ISchriftverkehrsItem)grid.GetRow(i);
+						var row = (ISchriftverkehrsItem)grid.GetRow(rowHandle);
 						result.Add(row);
 					}
 				}
