@@ -722,7 +722,7 @@ select coalesce(Scope_Identity(),@@IDENTITY)";
                 buchung.UStSatz = 0;
                 buchung.C_Buchungsart = -3;
                 buchung.buchen = false;
-                buchung.C_Firma = GetFirmaFromRechnung(buchung.C_Rechnung.Value);
+                buchung.C_Firma = GetFirmaFromRechnung(neueRechID);
             }
 
             BuchungsStore buchStore = new BuchungsStore(GBDB.Instance, GBForm.GEObüroParameter);
