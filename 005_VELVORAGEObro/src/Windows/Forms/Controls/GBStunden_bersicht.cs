@@ -402,7 +402,7 @@ where id=0");
             // Später auf *.Datum filtern, das vermeidet Mesh-Up zwischen GBTagezeile.Datum und der dummen Variable _datum
             string Filter = "(#tätigkeitsart is null or #tätigkeitsart<>5) and " +
                 "(#Auftrag is null or " + GEObüroMain.gbform.AuftragFilterCombobox.GetAuftragFilterExpression("#Auftrag", true, false) + ")and " +
-                "(datum is null or datum between '" + dateFrom.ToShortDateString() + "' and '" + dateTo.ToShortDateString() + "') ";
+                "(datum is null or datum between '" + dateFrom.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' and '" + dateTo.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "') ";
 
             // With a company selected, order-bound hours of employees from other companies are
             // still kept, since the company condition applies only when #Auftrag is null.
@@ -447,7 +447,7 @@ from (
 		gbmitarbeitergruppe." + Mitarbeitergruppe + @"name Mitarbeitergruppe,
 		GBMitarbeiter.#Mitarbeitergruppe, 
 		isnull(gbtagezeile._ist#Dauer, std) Stunden,
-		isnull(cast(std*stdsatz as money), _Kosten) Kosten,
+		isnull(_Kosten, cast(std*stdsatz as money)) Kosten,
 		isnull(gbtagezeile.#Tätigkeitsart,4) #Tätigkeitsart, 
 		case when gbtagezeile.#auftrag is null then 1 else 0 end _verw 
 	from gbtagezeile
