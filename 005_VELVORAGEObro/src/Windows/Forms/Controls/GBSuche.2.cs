@@ -562,7 +562,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // A repeated select for the already loaded element is ignored, unless it is a
             // SuchSelectEventArgs, which always reloads the page.
             if (SucheBereitsGeladen(e) && !suchSelectEvent)
+            {
+                SubscribeTabStop();
                 return;
+            }
 
             _currentelem = e;
             must_requery = false;

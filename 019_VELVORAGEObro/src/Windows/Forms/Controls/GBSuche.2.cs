@@ -475,13 +475,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                 // 10000 is taken as the sign of a capped result. Only when the limit was active
                 // and the user agrees is the SQL rebuilt with AbfrageUnlimited set and the search
-                // run a second time.
+                // run a second time; a hand-written SQL text is run again as written.
                 if (!ergebnisViewModel.AbfrageUnlimited && ergebnisViewModel.DataSource != null
                     && ergebnisViewModel.DataSource.Rows.Count >= 10000
                     && AskForSucheWithUnlimitedResults())
                 {
                     ergebnisViewModel.AbfrageUnlimited = true;
-                    sql = this.buildselect();
+                    if (suchObjekt.Name != "SQL")
+                        sql = this.buildselect();
                     LogWriter.Trace(Logger, this, sql);
 
                     doSuche(sql);
