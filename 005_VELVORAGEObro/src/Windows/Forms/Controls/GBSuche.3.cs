@@ -598,8 +598,7 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
             doSuche(Statement);
             // The first query runs limited. Only when it returns at least 10,000 rows is the user
             // asked, and on yes the statement is rebuilt from buildselect with AbfrageUnlimited
-            // set and run again. A hand-written SQL statement is replaced by the built statement
-            // here.
+            // set and run again. A hand-written SQL statement is kept and run again as written.
             if (!ergebnisViewModel.AbfrageUnlimited)
             {
                 //Anzeige auf 10.000 Datensätze beschränken
@@ -608,7 +607,9 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
                     if (AskForSucheWithUnlimitedResults())
                     {
                         ergebnisViewModel.AbfrageUnlimited = true;
-                        Statement = buildselect();
+                        Statement = suchObjekt.Name == "SQL" && SQL_Statement.Text != null
+                            ? SQL_Statement.Text.ToString()
+                            : buildselect();
                         LogWriter.Trace(Logger, this, Statement, null, "suchen_Click");
 
                         doSuche(Statement);
@@ -729,9 +730,9 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
                 tmpTables += "select Adresse, sum(Betrag) as Umsatz into #tempBeträge from (select Rechnung, Adresse, sum (Betrag) as Betrag from (select distinct Rechnung, Adresse from #tempRechnungen) A join GBBuchung on GBBuchung.#Rechnung=Rechnung where #Buchungsart <> -1 ";
                 if (Adresse_UmsatzDatum_Von.Value is DateTime)
                 {
-                    // The date is embedded as text, so it is formatted with the current culture's
-                    // DateTime formatting and must be one the database parses.
-                    tmpTables += $"and Datum>='{((DateTime)Adresse_UmsatzDatum_Von.Value).Date}' ";
+                    // The date is embedded as text, so it is formatted as yyyyMMdd, which the
+                    // database parses the same whatever the client's date format.
+                    tmpTables += $"and Datum>='{((DateTime)Adresse_UmsatzDatum_Von.Value).Date.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}' ";
                 }
                 if (Adresse_UmsatzDatum_Bis.Value is DateTime)
                 {
@@ -739,7 +740,7 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
                     // booking on 31.03 becomes 30.03 after subtracting a day, which is below the
                     // bound and kept. A booking on 01.04 becomes 31.03, which is not below it and
                     // is dropped.
-                    tmpTables += $"and dateadd(DAY,-1,Datum)<'{((DateTime)Adresse_UmsatzDatum_Bis.Value).Date}' ";
+                    tmpTables += $"and dateadd(DAY,-1,Datum)<'{((DateTime)Adresse_UmsatzDatum_Bis.Value).Date.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}' ";
                 }
                 tmpTables += "group by Rechnung, Adresse) B group by Adresse; ";
                 tmpTables += "drop table #tempRechnungen ";
