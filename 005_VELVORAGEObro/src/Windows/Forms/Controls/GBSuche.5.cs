@@ -1125,13 +1125,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 {
                     if (row.Table.Columns.Contains("#Auftrag"))
                     {
-                        id = (int)row["#Auftrag"];
+                        id = row["#Auftrag"] is DBNull ? -1 : (int)row["#Auftrag"];
                     }
                     // If both columns exist, "_Auftrag" wins because it is read last. Either cast
-                    // throws on DBNull; -1 means no single order.
+                    // yields -1 on DBNull; -1 means no single order.
                     if (row.Table.Columns.Contains("_Auftrag"))
                     {
-                        id = (int)row["_Auftrag"];
+                        id = row["_Auftrag"] is DBNull ? -1 : (int)row["_Auftrag"];
                     }
                 }
             }
