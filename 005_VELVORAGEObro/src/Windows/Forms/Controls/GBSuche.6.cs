@@ -158,7 +158,15 @@ where abschnitt is not null and #Auftrag#Hauptauftrag={auftragId}";
                 var parameter = command.CreateParameter();
                 parameter.Value = this.Auftrag_Gemarkung.SelectedValue.ToString();
                 command.Parameters.Add(parameter);
-                strAddress += command.ExecuteScalar() as string;
+                using (var reader = command.ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        strAddress += reader[0] as string;
+                        string gemeindeName = reader[1] as string;
+                        if (!string.IsNullOrEmpty(gemeindeName)) strAddress += ", " + gemeindeName;
+                    }
+                }
             }
 
             if (this.Auftrag_Gemeinde.Text.Length > 0)
