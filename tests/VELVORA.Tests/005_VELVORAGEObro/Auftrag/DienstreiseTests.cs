@@ -1,8 +1,11 @@
 using System;
 using System.Data;
+using System.Reflection;
+using System.Runtime.Serialization;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Dienstreisen.Data;
 using VELVORA.GEObüro.Windows.Forms;
+using VELVORA.GEObüro.Windows.Forms.Controls;
 using Xunit;
 using Einstellungen = VELVORA.GEObüro.Parameter.GEObüroEinstellungen;
 
@@ -124,6 +127,29 @@ namespace VELVORA.Tests.GEObuero.Auftrag
             row["_faktor"] = 1f;
 
             Assert.Equal((decimal)fahrtkosten, new FahrtkostenCalculator2022(new DienstreiseSettingsFrom2022()).GetFahrtkosten(row));
+        }
+
+        /// <summary>
+        /// The travel expenses file (GBSummenListe) splits a person's name into first name and
+        /// surname at the last blank; a person with a salutation but no name has neither.
+        /// </summary>
+        [Theory]
+        [InlineData("Anna Maria Schulz", "Anna Maria", "Schulz")]
+        [InlineData("", "", "")]
+        public void Reisekostendatei_TeiltDenNamenAmLetztenLeerzeichen(string name, string vorname, string zuname)
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("_Anrede", typeof(string));
+            var row = table.Rows.Add(name, "Frau");
+            var liste = (GBSummenListe)FormatterServices.GetUninitializedObject(typeof(GBSummenListe));
+            GC.SuppressFinalize(liste);
+            var args = new object[] { row, null, null };
+
+            typeof(GBSummenListe).GetMethod("vorZunameAusAdr", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(liste, args);
+
+            Assert.Equal(vorname, args[1]);
+            Assert.Equal(zuname, args[2]);
         }
     }
 }

@@ -248,7 +248,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			while (spaceTest >= 0)
 			{
 				spaceIndex = spaceTest;
-				spaceTest = adr.IndexOf(' ', spaceIndex + 1);
+				spaceTest = spaceIndex + 1 <= adr.Length ? adr.IndexOf(' ', spaceIndex + 1) : -1;
 			}
 			// A space only at position 0, or no space at all, leaves the whole name as surname.
 			if (spaceIndex > 0)

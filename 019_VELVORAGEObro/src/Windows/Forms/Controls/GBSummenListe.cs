@@ -244,7 +244,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
       while (blankPos >= 0)
       {
        lastBlank = blankPos;
-       blankPos = nameString.IndexOf(' ', lastBlank + 1);
+       blankPos = lastBlank + 1 <= nameString.Length ? nameString.IndexOf(' ', lastBlank + 1) : -1;
       }
 
       if (lastBlank > 0)
