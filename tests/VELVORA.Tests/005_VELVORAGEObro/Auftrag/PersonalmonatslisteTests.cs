@@ -1,8 +1,11 @@
 using System;
 using System.Data;
+using System.Reflection;
+using System.Runtime.Serialization;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Personalmonatsliste.BL;
 using VELVORA.GEObüro.Personalmonatsliste.DAL;
+using VELVORA.GEObüro.Windows.Forms.Controls;
 using Xunit;
 
 namespace VELVORA.Tests.GEObuero.Auftrag
@@ -95,6 +98,32 @@ namespace VELVORA.Tests.GEObuero.Auftrag
         public void Personalmonatsliste_EndetDenAuswertungszeitraumNachEinemMonat(string start, string ende)
         {
             Assert.Equal(DateTime.Parse(ende), AuswertungsDatumCalculator.GetLetztenTagDesAuswertungszeitraums(DateTime.Parse(start)));
+        }
+
+        /// <summary>
+        /// The diary overview (GBTagebuchübersicht) keeps a file of missing hours by the hours of
+        /// each day; the day's lines come repeated once per district of their order.
+        /// </summary>
+        [Fact]
+        public void Tagebuchübersicht_ZähltJedeZeileEinesTagesEinmal()
+        {
+            var table = new DataTable();
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("#Mitarbeiter", typeof(int));
+            table.Columns.Add("Datum", typeof(DateTime));
+            table.Columns.Add("_Ist#Dauer", typeof(float));
+            var tag = new DateTime(2024, 3, 4);
+            table.Rows.Add(1, 7, tag, 3f);
+            table.Rows.Add(2, 7, tag, 5f);
+            table.Rows.Add(2, 7, tag, 5f);
+            table.Rows.Add(3, 8, tag, 4f);
+            var übersicht = (GBTagebuchübersicht)FormatterServices.GetUninitializedObject(typeof(GBTagebuchübersicht));
+            GC.SuppressFinalize(übersicht);
+
+            var stunden = typeof(GBTagebuchübersicht).GetMethod("GetIstStundenForDate", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(übersicht, new object[] { table.Select(), 7, tag });
+
+            Assert.Equal(8.0, stunden);
         }
     }
 }

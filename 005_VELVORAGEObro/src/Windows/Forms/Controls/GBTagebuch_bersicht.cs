@@ -808,7 +808,7 @@ WHERE Tagebuchpflicht=1;
     }
 
     /// <summary>
-    /// Scans each day from the start date through the exclusive end date, inclusive. It stops at
+    /// Scans each day from the start date up to, but not including, the exclusive end date. It stops at
     /// the first day where IsSollStundenErreicht reports a difference.
     /// </summary>
     private bool ExistMinSollstdForEveryTagezeile(DataRow zuletztAusgegebeneZeile, DataRow[] rows, DataSet dsTagestamm)
@@ -816,7 +816,7 @@ WHERE Tagebuchpflicht=1;
         int mitarbeiterID = GetMitarbeiterID();
 
         bool result = false;
-        for (DateTime date = startDatum; date <= endeDatum && result is false; date = date.AddDays(1))
+        for (DateTime date = startDatum; date < endeDatum && result is false; date = date.AddDays(1))
         {
             double sollstd = GetSollstd(date, dsTagestamm);
             result = IsSollStundenErreicht(sollstd, rows, mitarbeiterID, date) is false;
@@ -831,7 +831,7 @@ WHERE Tagebuchpflicht=1;
 
         double istStd = GetIstStundenForDate(rows, mitarbeiterID, date);
         
-        return ExistsFehlendeStunden(sollstd, istStd) ;
+        return ExistsFehlendeStunden(sollstd, istStd) is false;
     }
 
     private int GetMitarbeiterID()
@@ -841,7 +841,7 @@ WHERE Tagebuchpflicht=1;
 
     private bool ExistsFehlendeStunden(double sollstd, double istStd)
     {
-        return istStd > sollstd;
+        return istStd < sollstd;
     }
 
     private double GetSollstd(DayOfWeek dayOfWeek)
@@ -884,14 +884,15 @@ WHERE Tagebuchpflicht=1;
     }
 
     /// <summary>
-    /// Returns the duration of only the first matching row of that day, or 0 when there is none.
+    /// Returns the summed duration of all matching rows of that day, each diary row counted once
+    /// although the joins can repeat it, or 0 when there is none.
     /// </summary>
     private double GetIstStundenForDate(DataRow[] rows, int mitarbeiterID, DateTime date)
     {
         return rows.Where(r => (int)r["#Mitarbeiter"] == mitarbeiterID && r["Datum"] is DateTime dateTimeRow
             && dateTimeRow.Date == date.Date
             && r["_Ist#Dauer"] is not DBNull
-        ).Select(r => Convert.ToDouble(r["_Ist#Dauer"])).FirstOrDefault();
+        ).GroupBy(r => r["ID"]).Select(g => Convert.ToDouble(g.First()["_Ist#Dauer"])).Sum();
     }
 
     private bool ExistReportAusgaben(DataRow? zuletztAusgegebeneZeile)
@@ -934,7 +935,7 @@ WHERE Tagebuchpflicht=1;
     private bool ExistTagezeilenForEveryWorkday(DataRow[] tagezeilenRows, DataSet dsTagestamm)
     {
         bool result = true;
-        for (DateTime date = startDatum; date <= endeDatum && result is not false; date = date.AddDays(1))
+        for (DateTime date = startDatum; date < endeDatum && result is not false; date = date.AddDays(1))
         {
             result = IsMissingTagezeilenForWorkday(tagezeilenRows, date, dsTagestamm) is false;
         }
