@@ -510,6 +510,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
             {
                 // The caller receives the filled address, so the search dialog closes after the
                 // first row.
+                suchParameter.Saved = true;
                 FindForm().Close();
             }
         } // newAdresse
