@@ -188,7 +188,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 return false;
             }
 
-            string[] separatedColumnNames = reihenfolge.Split(
+            string[] separatedColumnNames = ReplaceSpacesWithUnderscores(reihenfolge).Split(
                 new char[] { ',' },
                 StringSplitOptions.RemoveEmptyEntries);
             var columns = GetExistingColumnList(separatedColumnNames);
