@@ -1112,9 +1112,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				{
 					oleDbDataAdapter.Fill(dataTable);
 				}
-				// If the query returns nothing, arg is empty and the filter becomes "ID in ()".
+				// If the query returns nothing, arg is empty and no kind passes the filter.
 				string arg = string.Join(",", dataTable.Select().Select((DataRow o) => o["ID"].ToString()));
-				((VELVORA.Core.Forms.Controls.GEObüroComboBox)this.Vorgangsart).Filter = $"(ID = 1 or ID>=10) and (ID in ({arg}))";
+				((VELVORA.Core.Forms.Controls.GEObüroComboBox)this.Vorgangsart).Filter = string.IsNullOrEmpty(arg) ? "(ID = 1 or ID>=10) and (ID is null)" : $"(ID = 1 or ID>=10) and (ID in ({arg}))";
 			}
 			else
 			{
@@ -1419,6 +1419,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private void p_Exited(object sender, System.EventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new System.EventHandler(this.p_Exited), sender, e);
+				return;
+			}
 			this.Vorgang_Dok.Text = this.zipName;
 			this.löschen.Checked = true;
 		}
