@@ -239,8 +239,12 @@ where t.#adresse in ({1})";
 				// save rows loaded through joins, then restored.
 				string s = da.SelectCommand.CommandText;
 				da.SelectCommand.CommandText = "Select * from " + Tabelle;
-				base.SaveChanges();
-				da.SelectCommand.CommandText = s;
+				try {
+					base.SaveChanges();
+				}
+				finally {
+					da.SelectCommand.CommandText = s;
+				}
 			}
 
 
@@ -254,7 +258,7 @@ where t.#adresse in ({1})";
 					// A drag starts only when the left button leaves the control horizontally.
 					if (e.X < 0 || e.X > Width) {
 						DataRow[] selectedrows = Grid.SelectedRows;
-						if (selectedrows.Length == 0) {
+						if (selectedrows.Length == 0 && Grid.CurrencyManager.Position >= 0) {
 							// Wenn der DataGrid noch keine Zeile selektiert hat, ist er vielleicht
 							// in Bearbeitung. Deshalb wird direkt auf die CurrentZeile zurückgegriffen.
 							DataRow r = ((DataRowView)Grid.CurrencyManager.Current).Row;
