@@ -400,6 +400,8 @@ WHERE Rate IS NOT NULL
             // The header text is used as the column name, which only works while header and column
             // name are the same for these two columns.
             string columnName = sender.HeaderText;
+            if (row[columnName] is DBNull)
+                return;
             string rawValue = (string)row[columnName];
             string normalized = new GeldTransferHelper().Normalize(rawValue);
             row[columnName] = normalized;
