@@ -286,11 +286,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             var gridView = (GridView)column.View;
 
-            // With several names for one field, the key found is whichever match the helper
-            // returns, which can differ from the focused column.
-            global::Dictionary.TryGetKey<string, AuftragDataAdapter.ValidFields>(fieldNameColumnNameMapper, feld, out var gefundeneKey);
-
-            if (gridView.FocusedColumn.FieldName == gefundeneKey && gridView.ActiveEditor != null)
+            if (gridView.FocusedColumn == column && gridView.ActiveEditor != null)
             {
                 gridView.ActiveEditor.EditValue = value;
             }
@@ -300,7 +296,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
 
             // The value is remembered as this field's default for later new-row change checks.
-            defaultDict[gefundeneKey] = value;
+            defaultDict[column.FieldName] = value;
         }
     }
 }

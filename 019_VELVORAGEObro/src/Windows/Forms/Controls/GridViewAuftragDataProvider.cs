@@ -47,8 +47,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             this.fieldNameColumnNameMapper.Add("Gebäudewert", AuftragDataAdapter.ValidFields.Gebäudewert);
             this.fieldNameColumnNameMapper.Add("Bodenwert", AuftragDataAdapter.ValidFields.Bodenwert);
-            // The lookups by value below return whichever key the dictionary yields first, so two
-            // keys per field are ambiguous there.
             this.fieldNameColumnNameMapper.Add("Baukosten", AuftragDataAdapter.ValidFields.Gebäudewert);
             this.fieldNameColumnNameMapper.Add("Bodenrichtwert", AuftragDataAdapter.ValidFields.Bodenwert);
             this.fieldNameColumnNameMapper.Add("Normalherstellungskosten", AuftragDataAdapter.ValidFields.Normalherstellungskosten);
@@ -330,11 +328,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         public void SetValueToControl(AuftragDataAdapter.ValidFields feld, object value)
         {
             GridView column_View = (GridView)this.column.View;
-            String key;
-            // The key is looked up by field value, so for fields with two names the key may not
-            // match the column being edited.
-            fieldNameColumnNameMapper.TryGetKey(feld, out key);
-            if(column_View.FocusedColumn.FieldName == key && column_View.ActiveEditor != null)
+            if(column_View.FocusedColumn == column && column_View.ActiveEditor != null)
             {
                 column_View.ActiveEditor.EditValue = value;
             }
@@ -345,7 +339,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             // The written value becomes the default for this field, so a new row holding only
             // loaded values counts as unchanged.
-            this.defaultDict[key] = value;
+            this.defaultDict[column.FieldName] = value;
         }
     }
 }
