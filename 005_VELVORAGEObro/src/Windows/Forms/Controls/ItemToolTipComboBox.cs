@@ -36,12 +36,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 		}
 
         /// <summary>
-        /// The filter is released when the handle is destroyed and again on Dispose; the null check
+        /// The filter is released when the handle is destroyed, except while it is being recreated, and again on Dispose; the null check
         /// makes the second release do nothing.
         /// </summary>
         protected override void DestroyHandle()
         {
-            if (!DesignMode)
+            if (!DesignMode && !RecreatingHandle)
             {
                 ReleaseToolTip();
             }
