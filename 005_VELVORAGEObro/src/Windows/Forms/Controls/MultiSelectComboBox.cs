@@ -265,7 +265,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
             if (Multiselect)
             {
 				var cbi = (ComboItem)Items[e.Index];
-				Font f = new Font(e.Font, FontStyle.Bold);
+				using Font f = new Font(e.Font, FontStyle.Bold);
 				Rectangle r = new Rectangle(new Point(e.Bounds.Location.X + drawStringOffsetX, e.Bounds.Location.Y + drawStringOffsetY), new Size(e.Bounds.Size.Width - drawStringOffsetX, e.Bounds.Size.Height - drawStringOffsetY));
 
 				string tmp = string.Empty;
