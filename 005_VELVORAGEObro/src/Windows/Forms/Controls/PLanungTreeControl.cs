@@ -531,6 +531,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // Reloads from the last saved string, dropping every edit made in the tree since then.
             tree.Table = tree.Table = PlanungHelper.XmlToTable(planungstring);
             tree.Rebuild();
+            tree.Table.AcceptChanges();
         }
         public override bool CheckAll()
         {
@@ -727,7 +728,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             {
                 // Compared as strings so DBNull and an unchanged value do not dirty the row on
                 // every keystroke.
-                if (r["Tage"].ToString() != Vorgang_Tage.Value.ToString())
+                string tage = string.IsNullOrEmpty(Convert.ToString(Vorgang_Tage.Text)) ? "" : Vorgang_Tage.Value.ToString();
+                if (r["Tage"].ToString() != tage)
                 {
                     r["Tage"] = Vorgang_Tage.Value;
                     GEObüroComboBox.SQLComboItem cbItem = this.Vorgang_Vorgangsart.SelectedItem as GEObüroComboBox.SQLComboItem;
