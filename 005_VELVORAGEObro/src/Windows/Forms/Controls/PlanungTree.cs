@@ -535,7 +535,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// that ID after the rebuild.
 			TreeNode node = this.FindNodeByID( (int) row["ID"] );
 			this.treeView1.SelectedNode = node;
-			if( this.SelectNode != null )
+			if( this.NodeAdded != null )
 			{
 				this.NodeAdded( this, new TreeViewEventArgs( node, TreeViewAction.ByMouse ) );
 			}
@@ -555,7 +555,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			this.Rebuild();
 			TreeNode node = this.FindNodeByID( (int) row["ID"] );
 			this.treeView1.SelectedNode = node;
-			if( this.SelectNode != null )
+			if( this.NodeAdded != null )
 			{
 				this.NodeAdded( this, new TreeViewEventArgs( node, TreeViewAction.ByMouse ) );
 			}
