@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.OleDb;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -799,7 +800,7 @@ from GBTagezeile";
                 {
                     where += " and";
                 }
-                where += " #Mitarbeiter = " + MitarbeiterID + " and datum>='" + ((DateTime)Datum).ToShortDateString() + "' and datum<'" + ((DateTime)Datum).Date.AddDays(1).ToShortDateString() + "'";
+                where += " #Mitarbeiter = " + MitarbeiterID + " and datum>='" + ((DateTime)Datum).ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' and datum<'" + ((DateTime)Datum).Date.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "'";
                 DataRow[] row = mitarbeiter.Select("ID=" + MitarbeiterID);
                 // The day is treated as evaluated if AusgewertetBis is on or after it. This
                 // assumes the employee exists in GBMitarbeiter.
@@ -1447,12 +1448,12 @@ from GBTagezeile";
             // Mileage per job for the day times the price of cost type 4. Jobs with no km are left
             // out.
             string queryKm =
-  @"select * from (select a.#Auftrag, a.km as anzahl, a.km * b.preis as Betrag from (select #Auftrag, sum(_km) as km from GBTagezeile where Datum='" + oDatum.ToShortDateString() + @"' group by #Auftrag) a cross join (select preis from gbnebenkostenart where id = 4) b where km is not null) DERIVEDTBL cross join (select #abrechnungsart from gbnebenkostenart where id = 4) e";
+  @"select * from (select a.#Auftrag, a.km as anzahl, a.km * b.preis as Betrag from (select #Auftrag, sum(_km) as km from GBTagezeile where Datum='" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"' group by #Auftrag) a cross join (select preis from gbnebenkostenart where id = 4) b where km is not null) DERIVEDTBL cross join (select #abrechnungsart from gbnebenkostenart where id = 4) e";
 
             // Each employee's allowance for the day is split across jobs by share of field hours.
             // Example: 40.00 with 6 of 8 hours on job A gives A 30.00. Zero total hours gives 0.
             string queryAu =
-@"select * from (select #Auftrag, sum(gesamtbetrag) as Betrag, count(#Mitarbeiter) as anzahl from (select a.#Mitarbeiter, a.#Auftrag, case when c.gesamtstunden=0 then 0 else a.stunden * b.Betrag / c.gesamtstunden end as gesamtbetrag from (select #Mitarbeiter, #Auftrag, sum(_Ist#Dauer) as stunden from GBTagezeile where (Datum = '" + oDatum.ToShortDateString() + @"') and (#Tätigkeitsart IN (select id from gbtätigkeitsart where aussen = 1)) group by #Auftrag, #Mitarbeiter) a inner join (select #Mitarbeiter, isnull(TGsteuerfrei, 0) + isnull(TGsteuerpflichtig, 0) + isnull(Zulage1, 0) + isnull(Zulage2, 0) + isnull(Zulage3, 0) + isnull(Auslagen, 0) as Betrag from GBTagestamm where (Datum = '" + oDatum.ToShortDateString() + @"')) b on a.#Mitarbeiter = b.#Mitarbeiter inner join (select #Mitarbeiter, sum(_Ist#Dauer) as gesamtstunden from GBTagezeile where _Ist#Dauer>0 and (Datum = '" + oDatum.ToShortDateString() + @"') and (#Tätigkeitsart IN (select id from gbtätigkeitsart where aussen = 1)) group by #Mitarbeiter) c on a.#Mitarbeiter = c.#Mitarbeiter) DERIVEDTBL group by #Auftrag) DERIVEDTBL cross join (select #abrechnungsart from gbnebenkostenart where id = 3) e";
+@"select * from (select #Auftrag, sum(gesamtbetrag) as Betrag, count(#Mitarbeiter) as anzahl from (select a.#Mitarbeiter, a.#Auftrag, case when c.gesamtstunden=0 then 0 else a.stunden * b.Betrag / c.gesamtstunden end as gesamtbetrag from (select #Mitarbeiter, #Auftrag, sum(_Ist#Dauer) as stunden from GBTagezeile where (Datum = '" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"') and (#Tätigkeitsart IN (select id from gbtätigkeitsart where aussen = 1)) group by #Auftrag, #Mitarbeiter) a inner join (select #Mitarbeiter, isnull(TGsteuerfrei, 0) + isnull(TGsteuerpflichtig, 0) + isnull(Zulage1, 0) + isnull(Zulage2, 0) + isnull(Zulage3, 0) + isnull(Auslagen, 0) as Betrag from GBTagestamm where (Datum = '" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"')) b on a.#Mitarbeiter = b.#Mitarbeiter inner join (select #Mitarbeiter, sum(_Ist#Dauer) as gesamtstunden from GBTagezeile where _Ist#Dauer>0 and (Datum = '" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"') and (#Tätigkeitsart IN (select id from gbtätigkeitsart where aussen = 1)) group by #Mitarbeiter) c on a.#Mitarbeiter = c.#Mitarbeiter) DERIVEDTBL group by #Auftrag) DERIVEDTBL cross join (select #abrechnungsart from gbnebenkostenart where id = 3) e";
 
             DataTable dtKm = new DataTable();
             DataTable dtAu = new DataTable();
@@ -1464,7 +1465,7 @@ from GBTagezeile";
             using (OleDbDataAdapter daa = Data.OleDb.GBDB.Instance.CreateDataAdapter(queryAu))
             { daa.Fill(dtAu); }
 
-            using (OleDbDataAdapter da = Data.OleDb.GBDB.Instance.CreateDataAdapter("select * from GBNebenkosten where Datum='" + oDatum.ToShortDateString() + "' and #Nebenkostenart in (3,4)",
+            using (OleDbDataAdapter da = Data.OleDb.GBDB.Instance.CreateDataAdapter("select * from GBNebenkosten where Datum='" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' and #Nebenkostenart in (3,4)",
                 d => new VELVORA.Core.Data.CommandBuilder(d, true, false),
                 null,
                 null))
@@ -1589,7 +1590,7 @@ from GBTagezeile";
 
             bool isFeiertag;
             var feiertage = GEObüroMain.GBEinstellungen.Feiertage;
-            isFeiertag = VELVORA.Core.Data.Feiertag.IsDatumFeiertag(feiertage, (DateTime)Datum);
+            isFeiertag = Datum is DateTime && VELVORA.Core.Data.Feiertag.IsDatumFeiertag(feiertage, (DateTime)Datum);
 
             foreach (DataRowView row in Grid.CurrencyManager.List)
             {
