@@ -898,7 +898,7 @@ WHERE #vorgang#übergeordnet={id} AND #Dokument IS NOT NULL"))
             using (var r = cmd.ExecuteReader())
             {
                 while (r.Read())
-                    DeleteDokumentFromVorgang((int)r[0]);
+                    DokumentenManagement.Instance.Delete((int)r[0]);
 
                 GBDB.Instance.ExecuteNonQuery($@"
 delete GBVorgang
