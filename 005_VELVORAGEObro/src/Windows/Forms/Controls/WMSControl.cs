@@ -200,10 +200,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         private void RefreshWmsPicture()
         {
-            if (this.rechtswert.HasValue && this.hochwert.HasValue)
+            if (this.rechtswert.HasValue && this.hochwert.HasValue
+                && GEObüroMain.GBEinstellungen.WMSDataSet.Any(o => o.Name == SelectedWMSName))
             {
-                // Throws if the selected name is not in the settings; the setter keeps it to a
-                // listed name.
+                // The condition above ensures the selected name is in the settings.
                 var wmsSetup = GEObüroMain.GBEinstellungen.WMSDataSet.First(o => o.Name == SelectedWMSName);
                 var r = this.rechtswert.Value;
                 var h = this.hochwert.Value;
