@@ -181,13 +181,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 CreateCheckZusammenfassung();
             }
 
+            var alteZusammenfassung = gbListe?.Zusammenfassung;
             setControlsForZusammenfassung(gbListe, enableZusammenfassung, recht);
 
             if (gbListe != null)
             {
-                // The first comparison is always false; a new select is set only when the list has
-                // no current element or that element has neither ElementId nor SqlString.
-                if (gbListe.Zusammenfassung != gbListe.Zusammenfassung || gbListe.CurrentElem == null || (gbListe.CurrentElem.ElementId == null && gbListe.CurrentElem.SqlString == null))
+                // A new select is set when the summary mode changed, when the list has no current
+                // element, or when that element has neither ElementId nor SqlString.
+                if (alteZusammenfassung != gbListe.Zusammenfassung || gbListe.CurrentElem == null || (gbListe.CurrentElem.ElementId == null && gbListe.CurrentElem.SqlString == null))
                 {
                     gbListe.SetSelect(CurrentElem);
                 }
