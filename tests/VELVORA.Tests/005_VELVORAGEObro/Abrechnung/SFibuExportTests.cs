@@ -112,5 +112,15 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
                 GEObüroMain.GBEinstellungenStatic = null;
             }
         }
+
+        [Fact]
+        public void InfomaDoppik_VorgangsartEditor_EineLeereVorgangsartBleibtLeer()
+        {
+            // The settings' Vorgangsart fields start empty; their editor hands the empty value
+            // back as it is when nothing is picked.
+            var editor = new VELVORA.GEObüro.Windows.Forms.Design.UIVorgangsartTypeEditor2();
+
+            Assert.Null(editor.EditValue(null, null, null));
+        }
     }
 }

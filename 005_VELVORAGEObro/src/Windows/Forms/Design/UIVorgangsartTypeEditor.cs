@@ -84,8 +84,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Design
 			if (o is UIVorgangsartTypeEditor.VorgangItem)
 				return ((UIVorgangsartTypeEditor.VorgangItem)o).Kurzname;
 			// When no item was picked, the incoming value is turned into a string; a null value
-			// throws here.
-			return o.ToString();
+			// stays null.
+			return o?.ToString();
 		}
 	}
 
