@@ -20,6 +20,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         private System.ComponentModel.Container components = null;
         private GBMultiLineTextBox txtDatei;
         string _fileName = string.Empty;
+        System.Text.Encoding _fileEncoding = System.Text.Encoding.Default;
         bool isCreateControl;
         public FormAbgleich()
         {
@@ -103,9 +104,10 @@ namespace VELVORA.GEObüro.Windows.Forms
             // file only once, so text the user has already edited is not reloaded.
             if (isCreateControl) return;
             isCreateControl = true;
-            using (StreamReader sr = new StreamReader(_fileName, System.Text.Encoding.ASCII))
+            using (StreamReader sr = new StreamReader(_fileName, System.Text.Encoding.Default, true))
             {
 	            txtDatei.Text = sr.ReadToEnd();
+	            _fileEncoding = sr.CurrentEncoding;
             }
         }
 
@@ -118,7 +120,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
                     // save file
-                    using (StreamWriter sw = new StreamWriter(_fileName, false))
+                    using (StreamWriter sw = new StreamWriter(_fileName, false, _fileEncoding))
                     {
                         // The writer was opened with append false, so this replaces the whole file
                         // content.

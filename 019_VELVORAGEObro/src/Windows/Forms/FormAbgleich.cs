@@ -15,6 +15,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 		private Container components;
 		private GBMultiLineTextBox txtDatei;
 		private bool isCreateControl;
+		private Encoding _fileEncoding = Encoding.Default;
         private string _fileName = string.Empty;
 		#endregion
 
@@ -94,9 +95,10 @@ namespace VELVORA.GEObüro.Windows.Forms
 
 			isCreateControl = true;
 			
-			using(StreamReader sr = new StreamReader(_fileName, Encoding.ASCII))
+			using(StreamReader sr = new StreamReader(_fileName, Encoding.Default, true))
 			{
 				txtDatei.Text = sr.ReadToEnd();
+				_fileEncoding = sr.CurrentEncoding;
 			}
 		}
 		#endregion
@@ -108,7 +110,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			if(DialogResult == DialogResult.OK && MessageBox.Show(this, ml.ml_string(4620, "Datei wirklich überscheiben?"), ml.ml_string(4621, "Frage"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 			{
 				// false overwrites the file rather than appending to it.
-				using(StreamWriter sw = new StreamWriter(_fileName, false))
+				using(StreamWriter sw = new StreamWriter(_fileName, false, _fileEncoding))
 				{
 					sw.Write(txtDatei.Text);
 				}
