@@ -400,7 +400,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			okclicked = false;
 			// Selecting last fires SelectedIndexChanged once the builder exists, which loads the
 			// chosen set into the grid and text boxes.
-			ansichtComboBox.SelectedIndex = aktFilter;
+			ansichtComboBox.SelectedItem = filter[aktFilter];
 		}
 
 		private void mnu_Popup(object sender, EventArgs e)
@@ -735,6 +735,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				{
 					MessageBox.Show(String.Format(ml.ml_string(1700, "In der Filterdefinition '{0}' muss mindestens eine Spalte sichtbar sein."), fs.Name), ml.ml_string(2210, "Fehler"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					e.Cancel = true;
+					okclicked = false;
 				}
 			}
 			// The edits are written into FSet even when the close is cancelled.
@@ -744,7 +745,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			if (sqlBuilder != null)
 				FSet.Filter = sqlBuilder.getStatement();
 
-			if (okclicked)
+			if (okclicked && !e.Cancel)
 			{
 				// The caller's list is changed in place, so the caller sees the combo box's sorted
 				// order.
