@@ -42,7 +42,7 @@ namespace VELVORA.GEObüro.Windows.Forms
       label1.Text = label1.Text.Replace("Objekt", _args.ElementTyp);
       label2.Text = label2.Text.Replace("Objekt", _args.ElementTyp);
 
-      buttonMerge.DialogResult = DialogResult.OK;
+      buttonMerge.DialogResult = DialogResult.None;
       this.Load += FormMerge_Load_Focus;
     }
 
@@ -169,7 +169,7 @@ namespace VELVORA.GEObüro.Windows.Forms
       ArchivItemsComboBox cbo = (ArchivItemsComboBox)cboWeg;
       // Checking the menu item turns off the restriction to current entries; Requery reloads the
       // list with the new setting.
-      cbo.ForceNurLaufendeEinträge = !mnu.Checked;
+      cbo.ForceNurLaufendeEinträge = mnu.Checked;
       mnu.Checked = !mnu.Checked;
       cbo.Requery();
     }
@@ -211,6 +211,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         // The timestamp is set only after a successful merge so that cached lists of this type
         // reload; on failure the dialog stays open.
         DataLoadTimestamp.SetTimestamp(_args.ElementTyp);
+        this.DialogResult = DialogResult.OK;
         base.Close();
       }
     }

@@ -37,7 +37,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             Text = Text.Replace("Objekt", _args.ElementTyp);
             label1.Text = label1.Text.Replace("Objekt", args.ElementTyp);
             label2.Text = label2.Text.Replace("Objekt", args.ElementTyp);
-            buttonMerge.DialogResult = DialogResult.OK;
+            buttonMerge.DialogResult = DialogResult.None;
 
             Load += new EventHandler(FormMerge_Load_Focus);
         }
@@ -149,7 +149,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         {
             var mi = (MenuItem)sender;
             var box = (VELVORA.GEObüro.Windows.Forms.Controls.ArchivItemsComboBox)cboWeg;
-            box.ForceNurLaufendeEinträge = !mi.Checked;
+            box.ForceNurLaufendeEinträge = mi.Checked;
             mi.Checked = !mi.Checked;
             box.Requery();
         }
@@ -184,7 +184,10 @@ namespace VELVORA.GEObüro.Windows.Forms
             Controls.GBControl.MergeObjekt _merge = new VELVORA.GEObüro.Windows.Forms.Controls.GBControl.MergeObjekt(_args.ElementTyp, Convert.ToInt32((int)cboWeg.SelectedValue), sBleibend);
             // Close is called only when executeMerge reports success.
             if (_merge.executeMerge((int)cboBleibend.SelectedValue))
+            {
+                DialogResult = DialogResult.OK;
                 Close();
+            }
         }
         #endregion
     }
