@@ -177,6 +177,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         /// </summary>
         private void btnÜbernahne_Click(object sender, EventArgs e)
         {
+            if (aktIndex.Bm.Count == 0) return;
             String s = ((DataRowView)aktIndex.Bm.Current)["Wort"].ToString();
             if (aktWorte.FindStringExact(s) < 0)
             {
