@@ -476,7 +476,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 						// rolls back the version does too.
 						doSQL("update gbparameter set wert='" + DatenVersionAlt.ToString() + "' where name='DatenVersion'");
 					}
-					// Convert72 and Convert132 commit on their own partway through. Work done
+					// Convert24, Convert72 and Convert132 commit on their own partway through. Work done
 					// before that point in those steps stays committed even if this pass later
 					// fails.
 					GBDB.Instance.CommitTransaction();
@@ -797,8 +797,11 @@ namespace VELVORA.GEObüro.Windows.Forms
 			// umstellen der Indizes werden von der Datenbank nachträglich erzeugt
 			doSQL("alter table GBRechnung add Name as convert (varchar(8), Nummer)");
 			doSQL("drop index GBRechnung.NummerRechnung");
-			// An index on a computed column requires ARITHABORT ON.
+			// An index on a computed column requires ARITHABORT ON. ALTER DATABASE cannot run
+			// inside a user transaction, so the open transaction is committed and a new one begun.
+			GBDB.Instance.CommitTransaction();
 			doSQL("ALTER DATABASE " + GBDB.Connection.Database + " set arithabort on;");
+			GBDB.Instance.BeginTransaction();
 			doSQL("create clustered index NameRechnung on GBRechnung (Name)");
 			doSQL("create index NummerRechnung on GBRechnung (Nummer)");
 		}
@@ -2259,6 +2262,15 @@ namespace VELVORA.GEObüro.Windows.Forms
 					cmd.ExecuteNonQuery();
 				}
 				last = dr;
+			}
+			// The remainder of the last write-off is handled the same way.
+			if( betrag != 0 )
+			{
+				betrag = -betrag-posten;
+				string hinweis = string.Format( "Rechnung ID {0}: ungültige Ausbuchung; Betrag um {1} korrigiert", last["#rechnung"], betrag.ToString("C") );
+				MessageBox.Show( hinweis, ML.ml.ml_string(2028, "Hinweis"), MessageBoxButtons.OK, MessageBoxIcon.Error );
+				showMessage( hinweis );
+				summeVorher=(decimal)summeVorher+betrag;
 			}
 
 			// Ausbuchung neu
