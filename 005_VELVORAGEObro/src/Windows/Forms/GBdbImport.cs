@@ -349,6 +349,8 @@ namespace VELVORA.GEObüro.Windows.Forms
 			string[] dateien = System.IO.Directory.GetFiles(archivePath);
 			foreach (string d in dateien)
 			{
+				if (string.Equals(Path.GetFileName(d), "GEObüro.xml", StringComparison.OrdinalIgnoreCase))
+					continue;
 				ImportZipfile(d);
 			}
 			WriteStatus(ml.ml_string(2291,"Dokumentenarchiv erfolgreich importiert"));
