@@ -812,9 +812,9 @@ namespace VELVORA.GEObüro.Windows.Forms
 				barItem.PerformClick();
 
 				FormDetail form = FindFormDetail(tableName, true);
-				if (floating)
+				if (floating && form != null)
 				{
-					// If the form was not found, this throws before the null check below.
+					// A form that was not found is skipped here and by the check below.
 					FloatMdiForm(form, form.Bounds);
 					form.IsShown = true;
 					form.ForceRestoreSettings();
