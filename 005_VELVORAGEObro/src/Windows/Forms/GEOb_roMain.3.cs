@@ -917,9 +917,9 @@ namespace VELVORA.GEObüro.Windows.Forms
         {
             for (var i = MdiChildren.Length - 1; i >= 0; i--)
             {
-                // A child that is not a FormDetail becomes null here and may be passed to the
-                // predicate or yielded as null. Floating documents are not cast.
-                Form form = MdiChildren[i] as FormDetail;
+                // Every child is passed as it is, whether or not it is a FormDetail. Floating
+                // documents are not cast either.
+                Form form = MdiChildren[i];
                 if (predict == null || predict.Invoke(form))
                 {
                     yield return form;
