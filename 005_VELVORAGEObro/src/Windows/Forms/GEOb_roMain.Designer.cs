@@ -629,8 +629,8 @@ namespace VELVORA.GEObüro.Windows.Forms
             this.imageCollection16_16.Images.SetKeyName(9, "Airbrush_16x16.png");
             this.imageCollection16_16.InsertImage(global::VELVORA.GEObüro.Windows.Forms.Properties.Resources.Aktenbegleitblatt_16x16, "Aktenbegleitblatt_16x16.png", "VELVORA.Ressource.Icons._16x16.Aktenbegleitblatt_16x16.png", 10);
             this.imageCollection16_16.Images.SetKeyName(10, "Aktenbegleitblatt_16x16.png");
-            this.imageCollection16_16.InsertImage(global::VELVORA.GEObüro.Windows.Forms.Properties.Resources.Aktenfinder_Name_Ändern_16x16, "Aktenfinder-Name-Ändern_16x16.png", "VELVORA.Ressource.Icons._16x16.Aktenfinder-Name-ändern_16x16.png", updateMenuItemsDuringSetSettingsWithLayoutVersion);
-            this.imageCollection16_16.Images.SetKeyName(updateMenuItemsDuringSetSettingsWithLayoutVersion, "Aktenfinder-Name-Ändern_16x16.png");
+            this.imageCollection16_16.InsertImage(global::VELVORA.GEObüro.Windows.Forms.Properties.Resources.Aktenfinder_Name_Ändern_16x16, "Aktenfinder-Name-Ändern_16x16.png", "VELVORA.Ressource.Icons._16x16.Aktenfinder-Name-ändern_16x16.png", 11);
+            this.imageCollection16_16.Images.SetKeyName(11, "Aktenfinder-Name-Ändern_16x16.png");
             this.imageCollection16_16.InsertImage(global::VELVORA.GEObüro.Windows.Forms.Properties.Resources.Aktenfinder_16x16, "Aktenfinder_16x16.png", "VELVORA.Ressource.Icons._16x16.Aktenfinder_16x16.png", 12);
             this.imageCollection16_16.Images.SetKeyName(12, "Aktenfinder_16x16.png");
 
