@@ -227,10 +227,10 @@ namespace VELVORA.GEObüro.Windows.Forms {
         /// use the Windows stdcall convention, so the declared calling convention has to match what
         /// the import actually expects.
         /// </summary>
-        [DllImport("user32", EntryPoint = "InsertMenu", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+        [DllImport("user32", EntryPoint = "InsertMenu", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
         static extern bool InsertMenu(IntPtr hMenu, int uPosition, int uFlags, IntPtr uIDNewItem, String lpNewItem);
 
-        [DllImport("user32.dll", EntryPoint = "GetSystemMenu", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+        [DllImport("user32.dll", EntryPoint = "GetSystemMenu", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
         static extern IntPtr GetSystemMenu(IntPtr hWnd, bool bRevert);
 
         /// <summary>
