@@ -47,7 +47,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
 		private void BarManagerOnCreateToolbar(object sender, CreateToolbarEventArgs e)
 		{
 			// New toolbars follow the current lock state of the existing ones.
-			e.Bar.OptionsBar.DrawDragBorder = this.IsFixed();
+			e.Bar.OptionsBar.DrawDragBorder = !this.IsFixed();
 		}
 
 		private void BarItemOnItemClick(object sender, ItemClickEventArgs e)

@@ -48,7 +48,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
         {
             // A toolbar created later takes on the current fixed state, so the setting carries
             // over to new bars.
-            e.Bar.OptionsBar.DrawDragBorder = IsFixed();
+            e.Bar.OptionsBar.DrawDragBorder = !IsFixed();
         }
 
         private void BarItemOnItemClick(object sender, ItemClickEventArgs e)
