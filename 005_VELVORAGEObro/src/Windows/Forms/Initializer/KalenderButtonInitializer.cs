@@ -120,9 +120,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
 
 		private void Edit_ButtonClick(object sender, ButtonPressedEventArgs e)
 		{
-			// The record is taken from the main view's focused row, not from the view that raised
+			// The record is taken from the focused row of the view that raised
 			// the click.
-			object currentRecord = ((GridView)this.autoGridColumnManager.GridControl.MainView).GetFocusedRow();
+			object currentRecord = ((GridView)this.autoGridColumnManager.GridControl.FocusedView).GetFocusedRow();
 			Command.Execute(showKalenderCommand, currentRecord);
 		}
 	}

@@ -117,8 +117,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
 
         private void Edit_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
-            // The focused row of the main view is used, whatever view the click came from.
-            var view = (GridView) autoGridColumnManager.GridControl.MainView;
+            // The focused row of the view the click came from is used.
+            var view = (GridView) autoGridColumnManager.GridControl.FocusedView;
             var item = view.GetFocusedRow();
             Command.Execute(showKalenderCommand, item);
         }
