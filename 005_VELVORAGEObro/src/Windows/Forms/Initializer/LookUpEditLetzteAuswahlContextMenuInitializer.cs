@@ -124,11 +124,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
             return items != null;
         }
 
-        LookUpEditBase GetEditFrom(MenuItem item)
+        BaseEdit GetEditFrom(MenuItem item)
         {
-            // Relies on the menu Tag being set to the source edit; this file never sets it, and
-            // the cast throws when Tag holds anything other than a LookUpEditBase.
-            return (LookUpEditBase)item.GetContextMenu().Tag;
+            // The edit that showed the menu, a lookup or an image combo box edit alike.
+            return (BaseEdit)item.GetContextMenu().SourceControl;
         }
 
 

@@ -101,11 +101,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
             return items != null;
         }
 
-        private LookUpEditBase GetEditFrom(MenuItem item)
+        private BaseEdit GetEditFrom(MenuItem item)
         {
-            // Relies on another handler having put the lookup into the menu's Tag; if not, this
-            // cast fails or returns null.
-            return (LookUpEditBase)item.GetContextMenu().Tag;
+            // The edit that showed the menu, a lookup or an image combo box edit alike.
+            return (BaseEdit)item.GetContextMenu().SourceControl;
         }
 
         private void it_Click(object sender, System.EventArgs e)
