@@ -62,7 +62,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
                     if (!strPath.EndsWith("\\"))
                         strPath += "\\";
                     // Truncation to MaxLength can cut the trailing backslash off again.
-                    if (strPath.Length > edit.Properties.MaxLength)
+                    if (edit.Properties.MaxLength > 0 && strPath.Length > edit.Properties.MaxLength)
                     {
                         strPath = strPath.Substring(0, edit.Properties.MaxLength);
                     }
