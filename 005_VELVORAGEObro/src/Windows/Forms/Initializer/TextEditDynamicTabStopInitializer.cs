@@ -45,10 +45,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
 			var textEdit = (TextEdit)sender;
 			var currentIndex = tabStopControlList.IndexOf(textEdit);
 
-			// The first field keeps its tab stop when cleared; later fields lose it once empty.
+			// The first field keeps its tab stop when cleared; later fields lose it once they and the field before are empty.
+			// Empty read-only fields in between are skipped back to the previous editable field.
 			if(currentIndex > 0)
 			{
-				textEdit.TabStop = !string.IsNullOrEmpty(textEdit.Text);
+				var previousIndex = currentIndex - 1;
+				while (previousIndex > 0 && tabStopControlList[previousIndex].ReadOnly && string.IsNullOrEmpty(tabStopControlList[previousIndex].Text))
+				{
+					previousIndex--;
+				}
+				textEdit.TabStop = !string.IsNullOrEmpty(textEdit.Text) || !string.IsNullOrEmpty(tabStopControlList[previousIndex].Text);
 			}
 
 			currentIndex++;

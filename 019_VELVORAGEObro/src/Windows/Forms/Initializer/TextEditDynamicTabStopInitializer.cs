@@ -45,10 +45,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
             var editControl = ((TextEdit) sender);
             var index = tabStopControlList.IndexOf(editControl);
             // The first box in the list is skipped here so it never loses its tab stop by being
-            // cleared.
+            // cleared; a later box keeps it while the box before it has text, skipping empty
+            // read-only boxes back to the previous editable one.
             if (index > 0)
             {
-                editControl.TabStop = !string.IsNullOrEmpty(editControl.Text);
+                var previousIndex = index - 1;
+                while (previousIndex > 0 && tabStopControlList[previousIndex].ReadOnly && string.IsNullOrEmpty(tabStopControlList[previousIndex].Text))
+                {
+                    previousIndex--;
+                }
+                editControl.TabStop = !string.IsNullOrEmpty(editControl.Text) || !string.IsNullOrEmpty(tabStopControlList[previousIndex].Text);
             }
             index++;
             // The next editable box becomes reachable once this box or that box has text. Example:
