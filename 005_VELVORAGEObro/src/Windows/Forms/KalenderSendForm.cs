@@ -485,7 +485,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				checkEditReminder.Checked = kalenderData.Reminding;
 				durationEditReminder.Duration = new TimeSpan(kalenderData.ReminderTimeSpan);
 				// Stored persons are separated by spaces. Entries containing "@" go to the mail
-				// field and all others to the persons field, each followed by a space.
+				// field and all others to the persons field, each followed by a semicolon and a space.
 				string[] personen = kalenderData.personen.Split(" ".ToCharArray());
 				for(int n=0; n<personen.Length; n++)
 				{
@@ -493,11 +493,11 @@ namespace VELVORA.GEObüro.Windows.Forms
 					{
 						if( personen[n].IndexOf("@") == -1 )
 						{
-							gbTextBoxPersonen.Text += personen[n] + " ";
+							gbTextBoxPersonen.Text += personen[n] + "; ";
 						}
 						else
 						{
-							gbTextBoxEmails.Text += personen[n] + " ";
+							gbTextBoxEmails.Text += personen[n] + "; ";
 						}
 					}
 				}
@@ -845,7 +845,10 @@ namespace VELVORA.GEObüro.Windows.Forms
 			Form parent = this.Owner;
 			if (parent == null)
 				parent = ActiveForm;
-			parent.Activated += new System.EventHandler(gbform_Activated);
+			if (parent == null && Application.OpenForms.Count > 0)
+				parent = Application.OpenForms[0];
+			if (parent != null)
+				parent.Activated += new System.EventHandler(gbform_Activated);
 			this.Activated += new System.EventHandler(gbform_Activated);
 			do
 			{
@@ -853,7 +856,8 @@ namespace VELVORA.GEObüro.Windows.Forms
 				Application.DoEvents();
 			}
 			while (activated == false);
-			parent.Activated -= new System.EventHandler(gbform_Activated);
+			if (parent != null)
+				parent.Activated -= new System.EventHandler(gbform_Activated);
 			this.Activated -= new System.EventHandler(gbform_Activated);
 		}
 
