@@ -498,7 +498,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             var form = GetFormDetail();
             // Only counts as a user action when the form is ready, not updating and not being
             // disposed.
-            return form.IsFormReadyToUse() && !form.IsUpdating() && !IsDisposing();
+            return form is not null && form.IsFormReadyToUse() && !form.IsUpdating() && !IsDisposing();
         }
 
         protected bool IsFocusOnForm()
