@@ -209,8 +209,11 @@ namespace VELVORA.GEObüro.Windows.Forms
 				selectedTab= this.tabControl.SelectedTab;
 			else
 				selectedTab = this;
-			// Expects the grid to be the first child of the selected tab page or of the form.
-			PropertyGrid oldPropertyGrid = (PropertyGrid)selectedTab.Controls[0];
+			// Takes the grid among the children of the selected tab page or of the form and keeps its position.
+			PropertyGrid oldPropertyGrid = null;
+			foreach (Control child in selectedTab.Controls)
+				if (child is PropertyGrid) { oldPropertyGrid = (PropertyGrid)child; break; }
+			int childIndex = selectedTab.Controls.GetChildIndex(oldPropertyGrid);
 			selectedTab.Controls.Remove(oldPropertyGrid);
 			// The grid is replaced rather than refreshed, and the new one keeps the old grid's
 			// object and name.
@@ -220,6 +223,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			//Stelle in der Control-Hierarchie eingefügt wird.
 			filteredPropertyGrid.Name = oldPropertyGrid.Name;
 			selectedTab.Controls.Add(filteredPropertyGrid);
+			selectedTab.Controls.SetChildIndex(filteredPropertyGrid, childIndex);
 			// With filter text, every item is expanded so matches inside categories are visible.
 			if  (filter.Text != null && filter.Text.Length > 0)
 				filteredPropertyGrid.ExpandAllGridItems();
