@@ -30,7 +30,9 @@ namespace VELVORA.GEObüro.Windows.Forms
 			// resource yields a null stream, and Image.FromStream then throws.
 			using (var s = typeof(GEObüro.Forms.SplashScreen).Assembly.GetManifestResourceStream("VELVORA.GEObüro.Forms.Splashscreen.png"))
 			{
-				Image image = Image.FromStream(s);
+				Image image;
+				using (Image loaded = Image.FromStream(s))
+					image = new Bitmap(loaded);
 				pictureBox.Image = image;
 				// The form is as wide as the image and as tall as the image plus the progress bar.
 				this.Height = image.Height + progressBarControl.Height;
