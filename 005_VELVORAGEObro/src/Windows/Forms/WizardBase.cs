@@ -225,8 +225,11 @@ namespace VELVORA.GEObüro.Windows.Forms
         /// <param name="i">Index, an dem der Schritt angezeigt wird</param>
         protected void LoadSchritt(int i)
         {
-            // Moving back runs Save as well. An index of -1 or past the end removes the current
-            // step but loads nothing.
+            // Moving back runs Save as well. An index past the end removes the current step but
+            // loads nothing; an index of -1 (back on the first step) leaves the current step as it is.
+            if (i < 0)
+                return;
+
             bool ok = RemoveStep();
             int schritte = _schritte.GetLength(0);
 
