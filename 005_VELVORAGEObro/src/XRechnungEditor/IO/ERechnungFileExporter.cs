@@ -48,8 +48,8 @@ namespace VELVORA.GEObüro.XRechnungEditor.IO
         {
             var tempPath = dokumentenManagement.GetDokumentFilePath(docId, true, false, "E-Rechnung exportiert.");
             // The file at the path returned by the document store is copied. This overload of
-            // File.Copy does not overwrite, so an existing target raises IOException.
-            File.Copy(tempPath, saveAsFileName);
+            // File.Copy overwrites an existing target, as confirmed in the save dialog.
+            File.Copy(tempPath, saveAsFileName, true);
         }
     }
 }
