@@ -95,6 +95,7 @@ WHEN NOT MATCHED THEN
 		public void AddOrRemoveColumnsFromTable()
 		{
 			var rowList = GetRowListToSave();
+			var errors = new List<Exception>();
 
 			foreach (var row in rowList)
 			{
@@ -104,10 +105,16 @@ WHEN NOT MATCHED THEN
 					AddOrRemoveColumn(row);
 					connector.CommitTransaction();
 				}
-				catch(Exception)
+				catch(Exception ex)
 				{
 					connector.RollbackTransaction();
+					errors.Add(ex);
 				}
+			}
+
+			if (errors.Count > 0)
+			{
+				throw new AggregateException(errors);
 			}
 		}
 		private void AddOrRemoveColumn(DataRow row)
@@ -322,6 +329,7 @@ WHERE Name = '" + EscapeSqlString(tableName) + @"Sortierung';";
 		private void ReplaceDecimalSeparator(DataRow row, string value)
 		{
 			row[standardwertFieldName] = value.Replace(".", ",");
+			row.AcceptChanges();
 		}
 		private bool IsSortOrderEmpty(string sortOrder)
 		{
