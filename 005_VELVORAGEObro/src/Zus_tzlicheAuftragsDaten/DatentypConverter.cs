@@ -66,11 +66,11 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
         }
 
         /// <summary>
-        /// There is no null check here, unlike IsVarchar. A null type only gets this far from
-        /// IsVarcharOrText after IsVarchar has already returned false.
+        /// Like IsVarchar, a null or empty type returns false.
         /// </summary>
         public static bool IsText(string datentyp)
         {
+            if (string.IsNullOrEmpty(datentyp)) { return false; }
             return datentyp.Equals(TextName, StringComparison.OrdinalIgnoreCase);
         }
 
@@ -113,7 +113,7 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
         private object GetMoneyValue(object value)
         {
             if (value is decimal) { return value; }
-            if (!decimal.TryParse(value?.ToString(), out decimal result))
+            if (!decimal.TryParse(value?.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out decimal result))
             { return null; }
 
             return result;
@@ -122,7 +122,7 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
         private object GetFloatValue(object value)
         {
             if(value is double) { return value; }
-            if (!double.TryParse(value?.ToString(), out double result))
+            if (!double.TryParse(value?.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double result))
             { return null; }
 
             return result;
@@ -130,7 +130,7 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
 
         /// <summary>
         /// Real is parsed with the invariant culture, so "1.5" always means one and a half. Money
-        /// and float use the current culture.
+        /// and float are parsed the same way.
         /// </summary>
         private object GetRealValue(object value)
         {
@@ -179,9 +179,9 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
         {
             if (DateTime.TryParse(value?.ToString(), out DateTime dt))
             {
-                // Written as day.month.year text, so the server's date settings decide how it is
-                // read.
-                return $"'{dt:dd.MM.yyyy}'";
+                // Written as ISO 8601 date text, which the server reads the same way under any date
+                // settings and which parses back when the stored default is loaded again.
+                return $"'{dt.Date.ToIso8601()}'";
             }
             return null;
         }
@@ -218,6 +218,7 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
                 case VarcharName:
                     return $"OR [{column}] LIKE '{EscapeSqlString(value)}'";
                 case DateTimeName:
+                    if (value is DateTime dtValue) { return $"OR [{column}]='{dtValue.ToIso8601()}'"; }
                     return $"OR [{column}]='{EscapeSqlString(value)}'";
                 case SmallDateTimeName:
                     return $"OR [{column}]='{EscapeSqlString(value)}'";
