@@ -71,9 +71,10 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
 
         private void VerifyIsNullableAndStandardwert(ZusätzlicheDatenItem item)
         {
-            // Only the exact string "False" counts as not nullable here. StatementGenerator reads
-            // the flag case-insensitively.
-            if (item.IsNullable != "False") { return; }
+            // An empty flag or "False" in any case counts as not nullable here, as in
+            // StatementGenerator.
+            string isNullable = item.IsNullable?.ToString();
+            if (isNullable != null && !string.Equals(isNullable, "False", StringComparison.OrdinalIgnoreCase)) { return; }
             if (item.Standardwert != null) { return; }
 
             // When a second check also fails, this message replaces the earlier row error instead

@@ -71,7 +71,8 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten.Dal
 		{
 			get
 			{
-				return GetValue<string>();
+				// The column holds a bit, so it is read as bool and given as "True" or "False".
+				return GetValue<bool?>()?.ToString();
 			}
 			set
 			{
