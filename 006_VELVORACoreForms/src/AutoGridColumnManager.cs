@@ -22,6 +22,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using VELVORA.Core.Forms.XtraGrid;
 
@@ -156,6 +157,9 @@ namespace VELVORA.Core.Forms
         private Dictionary<int, int[]> dictViewColumsCache = new Dictionary<int, int[]>();
 
         private GridPopupFormController gridPopupFormController = new GridPopupFormController();
+
+        private readonly ConditionalWeakTable<object, KeyEventHandler> viewReloadHandlers = new ConditionalWeakTable<object, KeyEventHandler>();
+        private readonly ConditionalWeakTable<Control, PreviewKeyDownEventHandler> findEditReloadHandlers = new ConditionalWeakTable<Control, PreviewKeyDownEventHandler>();
 
         private Dictionary<GridView, IPolicyManager> dictViewPolicyManager = new Dictionary<GridView, IPolicyManager>();
 
@@ -546,7 +550,7 @@ namespace VELVORA.Core.Forms
         }
 
         private int GetMaxLengthFromColumn(string fieldName, DataView dataView) {
-            return dataView.Table.Columns[fieldName].MaxLength;
+            return dataView.Table.Columns[fieldName]?.MaxLength ?? 0;
         }
 
         public void SetLoaderFilter(string editorName=null) {
@@ -958,8 +962,14 @@ namespace VELVORA.Core.Forms
                 ReloadByF5Key(repoName, e.KeyCode);
             }
 
-            editBase.Properties.View.KeyDown -= GridView_KeyDown;
-            editBase.Properties.View.KeyDown += GridView_KeyDown;
+            var view = editBase.Properties.View;
+            if (viewReloadHandlers.TryGetValue(view, out var oldHandler)) {
+                view.KeyDown -= oldHandler;
+                viewReloadHandlers.Remove(view);
+            }
+            KeyEventHandler handler = GridView_KeyDown;
+            viewReloadHandlers.Add(view, handler);
+            view.KeyDown += handler;
         }
 
         private void ReloadByF5IfFindEditHasFocus(string repoName, GridLookUpEditBase editBase) {
@@ -970,8 +980,13 @@ namespace VELVORA.Core.Forms
             var popupForm = (PopupSearchLookUpEditForm)editBase.GetPopupEditForm();
             var findEdit = (Control)gridPopupFormController.GetFindEdit(popupForm);
             
-            findEdit.PreviewKeyDown -= FindEdit_PreviewKeyDown;
-            findEdit.PreviewKeyDown += FindEdit_PreviewKeyDown;
+            if (findEditReloadHandlers.TryGetValue(findEdit, out var oldHandler)) {
+                findEdit.PreviewKeyDown -= oldHandler;
+                findEditReloadHandlers.Remove(findEdit);
+            }
+            PreviewKeyDownEventHandler handler = FindEdit_PreviewKeyDown;
+            findEditReloadHandlers.Add(findEdit, handler);
+            findEdit.PreviewKeyDown += handler;
         }
 
         private void ReloadByF5Key(string repoName, Keys key) {
