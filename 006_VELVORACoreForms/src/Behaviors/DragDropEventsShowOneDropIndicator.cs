@@ -17,12 +17,13 @@ namespace VELVORA.Core.Forms.Behaviors
         {
             DragOverGridEventArgs args = DragOverGridEventArgs.GetDragOverGridEventArgs(e);
             // The grid's computed insert type is copied to the outer args before it may be reset,
-            // so the outer event keeps the original value.
+            // and the outer args are reset along with it.
             e.InsertType = args.InsertType;
             if (args.InsertType == (InsertType)3)
                 if (args.HitInfo.RowHandle != 0)
                 {
                     args.InsertType = InsertType.None;
+                    e.InsertType = InsertType.None;
                     args.Handled = true;
                 }
         }
