@@ -99,7 +99,7 @@ namespace VELVORA.Core.Forms.Behaviors
         private void ColorizeColumnText(object value, AppearanceObject appearance)
         {
             // A null value converts to 0, so it is shown in the positive colour.
-            double val = Convert.ToDouble(value);
+            double val = value is DBNull ? 0 : Convert.ToDouble(value);
             // Zero counts as positive. Only values strictly below 0 get NegativeColor.
             appearance.ForeColor = val < 0 ? NegativeColor : PositiveColor;
         }
