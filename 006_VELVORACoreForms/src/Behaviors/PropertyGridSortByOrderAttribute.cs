@@ -18,11 +18,13 @@ namespace VELVORA.Core.Forms.Behaviors
 
         private void PropertyGridControl_CustomPropertyDescriptors_OrderProperties(object sender, CustomPropertyDescriptorsEventArgs e)
         {
-            object obj = ((PropertyGridControl)sender).SelectedObject;
-            // The converter belongs to the runtime type of the selected object, not to a declared
+            object obj = e.Source;
+            // The converter belongs to the runtime type of the object being described, not to a declared
             // type.
             TypeConverter converter = TypeDescriptor.GetConverter(obj.GetType());
-            e.Properties = converter.GetProperties(obj);
+            PropertyDescriptorCollection properties = converter.GetProperties(obj);
+            if (properties != null)
+                e.Properties = properties;
         }
     }
 }
