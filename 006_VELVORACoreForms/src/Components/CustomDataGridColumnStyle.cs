@@ -802,6 +802,11 @@ namespace VELVORA.Core.Forms.Components
                         !((SolidBrush)backBrush).Color.Equals(SystemColors.Highlight))
                 {
                     OnBeforePaint(source.List[rowNum], ref backBrush, ref foreBrush, ref o);
+                    stringValue = o as string;
+                    if (stringValue != null && stringValue.Length > 131072)
+                    {
+                        stringValue = stringValue.Substring(0, 131072);
+                    }
                 }
                 var s = backBrush as SolidBrush;
                 // A null backBrush falls back to the Window colour. A non-null brush that is not a
