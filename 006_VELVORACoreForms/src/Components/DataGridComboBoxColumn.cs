@@ -194,7 +194,10 @@ namespace VELVORA.Core.Forms.Components
                 }
 
                 // die Events am neuen Grid registrieren
-                installEventHandlers((CustomDataGrid)value);
+                if (value is not null)
+                {
+                    installEventHandlers((CustomDataGrid)value);
+                }
 
                 base.SetDataGridInColumn(value);
             }
