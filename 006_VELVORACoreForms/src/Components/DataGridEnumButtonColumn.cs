@@ -14,6 +14,7 @@ namespace VELVORA.Core.Forms.Components
     {
         private Type typeOfEnum;
         protected Hashtable imageHash;
+        private Hashtable scaledImages = new Hashtable();
 
         public DataGridEnumButtonColumn(Type typeOfEnum, Hashtable imageHash) : base("")
         {
@@ -77,8 +78,14 @@ namespace VELVORA.Core.Forms.Components
             {
                 // Copying at 96 DPI keeps the image at its pixel size regardless of the source
                 // resolution.
-                Bitmap bmp = new Bitmap((Image)(imageHash[value]));
-                bmp.SetResolution(96, 96);
+                Image source = (Image)(imageHash[value]);
+                Bitmap bmp = (Bitmap)scaledImages[source];
+                if (bmp is null)
+                {
+                    bmp = new Bitmap(source);
+                    bmp.SetResolution(96, 96);
+                    scaledImages[source] = bmp;
+                }
                 image = bmp;
             }
             return image;
