@@ -130,7 +130,7 @@ public class LateDataBindProvider : Component, IExtenderProvider
     {
         var result = false;
         foreach (Control control in controlBindHash.Keys)
-            if (HasChanges(control))
+            if (controlBindHash[control] is string && objectBindHash[control] is string && HasChanges(control))
             {
                 result = true;
                 break;
