@@ -13,7 +13,7 @@ namespace VELVORA.Core.Forms.Components
     /// </summary>
     public class ExtendedToolTip : IDisposable
     {
-        private static int hHook;
+        private int hHook;
         public const int WH_MOUSE = 7;
 
         HookProc MouseHookProcedure;
@@ -31,6 +31,8 @@ namespace VELVORA.Core.Forms.Components
         public static extern bool UnhookWindowsHookEx(int idHook);
         [DllImport("user32.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         public static extern int CallNextHookEx(int idHook, int nCode, nint wParam, nint lParam);
+        [DllImport("kernel32.dll")]
+        private static extern int GetCurrentThreadId();
 
         public ExtendedToolTip(Form form)
         {
@@ -62,7 +64,7 @@ namespace VELVORA.Core.Forms.Components
                             WH_MOUSE,
                             MouseHookProcedure,
                             (nint)0,
-                            Thread.CurrentThread.ManagedThreadId);
+                            GetCurrentThreadId());
             }
             else
             {
@@ -84,12 +86,13 @@ namespace VELVORA.Core.Forms.Components
             Control activeControl = form;
             Control currParent = null;
 
-            Point currPoint = Cursor.Position;
+            Point screenPoint = Cursor.Position;
+            Point currPoint = screenPoint;
             // Find out who is the current "active" Control within scope of the form
             do
             {
                 currParent = activeControl;
-                currPoint = currParent.PointToClient(currPoint);
+                currPoint = currParent.PointToClient(screenPoint);
                 activeControl = activeControl.GetChildAtPoint(currPoint);
             } while (activeControl != null && activeControl.Parent != activeControl && activeControl.HasChildren);
             // If the current Control is null take the contianer as the "active" Control
