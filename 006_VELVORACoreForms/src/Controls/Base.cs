@@ -263,7 +263,7 @@ namespace VELVORA.Core.Forms.Controls
 				foreach (ComboItem item in defaultItems)
 					if (item.Wert.Equals(val))
 						return item.Name;
-			if (_displaytable == null)
+			if (_displaytable == null || val == null || val is DBNull)
 				return null;
 			// Displaytabelle nach Wert durchsuchen 
 			ComboItem citem = _displaytable[val] as ComboItem;
@@ -482,11 +482,11 @@ namespace VELVORA.Core.Forms.Controls
 				object idText = null;
 				if (selItem != null)
 				{
-					if ((int)selItem.Wert > 0)
+					if (selItem.Wert is Guid || (selItem.Wert is int wertInt && wertInt > 0))
 					{
 						idText = DataBase.CreateCommand(preSelectStatement + " select row from (" + buildSelect(null) +
 												") idx" +
-												" where ID=" + selItem.Wert.ToString()).ExecuteScalar();
+												" where ID=" + (selItem.Wert is Guid ? "'" + selItem.Wert.ToString() + "'" : selItem.Wert.ToString())).ExecuteScalar();
 						startRow = idText == null ? 0 : (int)(Int64)idText;
 					}
 				}
