@@ -671,9 +671,8 @@ namespace VELVORA.GEObüro.Windows.Forms
 				BearbeitenNachSpeichern = true.Equals(checkBoxGBKalendereintrag.Checked)
 			};
 
-			// The e-mail text is appended without a separator. It stays splittable only if the
-			// persons text ends in a space, as SetData leaves it.
-			kalenderData.personen += gbTextBoxEmails.Text as string;
+			// The e-mail text is appended after a space separator, so it stays splittable.
+			kalenderData.personen += " " + (gbTextBoxEmails.Text as string);
 
             // With nothing selected, Terminart keeps its default of 0.
             if (gbComboBoxTerminart.SelectedValue != null)
