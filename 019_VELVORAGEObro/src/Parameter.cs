@@ -216,7 +216,7 @@ namespace VELVORA.GEObüro
                                         // long and re-formatted invariantly before it is built
                                         // into the query. A non-numeric value throws here.
                                         string commandText = "select Name from GBTitel where ID=" + long.Parse(titel, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
-                                        writeWord = GBDB.Instance.CreateCommand(commandText).ExecuteScalar().ToString();
+                                        writeWord = GBDB.Instance.CreateCommand(commandText).ExecuteScalar()?.ToString() ?? string.Empty;
                                         // Academic degrees starting with "Dipl", "B." or "M." are
                                         // dropped from the salutation. A "Prof" title is written
                                         // out as "Professor", with the feminine ending added when
