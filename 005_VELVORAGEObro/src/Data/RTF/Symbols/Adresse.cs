@@ -155,7 +155,7 @@ left join GBTitel titel2 on titel2.ID=GBAdresse.#Titel#Titel2 ";
 		{
 			var col = person == 1 ? "#Titel" : "#Titel#Titel2";
 			if ( dr[ col ] is int titelId ) {
-				return GBDB.Instance.CreateCommand("select Name from GBTitel where ID=" + dr[col]).ExecuteScalar().ToString();
+				return GBDB.Instance.CreateCommand("select Name from GBTitel where ID=" + dr[col]).ExecuteScalar()?.ToString() ?? string.Empty;
 			}
 			return string.Empty;
 		}
