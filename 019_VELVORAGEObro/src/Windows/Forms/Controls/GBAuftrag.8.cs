@@ -171,7 +171,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						adapter.Fill(dt);
 					}
 					var filterString = string.Join(",", dt.Select().Select(o => o["ID"].ToString()));
-					vorgangsArtSpalteComboBox.Filter = $"(ID = 1 or ID>=10) and (ID in ({filterString}))";
+					vorgangsArtSpalteComboBox.Filter = filterString.Length == 0 ? "(ID = 1 or ID>=10) and (ID is null)" : $"(ID = 1 or ID>=10) and (ID in ({filterString}))";
 				}
 				else
 				{
@@ -515,9 +515,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				// up to the next one.
 				if ((int)row["#Vorgangsart", DataRowVersion.Original] >= 6
 					&& (int)row["#Vorgangsart", DataRowVersion.Original] <= 9
-					&& row["#Vorgang#übergeordnet", DataRowVersion.Original] is int)
+					&& row["#Vorgang#übergeordnet", DataRowVersion.Original] is int
+					&& !istAufgabe)
 				{
-					string abgerechnetAm = ((DateTime)row["Datum", DataRowVersion.Original]).ToShortDateString();
+					string abgerechnetAm = ((DateTime)row["Datum", DataRowVersion.Original]).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 					string sql = $@"
 delete gbbuchung
 where datum>='{abgerechnetAm}' and datum<dateadd(dd,1,'{abgerechnetAm}') and #buchungsart=4
