@@ -327,7 +327,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
         /// Only rows still holding -1 receive generated IDs. Rows with any other value keep it.
         /// </summary>
         private void SetUniqueIdsForNewRows(FlurstücksDataSet ds) {
-            IEnumerable<FlurstücksDataSet.AdressenRow> newAdessenRows = ds.Adressen.Where(adresse => adresse.__Adresse == -1);
+            IEnumerable<FlurstücksDataSet.AdressenRow> newAdessenRows = ds.Adressen.Where(adresse => adresse.RowState != DataRowState.Deleted && adresse.__Adresse == -1);
             IEnumerable<FlurstücksDataSet.FlurstückRow> newGemarkungsRows = ds.Flurstück.Where(flurstück => flurstück.__Gemarkung == -1);
             SetGemarkungsIds(newGemarkungsRows);
             SetAdressIds(newAdessenRows);
@@ -508,12 +508,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
                                                 int auftragsId) {
 
             foreach (FlurstücksDataSet.AdressenRow adressenRow in adressenDataTable.Rows) {
+                if (adressenRow.RowState == DataRowState.Deleted)
+                    continue;
                 foreach (FlurstücksDataSet.AdressenFlurstückRow adresFlstRow in adressenRow.GetAdressenFlurstückRows()) {
                     // A link whose parcel ID is not in the table is skipped.
                     FlurstücksDataSet.FlurstückRow flstRow = flurstückDataTable.FindByID(adresFlstRow.FlurstückId);
                     if (flstRow != null) {
-                        DataRow resultRow = this.AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flstRow);
-                        resultRow["#Adresse"] = adressenRow.__Adresse;
+                        this.AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flstRow, adressenRow.__Adresse);
                     }
                 }
             }
@@ -524,6 +525,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
         /// this order does not duplicate it.
         /// </summary>
         private DataRow AddFlurstückToGBAuftragGemarkung(DataTable gbAuftragGemarkungDataTable, int auftragsId, FlurstücksDataSet.FlurstückRow flurstück) {
+            return this.AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstück, DBNull.Value);
+        }
+
+        private DataRow AddFlurstückToGBAuftragGemarkung(DataTable gbAuftragGemarkungDataTable, int auftragsId, FlurstücksDataSet.FlurstückRow flurstück, object adresse) {
             DataRow gemarkungsRow = gbAuftragGemarkungDataTable.NewRow();
             gemarkungsRow["#Auftrag"] = auftragsId;
             gemarkungsRow["#Gemarkung"] = flurstück.__Gemarkung;
@@ -536,6 +541,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
             gemarkungsRow["Hochwert"] = flurstück["Hochwert"];
             gemarkungsRow["BaulastNr"] = flurstück.BaulastNr;
             gemarkungsRow["Nutzungsart"] = flurstück.Nutzungsart;
+            gemarkungsRow["#Adresse"] = adresse;
 
             if (!this.ExistRow(gbAuftragGemarkungDataTable, gemarkungsRow))
                 gbAuftragGemarkungDataTable.Rows.Add(gemarkungsRow);
