@@ -113,10 +113,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				{
 					Adresstyp adrTyp = null;
 					AdressTypenCheckComboBox cbo = (AdressTypenCheckComboBox)edit;
-					string[] itemIds = cbo.Value.Split();
+					string[] itemIds = cbo.Value.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 
-					// Split() with no arguments always returns at least one element, so itemIds[0]
-					// exists even for an empty Value; an empty string there makes int.Parse throw.
 					if (itemIds.Length > 0)
 					{
 						adrTyp = new Adresstyp(int.Parse(itemIds[0]), cbo);
@@ -858,11 +856,11 @@ join GBMitarbeitergruppeStundensatz
                 string filter;
                 if (Zusammenfassung)
 				{
-                    filter = GBSuche.GetAuftragIdAndAbschnittIDsAsCsv(int.Parse(e.ElementId));
+                    filter = GBSuche.GetAuftragIdAndAbschnittIDsAsCsv(int.Parse(_auftragsID));
 				}
                 else
                 {
-                    filter = e.ElementId;
+                    filter = _auftragsID;
                 }
 
                 // Incidental costs and fixed prices are summed over every id in the filter,
