@@ -251,7 +251,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     if (currplanSumme2 > planSumme)
                     {
                         System.Windows.Forms.MessageBox.Show(GEObüro.ML.ml.ml_string(2018, "Die angegebenen Stunden dürfen die konstante Planstundensumme nicht übersteigen!"));
-                        DataSet.Tables[0].Rows[activeRowIndex]["Planstunden"] = planSumme;
+                        dav[activeRowIndex]["Planstunden"] = planSumme;
                     }
 
                     list.Sort((System.Collections.Generic.KeyValuePair<System.Data.DataRowView, double> x, System.Collections.Generic.KeyValuePair<System.Data.DataRowView, double> y) => { return x.Value.CompareTo(y.Value); });
@@ -524,7 +524,7 @@ where #Mitarbeitergruppe = {gruppenID} AND #Stundensatz = {stundensatzId}";
                     addGeleisteteStundenRow(DataSet.Tables[0]);
                     nebenkostenRow["Planbetrag"] = _nkVorbelegung;
                     DataSet.Tables[0].Rows.Remove(nebenkostenRow);
-                    addNebenkostenRow(DataSet.Tables[0], nebenkostenRow);
+                    addNebenkostenRow(DataSet.Tables[0], _nkVorbelegung);
                     CreateSumme();
 
                     addRowEvents();
