@@ -830,12 +830,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 {
                     if (dataRow.Table.Columns.Contains("#Auftrag"))
                     {
-                        id = (int)dataRow["#Auftrag"];
+                        id = dataRow["#Auftrag"] is DBNull ? -1 : (int)dataRow["#Auftrag"];
                     }
 
                     if (dataRow.Table.Columns.Contains("_Auftrag"))
                     {
-                        id = (int)dataRow["_Auftrag"];
+                        id = dataRow["_Auftrag"] is DBNull ? -1 : (int)dataRow["_Auftrag"];
                     }
                 }
             }
@@ -914,7 +914,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     "join GBGemarkungsGemeinde on GBGemarkungsGemeinde.ID=GBGemarkungsLinks.#GemarkungsGemeinde where GBGemarkung.ID="
                     + Auftrag_Gemarkung.SelectedValue?.ToString();
 
-                ortlich += GBDB.Instance.CreateCommand(sqlGemInfos).ExecuteScalar() as String;
+                using (var reader = GBDB.Instance.CreateCommand(sqlGemInfos).ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        ortlich += reader[0] as String;
+                        String gemeinde = reader[1] as String;
+                        if (!String.IsNullOrEmpty(gemeinde)) ortlich += ", " + gemeinde;
+                    }
+                }
             }
 
             if (Auftrag_Gemeinde.Text.Length > 0)
