@@ -428,7 +428,7 @@ public partial class GBAuftrag : ZusammenfassungGBObjekt, IAuftragControl, ISett
                     string filterIds = string.Join(",", table.Select().Select(o => o["ID"].ToString()));
                     // The base filter allows type 1 and types from 10 upward. It is narrowed here
                     // to the types that are not assigned to the order type of the row's order.
-                    vorgangsArtSpalteComboBox.Filter = "(ID = 1 or ID>=10) and (ID in (" + filterIds + "))";
+                    vorgangsArtSpalteComboBox.Filter = filterIds.Length == 0 ? "(ID = 1 or ID>=10) and (ID is null)" : "(ID = 1 or ID>=10) and (ID in (" + filterIds + "))";
                 }
             }
             else
