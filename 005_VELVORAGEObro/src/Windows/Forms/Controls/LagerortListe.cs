@@ -87,7 +87,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if (e.X < 0 || e.X > Width)
                 {
                     System.Data.DataRow[] selection = Grid.SelectedRows;
-                    if (selection.Length == 0)
+                    if (selection.Length == 0 && Grid.CurrencyManager.Position >= 0)
                     {
                         // With no selection the current row is dragged, unless it is a detached
                         // new row.
