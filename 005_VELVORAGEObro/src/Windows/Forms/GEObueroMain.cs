@@ -48,8 +48,8 @@ imageCollection32_32.Images.SetKeyName(10,
 	"Aktuelle-Termine_32x32.png");
 imageCollection32_32.InsertImage(1, "Alarm_32x32.png", 
 	"VELVORA.Ressource.Icons._32x32.Alarm_32x32.png", 
-	updateMenuItemsDuringSetSettingsWithLayoutVersion);
-imageCollection32_32.Images.SetKeyName(updateMenuItemsDuringSetSettingsWithLayoutVersion, 
+	11);
+imageCollection32_32.Images.SetKeyName(11, 
 	"Alarm_32x32.png");
 imageCollection32_32.InsertImage(1, "Artikelstamm_32x32.png", 
 	"VELVORA.Ressource.Icons._32x32.Artikelstamm_32x32.png", 12);
