@@ -529,14 +529,14 @@ namespace VELVORA.GEObüro.Windows.Forms
         /// InsertMenu adds an item to a native menu such as the window's system menu. It returns
         /// false on failure.
         /// </summary>
-        [DllImport("user32", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("user32", CallingConvention = CallingConvention.StdCall)]
         private static extern bool InsertMenu(IntPtr hMenu, int uPosition, int uFlags, IntPtr uIDNewItem, string lpNewItem);
 
         /// <summary>
         /// With bRevert false, GetSystemMenu returns the window's own system menu, which can then
         /// be modified.
         /// </summary>
-        [DllImport("user32.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern IntPtr GetSystemMenu(IntPtr hWnd, bool bRevert);
         #endregion DestroyMenu
         #endregion MenueErstellung
