@@ -269,7 +269,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             string sql = "select #Mitarbeiter, month(Datum) MonatNr, cast(null as varchar(10)) Monat, cast(1 as int) Anzahl from GBDienstreiseMitarbeiter " +
                 "join GBDienstreise on GBDienstreise.ID=#Dienstreise " +
                 "join GBMitarbeiter on GBMitarbeiter.ID=#Mitarbeiter " +
-                string.Format("where Datum >= '{0}' and Datum < '{1}' ", date1.ToShortDateString(), date2.ToShortDateString());
+                string.Format("where Datum >= '{0}' and Datum < '{1}' ", date1.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture), date2.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
             // Index 0 is "<alle>", so the trip type is filtered only when a real type is chosen.
             if (cboReiseart.SelectedIndex > 0)
                 sql += " and GBDienstreise.#Reiseart=" + cboReiseart.SelectedValue?.ToString();
