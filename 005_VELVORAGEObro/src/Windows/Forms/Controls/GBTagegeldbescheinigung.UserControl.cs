@@ -213,15 +213,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
       if ((mitarbeiter != null) && ((int)mitarbeiter != -1)) {
         select += "GBMitarbeiter.ID=" + mitarbeiter;
       } else {
-        select += string.Format("(GBMitarbeiter.gesperrt is null or GBMitarbeiter.gesperrt>'{0}') and (Firmenaustritt is null or Firmenaustritt>'{0}') ", end); // Es sollen nur aktive Mitarbeiter ausgelesen werden
+        select += string.Format("(GBMitarbeiter.gesperrt is null or GBMitarbeiter.gesperrt>'{0}') and (Firmenaustritt is null or Firmenaustritt>'{0}') ", end.ToString("yyyyMMdd", CultureInfo.InvariantCulture)); // Es sollen nur aktive Mitarbeiter ausgelesen werden
         if (GEObüroMain.gbform.FirmaFilterCombobox != null) {
           if ((int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue >= 0) {
             select += " and GBMitarbeiter.#Firma=" + ((int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue).ToString();
           }
         }
       }
-      select += "\r\nand GBTagezeile.Datum>='" + start.ToShortDateString() + "' " +
-            "\r\nand GBTagezeile.Datum<'" + end.ToShortDateString() + "'" +
+      select += "\r\nand GBTagezeile.Datum>='" + start.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' " +
+            "\r\nand GBTagezeile.Datum<'" + end.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "'" +
             "\r\norder by GBMitarbeiter.Name, GBTagezeile.Datum, GBTagezeile.ID";
 
       // The control is set read-only before the query runs, since the report only displays the
