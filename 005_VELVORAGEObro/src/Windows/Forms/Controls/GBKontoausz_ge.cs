@@ -2618,7 +2618,7 @@ and
 			// The new deadline is today plus the period read for Vorgangsart 4 in the constructor.
 			// It does not use the statement date.
 			DateTime tm = DateTime.Today.AddDays(_frist);
-			string sql = "update GBVorgang set Frist='" + tm.ToShortDateString() + "' where id=" + vorgangID.ToString();
+			string sql = "update GBVorgang set Frist='" + tm.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "' where id=" + vorgangID.ToString();
 			GBDB.Instance.CreateCommand(sql).ExecuteNonQuery();
 		}
 
