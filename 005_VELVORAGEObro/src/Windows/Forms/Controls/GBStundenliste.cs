@@ -315,10 +315,10 @@ from
             // day, so the whole end day is counted; for example, an end date of 31.03 gives Datum
             // < 01.04.
             if (dateStart.Value is DateTime)
-                selectText += " and GBTagezeile.Datum>='" + ((DateTime)dateStart.Value).ToShortDateString() + "'";
+                selectText += " and GBTagezeile.Datum>='" + ((DateTime)dateStart.Value).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "'";
 
             if (dateBis.Value is DateTime)
-                selectText += " and GBTagezeile.Datum<'" + ((DateTime)dateBis.Value).Date.AddDays(1).ToShortDateString() + "'";
+                selectText += " and GBTagezeile.Datum<'" + ((DateTime)dateBis.Value).Date.AddDays(1).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "'";
 
             object o = gbComboBoxMitarbeiter.SelectedValue;
             // An explicit employee takes precedence; the company filter from the main form applies
