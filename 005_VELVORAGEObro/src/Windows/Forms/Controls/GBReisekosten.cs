@@ -323,8 +323,8 @@ ORDER BY #Mitarbeiter, Datum, Beginn, #Mitarbeiter#Mitfahrer";
 			// filter, and {4} the minimum time span a trip must exceed (Stundengrenze).
 			string sqlQuery = string.Format(
 				sql,
-				datumVon.ToShortDateString(),
-				datumBis.ToShortDateString(),
+				datumVon.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
+				datumBis.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
 				(firmaId == null || (int)firmaId <= -1 ? "" : string.Format(" and GBMitarbeiter.#Firma={0}", firmaId)),
 				this.cboMitarbeiter.SelectedIndex == 0 ? "" : string.Format(" and GBDienstreiseMitarbeiter.#Mitarbeiter={0}", Convert.ToInt32(this.cboMitarbeiter.SelectedValue)),
 				Windows.Forms.GEObüroMain.GBEinstellungen.Stundengrenze);
