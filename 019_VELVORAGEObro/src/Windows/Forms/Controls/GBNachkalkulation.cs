@@ -204,9 +204,9 @@ order by sort,Abschnitt";
 
                 // The day after the cutoff, used with "Datum <", so bookings made on the cutoff
                 // day itself still count. For example, cutoff 31.03 gives bis = 01.04. The value
-                // is formatted with the current culture's short date and goes straight into the
+                // is formatted as yyyyMMdd, independent of the culture, and goes straight into the
                 // SQL text.
-                bis = stichtag.DateTime.Date.AddDays(1).ToShortDateString();
+                bis = stichtag.DateTime.Date.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
 
                 using (OleDbCommand cmd = GBDB.Instance.CreateCommand(sql))
                 {
