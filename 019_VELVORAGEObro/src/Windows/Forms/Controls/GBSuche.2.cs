@@ -615,9 +615,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     // excluded from the total.
                     sql += "select Adresse, sum(Betrag) as Umsatz into #tempBeträge from (select Rechnung, Adresse, sum (Betrag) as Betrag from (select distinct Rechnung, Adresse from #tempRechnungen) A join GBBuchung on GBBuchung.#Rechnung=Rechnung where #Buchungsart <> -1 ";
                     if (Adresse_UmsatzDatum_Von.Value is DateTime)
-                        sql += string.Format("and Datum>='{0}' ", ((DateTime)Adresse_UmsatzDatum_Von.Value).Date);
+                        sql += string.Format("and Datum>='{0}' ", ((DateTime)Adresse_UmsatzDatum_Von.Value).Date.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
                     if (Adresse_UmsatzDatum_Bis.Value is DateTime)
-                        sql += string.Format("and dateadd(DAY,-1,Datum)<'{0}' ", ((DateTime)Adresse_UmsatzDatum_Bis.Value).Date);
+                        sql += string.Format("and dateadd(DAY,-1,Datum)<'{0}' ", ((DateTime)Adresse_UmsatzDatum_Bis.Value).Date.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
                     sql += "group by Rechnung, Adresse) B group by Adresse; ";
                     sql += "drop table #tempRechnungen ";
                     // The SQL is appended, not assigned, so earlier setup in beforeQuery survives.
