@@ -46,7 +46,7 @@ namespace VELVORA.GEObüro.Data
 				}
 			}
 			
-			// Dates are put into the SQL as text using the current culture's format. An employee
+			// Dates are put into the SQL as yyyyMMdd HH:mm:ss text, whatever the culture. An employee
 			// is included if not blocked before the start, joined before the end, and not left
 			// before the start.
 			String sql=@"
@@ -90,7 +90,7 @@ select
 from GBMitarbeiter
 where 
 	"+(string.Format(@"(gesperrt is null or gesperrt > '{0}') 
-		and (Firmeneintritt < '{1}') and (Firmenaustritt is null or Firmenaustritt > '{2}') ", startDatum, endeDatum, startDatum))+@"
+		and (Firmeneintritt < '{1}') and (Firmenaustritt is null or Firmenaustritt > '{2}') ", startDatum.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture), endeDatum.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture), startDatum.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)))+@"
 	"+(GEObüroMain.meineRechte.Eigene_Tagebücher?string.Format("and #Benutzer={0}", GBForm.UserID):string.Empty)+@"
 	"+nur1Mit+@"
 order by Name
@@ -561,7 +561,7 @@ and
 	gbtagezeile.#Tätigkeitsart > 5
 {2}
 order by #Mitarbeiter, Datum
-", start, ende,mitarbeiterFilter);
+", start.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture), ende.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture),mitarbeiterFilter);
 
 
 			DataTable dataTableTagezeile = GBDB.Instance.CreateTableAndFill(stmtZeile, null);
@@ -628,7 +628,7 @@ join GBTätigkeitsart on GBTagezeile.#Tätigkeitsart=GBTätigkeitsart.ID {infoFi
 join GBMitarbeiter on GBTagezeile.#Mitarbeiter=GBMitarbeiter.ID
 {fromSnippet}
 where
-	GBTagezeile.Datum>='{start}' and GBTagezeile.Datum<'{ende}'
+	GBTagezeile.Datum>='{start.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}' and GBTagezeile.Datum<'{ende.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}'
 	{where}
 order by GBMitarbeiter.Name, GBTagezeile.Datum, {orderBy}, GBTagezeile.ID{orderBySnippet}";
 
@@ -653,7 +653,7 @@ select GBTagestamm.ID,
 from GBTagestamm 
 join GBMitarbeiter on GBTagestamm.#Mitarbeiter=GBMitarbeiter.ID 
 where Datum>='{0}' and Datum<'{1}' {2} 
-order by GBMitarbeiter.Name, Datum", start, ende, where);
+order by GBMitarbeiter.Name, Datum", start.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture), ende.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture), where);
 			fillDataSet(stmt, ref dsOut);
 		}
 
