@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -1129,7 +1130,7 @@ group by #konto, ustsatz, #buchart,#Firma", rechnungsid, heute.ToIso8601(), buch
 				DateTime abrDatVon = rechnungsOptionen.AbrechnenDatumVon;
 				// wenn ein Schlußmonat angegben ist wird dieser abgerechnet
 				abrDatBis = abrDatBis.AddDays(1).Date;
-				string rechFilter = string.Format("where #Auftrag in ({0}) and Datum>= '{1}' and Datum<'{2}'", abschnittIDs, abrDatVon, abrDatBis);
+				string rechFilter = string.Format("where #Auftrag in ({0}) and Datum>= '{1}' and Datum<'{2}'", abschnittIDs, abrDatVon.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture), abrDatBis.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture));
 				string cmdNebenkosten = "update GBNebenkosten set abgerechnet=1 " + rechFilter;
 				GBDB.Instance.CreateCommand(cmdNebenkosten).ExecuteNonQuery();
 				string cmdStundenzeilen = "update GBTagezeile set abgerechnet=1 " + rechFilter;
@@ -1170,7 +1171,7 @@ AND GBNebenkosten.#Abrechnungsart=3", abschnittIDs);
 		/// </summary>
 		private void GesperrtSetzen(){
 			DateTime abrDatBis = rechnungsOptionen.AbrechnenDatumBis;
-			string cmdGesperrtSeit = String.Format("update GBAuftrag set gesperrt_seit='{0}' where id in ({1})", abrDatBis, abschnittIDs);
+			string cmdGesperrtSeit = String.Format("update GBAuftrag set gesperrt_seit='{0}' where id in ({1})", abrDatBis.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture), abschnittIDs);
 			GBDB.Instance.CreateCommand(cmdGesperrtSeit).ExecuteNonQuery();
 		}
 
