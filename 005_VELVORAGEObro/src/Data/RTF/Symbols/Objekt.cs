@@ -651,7 +651,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
       if (v != null)
       {
         s.Append(" and datum<='");
-        s.Append(Convert.ToDateTime(v).ToShortDateString());
+        s.Append(Convert.ToDateTime(v).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
         s.Append('\'');
       }
 
@@ -676,7 +676,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
       if (v != null)
       {
         s.Append(" and datum>='");
-        s.Append(Convert.ToDateTime(v).ToShortDateString());
+        s.Append(Convert.ToDateTime(v).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
         s.Append('\'');
       }
       return v;
