@@ -130,5 +130,14 @@ namespace VELVORA.Tests.GEObueroBL
             Assert.True(policy.IsEditable(zeile, nameof(zeile.MitarbeiterGruppeAbrechnenAlsId), false));
             Assert.False(policy.IsEditable(ohneAuftrag, nameof(ohneAuftrag.MitarbeiterGruppeAbrechnenAlsId), false));
         }
+
+        [Fact]
+        public void Query_TagIstUnabhängigVomDatumsformatDesClients()
+        {
+            var query = new TagezeileQuery { MitarbeiterId = 3, Datum = new DateTime(2024, 3, 4, 9, 30, 0) };
+
+            // under de-DE a short date gives 04.03.2024, which a server reading month first takes for 3 April
+            Assert.Contains("datum>='20240304' and datum<'20240305'", query.Select);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
@@ -49,7 +50,7 @@ select
 	,außerorts
 from GBTagezeile
 where #Mitarbeiter = {MitarbeiterId}
-	and datum>='{Datum.Value.ToShortDateString()}' and datum<'{Datum.Value.Date.AddDays(1).ToShortDateString()}'
+	and datum>='{Datum.Value.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}' and datum<'{Datum.Value.Date.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture)}'
 ORDER BY _sortierung, ID";
 
 				return query;
@@ -270,7 +271,7 @@ where #Mitarbeiter= {mitarbeiterId ?? -1}
 ";
 			if (datum.HasValue)
 			{
-				query += $@" AND Datum = '{datum}'";
+				query += $@" AND Datum = '{datum.Value.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}'";
 			}
 
 			using (var adapter = connector.CreateDataAdapter(query))
@@ -330,7 +331,7 @@ from (
 	from (
 		select #Auftrag, sum(_km) as km
 		from GBTagezeile
-		where cast(Datum as date)='{oDatum.ToShortDateString()}'
+		where cast(Datum as date)='{oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}'
 		group by #Auftrag
 	) a
 	cross join (
@@ -360,7 +361,7 @@ from (
 		from (
 			select #Mitarbeiter, #Auftrag, sum(_Ist#Dauer) as stunden
 			from GBTagezeile
-			where (cast(Datum as date) = '{oDatum.ToShortDateString()}')
+			where (cast(Datum as date) = '{oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}')
 				and (#Tätigkeitsart IN (
 					select id
 					from gbtätigkeitsart
@@ -373,12 +374,12 @@ from (
 			select #Mitarbeiter,
 				isnull(TGsteuerfrei, 0) + isnull(TGsteuerpflichtig, 0) + isnull(Zulage1, 0) + isnull(Zulage2, 0) + isnull(Zulage3, 0) + isnull(Auslagen, 0) as Betrag
 			from GBTagestamm
-			where (cast(Datum as date)= '{oDatum.ToShortDateString()}')
+			where (cast(Datum as date)= '{oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}')
 		) b on a.#Mitarbeiter = b.#Mitarbeiter
 		inner join (
 			select #Mitarbeiter, sum(_Ist#Dauer) as gesamtstunden
 			from GBTagezeile
-			where _Ist#Dauer>0 and (cast(Datum as date)= '{oDatum.ToShortDateString()}')
+			where _Ist#Dauer>0 and (cast(Datum as date)= '{oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}')
 				and (#Tätigkeitsart IN (
 					select id
 					from gbtätigkeitsart
@@ -412,7 +413,7 @@ cross join (
 			var query = $@"/* SaveNebenkosten */
 select *
 from GBNebenkosten
-where cast(Datum as date)='{oDatum.ToShortDateString()}' and #Nebenkostenart in (3,4)";
+where cast(Datum as date)='{oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}' and #Nebenkostenart in (3,4)";
 
 			var nbkTable = new DataTable();
 			using (var adapter = connector.CreateDataAdapter(query, d => new CommandBuilder(d, true, false), null, null))
