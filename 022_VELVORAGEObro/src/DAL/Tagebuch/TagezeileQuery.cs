@@ -23,7 +23,7 @@ namespace VELVORA.GEObüro.DAL.Tagebuch
             {
                 // The day range is half-open: Datum 2024-03-05 gives datum >= 05.03 and datum <
                 // 06.03, so entries carrying a time of day still fall inside. Dates are rendered
-                // in the current culture's short format.
+                // as yyyyMMdd, independent of the culture.
                 return $@"
 select
 	ID,
@@ -51,7 +51,7 @@ select
 	,außerorts
 from GBTagezeile
 where #Mitarbeiter = {MitarbeiterId}
-	and datum>='{Datum.Value.ToShortDateString()}' and datum<'{Datum.Value.Date.AddDays(1).ToShortDateString()}'
+	and datum>='{Datum.Value.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}' and datum<'{Datum.Value.Date.AddDays(1).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}'
 ORDER BY _sortierung, ID";
             }
         }
