@@ -13,7 +13,7 @@ namespace VELVORA.GEObüro.DAL.Tagebuch
         public int MitarbeiterId { get; set; }
         public DateTime Datum { get; set; }
         public IEnumerable<object> Parameters => null;
-        public string Select => $"Select * from GBTageStamm where #Mitarbeiter = {MitarbeiterId} and Datum = '{Datum}'";
+        public string Select => $"Select * from GBTageStamm where #Mitarbeiter = {MitarbeiterId} and Datum = '{Datum.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}'";
         public string TableSelect => null;
         public object Id { get; set; }
     }
