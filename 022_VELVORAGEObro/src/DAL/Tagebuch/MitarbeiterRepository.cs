@@ -24,7 +24,7 @@ namespace VELVORA.GEObüro.DAL.Tagebuch
         /// </summary>
         public float GetSollStd(int mitarbeiterId, DateTime datum)
         {
-            string query = $"Select Sollstunden from GBTagestamm where #Mitarbeiter = {mitarbeiterId} AND Datum = '{datum}'";
+            string query = $"Select Sollstunden from GBTagestamm where #Mitarbeiter = {mitarbeiterId} AND Datum = '{datum.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}'";
             float result;
 
             float? resultNullable = connector.ExecuteScalar<float?>(query);
