@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using VELVORA.Core.Contracts.Data;
@@ -230,7 +231,7 @@ from GBTagestamm
 where #Mitarbeiter= {mitarbeiterId ?? -1}";
             if (datum.HasValue)
             {
-                sql += $" AND Datum = '{datum}'";
+                sql += $" AND Datum = '{datum.Value.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}'";
             }
             using (var adapter = connector.CreateDataAdapter(sql))
             {
@@ -285,7 +286,7 @@ from (
 	from (
 		select #Auftrag, sum(_km) as km
 		from GBTagezeile
-		where cast(Datum as date)='" + oDatum.ToShortDateString() + @"'
+		where cast(Datum as date)='" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"'
 		group by #Auftrag
 	) a
 	cross join (
@@ -313,7 +314,7 @@ from (
 		from (
 			select #Mitarbeiter, #Auftrag, sum(_Ist#Dauer) as stunden
 			from GBTagezeile
-			where (cast(Datum as date) = '" + oDatum.ToShortDateString() + @"')
+			where (cast(Datum as date) = '" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"')
 				and (#Tätigkeitsart IN (
 					select id
 					from gbtätigkeitsart
@@ -326,12 +327,12 @@ from (
 			select #Mitarbeiter,
 				isnull(TGsteuerfrei, 0) + isnull(TGsteuerpflichtig, 0) + isnull(Zulage1, 0) + isnull(Zulage2, 0) + isnull(Zulage3, 0) + isnull(Auslagen, 0) as Betrag
 			from GBTagestamm
-			where (cast(Datum as date)= '" + oDatum.ToShortDateString() + @"')
+			where (cast(Datum as date)= '" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"')
 		) b on a.#Mitarbeiter = b.#Mitarbeiter
 		inner join (
 			select #Mitarbeiter, sum(_Ist#Dauer) as gesamtstunden
 			from GBTagezeile
-			where _Ist#Dauer>0 and (cast(Datum as date)= '" + oDatum.ToShortDateString() + @"')
+			where _Ist#Dauer>0 and (cast(Datum as date)= '" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"')
 				and (#Tätigkeitsart IN (
 					select id
 					from gbtätigkeitsart
@@ -368,7 +369,7 @@ cross join (
             nebenkostenQuery = @"
 select *
 from GBNebenkosten
-where cast(Datum as date)='" + oDatum.ToShortDateString() + @"' and #Nebenkostenart in (3,4)";
+where cast(Datum as date)='" + oDatum.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + @"' and #Nebenkostenart in (3,4)";
             nebenkostenDT = new DataTable();
             using (OleDbDataAdapter nebenkAdap = connector.CreateDataAdapter(nebenkostenQuery, (d) => new CommandBuilder(d, true)))
             {
