@@ -40,7 +40,7 @@ from gbrechnung
 left join gbrechnung storno ON storno.ID=gbrechnung.#Rechnung#storniert
 join (
 	select #Rechnung, sum(Betrag) Betrag from GBBuchung 
-	where #Buchungsart>0 and Buchen=1 and Betrag<>0 and Datum<'{stichTag.ToShortDateString()}' 
+	where #Buchungsart>0 and Buchen=1 and Betrag<>0 and Datum<'{stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}' 
 	group by #Rechnung
 ) gbbuchung on gbrechnung.id=gbbuchung.#rechnung 
 join gbvorgang on gbvorgang.id=gbrechnung.#vorgang 
