@@ -29,7 +29,7 @@ namespace VELVORA.GEObüro.Data.SFibu
                   "join gbauftrag on gbauftrag.id = gbrechnung.#auftrag "+
 				(isLeistungsdatumDefined ? "left join gbauftraguserdaten on gbauftrag.id=gbauftraguserdaten._#auftrag " : string.Empty)+ 
 				"join gbauftragsart on gbauftragsart.id = gbauftrag.#auftragsart " +
-				"where gbrechnung.buchungszeichen is not null and #Buchungsart%100 in (1,2,4) and Betrag<>0 and GBBuchung.Datum<'" + stichTag.ToShortDateString() + "'" +
+				"where gbrechnung.buchungszeichen is not null and #Buchungsart%100 in (1,2,4) and Betrag<>0 and GBBuchung.Datum<'" + stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "'" +
                   ((firma >= 0) ? " and gbrechnung.#Firma=" + firma.ToString() : "") +
 			   " and buchen=1 order by abs(gbrechnung.nummer), gbrechnung.nummer desc";
 		}
