@@ -47,7 +47,7 @@ join gbauftragsart on gbauftragsart.id = gbauftrag.#auftragsart
 join GBKonto on GBBuchung.[#Konto] = GBKonto.ID
 left join gbland on gbland.ID = GBADresse.#Land
 where #Buchungsart>0 and GBBuchung.Betrag<>0
-	and GBBuchung.Datum<'{stichTag.ToShortDateString()}'
+	and GBBuchung.Datum<'{stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}'
 	{(firma >= 0 ? " and gbrechnung.#Firma=" + firma : "")}
 	and GBBuchung.buchen=1
 order by abs(gbrechnung.nummer), betrag";
