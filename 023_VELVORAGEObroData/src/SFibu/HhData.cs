@@ -62,7 +62,7 @@ namespace VELVORA.GEObüro.Data.SFibu
 						where #Vorgangsart !=3 {2}
 						order by gbrechnung.nummer
 					"
-            , stichTag.ToShortDateString()
+            , stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)
             , adressDataManager.AdressKommunikationSELECT
             , firmaCondition);
         }
