@@ -62,7 +62,7 @@ where gbrechnung.buchungszeichen is not null {4}
 order by gbrechnung.nummer"
             , adressDataManager.Strasse
             , leistungsdatum
-            , stichTag.ToShortDateString()
+            , stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)
             , joinUserdaten
             , firmaCondition);
         }
