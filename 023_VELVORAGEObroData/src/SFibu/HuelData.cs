@@ -83,7 +83,7 @@ left join gbtitel on gbtitel.id=gbadresse.#Titel
 where GBRechnung.Buchungszeichen is not null 
 	and #buchungsart%100 != 3
 	and buchen=1
-	and GBBuchung.Datum<'{stichTag.ToShortDateString()}'
+	and GBBuchung.Datum<'{stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}'
 	{(firma >= 0 ? "and gbrechnung.#firma=" + firma : "")}
 order by gbrechnung.nummer";
             return query;
