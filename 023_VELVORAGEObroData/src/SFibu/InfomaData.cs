@@ -68,7 +68,7 @@ where #Buchungsart%100 in (1,2,4)
 order by gbrechnung.nummer",
                 adressDataManager.Strasse,
                 adressDataManager.AdressKommunikationSELECT,
-                stichTag.ToShortDateString(),
+                stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
                 (firma >= 0) ? $"and gbrechnung.#Firma={firma}" : ""
             );
         }
