@@ -121,7 +121,7 @@ join gbauftragsart on gbauftragsart.id=gbauftrag.#auftragsart
 left join gbabgabeart on gbabgabeart.id=gbauftragsart.#abgabeart 
 left join gbrechnung rparent on rparent.Nummer = -gbrechnung.Nummer and gbrechnung.Nummer<0 
 left join gbvorgang vparent on vparent.ID = rparent.#Vorgang 
-where #Buchungsart%100 in (1,2,3,4) and Betrag<>0 and GBBuchung.Datum<'{stichTag.ToShortDateString()}' {(firma >= 0 ? "and gbrechnung.#Firma=" + firma : "")} 
+where #Buchungsart%100 in (1,2,3,4) and Betrag<>0 and GBBuchung.Datum<'{stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)}' {(firma >= 0 ? "and gbrechnung.#Firma=" + firma : "")} 
 AND GBBuchung.buchen=1
 {vorgangsartCondition}
 order by gbrechnung.nummer,#Buchungsart%100";
