@@ -33,7 +33,7 @@ namespace VELVORA.GEObüro.Data.SFibu
                     + "isnull(gbkonto.name,gbauftragsart.finanzposition) Finanzposition, gbauftraguserdaten.*,storno.Nummer StornoNummer "
                     + "from gbrechnung left join gbrechnung storno ON storno.ID=gbrechnung.#Rechnung#storniert "
                     + "join (select #Rechnung,ustSatz,sum(Betrag) Betrag " + (kontierungAufBuchung ? ",#konto " : "") + "from GBBuchung "
-                    + "where Betrag<>0 and Buchen=1 and #Buchungsart>0 and #Buchungsart%100 <> 3 and Datum<'" + stichTag.ToShortDateString() + "' "
+                    + "where Betrag<>0 and Buchen=1 and #Buchungsart>0 and #Buchungsart%100 <> 3 and Datum<'" + stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "' "
                     + "group by #Rechnung,ustSatz" + (kontierungAufBuchung ? ",#konto " : "") + ") gbbuchung on gbrechnung.id=gbbuchung.#rechnung "
                     + "join gbvorgang on gbvorgang.id=gbrechnung.#vorgang "
                     + "join gbadresse on gbadresse.id=gbvorgang.#adresse "
