@@ -29,8 +29,8 @@ namespace VELVORA.GEObüro.Data.SFibu
 			string firmaStr = firma >= 0 ? "and gbrechnung.#Firma=" + firma.ToString() : "";
 
 			// The street column expression comes from the address data manager and is inserted
-			// verbatim as {0}; the cutoff date is compared as text in the current culture's short
-			// date format.
+			// verbatim as {0}; the cutoff date is compared as yyyyMMdd text, independent of the
+			// culture.
 			return
 				string.Format(
 					@"
@@ -54,7 +54,7 @@ namespace VELVORA.GEObüro.Data.SFibu
 												and GBBuchung.Betrag<>0 and GBBuchung.Datum<'{1}' {2} and GBBuchung.buchen=1 
 									order by gbrechnung.nummer",
 					adressDataManager.Strasse,
-					stichTag.ToShortDateString(),
+					stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
 					firmaStr);
 		}
 	}
