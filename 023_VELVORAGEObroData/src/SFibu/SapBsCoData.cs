@@ -42,7 +42,7 @@ left join GBAuftragUserdaten ON GBAuftragUserdaten._#Auftrag = GBAuftrag.ID
 WHERE ISNULL(gbauftragUserdaten.Extern,0)=0
 {1}
 ORDER BY GBRechnung.ID",
-	 stichTag.ToShortDateString(), firma >= 0 ? string.Format(" AND gbrechnung.#Firma={0} ", firma) : "");
+	 stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture), firma >= 0 ? string.Format(" AND gbrechnung.#Firma={0} ", firma) : "");
 		}
 	}
 }
