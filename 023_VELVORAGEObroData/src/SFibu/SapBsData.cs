@@ -67,7 +67,7 @@ WHERE ISNULL(gbauftragUserdaten.Extern,0)=1
 {7}
 ORDER BY ABS(gbrechnung.nummer), gbvorgang.Datum",
 	"", "", "", "",
-	stichTag.ToShortDateString(), ", ustSatz", "",
+	stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture), ", ustSatz", "",
 	firma >= 0 ? string.Format(" AND gbrechnung.#Firma={0} ", firma) : "");
 		}
 
