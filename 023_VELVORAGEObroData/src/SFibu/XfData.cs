@@ -42,7 +42,7 @@ join (
 
 	select #rechnung, sum(betrag) Betrag, ustSatz
 	from gbbuchung
-	where #Buchungsart>0 and #Buchungsart%100 != 3 and Betrag<>0 and Datum<'" + stichTag.ToShortDateString()+ "' and buchen=1" +
+	where #Buchungsart>0 and #Buchungsart%100 != 3 and Betrag<>0 and Datum<'" + stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)+ "' and buchen=1" +
 	@"
 	group by #rechnung, ustSatz
 
