@@ -1,5 +1,6 @@
 using VELVORA.Core.Data;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using VELVORA.Core.Contracts.Data;
@@ -62,10 +63,10 @@ namespace VELVORA.GEObüro.Data.SFibu
 			{
 				query.Append(" join GBKonto on GBKonto.ID = GBBuchung.#Konto ");
 			}
-			// The cutoff is compared as a date string in the current culture's short format, so it
-			// depends on the server parsing that format.
+			// The cutoff is compared as a yyyyMMdd date string, which the server reads the same
+			// whatever the client's date format.
 			query.Append("where Betrag<>0 and Buchen=1 and #Buchungsart>0 " + (sap.KeineUstBuchen ? "" : "and #Buchungsart%100 <> 3") + " and Datum<'");
-			query.Append(stichTag.ToShortDateString()); query.Append("' group by #Rechnung");
+			query.Append(stichTag.ToString("yyyyMMdd", CultureInfo.InvariantCulture)); query.Append("' group by #Rechnung");
 			if (!sap.KeineUstBuchen)
 			{
 				query.Append(", ustSatz");
@@ -119,15 +120,15 @@ namespace VELVORA.GEObüro.Data.SFibu
 
 		public void SetAdresseGeändert(DateTime datum, int id)
 		{
-			// Only the date part is written, in the short date format of the current culture.
-			connector.CreateCommand($"update GBAdresse set datum_geändert='{datum.ToShortDateString()}' where id={id}").ExecuteNonQuery();
+			// Only the date part is written, as yyyyMMdd, independent of the culture.
+			connector.CreateCommand($"update GBAdresse set datum_geändert='{datum.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}' where id={id}").ExecuteNonQuery();
 		}
 
 		public object GetLastrechdate(DateTime rechDatum, DateTime ersteDatenAbgabe, string buchungszeichen, int rechnungID)
 		{
 			// Finds the latest earlier invoice with the same booking reference between the first
 			// data handover and rechDatum; a null reference is compared as an empty string.
-			string query = $"select top 1 Datum from GBRechnung where Datum<='{rechDatum}' and Datum >='{ersteDatenAbgabe}' and buchungszeichen=? and ID<{rechnungID} order by datum desc";
+			string query = $"select top 1 Datum from GBRechnung where Datum<='{rechDatum.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}' and Datum >='{ersteDatenAbgabe.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}' and buchungszeichen=? and ID<{rechnungID} order by datum desc";
 			var command = connector.CreateCommand(query);
 			command.Parameters.AddWithValue("?", buchungszeichen ?? "");
 			return command.ExecuteScalar();

@@ -61,6 +61,15 @@ namespace VELVORA.Tests.GEObueroData
             Assert.Contains("group by #Rechnung, GBKonto.Name) gbbuchung", gewählt);
         }
 
+        [Fact]
+        public void Sap_CutoffIsIndependentOfTheClientDateFormat()
+        {
+            var query = new Sap(Fake<ISAPEinstellungen>.Of(("KontonamenAusgeben", KontonamenAusgabe.aus))).Query();
+
+            // under de-DE a short date gives 31.01.2024, which a server reading month first cannot convert
+            Assert.Contains("Datum<'20240131' group by #Rechnung", query);
+        }
+
         [Theory]
         [InlineData("Schnittstelle", false, true)]
         [InlineData("Schnittstelle", true, false)]
