@@ -1,5 +1,6 @@
 using VELVORA.Core.Data;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using VELVORA.Core.Contracts.Data;
@@ -65,7 +66,7 @@ join (
 			query.Append($@"
 	from GBBuchung join GBKonto on GBKonto.ID = GBBuchung.#Konto");
 			query.Append($@"
-	where Betrag<>0 and Buchen=1 and #Buchungsart>0 and #Buchungsart%100 <> 3 and Datum<'{stichTag.ToShortDateString()}' group by #Rechnung,ustSatz");
+	where Betrag<>0 and Buchen=1 and #Buchungsart>0 and #Buchungsart%100 <> 3 and Datum<'{stichTag.ToString("yyyyMMdd", CultureInfo.InvariantCulture)}' group by #Rechnung,ustSatz");
 			if (sap.PrüfeHoheitlichenKontenbereich)
 			{
 				query.Append(",GBKonto.Kontonummer");
@@ -120,18 +121,18 @@ order by abs(gbrechnung.nummer), gbvorgang.Datum");
 
 		public void SetAdresseGeändert(DateTime stichtag, int adressId)
 		{
-			// Only the date part is written, in the short date format of the current culture.
-			connector.CreateCommand("update GBAdresse set datum_geändert='" + stichtag.ToShortDateString() + "' where id=" + adressId).ExecuteNonQuery();
+			// Only the date part is written, as yyyyMMdd, independent of the culture.
+			connector.CreateCommand("update GBAdresse set datum_geändert='" + stichtag.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' where id=" + adressId).ExecuteNonQuery();
 		}
 
 		public object GetLastrechdate(DateTime rechDatum, DateTime ersteDatenAbgabe, string buchungszeichen, int rechnungID)
 		{
-			// Dates are put into the SQL as text via their default ToString format; only the
-			// booking reference is passed as a parameter.
+			// Dates are put into the SQL as yyyyMMdd HH:mm:ss text, independent of the culture;
+			// only the booking reference is passed as a parameter.
 			var query = $@"
 select top 1 Datum 
 from GBRechnung 
-where Datum<='{rechDatum}' and Datum >='{ersteDatenAbgabe}' and buchungszeichen=? and ID<{rechnungID} 
+where Datum<='{rechDatum.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}' and Datum >='{ersteDatenAbgabe.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture)}' and buchungszeichen=? and ID<{rechnungID} 
 order by datum desc";
 			var command = connector.CreateCommand(query);
 			command.Parameters.AddWithValue("?", buchungszeichen ?? "");
