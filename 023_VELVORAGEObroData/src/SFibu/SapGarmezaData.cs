@@ -28,7 +28,7 @@ namespace VELVORA.GEObüro.Data.SFibu
 				? "left"
 				: "inner";
 
-			string stichTagAsString = stichTag.ToShortDateString();
+			string stichTagAsString = stichTag.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 			// The net subquery excludes types ending in 3 and the tax subquery keeps only them, so
 			// UstBetrag holds the tax separately from the net rows.
 			string query = $@"
