@@ -5,6 +5,7 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using DataTable = System.Data.DataTable;
@@ -373,16 +374,16 @@ namespace VELVORA.GEObüro.Windows.Forms
         {
             // Builds the WHERE clause. VArt uses the same embedded-quote convention as andAArt,
             // and a statistic short name overrides the process type's short name. The upper bound
-            // is inclusive, and the date goes into the SQL as text in the current culture's
-            // format, so the database must accept that format.
-            return "where isnull(c.StatistikKurzname, GBVorgangsart.Kurzname) in ('" + VArt + "') and (GBVorgang.Datum <= '" + bis.ToString() + "') ";
+            // is inclusive, and the date goes into the SQL as yyyyMMdd HH:mm:ss text, which the
+            // database reads the same whatever the client's date format.
+            return "where isnull(c.StatistikKurzname, GBVorgangsart.Kurzname) in ('" + VArt + "') and (GBVorgang.Datum <= '" + bis.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "') ";
         }
 
         private string whereVArtImJahr(string VArt)
         {
             // Adds an inclusive lower bound, so a process dated exactly on the von or bis date is
             // counted.
-            return whereVArt(VArt) + "and ('" + von.ToString() + "' <= GBVorgang.Datum) ";
+            return whereVArt(VArt) + "and ('" + von.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' <= GBVorgang.Datum) ";
         }
 
         private string andAArt(string AArt)
@@ -401,7 +402,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             // bis. Every order in that set is excluded, and the outer andAArt then limits the
             // result to the requested order types.
             return "where GBAuftrag.ID not in (select GBAuftrag.ID " + from() + whereVArt(VArt) + andAArt(AArt) +
-                                                 "or isnull(c.StatistikKurzname, GBVorgangsart.Kurzname) = 'AA' and GBVorgang.Datum > '" + bis.ToString() + "' ) " + andAArt(AArt);
+                                                 "or isnull(c.StatistikKurzname, GBVorgangsart.Kurzname) = 'AA' and GBVorgang.Datum > '" + bis.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' ) " + andAArt(AArt);
         }
 
         private string whereNichtErlImJahr(string VArt, string AArt)
@@ -415,7 +416,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         {
             // Same as the in-period variant, but the 'AA' process must lie before von, so the two
             // variants never count the same 'AA' date twice.
-            return whereVArt("AA") + "and GBVorgang.Datum < '" + von.ToString() + "' and GBAuftrag.ID not in (select GBAuftrag.ID " +
+            return whereVArt("AA") + "and GBVorgang.Datum < '" + von.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' and GBAuftrag.ID not in (select GBAuftrag.ID " +
                 from() + whereVArt(VArt) + andAArt(AArt) + ") " + andAArt(AArt);
         }
 
