@@ -59,7 +59,7 @@ join GBKonto gegenkonto on " + gegenkontoJoin + @"
         public string GetWhere()
         {
             // Bookings before the exclusive end date and still flagged to be booked.
-            var result = string.Format("where #Eingangsrechnung is not null and buchen=1 and GBBuchung.Datum<'{0}'", bis.ToShortDateString());
+            var result = string.Format("where #Eingangsrechnung is not null and buchen=1 and GBBuchung.Datum<'{0}'", bis.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
             result += onlyZahlungen ? " and #Buchungsart = -1" : " and #Buchungsart <> -1";
 
             if (parameter.FirmaId.HasValue)
