@@ -83,7 +83,7 @@ left join GBKostenstelle buchungKost on buchungKost.ID = gbbuchung.#Kostenstelle
 		{
 			// Takes only bookings with no invoice and no incoming invoice that are still marked
 			// for booking and dated strictly before the cutoff.
-			var where = string.Format("where #Rechnung is null and #Eingangsrechnung is null and buchen=1 and GBBuchung.Datum<'{0}'", bis.ToShortDateString());
+			var where = string.Format("where #Rechnung is null and #Eingangsrechnung is null and buchen=1 and GBBuchung.Datum<'{0}'", bis.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
 
 			if (parameter.FirmaId != null)
 			{
