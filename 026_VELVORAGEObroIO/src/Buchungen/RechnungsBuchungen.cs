@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Text;
 
 using VELVORA.Core;
@@ -82,7 +83,7 @@ left join GBKostenstelle buchungKost on buchungKost.ID = gbbuchung.#Kostenstelle
 	where #Buchungsart>=-1 and GBBuchung.Datum<'{0}' and #Rechnung in
 	(
 	select #Rechnung from GBBuchung {1}
-	) ", this.bis.ToShortDateString(), where));
+	) ", this.bis.ToString("yyyyMMdd", CultureInfo.InvariantCulture), where));
 			}
 			else
 			{
@@ -96,7 +97,7 @@ left join GBKostenstelle buchungKost on buchungKost.ID = gbbuchung.#Kostenstelle
 			var where = string.Format(@"
 	where GBRechnung.Nummer<>-1 and #Rechnung is not null
 	and GBBuchung.Datum<'{0}' and buchen=1
-	and #Buchungsart>=-1 and #Buchungsart{1}-1", bis.ToShortDateString(), onlyZahlungen ? "=" : "<>");
+	and #Buchungsart>=-1 and #Buchungsart{1}-1", bis.ToString("yyyyMMdd", CultureInfo.InvariantCulture), onlyZahlungen ? "=" : "<>");
 			// wenn FiBu-Firma angegeben, nur Rechnungen dieser Firma ermitteln
 			if (parameter.FirmaId != null)
 			{
