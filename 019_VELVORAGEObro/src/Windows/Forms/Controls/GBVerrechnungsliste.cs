@@ -220,7 +220,7 @@ left join GBSchätzung
 	and GBSchätzung.#Mitarbeitergruppe=GBMitarbeiter.#Mitarbeitergruppe 
 	AND GBSchätzung.Aussen=GBTätigkeitsart.Aussen
 
-where " + "GBMitarbeiter.#Firma != GBAuftrag.#Firma and Datum >= '" + ((DateTime)datumVon.Value).ToShortDateString() + "' and Dateadd(DAY,-1,Datum) < '" + ((DateTime)datumBis.Value).ToShortDateString() + @"' 
+where " + "GBMitarbeiter.#Firma != GBAuftrag.#Firma and Datum >= '" + ((DateTime)datumVon.Value).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "' and Dateadd(DAY,-1,Datum) < '" + ((DateTime)datumBis.Value).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + @"' 
 
 order by GBMitarbeiter.#Firma, GBAuftrag.#Firma, GBMitarbeiter.Name
 	, Datum;";
