@@ -209,9 +209,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				// first of the next month, e.g. 2024-03-01 to 2024-04-01.
 				DateTime BeginMonth = new DateTime(date.Year, date.Month, 1);
 				DateTime EndMonth = BeginMonth.AddMonths(1);
-				// The dates are written in the current culture's short date format, so the
-				// database must read that format.
-				var whereDatum = "s.Datum>='" + BeginMonth.ToShortDateString() + "' and s.Datum<'" + EndMonth.ToShortDateString() + "'";
+				// The dates are written as yyyyMMdd, which the database reads the same whatever
+				// the client's date format.
+				var whereDatum = "s.Datum>='" + BeginMonth.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "' and s.Datum<'" + EndMonth.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "'";
 				var sql = @"
 SELECT 
 	#Mitarbeiter, 
