@@ -831,9 +831,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             string sqlExpr = "select ID, ID #Mitarbeiter, PersonalNr, Urlaub_Alt, Urlaub_Akt," +
                 " Sonderurlaub, Krank, Überstundensaldo, ausgewertetBis ausgewertet_bis, " +
                 " UrlaubsStdProTag _UrlaubsStdProTag, Urlaubstage _Urlaubstage, Firmeneintritt _Firmeneintritt" +
-                " from GBMitarbeiter where (gesperrt is null or gesperrt>'" + startDatum.ToShortDateString() + "') " +
-                "and Firmeneintritt<'" + endeDatum.ToShortDateString() + "' and (Firmenaustritt is null" + 
-                               " or Firmenaustritt>'" + startDatum.ToShortDateString() + "') " + 
+                " from GBMitarbeiter where (gesperrt is null or gesperrt>'" + startDatum.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "') " +
+                "and Firmeneintritt<'" + endeDatum.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "' and (Firmenaustritt is null" + 
+                               " or Firmenaustritt>'" + startDatum.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "') " + 
                             (GEObüroMain.meineRechte.Eigene_Tagebücher ? "and #Benutzer=" + GBForm.UserID.ToString() : string.Empty) +
                             (GEObüroMain.gbform.FirmaFilterCombobox != null && (int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue >= 0 ? 
                             " and #Firma=" + ((int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue).ToString() : string.Empty) +
