@@ -599,7 +599,7 @@ drop table #forderungsliste"
                 // falls in "<= 60". tage = datediff-1 is the age in days relative to the chosen
                 // day.
                 select = select.FormatInvariant(
-                    lastDatum.Date.ToDbDateTime().AddDays(1).ToShortDateString(), lastMahn, adresse());
+                    lastDatum.Date.ToDbDateTime().AddDays(1).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture), lastMahn, adresse());
                 // The batch returns table 0 as the item list, then tables 1 to 5 with totals by
                 // age, dunning level, invoice type, payment status and company. summenAuswahl
                 // relies on this order.
