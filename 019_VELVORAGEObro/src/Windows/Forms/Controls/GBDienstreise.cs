@@ -443,7 +443,7 @@ where Datum='{0}' and #Mitarbeiter={1} and GBDienstreise.ID != {2}";
 
 						// A participant row that is not yet saved has no #Dienstreise, which gives
 						// 0. That does not exclude the current trip's ID from the check.
-						string sqlZeile = string.Format(sql, datum_gb.ToShortDateString(), row["#Mitarbeiter"], (row["#Dienstreise"] as int?).GetValueOrDefault());
+						string sqlZeile = string.Format(sql, datum_gb.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture), row["#Mitarbeiter"], (row["#Dienstreise"] as int?).GetValueOrDefault());
 						//diese Zeile mit datum von oben und #Mitarbeiter der row
 
 						DataTable dt = new DataTable(); //ergebnis in dieser Tabelle abspeichern
@@ -471,8 +471,8 @@ where Datum='{0}' and #Mitarbeiter={1} and GBDienstreise.ID != {2}";
             {
 				DataRow DataRow_Rows_0 = gbreiseReisedaten.DataSet.Tables[0].Rows[0];
 	            
-				// Only the date part is compared, with a short-date string that depends on the
-				// current culture.
+				// Only the date part is compared, with a yyyyMMdd string that does not depend on
+				// the culture.
 				DateTime datum_gb=((DateTime)DataRow_Rows_0["Datum"]).Date;
 				//Fahrzeug auslesen und darauf prüfen, ob am datum eine Dienstreise eingetragen ist 
 				string sql = string.Format(@"
@@ -480,7 +480,7 @@ Select GBKraftfahrzeug.Name
 from GBDienstreise 
 join GBKraftfahrzeug on GBKraftfahrzeug.ID = GBDienstreise.#Kraftfahrzeug 
 where Datum='{0}' and #Kraftfahrzeug={1} and GBDienstreise.ID != {2}"
-                , datum_gb.ToShortDateString()
+                , datum_gb.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture)
                 , DataRow_Rows_0["#Kraftfahrzeug"]
 				, (DataRow_Rows_0["ID"] as int?).GetValueOrDefault()
 				);
