@@ -311,12 +311,12 @@ AND GBDienstreise.Datum < '{1}'
 AND ISNULL(GBDienstreiseMitarbeiter.Ende, GBDienstreise.Ende) - ISNULL( GBDienstreiseMitarbeiter.Beginn, GBDienstreise.Beginn) > {4} 
 ORDER BY #Mitarbeiter, Datum, Beginn, #Mitarbeiter#Mitfahrer";
 
-            // The dates are written in the current culture's short format, so the SQL server has
-            // to read that format. {2} limits the company, {3} the employee and {4} the minimum
+            // The dates are written as yyyyMMdd, which the SQL server reads the same whatever the
+            // client's date format. {2} limits the company, {3} the employee and {4} the minimum
             // trip length.
             s = string.Format(s,
-                datumVon.ToShortDateString(),
-                datumBis.ToShortDateString(),
+                datumVon.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
+                datumBis.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
                 (firmaId != null && firmaId > -1) ? string.Format(" and GBMitarbeiter.#Firma={0}", firmaId) : "",
                 (cboMitarbeiter.SelectedIndex != 0) ? string.Format(" and GBDienstreiseMitarbeiter.#Mitarbeiter={0}", cboMitarbeiter.SelectedValue) : "",
                 GEObüroMain.GBEinstellungen.Stundengrenze
