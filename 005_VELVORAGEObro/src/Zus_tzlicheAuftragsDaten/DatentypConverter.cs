@@ -218,9 +218,8 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
                 case VarcharName:
                     return $"OR [{column}] LIKE '{EscapeSqlString(value)}'";
                 case DateTimeName:
-                    if (value is DateTime dtValue) { return $"OR [{column}]='{dtValue.ToIso8601()}'"; }
-                    return $"OR [{column}]='{EscapeSqlString(value)}'";
                 case SmallDateTimeName:
+                    if (value is DateTime dtValue) { return $"OR [{column}]='{dtValue.ToIso8601()}'"; }
                     return $"OR [{column}]='{EscapeSqlString(value)}'";
                 case RealName:
                     return $"OR [{column}]='{GetFloatParameter(value)}'";

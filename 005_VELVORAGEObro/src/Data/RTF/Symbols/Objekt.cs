@@ -634,10 +634,10 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
       var v = Objekt.getPara(paras, 2);
       if (v != null)
       {
-        // The text is parsed with the current culture and sent as a short date string, so the
-        // bound carries no time of day. Both date bounds are inclusive, and unparseable text
+        // The text is parsed with the current culture and sent as a yyyyMMdd date string, which
+        // the database reads the same whatever its date format, so the bound carries no time of day. Both date bounds are inclusive, and unparseable text
         // throws FormatException.
-        string da = Convert.ToDateTime(v).ToShortDateString();
+        string da = Convert.ToDateTime(v).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
           query.Where("datum", "<=", da);
       }
 
@@ -663,7 +663,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
       var v = Objekt.getPara(paras, 1);
       if (v != null)
       {
-        string da = Convert.ToDateTime(v).ToShortDateString();
+        string da = Convert.ToDateTime(v).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
           query.Where("datum", ">=", da);
       }
       return v;

@@ -936,7 +936,7 @@ join GBAuftrag on #Auftrag=GBAuftrag.ID
 left join GBAuftragUserdaten ON GBAuftragUserdaten._#Auftrag = GBAuftrag.ID
 where gbbuchung.datum<'{0}' and buchen=1 and #Buchungsart>0";
 						// Same exclusive upper bound as the cutoff filter in SetSelect.
-						s = string.Format(s, ((DateTime)Datum.Value).Date.AddDays(1));
+						s = string.Format(s, ((DateTime)Datum.Value).Date.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture));
 						if (GEObüroMain.gbform.FirmaFilterCombobox != null)
 						{
 							int iFirma = (int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue;
