@@ -46,9 +46,7 @@ namespace VELVORA.GEObüro.Auftrag.Bemerkung
 
         private bool IsDefaultDate(DataRow row)
         {
-            // Compares boxed objects by reference, so this is true only when both reads return the
-            // same boxed instance.
-            return row["Datum"] == row["Datum", DataRowVersion.Default];
+            return row["Datum"].Equals(row.Table.Columns["Datum"].DefaultValue);
         }
 
         private bool IsCurrentUser(DataRow row)
