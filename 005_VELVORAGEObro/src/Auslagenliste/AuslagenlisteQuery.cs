@@ -1,7 +1,7 @@
 using VELVORA.Core.Contracts.Data;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
+using VELVORA.Core.Extensions;
 
 namespace VELVORA.GEObüro.Auslagenliste
 {
@@ -73,12 +73,12 @@ ORDER BY GBNebenkosten.Datum";
             string datumFilter = null;
             string datumVonFilter = null;
             if (DatumVon.HasValue)
-                datumVonFilter = $"GBNebenkosten.Datum >= '{DatumVon.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}'";
+                datumVonFilter = $"GBNebenkosten.Datum >= '{DatumVon.Value.ToIso8601()}'";
 
             string datumBisFilter = null;
 
             if (DatumBis.HasValue)
-                datumBisFilter = $"GBNebenkosten.Datum <= '{DatumBis.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}'";
+                datumBisFilter = $"GBNebenkosten.Datum <= '{DatumBis.Value.ToIso8601()}'";
 
             if (!string.IsNullOrEmpty(datumVonFilter) || !string.IsNullOrEmpty(datumBisFilter))
                 datumFilter = JoinWithAnd(datumVonFilter, datumBisFilter);

@@ -1,6 +1,7 @@
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.Services;
 using VELVORA.Core.Data;
+using VELVORA.Core.Extensions;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
@@ -118,7 +119,7 @@ WHERE ID={dokumentInfoId};
 					}
 					else
 					{
-						UpdateDokument(dokument.Id, DokumentStatus.Kopie, bemerkung, dokument.TempFile?.FilePath, writeToFileStream: dokument.TempFile != null);
+						UpdateDokument(dokument.Id, DokumentStatus.Kopie, bemerkung, dokument.TempFile.FilePath, writeToFileStream: true);
 					}
 				}
 			}
@@ -425,12 +426,12 @@ INNER JOIN GBVorgang WITH (NOLOCK) ON GBVorgang.#Dokument = GBDokument.ID";
 			{
 				// The date is placed in the SQL text in the ISO 8601 form, so the server reads it
 				// the same way whatever the culture or language.
-				selectBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value.ToString("s")}'");
+				selectBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value.ToIso8601()}'");
 			}
 
 			if (toDate.HasValue)
 			{
-				selectBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value.ToString("s")}'");
+				selectBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value.ToIso8601()}'");
 			}
 
 			var whereCondition = selectBuilder.ToConditionWithAND();

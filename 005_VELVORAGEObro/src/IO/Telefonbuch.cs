@@ -219,11 +219,7 @@ namespace VELVORA.GEObüro.IO
 
         private void StartEnginge()
         {            
-            if (hPhonebook != 0)
-            {
-                TBExit(hPhonebook);
-                hPhonebook = 0;
-            }
+            ExitEngine();
 
             string tempPath = Path.GetTempPath();
             StringBuilder sb = new StringBuilder((int)MAXFIELDLENGTH);
@@ -243,13 +239,18 @@ namespace VELVORA.GEObüro.IO
             // Failure is recognised by a non-empty error text, not by the handle value.
             if (sb.Length > 0)
             {
-                if (hPhonebook != 0)
-                {
-                    TBExit(hPhonebook);
-                    hPhonebook = 0;
-                }
+                ExitEngine();
 
                 throw new Exception(sb.ToString());
+            }
+        }
+
+        private void ExitEngine()
+        {
+            if (hPhonebook != 0)
+            {
+                TBExit(hPhonebook);
+                hPhonebook = 0;
             }
         }
 

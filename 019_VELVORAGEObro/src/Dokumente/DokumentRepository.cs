@@ -5,6 +5,7 @@ using System.IO;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Contracts.Services;
 using VELVORA.Core.Data;
+using VELVORA.Core.Extensions;
 using VELVORA.Core.IO;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Data;
@@ -351,11 +352,11 @@ INNER JOIN GBVorgang ON GBVorgang.#Dokument = GBDokument.ID";
 
             if (fromDate.HasValue)
             {
-                conditionBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value.ToString("s")}'");
+                conditionBuilder.AddBedingung($"GBDokument.erzeugt >= '{fromDate.Value.ToIso8601()}'");
             }
             if (toDate.HasValue)
             {
-                conditionBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value.ToString("s")}'");
+                conditionBuilder.AddBedingung($"GBDokument.erzeugt < '{toDate.Value.ToIso8601()}'");
             }
 
             cmd = cmd + " WHERE (" + conditionBuilder.ToConditionWithAND() + ");";

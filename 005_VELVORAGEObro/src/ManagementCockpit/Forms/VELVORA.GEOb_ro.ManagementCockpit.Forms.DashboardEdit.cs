@@ -40,7 +40,11 @@ namespace VELVORA.GEObüro.ManagementCockpit.Forms {
 
         private void DashboardDesigner1_DashboardSaving_RemoveConnectionData(object sender, DevExpress.DashboardWin.DashboardSavingEventArgs e) {
             // entferne ConnectionParameters, die MySqlDataSource ist nur ein "DashboardSqlDataSorce with DataProvider"
-            foreach (var dataSource in e.Dashboard.DataSources) {
+            RemoveConnectionData(e.Dashboard);
+        }
+
+        private static void RemoveConnectionData(Dashboard dashboard) {
+            foreach (var dataSource in dashboard.DataSources) {
                 if (dataSource is DashboardSqlDataSource sqlDataSource) {
                     // Replacing the parameters with empty custom ones keeps connection details out
                     // of the saved layout; the connection is supplied again through the registered
@@ -74,11 +78,7 @@ namespace VELVORA.GEObüro.ManagementCockpit.Forms {
                 stream.Position = 0;
                 using (var copy = new Dashboard()) {
                     copy.LoadFromXml(stream);
-                    foreach (var dataSource in copy.DataSources) {
-                        if (dataSource is DashboardSqlDataSource sqlDataSource) {
-                            sqlDataSource.ConnectionParameters = new CustomStringConnectionParameters();
-                        }
-                    }
+                    RemoveConnectionData(copy);
                     stream.SetLength(0);
                     copy.SaveToXml(stream);
                 }

@@ -78,7 +78,7 @@ namespace VELVORA.Core.Forms.Editors.Filter
     /// Wraps LIKE wildcards and brackets in brackets so they match literally, and doubles quotes to
     /// keep the literal closed. For example, 50%'s becomes 50[%]''s.
     /// </summary>
-    private static string EscapeLikeValue(string value)
+    public static string EscapeLikeValue(string value)
     {
       var builder = new StringBuilder();
       foreach (var c in value)

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using VELVORA.Core.Data;
 using VELVORA.Core.Forms.Controls;
+using VELVORA.Core.Forms.Editors.Filter;
 using VELVORA.GEObüro.Data;
 using VELVORA.GEObüro.Data.OleDb;
 
@@ -128,31 +129,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
         }
 
-        private static string escapeLikeValue(string value)
-        {
-            if (value == null)
-            {
-                return null;
-            }
-            StringBuilder sb = new StringBuilder(value.Length);
-            foreach (char c in value)
-            {
-                if (c == '*' || c == '%' || c == '[' || c == ']')
-                {
-                    sb.Append('[').Append(c).Append(']');
-                }
-                else
-                {
-                    sb.Append(c);
-                }
-            }
-            return sb.ToString();
-        }
-
         protected override string ProcessSearch(string search)
         {
             // Quotes are doubled so the search text stays a literal inside the DataTable filter.
-            var result = lagerortTable.Select("Pfad like '%" + escapeLikeValue(search)?.Replace("'", "''") + "%'");
+            var result = lagerortTable.Select("Pfad like '%" + SchnellStartUnschärfeFilter.EscapeLikeValue(search ?? string.Empty) + "%'");
             // The leading 0 keeps the IN list valid even when no path matches; the trailing comma
             // is removed below.
             StringBuilder idstring = new StringBuilder("0,");
