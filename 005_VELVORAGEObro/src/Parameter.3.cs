@@ -425,8 +425,9 @@ WHERE Rechtswert IS NOT NULL and Hochwert IS NOT NULL";
                         {
                             object o = GBDB.Instance.CreateCommand("select _datevXML from GBFirma where GBFirma.ID = " + VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue.ToString())
                                                     .ExecuteScalar();
-                            // A null or empty _datevXML column replaces the cache with a default
-                            // Datev tagged with the selected company's ID.
+                            // A null or empty _datevXML column clears the cache, so the block
+                            // below replaces it with a default Datev tagged with the selected
+                            // company's ID.
                             if(!string.IsNullOrEmpty(o as string))
                             {
                                 _datevBSMULTI = (Datev)VELVORA.Core.Xml.Serializer.XmlTo(o as string,typeof(Datev));
@@ -434,7 +435,7 @@ WHERE Rechtswert IS NOT NULL and Hochwert IS NOT NULL";
                             }
                             else
                             {
-                                _datevBSMULTI = new Datev() { FirmaID = (int)VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue };
+                                _datevBSMULTI = null;
                             }
                         }
                         // A company without stored settings gets a default Datev tagged with that

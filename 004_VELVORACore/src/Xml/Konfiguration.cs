@@ -154,11 +154,9 @@ namespace VELVORA.Core.Xml
             writer.Close();
             saving = false;
             byte[] byteArray = ms.ToArray();
-            System.Text.StringBuilder result = new System.Text.StringBuilder();
             // The bytes are decoded with the same encoding the writer used. A byte order mark that
             // the writer put first (Mono's default encoding is UTF-8 with one) is no part of the text.
-            result.Append(System.Text.Encoding.Default.GetString(byteArray).TrimStart('\uFEFF'));
-            return result.ToString();
+            return System.Text.Encoding.Default.GetString(byteArray).TrimStart('\uFEFF');
         }
 
         public string SerializeColor(Color color)

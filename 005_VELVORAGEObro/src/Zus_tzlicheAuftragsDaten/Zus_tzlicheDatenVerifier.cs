@@ -71,10 +71,8 @@ namespace VELVORA.GEObüro.ZusätzlicheAuftragsDaten
 
         private void VerifyIsNullableAndStandardwert(ZusätzlicheDatenItem item)
         {
-            // An empty flag or "False" in any case counts as not nullable here, as in
-            // StatementGenerator.
-            string isNullable = item.IsNullable?.ToString();
-            if (isNullable != null && !string.Equals(isNullable, "False", StringComparison.OrdinalIgnoreCase)) { return; }
+            // Only "True" (any case) counts as nullable, as in StatementGenerator.
+            if (string.Equals(item.IsNullable, "True", StringComparison.OrdinalIgnoreCase)) { return; }
             if (item.Standardwert != null) { return; }
 
             // When a second check also fails, this message replaces the earlier row error instead

@@ -130,7 +130,7 @@ public class LateDataBindProvider : Component, IExtenderProvider
     {
         var result = false;
         foreach (Control control in controlBindHash.Keys)
-            if (controlBindHash[control] is string && objectBindHash[control] is string && HasChanges(control))
+            if (HasChanges(control))
             {
                 result = true;
                 break;
@@ -141,6 +141,10 @@ public class LateDataBindProvider : Component, IExtenderProvider
 
     private bool HasChanges(Control control)
     {
+        // Skips a control without both property names; a name set back to null keeps its key.
+        if (controlBindHash[control] is not string || objectBindHash[control] is not string)
+            return false;
+
         var controlPropertyValue = GetControlPropertyValue(control);
         var objectPropertyValue = GetObjectPropertyValue(control);
 

@@ -85,12 +85,13 @@ where Name = 'GBEinstellungen'";
 			if (!ExistExternesProgrammInDatabase(displayName))
 			{
 				AddExternesProgrammInDatabase(displayName, befehl, parameter);
+				if (!ExistExternesProgrammInDatabase(displayName))
+				{
+					return;
+				}
 			}
 
-			if (ExistExternesProgrammInDatabase(displayName))
-			{
-				DeleteExternesProgrammFromRegistry();
-			}
+			DeleteExternesProgrammFromRegistry();
 		}
 
 		private void DeleteExternesProgrammFromRegistry()

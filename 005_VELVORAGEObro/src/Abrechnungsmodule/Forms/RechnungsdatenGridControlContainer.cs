@@ -110,9 +110,6 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 
         private void InitGrid()
         {
-            // Detaching from the old helper before rebinding keeps a previous table's changes from
-            // reaching this grid.
-            RemoveTableHelperEvents();
             GridControl.RepositoryItems.Clear();
             SetDataSource(TableHelper!.DataTable);
             ((DefaultGridColumnManager)autoGridColumnManager.Manager).HiddenFields.AddRange(new string[] { "#Vorgang", "Start_Uhrzeit" });

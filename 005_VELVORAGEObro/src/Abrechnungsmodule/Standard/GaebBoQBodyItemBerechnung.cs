@@ -181,7 +181,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
             boqBody = GetBoQBody(boqCtgy);
             var countItems = boqBody.Elements().Count();
             // Takes the last Itemlist directly in the category's body.
-            XElement itemList = GetItemList(boqCtgy);
+            XElement itemList = boqBody.Elements("Itemlist").LastOrDefault();
             if (itemList == null)
             {
                 // A new Itemlist is inserted first in the body, ahead of any subcategories.
@@ -237,12 +237,6 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         {
             boQBody.AddFirst(new XElement("Itemlist"));
             return boQBody.Elements("Itemlist").First();
-        }
-
-        private XElement GetItemList(XElement boQCtgy)
-        {
-            var itemList = GetBoQBody(boQCtgy)?.Elements("Itemlist").LastOrDefault();
-            return itemList;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System.Collections;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
@@ -24,8 +23,7 @@ namespace VELVORA.GEObüro.Artikelstamm.Initializer
         /// </summary>
         private string GetErrorText(UniqueKeyConstraintException exception)
         {
-            IDictionary values = (object)exception.Values as IDictionary;
-            string kurzname = values != null ? values["Kurzname"] as string : null;
+            string kurzname = exception.Values != null && exception.Values.TryGetValue("Kurzname", out var k) ? k as string : null;
             return string.Format(ml.ml_string(4920, "Im ausgewählten Leistungsverzeichnis existiert der Artikel mit dem Kurznamen \"{0}\" bereits.\nDer Kurzname muss innerhalb eines Leistungsverzeichnisses eindeutig sein.\n"),
                 kurzname ?? string.Empty);
         }

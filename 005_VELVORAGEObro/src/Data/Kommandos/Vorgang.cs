@@ -46,7 +46,7 @@ namespace VELVORA.GEObüro.Data.Kommandos
 
             // With or without a process type the date ordering is appended, so the row picked by the
             // offset follows the process date order.
-            String _query = art.Length > 0 ? queryMitVorgangsart + orderby : queryOhneVorgangsart + orderby;
+            String _query = (art.Length > 0 ? queryMitVorgangsart : queryOhneVorgangsart) + orderby;
             using (var connection = connector.CreateConnection())
             {
                 using (var command = connector.CreateCommand(_query, connection))

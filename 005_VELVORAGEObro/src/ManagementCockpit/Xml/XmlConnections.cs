@@ -30,15 +30,11 @@ namespace VELVORA.GEObüro.ManagementCockpit.Xml
 			var xpoBuilder = new DbConnectionStringBuilder();
 			xpoBuilder["XpoProvider"] = "MSSqlServer";
 			xpoBuilder["Data Source"] = builder["Data Source"];
-			object value;
-			if (builder.TryGetValue("Integrated Security", out value))
-				xpoBuilder["Integrated Security"] = value;
-			if (builder.TryGetValue("User ID", out value))
-				xpoBuilder["User ID"] = value;
-			if (builder.TryGetValue("Password", out value))
-				xpoBuilder["Password"] = value;
-			if (builder.TryGetValue("Initial Catalog", out value))
-				xpoBuilder["Initial Catalog"] = value;
+			foreach (var key in new[] { "Integrated Security", "User ID", "Password", "Initial Catalog" })
+			{
+				if (builder.TryGetValue(key, out var value))
+					xpoBuilder[key] = value;
+			}
 			xpoBuilder["Persist Security Info"] = "true";
 			var connectionString = xpoBuilder.ConnectionString;
 			return connectionString;

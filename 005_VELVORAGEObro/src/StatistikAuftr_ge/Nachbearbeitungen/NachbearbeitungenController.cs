@@ -100,7 +100,7 @@ namespace VELVORA.GEObüro.StatistikAufträge.Nachbearbeitungen
                     ExecuteDatum();
                     break;
                 case nameof(Resources.Auftrag):
-                    ExecuteAuftrag(tableName, id);
+                    ExecuteAuftrag();
                     break;
                 default:
                     ExecuteTableName(tableName, id);
@@ -113,7 +113,7 @@ namespace VELVORA.GEObüro.StatistikAufträge.Nachbearbeitungen
             defaultExecutor.Execute(tableName, id);
         }
 
-        private void ExecuteAuftrag(string tableName, object id)
+        private void ExecuteAuftrag()
         {
             var auftragId = (int)((DataRow)GetRow())["_Auftrag"];
             defaultExecutor.Execute("#Auftrag", auftragId);

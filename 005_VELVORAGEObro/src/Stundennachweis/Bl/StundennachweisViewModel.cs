@@ -477,7 +477,6 @@ namespace VELVORA.GEObüro.Stundennachweis.Bl
                 finally
                 {
                     // The original employee is loaded again so all shown values match it.
-                    CurrentId = originalMitarbeiterId;
                     LoadCommand.Execute(originalMitarbeiterId);
                 }
             }

@@ -465,10 +465,6 @@ namespace VELVORA.GEObüro.Windows.Forms
 					int idx = str.IndexOf(h);
 					if (idx >= 0)
 					{
-						if (h.Length == str.Length)
-						{
-							return true;
-						}
 						// Only whole words count: "Herrmann" matches "Herr" at position 0 but
 						// fails because the next character is not a space. The character after
 						// the match is checked wherever the match is found.

@@ -42,7 +42,6 @@ namespace VELVORA.GEObüro.Windows.Forms
       label1.Text = label1.Text.Replace("Objekt", _args.ElementTyp);
       label2.Text = label2.Text.Replace("Objekt", _args.ElementTyp);
 
-      buttonMerge.DialogResult = DialogResult.None;
       this.Load += FormMerge_Load_Focus;
     }
 

@@ -188,10 +188,10 @@ namespace VELVORA.GEObüro.Windows.Forms
 
             // Only the written bytes are decoded, with the same encoding the writer used; a byte
             // order mark that the writer put first (Mono's default encoding) is no part of the text.
-            StringBuilder sb = new StringBuilder(Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF'));
+            string xml = Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF');
 
             var command = GBDB.Instance.CreateCommand("UPDATE GBParameter SET Wert=? WHERE Name=?");
-            command.Parameters.Add("value", System.Data.OleDb.OleDbType.LongVarChar, int.MaxValue).Value = sb.ToString();
+            command.Parameters.Add("value", System.Data.OleDb.OleDbType.LongVarChar, int.MaxValue).Value = xml;
             command.Parameters.Add(GBDB.Instance.CreateParameter("Suchabfragen"));
 
             // Updates the existing row and inserts one only if no row was changed; the parameter

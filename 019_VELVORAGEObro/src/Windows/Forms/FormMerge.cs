@@ -37,7 +37,6 @@ namespace VELVORA.GEObüro.Windows.Forms
             Text = Text.Replace("Objekt", _args.ElementTyp);
             label1.Text = label1.Text.Replace("Objekt", args.ElementTyp);
             label2.Text = label2.Text.Replace("Objekt", args.ElementTyp);
-            buttonMerge.DialogResult = DialogResult.None;
 
             Load += new EventHandler(FormMerge_Load_Focus);
         }

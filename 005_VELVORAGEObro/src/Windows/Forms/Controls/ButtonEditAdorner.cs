@@ -15,7 +15,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
     /// </summary>
     public class ButtonEditAdorner : Component
     {
-        private EditorButton deleteButton;
         private BarEditItem barEditItem;
         private ButtonEdit buttonEdit;
 
@@ -69,7 +68,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         private void AddDeleteButton(RepositoryItemButtonEdit repositoryItemButtonEdit)
         {
-            deleteButton = new EditorButton(ButtonPredefines.Delete);
+            var deleteButton = new EditorButton(ButtonPredefines.Delete);
             deleteButton.IsLeft = false;
             // Hidden at first; the EditValueChanged handlers show it once a value is set.
             deleteButton.Visible = false;

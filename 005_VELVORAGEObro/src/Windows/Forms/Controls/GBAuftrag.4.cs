@@ -561,7 +561,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// Parcels without any owner link are added once, with no address.
 			foreach (VELVORA.GEOgraf.Data.FlurstücksDataSet.FlurstückRow flurstück in flurstückDataTable.Rows)
 				if (flurstück.GetAdressenFlurstückRows().Length == 0)
-					AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstück);
+					AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstück, DBNull.Value);
 		}
 
 		private void AddFlurstückeMitEigentümer(VELVORA.GEOgraf.Data.FlurstücksDataSet.FlurstückDataTable flurstückDataTable, VELVORA.GEOgraf.Data.FlurstücksDataSet.AdressenDataTable adressenDataTable, DataTable gbAuftragGemarkungDataTable, int auftragsId)
@@ -578,11 +578,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstückenRow, adresse.__Adresse);
 				}
 			}
-		}
-
-		private DataRow AddFlurstückToGBAuftragGemarkung(DataTable gbAuftragGemarkungDataTable, int auftragsId, VELVORA.GEOgraf.Data.FlurstücksDataSet.FlurstückRow flurstück)
-		{
-			return AddFlurstückToGBAuftragGemarkung(gbAuftragGemarkungDataTable, auftragsId, flurstück, DBNull.Value);
 		}
 
 		private DataRow AddFlurstückToGBAuftragGemarkung(DataTable gbAuftragGemarkungDataTable, int auftragsId, VELVORA.GEOgraf.Data.FlurstücksDataSet.FlurstückRow flurstück, object adresse)

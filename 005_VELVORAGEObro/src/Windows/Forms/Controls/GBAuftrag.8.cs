@@ -211,7 +211,6 @@ where #Mitarbeitergruppe = {gruppenID} AND #Stundensatz = {stundensatzId}";
 					// Booked hours are merged after the presets, so groups with bookings but no
 					// preset still get a row.
 					addGeleisteteStundenRow(DataSet.Tables[0]);
-					nebenkostenRow["Planbetrag"] = _nkVorbelegung;
 					// The extra-costs row is removed and re-added so it sits after the group rows,
 					// ahead of the new sum row.
 					DataSet.Tables[0].Rows.Remove(nebenkostenRow);

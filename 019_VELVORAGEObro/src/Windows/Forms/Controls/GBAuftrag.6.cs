@@ -522,7 +522,6 @@ where #Mitarbeitergruppe = {gruppenID} AND #Stundensatz = {stundensatzId}";
                             false);
                     }
                     addGeleisteteStundenRow(DataSet.Tables[0]);
-                    nebenkostenRow["Planbetrag"] = _nkVorbelegung;
                     DataSet.Tables[0].Rows.Remove(nebenkostenRow);
                     addNebenkostenRow(DataSet.Tables[0], _nkVorbelegung);
                     CreateSumme();

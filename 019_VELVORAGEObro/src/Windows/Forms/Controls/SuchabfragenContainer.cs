@@ -123,12 +123,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 			// Only the written bytes are decoded, with the same encoding the writer used; a byte
 			// order mark that the writer put first (Mono's default encoding) is no part of the text.
-			StringBuilder sb = new StringBuilder(Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF'));
+			string xml = Encoding.Default.GetString(ms.ToArray()).TrimStart('\uFEFF');
 
 			// The parameters are positional: value first, then name, which matches both the UPDATE
 			// and the INSERT.
 			var update = GBDB.Instance.CreateCommand("UPDATE GBParameter SET Wert=? WHERE Name=?");
-			update.Parameters.Add("value", OleDbType.LongVarChar, int.MaxValue).Value = sb.ToString();
+			update.Parameters.Add("value", OleDbType.LongVarChar, int.MaxValue).Value = xml;
 			update.Parameters.Add(GBDB.Instance.CreateParameter("Suchabfragen"));
 			// The INSERT is only needed when no Suchabfragen row exists yet.
 			if (update.ExecuteNonQuery() < 1)
