@@ -75,14 +75,14 @@ namespace VELVORA.Core.Forms.Controls
                                     float multiply = 1;
                                     // A percent format divides the entry by 100, so "15 %" reads
                                     // as 0.15.
-                                    if (Format.Contains("p"))
+                                    if (Format.IndexOf("p", StringComparison.OrdinalIgnoreCase) >= 0)
                                     {
                                         multiply = 0.01f;
                                         text = text.Replace("%", "");
                                     }
                                     return this._typ.EndsWith("Single") ?
-                                        float.Parse(text, NumberStyles.Number) * multiply :
-                                        double.Parse(text, NumberStyles.Number) * multiply;
+                                        (object)(float.Parse(text, NumberStyles.Number) * multiply) :
+                                        (object)(double.Parse(text, NumberStyles.Number) * multiply);
                                 case "VELVORA.Time":
                                     text = text.ToLower();
                                     // An 'a' or 'p' after the first character marks am or pm.
@@ -281,7 +281,9 @@ namespace VELVORA.Core.Forms.Controls
             if (this.Modified)
             {
                 object value = this.Text;
-                this.Text = value;
+                if (value != null || base.Text.Trim().Length == 0 ||
+                    (PostText != null && base.Text.Trim() == PostText.Trim()))
+                    this.Text = value;
             }
             base.OnLeave(e);
         }

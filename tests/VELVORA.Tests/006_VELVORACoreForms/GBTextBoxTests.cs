@@ -40,5 +40,41 @@ namespace VELVORA.Tests.Forms
 
             Assert.Equal("07:30", ((System.Windows.Forms.TextBox)box).Text);
         }
+
+        [Fact]
+        public void ASingleBoxReadsAFloat()
+        {
+            using var box = new GBTextBox("System.Single", 20);
+            ((System.Windows.Forms.TextBox)box).Text = "1,5";
+
+            Assert.Equal(1.5f, (float)box.Text);
+        }
+
+        [Fact]
+        public void AnUppercasePercentFormatReadsTheEntryAsHundredths()
+        {
+            using var box = new GBTextBox("System.Double", 20) { Format = "P0" };
+            ((System.Windows.Forms.TextBox)box).Text = "15 %";
+
+            Assert.Equal(0.15, (double)box.Text, 5);
+        }
+
+        private sealed class LeavingBox : GBTextBox
+        {
+            public LeavingBox() : base("System.Decimal", 25) { }
+            public void Leave() => OnLeave(System.EventArgs.Empty);
+        }
+
+        [Fact]
+        public void AnEntryThatDoesNotParseIsKeptOnLeave()
+        {
+            using var box = new LeavingBox();
+            ((System.Windows.Forms.TextBox)box).Text = "zwölf";
+            box.Modified = true;
+
+            box.Leave();
+
+            Assert.Equal("zwölf", ((System.Windows.Forms.TextBox)box).Text);
+        }
     }
 }
