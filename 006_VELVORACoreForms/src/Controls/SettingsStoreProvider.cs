@@ -31,6 +31,10 @@ namespace VELVORA.Core.Forms.Controls
             {
                 storeSettings.Add(component);
             }
+            else if (!activate)
+            {
+                storeSettings.Remove(component);
+            }
         }
 
         #endregion
