@@ -199,12 +199,17 @@ namespace VELVORA.Core.Forms.Controls
                 var prop = type.GetProperty(binding.BindingMemberInfo.BindingMember);
                 // The text is converted to the property type, e.g. "42" becomes 42 for an int
                 // property. Text that does not parse makes Convert.ChangeType throw.
-                prop.SetValue(dataSource, Convert.ChangeType(defaultValue, prop.PropertyType));
+                prop.SetValue(dataSource, Convert.ChangeType(defaultValue, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType));
             }
         }
 
         private bool IsBoundToDataWithNewState()
         {
+            // Without bindings the state is unknown yet; the write is deferred in RestoreSettings.
+            if (textBox.DataBindings.Count == 0)
+            {
+                return true;
+            }
             DataStateDetector stateDetector = new();
             object dataSource = textBox.DataBindings[0].DataSource;
             return stateDetector.GetState(dataSource) == DataStates.New;
