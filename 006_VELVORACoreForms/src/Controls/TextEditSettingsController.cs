@@ -118,7 +118,7 @@ namespace VELVORA.Core.Forms.Controls
         {
             // Only new records receive the default. The text shows it at once, while the write
             // into the record waits for a binding if none exists yet.
-            if (IsBoundToDataWithNewState() && defaultValue is not null)
+            if ((edit.DataBindings.Count == 0 || IsBoundToDataWithNewState()) && defaultValue is not null)
             {
                 edit.Text = defaultValue;
 
@@ -152,7 +152,7 @@ namespace VELVORA.Core.Forms.Controls
                 var prop = type.GetProperty(binding.BindingMemberInfo.BindingMember);
                 // Converts the text to the property type, e.g. "42" to 42 for an int property.
                 // Unparsable text makes Convert.ChangeType throw.
-                prop.SetValue(dataSource, Convert.ChangeType(defaultValue, prop.PropertyType));
+                prop.SetValue(dataSource, Convert.ChangeType(defaultValue, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType));
             }
         }
 

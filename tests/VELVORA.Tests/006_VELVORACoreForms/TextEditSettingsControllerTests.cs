@@ -1,0 +1,33 @@
+using DevExpress.XtraEditors;
+using VELVORA.Core.Contracts.Data;
+using VELVORA.Core.Forms.Controls;
+using Xunit;
+
+namespace VELVORA.Tests.Forms
+{
+    /// <summary>
+    /// An editor's saved default is written into a new record.
+    /// </summary>
+    public class TextEditSettingsControllerTests
+    {
+        public sealed class Record : IDataState
+        {
+            public DataStates DataState => DataStates.New;
+            public int? Anzahl { get; set; }
+        }
+
+        [Fact]
+        public void TheDefaultIsWrittenIntoANullableProperty()
+        {
+            using var edit = new TextEdit();
+            var record = new Record();
+            edit.DataBindings.Add("Text", record, "Anzahl");
+            var controller = new TextEditSettingsController(edit, "Test");
+            controller.ControlSettings = new TextBoxSettings { DefaultValue = "42" };
+
+            controller.RestoreSettings();
+
+            Assert.Equal(42, record.Anzahl);
+        }
+    }
+}
