@@ -245,6 +245,10 @@ namespace VELVORA.Core.Forms.DynamicTypeDescriptor
     {
       Attribute[] attributes = (Attribute[])ac.GetType().GetField("_attributes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ac);
 
+      if (attributes == null)
+      {
+        return null;
+      }
       return attributes.FirstOrDefault(a => a.GetType() == attributeType);
     }
 
@@ -258,6 +262,10 @@ namespace VELVORA.Core.Forms.DynamicTypeDescriptor
     public static Attribute Get(this AttributeCollection ac, Type attributeType, bool derivedType)
     {
       Attribute[] attributes = (Attribute[])ac.GetType().GetField("_attributes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ac);
+      if (attributes == null)
+      {
+        return null;
+      }
       Attribute attribute = null;
       if (!derivedType)
       {
