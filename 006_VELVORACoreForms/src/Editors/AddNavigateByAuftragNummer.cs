@@ -83,13 +83,12 @@ public class AddNavigateByAuftragNummer {
             var nummer = sortedView[rowSort]["Nummer"];
             // Rows with a non-null ABSCHNITT are excluded, so stepping moves only between rows
             // where ABSCHNITT is null, ordered by Nummer.
-            sortedView.RowFilter = "(" + sortedView.RowFilter + ") AND ABSCHNITT IS NULL";
+            sortedView.RowFilter = string.IsNullOrWhiteSpace(sortedView.RowFilter) ? "ABSCHNITT IS NULL" : "(" + sortedView.RowFilter + ") AND ABSCHNITT IS NULL";
             sortedView.Sort = "Nummer ASC";
             rowSort = sortedView.Find(nummer);
-            rowSort = rowSort + richtung;
-            // Index 0 is excluded, so the first row in Nummer order is never selected. If Find
-            // returns -1, moving forward lands on 0 and nothing changes.
-            if (rowSort > 0 && rowSort < sortedView.Count) {
+            rowSort = rowSort < 0 ? -1 : rowSort + richtung;
+            // If Find returns -1, the index stays invalid and nothing changes.
+            if (rowSort >= 0 && rowSort < sortedView.Count) {
                 var newId = (int)sortedView[rowSort]["ID"];
                 if (newId > 0) {
                     // The new value is set through BeginInvoke so it is applied after the popup
