@@ -65,6 +65,9 @@ public abstract class ColoredLookUpEditConfigurator : DefaultLookUpEditConfigura
     private void View_RowCellStyle(object sender, RowCellStyleEventArgs e) {
         var gridView = (GridView)sender;
         var row = gridView.GetDataRow(e.RowHandle);
+        if (row == null || !row.Table.Columns.Contains(TextFarbeColumnName)) {
+            return;
+        }
         var farbId = GetFarbIdFrom(row);
         SetTextColor(e.Appearance, farbId);
     }
