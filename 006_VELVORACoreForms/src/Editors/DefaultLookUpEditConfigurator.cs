@@ -500,26 +500,21 @@ namespace VELVORA.Core.Forms.Editors
                 view.OptionsFind.ParserKind = custom ? FindPanelParserKind.Custom : FindPanelParserKind.Or;
             }
 
-            // Each lambda is a new delegate, so the -= does not remove the handler added on an
-            // earlier call.
-            view.ParseFindPanelText -= (sender, e) =>
-            {
-                if (!IsVolltextsuche())
-                {
-                    return;
-                }
-                e.Handled = FindFilter?.CustomFilter(e.FindPanelText, view.DataSource) ?? false;
-            };
-            view.ParseFindPanelText += (sender, e) =>
-            {
-                if (!IsVolltextsuche())
-                {
-                    return;
-                }
-                e.Handled = FindFilter?.CustomFilter(e.FindPanelText, view.DataSource) ?? false;
-            };
+            // Remove before add so that repeated calls do not attach the same handler twice.
+            view.ParseFindPanelText -= View_ParseFindPanelText;
+            view.ParseFindPanelText += View_ParseFindPanelText;
             view.ApplyFindFilter(inputFilter);
             isSettingFindFilterText = false;                
+        }
+
+        private void View_ParseFindPanelText(object sender, ParseFindPanelTextEventArgs e)
+        {
+            if (!IsVolltextsuche())
+            {
+                return;
+            }
+            var gridView = (GridView)sender;
+            e.Handled = FindFilter?.CustomFilter(e.FindPanelText, gridView.DataSource) ?? false;
         }
 
         private bool IsVolltextsuche(FilterCondition? filterCondition = null)
