@@ -20,8 +20,8 @@ namespace VELVORA.Core.Forms.Editors
         }
 
         /// <summary>
-        /// index is taken as the end position, so the length is index - 1 to make up for a skipped
-        /// leading character; zero or a negative index takes the rest of the string.
+        /// index is taken as the end position, so the length is index - startIndex;
+        /// zero or a negative index takes the rest of the string.
         /// </summary>
         public static string GetNameFrom(string fieldName, int startIndex, int index = -1)
         {
@@ -29,7 +29,7 @@ namespace VELVORA.Core.Forms.Editors
             {
                 return fieldName.Substring(startIndex);
             }
-            return fieldName.Substring(startIndex, index - 1);
+            return fieldName.Substring(startIndex, index - startIndex);
         }
 
         /// <summary>
