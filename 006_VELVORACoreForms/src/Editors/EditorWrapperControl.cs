@@ -150,10 +150,9 @@ namespace VELVORA.Core.Forms.Editors
             {
                 ((RepositoryItemPopupBase)item).QueryPopUp += item_Popup;
             }
-            if (IsExecutable && this.executor != null)
+            if (IsExecutable && this.executor != null && item is RepositoryItemPopupBase)
             {
-                // This cast assumes every executable editor is a popup editor; a non-popup item
-                // with an executor set throws here.
+                // Only popup editors are executed by double click; other items skip this step.
                 new ExecuteByDoubleClickOnRepositoryItemInitializer((RepositoryItemPopupBase)item, this.executor, TabellenName ?? ResolveName);
             }
             
