@@ -135,19 +135,19 @@ namespace VELVORA.Core.Forms.Editors
 
             // Removing first keeps one one-shot handler per popup.
             RemoveSelectAllTextEventHandler(findEdit);
-            findEdit.EditValueChanged += Edit_EditValueChanged;
             // Trailing blanks are trimmed so padded display text still matches in the search.
             findEdit.EditValue = editValue.TrimEnd();
+            findEdit.EditValueChanging += Edit_EditValueChanged;
             SelectAllFindEditText(findEdit);
 
             
 
             // On the first change after pre-filling, the handler removes itself; typing that
             // extends the pre-filled text is cut down to the new input only.
-            void Edit_EditValueChanged(object sender, EventArgs e)
+            void Edit_EditValueChanged(object sender, ChangingEventArgs e)
             {
                 RemoveSelectAllTextEventHandler(findEdit);
-                ChangingEventArgs changingEventArgs = (ChangingEventArgs)e;
+                ChangingEventArgs changingEventArgs = e;
 
                 HandleInput(changingEventArgs, edit, () => SelectAllFindEditText(findEdit), (findText) => {
                     ExtractUserInput(findEdit, changingEventArgs, findText);
@@ -156,7 +156,7 @@ namespace VELVORA.Core.Forms.Editors
 
             void RemoveSelectAllTextEventHandler(TextEdit textEdit)
             {
-                textEdit.EditValueChanged -= Edit_EditValueChanged;
+                textEdit.EditValueChanging -= Edit_EditValueChanged;
             }
         }
 
