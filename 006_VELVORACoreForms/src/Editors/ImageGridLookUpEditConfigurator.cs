@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -96,10 +97,13 @@ namespace VELVORA.Core.Forms.Editors {
             var repositoryLookUp = (RepositoryItemGridLookUpEditBase)repositoryItem;
             var glyphedRepository = repositoryItem as RepositoryItemSearchLookUpEditWithGlyph;
             if (glyphedRepository != null) {
+                glyphedRepository.GetImageByValue -= GlyphItem_GetImageByValue;
                 glyphedRepository.GetImageByValue += GlyphItem_GetImageByValue;
             } else {
                 var button = new GlyphButton();
-                repositoryLookUp.Buttons.Add(button);
+                if (!repositoryLookUp.Buttons.OfType<GlyphButton>().Any()) {
+                    repositoryLookUp.Buttons.Add(button);
+                }
                 if (!withComboButton) {
                     // With withComboButton false, the drop-down arrow is hidden and only the image
                     // button shows.
