@@ -27,11 +27,11 @@ namespace VELVORA.Core.Forms.Extensions
                     // Nullable targets are converted to their underlying type, so
                     // Convert.ChangeType gets a type it can handle.
                     Type typeToCastTo = propertyType.IsNullable() ? Nullable.GetUnderlyingType(pi.PropertyType) : pi.PropertyType;
-                    // A null value is written only when typeToCastTo is itself nullable; otherwise
+                    // A null value is written only when the property type is itself nullable; otherwise
                     // the source keeps its old value.
-                    if (value != null || typeToCastTo.IsNullable())
+                    if (value != null || propertyType.IsNullable())
                     {
-                        value = Convert.ChangeType(value, typeToCastTo);
+                        value = value == null ? null : Convert.ChangeType(value, typeToCastTo);
                         pi.SetValue(dataSource, value, null);
                     }
                 }
