@@ -61,6 +61,8 @@ namespace VELVORA.Core.Forms.Extensions
                 var parameter = GetParameterForCommand(getSenderParameter, sender);
                 setVisible(command.CanExecute(parameter));
             };
+
+            setVisible(command.CanExecute(GetParameterForCommand(getSenderParameter, command)));
         }
 
         /// <summary>
