@@ -25,9 +25,9 @@ namespace VELVORA.Core.Forms.Extensions
             Action<object> action = sender => command.Execute(getSenderParameter(sender));
             item.Click += (sender, _) => action(sender);
 
-            // Visibility is set only when CanExecuteChanged fires, so the item stays visible until
-            // the first notification.
-            command.CanExecuteChanged += (sender, _) => item.Visible = command.CanExecute(getSenderParameter(sender));
+            // Visibility is set at once and again whenever CanExecuteChanged fires.
+            command.CanExecuteChanged += (sender, _) => item.Visible = command.CanExecute(getSenderParameter(item));
+            item.Visible = command.CanExecute(getSenderParameter(item));
 
             return item;
         }
