@@ -84,6 +84,7 @@ namespace VELVORA.Core.Forms
             if (controlIndices != null)
             {
                 // Enable focus on control
+                this.navBarControl = null;
                 SetControlFocus(controlToMonitor, this.controlIndices);
 
                 // Reset scrollbar position
@@ -255,6 +256,11 @@ namespace VELVORA.Core.Forms
                     // A grid discards the indices collected beneath it, so only the route to the
                     // grid is kept.
                     indices.Clear();
+                }
+
+                if (control.Parent == null)
+                {
+                    return null;
                 }
 
                 // Inside a layout control the index is the item position, matching how NextControl
