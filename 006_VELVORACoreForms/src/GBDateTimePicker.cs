@@ -373,7 +373,8 @@ namespace VELVORA.Core.Forms
                         // value.
                         int sc = (this.wheelaction > 0 ? 1 : -1);
                         wheelaction = 0;
-                        this.EditValue = ((DateTime)this.EditValue).AddDays(sc);
+                        if (this.EditValue is DateTime)
+                            this.EditValue = ((DateTime)this.EditValue).AddDays(sc);
                     }
                 }
                 wheelaction = 0;
