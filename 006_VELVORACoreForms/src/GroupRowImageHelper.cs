@@ -67,7 +67,7 @@ namespace VELVORA.Core.Forms
             bool disposeImage = false;
             // Only rows that resolve to an object get an icon; otherwise only the background,
             // button and text are drawn.
-            if (view.GetRow(e.RowHandle) != null)
+            if (view.GetRow(view.GetDataRowHandleByGroupRowHandle(e.RowHandle)) != null)
             {
                 // The group value is read from its first data row, and only int values reach the
                 // provider; anything else passes null.
