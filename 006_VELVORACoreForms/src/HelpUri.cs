@@ -63,12 +63,15 @@ namespace VELVORA.Core.Forms
                 var item = ((PropertyGrid)control.Parent).SelectedGridItem;
                 // Walks up to the category so the bookmark names the property group, not the
                 // single property.
-                while (item.GridItemType != GridItemType.Category)
+                while (item != null && item.GridItemType != GridItemType.Category)
                 {
                     item = item.Parent;
                 }
 
-                helpPath += "#" + item.Label;
+                if (item != null)
+                {
+                    helpPath += "#" + item.Label;
+                }
             }
             else if (control is DockPanel || (control.Parent != null && !(control.Parent is LayoutControl)))
             {
