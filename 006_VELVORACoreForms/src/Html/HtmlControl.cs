@@ -50,7 +50,7 @@ public class HtmlControl : XtraUserControl, INotifyPropertyChanged
         }
         set
         {
-            if(string.Equals(this.bodyHtml, value, StringComparison.Ordinal))
+            if((!this.loaded || Designer.DesignMode) && string.Equals(this.bodyHtml, value, StringComparison.Ordinal))
             {
                 return;
             }
