@@ -523,7 +523,8 @@ namespace VELVORA.Core.Forms.Html
 
         public void Paste(string text)
         {
-            doc.execCommand(CMD_PASTE, false, text);
+            IHTMLTxtRange range = (IHTMLTxtRange)doc.selection.createRange();
+            range.text = text;
         }
 
         public void FocusBrowser()
