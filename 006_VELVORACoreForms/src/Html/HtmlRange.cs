@@ -1,6 +1,7 @@
 using mshtml;
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -262,13 +263,15 @@ namespace VELVORA.Core.Forms.Html
 		/// </summary>
 		public Font GetFont() {
 			string fontName = this.QueryCommand(HtmlRange.CMD_FONT_NAME) as string;
-			string fontSizeText = this.QueryCommand(HtmlRange.CMD_FONT_SIZE).ToString();
+			string fontSizeText = Convert.ToString(this.QueryCommand(HtmlRange.CMD_FONT_SIZE));
 			float fontSize = string.IsNullOrEmpty(fontSizeText) ? 12.0f : float.Parse(fontSizeText) * 2 + 6;//1->8 2->10 3->12 4->14
 			var parent = this.InnerRange.parentElement();
 			// A size written in the style of a wrapping FONT element takes precedence over the 1–7
 			// command size. "14px" is read as 14.
-			if(parent.tagName.ToLower() == "font" && parent.style.fontSize is string)
-				fontSize = float.Parse(parent.style.fontSize.ToString().Replace("px", ""));
+			float styleFontSize;
+			if(parent.tagName.ToLower() == "font" && parent.style.fontSize is string
+				&& float.TryParse(parent.style.fontSize.ToString().Replace("px", ""), NumberStyles.Float, CultureInfo.InvariantCulture, out styleFontSize))
+				fontSize = styleFontSize;
 
 			FontStyle fontStyle = FontStyle.Regular;
 			if(this.AllBold)
