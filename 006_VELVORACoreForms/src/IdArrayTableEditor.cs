@@ -79,7 +79,7 @@ namespace VELVORA.Core.Forms
                 {
                     // OK returns the ticked IDs in table row order, or an empty array if none are
                     // ticked. Cancel returns the incoming value unchanged.
-                    DataRow[] rows = loader.Table.Select("CHECKED=1");
+                    DataRow[] rows = loader.Table.Select("CHECKED=true");
                     var ids = new List<int>();
                     foreach (DataRow row in rows)
                     {
