@@ -42,7 +42,7 @@ namespace VELVORA.Core.Forms.Initializer
 
         private void AddEditShowHideEvent(ButtonEdit edit)
         {
-            // Any button click on the edit toggles the mask, not only the eye button.
+            // Only clicks on the eye button toggle the mask.
             edit.ButtonClick += ShowHideButton_Click;
         }
 
@@ -59,7 +59,7 @@ namespace VELVORA.Core.Forms.Initializer
         private void ShowHideButton_Click(object sender, ButtonPressedEventArgs e)
         {
             EditorButton clickedButton = e.Button;
-            if (sender is ButtonEdit b)
+            if (clickedButton == showHideButton && sender is ButtonEdit b)
             {
                 ChangeShowHideButtonState(b);
             }
@@ -119,9 +119,8 @@ namespace VELVORA.Core.Forms.Initializer
 
         private EditorButton GetVisibilityButton(ButtonEdit passwordEdit)
         {
-            // Assumes the eye button is first in the collection. It is added after any existing
-            // buttons, so if the edit already has buttons, this returns the wrong one.
-            return passwordEdit.Properties.Buttons[0];
+            // Returns the eye button added by this initializer, wherever it sits in the collection.
+            return showHideButton;
         }
     }
 }
