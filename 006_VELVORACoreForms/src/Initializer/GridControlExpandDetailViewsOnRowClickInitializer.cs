@@ -25,8 +25,11 @@ namespace VELVORA.Core.Forms.Initializer
 
 		private void Init()
 		{
-			foreach (GridView gridView in gridControl.Views)
+			foreach (BaseView view in gridControl.Views)
 			{
+				GridView gridView = view as GridView;
+				if (gridView == null)
+					continue;
 				// Removing first leaves at most one handler of this instance on each view.
 				UnSubscribeEvents(gridView);
 				SubscribeEvents(gridView);
