@@ -151,8 +151,7 @@ public class GridViewDistinctDataInitializer
         }
 
         var view = (GridView)sender;
-        var handle = view.GetRowHandle(e.ListSourceRow);
-        var row    = view.GetRow(handle);
+        var row    = view.DataController.GetListSourceRow(e.ListSourceRow);
 
         if (row is DataRowView dataRowView)
         {

@@ -9,5 +9,6 @@ public class DataController {
     public DataController(ColumnView view) { this.view = view; }
     public IList ListSource => view.List;
     public int ListSourceRowCount => view.List.Count;
+    public object GetListSourceRow(int listSourceRow) => view.List[listSourceRow];
     public bool IsValidControllerRowHandle(int rowHandle) => view.IsValidRowHandle(rowHandle);
 }
