@@ -20,9 +20,9 @@ namespace VELVORA.Core.Forms.Initializer
 
             new ReadonlyCellInitializer(gridView1, policyManager);
 
-            // A row can be deleted only when its policy allows it; this calls IsDeletable on
-            // whatever policy GetPolicyBy returns.
-            gridView1.RowDeleting += (_, e) => e.Cancel = !policyManager.GetPolicyBy(e.Row).IsDeletable(e.Row);
+            // A row can be deleted only when its policy allows it; a row with no policy
+            // cannot be deleted.
+            gridView1.RowDeleting += (_, e) => e.Cancel = !(policyManager.GetPolicyBy(e.Row)?.IsDeletable(e.Row) ?? false);
         }
 
         public void SetAllowAddRows(object row)
