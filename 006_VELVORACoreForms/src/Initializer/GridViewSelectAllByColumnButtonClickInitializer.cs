@@ -26,7 +26,7 @@ namespace VELVORA.Core.Forms.Initializer
             if (view.OptionsSelection.MultiSelect)
             {
                 GridHitInfo info = view.CalcHitInfo(e.Location);
-                if (info.HitTest == GridHitTest.Column)
+                if (info.HitTest == GridHitTest.ColumnButton)
                 {
                     view.SelectAll();
                 }

@@ -156,7 +156,7 @@ public class GridView : ColumnView {
         if (hit == null) return info;
         info.Column = hit.ColumnIndex >= 0 ? Grid.Columns[hit.ColumnIndex].Tag as GridColumn : null;
         info.RowHandle = hit.RowIndex >= 0 ? hit.RowIndex : GridControl.InvalidRowHandle;
-        info.HitTest = hit.Type switch { DataGridViewHitTestType.Cell => GridHitTest.RowCell, DataGridViewHitTestType.ColumnHeader => GridHitTest.Column, DataGridViewHitTestType.RowHeader => GridHitTest.RowIndicator, _ => GridHitTest.EmptyRow };
+        info.HitTest = hit.Type switch { DataGridViewHitTestType.Cell => GridHitTest.RowCell, DataGridViewHitTestType.ColumnHeader => GridHitTest.Column, DataGridViewHitTestType.RowHeader => GridHitTest.RowIndicator, DataGridViewHitTestType.TopLeftHeader => GridHitTest.ColumnButton, _ => GridHitTest.EmptyRow };
         return info;
     }
     public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));

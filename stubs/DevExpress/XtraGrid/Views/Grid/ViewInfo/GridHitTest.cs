@@ -3,5 +3,5 @@
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 public enum GridHitTest {
-    None, RowCell, RowGroup, MasterDetail, Column, RowIndicator, Row, EmptyRow, Footer
+    None, RowCell, RowGroup, MasterDetail, Column, RowIndicator, Row, EmptyRow, Footer, ColumnButton
 }
