@@ -5,7 +5,7 @@ using DevExpress.XtraEditors.Controls;
 namespace VELVORA.Core.Forms.Initializer
 {
     /// <summary>
-    /// Cancels edits of a memo editor once its text is longer than maxLength.
+    /// Cancels edits of a memo editor that would make its text longer than maxLength.
     /// </summary>
     public class MemoEditMaxLengthInitializer
     {
@@ -25,9 +25,9 @@ namespace VELVORA.Core.Forms.Initializer
                 return;
             }
             var memoEdit = (sender as MemoEdit);
-            // This measures the text before this change. Changes pass while that text is within
+            // This measures the text after this change. Changes pass while that text is within
             // maxLength.
-            if (memoEdit.Text.Length > maxLength)
+            if (System.Convert.ToString(e.NewValue).Length > maxLength)
             {
                 e.Cancel = true;
                 return;
