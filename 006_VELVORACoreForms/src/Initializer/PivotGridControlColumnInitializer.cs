@@ -104,7 +104,9 @@ namespace VELVORA.Core.Forms.Initializer
         {
             PivotGridControl.RepositoryItems.Add(item);
             repositoryItemAdapter.Initialize(item, repoName, null);
+            PivotGridControl.MouseClick -= PivotGridControl_MouseClick;
             PivotGridControl.MouseClick += PivotGridControl_MouseClick;
+            PivotGridControl.MouseDoubleClick -= PivotGridControl_MouseDoubleClick;
             PivotGridControl.MouseDoubleClick += PivotGridControl_MouseDoubleClick;
             // This name is read back later as the table name when a value is clicked.
             item.Name = repoName;
