@@ -24,9 +24,9 @@ namespace VELVORA.Core.Forms.Initializer
             var focusedNode = treeList.FocusedNode;
 
             // Assumes a focused node exists whenever an editor is about to show. The policy is
-            // chosen by the node's Tag, but IsEditable receives the node itself.
+            // chosen by the node's Tag, and IsEditable receives that Tag as well.
             var policy = policyManager.GetPolicyBy(focusedNode.Tag);
-            e.Cancel = !policy.IsEditable(focusedNode, treeList.FocusedColumn.FieldName, false);
+            e.Cancel = !policy.IsEditable(focusedNode.Tag, treeList.FocusedColumn.FieldName, false);
         }
 
         void treeList_NodeCellStyle(object sender, GetCustomNodeCellStyleEventArgs e)
