@@ -242,7 +242,7 @@ namespace VELVORA.Core.Forms.Initializer
 
         private Boolean HasLeadingZero(String text)
         {
-            var timeSeparator = CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator.ToCharArray();
+            var timeSeparator = new[] { ':' };
             // A separator at index 2 or later means two hour digits are present; "7:30" has it at
             // 1 and gets a zero added.
             return text.IndexOfAny(timeSeparator) >= 2;
