@@ -62,8 +62,8 @@ namespace VELVORA.Core.Forms.Initializer
         private void Edit_Closed(object sender, ClosedEventArgs e)
         {
             var edit = (GridLookUpEdit)sender;
-            // Immediate close is treated as cancel and leaves the selection untouched.
-            if (e.CloseMode == PopupCloseMode.Immediate)
+            // An immediate or cancelled close leaves the selection untouched.
+            if (e.CloseMode == PopupCloseMode.Immediate || e.CloseMode == PopupCloseMode.Cancel)
             {
                 return;
             }
