@@ -84,7 +84,7 @@ namespace VELVORA.Core.Forms.Initializer
             repositoryItem.KeyDown += edit_KeyDown_ClearField;
 
             // Read when the mask is set up; the Validating trim uses this same value later.
-            numberDecimalSeparator = CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+            numberDecimalSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             if (numberDecimalSeparator == ",")
             {
                 // On comma cultures the keypad/period key types a comma instead.
