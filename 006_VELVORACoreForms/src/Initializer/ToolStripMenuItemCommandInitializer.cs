@@ -21,7 +21,7 @@ namespace VELVORA.Core.Forms.Initializer
             this.item = item;
             // Uses CanExecute with the mapped object, not just Enabled, so the item follows the
             // current context.
-            command.EnabledChanged += (sender, e) => item.Enabled = command.CanExecute(GetExecutionObject(sender));
+            command.EnabledChanged += (sender, e) => item.Enabled = command.CanExecute(GetExecutionObject(item));
             item.Click += item_Click;
             // Starts from the command's Enabled flag until the first change event.
             item.Enabled = command.Enabled;
