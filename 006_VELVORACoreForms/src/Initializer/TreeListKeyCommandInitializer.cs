@@ -41,8 +41,8 @@ namespace VELVORA.Core.Forms.Initializer
 
         private Boolean IsSingleRowSelected(TreeList treeList)
         {
-            return treeList.OptionsSelection.MultiSelectMode == TreeListMultiSelectMode.RowSelect
-                || treeList.Selection.Count > 0;
+            // In either select mode a selected node is needed.
+            return treeList.Selection.Count > 0;
         }
 
         private IEnumerable<Object> GetSelectedRowObjects(TreeList treeList)
