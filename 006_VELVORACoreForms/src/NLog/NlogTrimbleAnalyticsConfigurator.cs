@@ -46,6 +46,7 @@ namespace VELVORA.Core.Forms.NLog
 
             // add rule to configurator
             LogManager.Configuration.LoggingRules.Add(rule);
+            LogManager.ReconfigExistingLoggers();
         }
     }
 }
