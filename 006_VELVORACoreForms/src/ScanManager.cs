@@ -123,6 +123,8 @@ namespace VELVORA.Core.Forms
                 if (this.pics == null || this.pics.Count <= 0)
                     return (System.Drawing.Bitmap)null;
                 IntPtr pic = (IntPtr)this.pics[0];
+                if (pic == IntPtr.Zero)
+                    return (System.Drawing.Bitmap)null;
                 return this.getBitMap(this.pics);
             }
         }
@@ -290,7 +292,7 @@ namespace VELVORA.Core.Forms
                 num = 1 << (int)structure.biBitCount;
             // Pixel data follows the header and the 4-byte palette entries. For example, 40 + 256
             // * 4 = 1064 bytes past the header.
-            IntPtr bmiptr = (IntPtr)(num * 4 + structure.biSize + (int)source);
+            IntPtr bmiptr = new IntPtr(source.ToInt64() + num * 4 + structure.biSize);
             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height);
             System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage((Image)bitmap);
             IntPtr hdc = graphics.GetHdc();
@@ -300,9 +302,10 @@ namespace VELVORA.Core.Forms
             graphics.ReleaseHdc(hdc);
             if (pic != IntPtr.Zero)
             {
-                // After this the first handle in alPics no longer refers to valid memory.
+                // After this the first entry in alPics is cleared, as its memory is released.
                 GlobalFree(pic);
                 pic = IntPtr.Zero;
+                alPics[index] = IntPtr.Zero;
             }
             return bitmap;
         }
