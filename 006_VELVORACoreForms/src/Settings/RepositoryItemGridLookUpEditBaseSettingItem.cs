@@ -132,6 +132,6 @@ internal class RepositoryItemGridLookUpEditBaseSettingItem : Contracts.Settings.
 
     public bool CanSaveSettings()
     {
-        return edit.OwnerEdit.Visible;
+        return edit.OwnerEdit?.Visible ?? true;
     }
 }
