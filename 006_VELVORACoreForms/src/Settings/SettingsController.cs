@@ -223,7 +223,7 @@ public class SettingsController : ISettingsController
         {
             // With a communicator the first failing item is reported and the remaining items are
             // skipped; without one the exception propagates.
-            if (userCommunicator != null)
+            if (userCommunicator?.Value != null)
             {
                 userCommunicator.Value.Error("Benutzereinstellungen wiederherstellen", "Die Benutzereinstellungen konnten nicht vollständig wiederhergestellt werden.", ex);
             }
@@ -330,7 +330,7 @@ public class SettingsController : ISettingsController
         }
         catch (Exception ex)
         {
-            if (userCommunicator != null)
+            if (userCommunicator?.Value != null)
             {
                 userCommunicator.Value.Error("Benutzereinstellungen", $"Benutzereinstellungen konnten im Control '{identifier}' nicht gesetzt werden.\n" + ex.Message, ex);
             }

@@ -69,5 +69,26 @@ namespace VELVORA.Tests.Forms
             Assert.Null(splitter);
             Assert.Equal("Bounds", form);
         }
+
+        [Fact]
+        public void WithoutACommunicatorARestoreErrorReachesTheCaller()
+        {
+            var store = new MemoryStore();
+            var first = ControllerWith(store, "A1", () => 250, _ => { });
+            first.Save();
+            first.Write();
+
+            var second = ControllerWith(store, "A1", () => 100, _ => throw new InvalidOperationException("Splitter"));
+
+            Assert.Throws<InvalidOperationException>(() => second.Restore(createDefaultSettings: false));
+        }
+
+        [Fact]
+        public void WithoutACommunicatorASaveErrorReachesTheCaller()
+        {
+            var controller = ControllerWith(new MemoryStore(), "A1", () => throw new InvalidOperationException("Splitter"), _ => { });
+
+            Assert.Throws<InvalidOperationException>(() => controller.Save());
+        }
     }
 }
