@@ -241,7 +241,7 @@ namespace VELVORA.GEObüro.Adresse.Forms.Initializer
         {
             lookUpEditVorlage.ClosePopup();
 
-            string text = GetText();
+            string text = lookUpEditVorlage.Text;
             if (!string.IsNullOrEmpty(text))
             {
                 var cmd = connector.CreateCommand("delete GBAdresskonfiguration where name=?");
