@@ -309,7 +309,7 @@ namespace VELVORA.Core.Forms
 
         public void ForceRestoreSettings()
         {
-            if (FormSettingsItem == null)
+            if (FormSettingsItem == null || SettingsController == null)
             {
                 return;
             }
