@@ -102,11 +102,11 @@ namespace VELVORA.Core.Forms.Views
 
         /// <summary>
         /// Descriptions are pushed only when nothing is active or the active splash type name ends
-        /// with the DemoWaitForm name.
+        /// with the DemoWaitForm or GBWaitForm name.
         /// </summary>
         private bool CanShowWaitFormMessage()
         {
-            return SplashScreenManager.Default == null || SplashScreenManager.Default.ActiveSplashFormTypeInfo == null || SplashScreenManager.Default.ActiveSplashFormTypeInfo.TypeName.EndsWith(typeof(DemoWaitForm).Name);
+            return SplashScreenManager.Default == null || SplashScreenManager.Default.ActiveSplashFormTypeInfo == null || SplashScreenManager.Default.ActiveSplashFormTypeInfo.TypeName.EndsWith(typeof(DemoWaitForm).Name) || SplashScreenManager.Default.ActiveSplashFormTypeInfo.TypeName.EndsWith(typeof(GBWaitForm).Name);
         }
 
         private static bool IsFormVisible()
