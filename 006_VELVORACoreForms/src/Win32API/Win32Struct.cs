@@ -10,10 +10,10 @@ namespace VELVORA.Core.Forms.Win32API
 
     public struct BITMAP
     {
-        public Int64 bmType;
-        public Int64 bmWidth;
-        public Int64 bmHeight;
-        public Int64 bmWidthBytes;
+        public Int32 bmType;
+        public Int32 bmWidth;
+        public Int32 bmHeight;
+        public Int32 bmWidthBytes;
         public Int16 bmPlanes;
         public Int16 bmBitsPixel;
         public IntPtr bmBits;
@@ -44,6 +44,7 @@ namespace VELVORA.Core.Forms.Win32API
         [MarshalAs(UnmanagedType.FunctionPtr)]
         public BrowseCallBackProc callback;
         public IntPtr lparam;
+        public int iImage;
     }
 
     #region CREATESTRUCT struct
