@@ -7,6 +7,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+using DevExpress.XtraGrid.Menu;
 using System.Drawing;
 
 namespace VELVORA.Core.Forms.XtraGrid
@@ -52,6 +53,10 @@ namespace VELVORA.Core.Forms.XtraGrid
             // without any state in this instance.
             DXMenuItem item = new DXMenuItem(Text) { Tag = sender };
             item.Click += Item_Click;
+            if (e.Menu == null)
+            {
+                e.Menu = new GridViewMenu((GridView)sender);
+            }
             e.Menu.Items.Add(item);
         }
 
