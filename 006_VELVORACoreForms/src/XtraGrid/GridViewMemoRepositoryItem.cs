@@ -23,6 +23,8 @@ namespace VELVORA.Core.Forms.XtraGrid
 
         private bool lastKeyWasReturnKey;
         private bool isFirstKey;
+        private MemoEdit returnTabEditor;
+        private QueryProcessKeyEventHandler returnTabHandler;
 
         [ExcludeFromCodeCoverage]
         public void Subscribe(GridView view)
@@ -61,9 +63,13 @@ namespace VELVORA.Core.Forms.XtraGrid
             isFirstKey = true;
             string initEditValue = memoEdit.Text;
 
-            // A handler is added each time this runs, so an editor that is shown again gets one
-            // more handler.
-            memoEdit.QueryProcessKey += (_, e) =>
+            // The handler of the previous session is removed before a new one is added, so an
+            // editor that is shown again keeps only one handler.
+            if (returnTabEditor != null)
+            {
+                returnTabEditor.QueryProcessKey -= returnTabHandler;
+            }
+            returnTabHandler = (_, e) =>
             {
                 bool keyIsReturnKey = e.KeyData == Keys.Return || e.KeyData == Keys.Return;
 
@@ -88,6 +94,8 @@ namespace VELVORA.Core.Forms.XtraGrid
                 lastKeyWasReturnKey = keyIsReturnKey;
                 isFirstKey = false;
             };
+            returnTabEditor = memoEdit;
+            memoEdit.QueryProcessKey += returnTabHandler;
         }
 
         [ExcludeFromCodeCoverage]
