@@ -1,6 +1,7 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
+using System.ComponentModel;
 using VELVORA.Core.Data;
 using static VELVORA.Core.Forms.Views.WaitView;
 using System;
@@ -10,6 +11,8 @@ namespace VELVORA.Core.Forms.XtraGrid
     public class GridViewRepositoryItemsLaden
     {
         private AutoGridColumnManager autoGridColumnManager;
+        private LookUpEditBase popUpEditor;
+        private CancelEventHandler popUpHandler;
 
         public GridViewRepositoryItemsLaden(AutoGridColumnManager autoGridColumnManager)
         {
@@ -55,13 +58,21 @@ namespace VELVORA.Core.Forms.XtraGrid
             string repositoryItemName = view.ActiveEditor.Properties.Name;
             LoadAllData(view, repositoryItemName);
 
+            if (popUpEditor != null)
+            {
+                popUpEditor.QueryPopUp -= popUpHandler;
+                popUpEditor = null;
+                popUpHandler = null;
+            }
+
             // when config is set to ui then on each query popup reload repository item data to make it possible to select new added rows 
             if (DataLoadTimestamp.UserForceReloadByConfig == DataLoadTimestamp.ForceReload.Ui)
             {
-                // A new handler is attached every time an editor is shown, and nothing here
-                // detaches it, so the lambda keeps the view and the name alive as long as the
-                // editor does.
-                editor.QueryPopUp += (_, __) => LoadAllData(view, repositoryItemName);
+                // The handler attached for the previously shown editor is detached above, so
+                // only one handler is attached at a time.
+                popUpHandler = (_, __) => LoadAllData(view, repositoryItemName);
+                popUpEditor = editor;
+                editor.QueryPopUp += popUpHandler;
             }
         }
 
