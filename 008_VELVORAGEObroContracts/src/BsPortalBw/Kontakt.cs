@@ -12,7 +12,7 @@ namespace VELVORA.GEObüro.Contracts.BsPortalBw
 
         public override int GetHashCode()
         {
-            return ToString().GetHashCode();
+            return RecipientId != null ? RecipientId.GetHashCode() : ToString().GetHashCode();
         }
 
         public override string ToString() => Vorname + " " + Nachname + ", " + Firma + ", " + Telefon + ", " + RecipientId;
