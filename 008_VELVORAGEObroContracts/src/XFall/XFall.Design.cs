@@ -546,6 +546,7 @@ namespace XFall {
         private string zusatzField;
         
         /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
         public System.DateTime beginn {
             get {
                 return this.beginnField;
@@ -567,6 +568,7 @@ namespace XFall {
         }
         
         /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
         public System.DateTime ende {
             get {
                 return this.endeField;
