@@ -30,8 +30,8 @@ namespace VELVORA.GEObüro.BL
 
         private bool IsUserMemberOf(string @group)
         {
-            // Checks the group against the identity built from the current Windows user name.
-            using (var wIdentity = new WindowsIdentity(System.Environment.UserName))
+            // Checks the group against the identity of the current Windows process user.
+            using (var wIdentity = WindowsIdentity.GetCurrent())
             {
                 var principal = new WindowsPrincipal(wIdentity);
                 return principal.IsInRole(@group);
