@@ -116,7 +116,7 @@ namespace VELVORA.GEObüro.BL.Behaviors
 
                 dataTableChangedTrigger.DataChanged += () =>
                 {
-                    if (!IsUpdating())
+                    if (!IsUpdating() && dataTableChangedTrigger != null)
                     {
                         // Berechnung mit übergebenen AußenTätigkeit ids:
                         Calculate(außenTätigkeitsartenId);
