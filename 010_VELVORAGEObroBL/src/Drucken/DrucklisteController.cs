@@ -110,7 +110,7 @@ namespace VELVORA.GEObüro.BL.Drucken {
                 RemoveItemsNotForDokumentablageFrom(listItems);
             }
 
-            var temporarCount = items.Count();
+            var temporarCount = listItems.Count;
             // The transfer runs only if the count is above zero, a question callback exists and
             // the user answers yes. In every other case the optional info callback runs instead.
             if (temporarCount > 0 && questionBeforeTransferToAblage != null && questionBeforeTransferToAblage(temporarCount)) {
@@ -196,7 +196,7 @@ namespace VELVORA.GEObüro.BL.Drucken {
         /// </summary>
         private IEnumerable<IDrucklisteItem> EntscheideÜberItems(IEnumerable<IDrucklisteItem> items, Func<IEnumerable<IDrucklisteItem>> onAllItems) {
             var inputItemsCount = items.Count();
-            var allItemsCount = GetAllItemsOrNull().Count();
+            var allItemsCount = GetAllItemsOrNull()?.Count() ?? 0;
 
             if (allItemsCount == inputItemsCount && allItemsCount > 1) {
                 items = onAllItems();
