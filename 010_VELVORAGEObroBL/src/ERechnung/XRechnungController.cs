@@ -952,7 +952,7 @@ namespace VELVORA.GEObüro.BL.ERechnung
 
         private LegalOrganization CreateLegalOrganization(string handelsregister, string name)
         {
-            if (string.IsNullOrEmpty(handelsregister))
+            if (!string.IsNullOrEmpty(handelsregister))
             {
                 return new LegalOrganization(GlobalIDSchemeIdentifiers.HR, handelsregister, name);
             }

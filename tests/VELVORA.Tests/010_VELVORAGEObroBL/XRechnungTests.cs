@@ -79,5 +79,25 @@ namespace VELVORA.Tests.GEObueroBL
             Assert.Equal("14 Tage netto#SKONTO#TAGE=10#PROZENT=2.00#", read.GetTradePaymentTerms().Single().Description.Trim());
             Assert.Equal(PaymentMeansTypeCodes.SEPACreditTransfer, read.PaymentMeans.TypeCode);
         }
+
+        [Fact]
+        public void XRechnung_WritesTheCommercialRegisterNumberOfTheSeller()
+        {
+            var seller = Adresse(("Firma", "Vermessungsbüro Berg GmbH"), ("Strasse", "Weg"), ("Hausnr", "1"), ("PLZ", "70173"), ("Ort", "Stuttgart"),
+                ("Handelsregister", "HRB 12345"), ("UstIdNr", "DE123456789"), ("Kontonr", "DE02120300000000202051"), ("BIC", "BYLADEM1001"),
+                ("XRechnungAusgabeFormat", 0), ("Zahlungsart", 0), ("SkontoProzent", 0d), ("SkontoTage", 0));
+            var buyer = Adresse(("Firma", "Stadt Esslingen"), ("Strasse", "Rathausplatz"), ("Hausnr", "2"), ("PLZ", "73728"), ("Ort", "Esslingen"),
+                ("LeitwegId", "08116000-12345-67"), ("XRechnungAusgabeFormat", (int)AusgabeFormat.None), ("Zahlungsart", (int)Zahlungsart.SepaÜberweisung),
+                ("SkontoProzent", 0d), ("SkontoTage", 0));
+            var auftrag = new XRechnungAuftrag(Row(("XRechnungProjektnummer", ""), ("XRechnungProjektname", "")));
+            var data = new XRechnungData(seller, buyer, auftrag) { Rechnungsnummer = "R-101", Rechnungsdatum = new DateTime(2024, 2, 1), Verwendungszweck = "R-101" };
+            var parameter = Fake<IXRechnungParameter>.Of(("Rechnungspositionen", new IXRechnungRechnungsposition[] { new XRechnungRechnungsposition("Grenzfeststellung", 100m, 19m, 1m) }),
+                ("XRechnungSummen", new XRechnungSummen(100m, 0, 0, 100m, 19m, 119m, 0, 119m)));
+            var controller = new Controller(Fake<IGEObüroParameter>.Of(("TempVerzeichnis", dir), ("ProductName", "GEObüro")), parameter);
+
+            InvoiceDescriptor read = InvoiceDescriptor.Load(controller.Write(data, controller.GetAusgabeFormat(data)));
+
+            Assert.Equal("HRB 12345", read.Seller.SpecifiedLegalOrganization?.ID?.ID);
+        }
     }
 }
