@@ -414,12 +414,12 @@ namespace VELVORA.GEObüro.BL
                 do
                 {
                     neuerDateiname = userCommunicator.Input("Neuer Datei-Name für Anhang eingeben", $"Bitte geben Sie einen neuen Namen für die Datei \"{originalDateiname}\" an.", originalDateiname);
-                    if (!String.IsNullOrEmpty(neuerDateiname)) break;
+                    if (String.IsNullOrEmpty(neuerDateiname)) break;
                     if (!neuerDateiname.Any(n => Path.GetInvalidFileNameChars().Contains(n))) break;
 
                     message = neuerDateiname;
                 }
-                while (message.Any(n => Path.GetInvalidPathChars().Contains(n)));
+                while (message.Any(n => Path.GetInvalidFileNameChars().Contains(n)));
 
 
                 if (!String.IsNullOrEmpty(neuerDateiname))
