@@ -39,12 +39,12 @@ namespace VELVORA.GEObüro.BL.TruppEingeben
         }
 
         /// <summary>
-        /// abfrage starts as false and is never set to null here, so the question about members
-        /// installed at 0 € is not asked and each such member gets a row error.
+        /// abfrage starts as null, so the question about members installed at 0 € is asked once;
+        /// if it is declined, each such member gets a row error.
         /// </summary>
         public void Verify()
         {
-            bool? abfrage = false;
+            bool? abfrage = null;
             if (ViewModel.DataSourceTagestamm.Count == 0)
                 throw new CancelException("Es wurden keine Mitarbeiter eingegeben.");
             if (ViewModel.Datum == null)
