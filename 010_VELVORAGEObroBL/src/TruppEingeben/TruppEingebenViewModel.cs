@@ -603,9 +603,8 @@ namespace VELVORA.GEObüro.BL.TruppEingeben
 
         private void OpenNebenkosten(ITagezeileNodeItem item)
         {
-            // The screen's Datum is passed, not item.Datum; only item.Datum is checked in
-            // CanOpenNebenkosten.
-            openNebenkosten(Datum.Value, item.AuftragId.Value);
+            // The line's own Datum is passed, as checked in CanOpenNebenkosten.
+            openNebenkosten(item.Datum.Value, item.AuftragId.Value);
         }
 
         /// <summary>
