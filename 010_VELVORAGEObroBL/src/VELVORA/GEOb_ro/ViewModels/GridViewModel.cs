@@ -424,12 +424,12 @@ namespace VELVORA.GEObüro.ViewModels
 
         public event Func<object, bool, bool> AllowPrint;
         /// <summary>
-        /// Any bool, true or false, checks the Ansicht right; only a non-bool checks Drucken. An
+        /// Only a boxed true checks the Ansicht right; anything else checks Drucken. An
         /// AllowPrint handler receives the computed result and may override it either way.
         /// </summary>
         protected bool CanPrint(object asVoransicht)
         {
-            var erlaubt = asVoransicht is bool
+            var erlaubt = true.Equals(asVoransicht)
                 ? IsVorschauErlaubt()
                 : IsErzeugenErlaubt();
             // Printing also needs a report generator on the controller.
