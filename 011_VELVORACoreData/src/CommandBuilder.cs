@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Data.Common;
 using System.Reflection;
 using System.Drawing;
+using System.Text.RegularExpressions;
 
 namespace VELVORA.Core.Data
 {
@@ -58,7 +59,7 @@ namespace VELVORA.Core.Data
        private void setCommands(bool rewriteSelect)
        {
            // The builder cannot derive commands from a joined select. The select is therefore
-           // briefly replaced with "SELECT * FROM table", using the first token after "from ", and
+           // briefly replaced with "SELECT * FROM table", using the first token after "from", and
            // restored afterwards.
            String selectCommand = commandBuilder.DataAdapter.SelectCommand.CommandText;
            // Makes update and insert commands, removing selection columns if exists.       
@@ -66,7 +67,7 @@ namespace VELVORA.Core.Data
            {
                string FromText = "SELECT * FROM ";
                // find table name
-               string selectCmdLower = selectCommand.Substring(selectCommand.ToLower().IndexOf("from ") + "from ".Length).Trim();
+               string selectCmdLower = selectCommand.Substring(Regex.Match(selectCommand, @"from\s", RegexOptions.IgnoreCase).Index + "from".Length).Trim();
                // Remove any alias
                int aliasIndex = selectCmdLower.IndexOfAny(new char[] { ' ', '\r', '\n' });
                if (aliasIndex > 0)
