@@ -41,9 +41,9 @@ namespace VELVORA.Core.Data
 
         public static bool IsMinSQL2016(DbConnection con)
         {
-            // The threshold 14 means SQL Server 2016, major version 13, does not satisfy this
+            // The threshold 13 is the major version of SQL Server 2016, so 2016 satisfies this
             // check.
-            return GetMajorServerVersionNumber(con) >= 14;
+            return GetMajorServerVersionNumber(con) >= 13;
         }
 
         public static bool IsMinSQL2019(DbConnection con)
