@@ -63,11 +63,11 @@ namespace VELVORA.Core.Data
                             sw.Write(delimeter);
 
                         object value = array[i];
-                        if (value is string field && field.Contains(Environment.NewLine))
+                        if (value is string field && (field.Contains(Environment.NewLine) || field.IndexOf(delimeter) >= 0 || field.Contains("\"")))
                         {
-                            // Only values that contain a line break are quoted. A delimiter or
-                            // quote inside other values is written as is.
-                            value = "\"" + field + "\"";
+                            // Values that contain a line break, the delimiter or a quote are quoted,
+                            // with inner quotes doubled.
+                            value = "\"" + field.Replace("\"", "\"\"") + "\"";
                         }
                         sw.Write(method.Invoke(options, new object[] { value }));
                     }
