@@ -165,9 +165,11 @@ namespace VELVORA.Core.Data {
 			List<PropertyInfo> propertyInfoList = new List<PropertyInfo>();
 			var itemType = item.GetType();
 			foreach (var name in propertyNames) {
-				// An unknown property name gives null here and fails when read.
+				// An unknown property name gives null here and is skipped.
 				var propertyInfo = itemType.GetProperty(name);
-				propertyInfoList.Add(propertyInfo);
+				if (propertyInfo != null) {
+					propertyInfoList.Add(propertyInfo);
+				}
 			}
 			return propertyInfoList;
 		}
