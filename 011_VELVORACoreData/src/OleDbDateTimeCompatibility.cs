@@ -34,8 +34,9 @@ namespace VELVORA.Core.Data
         }
 
         /// <summary>
-        /// Deletes are skipped because their parameters match original values, and changing the row
-        /// would alter those values.
+        /// Deletes are skipped because their parameters match original values, and changing those
+        /// parameters would break the match; for the same reason only the new values of an update
+        /// are adjusted, not the original ones of its WHERE clause.
         /// </summary>
         private void OnRowUpdatingHandlerForDbDateTime(OleDbRowUpdatingEventArgs e)
         {
@@ -45,10 +46,11 @@ namespace VELVORA.Core.Data
             if (e.StatementType == StatementType.Delete)
                 return;
 
-          ReplaceDateTimeTypeIn(e.Row);
+            if (e.Command != null)
+                ReplaceDateTimeTypeIn(e.Command.Parameters, onlyCurrentValues: true);
         }
       
-        public static void ReplaceDateTimeTypeIn(OleDbParameterCollection parameters)
+        public static void ReplaceDateTimeTypeIn(OleDbParameterCollection parameters, bool onlyCurrentValues = false)
         {
             // The lock is static, so one parameter collection is adjusted at a time across every
             // instance.
@@ -59,6 +61,9 @@ namespace VELVORA.Core.Data
 
                 foreach (OleDbParameter parameter in parameters)
                 {
+                    if (onlyCurrentValues && parameter.SourceVersion == DataRowVersion.Original)
+                        continue;
+
                     var value = parameter.Value;
 
                     if (value is DateTime)
