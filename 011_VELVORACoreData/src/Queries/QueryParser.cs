@@ -13,7 +13,7 @@ namespace VELVORA.Core.Data.Queries
         /// </summary>
         public static string GetTableNameFromSelect(string select)
         {
-            System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@".*.*\s*FROM\s*[\[]*([\.|0-9|a-z|A-Z]+)?[\]]*", System.Text.RegularExpressions.RegexOptions.IgnoreCase|System.Text.RegularExpressions.RegexOptions.Singleline);
+            System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@".*?\bFROM\b\s*[\[]*([\.|0-9|a-z|A-Z]+)?[\]]*", System.Text.RegularExpressions.RegexOptions.IgnoreCase|System.Text.RegularExpressions.RegexOptions.Singleline);
             System.Text.RegularExpressions.Match m = r.Match(select);
             if (m.Success)
                 return m.Groups[1].Value;
