@@ -16,6 +16,7 @@ namespace VELVORA.Core.Data
         private readonly ITrigger<string> messageTrigger;
         private readonly IDbLogger dbLogger;
         private List<string> tablenamesWithIdColumn = new List<string>();
+        private readonly HashSet<Tuple<string, int>> restoreInProgress = new HashSet<Tuple<string, int>>();
 
         public RestoreTableData(IDbConnector dbConnector,
             ITrigger<string> messageTrigger,
@@ -58,6 +59,7 @@ Enable TRIGGER [dbo].[InsteadOfUpdateGBRechnung] ON GBRechnung;
                 // Refreshed on every call; RestoreVerweise uses it to decide whether referencing
                 // rows are restored by their own ID.
                 FillListWithIdTablenames();
+                restoreInProgress.Clear();
                 RestoreIntern(backupDatenbank, tableName, id);
             }
             finally
@@ -212,13 +214,15 @@ WHERE {QuoteName(idColumn)}={id};
         /// </summary>
         private void RestoreIntern(string srcDatabase, string tableName, int id)
         {
+            restoreInProgress.Add(Tuple.Create(tableName, id));
             var foreignKeys = FindForeignKeysFor(tableName);
             foreach (var foreignKey in foreignKeys)
             {
                 var referenzId = GetId(srcDatabase, foreignKey, id);
                 if (referenzId != null)
                 {
-                    if (!Exist(foreignKey.PrimaryTable, referenzId.Value))
+                    if (!Exist(foreignKey.PrimaryTable, referenzId.Value)
+                        && !restoreInProgress.Contains(Tuple.Create(foreignKey.PrimaryTable, referenzId.Value)))
                     {
                         RestoreIntern(srcDatabase, foreignKey.PrimaryTable, referenzId.Value);
                     }
