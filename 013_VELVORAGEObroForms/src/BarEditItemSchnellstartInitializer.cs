@@ -4,6 +4,7 @@ using DevExpress.XtraEditors.Repository;
 using NLog;
 using System;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using VELVORA.Core;
 using VELVORA.Core.Contracts.Data;
@@ -198,9 +199,10 @@ namespace VELVORA.GEObüro.Forms
             // gives "R2009" and "Rechnung" gives null.
             condition.SearchText = text.StartsWith("*") ? text.Substring(1) : null;
 
-            // First plain-text search after an empty one: the text itself becomes the search text.
+            // First plain-text search after an empty one, or a pending search for exactly this text:
+            // the text itself becomes the search text.
             // Clearing oldSearchText guarantees the comparison below reloads.
-            if (TextBegintNichtMitEinemStern() && !BenutzerHatteBereitsNachTextGesucht(oldSearchText) && BenutzerHatTextEingegeben(text))
+            if (TextBegintNichtMitEinemStern() && (!BenutzerHatteBereitsNachTextGesucht(oldSearchText) || oldSearchText == text) && BenutzerHatTextEingegeben(text))
             {
                 LogWriter.Trace(Logger, this, "Daten sollen geladen werden");
                 condition.SearchText = text;
@@ -364,7 +366,7 @@ namespace VELVORA.GEObüro.Forms
                 {
                     condition.SearchText = text;
                     barItemRepository.Load();
-                    System.Windows.Forms.SendKeys.Send("*" + text);
+                    System.Windows.Forms.SendKeys.Send("*" + EscapeSendKeys(text));
                 }
                 finally
                 {
@@ -375,6 +377,11 @@ namespace VELVORA.GEObüro.Forms
             }
 
             return false;
+        }
+
+        private static string EscapeSendKeys(string text)
+        {
+            return Regex.Replace(text, @"[+^%~(){}\[\]]", "{$0}");
         }
 
         private void SetToolTipFor(BarEditItem barItem)
