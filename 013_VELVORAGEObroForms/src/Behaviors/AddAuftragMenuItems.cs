@@ -176,7 +176,7 @@ namespace VELVORA.GEObüro.Forms.Behaviors
             DefaultCommand add = AddAuftragToAuftraglisteCommand.Create(
                 user, 
                 selection, 
-                () => (canExecute?.Invoke()??true) && canExecuteLöschung(),
+                () => (canExecute?.Invoke()??true) && canSaveAuftrag(),
                 columnName, 
                 manager.AddAufträgeToAuftragsliste);
             // The order list is refreshed after every execution, whatever the manager reported.
