@@ -57,14 +57,14 @@ namespace VELVORA.GEObüro.Forms.Behaviors
 
         private bool IsFibuVorgangAusgewählt(object o)
         {
-            // The direct cast throws if "IsFibuVorgang" is null, missing or an array from several
-            // rows, so the list must deliver exactly one boolean.
-            return (bool)nameValue.GetValue("IsFibuVorgang");
+            // A null, missing or multi-row "IsFibuVorgang" counts as not selected; only exactly
+            // one true boolean enables the item.
+            return nameValue.GetValue("IsFibuVorgang") as bool? == true;
         }
 
         private bool IsRechnungsVorgangAusgewählt(object o)
         {
-            return (bool)nameValue.GetValue("IsRechnungsVorgang");
+            return nameValue.GetValue("IsRechnungsVorgang") as bool? == true;
         }
 
     }
