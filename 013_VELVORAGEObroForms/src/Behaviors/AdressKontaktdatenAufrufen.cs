@@ -278,19 +278,25 @@ namespace VELVORA.GEObüro.Forms.Behaviors
 
         /// <summary>
         /// async void: the entries are added after the menu has been built, and an exception from
-        /// the query is not caught here.
+        /// the query is caught here and leaves the menu without these entries.
         /// </summary>
         private async void GenerateCommands(int adressId)
         {
-            var result = await new AdresseKommunikation().GetAsyncBy(adressId);
-            foreach (GBAdresseKommunikation gBAdresseKommunikationRow in result)
+            try
             {
-                if (gBAdresseKommunikationRow.Wert != null)
+                var result = await new AdresseKommunikation().GetAsyncBy(adressId);
+                foreach (GBAdresseKommunikation gBAdresseKommunikationRow in result)
                 {
-                    // Typ is cast without a check; a value missing from commandDict makes
-                    // AddCommand throw KeyNotFoundException.
-                    AddCommand(gBAdresseKommunikationRow.Name, gBAdresseKommunikationRow.Wert, (Kommunikationstyp)gBAdresseKommunikationRow.Typ);
+                    if (gBAdresseKommunikationRow.Wert != null)
+                    {
+                        // Typ is cast without a check; a value missing from commandDict makes
+                        // AddCommand throw KeyNotFoundException.
+                        AddCommand(gBAdresseKommunikationRow.Name, gBAdresseKommunikationRow.Wert, (Kommunikationstyp)gBAdresseKommunikationRow.Typ);
+                    }
                 }
+            }
+            catch (Exception)
+            {
             }
         }
 
