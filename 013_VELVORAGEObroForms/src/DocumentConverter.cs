@@ -84,7 +84,7 @@ namespace VELVORA.GEObüro.Forms
             // The flag prevents a second Quit when the finalizer runs after an explicit Dispose.
             if (!Disposed)
             {
-                app.Quit(ref OfficeInterop.FALSE, ref OfficeInterop.MISSING, ref OfficeInterop.MISSING);
+                app?.Quit(ref OfficeInterop.FALSE, ref OfficeInterop.MISSING, ref OfficeInterop.MISSING);
                 Disposed = true;
             }
         }
