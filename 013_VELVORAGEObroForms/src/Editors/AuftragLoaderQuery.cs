@@ -149,6 +149,10 @@ END";
                 if (c == '%')
                 {
                     i++;
+                    if (i >= length)
+                    {
+                        break;
+                    }
                     c = format[i];
 
                     switch (c)
