@@ -50,14 +50,16 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
 			{
 				DataView view = ((SearchLookUpEdit)sender).Properties.DataSource as DataView;
 				oldRowfilter = view.RowFilter;
-				// With no existing filter, no AND is inserted and the result has only leading
-				// spaces.
-				string and = (view.RowFilter.Length > 0) ? "AND" : string.Empty;
-
 				// Without an account filter the extra condition is empty.
 				string myFilter = (this.FindFilter as KontoFilter)?.GetFilter() ?? string.Empty;
 
-				view.RowFilter = string.Format("{0} {1} {2}", view.RowFilter, and, myFilter);
+				// AND is inserted only when both an existing filter and an account filter are present.
+				string and = (view.RowFilter.Length > 0 && myFilter.Length > 0) ? "AND" : string.Empty;
+
+				view.RowFilter = string.Format("{0} {1} {2}",
+					(view.RowFilter.Length > 0) ? "(" + view.RowFilter + ")" : string.Empty,
+					and,
+					(myFilter.Length > 0) ? "(" + myFilter + ")" : string.Empty);
 			}
 		}
 	}
