@@ -50,17 +50,26 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
 			srlookUpEdit.Popup += new EventHandler(Lookup_Popup);
 		}
 
+		private Dictionary<DataView, string> baseFilters = new Dictionary<DataView, string>();
+		private Dictionary<DataView, string> appliedFilters = new Dictionary<DataView, string>();
+
 		private void Lookup_Popup(object sender, EventArgs e)
 		{
 			SearchLookUpEdit lookUpEdit = (SearchLookUpEdit)sender;
 			DataView view = lookUpEdit.Properties.DataSource as DataView;
-			// Nothing restores the previous filter, so every popup appends the condition again.
-			string and = (view.RowFilter.Length > 0) ? "AND" : string.Empty;
+			// The condition is added to the filter the view had before the last popup, not to the previous result.
+			string baseFilter;
+			string applied;
+			if (!(appliedFilters.TryGetValue(view, out applied) && applied == view.RowFilter && baseFilters.TryGetValue(view, out baseFilter)))
+				baseFilter = view.RowFilter;
+			baseFilters[view] = baseFilter;
+			string and = (baseFilter.Length > 0) ? "AND" : string.Empty;
 
 			// The find filter must be an invoice filter, or this cast throws.
 			string myFilter = ((RechnungFilter)FindFilter).GetFilter();
 
-			view.RowFilter = view.RowFilter + " " + and + " " + myFilter;
+			view.RowFilter = baseFilter + " " + and + " " + myFilter;
+			appliedFilters[view] = view.RowFilter;
 			RepositoryItemGridLookUpEditBase properties = (RepositoryItemGridLookUpEditBase)GetProperties(sender);
 			CheckEdit ceLive = GetCheckEdit(lookUpEdit);
 			ActivateFulltextSearchOverAllColumns(properties.View, ceLive);
