@@ -20,6 +20,7 @@ namespace VELVORA.GEObüro.Forms.Initializer
 		private GridControl gridControl;
 		private readonly IExecutor executor;
 		public Dictionary<string, string[]> DisplayTextHyperlink { get; } = new Dictionary<string, string[]>();
+		private readonly Dictionary<RepositoryItemMemoEdit, CustomDisplayTextEventHandler> displayTextHandlers = new Dictionary<RepositoryItemMemoEdit, CustomDisplayTextEventHandler>();
 		public AddGBConnectLinkForForeignKeys(GridControl gridControl, IExecutor executor)
         {
             this.gridControl = gridControl;
@@ -86,12 +87,17 @@ namespace VELVORA.GEObüro.Forms.Initializer
 			if (edit is null)
 				return;
 
-			edit.CustomDisplayText += delegate(object _, CustomDisplayTextEventArgs args)
+			if (displayTextHandlers.TryGetValue(edit, out CustomDisplayTextEventHandler previous))
+				edit.CustomDisplayText -= previous;
+
+			CustomDisplayTextEventHandler handler = delegate(object _, CustomDisplayTextEventArgs args)
 			{
 				string text = args.Value?.ToString() ?? null;
 				args.DisplayText = GetDisplayText(repositoryItemLookUpEdit, tabelle, text);
 				AddToIdDisplaytextCache(repositoryItemLookUpEdit, tabelle, text, args.DisplayText);
 			};
+			edit.CustomDisplayText += handler;
+			displayTextHandlers[edit] = handler;
 
 		}
 
