@@ -5,8 +5,8 @@ using VELVORA.Core.Forms.Initializer;
 
 namespace VELVORA.GEObüro.Forms.Initializer {
     /// <summary>
-    /// Sets the mask "f2", a fixed-point number with two decimals. Only the TextEdit constructor
-    /// sets MaskType; a bare repository item keeps its current mask type.
+    /// Sets the mask "f2", a fixed-point number with two decimals. Both constructors
+    /// set MaskType to Numeric.
     /// </summary>
     public class TextEditAnzahlFormatInitializer {
         /// <summary>
@@ -26,6 +26,7 @@ namespace VELVORA.GEObüro.Forms.Initializer {
         public TextEditAnzahlFormatInitializer(DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItem) {
             // No format string is set, only the format type.
             repositoryItem.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
+            repositoryItem.Mask.MaskType = MaskType.Numeric;
             repositoryItem.Mask.EditMask = "f2";
             repositoryItem.EditFormat.FormatType = DevExpress.Utils.FormatType.Custom;
             new TextEditSelectAllOnEnterInitializer(repositoryItem);
