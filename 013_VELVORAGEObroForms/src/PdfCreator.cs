@@ -63,6 +63,12 @@ namespace VELVORA.GEObüro.Forms
             // success.
             conversionCompleted = false;
 
+            // A file left from an earlier run must not be taken for the result of this job.
+            if (File.Exists(destFilePath))
+            {
+                File.Delete(destFilePath);
+            }
+
             // The profile is written before the job is started, so the job is saved without
             // dialogs into destDirectory.
             registry.Value.SetFileSaveAs(destDirectory, destFile);
