@@ -23,6 +23,28 @@ public class SettingsControlManager : ISettingsControllerProvider
 
     private void Control_ParentChanged_AddedToForm(object? sender, EventArgs e)
     {
+        if (sender is Control source && source != control)
+        {
+            source.ParentChanged -= Control_ParentChanged_AddedToForm;
+        }
+
+        if (control.FindForm() == null)
+        {
+            var top = control;
+            while (top.Parent != null)
+            {
+                top = top.Parent;
+            }
+
+            if (top != control)
+            {
+                top.ParentChanged -= Control_ParentChanged_AddedToForm;
+                top.ParentChanged += Control_ParentChanged_AddedToForm;
+            }
+
+            return;
+        }
+
         control.ParentChanged -= Control_ParentChanged_AddedToForm;
         AddFormSettingsTo(SettingsController.SettingItemProvider);
     }
