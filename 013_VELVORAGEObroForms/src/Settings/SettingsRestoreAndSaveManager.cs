@@ -68,7 +68,7 @@ namespace VELVORA.GEObüro.Forms.Settings
 
         private void RestoreItemsWithoutForm(StoreSettingsForm form)
         {
-            var settingsItemProvider = SettingsController?.SettingItemProvider;
+            var settingsItemProvider = form.SettingsController?.SettingItemProvider;
 
             foreach (var item in settingsItemProvider?.GetItems().ToList() ?? Enumerable.Empty<(string Key, ISettingsItem Item)>())
             {
