@@ -677,7 +677,7 @@ namespace VELVORA.GEObüro.Data
 				return null;
 			}
 			var kontoRow = this.GetKontoRow(ErlöskontoId) as DataRow;
-			return kontoRow["#Konto"] as int?;
+			return kontoRow?["#Konto"] as int?;
 		}
 
 		public void LeseBuchungen(int auftragsartID)
