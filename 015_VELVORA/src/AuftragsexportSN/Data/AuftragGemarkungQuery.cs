@@ -46,11 +46,11 @@ FROM dbo.GBAuftragGemarkung
 INNER JOIN dbo.GBGemarkung 
   ON GBGemarkung.ID = GBAuftragGemarkung.[#Gemarkung]
 
-/* Auch die Verknüpfungen zu Land, Kreis, Bezirk usw. */
+/* Nur die Verknüpfung zum Katasteramt, nicht zu Land, Kreis, Bezirk usw. */
 LEFT JOIN dbo.GBLinkGemarkungAdresse 
-  ON GBLinkGemarkungAdresse.[#Gemarkung] = GBAuftragGemarkung.[#Gemarkung] 
-LEFT JOIN dbo.GBAdresstyp katAdresstyp
+  INNER JOIN dbo.GBAdresstyp katAdresstyp
 	ON katAdresstyp.ID = GBLinkGemarkungAdresse.[#Adresstyp] AND katAdresstyp.Kurzname = '{Escape(AdresstypNameKatasteramt)}'
+  ON GBLinkGemarkungAdresse.[#Gemarkung] = GBAuftragGemarkung.[#Gemarkung] 
 
 /* Nur Neue Flurstücke kennzeichnen */
 LEFT JOIN dbo.GBFlurstücksinfo 
