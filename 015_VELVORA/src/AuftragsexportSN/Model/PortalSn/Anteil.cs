@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -212,7 +213,7 @@ namespace VELVORA.AuftragsexportSN.Model.PortalSn
 
             return new Anteil
             {
-                Wert = summe.ToString()
+                Wert = summe.ToString(CultureInfo.InvariantCulture)
             };
         }
 
@@ -242,12 +243,12 @@ namespace VELVORA.AuftragsexportSN.Model.PortalSn
 
 
         /// <summary>
-        /// Parses with the current culture; null or unparsable text becomes 0, which callers treat
+        /// Parses with the invariant culture; null or unparsable text becomes 0, which callers treat
         /// as no share.
         /// </summary>
         private static decimal ParseWert(string wert)
         {
-            if (!decimal.TryParse(wert, out var result))
+            if (!decimal.TryParse(wert, NumberStyles.Number, CultureInfo.InvariantCulture, out var result))
                 return 0m;
 
             return result;
