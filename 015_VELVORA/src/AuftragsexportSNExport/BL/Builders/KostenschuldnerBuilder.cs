@@ -50,7 +50,7 @@ namespace VELVORA.AuftragsexportSNExport.BL.Builders
 
             foreach (var adresse in adressen)
             {
-                // A null mapping counts every address as present; otherwise the address must
+                // A null or empty mapping counts every address as present; otherwise the address must
                 // appear under at least one Ansatz.
                 if (ExistsAdresseInAufteilung(adresse.AdresseId, ansatzKostenträgerMapping))
                 {
@@ -85,7 +85,7 @@ namespace VELVORA.AuftragsexportSNExport.BL.Builders
         /// </summary>
         private bool ExistsAdresseInAufteilung(int adressId, Dictionary<int, Dictionary<int, List<int>>> ansatzKostenträgerMapping)
         {
-            if (ansatzKostenträgerMapping == null)
+            if (IsAnsatzKostenträgerMappingEmpty(ansatzKostenträgerMapping))
                 return true;
 
             // Outer keys are Ansatz ids, inner keys address ids; one hit under any Ansatz is

@@ -291,10 +291,11 @@ namespace VELVORA.AuftragsexportSNExport.BL.Builders
         private string GetAnteilUebernahmegebuehren(IBaseItem item)
         {
             var aufteilungsart = KostenträgerMappingRepository.MapAufteilungsart(item.Row["Aufteilungsart"] as string);
-            // Throws if AnsatzId is DBNull or not an int, and the next line throws
-            // KeyNotFoundException if the mapping has no entry for this Ansatz.
+            // Throws if AnsatzId is DBNull or not an int. No mapping, or no entry for this
+            // Ansatz, gives null, which GetAnteilswert handles.
             var ansatzId = (int)item.Row["AnsatzId"];
-            var dictionary = this.ansatzKostenträgerMapping[ansatzId];
+            Dictionary<int, List<int>> dictionary = null;
+            this.ansatzKostenträgerMapping?.TryGetValue(ansatzId, out dictionary);
 
             return this.GetAnteilswert(item.Anteile, item.HauptleistungAnteile, aufteilungsart, ansatzId, dictionary);
         }
