@@ -139,12 +139,13 @@ namespace VELVORA.AuftragsexportSNExport.BL.Controllers
         }
 
         /// <summary>
-        /// ExecuteWithRow returns null when there is no row, and rowItem is dereferenced without a
-        /// check.
+        /// ExecuteWithRow returns null when there is no row, in which case no area is returned.
         /// </summary>
         public auftragsGebietType GetAuftragsGebiet()
         {
             var rowItem = GetAuftragsGebietTypeRowItem();
+            if (rowItem == null)
+                return null;
             return new auftragsGebietType
             {
                 wkt = rowItem.wkt
@@ -154,6 +155,8 @@ namespace VELVORA.AuftragsexportSNExport.BL.Controllers
         public anlagenType GetAnlagen()
         {
             var rowItem = GetAnlagenTypeRowItem();
+            if (rowItem == null)
+                return null;
             return new anlagenType
             {
                 katasterfehlerHinweis = rowItem.katasterfehlerHinweis

@@ -113,12 +113,11 @@ namespace VELVORA.AuftragsexportSNExport.DAL.Repositories
         }
 
         /// <summary>
-        /// Assumes the load returned at least one row; an empty result throws
-        /// IndexOutOfRangeException.
+        /// The first loaded row; null when the order has no row of additional data.
         /// </summary>
         public DataRow GetDataRow()
         {
-            return DataTable.Rows[0];
+            return DataTable.Rows.Count > 0 ? DataTable.Rows[0] : null;
         }
 
         /// <summary>
