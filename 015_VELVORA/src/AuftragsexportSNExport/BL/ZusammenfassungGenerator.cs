@@ -312,7 +312,7 @@ namespace VELVORA.AuftragsexportSNExport.BL
 
         private static string GetStringOrNotAvailable(string? value)
         {
-            return string.IsNullOrEmpty(value) ? NichtVorhanden : value;
+            return string.IsNullOrEmpty(value) ? NichtVorhanden : System.Net.WebUtility.HtmlEncode(value);
         }
 
         private static string TranslateBool(bool value)
