@@ -182,7 +182,7 @@ namespace VELVORA.AuftragsexportSNExport.DAL.Models.PortalSNModels
 		/// </summary>
 		private bool IsDefined(string columnName)
 		{
-			if (columnName == null)
+			if (string.IsNullOrWhiteSpace(columnName))
 			{
 				return false;
 			}
