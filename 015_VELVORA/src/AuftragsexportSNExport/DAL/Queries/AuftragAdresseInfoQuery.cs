@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace VELVORA.AuftragsexportSNExport.DAL.Queries
 {
     /// <summary>
-    /// Returns only addresses that have a representative. The join on the address alone, without
-    /// the order, can bring in address types from other orders; DISTINCT removes only exact
+    /// Returns only addresses that have a representative. The join matches both the address and
+    /// the order, so only address types of this order are returned; DISTINCT removes exact
     /// duplicates.
     /// </summary>
     public class AuftragAdresseInfoQuery : ISelectQuery
@@ -21,6 +21,7 @@ SELECT
 FROM GBAuftragAdresseInfo
 JOIN GBAuftragAdresse
     ON GBAuftragAdresse.[#Adresse] = GBAuftragAdresseInfo.[#Adresse]
+    AND GBAuftragAdresse.[#Auftrag] = GBAuftragAdresseInfo.[#Auftrag]
 JOIN [dbo].[GBAdresstyp] 
     ON GBAdresstyp.ID = GBAuftragAdresse.[#Adresstyp]
 WHERE GBAuftragAdresseInfo.[#Auftrag] = {AuftragId}
