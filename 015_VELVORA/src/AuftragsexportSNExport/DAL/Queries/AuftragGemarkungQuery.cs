@@ -26,9 +26,9 @@ namespace VELVORA.AuftragsexportSNExport.DAL.Queries
         private static string Escape(string value) => value?.Replace("'", "''");
 
         /// <summary>
-        /// The cadastral-office type filter sits in the LEFT JOIN's ON clause, so other link types
-        /// still produce rows with a NULL KatasteramtKurzname. Only the WHERE clause filters those
-        /// rows out.
+        /// The cadastral-office type filter sits in the LEFT JOINs' ON clauses, so parcels without
+        /// such a link still produce rows with a NULL KatasteramtKurzname. Only the WHERE clause
+        /// filters those rows out.
         /// </summary>
         public string Select => $@"
 SELECT distinct
@@ -52,9 +52,10 @@ FROM dbo.GBAuftragGemarkung
 INNER JOIN dbo.GBGemarkung 
   ON GBGemarkung.ID = GBAuftragGemarkung.[#Gemarkung]
 
-/* Auch die Verknüpfungen zu Land, Kreis, Bezirk usw. */
+/* Nur die Verknüpfung zum Katasteramt */
 LEFT JOIN dbo.GBLinkGemarkungAdresse 
   ON GBLinkGemarkungAdresse.[#Gemarkung] = GBAuftragGemarkung.[#Gemarkung] 
+  AND GBLinkGemarkungAdresse.[#Adresstyp] IN (SELECT ID FROM dbo.GBAdresstyp WHERE Kurzname = '{Escape(AdresstypNameKatasteramt)}')
 LEFT JOIN dbo.GBAdresstyp katAdresstyp
 	ON katAdresstyp.ID = GBLinkGemarkungAdresse.[#Adresstyp] AND katAdresstyp.Kurzname = '{Escape(AdresstypNameKatasteramt)}'
 
