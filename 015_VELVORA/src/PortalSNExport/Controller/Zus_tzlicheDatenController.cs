@@ -165,20 +165,20 @@ namespace VELVORA.PortalSnExport.Controller
         private angabenVerwaltungsaktType CreateAngabenVerwaltungsakt(angabenVerwaltungsaktTypeRowItem angabenVerwaltungsaktTypeRowItem)
         {
             bool? verzichtAufRechtsbehelfFlag = ResolveVerwaltungsaktFlag(
-                angabenVerwaltungsaktTypeRowItem.verzichtAufRechtsbehelf,
+                angabenVerwaltungsaktTypeRowItem?.verzichtAufRechtsbehelf,
                 parameter.VerwaltungsaktVerzichtAufRechtsbehelfVorgangsarten);
             bool? rechtsbehelfEingelegtFlag = ResolveVerwaltungsaktFlag(
-                angabenVerwaltungsaktTypeRowItem.rechtsbehelfEingelegt,
+                angabenVerwaltungsaktTypeRowItem?.rechtsbehelfEingelegt,
                 parameter.VerwaltungsaktRechtsbehelfEingelegtVorgangsarten);
             bool? offenlegungFlag = ResolveVerwaltungsaktFlag(
-                angabenVerwaltungsaktTypeRowItem.offenlegung,
+                angabenVerwaltungsaktTypeRowItem?.offenlegung,
                 parameter.VerwaltungsaktOffenlegungVorgangsarten);
 
             return new angabenVerwaltungsaktType()
             {
                 keinVerwaltungakt = ResolveKeinVerwaltungsakt(angabenVerwaltungsaktTypeRowItem),
                 keinVerwaltungaktSpecified = true,
-                bestandskraftVerwaltungsakt = ResolveBestandskraftVerwaltungsakt(angabenVerwaltungsaktTypeRowItem.bestandskraftVerwaltungsakt),
+                bestandskraftVerwaltungsakt = ResolveBestandskraftVerwaltungsakt(angabenVerwaltungsaktTypeRowItem?.bestandskraftVerwaltungsakt),
                 verzichtAufRechtsbehelf = verzichtAufRechtsbehelfFlag,
                 verzichtAufRechtsbehelfSpecified = verzichtAufRechtsbehelfFlag.HasValue,
                 rechtsbehelfEingelegt = rechtsbehelfEingelegtFlag,
@@ -195,7 +195,7 @@ namespace VELVORA.PortalSnExport.Controller
 
         private bool ExistsKeinVerwaltungsaktValueInZusDaten(angabenVerwaltungsaktTypeRowItem angabenVerwaltungsaktTypeRowItem)
         {
-            return angabenVerwaltungsaktTypeRowItem.keinVerwaltungakt.GetValueOrDefault();
+            return angabenVerwaltungsaktTypeRowItem?.keinVerwaltungakt == true;
         }
 
         /// <summary>
@@ -471,10 +471,10 @@ namespace VELVORA.PortalSnExport.Controller
             // This is a direct cast, so the column must hold a boxed int. DBNull or another
             // numeric type throws InvalidCastException.
             int ansatzId = (int)rechnungsdatenArtikelstammRow["AnsatzId"];
-            // The indexer throws KeyNotFoundException when an AnsatzId from the Artikelstamm row
-            // has no entry in the loaded mapping. The later null check on the dictionary does not
-            // cover a missing key.
-            Dictionary<int, List<int>> zeilenMapping = ansatzKostenträgerMapping[ansatzId];
+            // An AnsatzId from the Artikelstamm row without an entry in the loaded mapping, or no
+            // mapping at all, gives null, which the later null check on the dictionary handles.
+            Dictionary<int, List<int>> zeilenMapping = null;
+            ansatzKostenträgerMapping?.TryGetValue(ansatzId, out zeilenMapping);
 
             return GetAnteilswert(positionAnteile, hauptleistungAnteile, aufteilungsart, ansatzId, zeilenMapping);
         }
@@ -954,15 +954,14 @@ namespace VELVORA.PortalSnExport.Controller
         }
 
         /// <summary>
-        /// If there is no additional-data row, the row item is null and reading wkt throws
-        /// NullReferenceException.
+        /// If there is no additional-data row, the row item is null and wkt stays null.
         /// </summary>
         public auftragsGebietType GetAuftragsGebiet()
         {
             var auftragsGebietTypeRowItem = GetAuftragsGebietTypeRowItem();
             return new auftragsGebietType()
             {
-                wkt = auftragsGebietTypeRowItem.wkt
+                wkt = auftragsGebietTypeRowItem?.wkt
             };
         }
 
@@ -992,7 +991,7 @@ namespace VELVORA.PortalSnExport.Controller
             // This has the same null-row behaviour as the Auftragsgebiet above.
             return new anlagenType()
             {
-                katasterfehlerHinweis = anlagenTypeRowItem.katasterfehlerHinweis,
+                katasterfehlerHinweis = anlagenTypeRowItem?.katasterfehlerHinweis,
             };
         }
         

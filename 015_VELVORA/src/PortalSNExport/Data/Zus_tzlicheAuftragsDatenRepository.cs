@@ -219,12 +219,12 @@ END
 		}
 
 		/// <summary>
-		/// Assumes the query returned at least one row. With no row for the order, this throws. If
-		/// there are several rows, only the first is used.
+		/// Null when the order has no row of additional data. If there are several rows, only the
+		/// first is used.
 		/// </summary>
 		public DataRow GetDataRow()
 		{
-			return DataTable.Rows[0];
+			return DataTable.Rows.Count > 0 ? DataTable.Rows[0] : null;
 		}
 	}
 }
