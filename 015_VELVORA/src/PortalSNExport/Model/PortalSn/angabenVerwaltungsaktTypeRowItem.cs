@@ -171,8 +171,8 @@ namespace PortalSNExport.Model.PortalSn
 		/// </summary>
 		private bool IsDefined(string columnName)
 		{
-			if (columnName == null) return false;
-			// A non-null name that is not a column of the row is not caught here and fails on the
+			if (string.IsNullOrWhiteSpace(columnName)) return false;
+			// A non-blank name that is not a column of the row is not caught here and fails on the
 			// row indexer.
 			if (Row[columnName] == null) return false;
 			if (Row[columnName] == DBNull.Value) return false;
