@@ -38,7 +38,7 @@ namespace VELVORA.GEObüro.IO
                 {
                     buchzeichen = getBuchzeichen(abgabeart, buchzeichenNummer);
                     buchzeichenNummer++;
-                } while (ExistsBuchZeichen(buchzeichen, false) && (buchzeichenNummer < length));
+                } while (ExistsBuchZeichen(buchzeichen, false) && (buchzeichenNummer <= length + 1));
                 // After the loop the number is one past the last candidate, hence the minus one in
                 // checkBuchzeichen.
                 checkBuchzeichen(buchzeichenNummer, length);
