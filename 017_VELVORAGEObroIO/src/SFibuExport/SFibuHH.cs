@@ -68,7 +68,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         protected override void OpenBuchFile(string fname)
         {
             // Erweiterung ".mmY" abschneiden
-            fname = fname.Split(".".ToCharArray())[0] + ".xfi";
+            fname = global::System.IO.Path.ChangeExtension(fname, ".xfi");
             base.OpenBuchFile(fname);
         }
 
