@@ -46,7 +46,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         protected override void OpenBuchFile(string fname)
         {
             // Erweiterung ".mmY" abschneiden
-            fname = fname.Split(".".ToCharArray())[0] + ".xml";
+            fname = System.IO.Path.ChangeExtension(fname, ".xml");
             base.OpenBuchFile(fname);
         }
 
