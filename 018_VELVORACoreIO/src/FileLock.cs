@@ -48,6 +48,10 @@ namespace VELVORA.Core.IO
                     return false;
                 }
             }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
             catch (Exception)
             {
                 return true;
