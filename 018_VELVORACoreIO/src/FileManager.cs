@@ -107,7 +107,7 @@ namespace VELVORA.Core.IO
         {
             string compactFirstParameter = compress ? "/C" : "/U";
             string safePath = path?.Replace("\"", string.Empty);
-            string arguments = string.Format("{0} /S\"{1}\" /I", compactFirstParameter, safePath);
+            string arguments = string.Format("{0} /S:\"{1}\" /I", compactFirstParameter, safePath);
             using (var proc = Process.Start(new ProcessStartInfo {
                                                                  FileName = "compact.exe",
                                                                  Arguments = arguments,
