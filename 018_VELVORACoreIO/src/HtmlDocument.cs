@@ -29,7 +29,7 @@ namespace VELVORA.Core.IO
         private static string GetHtmlPart(string htmlString, string tag)
         {
             var options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
-            var regex = new Regex(@"(?is)<" + tag + @"(?:\s[^>]*)>(.*?)(?:</\s*" + tag + @"\s*>|</\s*html\s*>|$)", options);
+            var regex = new Regex(@"(?is)<" + tag + @"(?:\s[^>]*)?>(.*?)(?:</\s*" + tag + @"\s*>|</\s*html\s*>|$)", options);
             var match = regex.Match(htmlString);
             if (match.Success)
                 return match.Groups[1].Value;
