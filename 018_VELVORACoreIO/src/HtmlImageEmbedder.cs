@@ -17,8 +17,14 @@ namespace VELVORA.Core.IO
 			var index = html.IndexOf("<img");
 			while (index != -1)
 			{
-				var start = html.IndexOf(STR_Source, index, System.StringComparison.CurrentCultureIgnoreCase) + STR_Source.Length;
-				var length = html.IndexOf('\"', start) - start;
+				var sourceIndex = html.IndexOf(STR_Source, index, System.StringComparison.CurrentCultureIgnoreCase);
+				if (sourceIndex == -1)
+					break;
+				var start = sourceIndex + STR_Source.Length;
+				var end = html.IndexOf('\"', start);
+				if (end == -1)
+					break;
+				var length = end - start;
 				var source = html.Substring(start, length);
 				if (!source.StartsWith("http", System.StringComparison.CurrentCultureIgnoreCase) && !source.StartsWith("data:image", System.StringComparison.CurrentCultureIgnoreCase))
 				{
