@@ -16,8 +16,8 @@ namespace VELVORA.Core.IO.Phone
         {
             // Buffer sizes are the capacities passed to the native call; the return code is
             // ignored, so on failure both values may be empty.
-            var countryCode = new StringBuilder(4);
-            var areaCode = new StringBuilder(6);
+            var countryCode = new StringBuilder(8);
+            var areaCode = new StringBuilder(8);
             tapiGetLocationInfo(countryCode, areaCode);
 
             CountryCode = countryCode.ToString();
