@@ -313,7 +313,7 @@ this.GetErrorMessage(this.zipArchive.ErrorCode)));
                 byte[] decompressedData = null;
 
                 if (IsDatenDateiInZipVorhanden(fileInArchive))
-                    decompressedData = string.IsNullOrEmpty(temporaryPath) && CanDecompressByStream(fileInArchive) ?
+                    decompressedData = string.IsNullOrEmpty(temporaryPath) || CanDecompressByStream(fileInArchive) ?
                                                         GetDataByStream(fileInArchive) :
                                                         GetDataByFileExport(temporaryPath, archive);
 

@@ -142,6 +142,17 @@ namespace VELVORA.Tests.CoreIO
         }
 
         [Fact]
+        public void DeCompress_WithTemporaryPath_ReadsSmallDataWithoutWritingToIt()
+        {
+            string zipPath = Zip.CompressToFile(WriteFile("klein.bin", "Inhalt"), Path.Combine(root, "klein.zip"), root);
+            string temp = Path.Combine(root, "temp");
+            Directory.CreateDirectory(temp);
+
+            Assert.Equal(Encoding.UTF8.GetBytes("Inhalt"), Zip.DeCompress(File.ReadAllBytes(zipPath), temp));
+            Assert.Empty(Directory.GetFileSystemEntries(temp));
+        }
+
+        [Fact]
         public void DecompressFile_WithoutDataEntry_Throws()
         {
             string zipPath = Path.Combine(root, "other.zip");
