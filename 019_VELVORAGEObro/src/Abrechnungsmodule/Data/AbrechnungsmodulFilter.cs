@@ -106,7 +106,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data
 			FilterLetzte2Module = $"{FilterAktuelleModule} OR ID IN ({ConcatIdsOrDefault(aktuelleKO)})";
 
 			// -1 is always appended to the list of active IDs.
-			FilterAktiveModule = $"ID IN({ConcatIds(ids.ToArray())}, -1)";
+			FilterAktiveModule = $"ID IN({ConcatIdsOrDefault(ids.ToArray())}, -1)";
 			// Active modules that are not fee schedules. GetFilter ORs these with the current
 			// schedules so ordinary modules stay visible.
 			FilterAktiveModuleOhneKO = $"{FilterAktiveModule} AND ID NOT IN ({ConcatIdsOrDefault(koList.ToArray())})";
@@ -148,6 +148,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data
 		private int GetKostenordnungsModulDaten(List<int> ids, List<int> koList, Dictionary<string, KeyValuePair<string, int>> neusteKO, Dictionary<string, int> letzteKO)
 		{
 			int standardmodulID = -1;
+			Dictionary<string, string> letzteNummer = new Dictionary<string, string>();
 			var kostenordnungsmodule = Abrechnungsmodul.CreateDBAbrechnungsmodule();
 			foreach (Abrechnungsmodul m in kostenordnungsmodule)
 			{
@@ -166,12 +167,18 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data
 						{
 							// Versions are compared as text. A module replaces the current newest
 							// only if its remainder sorts after it, and the replaced one becomes
-							// the "last" entry. If the newer one is read first, the older one is
-							// never recorded.
+							// the "last" entry. An older one read later becomes the "last" entry
+							// if it sorts after the recorded one.
 							if (nummer.CompareTo(val.Key) > 0)
 							{
 								letzteKO[tmp] = val.Value;
+								letzteNummer[tmp] = val.Key;
 								neusteKO[tmp] = new KeyValuePair<string, int>(nummer, m.ID);
+							}
+							else if (nummer.CompareTo(val.Key) < 0 && (!letzteNummer.TryGetValue(tmp, out string letzte) || nummer.CompareTo(letzte) > 0))
+							{
+								letzteKO[tmp] = m.ID;
+								letzteNummer[tmp] = nummer;
 							}
 						}
 						else
