@@ -230,7 +230,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data
                 case 71:
                     // The identifier scheme and the ID are joined as text. A null scheme gives " /
                     // ID".
-                    val = string.Join(" / ", BT71_LieferinfoKennungOrt, BT71_LieferinfoKennungOrtID);
+                    val = string.Join(" / ", BT71_LieferinfoKennungOrt?.ToString(), BT71_LieferinfoKennungOrtID);
                     break;
                 case 72:
                     val = xrechnungData.LeistungsDatum;
