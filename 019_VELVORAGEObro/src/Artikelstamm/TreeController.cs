@@ -98,7 +98,8 @@ namespace VELVORA.GEObüro.Artikelstamm
 				((DefaultCommand<object>)this.controller.DeleteCommand).RaiseCanExecuteChanged();
 				((DefaultCommand<object>)this.controller.ExportCommand).RaiseCanExecuteChanged();
 				// Resource lookup is keyed by the runtime type name of the selected node.
-				resources.ResourceName = SelectedItem.GetType().Name;
+				if (SelectedItem != null)
+					resources.ResourceName = SelectedItem.GetType().Name;
 			};
 		}
 
