@@ -155,8 +155,8 @@ namespace VELVORA.GEObüro.DatabaseDocumentExport
 		private void ExportToDateiablage(Dokument document)
 		{
 			var exportFolder = Path.Combine(info.TempPfad, "Export");
-			// Documents are staged in an "Export" subfolder of the temp path; same-named files
-			// collide at the move.
+			// Documents are staged in an "Export" subfolder of the temp path; the staged file is
+			// deleted after each document, so a later one with the same name can be moved there.
 			Directory.CreateDirectory(exportFolder);
 
 			var exportFile = Path.Combine(exportFolder, document.FileName);
@@ -169,18 +169,24 @@ namespace VELVORA.GEObüro.DatabaseDocumentExport
 			// File.Move throws if the target already exists.
 			File.Move(temporaryFile, exportFile);
 
-			if (!File.Exists(exportFile))
-				throw new Exception($@"Die Datei '{exportFile}' konnte nicht in das Temp-Verzeichnis geschrieben werden.");
-
-			if (zipAblage.ExistsFileInFirstAblage(document))
+			try
 			{
-				// When overwrite is declined, the insert still runs against the existing entry.
-				if (ShouldOverwrite(document))
-					zipAblage.DeleteFile(document, true);
-			}
+				if (!File.Exists(exportFile))
+					throw new Exception($@"Die Datei '{exportFile}' konnte nicht in das Temp-Verzeichnis geschrieben werden.");
 
-			zipAblage.InsertDokumentContent(document.Id, exportFile, "Auslagerung aus der Datenbank.", DokumentStatus.Geladen);
-			File.Delete(exportFile);
+				if (zipAblage.ExistsFileInFirstAblage(document))
+				{
+					// When overwrite is declined, the insert still runs against the existing entry.
+					if (ShouldOverwrite(document))
+						zipAblage.DeleteFile(document, true);
+				}
+
+				zipAblage.InsertDokumentContent(document.Id, exportFile, "Auslagerung aus der Datenbank.", DokumentStatus.Geladen);
+			}
+			finally
+			{
+				File.Delete(exportFile);
+			}
 		}
 
 		private string GetAblagePfad(IDokumentenManagementInfo info)
