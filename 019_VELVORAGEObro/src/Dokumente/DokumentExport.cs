@@ -214,6 +214,7 @@ WHERE gbdokument.id NOT IN (select #dokument FROM DokumentIdsWhereFsDatenExistVi
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }
