@@ -139,6 +139,9 @@ namespace VELVORA.GEObüro.IO { public class LohnExport : VELVORA.GEObüro.Contr
             !Windows.Forms.Controls.GBControl.ConfirmMessage(ML.ml.ml_string(3264, "der Export für die letzte Auswertung wurde noch nicht durchgeführt !\nDie Daten gehen verloren. Dennoch fortsetzen ?"), ML.ml.ml_string(1954, "Lohnexport"))) {
             throw new System.ApplicationException(ML.ml.ml_string(1955, "Auswertung abgebrochen"));
         }
+        if(!0.Equals(anz) && Windows.Forms.GEObüroMain.LizenzManager.Module.BS_LOHN) {
+            Data.OleDb.GBDB.Instance.CreateCommand("delete from GBLohnexport where buchen=1").ExecuteNonQuery();
+        }
 
         Lohnart lohnart = new Lohnart();
 
