@@ -629,15 +629,21 @@ order by #Adresse, _sortierung
         protected override void Preview(object o)
         {
             // The buttons are disabled for the whole run so no second preview, print, edit or
-            // close can start while the wizard is working; an exception from DoPrint leaves them
-            // disabled.
+            // close can start while the wizard is working; they are enabled again even if DoPrint
+            // throws.
             ButtonsEnabled = false;
-            var items = GetItems(o);
+            try
+            {
+                var items = GetItems(o);
 
-            // When the address-type column is hidden, the combined address types of an item are
-            // used instead of its single type.
-            SchriftverkehrsController.DoPrint(true, !AdressTypColumnIsVisible, Datum, items);
-            ButtonsEnabled = true;
+                // When the address-type column is hidden, the combined address types of an item are
+                // used instead of its single type.
+                SchriftverkehrsController.DoPrint(true, !AdressTypColumnIsVisible, Datum, items);
+            }
+            finally
+            {
+                ButtonsEnabled = true;
+            }
         }
 
         private IEnumerable<ISchriftverkehrsItem> GetItems(object o)
@@ -653,9 +659,15 @@ order by #Adresse, _sortierung
         protected override void Print(object o)
         {
             ButtonsEnabled = false;
-            var items = GetItems(o);
-            SchriftverkehrsController.DoPrint(false, !AdressTypColumnIsVisible, Datum, items);
-            ButtonsEnabled = true;
+            try
+            {
+                var items = GetItems(o);
+                SchriftverkehrsController.DoPrint(false, !AdressTypColumnIsVisible, Datum, items);
+            }
+            finally
+            {
+                ButtonsEnabled = true;
+            }
         }
 
         protected override bool CanPrint(object o)
