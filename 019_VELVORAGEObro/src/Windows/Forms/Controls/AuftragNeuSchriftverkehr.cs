@@ -53,7 +53,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         private void item_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (sender == GEObüroMain.gbform.barButtonItemDokumentvorschau)
+            if (e.Item == GEObüroMain.gbform.barButtonItemDokumentvorschau)
             {
               
                 AufNeuSchriftverkehr.OnAnsicht();
