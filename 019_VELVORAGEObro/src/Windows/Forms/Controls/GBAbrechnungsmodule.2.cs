@@ -646,14 +646,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // cost bearers already counts as a change.
                 if (this.RechnungsID == -1)
                 {
-                    if ((ktItems == null && this.KostenträgerItems != null) || this.KostenträgerItems.Length != ktItems.Length)
+                    if ((ktItems == null) != (this.KostenträgerItems == null) || (ktItems != null && this.KostenträgerItems.Length != ktItems.Length))
                     {
                         args.HasChanges = true;
                         return;
                     }
                 }
 
-                foreach (GBComboBoxKostenträger.KostenträgerItem item in ktItems)
+                foreach (GBComboBoxKostenträger.KostenträgerItem item in ktItems ?? Enumerable.Empty<GBComboBoxKostenträger.KostenträgerItem>())
                 {
                     i++;
                     // The stored items must match BaseAufteilung.KtIDs one by one and in order.
