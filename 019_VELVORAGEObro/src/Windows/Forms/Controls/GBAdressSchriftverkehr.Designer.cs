@@ -78,7 +78,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             resources.ApplyResources(this.comboErsteller, "comboErsteller");
             this.comboErsteller.Name = "comboErsteller";
             this.comboErsteller.Typ = "Benutzer";
-            this.comboErsteller.Click += new System.EventHandler(this.comboErsteller_Changed);
+            this.comboErsteller.SelectedIndexChanged += new System.EventHandler(this.comboErsteller_Changed);
             // 
             // label4
             // 
