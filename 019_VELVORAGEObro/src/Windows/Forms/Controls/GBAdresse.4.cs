@@ -150,7 +150,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
                         useWhere = " ='$'";
                         substrIndex = 1;
                     } else {
-                        useWhere = " like '$%'";
+                        useWhere = " like '$%' ESCAPE '\\'";
                         substrIndex = 0;
                     }
                     foreach (var normWort in normalisierer.NormalizeSearch(term.Substring(substrIndex))) {
@@ -158,7 +158,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
                         // join can match every word with "like '%'".
                         var besint = normWort.Substring(0, Math.Min(normWort.Length, normalisierer.WortIndexLänge));
                         if (besint.Length > 0) {
-                            addjoin(sb, "GBAdresseWortIndex where Wort " + useWhere.Replace("$", besint) + " ESCAPE '\\'", joinIndex++);
+                            addjoin(sb, "GBAdresseWortIndex where Wort " + useWhere.Replace("$", besint), joinIndex++);
                         }
                     }
                 }
@@ -493,7 +493,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 						int pos = lines[lastline].IndexOfAny("1234567890".ToCharArray());
 						if (pos >= 0) {
 							string straßeHnr = lines[lastline];
-							row["strasse"] = straßeHnr.Substring(0, pos - 1).Trim();
+							row["strasse"] = straßeHnr.Substring(0, Math.Max(pos - 1, 0)).Trim();
 							row["hausnr"] = straßeHnr.Substring(pos).Trim();
 						} else {
 							// Without a digit the previous line is not a street, so it joins the
