@@ -911,7 +911,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             // The result is lower case and is cut at the first space after " from ", e.g. "select
             // * from GBAdresse where ID=1" yields "gbadresse". Without a space after the name,
-            // null is returned.
+            // the rest of the select is taken as the name.
             string lower = select.ToLower();
             int start = lower.IndexOf(" from ");
             if (start < 0)
@@ -922,7 +922,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             int end = lower.IndexOf(" ", start);
             if (end < 0)
             {
-                return null;
+                end = lower.Length;
             }
             return lower.Substring(start, end - start);
         }
@@ -1366,6 +1366,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
             catch (DBConcurrencyException ex)
             {
+                valid = false;
                 var message = ml.ml_string(2242, "Ein Wert wurde zwischenzeitlich geändert. Der Datensatz wird aktualisiert.");
                 LogWriter.Debug(Logger, this, message, ex, nameof(Speichern));
                 ErrorMessage(message);
@@ -1380,6 +1381,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
             catch (DataBaseException ex)
             {
+                valid = false;
                 Control focusControl = ex.Sender as Control;
                 LogWriter.Debug(Logger, this, ex.Message, ex, nameof(Speichern));
                 ErrorMessage(ex.Message);
@@ -1400,10 +1402,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
             catch (OleDbException ex)
             {
+                valid = false;
                 HandleOleDbException(ex);
             }
             catch (ApplicationException ex)
             {
+                valid = false;
                 var message = string.Empty;
 
                 Exception exception = ex;
@@ -1420,8 +1424,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 LogWriter.Debug(Logger, this, message, exception, nameof(Speichern));
                 ErrorMessage(message);
             }
-            // valid is true here even when a catch block ran, because only the validation result
-            // is returned; callers cannot tell from it whether the write succeeded.
+            // valid is false here when validation failed or a catch block ran, so callers can
+            // tell from it whether the write succeeded.
             return valid;
         }
 
