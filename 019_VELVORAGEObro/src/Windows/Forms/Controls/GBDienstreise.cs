@@ -467,7 +467,7 @@ where Datum='{0}' and #Mitarbeiter={1} and GBDienstreise.ID != {2}";
         /// </summary>
         private void PrüfeAnzahlDienstreisenJeKfz()
         {
-            if (gbreiseReisedaten.DataSet.Tables[0].Rows.Count > 0)
+            if (gbreiseReisedaten.DataSet.Tables[0].Rows.Count > 0 && !gbreiseReisedaten.DataSet.Tables[0].Rows[0].IsNull("#Kraftfahrzeug"))
             {
 				DataRow DataRow_Rows_0 = gbreiseReisedaten.DataSet.Tables[0].Rows[0];
 	            
