@@ -664,8 +664,7 @@ drop table #forderungsliste"
 
         /// <summary>
         /// The menu item is shown only when a row is hit, the column under the cursor is the
-        /// invoice column, and the row has an invoice number. When no row is hit, the visibility
-        /// stays as it was.
+        /// invoice column, and the row has an invoice number. When no row is hit, it is hidden.
         /// </summary>
         private void ContextMenu_Popup_Auszüge_erfassen(object sender, System.EventArgs e)
         {
@@ -686,6 +685,10 @@ drop table #forderungsliste"
                 {
                     kontoauszügeErfassen.Visible = false;
                 }
+            }
+            else
+            {
+                kontoauszügeErfassen.Visible = false;
             }
         }
 
