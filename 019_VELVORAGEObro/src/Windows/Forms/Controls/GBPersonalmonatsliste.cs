@@ -522,7 +522,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			base.OnParentChanged (e);
 			// help
-			((VELVORAForm)FindForm()).HelpLevel = FormHelpLevel.Gruen;
+			VELVORAForm form = FindForm() as VELVORAForm;
+			if (form != null)
+				form.HelpLevel = FormHelpLevel.Gruen;
 		}
 
         /// <summary>
@@ -835,7 +837,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 "and Firmeneintritt<'" + endeDatum.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "' and (Firmenaustritt is null" + 
                                " or Firmenaustritt>'" + startDatum.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "') " + 
                             (GEObüroMain.meineRechte.Eigene_Tagebücher ? "and #Benutzer=" + GBForm.UserID.ToString() : string.Empty) +
-                            (GEObüroMain.gbform.FirmaFilterCombobox != null && (int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue >= 0 ? 
+                            (GEObüroMain.gbform.FirmaFilterCombobox != null && GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue != null && (int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue >= 0 ? 
                             " and #Firma=" + ((int)GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue).ToString() : string.Empty) +
                             "order by GBMitarbeiter.Name";
             listeSalden.SetSelect(new SelectEventArgs(sqlExpr));
