@@ -160,7 +160,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 			}
 
 			// The time comparison runs only when the other checks passed and an end time exists.
-			if (!b && dv["Ende"] is float && (float)dv["Beginn"] >= (float)dv["Ende"]) {
+			if (!b && dv["Beginn"] is float && dv["Ende"] is float && (float)dv["Beginn"] >= (float)dv["Ende"]) {
                 ErrorMessage("Beginn muss vor Ende liegen");
                 b = true;
             }
