@@ -473,7 +473,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             bool flag = base.CheckAll();
             if (!flag)
             {
-                flag = (!this.IsVorlageAusgewählt() || (!this.IsAdressListeAusgewählt() && (!this.IsAuftragsListeAusgewählt() || !this.IsAdresstypAusgewählt()))) ? true : false;
+                flag = (!this.IsVorlageAusgewählt() || !this.IsAdressListeAusgewählt() || (this.radioAuftragsliste.Checked && (!this.IsAuftragsListeAusgewählt() || !this.IsAdresstypAusgewählt()))) ? true : false;
             }
             return flag;
         }
