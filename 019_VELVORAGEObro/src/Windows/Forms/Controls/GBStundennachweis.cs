@@ -566,6 +566,7 @@ select Datum,
 from GBTagestamm 
 inner join #Stundennachweis on GBTagestamm.Datum = Datum1 and GBTagestamm.#Mitarbeiter=mitarbeiterID 
 group by Datum
+order by Datum
 ";
 			var tagestammTable = new DataTable();
 			using (OleDbDataAdapter adapter = GBDB.Instance.CreateDataAdapter(sql22)) {
