@@ -200,10 +200,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     }
                     filter += " and ";
                 }
-                filter += "Datum > ?";
-                // Strict greater-than against the previous day's midnight is meant to include the
-                // ab day itself.
-                cmd.Parameters.Add(GBDB.Instance.CreateParameter(ab.Date.AddDays(-1)));
+                filter += "Datum >= ?";
+                // Greater-or-equal against the ab day's midnight includes the ab day itself and
+                // nothing before it.
+                cmd.Parameters.Add(GBDB.Instance.CreateParameter(ab.Date));
             }
 
             if (mitarbeiter >= 0)
