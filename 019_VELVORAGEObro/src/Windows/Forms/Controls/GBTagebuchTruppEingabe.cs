@@ -439,7 +439,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					sb.Append(",");
 				}
 
-				sb.Length--;//den letzten comma löschen
+				if (tagestammListe.DataSet.Tables[0].Rows.Count > 0)
+					sb.Length--;//den letzten comma löschen
+				else
+					sb.Append("null");
 
 				sb.Append(")");
 
@@ -574,7 +577,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 							else
 							{
 								insertCommand.CommandText = "insert into gbtagestamm (Datum,#Mitarbeiter,TGsteuerfrei,TGsteuerpflichtig,Zulage1,Zulage2,Zulage3,Auslagen,Abfahrt,Rückkehr,Sollstunden) values (?,?,?,?,?,?,?,?,?,?,?)";
-								insertCommand.Parameters.Add(GBDB.Instance.CreateParameter(today.ToShortDateString()));
+								insertCommand.Parameters.Add(GBDB.Instance.CreateParameter(today.Date));
 								insertCommand.Parameters.Add(GBDB.Instance.CreateParameter(dr["#Mitarbeiter"]));
 							}
 							insertCommand.Parameters.Add(CreateDecimalParameter(dr["TGsteuerfrei"]));
