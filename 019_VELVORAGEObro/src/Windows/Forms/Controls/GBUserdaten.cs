@@ -171,14 +171,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
             string spaltenText = RemoveDroppedColumns(spaltenMasked);
             // Example: "A,B," becomes "[A],[B]" after masking and filtering, giving "_#Auftrag,
             // [A],[B]".
-            Columns += ", [" + spaltenText + "]";
+            if(spaltenText.Length != 0)
+                Columns += ", [" + spaltenText + "]";
         }
         private string RemoveDroppedColumns(string spaltenMasked) {
             string[] columnNames = ExtractColumnNames(spaltenMasked);
             var existColumnNames = GetExistingColumnList(columnNames);
             var existColumnText = JoinColumns(existColumnNames);
-            // If no configured column exists any more, this yields an empty string and Columns
-            // ends with ", []".
+            // If no configured column exists any more, this yields an empty string and nothing
+            // is appended to Columns.
             return MaskEveryColumnName(existColumnText);
         }
         private string JoinColumns(List<string> existColumnNames) {
