@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.OleDb;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -444,7 +445,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             switch (typ.ColumnDataType)
             {
                 case ColumnDataType.Datum:
-                    defaultValue = defaultValue.Replace(".", "/");
+                    DateTime datum;
+                    if (DateTime.TryParseExact(defaultValue, new[] { "d.M.yyyy", "d.M.yyyy H:mm", "d.M.yyyy H:mm:ss", "yyyyMMdd HH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out datum))
+                        defaultValue = "'" + datum.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+                    else
+                        defaultValue = defaultValue.Replace(".", "/");
                     break;
                 case ColumnDataType.Fließkomma:
                     defaultValue = defaultValue.Replace(",", ".");
@@ -715,6 +720,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 var setValueString = Table.AddDefault(TableName, name, maskedDefaultValue);
                 var sql = "\r\n" + dropDefaultValueString + "\r\n" + setValueString + "\r\n";
                 ExecuteSql(name, sql);
+                CurrentRow["COLUMN_DEF"] = "(" + maskedDefaultValue + ")";
             }
 
             private void ExecuteSql(string columnName, string sql)
