@@ -95,7 +95,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             this.summaryItems.Clear();
             foreach(GridColumn column in view.Columns)
             {
-                this.summaryItems.Add(new GridSummaryItem(column.SummaryItem.SummaryType, column.SummaryItem.FieldName, column.SummaryItem.DisplayFormat, column.SummaryItem.Tag));
+                this.summaryItems.Add(new GridSummaryItem(column.SummaryItem.SummaryType, column.FieldName, column.SummaryItem.DisplayFormat, column.SummaryItem.Tag));
             }
             this.showFooter = view.OptionsView.ShowFooter;
         }
