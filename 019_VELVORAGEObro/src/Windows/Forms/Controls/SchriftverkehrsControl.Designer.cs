@@ -156,6 +156,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			if (!global::System.Windows.Forms.Designer.DesignMode)
 			{
 				ButtonAnsicht.Enabled = (ButtonPrint.Enabled = true);
+				setRecht();
 			}
 		}
 
