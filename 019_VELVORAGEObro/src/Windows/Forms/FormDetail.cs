@@ -364,16 +364,19 @@ public partial class FormDetail : GBForm
 	private string GetFormNameBy(string prefix)
 	{
 		var controlName = ObjektControl?.Name ?? prefix + FormName.IdentName(this);
-        var name = BookmarkInitializer.IsIndividuelleStatistik(controlName) ? "BarItem" : controlName.Replace("Objekt", prefix);
-        if (name == "Suche" && name == "Visualisieren")
+        return BookmarkInitializer.IsIndividuelleStatistik(controlName) ? "BarItem" : controlName.Replace("Objekt", prefix);
+	}
+
+    /// <summary>
+    /// Null for the search and visualisation views, which are neither shared nor copied.
+    /// </summary>
+    private string GetFormName()
+    {
+        var name = GetFormNameBy("");
+        if (name == "Suche" || name == "Visualisieren")
 	        return null;
 
         return name;
-	}
-
-    private string GetFormName()
-    {
-        return GetFormNameBy("");
     }
 
     /// <summary>
@@ -1429,10 +1432,9 @@ public partial class FormDetail : GBForm
 
 	private void MakeButtonsVisible()
     {
-        var tableName = GetTableName();
-        shareButton.Visible = tableName != null;
-
         var name = GetFormName();
+        shareButton.Visible = name != null;
+
         copyWindowButton.Visible = GEObüroMain.gbform.CanOpenMultiFormsBy(name);
 	}
 
@@ -1448,7 +1450,7 @@ public partial class FormDetail : GBForm
 
 	private void LoadObjekt(String id)
 	{
-		var args = new SelectEventArgs(GetFormName(), id);
+		var args = new SelectEventArgs(GetFormNameBy(""), id);
 		ObjektController.SetSelect(args);
 	}
 
