@@ -53,7 +53,7 @@ namespace VELVORA.Core.Forms.Initializer
 
 		private bool IsSingleRowSelected(GridView view)
 		{
-			return view.OptionsSelection.MultiSelectMode == GridMultiSelectMode.RowSelect || view.GetFullSelectedRowCount() > 0;
+			return view.GetSelectedRows().Length > 0 && (view.OptionsSelection.MultiSelectMode == GridMultiSelectMode.RowSelect || view.GetFullSelectedRowCount() > 0);
 		}
 
 		private IEnumerable<object> GetSelectedRowObjects(GridView view)
