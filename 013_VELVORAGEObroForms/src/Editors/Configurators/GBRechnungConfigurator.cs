@@ -63,12 +63,11 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
 			if (!(appliedFilters.TryGetValue(view, out applied) && applied == view.RowFilter && baseFilters.TryGetValue(view, out baseFilter)))
 				baseFilter = view.RowFilter;
 			baseFilters[view] = baseFilter;
-			string and = (baseFilter.Length > 0) ? "AND" : string.Empty;
-
 			// The find filter must be an invoice filter, or this cast throws.
 			string myFilter = ((RechnungFilter)FindFilter).GetFilter();
+			string and = (baseFilter.Length > 0 && myFilter.Length > 0) ? "AND" : string.Empty;
 
-			view.RowFilter = baseFilter + " " + and + " " + myFilter;
+			view.RowFilter = (and.Length > 0 ? "(" + baseFilter + ")" : baseFilter) + " " + and + " " + (and.Length > 0 ? "(" + myFilter + ")" : myFilter);
 			appliedFilters[view] = view.RowFilter;
 			RepositoryItemGridLookUpEditBase properties = (RepositoryItemGridLookUpEditBase)GetProperties(sender);
 			CheckEdit ceLive = GetCheckEdit(lookUpEdit);
