@@ -285,11 +285,11 @@ where #Dokument={docId} and #Vorgangsart>1 And #Vorgangsart<10";
         public string GetFileNameFor(int docId)
         {
             var cmd = $@"
-SELECT Name + Dokumenttyp as Name 
+SELECT Name + ISNULL(Dokumenttyp,'') as Name 
 FROM GBDokument 
 WHERE ID = {docId}";
 
-            var fileName = connector.ExecuteScalar<string>(cmd);
+            var fileName = connector.ExecuteScalar<string>(cmd) ?? string.Empty;
             // Each invalid file-name character becomes an underscore, e.g. "A/B.pdf" gives
             // "A_B.pdf".
             fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
