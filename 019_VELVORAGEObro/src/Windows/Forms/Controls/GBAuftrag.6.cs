@@ -169,7 +169,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                                 double oldplan = this.getDouble(kalkRow["Planstunden"]);
                                 // Scales each group by the same factor so the old proportions
                                 // stay, e.g. target 80, old total 100, a group with 25 gets 20.
-                                kalkRow["Planstunden"] = erledigt * oldplan / planSumme;
+                                kalkRow["Planstunden"] = planSumme != 0.0 ? erledigt * oldplan / planSumme : 0.0;
                                 rowCalc(kalkRow);
                             }
                         }
@@ -199,9 +199,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                                 if ((kalkRow.RowState != System.Data.DataRowState.Deleted)
                                      && ((int)kalkRow["#mitarbeitergruppe"] > -1))
                                 {
-                                    // With no earlier rate to scale from, each group is set to an
-                                    // equal share of soll - ist, e.g. (80 - 20) / 3 = 20.
-                                    kalkRow["Planstunden"] = (soll - ist) / gruppenzahl;
+                                    // With no earlier rate to scale from, each group gets an
+                                    // equal share of soll - ist added, e.g. (80 - 20) / 3 = 20.
+                                    kalkRow["Planstunden"] = getDouble(kalkRow["Planstunden"]) + (soll - ist) / gruppenzahl;
                                     rowCalc(kalkRow);
                                 }
                             }
