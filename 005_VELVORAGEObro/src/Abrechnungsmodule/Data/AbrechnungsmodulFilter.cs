@@ -138,6 +138,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data {
     /// </summary>
     private int GetKostenordnungsModulDaten(List<int> ids, List<int> koList, Dictionary<string, System.Collections.Generic.KeyValuePair<string, int>> neusteKO, Dictionary<string, int> letzteKO) {
       int ret = -1;
+      var letzteVersion = new Dictionary<string, string>();
       var module = Abrechnungsmodul.CreateDBAbrechnungsmodule();
       foreach (var modul in module) {
         if (modul.IsLizenziert && !modul.IsGesperrt) {
@@ -150,11 +151,16 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data {
             System.Collections.Generic.KeyValuePair<string, int> kurzVersion;
             if (neusteKO.TryGetValue(kurzNameMod, out kurzVersion)) {
               // Numeric comparison of the suffix when both are numbers, so "10" sorts after "9";
-              // only the version directly replaced is kept in letzteKO.
+              // the second newest version is kept in letzteKO, in whatever order they are read.
               if (CompareVersion(kurzVersionMod, kurzVersion.Key) > 0) {
                 //es gibt eine neuere Version
                 letzteKO[kurzNameMod] = kurzVersion.Value;
+                letzteVersion[kurzNameMod] = kurzVersion.Key;
                 neusteKO[kurzNameMod] = new System.Collections.Generic.KeyValuePair<string, int>(kurzVersionMod, modul.ID);
+              }
+              else if (CompareVersion(kurzVersionMod, kurzVersion.Key) < 0 && (!letzteVersion.TryGetValue(kurzNameMod, out string letzte) || CompareVersion(kurzVersionMod, letzte) > 0)) {
+                letzteKO[kurzNameMod] = modul.ID;
+                letzteVersion[kurzNameMod] = kurzVersionMod;
               }
             }
             else {
