@@ -197,7 +197,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Data
           value = xrechnungData.AuftragInfo.LieferinfoName;
           break;
         case 71:
-          value = String.Join(" / ", BT71_LieferinfoKennungOrt, BT71_LieferinfoKennungOrtID);
+          value = String.Join(" / ", BT71_LieferinfoKennungOrt?.ToString(), BT71_LieferinfoKennungOrtID);
           break;
         case 72:
           value = xrechnungData.LeistungsDatum;
