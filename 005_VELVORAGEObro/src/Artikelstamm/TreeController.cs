@@ -50,9 +50,9 @@ namespace VELVORA.GEObüro.Artikelstamm {
                                            this.controller.ImportCommand.RaiseCanExecuteChanged();
                                            this.controller.DeleteCommand.RaiseCanExecuteChanged();
                                            this.controller.ExportCommand.RaiseCanExecuteChanged();
-                                           // Throws if the selection is set to null, because the
-                                           // type of the item is read without a null check.
-                                           resources.ResourceName = SelectedItem.GetType().Name;
+                                           // A null selection keeps the last resource name.
+                                           if (SelectedItem != null)
+                                               resources.ResourceName = SelectedItem.GetType().Name;
                                        };
         }
 
