@@ -173,8 +173,8 @@ WHERE gbdokument.id NOT IN (select #dokument FROM DokumentIdsWhereFsDatenExistVi
                 {
                     foreach (DataRow row in table.Rows)
                     {
-                        // Each row's error is swallowed so that one failure does not stop the
-                        // rest; the source file of a failed row is kept.
+                        // A row's error stops the move and reaches the caller, which reports it;
+                        // the source file of the failed row is kept.
                         try
                         {
                             int id = (int)row["ID"];
@@ -185,7 +185,7 @@ WHERE gbdokument.id NOT IN (select #dokument FROM DokumentIdsWhereFsDatenExistVi
                             // file is never deleted before its content is stored.
                             File.Delete(sourceFile);
                         }
-                        catch (Exception) { }
+                        catch (Exception) { throw; }
                     }
                 }
                 else
