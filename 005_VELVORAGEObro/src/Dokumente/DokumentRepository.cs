@@ -355,13 +355,13 @@ where #Dokument={docId} and #Vorgangsart>1 And #Vorgangsart<10";
 		public string GetFileNameFor(int docId)
 		{
 			var selectString = $@"
-SELECT Name + Dokumenttyp as Name 
+SELECT Name + ISNULL(Dokumenttyp,'') as Name 
 FROM GBDokument WITH (NOLOCK)
 WHERE ID = {docId}";
 
-			var fileName = connector.ExecuteScalar<string>(selectString);
+			var fileName = connector.ExecuteScalar<string>(selectString) ?? string.Empty;
 			// Characters not allowed in file names are replaced by underscores, so "a/b.pdf"
-			// becomes "a_b.pdf"; a missing document row makes Split throw on null.
+			// becomes "a_b.pdf".
 			fileName = string.Join("_", fileName.Split(Path.GetInvalidFileNameChars()));
 			return fileName;
 		}
