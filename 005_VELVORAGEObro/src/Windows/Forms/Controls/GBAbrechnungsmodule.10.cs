@@ -550,8 +550,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // With no invoice number selected, a differing number of Kostenträger items is
                 // already a change and the per-item loop is skipped.
                 if (RechnungsID == (-1))
-                    if (AnsatzKonfigurationen.KostenträgerItems == null && KostenträgerItems != null ||
-                        KostenträgerItems.Length != AnsatzKonfigurationen.KostenträgerItems.Length)
+                    if ((AnsatzKonfigurationen.KostenträgerItems == null) != (KostenträgerItems == null) ||
+                        (KostenträgerItems != null && KostenträgerItems.Length != AnsatzKonfigurationen.KostenträgerItems.Length))
                     {
                         eCheckChanges.HasChanges = true;
                         return;
@@ -560,7 +560,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // Items are matched by position against BaseAufteilung.KtIDs, so the same payers
                 // in a different order also count as a change. Example: saved KtIDs {5, 7} and
                 // items {7, 5} flag a change at index 0.
-                foreach (GBComboBoxKostenträger.KostenträgerItem kostenträgerItem in AnsatzKonfigurationen.KostenträgerItems)
+                foreach (GBComboBoxKostenträger.KostenträgerItem kostenträgerItem in AnsatzKonfigurationen.KostenträgerItems ?? Enumerable.Empty<GBComboBoxKostenträger.KostenträgerItem>())
                 {
                     count++;
                     if (count >= BaseAufteilung.KtIDs.Length || kostenträgerItem.KostenträgerID != BaseAufteilung.KtIDs[count] ||
