@@ -40,7 +40,7 @@ public partial class GBAdressSchriftverkehr : SchriftverkehrsControl
 		resources.ApplyResources(comboErsteller, "comboErsteller");
 		comboErsteller.Name = "comboErsteller";
 		comboErsteller.Typ = "Benutzer";
-		comboErsteller.Click += new EventHandler(comboErsteller_Changed);
+		comboErsteller.SelectedIndexChanged += new EventHandler(comboErsteller_Changed);
 		//
 		// label4
 		//
