@@ -167,7 +167,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					}
 					else
 					{
-						compare =  " like '$%'";
+						compare =  " like '$%' ESCAPE '\\'";
 						start = 0;
 					}
 
@@ -180,7 +180,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						string tok2 = tok.Substring(0, Math.Min(tok.Length,Adress.WortIndexLänge) );
 						if (tok2.Length > 0)
 							// Klausel für weiter 'joins'
-							addjoin(sb, "GBAdresseWortIndex where Wort " + compare.Replace("$", tok2) + " ESCAPE '\\'", i++);
+							addjoin(sb, "GBAdresseWortIndex where Wort " + compare.Replace("$", tok2), i++);
 					}
 				}
 				first = false;
