@@ -867,7 +867,7 @@ join GBMitarbeitergruppeStundensatz
               if ((row.RowState != DataRowState.Deleted) && ((int) row["#mitarbeitergruppe"] > -1))
               {
                 double rowplanstd = getDouble(row["Planstunden"]);
-                row["Planstunden"] = l*rowplanstd/plansumme;
+                row["Planstunden"] = plansumme != 0 ? l*rowplanstd/plansumme : 0;
                 rowCalc(row);
               }
             }
@@ -897,7 +897,7 @@ join GBMitarbeitergruppeStundensatz
                 {
                   // subtrahieren der bereits geleisteten Stunden von der Stunden die erledigt sein sollen, dies mach aber nur sinn, wenn
                   // es mehr als die bereits geleisteten Stunden sind deswegen Division durch Null gibt sonst einen Fehler
-                  row["Planstunden"] = (x - y)/b;
+                  row["Planstunden"] = getDouble(row["Planstunden"]) + (x - y)/b;
 
                   rowCalc(row);
                 }
