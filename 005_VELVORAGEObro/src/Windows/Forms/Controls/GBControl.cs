@@ -1275,9 +1275,9 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
             start += 6;
             int end = lower.IndexOf(" ", start);
             if (end < 0)
-                return null;
-            // Returns the word after the first " from " in lower case, or null if there is no
-            // following space.
+                end = lower.Length;
+            // Returns the word after the first " from " in lower case; without a following space
+            // the rest of the select is the name.
             return lower.Substring(start, end - start);
         }
 
@@ -1959,6 +1959,7 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
                 }
                 catch (DBConcurrencyException ex)
                 {
+                    abortMessage = true;
                     var message =
                         ml.ml_string(2242,
                             "Ein Wert wurde zwischenzeitlich geändert. Der Datensatz wird aktualisiert.");
@@ -1972,6 +1973,7 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
                 }
                 catch (DataBaseException ex)
                 {
+                    abortMessage = true;
                     Control c = ex.Sender as Control;
                     LogWriter.Debug(Logger, this, ex.Message, ex, nameof(Speichern));
                     ErrorMessage(ex.Message);
@@ -1985,6 +1987,7 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
                 }
                 catch (OleDbException ex)
                 {
+                    abortMessage = true;
                     // A unique-key violation: the constraint name between quotes is looked up to
                     // name the column in the message.
                     if (ex.ErrorCode == -2147217873
@@ -2020,6 +2023,7 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
                 }
                 catch (ApplicationException ex)
                 {
+                    abortMessage = true;
                     var sb = new StringBuilder();
                     Exception e = ex;
                     // All messages of the inner exception chain are joined, one per line.
