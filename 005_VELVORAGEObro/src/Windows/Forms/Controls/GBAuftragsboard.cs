@@ -322,8 +322,7 @@ public class GBAuftragsboard : GridControlView<AuftragsboardViewModel>
     private void TileView1_CustomRowFilter(object sender, RowFilterEventArgs e)
     {
         TileView          view      = (TileView)sender;
-        int               rowHandle = view.GetRowHandle(e.ListSourceRow);
-        IAuftragsboardItem item      = (IAuftragsboardItem)view.GetRow(rowHandle)!;
+        IAuftragsboardItem item      = (IAuftragsboardItem)view.DataController.GetListSourceRow(e.ListSourceRow)!;
 
         if (item.Ende.HasValue) // ausgeblendeten Datensätze dürfen nicht angezeigt werden
         {
