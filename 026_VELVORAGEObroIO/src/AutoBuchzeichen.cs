@@ -59,7 +59,7 @@ namespace VELVORA.GEObüro.IO
 				{
 					annotatorSymbol = getBuchzeichen(abgabeartNr, buchzeichennr);
 					buchzeichennr++;
-				} while (ExistsBuchZeichen(annotatorSymbol, false) && buchzeichennr < letzteBuchzeichenNummer);
+				} while (ExistsBuchZeichen(annotatorSymbol, false) && buchzeichennr <= letzteBuchzeichenNummer + 1);
 
 				// The check subtracts 1 because the counter has already been advanced past the
 				// number in use.
