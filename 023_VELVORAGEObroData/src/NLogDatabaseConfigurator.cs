@@ -166,7 +166,7 @@ namespace VELVORA.GEObüro.Data
             target.Parameters.Add(new DatabaseParameterInfo
             {
                 Name = "@datum",
-                DbType = "Date",
+                DbType = "DateTime",
                 Layout = "${date}"
             });
             target.Parameters.Add(new DatabaseParameterInfo
