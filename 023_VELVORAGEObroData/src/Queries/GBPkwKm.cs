@@ -93,7 +93,7 @@ join
 		FROM (
 			select 
 				#Mitarbeiter, 
-				DATEADD(DAY, -Day(datum) + 1,Datum) Datum,
+				cast(Datum as date) Datum,
 				isnull(GBDienstreiseMitarbeiter.km_privat, GBDienstreise.km_privat) km 
 			from GBDienstreiseMitarbeiter
 			join GBDienstreise on GBDienstreise.ID=#Dienstreise 
