@@ -125,9 +125,9 @@ END" );
 
 				if( c == '%' )
 				{
-					// A "%" at the very end of the format makes this index past the string and
-					// throws.
 					i++;
+					if( i >= n )
+						break;
 					c = format[i];
 
 					switch( c )
