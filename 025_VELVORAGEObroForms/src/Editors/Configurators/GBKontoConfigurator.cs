@@ -48,11 +48,10 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
                 SearchLookUpEdit lookup = (SearchLookUpEdit)sender;
                 DataView view = lookup.Properties.DataSource as DataView;
                 oldRowfilter = view.RowFilter;
-                // Adds AND only when a filter exists; with an empty account filter the result ends
-                // in a bare "AND ".
-                string and = view.RowFilter.Length > 0 ? "AND" : string.Empty;
                 string contofilter = (FindFilter as KontoFilter)?.GetFilter() ?? string.Empty;
-                view.RowFilter = $"{view.RowFilter} {and} {contofilter}";
+                // Adds AND only when both a filter and an account filter exist.
+                string and = view.RowFilter.Length > 0 && contofilter.Length > 0 ? "AND" : string.Empty;
+                view.RowFilter = and.Length > 0 ? $"({view.RowFilter}) {and} ({contofilter})" : $"{view.RowFilter} {contofilter}";
             }
         }
     }
