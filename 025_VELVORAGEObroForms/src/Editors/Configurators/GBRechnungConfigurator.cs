@@ -43,10 +43,10 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
             DataView view = lookup.Properties.DataSource as DataView;
             // The filter is appended on every popup and never restored, so repeated openings keep
             // lengthening the filter string.
-            string and = view.RowFilter.Length > 0 ? "AND" : string.Empty;
             // FindFilter must be a RechnungFilter here, otherwise the cast throws.
             string contofilter = ((RechnungFilter)FindFilter).GetFilter();
-            view.RowFilter = $"{view.RowFilter} {and} {contofilter}";
+            string and = view.RowFilter.Length > 0 && contofilter.Length > 0 ? "AND" : string.Empty;
+            view.RowFilter = and.Length > 0 ? $"({view.RowFilter}) {and} ({contofilter})" : $"{view.RowFilter} {contofilter}";
             RepositoryItemGridLookUpEditBase lkUp = (RepositoryItemGridLookUpEditBase)GetProperties(sender);
             CheckEdit checkEdit = GetCheckEdit(lookup);
             // Enables search over all columns each time the popup opens.
