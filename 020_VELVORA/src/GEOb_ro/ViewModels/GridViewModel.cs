@@ -252,9 +252,9 @@ namespace VELVORA.GEObüro.ViewModels
 
         protected bool CanPrint(object o)
         {
-            // A bool parameter is checked against the preview right, anything else against the
+            // A true parameter is checked against the preview right, anything else against the
             // print right. An AllowPrint handler receives that result and may override it.
-            bool recht = o is bool ? IsVorschauErlaubt() : IsErzeugenErlaubt();
+            bool recht = true.Equals(o) ? IsVorschauErlaubt() : IsErzeugenErlaubt();
             bool erlaubt = Controller.ReportGenerator != null && recht;
             return AllowPrint?.Invoke(o, erlaubt) ?? erlaubt;
         }
