@@ -291,7 +291,7 @@ having (grouping(sv_nummer)=0 or grouping(#Mitarbeiter)=1)
 				// With only sums shown, day rows are filtered out and the date column is hidden by
 				// width 0.
 				if(chkSummen.CheckState == CheckState.Checked) {
-					ds.Tables[0].DefaultView.RowFilter = "_IsSumme=1";
+					ds.Tables[0].DefaultView.RowFilter = "_IsSumme=true";
 					((DataGrid)DataGrid).TableStyles[0].GridColumnStyles["Datum"].Width = 0;
 				}
 			}
