@@ -155,6 +155,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             var menuItem = sender as ToolStripItem;
             SetColumn();
+            rowHandle = View.FocusedRowHandle;
             Adapter.Speichern(this, (AuftragDataAdapter.ValidFields)menuItem.Tag, AbrechnungsartBerechnung.BerechnungsInfo.AuftragsID);
         }
 
@@ -231,9 +232,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                 if(!isChanged)
                 {
-                    // Takes the second-to-last visible row as the just-added row, assuming new
+                    // Takes the last row of the data source as the just-added row, assuming new
                     // rows sit at the end.
-                    int rowHandleNew = gridView.GetRowHandle(gridView.RowCount - 2);
+                    int rowHandleNew = gridView.GetRowHandle(gridView.DataController.ListSourceRowCount - 1);
 
                     gridView.DeleteRow(rowHandleNew);
                 }
@@ -261,7 +262,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             foreach(PropertyInfo prop in o.GetType().GetProperties())
             {
                 // A master data value in defaultDict wins over the property's DefaultValue
-                // attribute; with neither, the default is null.
+                // attribute; with neither, the default of the property type is used.
                 object defaultVal = GetDefaultValue(prop);
                 object value = prop.GetValue(o, null);
 
@@ -303,6 +304,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if(attributes != null && attributes.Length > 0)
                 {
                     objValue = ((DefaultValueAttribute)attributes[0]).Value;
+                }
+                else if(propertyInfo.PropertyType.IsValueType)
+                {
+                    objValue = Activator.CreateInstance(propertyInfo.PropertyType);
                 }
             }
 
