@@ -169,8 +169,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
                     }
                     deleteCondition += " and ";
                 }
-                deleteCondition += "Datum > ?";
-                cmd.Parameters.Add(GBDB.Instance.CreateParameter(ab.Date.AddDays(-1)));
+                deleteCondition += "Datum >= ?";
+                cmd.Parameters.Add(GBDB.Instance.CreateParameter(ab.Date));
             }
             if (mitarbeiter >= 0) { //Mitarbeiter
                 deleteCondition += " and #Mitarbeiter = ?";
