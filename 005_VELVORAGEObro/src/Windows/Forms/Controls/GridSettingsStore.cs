@@ -95,7 +95,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
             foreach (GridColumn column in view.Columns)
             {
-                summaryItems.Add(new GridSummaryItem(column.SummaryItem.SummaryType, column.SummaryItem.FieldName, column.SummaryItem.DisplayFormat, column.SummaryItem.Tag));
+                summaryItems.Add(new GridSummaryItem(column.SummaryItem.SummaryType, column.FieldName, column.SummaryItem.DisplayFormat, column.SummaryItem.Tag));
             }
 
             showFooter = view.OptionsView.ShowFooter;
