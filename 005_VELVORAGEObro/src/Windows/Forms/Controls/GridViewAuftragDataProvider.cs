@@ -125,6 +125,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             var item = sender as f.ToolStripItem;
             SetColumn();
+            rowHandle = View.FocusedRowHandle;
             Adapter.Speichern(this, (AuftragDataAdapter.ValidFields)item.Tag, BerechnungsInfo.AuftragsID);
         }
 
@@ -202,7 +203,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if (!isChanged)
                 {
                     // Hier Zeile wirklich löschen, weil keine Änderung.
-                    var handle = row.GetRowHandle(row.RowCount - 2);
+                    var handle = row.GetRowHandle(row.DataController.ListSourceRowCount - 1);
                     row.DeleteRow(handle);
                 }
             }
@@ -266,6 +267,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if (attributes != null && attributes.Length > 0)
                 {
                     defaultValue = ((DefaultValueAttribute)attributes[0]).Value;
+                }
+                else if (propertyInfo.PropertyType.IsValueType)
+                {
+                    defaultValue = Activator.CreateInstance(propertyInfo.PropertyType);
                 }
             }
             return defaultValue;
