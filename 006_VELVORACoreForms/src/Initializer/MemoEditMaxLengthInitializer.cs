@@ -24,10 +24,9 @@ namespace VELVORA.Core.Forms.Initializer
             {
                 return;
             }
-            var memoEdit = (sender as MemoEdit);
             // This measures the text after this change. Changes pass while that text is within
             // maxLength.
-            if (System.Convert.ToString(e.NewValue).Length > maxLength)
+            if (e.NewValue.ToString().Length > maxLength)
             {
                 e.Cancel = true;
                 return;

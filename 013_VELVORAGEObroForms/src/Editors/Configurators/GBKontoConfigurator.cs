@@ -56,10 +56,7 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
 				// AND is inserted only when both an existing filter and an account filter are present.
 				string and = (view.RowFilter.Length > 0 && myFilter.Length > 0) ? "AND" : string.Empty;
 
-				view.RowFilter = string.Format("{0} {1} {2}",
-					(view.RowFilter.Length > 0) ? "(" + view.RowFilter + ")" : string.Empty,
-					and,
-					(myFilter.Length > 0) ? "(" + myFilter + ")" : string.Empty);
+				view.RowFilter = (and.Length > 0) ? $"({view.RowFilter}) {and} ({myFilter})" : $"{view.RowFilter} {myFilter}";
 			}
 		}
 	}

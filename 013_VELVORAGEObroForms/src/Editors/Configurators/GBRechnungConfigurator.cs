@@ -67,7 +67,7 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
 			string myFilter = ((RechnungFilter)FindFilter).GetFilter();
 			string and = (baseFilter.Length > 0 && myFilter.Length > 0) ? "AND" : string.Empty;
 
-			view.RowFilter = (and.Length > 0 ? "(" + baseFilter + ")" : baseFilter) + " " + and + " " + (and.Length > 0 ? "(" + myFilter + ")" : myFilter);
+			view.RowFilter = (and.Length > 0) ? $"({baseFilter}) {and} ({myFilter})" : $"{baseFilter} {myFilter}";
 			appliedFilters[view] = view.RowFilter;
 			RepositoryItemGridLookUpEditBase properties = (RepositoryItemGridLookUpEditBase)GetProperties(sender);
 			CheckEdit ceLive = GetCheckEdit(lookUpEdit);

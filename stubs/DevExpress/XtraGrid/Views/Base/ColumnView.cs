@@ -13,6 +13,7 @@ public class ColumnView : BaseView {
     /// <summary>The rules of conditional formatting; the stand-in keeps them but does not apply them.</summary>
     public DevExpress.XtraGrid.GridFormatRuleCollection FormatRules { get; } = new DevExpress.XtraGrid.GridFormatRuleCollection();
     public ColumnView() { Columns = new GridColumnCollection(this); }
+    public DataController DataController => new CurrencyDataController(this);
     public GridColumnCollection Columns { get; }
     internal override IEnumerable<KeyValuePair<string, object>> LayoutParts => Columns.Select(c => new KeyValuePair<string, object>(string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name, c));
     public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();

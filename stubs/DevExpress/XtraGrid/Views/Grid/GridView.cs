@@ -51,7 +51,6 @@ public class GridView : ColumnView {
     public bool CanShowEditor => !OptionsBehavior.ReadOnly && OptionsBehavior.Editable && FocusedColumn?.ReadOnly == false;
     public bool FocusedRowModified => Grid?.IsCurrentRowDirty == true;
     public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
-    public DataController DataController => new CurrencyDataController(this);
     public override int FocusedRowHandle {
         get => Grid?.CurrentCell?.RowIndex ?? base.FocusedRowHandle;
         set { base.FocusedRowHandle = value; if (Grid != null && value >= 0 && value < Grid.RowCount && Grid.ColumnCount > 0) Grid.CurrentCell = Grid.Rows[value].Cells[Grid.CurrentCell?.ColumnIndex ?? FirstVisibleCell()]; }

@@ -1,5 +1,4 @@
 // Stand-in for DevExpress (DevExpress.XtraGrid.Views.Tile.TileView): plain Windows Forms, no look and feel of its own.
-using DevExpress.Data;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Tile.ViewInfo;
 
@@ -7,7 +6,6 @@ namespace DevExpress.XtraGrid.Views.Tile;
 
 public class TileView : ColumnView {
     public TileViewHitInfo CalcHitInfo(Point point) => new TileViewHitInfo();
-    public DataController DataController => new CurrencyDataController(this);
     public TileViewColumns ColumnSet { get; } = new TileViewColumns();
     public DevExpress.Utils.ContextItemCollection ContextButtons { get; } = new DevExpress.Utils.ContextItemCollection();
     public DevExpress.Utils.ContextButtonOptions ContextButtonOptions { get; } = new DevExpress.Utils.ContextButtonOptions();
