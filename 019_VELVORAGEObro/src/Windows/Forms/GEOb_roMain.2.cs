@@ -253,12 +253,13 @@ namespace VELVORA.GEObüro.Windows.Forms
                 //Hintergrundbild
                 if (File.Exists(GBEinstellungen.Basispfad + "\\hintergrund.png"))
                 {
-                    // The file is read through a stream that is closed right after, and the Bitmap
-                    // keeps its own pixel data, so hintergrund.png stays unlocked while the
-                    // application runs.
+                    // The file is read through a stream that is closed right after, and the copy of
+                    // the loaded Bitmap keeps its own pixel data, so hintergrund.png stays unlocked
+                    // while the application runs.
                     using (var fs = File.OpenRead(GBEinstellungen.Basispfad + "\\hintergrund.png"))
+                    using (var geladen = new Bitmap(fs))
                     {
-                        pictureEditBackground.Image = new Bitmap(fs);
+                        pictureEditBackground.Image = new Bitmap(geladen);
                     }
 
                     pictureEditBackground.Properties.SizeMode = DevExpress.XtraEditors.Controls.PictureSizeMode.Stretch;
