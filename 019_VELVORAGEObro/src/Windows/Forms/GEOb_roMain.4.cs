@@ -33,6 +33,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -57,10 +58,17 @@ namespace VELVORA.GEObüro.Windows.Forms
         private void SetFormIcon(Form form, string imageKey) { SetFormIcon(form, imageCollection16_16.Images[imageKey]); }
         private void SetFormIcon(Form form, Image icon)
         {
-            // Copies the image into a bitmap so GetHicon can build an icon handle from it.
-            Bitmap bitmap = new Bitmap(icon);
-            form.Icon = Icon.FromHandle(bitmap.GetHicon());
+            // Copies the image into a bitmap so GetHicon can build an icon handle from it. The
+            // form gets a clone that owns its own handle; user32 exists only on Windows.
+            using (Bitmap bitmap = new Bitmap(icon))
+            {
+                IntPtr hIcon = bitmap.GetHicon();
+                form.Icon = (Icon)Icon.FromHandle(hIcon).Clone();
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) { DestroyIcon(hIcon); }
+            }
         }
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
         public BarItem FindItemByTableName(string name) { return this.FindItem(name); }
         private BarItem FindItem(string name)
         {
