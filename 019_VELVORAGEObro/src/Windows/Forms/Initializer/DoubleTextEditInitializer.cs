@@ -18,6 +18,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
             var result = e;
             // Uses the current culture's number format and throws on text that is not a number.
             result.Value = e.Value != null && !string.IsNullOrEmpty(e.Value.ToString()) ? (double?) double.Parse(e.Value.ToString()) : (double?) null;
+            result.Handled = true;
         }
     }
 }
