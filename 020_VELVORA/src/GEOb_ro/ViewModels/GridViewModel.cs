@@ -241,10 +241,10 @@ namespace VELVORA.GEObüro.ViewModels
         protected void Print(object o)
         {
             // A Printing handler can cancel by returning false. With no handler the report is
-            // created. The parameter must be a bool, which is passed on to CreateReport.
+            // created. A bool parameter is passed on to CreateReport, any other parameter passes false.
             if (Printing?.Invoke(o) ?? true)
             {
-                Controller.CreateReport((bool)o);
+                Controller.CreateReport(o is bool && (bool)o);
             }
         }
 
