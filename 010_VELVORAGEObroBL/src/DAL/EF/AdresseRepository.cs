@@ -3,6 +3,7 @@ using VELVORA.GEObüro.Domain;
 using System;
 using System.Data;
 using System.Data.Entity;
+using System.Globalization;
 using System.Linq;
 
 namespace VELVORA.GEObüro.DAL.EF
@@ -70,6 +71,24 @@ END;
             // has to run first.
             CreateUserDefinedIfNotExist(name, type);
             string quotedName = name.Replace("]", "]]");
+            if (value is string)
+            {
+                string widenSql = $@"
+IF EXISTS(
+  SELECT TOP 1 1
+  FROM INFORMATION_SCHEMA.COLUMNS
+  WHERE 
+    [TABLE_NAME] = 'GBAdresseUserdaten'
+    AND [COLUMN_NAME] = @p0
+    AND [DATA_TYPE] = 'varchar'
+    AND [CHARACTER_MAXIMUM_LENGTH] BETWEEN 1 AND @p1)
+BEGIN
+  ALTER TABLE [GBAdresseUserdaten]
+    ALTER COLUMN [{quotedName}] {type} NULL
+END;
+";
+                context.Database.ExecuteSqlCommand(widenSql, name, ((string)value).Length - 1);
+            }
             // https://stackoverflow.com/questions/18887417/set-value-of-an-field-if-it-exists-and-insert-it-otherwise
             string sql =
                 $@"
@@ -100,7 +119,7 @@ END;
             name = name.Replace(".", "").Replace(" ", "_");
             string quotedName = name.Replace("]", "]]");
 
-            string cmd = $@"SELECT [{quotedName}]
+            string cmd = $@"SELECT CAST([{quotedName}] AS nvarchar(max))
   FROM GBAdresseUserdaten
   WHERE _#Adresse = {adresseId}";
 
@@ -113,12 +132,12 @@ END;
         {
             if (value is bool) return "bit";
             // Width is at least 50, or the value's length if longer; a 120-character string
-            // creates varchar(120). An existing column keeps its first width.
+            // creates varchar(120). A narrower existing varchar column is widened before storing.
             if (value is string) return $"varchar({Math.Max(50, value.ToString().Length)})";
             if (value is int) return "INT";
 
-            // Types other than bool, string and int yield no SQL type.
-            return null;
+            // Types other than bool, string and int are stored as invariant text.
+            return "varchar(max)";
         }
 
         private string GetDbValue(object value)
@@ -126,7 +145,7 @@ END;
             if (value is bool) return (bool)value ? "1" : "0";
             if (value is string || value is int) return value.ToString();
 
-            return null;
+            return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
         public GBAdresse Create(string vorname, string nachname, string firma, string straße, string hausnr, string plz, string ort, string telefon)
