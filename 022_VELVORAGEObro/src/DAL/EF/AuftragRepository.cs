@@ -4,6 +4,7 @@ using System;
 using System.Data.Entity;
 using System.Linq;
 using System.Data.Entity.Validation;
+using System.Globalization;
 
 namespace VELVORA.GEObüro.DAL.EF
 {
@@ -164,10 +165,29 @@ END;
         {
             name = name.Replace(".", "").Replace(" ", "_");
             var dbValue = GetDbValue(value);
-            // Value types other than bool, string and int give a null type and a null value.
+            // Value types other than bool, string and int are stored as invariant text.
             var dbType = GetDbType(value);
             CreateUserDefinedIfNotExist(name, dbType);
             var column = QuoteIdentifier(name);
+            if (value is string)
+            {
+                // A varchar column narrower than the value is widened first.
+                var widenSql = @"
+IF EXISTS(
+  SELECT TOP 1 1
+  FROM INFORMATION_SCHEMA.COLUMNS
+  WHERE 
+    [TABLE_NAME] = 'GBAuftragUserdaten'
+    AND [COLUMN_NAME] = @p0
+    AND [DATA_TYPE] = 'varchar'
+    AND [CHARACTER_MAXIMUM_LENGTH] BETWEEN 1 AND @p1)
+BEGIN
+  ALTER TABLE [GBAuftragUserdaten]
+    ALTER COLUMN " + column + " " + dbType + @" NULL
+END;
+";
+                context.Database.ExecuteSqlCommand(widenSql, name, ((string)value).Length - 1);
+            }
             var sql = $@"
 IF EXISTS(
   SELECT _#Auftrag
@@ -194,7 +214,7 @@ END;
         public string GetUserdefined(int auftragId, string name)
         {
             name = name.Replace(".", "").Replace(" ", "_");
-            var sql = $@"SELECT {QuoteIdentifier(name)}
+            var sql = $@"SELECT CONVERT(varchar(max), {QuoteIdentifier(name)})
   FROM GBAuftragUserdaten
   WHERE _#Auftrag = {auftragId}";
             var dbValue = context.Database.SqlQuery<string>(sql).FirstOrDefault();
@@ -214,7 +234,7 @@ END;
                 return $"varchar({Math.Max(50, value.ToString().Length)})";
             if (value is int)
                 return "INT";
-            return null;
+            return "varchar(max)";
         }
 
         private string GetDbValue(object value)
@@ -223,7 +243,7 @@ END;
                 return ((bool)value) ? "1" : "0";
             if (value is string || value is int)
                 return value.ToString();
-            return null;
+            return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
