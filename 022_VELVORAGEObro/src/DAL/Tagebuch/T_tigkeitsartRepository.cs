@@ -32,6 +32,7 @@ namespace VELVORA.GEObüro.DAL.Tagebuch
         void Tätigkeitsarten_Loaded_SetRebuildInfoTätigkeitsartenList(object sender, EventArgs e)
         {
             infoTätigkeitsarten.Clear();
+            tätigkeitsartValid = false;
         }
 
         public bool SperreIgnorrieren(int id)
