@@ -79,10 +79,10 @@ WHERE ID={id};
         private string CreateSelectForVorgangsartIDs(int[] auftragIds)
         {
             string idList = string.Join(",", auftragIds);
-            // Selects step types not linked to the order type. The subquery uses "=", so the ID
-            // list must resolve to a single order type; an empty array produces "in ()".
+            // Selects step types not linked to any of the orders' order types; an empty array
+            // produces "in ()".
             return @"select ID from GBVorgangsart
-where ID not in (select #Vorgangsart from GBAuftragsartVorgangsart where #Auftragsart = (select #Auftragsart from GBAuftrag where ID in (" + idList + @")))";
+where ID not in (select #Vorgangsart from GBAuftragsartVorgangsart where #Auftragsart in (select #Auftragsart from GBAuftrag where ID in (" + idList + @")))";
         }
 
         private IEnumerable<int> GetIdsFromRows(DataTable table)
