@@ -223,9 +223,8 @@ namespace VELVORA.GEObüro.Tagebuch.Models
         [Column("#Tätigkeitsart")]
         public int? TätigkeitsartId
         {
-            // Reads the column as a non-nullable int, so a null in the row is not returned as
-            // null.
-            get => GetValue<int>("#Tätigkeitsart");
+            // Reads the column as a nullable int, so a null in the row is returned as null.
+            get => GetValue<int?>("#Tätigkeitsart");
             set
             {
                 if (Nullable.Equals(TätigkeitsartId, value))
