@@ -24,7 +24,7 @@ namespace VELVORA.GEObüro.Data
             this.büroKurzname = büroKurzname;
 
             Name = büroKurzname.Value
-            .Replace("#",
+            ?.Replace("#",
                      "");
         }
 
