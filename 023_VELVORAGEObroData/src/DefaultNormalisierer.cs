@@ -323,7 +323,7 @@ namespace VELVORA.GEObüro.Data
                     string funcName = "";
                     // An empty ID maps to -1, which is meant to match no row and so gives an empty
                     // name; text that is not a number makes int.Parse throw.
-                    int funcID = ((string)val) != "" ? int.Parse((string)val) : -1;
+                    int funcID = val.ToString() != "" ? int.Parse(val.ToString()) : -1;
                     DataRow dr = funktionTable.Rows.Find(funcID);
                     if (dr != null)
                     {
