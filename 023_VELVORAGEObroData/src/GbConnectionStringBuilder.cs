@@ -64,7 +64,7 @@ public class GbConnectionStringBuilder
     public GbConnectionStringBuilder(ILizenzManager lizenzManager, BüroKurznamePasswort bürokurzname, ISystemInfo systemInfo, string connectionString = null)
     {
         _bürokurzname = bürokurzname;
-        PW = lizenzManager?.Pwd ?? InstallPasswort;
+        PW = lizenzManager?.Pwd;
         _computerId = lizenzManager?.ComputerId ?? string.Empty;
         _computerName = systemInfo.GetClientName();
 
