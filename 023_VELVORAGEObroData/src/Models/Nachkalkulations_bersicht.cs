@@ -68,7 +68,7 @@ left join (
 			select GBAuftrag.ID #Auftrag, 
 				sum(isnull(s.Stundensatz,ISNULL(CASE WHEN s.AUSSEN=1 THEN StundensatzAussen ELSE StundensatzInnen END,0)) * Dauer) as Schätzwert,
 				Min(isnull(GBAuftrag.Nebenkosten,0)) Nebenkosten, 
-				Min(isnull(GBAuftrag.Festpreis,0)) Festpreis
+				Min(GBAuftrag.Festpreis) Festpreis
 			from GBAuftrag 
 			left join GBSchätzung s on GBAuftrag.ID=s.#Auftrag
 			left join GBMitarbeitergruppeStundensatz 
