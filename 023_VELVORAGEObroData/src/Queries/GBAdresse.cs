@@ -50,7 +50,7 @@ B2B = null,
 PLZ = '00000',
 Ort = 'ANONYMISIERT',
 Datum_anonymisiert = CONVERT(datetime2(0), SYSDATETIMEOFFSET() AT TIME ZONE 'Central European Standard Time'),
-#Benutzer_#anonymisiert={0}
+#Benutzer_#anonymisiert={{0}}
 WHERE ID {whereIn};
 
 delete from [{dbName}].dbo.GBAdresseKommunikation
