@@ -27,8 +27,8 @@ namespace VELVORA.GEObüro.Data.SFibu
 
             // Both subqueries group by invoice and VAT rate. The first leaves out booking types
             // ending in 3 (type % 100 = 3), so it yields net sums per rate; the second keeps them,
-            // so teilbetrag is the gross sum. Because the second also groups by rate, an invoice
-            // with two rates joins to two gross rows per net row.
+            // so teilbetrag is the gross sum of that rate. They are joined on invoice and rate, so
+            // each net row meets exactly one gross row.
             return string.Format(@"
 						select gbrechnung.Buchungszeichen, gbrechnung.nummer, gbrechnung.#auftrag, TeilbetragBrutto.Betrag teilbetrag,
 						gbbuchung.betrag, gbbuchung.ustSatz,
@@ -46,12 +46,12 @@ namespace VELVORA.GEObüro.Data.SFibu
 							) gbbuchung 
 							on gbrechnung.id=gbbuchung.#rechnung
 						join (
-							select #rechnung, sum(betrag) Betrag 
+							select #rechnung, sum(betrag) Betrag, ustSatz 
 							from gbbuchung
 							where #Buchungsart>0 and Betrag<>0 and Datum<'{0}' and buchen=1
 							group by #rechnung, ustSatz
 							) TeilbetragBrutto 
-							on gbrechnung.id=TeilbetragBrutto.#rechnung
+							on gbrechnung.id=TeilbetragBrutto.#rechnung and gbbuchung.ustSatz=TeilbetragBrutto.ustSatz
 						join gbvorgang on gbvorgang.id=gbrechnung.#vorgang
 						join gbbenutzer on #benutzer#bearbeiter = gbbenutzer.id
 						join gbadresse on gbadresse.id=gbvorgang.#adresse
