@@ -140,7 +140,7 @@ where ID = ?;");
             command.Parameters.AddWithValue("@ID", (object)abgabeartId ?? DBNull.Value);
             var abgabeart = command.ExecuteScalar();
 
-            return Convert.ToInt32(abgabeart);
+            return Convert.IsDBNull(abgabeart) ? 0 : Convert.ToInt32(abgabeart);
         }
 
         public string GetKundenNummer(int adressId)
