@@ -16,6 +16,7 @@ namespace VELVORA.GEObüro.Domain
         /// </summary>
         [Key]
         [Column(Order = 0)]
+        [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
         public int ID { get; set; }
         [Key]
         [Column(Order = 1)]
