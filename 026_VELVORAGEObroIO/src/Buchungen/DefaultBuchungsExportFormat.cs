@@ -48,7 +48,7 @@ namespace VELVORA.GEObüro.IO.Buchungen
 
                 foreach (string s in tokens)
                 {
-                    if ((s != null) && buchung.Buchungszeichen.StartsWith(s))
+                    if (!string.IsNullOrEmpty(s) && buchung.Buchungszeichen.StartsWith(s))
                     {
                         buchung.Gegenkonto = buchung.Gegenkonto + offset;
                         return;
