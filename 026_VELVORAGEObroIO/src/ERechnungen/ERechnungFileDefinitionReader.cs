@@ -49,9 +49,11 @@ namespace VELVORA.GEObüro.IO.ERechnungen
 
         private ZUGFeRDFormats GetERechnungFormatFromRootName(string rootName)
         {
-            // Only a root element with the prefix "ubl:" counts as UBL. Every other root is
-            // treated as CII, and so is a missing root.
-            if (rootName.ToLower().StartsWith("ubl:"))
+            // A root element with the prefix "ubl:" or the local name "Invoice" or "CreditNote"
+            // counts as UBL, whatever its prefix. Every other root is treated as CII, and so is a
+            // missing root.
+            var localName = rootName.Substring(rootName.IndexOf(':') + 1).ToLower();
+            if (rootName.ToLower().StartsWith("ubl:") || localName == "invoice" || localName == "creditnote")
                 return ZUGFeRDFormats.UBL;
             return ZUGFeRDFormats.CII;
         }
