@@ -30,7 +30,7 @@ namespace VELVORA.GEObüro.IO
 				return;
 			}
 
-			string text = File.ReadAllText(rtfFile);
+			string text = File.ReadAllText(rtfFile, System.Text.Encoding.Default);
 			text = ReplaceGEObüroDotInRtf(pathValue, text);
 
 			if (!string.IsNullOrEmpty(text))
