@@ -197,8 +197,13 @@ namespace VELVORA.GEObüro.IO {
 					}
 				}
 				// -n suppresses automatic login, so the "user" line in the script logs in. -s runs
-				// the script. The process is not awaited, and the method always returns true.
-				System.Diagnostics.Process.Start("ftp", string.Format("-n \"-s:{0}\"", cmdFile));
+				// the script. The process is not awaited, and the method always returns true; the
+				// script is removed when ftp ends.
+				Process ftpProcess = System.Diagnostics.Process.Start("ftp", string.Format("-n \"-s:{0}\"", cmdFile));
+				if (ftpProcess != null) {
+					ftpProcess.Exited += (sender, e) => File.Delete(cmdFile);
+					ftpProcess.EnableRaisingEvents = true;
+				}
 			}
 			return true;
 		}
@@ -336,7 +341,7 @@ namespace VELVORA.GEObüro.IO {
 
 		protected void WriteCsvProtokoll(string schnittstellenBez, List<DataRow> liste) {
 			// fibupfad is only set in GetFibuPfad, so a Buch file must have been opened first.
-			string csvDateiname = fibupfad + "Kontroll-Liste " + schnittstellenBez + DateTime.Now.ToString("yyyyMMddHHmm") + ".csv";
+			string csvDateiname = System.IO.Path.Combine(fibupfad, "Kontroll-Liste " + schnittstellenBez + DateTime.Now.ToString("yyyyMMddHHmm") + ".csv");
 			string txt = GetCsvProtokoll(liste);
 			WriteStringToFile(txt, csvDateiname);
 		}
