@@ -350,7 +350,7 @@ namespace VELVORA.GEObüro.IO
                 // A postbox is written only when the street is present but empty. A null street
                 // writes blanks here.
                 if (strasse != null && strasse.Length == 0)
-                    write("Postfach {0,-8}", fibuRow["Postfach"]);
+                    write(-8, fibuRow["Postfach"]);
                 else
                     write(new string(' ', 8));
             }
@@ -507,6 +507,8 @@ namespace VELVORA.GEObüro.IO
                         // (4 Gkz + 4 zeros + 11 booking code). Lines with zeile 1 are the
                         // Verwaltungssatz header and carry no amount.
                         decimal betrag = Convert.ToDecimal(line.Substring(45, 12))/100;
+                        if (line[57] == '-')
+                            betrag = -betrag;
                         string abgabeart = line.Substring(19, 4);
                         foreach (DataRow row in t.Rows)
                         {
