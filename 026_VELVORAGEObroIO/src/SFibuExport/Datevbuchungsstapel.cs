@@ -254,9 +254,9 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         [FieldDescription(92, 4, Format = "yyyy")]
         public DateTime? Veranlagungsjahr;
         /// <summary>
-        /// Only the year is written although the field allows 8 characters.
+        /// Day, month and year are written, filling the 8 characters the field allows.
         /// </summary>
-        [FieldDescription(93, 8, Format = "yyyy")]
+        [FieldDescription(93, 8, Format = "ddMMyyyy")]
         public DateTime? ZugeordneteFälligkeit;
         [FieldDescription(94, 1)]
         public int? Skontotyp;
