@@ -265,7 +265,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                         // The date is written without leading zeros, for example "2024-3-7",
                         // unlike the other date fields.
                         this.Leistungsdatum = string.Format("{0:yyyy-M-d}", DateTime.Now);
-                        this.Teilbetrag = Convert.ToSingle(row["teilbetrag"]).ToString("f2");
+                        this.Teilbetrag = Convert.ToDecimal(row["teilbetrag"]).ToString("f2");
                     }
 
                     private string GetKostenartFrom(DataRow row)
