@@ -471,7 +471,7 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                 // The PO box text is only written when the street was present but empty after
                 // trimming. A null street gives blanks.
                 if ((strasse != null) && (strasse.Length == 0))
-                    write("Postfach {0,-10}", fibuRow["Postfach"]);
+                    write(-10, fibuRow["Postfach"]);
                 else
                     write(new string(' ', 10));
             }
@@ -671,6 +671,8 @@ namespace VELVORA.GEObüro.IO.SFibuExport
                     {
                         decimal betrag = decimal.Parse(
                             line.Substring(45, 12)) / 100M; // Bsp: 00000000008904
+                        if (line[57] == '-')
+                            betrag = -betrag;
                         string nummer = line.Substring(19, 4);
                         foreach (DataRow r in abgabeart.Rows)
                         {
