@@ -18,8 +18,8 @@ namespace VELVORA.GEObüro.IO.SFibuExport
         private readonly IReportList report;
         private string buchFileName;
 
-        private readonly FieldDescriptorConverter<SapBsType> converter =
-            new FieldDescriptorConverter<SapBsType>("\t");
+        private readonly FieldDescriptorConverter<SapBsCoType> converter =
+            new FieldDescriptorConverter<SapBsCoType>("\t");
 
         public SFibuSapBsCo(ISFibuParameter parameter, ISFibuData fibuData, IAdressDataManager adressDataManager, IReportList report)
             : base(parameter, fibuData, adressDataManager)
