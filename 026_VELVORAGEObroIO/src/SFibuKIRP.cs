@@ -47,9 +47,10 @@ namespace VELVORA.GEObüro.IO
             else
             {
                 // Index 11 is the counter character after the date and space. Incrementing the
-                // char runs '1', '2' … '9' and then on into non-digit characters.
+                // char runs '1', '2' … '9' and then continues with 'A', 'B' and onward.
                 char c = kirpcounter[11];
                 ++c;
+                if (c == ':') c = 'A';
                 kirpcounter = DateTime.Today.ToShortDateString() + " " + c;
             }
 
