@@ -162,8 +162,8 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 			base.CloseBuchFile(ok);
 
 			if (deleteEmpty) {
-				File.Delete(fibupfad + fileNameKOAS);
-				buchFiles.Remove(fibupfad + fileNameKOAS);
+				File.Delete(Path.Combine(fibupfad, fileNameKOAS));
+				buchFiles.Remove(Path.Combine(fibupfad, fileNameKOAS));
 			}
 		}
 
@@ -949,8 +949,9 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 	private static string GetVgArt(DataRow row)
 	{
 		// This reads characters 2 to 5 of the Buchzeichen, which is the four-digit Abgabeart in
-		// "5.0012.…". Rows with a Buchzeichen shorter than six characters will throw here.
-		return row.Field<string>("Buchungszeichen").Substring(2, 4);
+		// "5.0012.…". Rows with a Buchzeichen shorter than six characters get an empty VG-Art.
+		var buchungszeichen = row["Buchungszeichen"].ToString();
+		return buchungszeichen.Length < 6 ? string.Empty : buchungszeichen.Substring(2, 4);
 	}
 
 	private void CreateEinzelAusgabeFromGroupList(string schnittstellenBez, List<DataRow> rowList,
