@@ -281,8 +281,8 @@ namespace VELVORA.GEObüro.Windows.Forms
 
             xls.Range["F13"].Value = Convert.ToInt32(xls.Range["I13"].Value) + Convert.ToInt32(xls.Range["L13"].Value);
             xls.Range["F18"].Value = Convert.ToInt32(xls.Range["I18"].Value) + Convert.ToInt32(xls.Range["L18"].Value);
-            xls.Range["F23"].Value = Convert.ToInt32(xls.Range["I23"].Value) + Convert.ToInt32(xls.Range["L23"].Value);
-            xls.Range["F28"].Value = Convert.ToInt32(xls.Range["I28"].Value) + Convert.ToInt32(xls.Range["L28"].Value);
+            xls.Range["F23"].Value = Convert.ToDouble(xls.Range["I23"].Value) + Convert.ToDouble(xls.Range["L23"].Value);
+            xls.Range["F28"].Value = Convert.ToDouble(xls.Range["I28"].Value) + Convert.ToDouble(xls.Range["L28"].Value);
 
             //Umsatzerlöse
             xls = (Microsoft.Office.Interop.Excel._Worksheet)workBook.Sheets["Umsatzerlöse"];
@@ -709,6 +709,10 @@ namespace VELVORA.GEObüro.Windows.Forms
                 }
                 WriteLogTable();
 
+                if (logTable.Rows.Count == 0)
+                {
+                    AddNewLogTableRow();
+                }
                 WriteToLogTable("anz-Ergebnis", ret);
 
                 return ret;
