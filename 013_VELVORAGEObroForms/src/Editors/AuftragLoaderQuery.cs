@@ -219,7 +219,7 @@ END";
 
                 if (!addColumnName)
                 {
-                    builder.Append(c);
+                    builder.Append(c == '\'' ? "''" : c.ToString());
                 }
 
             }
@@ -247,7 +247,7 @@ END";
             {
                 var item = split[i];
 
-                if (item == "'" || (!item.StartsWith("'") && item.EndsWith("'")))
+                if (item.EndsWith("'"))
                 {
                     split[i] = "'" + item;
                 }
