@@ -180,7 +180,7 @@ END" );
 					continue;
 				}
 
-				sb.Append( c );
+				sb.Append( c == '\'' ? "''" : c.ToString() );
 			}
 
 			string parsed = sb.ToString();
@@ -202,7 +202,7 @@ END" );
 		{
 			for( int i = 0; i < split.Length; i++ )
 			{
-				if( split[i] == "'" || ( !split[i].StartsWith( "'" ) && split[i].EndsWith( "'" ) ) )
+				if( split[i].EndsWith( "'" ) )
 				{
 					split[i] = "'" + split[i];
 				}
