@@ -37,16 +37,24 @@ namespace VELVORA.GEObüro.Forms.Editors.Configurators
             repositoryControl.Popup += Lookup_Popup;
         }
 
+        Dictionary<DataView, string> baseFilters = new Dictionary<DataView, string>();
+        Dictionary<DataView, string> appliedFilters = new Dictionary<DataView, string>();
+
         void Lookup_Popup(object sender, EventArgs e)
         {
             SearchLookUpEdit lookup = (SearchLookUpEdit)sender;
             DataView view = lookup.Properties.DataSource as DataView;
-            // The filter is appended on every popup and never restored, so repeated openings keep
-            // lengthening the filter string.
+            // The filter is added to the filter the view had before the last popup, not to the previous result.
+            string baseFilter;
+            string applied;
+            if (!(appliedFilters.TryGetValue(view, out applied) && applied == view.RowFilter && baseFilters.TryGetValue(view, out baseFilter)))
+                baseFilter = view.RowFilter;
+            baseFilters[view] = baseFilter;
             // FindFilter must be a RechnungFilter here, otherwise the cast throws.
             string contofilter = ((RechnungFilter)FindFilter).GetFilter();
-            string and = view.RowFilter.Length > 0 && contofilter.Length > 0 ? "AND" : string.Empty;
-            view.RowFilter = and.Length > 0 ? $"({view.RowFilter}) {and} ({contofilter})" : $"{view.RowFilter} {contofilter}";
+            string and = baseFilter.Length > 0 && contofilter.Length > 0 ? "AND" : string.Empty;
+            view.RowFilter = and.Length > 0 ? $"({baseFilter}) {and} ({contofilter})" : $"{baseFilter} {contofilter}";
+            appliedFilters[view] = view.RowFilter;
             RepositoryItemGridLookUpEditBase lkUp = (RepositoryItemGridLookUpEditBase)GetProperties(sender);
             CheckEdit checkEdit = GetCheckEdit(lookup);
             // Enables search over all columns each time the popup opens.
