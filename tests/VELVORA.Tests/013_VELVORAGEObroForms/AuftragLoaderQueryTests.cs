@@ -17,5 +17,13 @@ namespace VELVORA.Tests.GEObueroForms
 
             Assert.Contains("GBAuftrag.Abschnittname", spalten);
         }
+
+        [Fact]
+        public void EinHochkommaImFormat_BleibtTeilDesTextes()
+        {
+            var query = new AuftragLoaderQuery(() => "%N Nr's", () => false, () => null);
+
+            Assert.Contains("' Nr''s'", query.SpaltenOhneID);
+        }
     }
 }
