@@ -99,11 +99,12 @@ join GBKonto gegenkonto on " + gegenkontoJoin + @"
         }
 
         /// <summary>
-        /// Uses the same filter as the export, so exactly the exported rows are marked booked.
+        /// Uses the same joins and filter as the export, so exactly the exported rows are marked booked.
         /// </summary>
         public void SetBuchungenGebucht()
         {
-            string ds = "update GBBuchung set buchen=0 " + GetWhere();
+            string gegenkontoJoin = parameter.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss ? "GBBuchung.#Konto#Gegenkonto=gegenkonto.ID" : "#Konto#Kreditor=gegenkonto.ID";
+            string ds = "update GBBuchung set buchen=0 from GBBuchung join GBKonto konto on #Konto=konto.ID join GBEingangsrechnung r on #Eingangsrechnung=r.ID join GBAdresse on #Adresse=GBAdresse.ID join GBKonto gegenkonto on " + gegenkontoJoin + " " + GetWhere();
             connector.ExecuteNonQuery(ds);
         }
     }
