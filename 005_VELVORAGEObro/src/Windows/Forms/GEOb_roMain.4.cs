@@ -496,9 +496,17 @@ namespace VELVORA.GEObüro.Windows.Forms
 
         private void SetFormIcon(Form form, Image icon)
         {
-            Bitmap bitmap = new Bitmap(icon);
-            form.Icon = Icon.FromHandle(bitmap.GetHicon());
+            // The form gets a clone that owns its own handle; user32 exists only on Windows.
+            using (Bitmap bitmap = new Bitmap(icon))
+            {
+                IntPtr hIcon = bitmap.GetHicon();
+                form.Icon = (Icon)Icon.FromHandle(hIcon).Clone();
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) { DestroyIcon(hIcon); }
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
 
         public BarItem FindItemByTableName(string name)
         {
