@@ -19,6 +19,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
 			e.Value = e.Value != null && !string.IsNullOrEmpty(e.Value.ToString())
 				? double.Parse(e.Value.ToString())
 				: (double?)null;
+			e.Handled = true;
 		}
 	}
 }
