@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Data;
 using VELVORA.GEObüro.Contracts.DAL;
@@ -131,11 +132,15 @@ WHERE ID={id}"))
         {
             name = name.Replace(".", "").Replace(" ", "_");
             var column = "[" + name.Replace("]", "]]") + "]";
-            string dbType = value is bool ? "bit" : value is int ? "INT" : value is string ? $"varchar({Math.Max(50, value.ToString().Length)})" : null;
+            string dbType = value is bool ? "bit" : value is int ? "INT" : value is string ? $"varchar({Math.Max(50, value.ToString().Length)})" : "varchar(max)";
             connector.ExecuteNonQuery($@"
 IF NOT EXISTS(SELECT TOP 1 1 FROM INFORMATION_SCHEMA.COLUMNS WHERE [TABLE_NAME] = 'GBAuftragUserdaten' AND [COLUMN_NAME] = ?)
   ALTER TABLE [GBAuftragUserdaten] ADD {column} {dbType} NULL;", name);
-            object dbValue = value is bool ? ((bool)value ? "1" : "0") : value is string || value is int ? value.ToString() : null;
+            if (value is string)
+                connector.ExecuteNonQuery($@"
+IF EXISTS(SELECT TOP 1 1 FROM INFORMATION_SCHEMA.COLUMNS WHERE [TABLE_NAME] = 'GBAuftragUserdaten' AND [COLUMN_NAME] = ? AND [DATA_TYPE] = 'varchar' AND [CHARACTER_MAXIMUM_LENGTH] BETWEEN 1 AND ?)
+  ALTER TABLE [GBAuftragUserdaten] ALTER COLUMN {column} {dbType} NULL;", name, ((string)value).Length - 1);
+            object dbValue = value is bool ? ((bool)value ? "1" : "0") : value is string || value is int ? value.ToString() : value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
             connector.ExecuteNonQuery($@"
 IF EXISTS(SELECT _#Auftrag FROM GBAuftragUserdaten WHERE _#Auftrag = ?)
   UPDATE [GBAuftragUserdaten] SET {column} = ? WHERE _#Auftrag = ?;
