@@ -49,8 +49,7 @@ WHERE ID={id};
         }
 
         /// <summary>
-        /// Returns the task types not linked to the order type of the given orders; the subquery on
-        /// "=" expects all orders to share one order type.
+        /// Returns the task types not linked to any order type of the given orders.
         /// </summary>
         public IEnumerable<int> GetVorgangsartenForAuftrag(int[] auftragIds)
         {
@@ -74,7 +73,7 @@ WHERE ID={id};
             var comaSeperatedIds = string.Join(",", auftragIds);
             // An empty array gives "in ()", which is not valid SQL.
             return "select ID from GBVorgangsart\r\n" +
-                   "where ID not in (select #Vorgangsart from GBAuftragsartVorgangsart where #Auftragsart = (select #Auftragsart from GBAuftrag where ID in (" +
+                   "where ID not in (select #Vorgangsart from GBAuftragsartVorgangsart where #Auftragsart in (select #Auftragsart from GBAuftrag where ID in (" +
                    comaSeperatedIds + ")))";
         }
 
