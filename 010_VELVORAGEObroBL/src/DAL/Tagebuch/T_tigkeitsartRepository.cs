@@ -28,11 +28,12 @@ namespace VELVORA.GEObüro.DAL.Tagebuch
 		}
 
 		/// <summary>
-		/// Every load of the activity types empties the cached info IDs.
+		/// Every load of the activity types empties the cached info IDs and marks them for a rebuild.
 		/// </summary>
 		private void Tätigkeitsarten_Loaded_SetRebuildInfoTätigkeitsartenList(object sender, EventArgs e)
 		{
 			infoTätigkeitsarten.Clear();
+			tätigkeitsartValid = false;
 		}
 
 		public bool SperreIgnorrieren(int id)
