@@ -352,7 +352,7 @@ public abstract class DefaultNormalisierer : IAdressNormalisierer
                 var funktion = "";
                 // An empty value maps to id -1, which is expected to find no row. Any other
                 // non-numeric text throws FormatException.
-                int id = ((string)val) != "" ? int.Parse((string)val) : -1;
+                int id = val.ToString() != "" ? int.Parse(val.ToString()) : -1;
                 var drFunktion = funktionTable.Rows.Find(id);
 
                 if (drFunktion != null)
