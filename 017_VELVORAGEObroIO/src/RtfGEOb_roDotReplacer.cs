@@ -23,7 +23,7 @@ namespace VELVORA.GEObüro.IO
             if (string.IsNullOrEmpty(dotPath) || !File.Exists(dotPath))
                 return;
 
-            string rtfContent = File.ReadAllText(rtfFile);
+            string rtfContent = File.ReadAllText(rtfFile, Encoding.Default);
             rtfContent = ReplaceGEObüroDotInRtf(dotPath, rtfContent);
 
             // A null result means the document did not contain exactly one template reference, so
