@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.SFibu.Data;
@@ -81,6 +82,34 @@ namespace VELVORA.Tests.GEObueroIO
             Assert.Equal(("620", "Berg"), (lines[1].Substring(30, 3), lines[1].Substring(129, 30).Trim()));
             Assert.Equal("1.1100.1100", lines[0].Substring(77, 11).Trim());
         }
+        [Fact]
+        public void SFibuAkdfExport_KeepsThePostboxRecordLengthAndSubtractsCancellationsInTheReport()
+        {
+            var table = new DataTable();
+            foreach (var column in new[] { "nummer", "StornoNummer", "betrag", "buchungszeichen", "AAnummer", "AAname", "#adresse", "anrede", "Titel", "Vorname",
+                         "Nachname", "Abteilung", "strasse", "Postfach", "postfachplz", "postfachort", "Nation", "Datum", "Frist" })
+                table.Columns.Add(column, column == "nummer" || column == "StornoNummer" ? typeof(long) : column == "betrag" ? typeof(decimal)
+                    : column == "Datum" || column == "Frist" ? typeof(DateTime) : typeof(string));
+            var datum = new DateTime(2024, 3, 1);
+            table.Rows.Add(4711L, DBNull.Value, 100m, "123-4-567-4", "0042", "Gebühr", "7", "Herrn", "", "Eva", "Berg", "", "", "1234", "70173", "Stuttgart", "D", datum, datum);
+            table.Rows.Add(-4700L, 4700L, 40m, "123-4-568-2", "0042", "Gebühr", "7", "Herrn", "", "Eva", "Berg", "", "", "1234", "70173", "Stuttgart", "D", datum, datum);
+            var abgabearten = new DataTable();
+            abgabearten.Columns.Add("AbgabeartNummer");
+            abgabearten.Columns.Add("AbgabeartBeschreibung");
+            abgabearten.Rows.Add("0042", "Gebühr");
+
+            var sfibu = new SFibuAKDF(Fake<ISFibuParameter>.Of(("TempVerzeichnis", dir), ("DruckPfad", dir)),
+                Fake<IAKDFEinstellungen>.Of(("Gkz", "0815"), ("AnredenDef", new IAnrede[] { new SFibu.Anrede(1, "Herrn") })),
+                Fake<ISFibuData>.Of(("CreateTable", table)), Fake<IAkdfData>.Of(("CreateAbgabeartTable", abgabearten)), Fake<IAdressDataManager>.Of())
+                { AllowOpenErrorFile = false };
+            sfibu.Export(datum, false);
+            sfibu.WriteReport();
+
+            string[] ageo = File.ReadAllLines(Path.Combine(dir, "AGEO.TXT"));
+            Assert.Equal(new[] { ageo[0].Length, ageo[0].Length }, new[] { ageo[1].Length, ageo[2].Length });
+            Assert.Equal("60,00", File.ReadAllLines(Path.Combine(dir, "0.txt")).Single(l => l.StartsWith("Gesamtsumme:")).Substring(12).Trim());
+        }
+
         [Fact]
         public void ERechnungPdf_EmbedsTheInvoiceUnderTheNameOfItsVersion()
         {
