@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using s2industries.ZUGFeRD;
+using VELVORA.GEObüro.Contracts.Buchungen;
 using VELVORA.GEObüro.Contracts.Data;
 using VELVORA.GEObüro.Contracts.SFibu.Data;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
@@ -27,6 +28,21 @@ namespace VELVORA.Tests.GEObueroIO
             var buchung = new Buchung(ExportTests.RechnungsBuchung((decimal)betrag, ustSatz, "4711"));
 
             Assert.Equal((decimal)brutto, buchung.Brutto);
+        }
+
+        [Theory]
+        [InlineData("B12", 8400)]
+        [InlineData("A12", 9400)]
+        public void BookingsExport_AddsTheOffsetOnlyForListedPrefixesEvenWithDoubleSpaces(string buchungszeichen, int gegenkonto)
+        {
+            var parameter = Fake<IBuchungsExportParameter>.Of(("BruttoBuchungen", true), ("KontoOffset", "1000  A "), ("Umnummerierung", ""));
+            var row = ExportTests.RechnungsBuchung(100m, 19f, "4711");
+            row[20] = buchungszeichen;
+            var buchung = new Buchung(row);
+
+            new VelvoraExportFormat(parameter).ToString(buchung);
+
+            Assert.Equal(gegenkonto, buchung.Gegenkonto);
         }
 
         [Theory]
@@ -70,6 +86,23 @@ namespace VELVORA.Tests.GEObueroIO
                 ERechnungFileDefinition definition = new ERechnungFileDefinitionReader().Read(file);
 
                 Assert.Equal((format, version, profile), (definition.Format, definition.Version, definition.Profile));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ERechnungDefinition_TakesUblWithADefaultNamespaceAsUbl()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                InvoiceDescriptor.CreateInvoice("R-1", new DateTime(2024, 2, 1), CurrencyCodes.EUR).Save(file, ZUGFeRDVersion.Version23, Profile.XRechnung, ZUGFeRDFormats.UBL);
+                File.WriteAllText(file, File.ReadAllText(file).Replace("<ubl:Invoice xmlns:ubl=", "<Invoice xmlns=").Replace("</ubl:Invoice>", "</Invoice>"));
+
+                Assert.Equal(ZUGFeRDFormats.UBL, new ERechnungFileDefinitionReader().Read(file).Format);
             }
             finally
             {
