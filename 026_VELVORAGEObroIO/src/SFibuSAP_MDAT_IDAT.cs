@@ -95,10 +95,11 @@ public class SFibuSAP_MDAT_IDAT: AutoBuchzeichen
 		if (sapcounter == null || sapcounter.Length != 12 || !sapcounter.StartsWith(DateTime.Today.ToShortDateString()))
 			sapcounter = DateTime.Today.ToShortDateString() + " 1";
 		else {
-			// Incrementing the char steps through the character codes, so after '9' comes ':'
-			// rather than "10". formatDateiname puts this same character into the file names.
+			// Incrementing the char steps through the character codes; after '9' it continues with
+			// 'A', 'B' and onward. formatDateiname puts this same character into the file names.
 			var number = sapcounter[11];
 			number++;
+			if (number == ':') number = 'A';
 			sapcounter = DateTime.Today.ToShortDateString() + " " + number;
 		}
 		// Each base.OpenBuchFile call replaces the shared streamWriter, so every writer is
