@@ -88,9 +88,10 @@ namespace VELVORA.GEObüro.IO
 			else
 			{
 				// Increments the character code, so "1" becomes "2" for the second file of the
-				// same day.
+				// same day; after "9" it continues with "A".
 				char c = sapcounter[11];
 				c++;
+				if ( c == ':') c = 'A';
 				sapcounter = DateTime.Today.ToShortDateString() + " " + c.ToString();
 			}
 			// Every "$" is replaced by the single counter character, which numbers the files
