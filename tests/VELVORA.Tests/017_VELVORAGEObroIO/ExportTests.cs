@@ -9,6 +9,7 @@ using VELVORA.GEObüro.Contracts.SFibu.Data;
 using VELVORA.GEObüro.Contracts.SFibu.IO;
 using VELVORA.GEObüro.IO;
 using VELVORA.GEObüro.IO.Buchungen;
+using VELVORA.GEObüro.IO.SFibuExport;
 using VELVORA.GEObüro.IO.ERechnungen;
 using s2industries.ZUGFeRD;
 using Xunit;
@@ -82,6 +83,7 @@ namespace VELVORA.Tests.GEObueroIO
             Assert.Equal(("620", "Berg"), (lines[1].Substring(30, 3), lines[1].Substring(129, 30).Trim()));
             Assert.Equal("1.1100.1100", lines[0].Substring(77, 11).Trim());
         }
+
         [Fact]
         public void SFibuAkdfExport_KeepsThePostboxRecordLengthAndSubtractsCancellationsInTheReport()
         {
@@ -108,6 +110,48 @@ namespace VELVORA.Tests.GEObueroIO
             string[] ageo = File.ReadAllLines(Path.Combine(dir, "AGEO.TXT"));
             Assert.Equal(new[] { ageo[0].Length, ageo[0].Length }, new[] { ageo[1].Length, ageo[2].Length });
             Assert.Equal("60,00", File.ReadAllLines(Path.Combine(dir, "0.txt")).Single(l => l.StartsWith("Gesamtsumme:")).Substring(12).Trim());
+        }
+
+        [Fact]
+        public void SFibuHiz2Export_KeepsThePostboxRecordLengthAndSubtractsCancellationsInTheReport()
+        {
+            var table = new DataTable();
+            foreach (var column in new[] { "nummer", "StornoNummer", "buchungszeichen", "Datum", "IsFirma", "anrede", "AAnummer", "AAname", "#adresse",
+                         "Titel", "Vorname", "Nachname", "Vorname2", "Nachname2", "Abteilung", "strasse", "plz", "ort", "Nation", "Postfach",
+                         "postfachplz", "postfachort", "betrag", "Frist" })
+                table.Columns.Add(column, column == "nummer" || column == "StornoNummer" ? typeof(long) : column == "betrag" ? typeof(decimal)
+                    : column == "Datum" || column == "Frist" ? typeof(DateTime) : column == "IsFirma" ? typeof(bool) : typeof(string));
+            var datum = new DateTime(2024, 3, 1);
+            table.Rows.Add(4711L, DBNull.Value, "000-1-001-6", datum, false, "Herrn", "0001", "Grundsteuer", "5", "", "Eva", "Berg", "", "", "",
+                "Weg 1", "70173", "Stuttgart", "D", DBNull.Value, DBNull.Value, DBNull.Value, 100m, datum);
+            table.Rows.Add(-4712L, DBNull.Value, "000-1-002-4", datum, false, "Herrn", "0001", "Grundsteuer", "6", "", "Max", "Berg", "", "", "",
+                "", "70173", "Stuttgart", "D", "1234", "70001", "Stuttgart", -40m, datum);
+            var abgabearten = new DataTable();
+            abgabearten.Columns.Add("AbgabeartNummer");
+            abgabearten.Columns.Add("AbgabeartBeschreibung");
+            abgabearten.Rows.Add("0001", "Grundsteuer");
+
+            var hiz2 = new SFibuHiz2(Fake<ISFibuParameter>.Of(("TempVerzeichnis", dir), ("DruckPfad", dir)),
+                Fake<IHiz2Einstellungen>.Of(("Gkz", "0401"), ("AnredenDef", new IAnrede[0])), Fake<ISFibuData>.Of(("CreateTable", table)),
+                Fake<IHiz2Data>.Of(("CreateAbgabeartTable", abgabearten)), Fake<IAdressDataManager>.Of())
+                { AllowOpenErrorFile = false };
+            hiz2.Export(datum, false);
+            hiz2.WriteReport();
+
+            string[] ageo = File.ReadAllLines(Path.Combine(dir, "AGEO.TXT"));
+            Assert.Equal(ageo[1].Length, ageo[2].Length);
+            Assert.EndsWith(" 60,00", File.ReadAllLines(Path.Combine(dir, "0.txt")).Single(l => l.StartsWith("0001")));
+        }
+
+        [Fact]
+        public void SFibuKirpExport_TenthRunOfTheDayGetsALetterInTheFileName()
+        {
+            var kirp = new SFibuKIRP(Fake<ISFibuParameter>.Of(("TempVerzeichnis", dir), ("Read", DateTime.Today.ToShortDateString() + " 9")),
+                Fake<IKIRPEinstellungen>.Of(("Dateiname", "'KIRP$.txt'")), null, Fake<ISFibuData>.Of(("CreateTable", new DataTable())), Fake<IAdressDataManager>.Of());
+
+            kirp.Export(DateTime.Today, false);
+
+            Assert.True(File.Exists(Path.Combine(dir, "KIRPA.txt")));
         }
 
         [Fact]
