@@ -29,12 +29,12 @@ namespace VELVORA.GEObüro.IO.Buchungen
             this.bis = bis;
         }
 
+        // Cash accounting takes the booking's own contra account, otherwise the creditor
+        // account.
+        private string GegenkontoJoin => parameter.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss ? "GBBuchung.#Konto#Gegenkonto=gegenkonto.ID" : "#Konto#Kreditor=gegenkonto.ID";
+
         public string GetSelect()
         {
-            // Cash accounting takes the booking's own contra account, otherwise the creditor
-            // account.
-            string gegenkontoJoin = parameter.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss ? "GBBuchung.#Konto#Gegenkonto=gegenkonto.ID" : "#Konto#Kreditor=gegenkonto.ID";
-
             return @"
 select -Betrag Betrag, GBBuchung.Datum, GBBuchung.Belegnr, gegenkonto.Kontonummer as Gegenkonto, Konto.Kontonummer
 	,  USTSatz, GBBuchung.Rechnungsnr
@@ -52,7 +52,7 @@ join GBEingangsrechnung r on #Eingangsrechnung=r.ID
 left join GBKostenstelle on GBKostenstelle.ID = r.#Kostenstelle 
 left join GBKostenstelle buchungKost on buchungKost.ID = gbbuchung.#Kostenstelle 
 join GBAdresse on #Adresse=GBAdresse.ID 
-join GBKonto gegenkonto on " + gegenkontoJoin + @"
+join GBKonto gegenkonto on " + GegenkontoJoin + @"
 " + GetWhere();
         }
 
@@ -103,8 +103,7 @@ join GBKonto gegenkonto on " + gegenkontoJoin + @"
         /// </summary>
         public void SetBuchungenGebucht()
         {
-            string gegenkontoJoin = parameter.FibuVerfahren == FibuVerfahren.EinnahmenÜberschuss ? "GBBuchung.#Konto#Gegenkonto=gegenkonto.ID" : "#Konto#Kreditor=gegenkonto.ID";
-            string ds = "update GBBuchung set buchen=0 from GBBuchung join GBKonto konto on #Konto=konto.ID join GBEingangsrechnung r on #Eingangsrechnung=r.ID join GBAdresse on #Adresse=GBAdresse.ID join GBKonto gegenkonto on " + gegenkontoJoin + " " + GetWhere();
+            string ds = "update GBBuchung set buchen=0 from GBBuchung join GBKonto konto on #Konto=konto.ID join GBEingangsrechnung r on #Eingangsrechnung=r.ID join GBAdresse on #Adresse=GBAdresse.ID join GBKonto gegenkonto on " + GegenkontoJoin + " " + GetWhere();
             connector.ExecuteNonQuery(ds);
         }
     }
