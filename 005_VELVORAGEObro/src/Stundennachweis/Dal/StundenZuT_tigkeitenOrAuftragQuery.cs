@@ -92,7 +92,7 @@ namespace VELVORA.GEObüro.Stundennachweis.Dal
                 .WhereRaw(string.Format("year(Datum1)={0}", Monat.Date.Year))
                 .WhereRaw(string.Format("month(Datum1)={0}", Monat.Date.Month))
                 .WhereRaw(SollStundenCondition)
-                //#2398, 15898 : nur Tage, mit Stunden oder Sollstunden kommen ins StundenSNachweis
+                // nur Tage, mit Stunden oder Sollstunden kommen ins StundenSNachweis
                 .OrWhere("GBTagezeile._ist#Dauer", ">", 0)
                 .OrWhereNotNull("GBTagestamm.Sollstunden")
                 .As("a");
