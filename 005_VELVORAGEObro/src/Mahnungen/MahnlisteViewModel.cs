@@ -35,11 +35,11 @@ namespace VELVORA.GEObüro.Mahnungen
             get { return closeForm; }
             set
             {
-                if (object.Equals((object)closeForm, (object)value))
+                if (object.Equals(closeForm, value))
                     return;
-                object oldValue = (object)this.CloseForm;
+                object oldValue = this.CloseForm;
                 closeForm = value;
-                object newValue = (object)this.CloseForm;
+                object newValue = this.CloseForm;
                 this.OnPropertyChanged("CloseForm", oldValue, newValue);
             }
         }
@@ -54,12 +54,12 @@ namespace VELVORA.GEObüro.Mahnungen
             {
                 if (this.writeReminder == value)
                     return;
-                object oldValue = (object)this.WriteReminder;
+                object oldValue = this.WriteReminder;
                 this.writeReminder = value;
                 // Runs before PropertyChanged, so the button states already match the new mode
                 // when listeners are told.
                 this.OnWriteReminderChanged();
-                object newValue = (object)this.WriteReminder;
+                object newValue = this.WriteReminder;
                 this.OnPropertyChanged("WriteReminder", oldValue, newValue);
             }
         }
@@ -74,11 +74,11 @@ namespace VELVORA.GEObüro.Mahnungen
             {
                 if (this.processingReminder == value)
                     return;
-                object oldValue = (object)this.ProcessingReminder;
+                object oldValue = this.ProcessingReminder;
                 this.processingReminder = value;
                 // Refreshes print, preview and close, because all three depend on this flag.
                 this.OnProcessingReminderChanged();
-                object newValue = (object)this.ProcessingReminder;
+                object newValue = this.ProcessingReminder;
                 this.OnPropertyChanged("ProcessingReminder", oldValue, newValue);
             }
         }
@@ -89,15 +89,15 @@ namespace VELVORA.GEObüro.Mahnungen
           Lazy<IUserCommunicator> userCommunicator,
           [KeyFilter(Zugriffsrechte.Mahnliste)] IGBZugriffsrecht zugriffsrecht,
           IWaitController waitController)
-          : base((IDefaultController)mahnlisteController, mergeService, userCommunicator, zugriffsrecht, waitController, (IFirmaSelection)null)
+          : base(mahnlisteController, mergeService, userCommunicator, zugriffsrecht, waitController, (IFirmaSelection)null)
         {
             this.MahnlisteController = mahnlisteController;
             // Close is allowed only while no reminder run is in progress.
             this.CloseCommand = new DefaultCommand(new Action<object>(this.Close), new Func<object, bool>(this.CanClose));
             // The grid calls this when a Mahnen cell changes, because the checked rows decide
             // whether printing is allowed.
-            this.MahnenChangedCommand = new DefaultCommand((Action<object>)(_ => this.NotifyButtonsExecuteChanged()));
-            this.BusyCommand = new DefaultCommand((Action<object>)(_ => this.ShowBusyError()));
+            this.MahnenChangedCommand = new DefaultCommand(_ => this.NotifyButtonsExecuteChanged());
+            this.BusyCommand = new DefaultCommand(_ => this.ShowBusyError());
             this.Printing += new Func<object, bool>(this.MahnlisteViewModel_Printing);
             this.AllowPrint += new Func<object, bool, bool>(this.MahnlisteViewModel_AllowPrint);
         }
@@ -145,11 +145,11 @@ namespace VELVORA.GEObüro.Mahnungen
             }
             private set
             {
-                if (object.Equals((object)this.closeCommand, (object)value))
+                if (object.Equals(this.closeCommand, value))
                     return;
-                object oldValue = (object)this.CloseCommand;
+                object oldValue = this.CloseCommand;
                 this.closeCommand = value;
-                object newValue = (object)this.CloseCommand;
+                object newValue = this.CloseCommand;
                 this.OnPropertyChanged("CloseCommand", oldValue, newValue);
             }
         }
@@ -162,11 +162,11 @@ namespace VELVORA.GEObüro.Mahnungen
             }
             private set
             {
-                if (object.Equals((object)this.mahnenChangedCommand, (object)value))
+                if (object.Equals(this.mahnenChangedCommand, value))
                     return;
-                object oldValue = (object)this.MahnenChangedCommand;
+                object oldValue = this.MahnenChangedCommand;
                 this.mahnenChangedCommand = value;
-                object newValue = (object)this.MahnenChangedCommand;
+                object newValue = this.MahnenChangedCommand;
                 this.OnPropertyChanged("MahnenChangedCommand", oldValue, newValue);
             }
         }
@@ -179,11 +179,11 @@ namespace VELVORA.GEObüro.Mahnungen
             }
             private set
             {
-                if (object.Equals((object)this.busyCommand, (object)value))
+                if (object.Equals(this.busyCommand, value))
                     return;
-                object oldValue = (object)this.BusyCommand;
+                object oldValue = this.BusyCommand;
                 this.busyCommand = value;
-                object newValue = (object)this.BusyCommand;
+                object newValue = this.BusyCommand;
                 this.OnPropertyChanged("BusyCommand", oldValue, newValue);
             }
         }
