@@ -124,7 +124,7 @@ namespace VELVORA.Zeiterfassung.Windows.Forms.Controls
             {
                 case "Status":
                     cs = new GBDataGridImageColumnStyle(new GBComboboxZeiterfassungStatus());
-                    c.DefaultValue = (int)0;
+                    c.DefaultValue = (int)STATUS.Abwesend;
                     break;
                 case "Uhrzeit":
                     cs = new Core.Forms.Components.DataGridTimeColumn();

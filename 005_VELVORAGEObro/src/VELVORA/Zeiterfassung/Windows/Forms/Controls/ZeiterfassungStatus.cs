@@ -21,9 +21,9 @@ namespace VELVORA.Zeiterfassung.Windows.Forms.Controls
             : base()
         {
             TypeConverter tc = TypeDescriptor.GetConverter(STATUS.Abwesend);
-            Items.Add(new PredefinedImageComboBoxItem(tc.ConvertToString(STATUS.Abwesend), (int)0, VELVORA.Ressource.Icons16.status_red_16x16));
-            Items.Add(new PredefinedImageComboBoxItem(tc.ConvertToString(STATUS.Busy), (int)2, VELVORA.Ressource.Icons16.status_yellow_16x16));
-            Items.Add(new PredefinedImageComboBoxItem(tc.ConvertToString(STATUS.Anwesend), (int)1, VELVORA.Ressource.Icons16.Tick_16x16));
+            Items.Add(new PredefinedImageComboBoxItem(tc.ConvertToString(STATUS.Abwesend), (int)STATUS.Abwesend, VELVORA.Ressource.Icons16.status_red_16x16));
+            Items.Add(new PredefinedImageComboBoxItem(tc.ConvertToString(STATUS.Busy), (int)STATUS.Busy, VELVORA.Ressource.Icons16.status_yellow_16x16));
+            Items.Add(new PredefinedImageComboBoxItem(tc.ConvertToString(STATUS.Anwesend), (int)STATUS.Anwesend, VELVORA.Ressource.Icons16.Tick_16x16));
             MergeDisplayTable(typeof(bool));
         }
     }
