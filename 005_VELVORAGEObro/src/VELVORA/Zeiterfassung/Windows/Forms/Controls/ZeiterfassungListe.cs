@@ -109,13 +109,13 @@ namespace VELVORA.Zeiterfassung.Windows.Forms.Controls
 
             // Any Uhrzeit edit marks the row as manuell, which makes Info mandatory in CheckAll.
             // ds is new on each call, so the handler goes on the new table.
-            this.ds.Tables[0].ColumnChanged += (System.Data.DataColumnChangeEventHandler)((s, e) =>
+            this.ds.Tables[0].ColumnChanged += (s, e) =>
             {
                 if (e.Column.ColumnName == "Uhrzeit")
                 {
                     e.Row["manuell"] = true;
                 }
-            });
+            };
         }
 
         protected override CustomDataGridColumnStyle CreateColumnStyle(DataColumn c, CustomDataGridColumnStyle cs)
