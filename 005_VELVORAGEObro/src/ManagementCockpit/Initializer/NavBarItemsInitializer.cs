@@ -34,7 +34,7 @@ internal class NavBarItemsInitializer
     {
         navBarControl.BeginUpdate();
         var item = navBarControl.Items.Cast<NavBarItem>()
-            .FirstOrDefault(item => (object)item.Tag == controller.ActiveDashboard);
+            .FirstOrDefault(item => item.Tag == controller.ActiveDashboard);
         if (item != null) item.Caption = controller.ActiveDashboard.Name;
         navBarControl.EndUpdate();
     }
