@@ -49,12 +49,12 @@ namespace VELVORA.GEObüro.VorOrtTermin.Contracts
 			gridViewMain.MasterRowEmpty += GridView_MasterRowEmpty;
 			gridViewMain.MasterRowGetRelationName += GridView_MasterRowGetRelationName;
 			gridViewMain.MasterRowGetChildList += GridView_MasterRowGetChildList;
-			((DefaultCommand<object>)viewModel.LoadCommand).Executing += (_, __) =>
+			viewModel.LoadCommand.Executing += (_, __) =>
 			{
 				// Expanded rows are recorded before loading, while the old rows still exist.
 				SaveExpandedRows();
 			};
-			((DefaultCommand<object>)viewModel.LoadCommand).Executed += (_, __) =>
+			viewModel.LoadCommand.Executed += (_, __) =>
 			{
 				// Führen Sie die Methode ExpandStoredRows() im nächsten UI-Zyklus aus
 				gridViewMain.GridControl.BeginInvoke(new Action(ExpandStoredRows));
