@@ -162,8 +162,8 @@ namespace VELVORA.GEObüro.VorOrtTermin.Contracts
 			// is skipped.
 			for (int i = 0; i < gridViewMain.DataRowCount; i++)
 			{
-				var obj = (IGrenztermineItem)gridViewMain.GetRow(i);
-				if (expandedRowsVorgangsIds.Contains(obj.ID))
+				var grenztermin = (IGrenztermineItem)gridViewMain.GetRow(i);
+				if (expandedRowsVorgangsIds.Contains(grenztermin.ID))
 				{
 					gridViewMain.SetMasterRowExpanded(i, true);
 				}
