@@ -78,7 +78,7 @@ namespace VELVORA.GEObüro.Serienbriefe
 
         public void SetHeaderText(string spalte, string caption)
         {
-            ((System.Windows.Forms.DataGrid)this.liste.DataGrid).TableStyles[0].GridColumnStyles[spalte].HeaderText = caption;
+            this.liste.DataGrid.TableStyles[0].GridColumnStyles[spalte].HeaderText = caption;
         }
 
         public void ExportCsvTo(string path)
