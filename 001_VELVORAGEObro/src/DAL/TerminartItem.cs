@@ -92,7 +92,7 @@ namespace VELVORA.GEObüro.DAL
 				// Any Terminarttyp other than 6, including null, clears TätigkeitsartId. That
 				// change is notified before the TerminarttypId notification, with the new type
 				// already stored.
-				if (value != 6)
+				if (value != (int)Data.Terminart.TerminartTyp.Tätigkeitsart)
 					this.TätigkeitsartId = null;
 				OnPropertyChanged("TerminarttypId");
 			}
