@@ -127,7 +127,7 @@ namespace VELVORA.GEObüro.Terminplan
             if (VorgangsartId == null)
                 return false;
 
-            return VorgangsartId >= 2 && VorgangsartId <= 4;
+            return VorgangsartId >= (int)Vorgangsart.Vorschussanforderung && VorgangsartId <= (int)Vorgangsart.Rechnung;
         }
     }
 }

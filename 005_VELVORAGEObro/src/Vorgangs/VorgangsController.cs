@@ -571,9 +571,9 @@ namespace VELVORA.GEObüro.Vorgangs
 		/// </summary>
 		public static bool IsRechnungsVorgangsart(int vorgangsartID, bool inklusiveXRechnung = false, bool inklusiveAngebot = false)
 		{
-			return (vorgangsartID >= 2 && vorgangsartID <= 9) ||
-				   (inklusiveXRechnung && (vorgangsartID == 10005 || vorgangsartID == 10006)) ||
-					inklusiveAngebot && vorgangsartID == 256;
+			return (vorgangsartID >= (int)Vorgangsart.Vorschussanforderung && vorgangsartID <= (int)Vorgangsart.Mahnung4) ||
+				   (inklusiveXRechnung && (vorgangsartID == (int)Vorgangsart.XRechnung || vorgangsartID == (int)Vorgangsart.ZUGFeRD)) ||
+					inklusiveAngebot && vorgangsartID == (int)Vorgangsart.Angebot;
 		}
 
         public void SetDefaultForEditValue()

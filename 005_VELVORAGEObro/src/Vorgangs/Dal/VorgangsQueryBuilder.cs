@@ -181,7 +181,7 @@ namespace VELVORA.GEObüro.Vorgangs.Dal
 
             // Case type 10004 is left out unless XdruVorgängeAnzeigen is true.
             if (!XdruVorgängeAnzeigen)
-                queryVorgänge.Where("#Vorgangsart", "<>", 10004);
+                queryVorgänge.Where("#Vorgangsart", "<>", (int)VELVORA.GEObüro.Contracts.Vorgangsart.DruckErgebnis);
 
             addOuterWhereTo?.Invoke(queryVorgänge);
 
