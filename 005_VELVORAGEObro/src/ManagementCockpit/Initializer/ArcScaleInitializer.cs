@@ -38,8 +38,8 @@ namespace VELVORA.GEObüro.ManagementCockpit.Initializer
         }
         private float GetNextDecade(float value)
         {
-            var num = Convert.ToInt32(value);
-            var digits = num.ToString();
+            var integerPart = Convert.ToInt32(value);
+            var digits = integerPart.ToString();
             return Convert.ToSingle(Math.Pow(10, digits.Length));
         }
 
