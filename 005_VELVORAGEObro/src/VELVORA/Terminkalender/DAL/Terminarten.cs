@@ -102,12 +102,12 @@ namespace VELVORA.Terminkalender.DAL
                 da.Fill(table);
             }
 
-            var dictionary = new Dictionary<int, string>();
+            var namenNachId = new Dictionary<int, string>();
             foreach (DataRow r in table.Rows)
             {
-                dictionary.Add((int)r[IdSpaltenName], (string)r[NameSpaltenName]);
+                namenNachId.Add((int)r[IdSpaltenName], (string)r[NameSpaltenName]);
             }
-            return dictionary;
+            return namenNachId;
         }
     }
 }
