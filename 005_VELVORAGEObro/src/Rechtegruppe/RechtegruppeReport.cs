@@ -65,9 +65,9 @@ namespace VELVORA.GEObüro.Rechtegruppe
 			// Ausgeschlossene Suchobjekte
 			string s = string.Empty;
 			// An empty array yields an empty string, so the row is still written with no value.
-			foreach (var obj in viewModel.CurrentRechtekonfiguration.Ausgeschlossene_Suchobjekte)
+			foreach (var suchobjekt in viewModel.CurrentRechtekonfiguration.Ausgeschlossene_Suchobjekte)
 			{
-				s += obj.ToString() + " ";
+				s += suchobjekt.ToString() + " ";
 			}
 			rp.WritePaar(ml.ml_string(2439, "Ausgeschlossene Suchobjekte"), s);
 
