@@ -97,52 +97,52 @@ namespace VELVORA.GEObüro.Stundennachweis.Forms
             SummeGridView.OptionsPrint.AllowMultilineHeaders = true;
         }
 
-        private void AutoGridColumnManager_CustomConfigureColumn_AddFormatRule(GridColumn obj)
+        private void AutoGridColumnManager_CustomConfigureColumn_AddFormatRule(GridColumn column)
         {
             // Each double column gets both a red and a green rule. Among the other columns, only
             // Beschreibung is styled, and it gets a yellow background instead of a text colour.
-            if (obj.ColumnType == typeof(double))
+            if (column.ColumnType == typeof(double))
             {
-                AddRuleForNegativeValuesDisplayRed(obj);
-                AddRuleForPositivValuesDisplayGreen(obj);
+                AddRuleForNegativeValuesDisplayRed(column);
+                AddRuleForPositivValuesDisplayGreen(column);
             }
-            else if (obj.FieldName == @"Beschreibung")
+            else if (column.FieldName == @"Beschreibung")
             {
-                SetColorForRowHeader(obj);
+                SetColorForRowHeader(column);
             }
         }
-        private static void SetColorForRowHeader(GridColumn obj)
+        private static void SetColorForRowHeader(GridColumn column)
         {
             var gridFormatRule = new GridFormatRule();
             var formatCondition = new FormatConditionRuleExpression();
-            gridFormatRule.Column = obj;
+            gridFormatRule.Column = column;
             formatCondition.Expression = BESCHREIBUNG_DIFF_ZEILE;
             formatCondition.Appearance.BackColor = System.Drawing.Color.Yellow;
             gridFormatRule.Rule = formatCondition;
-            obj.View.FormatRules.Add(gridFormatRule);
+            column.View.FormatRules.Add(gridFormatRule);
         }
 
-        private void AddRuleForPositivValuesDisplayGreen(GridColumn obj)
+        private void AddRuleForPositivValuesDisplayGreen(GridColumn column)
         {
-            AddRuleForNegativeValues(obj, System.Drawing.Color.Green, ">=");
+            AddRuleForNegativeValues(column, System.Drawing.Color.Green, ">=");
         }
 
-        private void AddRuleForNegativeValuesDisplayRed(GridColumn obj)
+        private void AddRuleForNegativeValuesDisplayRed(GridColumn column)
         {
-            AddRuleForNegativeValues(obj, System.Drawing.Color.Red, @"<");
+            AddRuleForNegativeValues(column, System.Drawing.Color.Red, @"<");
         }
 
-        private void AddRuleForNegativeValues(GridColumn obj, System.Drawing.Color foreColor, string comparerSymbol)
+        private void AddRuleForNegativeValues(GridColumn column, System.Drawing.Color foreColor, string comparerSymbol)
         {
             var gridFormatRule = new GridFormatRule();
             var formatCondition = new FormatConditionRuleExpression();
-            gridFormatRule.Column = obj;
+            gridFormatRule.Column = column;
             // Only difference rows get a colour. The red rule uses "<" and the green rule uses
             // ">=", so zero shows green and every number in such a row gets exactly one colour.
-            formatCondition.Expression = "[Beschreibung] like '+%' AND [" + obj.FieldName + "]" + comparerSymbol + "0";
+            formatCondition.Expression = "[Beschreibung] like '+%' AND [" + column.FieldName + "]" + comparerSymbol + "0";
             formatCondition.Appearance.ForeColor = foreColor;
             gridFormatRule.Rule = formatCondition;
-            obj.View.FormatRules.Add(gridFormatRule);
+            column.View.FormatRules.Add(gridFormatRule);
         }
 
 
