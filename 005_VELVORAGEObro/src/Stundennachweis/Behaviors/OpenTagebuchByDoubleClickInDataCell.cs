@@ -41,15 +41,15 @@ namespace VELVORA.GEObüro.Stundennachweis.Behaviors {
         /// Skips difference rows because ShowDetailsByCellDoubleClick handles those cells; without
         /// this check both handlers could act on the same double-click.
         /// </summary>
-        private void GridViewEditableDoubleClick_CellDoubleClick_ShowDetails(GridHitInfo obj) {
+        private void GridViewEditableDoubleClick_CellDoubleClick_ShowDetails(GridHitInfo hitInfo) {
             // Only Double columns carry day values; other columns have no day to map to.
-            if (obj.Column.ColumnType != typeof(Double))
+            if (hitInfo.Column.ColumnType != typeof(Double))
                 return;
 
-            if (GridViewDescription.IsDiffZeile(obj))
+            if (GridViewDescription.IsDiffZeile(hitInfo))
                 return;
 
-            var dayOfMonth = HeaderDateGridColumns.GetDayOfMonth(obj.Column);
+            var dayOfMonth = HeaderDateGridColumns.GetDayOfMonth(hitInfo.Column);
 
             Command.Execute(viewModel.OpenTagebuchCommand, dayOfMonth);
         }

@@ -24,16 +24,16 @@ namespace VELVORA.GEObüro.Stundennachweis.Behaviors {
                 .OpenByClick += GridViewEditableDoubleClick_CellDoubleClick_ShowDetails;
         }
 
-        private void GridViewEditableDoubleClick_CellDoubleClick_ShowDetails(GridHitInfo obj) {
-            if (obj.Column.ColumnType != typeof(Double))
+        private void GridViewEditableDoubleClick_CellDoubleClick_ShowDetails(GridHitInfo hitInfo) {
+            if (hitInfo.Column.ColumnType != typeof(Double))
                 return;
 
             // Non-difference rows are left to OpenTagebuchByDoubleClickInDataCell, which opens the
             // diary instead.
-            if (!GridViewDescription.IsDiffZeile(obj))
+            if (!GridViewDescription.IsDiffZeile(hitInfo))
                 return;
 
-            var dayOfMonth = HeaderDateGridColumns.GetDayOfMonth(obj.Column);
+            var dayOfMonth = HeaderDateGridColumns.GetDayOfMonth(hitInfo.Column);
 
             // Details are shown before the pivot grid is filtered to the day.
             stundennachweisControl.ShowDetails();
