@@ -10,9 +10,9 @@ namespace VELVORA.GEObüro.Stundennachweis.Forms
 		/// A row counts as a difference row when Beschreibung starts with "+". A null value gives
 		/// false.
 		/// </summary>
-		public static bool IsDiffZeile(GridHitInfo obj)
+		public static bool IsDiffZeile(GridHitInfo hitInfo)
 		{
-			return ((string)obj.View.GetRowCellValue(obj.RowHandle, "Beschreibung"))?.StartsWith("+") ?? false;
+			return ((string)hitInfo.View.GetRowCellValue(hitInfo.RowHandle, "Beschreibung"))?.StartsWith("+") ?? false;
 		}
 
 		#endregion
