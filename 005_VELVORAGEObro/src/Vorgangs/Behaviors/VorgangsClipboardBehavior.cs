@@ -35,9 +35,9 @@ public class VorgangsClipboardBehavior : IDisposable
         this.autoGridColumnInitializer.Clipboard.PrepareDataObject -= this.Clipboard_PrepareDataObject;
     }
 
-    private void Clipboard_PrepareDataObject(object obj)
+    private void Clipboard_PrepareDataObject(object dataObject)
     {
-        List<object[]> data = ((DataObject)obj).GetData(typeof(List<object[]>)) as List<object[]>;
+        List<object[]> data = ((DataObject)dataObject).GetData(typeof(List<object[]>)) as List<object[]>;
         if (data != null)
         {
             // VisibleIndex assumes the copied arrays follow the visible column order. A hidden or
