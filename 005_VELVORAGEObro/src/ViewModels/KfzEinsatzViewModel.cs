@@ -32,8 +32,7 @@ namespace VELVORA.GEObüro.ViewModels
             object monat = row["pivotGridFieldMonat"];
             if (monat is int)
             {
-                int i = (int)monat;
-                return i;
+                return (int)monat;
             }
             return null;
         }
@@ -42,8 +41,7 @@ namespace VELVORA.GEObüro.ViewModels
             object jahr = row["pivotGridFieldJahr"];
             if (jahr is int)
             {
-                int i = (int)jahr;
-                return i;
+                return (int)jahr;
             }
             return null;
         }
@@ -63,8 +61,7 @@ namespace VELVORA.GEObüro.ViewModels
             object tage = row["Tage"];
             if (tage is int)
             {
-                int i = (int)tage;
-                return i;
+                return (int)tage;
             }
             return 0;
         }
