@@ -75,9 +75,7 @@ namespace VELVORA.GEObüro.Vorgangs
 		protected override object GetDataSource()
         {
             object dataSource = base.GetDataSource();
-            object view = GetViewFrom(dataSource);
-
-            return view;
+            return GetViewFrom(dataSource);
         }
 
 		private object GetViewFrom(object dataSource)

@@ -72,9 +72,7 @@ namespace VELVORA.GEObüro.Vorgangs
 		{
 			// Assumes the focused view is a GridView; any other view type throws the cast
 			// exception.
-			var drow = ((GridView)gridControl.FocusedView).GetFocusedDataRow();
-
-			return drow;
+			return ((GridView)gridControl.FocusedView).GetFocusedDataRow();
 		}
 	}
 }

@@ -60,9 +60,7 @@ namespace VELVORA.GEObüro.ZipDocumentImport
 				.As<IProgressInfo>()
 				.InstancePerLifetimeScope();
 
-				var container = builder.Build();
-
-				return container;
+				return builder.Build();
 			}
 		}
 		/// <summary>

@@ -126,8 +126,7 @@ namespace VELVORA.GEObüro.StatistikAufträge.Nachbearbeitungen
 
         private object GetRow()
         {
-            var row = ((GridView)gridControl.FocusedView).GetFocusedDataRow();
-            return row;
+            return ((GridView)gridControl.FocusedView).GetFocusedDataRow();
         }
     }
     public class NachbearbeitungenQuery : ISelectQuery

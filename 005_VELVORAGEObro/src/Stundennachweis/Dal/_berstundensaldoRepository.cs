@@ -98,9 +98,7 @@ SELECT coalesce(@rest_stunden,0) + coalesce(@ist,0)-coalesce( @soll,0);
             tagestammRepository.AddFeiertage(mitarbeiterId, DateTime.Now);
 
             var sql = GetSelect(mitarbeiterId);
-            var result = connector.ExecuteScalar<double>(sql);
- 
-            return result;
+            return connector.ExecuteScalar<double>(sql);
         }
     }
 }

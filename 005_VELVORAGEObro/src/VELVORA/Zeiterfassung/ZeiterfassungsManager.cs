@@ -125,8 +125,7 @@ namespace VELVORA.Zeiterfassung
             cmd.Parameters.Add(GBDB.Instance.CreateParameter((int)status));
             cmd.Parameters.Add(GBDB.Instance.CreateParameter(info));
             cmd.Parameters.Add(GBDB.Instance.CreateParameter(manuell));
-            var id = Convert.ToInt32(cmd.ExecuteScalar());
-            return id;
+            return Convert.ToInt32(cmd.ExecuteScalar());
         }
 
         public void Change(int id, int mitarbeiterID, DateTime uhrzeit, STATUS status, string info)

@@ -35,8 +35,7 @@ namespace VELVORA.GEObüro.DAL.EF
             // Takes the first GBStundensatz ID the query returns, with no ordering applied.
             result.C_Stundensatz = context.GBStundensatz.Select(s => s.ID).First();
             result.C_Firma = context.GBAuftragsart.Where(a => a.ID == auftragsartId).Select(a => a.C_Firma).Single();
-            var added = context.GBAuftrag.Add(result);
-            return added;
+            return context.GBAuftrag.Add(result);
         }
 
         public bool Exist(string nummer)
@@ -217,8 +216,7 @@ END;
             var sql = $@"SELECT CONVERT(varchar(max), {QuoteIdentifier(name)})
   FROM GBAuftragUserdaten
   WHERE _#Auftrag = {auftragId}";
-            var dbValue = context.Database.SqlQuery<string>(sql).FirstOrDefault();
-            return dbValue;
+            return context.Database.SqlQuery<string>(sql).FirstOrDefault();
         }
 
         private static string QuoteIdentifier(string name)
