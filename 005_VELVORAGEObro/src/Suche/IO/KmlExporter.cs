@@ -86,8 +86,8 @@ namespace VELVORA.GEObüro.Suche.IO
                 {
                     var gmlRow = new Hashtable();
                     var columns = new[] { "Rechtswert", "Hochwert", "#Auftragsart", "Objekt" };
-                    var temp = new ArrayList();
-                    var sbTemp = new StringBuilder();
+                    var missingColumns = new ArrayList();
+                    var selectedColumnList = new StringBuilder();
                     foreach (var c in columns)
                     {
                         // Columns the result row does not contain are gathered into a
@@ -95,11 +95,11 @@ namespace VELVORA.GEObüro.Suche.IO
                         if (!row.Table.Columns.Contains(c))
                         {
                             var comma = string.Empty;
-                            if (sbTemp.ToString().Length >= 1)
+                            if (selectedColumnList.ToString().Length >= 1)
                                 comma = ", ";
-                            var temp1 = string.Format("{0}{1}", comma, c);
-                            sbTemp.Append(temp1);
-                            temp.Add(c);
+                            var listEntry = string.Format("{0}{1}", comma, c);
+                            selectedColumnList.Append(listEntry);
+                            missingColumns.Add(c);
                         }
                         else
                         {
@@ -107,9 +107,9 @@ namespace VELVORA.GEObüro.Suche.IO
                         }
                     }
 
-                    if (sbTemp.Length != 0)
+                    if (selectedColumnList.Length != 0)
                     {
-                        var sql = string.Format("SELECT {0} FROM GBAuftrag WHERE ID = ?", sbTemp);
+                        var sql = string.Format("SELECT {0} FROM GBAuftrag WHERE ID = ?", selectedColumnList);
                         var command = dbConnector.CreateCommand(sql);
                         command.Parameters.AddWithValue("@ID", row[auftragIdColumn]);
                         using (var reader = command.ExecuteReader(CommandBehavior.SingleRow))
@@ -117,7 +117,7 @@ namespace VELVORA.GEObüro.Suche.IO
                             // If no order matches the ID, the missing columns are treated as
                             // having no value.
                             var found = reader.Read();
-                            foreach (string c in temp)
+                            foreach (string c in missingColumns)
                             {
                                 gmlRow.Add(c, found ? reader[c] : DBNull.Value);
                             }
@@ -140,8 +140,8 @@ namespace VELVORA.GEObüro.Suche.IO
                             caption = textValue;
                             tableEntryValue = "<a href=\"geobuero://auftrag/" + row[auftragIdColumn] + "\">" + tableEntryValue + "</a>";
                         }
-                        var temp1 = makeKmlTableEntry(column.Caption, tableEntryValue);
-                        description.Append(temp1);
+                        var tableEntry = makeKmlTableEntry(column.Caption, tableEntryValue);
+                        description.Append(tableEntry);
                     }
                     description.Append("</table>\n");
                     description.Append("]]>");
