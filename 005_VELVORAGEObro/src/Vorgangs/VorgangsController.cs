@@ -545,11 +545,11 @@ namespace VELVORA.GEObüro.Vorgangs
 
 		public void EditVorgang(object o)
         {
-            var l = (List<DataRow>)o;
+            var rows = (List<DataRow>)o;
 
-            if (l.Count > 0)
+            if (rows.Count > 0)
             {
-                string id = l[0]["ID"].ToString();
+                string id = rows[0]["ID"].ToString();
                 executor.Value.Execute("Vorgang", id);
             }
         }
@@ -557,10 +557,10 @@ namespace VELVORA.GEObüro.Vorgangs
         public bool CanEditVorgang(object o)
         {
             if (o == null) return false;
-            var l = (List<DataRow>)o;
-            if (l.Count == 0) return false;
+            var rows = (List<DataRow>)o;
+            if (rows.Count == 0) return false;
 
-            return !IsRechnungsVorgangsart((int)l[0]["#Vorgangsart"]);
+            return !IsRechnungsVorgangsart((int)rows[0]["#Vorgangsart"]);
         }
 
 		/// <summary>
@@ -598,10 +598,10 @@ namespace VELVORA.GEObüro.Vorgangs
 
         public void OpenVorgangssuche(object[] objects)
         {
-            var list = new System.Collections.ArrayList();
-            list.Add("Vorgang");
-            list.Add(objects);
-            executor.Value.Execute("Suche", list.ToArray());
+            var arguments = new System.Collections.ArrayList();
+            arguments.Add("Vorgang");
+            arguments.Add(objects);
+            executor.Value.Execute("Suche", arguments.ToArray());
         }
     }
 } 
