@@ -62,19 +62,19 @@ namespace VELVORA.GEObüro.Net
 
 		public override string ToString()
 		{
-			string tmp = string.Empty;
+			string pfad = string.Empty;
 			// Builds a UNC-like path: server "srv" and directory "daten" give \\srv\daten; empty
 			// parts are left out. Fields are never null unless a setter is given null, which would
 			// throw here.
 			if (zielserver.Length > 0)
 			{
-				tmp += @"\\" + zielserver;
+				pfad += @"\\" + zielserver;
 			}
 			if (zielverzeichnis.Length > 0)
 			{
-				tmp += @"\" + zielverzeichnis;
+				pfad += @"\" + zielverzeichnis;
 			}
-			return tmp;
+			return pfad;
 		}
 		#endregion
 
