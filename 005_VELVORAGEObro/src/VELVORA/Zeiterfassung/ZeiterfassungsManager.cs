@@ -91,9 +91,9 @@ namespace VELVORA.Zeiterfassung
                 cmdInsert.Parameters.Add(GBDB.Instance.CreateParameter(info));
 
                 // ermittle wert und mache eintrag
-                int id1 = Convert.ToInt32(cmdInsert.ExecuteScalar());
-                string sha1sql1 = "update GBStechuhr set _sha1 = HashBytes('SHA1',convert(varchar, GBStechuhr.Uhrzeit)) WHERE ID=" + id1.ToString();
-                GBDB.Instance.CreateCommand(sha1sql1).ExecuteNonQuery();
+                int id = Convert.ToInt32(cmdInsert.ExecuteScalar());
+                string sha1sql = "update GBStechuhr set _sha1 = HashBytes('SHA1',convert(varchar, GBStechuhr.Uhrzeit)) WHERE ID=" + id.ToString();
+                GBDB.Instance.CreateCommand(sha1sql).ExecuteNonQuery();
             }
             else
             {
