@@ -27,8 +27,8 @@ namespace VELVORA.GEObüro.Tagebuch.Behaviors
 
         private string CreateWhereForActiveWithoutHiddenIds(List<int> hiddenMitarbeiterIds)
         {
-            var we1 = CreateWherePartToExcludeIds(hiddenMitarbeiterIds);
-            return CombineWithActiveCondition(we1);
+            var excludeIdsCondition = CreateWherePartToExcludeIds(hiddenMitarbeiterIds);
+            return CombineWithActiveCondition(excludeIdsCondition);
         }
 
         private string CombineWithActiveCondition(string excludeIdsCondition)
