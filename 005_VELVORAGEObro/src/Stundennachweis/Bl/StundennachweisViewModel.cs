@@ -375,7 +375,7 @@ namespace VELVORA.GEObüro.Stundennachweis.Bl
 
             AllowPrint += StundennachweisViewModel_AllowPrint;
         }
-        private bool StundennachweisViewModel_AllowPrint(object arg1, bool allow)
+        private bool StundennachweisViewModel_AllowPrint(object parameter, bool allow)
         {
             // Printing needs both the base permission and a real employee id above 0.
             if (!allow) return false;
