@@ -256,9 +256,9 @@ where
         // The current time is taken on the database server and converted to Central European time,
         // not taken from the client clock. DATEDIFF in minutes divided by 60.0 gives hours with
         // fractions, e.g. 90 minutes gives 1.5.
-        string sql1 = string.Format(sql, "CONVERT(datetime2(0), SYSDATETIMEOFFSET() AT TIME ZONE 'Central European Standard Time')", mitarbeiterId, mitarbeiterId);
+        string formattedSql = string.Format(sql, "CONVERT(datetime2(0), SYSDATETIMEOFFSET() AT TIME ZONE 'Central European Standard Time')", mitarbeiterId, mitarbeiterId);
         // Returns null when no open entry exists. The caller then adds nothing.
-        return dbConnector.ExecuteScalar<double?>(sql1);
+        return dbConnector.ExecuteScalar<double?>(formattedSql);
     }
 
     /// <summary>
