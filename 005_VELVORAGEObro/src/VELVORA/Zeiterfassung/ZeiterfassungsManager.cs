@@ -51,7 +51,7 @@ namespace VELVORA.Zeiterfassung
             // splits it into hours and minutes on today's server date.
             if (status == STATUS.Anwesend && arbeitszeitBeginnOb is float)
             {
-                ((GBTextBox)timeTextBox).Text = arbeitszeitBeginnOb;
+                timeTextBox.Text = arbeitszeitBeginnOb;
                 arbeitszeitBeginn = new DateTime(uhrzeit.Year, uhrzeit.Month, uhrzeit.Day, timeTextBox.Stunde, timeTextBox.Minute, 0);
             }
 
