@@ -597,19 +597,19 @@ namespace VELVORA.GEObüro.Data
 		/// </summary>
 		public void AddBuchung(decimal betrag, double ustsatz, int konto, BuchungsArt_V2 buchungsart, bool ustPflichtig)
 		{
-			bool flag = false;
+			bool gefunden = false;
             foreach (Buchung buchung in this.Buchungen)
             {
                 if ((buchung.Buchungsart == buchungsart) && (buchung.KontoID == konto) && (buchung.UstSatz == ustsatz) && (buchung.UstPfllichtig == ustPflichtig))
                 {
                     buchung.Betrag += betrag;
-                    flag = true;
+                    gefunden = true;
                     break;
                 }
 
             }
 
-			if (!flag)
+			if (!gefunden)
 			{
 				Buchung Buch = new Buchung(betrag, ustsatz, konto, buchungsart, ustPflichtig);
 				Buchungen.Add(Buch);
