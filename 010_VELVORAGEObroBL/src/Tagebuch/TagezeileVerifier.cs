@@ -181,17 +181,17 @@ namespace VELVORA.GEObüro.BL.Tagebuch
 
             if (tagebuchParameter.TagezeileUhrzeit)
             {
-                foreach (var obj in ViewModel.Items)
+                foreach (var andere in ViewModel.Items)
                 {
-                    if (obj != tagezeile)
+                    if (andere != tagezeile)
                     {
                         // Intervals are treated as half-open [Start, Bis), so rows that only touch
                         // do not overlap. For example, 08:00–10:00 and 10:00–12:00 pass, while
                         // 08:00–10:00 and 09:30–11:00 conflict. The third test catches a row that
                         // fully encloses another.
-                        if ((tagezeile.Start >= obj.Start && tagezeile.Start < obj.Bis)
-                            || (tagezeile.Bis > obj.Start && tagezeile.Bis <= obj.Bis)
-                            || (tagezeile.Start < obj.Start && tagezeile.Bis > obj.Bis))
+                        if ((tagezeile.Start >= andere.Start && tagezeile.Start < andere.Bis)
+                            || (tagezeile.Bis > andere.Start && tagezeile.Bis <= andere.Bis)
+                            || (tagezeile.Start < andere.Start && tagezeile.Bis > andere.Bis))
                         {
                             return true;
                         }
