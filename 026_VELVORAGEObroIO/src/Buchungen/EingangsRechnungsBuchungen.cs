@@ -89,12 +89,12 @@ join GBKonto gegenkonto on " + GegenkontoJoin + @"
 
             foreach (DataRow row in dt.Rows)
             {
-                var b = new Buchung(row, true);
+                var buchung = new Buchung(row, true);
 
                 // With account swapping on, negative bookings are swapped before formatting.
-                var withSwap = parameter.KontenTauschen && b.Betrag < 0;
+                var withSwap = parameter.KontenTauschen && buchung.Betrag < 0;
 
-                writer.Write(b, dt, withSwap);
+                writer.Write(buchung, dt, withSwap);
             }
         }
 
