@@ -28,9 +28,9 @@ namespace VELVORA.GEObüro.Data
 
         public static void ConvertFromListToString(DataTable dataTable)
         {
-            DataRow[] GetChangedRows(DataTable b)
+            DataRow[] GetChangedRows(DataTable table)
             {
-                return b.Rows.Cast<DataRow>()
+                return table.Rows.Cast<DataRow>()
                     .Where(r => r.RowState == DataRowState.Added ||
                                 r.RowState == DataRowState.Modified)
                     .ToArray();
