@@ -63,17 +63,17 @@ public class UdlSelectorForm : Form, IUdlFileSelectorView
 
     private Button CreateButton()
     {
-        Button b = new()
+        Button button = new()
         {
             Text = "OK",
             DialogResult = DialogResult.OK,
         };
-        b.Location = new(
-            (Width - b.Width) / 2,
-            ClientSize.Height - b.Height - 10);
-        b.Anchor = AnchorStyles.Bottom;
+        button.Location = new(
+            (Width - button.Width) / 2,
+            ClientSize.Height - button.Height - 10);
+        button.Anchor = AnchorStyles.Bottom;
 
-        return b;
+        return button;
     }
 
     private void Init()
