@@ -191,7 +191,7 @@ namespace VELVORA.GEObüro.Forms.Data
             {
                 // Throws if the bookmark row has no "Priorität" column or holds a non-int value in
                 // it.
-                priority = (int)((DataRow)(object)(item).Tag)["Priorität"];
+                priority = (int)((DataRow)item.Tag)["Priorität"];
             }
             else
             {
