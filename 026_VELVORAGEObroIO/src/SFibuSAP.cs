@@ -333,7 +333,7 @@ namespace VELVORA.GEObüro.IO
 			decimal betrag = (decimal)row[ "Betrag"], brutto, ges_ust = Decimal.Zero;
 			float ust_satz = (float)row[ "ustSatz"];
 			// The sign only selects Storno or Rechnung. Every amount after this point is positive.
-			BuchungsSchlüssel buchungsschlüssel = (BuchungsSchlüssel)( betrag < Decimal.Zero ? BuchungsSchlüssel.Storno : BuchungsSchlüssel.Rechnung);
+			BuchungsSchlüssel buchungsschlüssel = betrag < Decimal.Zero ? BuchungsSchlüssel.Storno : BuchungsSchlüssel.Rechnung;
 			betrag = Math.Abs( betrag);
 			int ust_code;
 			if ( ust_satz == 0)
