@@ -237,7 +237,7 @@ namespace VELVORA.GEObüro.IO
                 string anrede = fibuRow["anrede"].ToString();
                 // The first lookup is silent. A second, logged lookup happens only when the key
                 // stayed at the default 7 and the salutation is not a couple's one.
-                int anrsch = (int)getAnredeSchluessel(anrede, name, false);
+                int anrsch = getAnredeSchluessel(anrede, name, false);
                 if (anrede.Length != 0 && anrede.IndexOf("Eheleute") == -1 && anrsch == 7)
                 {
                     // Anrede Herr/Frau/Eheleute erkennen, auch bei Namenszusätzen wie Dr.
@@ -268,7 +268,7 @@ namespace VELVORA.GEObüro.IO
                             anrede = "Herr";
                         }
                     }
-                    anrsch = (int)getAnredeSchluessel(anrede, name, true);
+                    anrsch = getAnredeSchluessel(anrede, name, true);
                 }
                 anrede = anrsch.ToString();
                 // The key is left-padded to the 4-digit field, for example 7 becomes "0007".
