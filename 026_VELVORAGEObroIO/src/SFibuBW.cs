@@ -219,7 +219,7 @@ public class SFibuBW : AutoBuchzeichen
         {
             SFPosten sfp = (SFPosten)posten[i];
 
-            if ((decimal)sfp.betrag != 0)
+            if (sfp.betrag != 0)
             {
                 // Maps the VAT rate to the booking indicator. The rate is truncated to int, so 0
                 // gives 1, 7 gives 70, and every other rate gives its integer part, for example 19
