@@ -97,7 +97,7 @@ namespace VELVORA.GEObüro.Dokumente.Forms.Behaviors {
         }
 
         private object CurrentRow(object dataTable) {
-            var rows = (object[])selection(dataTable).GetSelectedRows();
+            var rows = selection(dataTable).GetSelectedRows();
             // es wird nur die erste Row genommen, die aktuellen Dokumente müssen
             // dann einzeln kopiert werden.
             return rows[0];
@@ -106,7 +106,7 @@ namespace VELVORA.GEObüro.Dokumente.Forms.Behaviors {
         private void Copy(object dataSource) {
             // es wird nur die erste Row genommen, die aktuellen Dokumente müssen
             // dann einzeln kopiert werden.
-            var rows = (object[]) selection(dataSource).GetSelectedRows();
+            var rows = selection(dataSource).GetSelectedRows();
             var row = rows[0];
             // Both .Value reads depend on the gate: ExistValues requires a Dokument, and IsAllowed
             // rejects a null Vorgangsart.
