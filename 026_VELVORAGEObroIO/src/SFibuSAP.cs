@@ -57,7 +57,7 @@ namespace VELVORA.GEObüro.IO
 			// Example: Abgabeart 12, adressId 345 and AdressNummernBasis 1000 give
 			// "5.0012.001345.", followed by a modulo-11 check digit. The d4 and d6 formats pad but
 			// never truncate, so a larger address number makes the field longer.
-			var buchzeichen = string.Format( "5.{0:d4}.{1:d6}.", abgabeart, (int)adressId + Convert.ToInt32( sap.AdressNummernBasis));
+			var buchzeichen = string.Format( "5.{0:d4}.{1:d6}.", abgabeart, adressId + Convert.ToInt32( sap.AdressNummernBasis));
 			// The check digit is computed over the number with a trailing "0" appended, and only
 			// that digit is added to the returned value.
 			return buchzeichen += makeModulo11Prüfz( buchzeichen + "0");
