@@ -53,7 +53,7 @@ namespace VELVORA.GEObüro.BL
                 {
                     // Each digit is weighted by a prime chosen by the digit sum of the running
                     // total, so order matters; digit 0 counts as 1.
-                    q = (int)c - '0' + 1;
+                    q = c - '0' + 1;
                     s += q * prim[n];
                     n = quersumme(s);
                 }
