@@ -676,7 +676,7 @@ namespace VELVORA.GEObüro.Data
 			{
 				return null;
 			}
-			var kontoRow = this.GetKontoRow(ErlöskontoId) as DataRow;
+			var kontoRow = this.GetKontoRow(ErlöskontoId);
 			return kontoRow?["#Konto"] as int?;
 		}
 
