@@ -314,7 +314,7 @@ namespace VELVORA.GEObüro.BL.Tagebuch.ViewModels
         }
 
         public bool ShowUhrzeit => tagebuchController.ShowUhrzeit();
-        public bool IsTagegeldAutomatikAktiv => (tagebuchParameter as ITagegeldAutomatikParameter).IsTagegeldAutomatikAktiv();
+        public bool IsTagegeldAutomatikAktiv => tagebuchParameter.IsTagegeldAutomatikAktiv();
         public bool AuftragsMitarbeiterstundenTrennen => tagebuchParameter.AuftragsMitarbeiterstundenTrennen;
 
         private readonly DateTime minDate = new DateTime(1900, 1, 1);
