@@ -132,7 +132,7 @@ namespace VELVORA.GEObüro.Forms
             var edit = (DevExpress.XtraEditors.GridLookUpEdit)sender;
             StopInputTimer();
             inputTimer.Tag = edit;
-            var text = ((Control)edit).Text;
+            var text = edit.Text;
             // A leading "*" searches records, so it always waits for the debounce. Text with no
             // visible match is kept as search text and also debounced. Anything else is searched
             // at once.
@@ -193,7 +193,7 @@ namespace VELVORA.GEObüro.Forms
         {
             var oldSearchText = condition.SearchText;
 
-            var text = ((Control)edit).Text;
+            var text = edit.Text;
             LogWriter.Trace(Logger, this, "START condition.SearchText=" + condition.SearchText + "\r\n" + "text=" + text);
             // Only "*" input becomes search text here (without the star). For example, "*R2009"
             // gives "R2009" and "Rechnung" gives null.
