@@ -77,7 +77,7 @@ namespace VELVORA.GEObüro.DAL.TruppEingeben
                 // loses a member halfway through the loop.
                 foreach (var tagestamm in currentItems)
                 {
-                    DataTable.Rows.Remove(((IDataRow)tagestamm).Row);
+                    DataTable.Rows.Remove(tagestamm.Row);
                 }
                 CreateItems();
             }
