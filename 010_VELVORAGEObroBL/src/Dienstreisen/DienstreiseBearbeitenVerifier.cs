@@ -75,7 +75,7 @@ namespace VELVORA.GEObüro.BL.Dienstreisen
 
             //reset row errors
             foreach (IDienstreiseTeilnehmerItem teilnehmer in dienstreiseTeilnehmer)
-                ((IDataRow)teilnehmer).Row.RowError = null;
+                teilnehmer.Row.RowError = null;
 
             //check row data
             foreach (IDienstreiseTeilnehmerItem teilnehmer in dienstreiseTeilnehmer)
@@ -117,7 +117,7 @@ namespace VELVORA.GEObüro.BL.Dienstreisen
                     rowsb.AppendLine("Mitarbeiter dürfen nur 1x pro Dienstreise enthalten sein.");
 
                 hasErrors |= rowsb.Length > 0;
-                ((IDataRow)teilnehmer).Row.RowError = rowsb.ToString();
+                teilnehmer.Row.RowError = rowsb.ToString();
             }
 
             if (hasErrors)
