@@ -48,15 +48,13 @@ namespace VELVORA.GEObüro.DAL.Dienstreisen
             var sql = $@"SELECT [Begründung_nötig] FROM GBKraftfahrzeug WHERE id = {fahrzeugId}";
             // Unlike IsFahrzeugPrivat, this reads a non-nullable bool, so a missing row or NULL is
             // left to how ExecuteScalar converts it.
-            var value = connector.ExecuteScalar<bool>(sql);
-            return value;
+            return connector.ExecuteScalar<bool>(sql);
         }
 
         public int? GetInstrumentFromFahrzeug(int fahrzeugId)
         {
             var sql = $@"SELECT [#Instrument] FROM GBKraftfahrzeug WHERE id = {fahrzeugId}";
-            var value = connector.ExecuteScalar<int?>(sql);
-            return value;
+            return connector.ExecuteScalar<int?>(sql);
         }
 
         /// <summary>
@@ -113,22 +111,19 @@ where [#Instrument] = {instrumentId}
         public string GetMitarbeiterName(int mitarbeiterId)
         {
             var sql = $@"SELECT Name FROM GBMitarbeiter WHERE id = {mitarbeiterId}";
-            var name = connector.ExecuteScalar<string>(sql);
-            return name;
+            return connector.ExecuteScalar<string>(sql);
         }
 
         public string GetFahrzeugName(int fahrzeugId)
         {
             var sql = $@"SELECT Name FROM GBKraftfahrzeug WHERE id = {fahrzeugId}";
-            var name = connector.ExecuteScalar<string>(sql);
-            return name;
+            return connector.ExecuteScalar<string>(sql);
         }
 
         public string GetInstrumentName(int instrumentId)
         {
             var sql = $@"SELECT Name FROM GBInstrument WHERE id = {instrumentId}";
-            var name = connector.ExecuteScalar<string>(sql);
-            return name;
+            return connector.ExecuteScalar<string>(sql);
         }
     }
 }
