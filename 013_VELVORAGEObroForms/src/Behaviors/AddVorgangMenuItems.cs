@@ -98,22 +98,19 @@ namespace VELVORA.GEObüro.Forms.Behaviors
             var editDatum = nameValue.GetValue("EditDatum");
             if (editDatum is DateTime)
             {
-                var date = (DateTime)editDatum;
-                return date;
+                return (DateTime)editDatum;
             }
 
             var datum = nameValue.GetValue("Datum");
             if (datum is DateTime)
             {
-                var date = (DateTime)datum;
-                return date;
+                return (DateTime)datum;
             }
 
             var geplant = nameValue.GetValue("Geplant");
             if (geplant is DateTime)
             {
-                var date = (DateTime)geplant;
-                return date;
+                return (DateTime)geplant;
             }
 
             return null;
@@ -124,8 +121,7 @@ namespace VELVORA.GEObüro.Forms.Behaviors
             var frist = nameValue.GetValue("Frist");
             if (frist is DateTime)
             {
-                var date = (DateTime)frist;
-                return date;
+                return (DateTime)frist;
             }
 
             return null;
