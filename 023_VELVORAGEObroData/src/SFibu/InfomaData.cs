@@ -80,8 +80,7 @@ order by gbrechnung.nummer",
         public object GetAbgabeart(int auftragsArt)
         {
             string SQL = "select GBAbgabeart.Nummer from GBAbgabeart right join GBAuftragsart on GBAbgabeart.id=GBAuftragsart.#Abgabeart where GBAuftragsart.ID=" + auftragsArt;
-            object abgabeart = connector.ExecuteScalar<object>(SQL);
-            return abgabeart;
+            return connector.ExecuteScalar<object>(SQL);
         }
     }
 }
