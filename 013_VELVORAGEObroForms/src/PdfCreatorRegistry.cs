@@ -195,8 +195,7 @@ namespace VELVORA.GEObüro.Forms
         {
             using (var key = Registry.CurrentUser.OpenSubKey(primaryPrinterMappingRegistryPath))
             {
-                string profileGuid = key.GetValue(profileGuidValueName) as string;
-                return profileGuid;
+                return key.GetValue(profileGuidValueName) as string;
             }
         }
 
