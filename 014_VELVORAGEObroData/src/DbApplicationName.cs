@@ -76,8 +76,7 @@ FROM
 
     private string GetAssemblyName()
     {
-        string assemblyName = Assembly.GetEntryAssembly()?.GetName().Name ?? "GEObüro";
-        return assemblyName;
+        return Assembly.GetEntryAssembly()?.GetName().Name ?? "GEObüro";
     }
 
     public string GetClientName(int? benutzerId = null)
