@@ -416,8 +416,7 @@ $@"order by t.Datum";
 			var tagKurzname = GetTagKurzname(datum.DayOfWeek);
 			var columnname = "SollStd_" + tagKurzname;
 			var val = mitarbeiterDataRow[columnname];
-			var sollstd = (double)val;
-			return sollstd;
+			return (double)val;
 		}
 
 		private string GetTagKurzname(DayOfWeek dayOfWeek)
