@@ -91,8 +91,7 @@ namespace VELVORA.GEObüro.DAL.Dienstreisen
         public int? GetFahrerFromKraftfahrzeug(int kraftfahrzeugId)
         {
             var sql = $@"SELECT [#Mitarbeiter#Fahrer] FROM GBKraftfahrzeug WHERE id = {kraftfahrzeugId}";
-            var value = connector.ExecuteScalar<int?>(sql);
-            return value;
+            return connector.ExecuteScalar<int?>(sql);
         }
 
         /// <summary>
