@@ -227,8 +227,7 @@ namespace VELVORA.GEObüro.DAL.TruppEingeben
         {
             // Lookup is by exact DateTime equality, so a stored Datum with a time part differs
             // from a midnight datumToSave and a second row would be added for that day.
-            var result = tagestammRows.FirstOrDefault(r => r.MitarbeiterId == mitarbeiterId && r.Datum == datumSave);
-            return result;
+            return tagestammRows.FirstOrDefault(r => r.MitarbeiterId == mitarbeiterId && r.Datum == datumSave);
         }
 
         private void UpdateSavingTagestamm(TruppEingebenTagestammNodeItem tagestammToSave, ITruppEingebenTagestammNodeItem eingebenerTagestamm, bool nurInnendienst, DateTime datumSave, int mitarbeiterId)
@@ -276,8 +275,7 @@ namespace VELVORA.GEObüro.DAL.TruppEingeben
 
         private OleDbDataAdapter CreateDataAdapter(string select)
         {
-            var result = connector.CreateDataAdapter(select, (d) => new CommandBuilder(d, true, false));
-            return result;
+            return connector.CreateDataAdapter(select, (d) => new CommandBuilder(d, true, false));
         }
 
         private string GetTagestammSelect(DateTime von, DateTime bis, int[] mitarbeiterIds)
@@ -598,8 +596,7 @@ namespace VELVORA.GEObüro.DAL.TruppEingeben
             var query = new Query()
                 .From("GBTrupp")
                 .SelectRaw("TOP(1) ID");
-            var result = connector.ExecuteScalar<int?>(query);
-            return result;
+            return connector.ExecuteScalar<int?>(query);
         }
     }
 }
