@@ -33,8 +33,7 @@ select korrespondenznr
 from gbauftrag
 where id={auftragId};
 ";
-            var newNr = connector.ExecuteScalar<long>(sql);
-            return newNr;
+            return connector.ExecuteScalar<long>(sql);
         }
     }
 }
