@@ -20,8 +20,7 @@ namespace VELVORA.GEObüro.DAL.EF
         /// </summary>
         public GBAuftragsliste Get(string name)
         {
-            var result = context.GBAuftragsliste.Where(a => a.Name == name).FirstOrDefault();
-            return result;
+            return context.GBAuftragsliste.Where(a => a.Name == name).FirstOrDefault();
         }
 
         public GBAuftragsliste Create(string name)
