@@ -48,8 +48,7 @@ namespace VELVORA.GEObüro.Data
         private OleDbConnection CreateConnectionByConnectionString()
         {
             var connString = ConnectionStringBuilder.ConnectionString;
-            var connectionStringConnection = CreateConnection(connString);
-            return connectionStringConnection;
+            return CreateConnection(connString);
         }
 
         private bool ExistPasswortInConnectionString()
