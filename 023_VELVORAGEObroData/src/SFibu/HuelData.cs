@@ -96,8 +96,7 @@ order by gbrechnung.nummer";
         public string GetKundennummer(int adressID)
         {
             string query = "select GBAdresse.Kundennummer FROM GBAdresse where GBAdresse.ID=" + adressID;
-            var kundennummer = connector.ExecuteScalar<string>(query);
-            return kundennummer;
+            return connector.ExecuteScalar<string>(query);
         }
 
     }
