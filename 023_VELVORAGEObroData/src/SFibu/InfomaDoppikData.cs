@@ -150,8 +150,7 @@ Select Kundennummer
 from GBAdresse
 where ID = {adressId};";
 
-            var kundennummer = connector.ExecuteScalar<string>(query);
-            return kundennummer;
+            return connector.ExecuteScalar<string>(query);
         }
 
         /// <summary>
