@@ -153,19 +153,19 @@ namespace VELVORA.GEObüro.Forms.Mail
             }
             catch (Exception exc)
             {
-                var message1 = string.Empty;
+                var hinweis = string.Empty;
                 // COM errors point to the mail client or Office setup, so a hint for that is
                 // appended.
                 if (exc is COMException)
                 {
-                    message1 =
+                    hinweis =
                         "\r\nBitte prüfen Sie, ob Sie ein MAPI fähigen EMail-Client verwenden und ob dieser als Standard eingestellt wurde." +
                         "\r\nIst Ihr EMail Client Outlook, dann führen Sie bitte eine Reparatur Ihres Microsoft Office durch oder bitten Sie Ihren Systemadministrator eine Office-Reparatur durchzuführen." +
                         "\r\nEine Anleitung für eine Office-Reparatur finden Sie auch hier: https://support.office.com/de-de/article/reparieren-einer-office-anwendung-7821d4b6-7c1d-4205-aa0e-a6b40c5bb88b";
                 }
 
 
-                CoreFactory.CreateUserCommunicator().Error("EMail senden", "Beim Senden der EMail ist ein Fehler aufgetreten." + message1, exc);
+                CoreFactory.CreateUserCommunicator().Error("EMail senden", "Beim Senden der EMail ist ein Fehler aufgetreten." + hinweis, exc);
             }
             return false;
         }
