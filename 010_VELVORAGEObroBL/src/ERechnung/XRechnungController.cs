@@ -163,9 +163,9 @@ namespace VELVORA.GEObüro.BL.ERechnung
         public IXRechnungData CreateXRechnungData(Func<bool> tryUsePostfach, int? sellerAdressId = null)
         {
             // An explicit seller id overrides the seller configured in the parameter.
-            int sellerAdressId1 = sellerAdressId.HasValue ? sellerAdressId.GetValueOrDefault() : parameter.Value.SellerAdressId;
+            int effectiveSellerAdressId = sellerAdressId.HasValue ? sellerAdressId.GetValueOrDefault() : parameter.Value.SellerAdressId;
 
-            repository.LoadFor(sellerAdressId1, parameter.Value.BuyerAdressId, parameter.Value.AuftragId, tryUsePostfach);
+            repository.LoadFor(effectiveSellerAdressId, parameter.Value.BuyerAdressId, parameter.Value.AuftragId, tryUsePostfach);
             XRechnungData result = repository.XRechnungData;
             // The repository data does not carry the order id, so it is set here from the
             // parameter.
