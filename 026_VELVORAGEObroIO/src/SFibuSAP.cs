@@ -626,8 +626,8 @@ namespace VELVORA.GEObüro.IO
 			printSpaces( 2);						// 2 reserv.
 			// "800" marks a Verrechnung. Otherwise the sign decides: "000" for Haben, "900" for
 			// Soll.
-			string b = sap.Verrechnung ? "800" : ( betrag < Decimal.Zero ? "000" : "900");
-			write( b);								// 3 000 für Haben,900 für Soll
+			string sollHabenKennzeichen = sap.Verrechnung ? "800" : ( betrag < Decimal.Zero ? "000" : "900");
+			write( sollHabenKennzeichen);								// 3 000 für Haben,900 für Soll
 			write( -4, sap.Ortskennziffer);			// 4 
 			printSpaces( 9);						// 9
 			write( (++count750).ToString( "0000000"));	// 7 Datensatzzähler
