@@ -751,7 +751,7 @@ namespace VELVORA.GEObüro.IO
                     string adr = adressDataManager.IsFirmaRow(r) ? (r["Firma"].ToString().Split(Environment.NewLine.ToCharArray()))[0]
                         : string.Format("{0} {1} {2}", adresse.Format("%T"), adresse.Format("%>T"), adressDataManager.FormatName(r["Vorname"].ToString(), r["Nachname"].ToString(), false));
 
-                    string z2 = string.Format("{0} {1}", adresse.Format("%s"), adresse.Format("%o"));
+                    string straßeOrt = string.Format("{0} {1}", adresse.Format("%s"), adresse.Format("%o"));
 
                     string frist = ((DateTime)r["frist"]).ToShortDateString();
 
@@ -767,7 +767,7 @@ namespace VELVORA.GEObüro.IO
                                  brutto.ToString("f"),
                                  netto.ToString("f"));
 
-                    kw.WriteLine("                                                                {0,-40}", z2);
+                    kw.WriteLine("                                                                {0,-40}", straßeOrt);
                 }
 
                 kw.WriteLine("------------------------------------------------------------------------------------------------------------------------------------------------");
