@@ -27,22 +27,22 @@ namespace VELVORA.GEObüro.BL
         {
             char[] fmt = inkrementFormat.ToCharArray();
             char[] num = nummer.ToCharArray();
-            int o = 0;
+            int übertrag = 0;
 
             for (int s = num.Length - 1; s >= 0; s--)
             {
                 if (s < fmt.Length && char.IsDigit(fmt[s]) && char.IsDigit(num[s]))
                 {
-                    num[s] = (char)(num[s] + (fmt[s] - '0') + o);
+                    num[s] = (char)(num[s] + (fmt[s] - '0') + übertrag);
                     if (num[s] > '9')
                     {
                         num[s] = '0';
-                        o = 1;
+                        übertrag = 1;
                     }
                     else
-                        o = 0;
+                        übertrag = 0;
                 }
-                else if (o > 0)
+                else if (übertrag > 0)
                     throw new ApplicationException("Ende des Auftragsnummernbereichs ist erreicht");
             }
             // A carry left over after the leftmost digit is dropped, so "999" plus "001" wraps to
