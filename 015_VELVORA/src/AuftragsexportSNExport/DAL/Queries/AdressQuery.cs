@@ -78,9 +78,9 @@ SELECT distinct
     GBLand.SAPid AS Land,
     GBAdresse.#PAnrede,
     GBAdresse.#PAnrede#PAnrede2,
-    ({AdresseKommunikationSelect(0)}) AS Telefonnummer,
-    ({AdresseKommunikationSelect(1)}) AS Handynummer,
-    ({AdresseKommunikationSelect(3)}) AS Email
+    ({AdresseKommunikationSelect(TelefonTyp)}) AS Telefonnummer,
+    ({AdresseKommunikationSelect(HandyTyp)}) AS Handynummer,
+    ({AdresseKommunikationSelect(EmailTyp)}) AS Email
 
 FROM GBAuftrag
 JOIN GBAuftragAdresse
@@ -145,9 +145,9 @@ SELECT
 		COALESCE(GBAdresse.PostfachPLZ, GBAdresse.PLZ) AS Postleitzahl,
 		COALESCE(GBAdresse.PostfachOrt, GBAdresse.Ort) AS Ort,
     GBLand.SAPid AS Land,
-    ({AdresseKommunikationSelect(0)}) AS Telefonnummer,
-		({AdresseKommunikationSelect(1)}) AS Handynummer,
-    ({AdresseKommunikationSelect(3)}) AS Email
+    ({AdresseKommunikationSelect(TelefonTyp)}) AS Telefonnummer,
+		({AdresseKommunikationSelect(HandyTyp)}) AS Handynummer,
+    ({AdresseKommunikationSelect(EmailTyp)}) AS Email
 FROM GBAdresse
 LEFT OUTER JOIN GBLand ON GBLand.ID = GBAdresse.#Land
 WHERE GBAdresse.ID = {id}
