@@ -45,7 +45,7 @@ public class GEObüroParameter : IGEObüroParameter
         ComputerID = -1;
         // Goes through the UserID setter, so UserIdLogin is set too and UserIdChanged is raised;
         // no handler can be attached yet at this point.
-        UserID = -2;
+        UserID = UserIdForNotLoggedIn;
         DesignTime = Designer.DesignMode;
         Culture = Application.CurrentCulture;
         Args = Environment.GetCommandLineArgs();
