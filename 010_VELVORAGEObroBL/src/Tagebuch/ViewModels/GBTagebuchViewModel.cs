@@ -906,14 +906,14 @@ namespace VELVORA.GEObüro.BL.Tagebuch.ViewModels
         /// </summary>
         private void SetSelectedTagezeile(object before, object after)
         {
-            if (before is INotifyPropertyChanged npc1)
+            if (before is INotifyPropertyChanged alteZeile)
             {
-                npc1.PropertyChanged -= SelectedTagezeile_PropertyChanged;
+                alteZeile.PropertyChanged -= SelectedTagezeile_PropertyChanged;
             }
 
-            if (after is INotifyPropertyChanged npc2)
+            if (after is INotifyPropertyChanged neueZeile)
             {
-                npc2.PropertyChanged += SelectedTagezeile_PropertyChanged;
+                neueZeile.PropertyChanged += SelectedTagezeile_PropertyChanged;
             }
         }
 
