@@ -39,8 +39,7 @@ namespace VELVORA.GEObüro.DAL
 		{
 			var exeString = string.Format("select #Stundensatz from GBAdresse where GBAdresse.ID = {0} and #Stundensatz is not null", adressId);
 			// The "as int?" cast yields null for a missing row or a DBNull value.
-			var stundensatzId = connector.CreateCommand(exeString).ExecuteScalar() as int?;
-			return stundensatzId;
+			return connector.CreateCommand(exeString).ExecuteScalar() as int?;
 		}
 
 		public int? GetStundensatzIdFromAuftrag(int auftragId)
