@@ -135,9 +135,8 @@ select GBKostenstelle.Nummer
                 ds.Buchungstext = buchung.Text;
             }
 
-            var buchungsstapel =
+            return
                 TypeDescriptor.GetConverter(ds).ConvertToString(ds);
-            return buchungsstapel;
         }
 
         /// <summary>
