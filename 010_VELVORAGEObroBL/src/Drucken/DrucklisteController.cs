@@ -110,10 +110,10 @@ namespace VELVORA.GEObüro.BL.Drucken {
                 RemoveItemsNotForDokumentablageFrom(listItems);
             }
 
-            var temporarCount = listItems.Count;
+            var itemCount = listItems.Count;
             // The transfer runs only if the count is above zero, a question callback exists and
             // the user answers yes. In every other case the optional info callback runs instead.
-            if (temporarCount > 0 && questionBeforeTransferToAblage != null && questionBeforeTransferToAblage(temporarCount)) {
+            if (itemCount > 0 && questionBeforeTransferToAblage != null && questionBeforeTransferToAblage(itemCount)) {
                 //Nachfrage
                 TransferToAblageAndRemove(listItems);
             } else if (infoIfNoItemsWereTransfered != null) {
