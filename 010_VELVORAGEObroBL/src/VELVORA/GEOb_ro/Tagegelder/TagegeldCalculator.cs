@@ -114,10 +114,8 @@ namespace VELVORA.GEObüro.Tagegelder
                 // A duration that is not a float counts as 0.
                 var stdVonTätigkeit = row["_Ist#Dauer"] as float? ?? 0;
 
-                if (isAußenTätigkeit && row["außerorts"] is bool b)
+                if (isAußenTätigkeit && row["außerorts"] is bool tägigkeitIsAußerOrts)
                 {
-                    var tägigkeitIsAußerOrts = b;
-
                     if (!tägigkeitIsAußerOrts || stundenSteuerfrei >= StundenSteuerfreiGrenze)
                     {
                         schwellwertErreicht = false;
