@@ -114,9 +114,9 @@ namespace VELVORA.GEObüro.Tagegelder
                 // A duration that is not a float counts as 0.
                 var stdVonTätigkeit = row["_Ist#Dauer"] as float? ?? 0;
 
-                if (isAußenTätigkeit && row["außerorts"] is bool tägigkeitIsAußerOrts)
+                if (isAußenTätigkeit && row["außerorts"] is bool tätigkeitIsAußerOrts)
                 {
-                    if (!tägigkeitIsAußerOrts || stundenSteuerfrei >= StundenSteuerfreiGrenze)
+                    if (!tätigkeitIsAußerOrts || stundenSteuerfrei >= StundenSteuerfreiGrenze)
                     {
                         schwellwertErreicht = false;
                     }
