@@ -51,11 +51,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             /// </summary>
             public SerializableAuftragsfilterItem(object o)
             {
-                object[] tmp = (object[])o;
+                object[] werte = (object[])o;
 
-                _name = (string)tmp[0];
-                _wert = tmp[1];
-                _typ = (int)tmp[2];
+                _name = (string)werte[0];
+                _wert = werte[1];
+                _typ = (int)werte[2];
             }
         }
 
@@ -139,8 +139,8 @@ where abschnitt is not null and #Auftrag#Hauptauftrag={auftragId}";
         private void Auftrag_googleButton_Click(object sender, EventArgs e)
         {
             this.Auftrag_Umkreissuche.Toleranz.Focus();
-            object tmp = this.Auftrag_Lage.Text;
-            string strAddress = (tmp is string) ? (string)tmp : string.Empty;
+            object lage = this.Auftrag_Lage.Text;
+            string strAddress = (lage is string) ? (string)lage : string.Empty;
 
             // Skipped once the address already holds a comma, since that is read as address and
             // place already being present.
@@ -148,7 +148,7 @@ where abschnitt is not null and #Auftrag#Hauptauftrag={auftragId}";
             {
                 // The Gemarkung name is selected only when Lage yielded no string, otherwise an
                 // empty literal, so only the Gemeinde name is appended to an existing address.
-                string gemAttr = tmp == null ? "GBGemarkung.Name" : "''";
+                string gemAttr = lage == null ? "GBGemarkung.Name" : "''";
                 string strGemarkung =
                       "select " + gemAttr + ",GBGemarkungsGemeinde.Name"
                       + " from GBGemarkung join GBGemarkungsLinks on GBGemarkung.ID=GBGemarkungsLinks.#Gemarkung"
@@ -179,23 +179,23 @@ where abschnitt is not null and #Auftrag#Hauptauftrag={auftragId}";
                 }
             }
 
-            GBVisualisieren vist = GEObüroMain.gbform.GetVisualisierungControl();
-            if (vist == null) return;
+            GBVisualisieren visualisieren = GEObüroMain.gbform.GetVisualisierungControl();
+            if (visualisieren == null) return;
 
-            vist.VisualisierenController.ResetMap();
+            visualisieren.VisualisierenController.ResetMap();
             string toolTip = ml.ml_string(4812, "Klicken und ziehen Sie diesen Marker um den\nMittelpunk für die Umkreissuche zu bestimmen.");
             Koordinaten koordinaten;
-            vist.VisualisierenController.AddSuchMarker(strAddress, toolTip, out koordinaten);
+            visualisieren.VisualisierenController.AddSuchMarker(strAddress, toolTip, out koordinaten);
 
             // Without a geocoded position the radius stays unchanged; the marker event may set it
             // later.
             if (koordinaten != null) setGeocode(koordinaten);
 
-            vist.VisualisierenController.Load(true);
+            visualisieren.VisualisierenController.Load(true);
             // Removing before adding keeps exactly one subscription when the button is clicked
             // repeatedly.
-            vist.VisualisierenController.MarkerPositionChanged -= new EventHandler<MarkerEventArgs>(Controller_MarkerChanged);
-            vist.VisualisierenController.MarkerPositionChanged += new EventHandler<MarkerEventArgs>(Controller_MarkerChanged);
+            visualisieren.VisualisierenController.MarkerPositionChanged -= new EventHandler<MarkerEventArgs>(Controller_MarkerChanged);
+            visualisieren.VisualisierenController.MarkerPositionChanged += new EventHandler<MarkerEventArgs>(Controller_MarkerChanged);
         }
 
         void Controller_MarkerChanged(object sender, MarkerEventArgs e)
