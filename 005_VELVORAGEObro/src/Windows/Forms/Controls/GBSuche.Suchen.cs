@@ -811,15 +811,15 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
 
             addwhere("GBAdresse.ID in (" + string.Join(",", ids.ToArray()) + ") ", true);
 
-            string v = sql.Substring(beforeQuery.Length).Replace(", Umsatz", "");
+            string query = sql.Substring(beforeQuery.Length).Replace(", Umsatz", "");
 
-            int iwhere = v.IndexOf("where");
-            string temp = v.Substring(0, iwhere);
+            int iwhere = query.IndexOf("where");
+            string fromPart = query.Substring(0, iwhere);
 
-            int iorder = v.IndexOf("order");
-            string temprder = v.Substring(iorder);
+            int iorder = query.IndexOf("order");
+            string orderPart = query.Substring(iorder);
 
-            sql = beforeQuery + temp + @where + temprder;
+            sql = beforeQuery + fromPart + @where + orderPart;
             
             controller.AddLoadErgebnisse(sql);
             ergebnisViewModel.ShowErgebnisse();
@@ -837,18 +837,18 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
             {
                 using (var dr = cmd.ExecuteReader())
                 {
-                    var row = new ArrayList();
+                    var neueIds = new ArrayList();
                     while (dr.Read())
                     {
                         var id = dr["ID"];
                         if (!alle.Contains(id))
                         {
                             alle.Add(id);
-                            row.Add(id);
+                            neueIds.Add(id);
                         }
                     }
-                    ret.AddRange(row);
-                    var sub = GetUnteradressenIDs(alle, row);
+                    ret.AddRange(neueIds);
+                    var sub = GetUnteradressenIDs(alle, neueIds);
                     ret.AddRange(sub);
                 }
             }
@@ -859,17 +859,17 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
 
     public static string GetUnterobjektIDs(object objID, UnterobjektArt objArt)
     {
-        var s = new StringBuilder(objID.ToString());
+        var idCsv = new StringBuilder(objID.ToString());
 
-        getUnterobjektIDs(s, new[] {objID}, objArt);
+        getUnterobjektIDs(idCsv, new[] {objID}, objArt);
 
-        return s.ToString();
+        return idCsv.ToString();
     }
 
-    private static void getUnterobjektIDs(StringBuilder s, object[] ids, UnterobjektArt obj)
+    private static void getUnterobjektIDs(StringBuilder idCsv, object[] ids, UnterobjektArt objArt)
     {
         StringBuilder script;
-        if (obj == UnterobjektArt.Adressen)
+        if (objArt == UnterobjektArt.Adressen)
         {
             script = new StringBuilder("SELECT ID FROM GBAdresse WHERE #Adresse#übergeordnet IN (");
         }
@@ -878,9 +878,9 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
             script = new StringBuilder("SELECT ID FROM GBAuftrag WHERE #Auftrag#Hauptauftrag IN (");
         }
 
-        foreach (object o in ids)
+        foreach (object id in ids)
         {
-            script.Append(o);
+            script.Append(id);
             script.Append(',');
         }
 
@@ -894,8 +894,8 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
             {
                 while (dr.Read())
                 {
-                    s.Append(',');
-                    s.Append(dr.GetValue(0));
+                    idCsv.Append(',');
+                    idCsv.Append(dr.GetValue(0));
                     idlist.Add(dr.GetValue(0));
                 }
             }
@@ -903,7 +903,7 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
 
         if (idlist.Count > 0)
         {
-            getUnterobjektIDs(s, idlist.ToArray(), obj);
+            getUnterobjektIDs(idCsv, idlist.ToArray(), objArt);
         }
     }
 }
