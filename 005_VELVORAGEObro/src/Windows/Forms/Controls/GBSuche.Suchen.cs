@@ -190,8 +190,7 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
         // by the grid filter.
         if (gridView.SelectedRowsCount <= 0)
         {
-            var allRows = ((DataView)gridView.DataSource).Table.Select();
-            return allRows;
+            return ((DataView)gridView.DataSource).Table.Select();
         }
         return gridView.GetSelectedRows().Select(h => gridView.GetDataRow(h));
     }
