@@ -205,20 +205,20 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
 
             // The global order filter setting is saved with the criteria so that it is restored
             // along with the query.
-            var afci = new SerializableAuftragsfilterItem(GEObüroMain.gbform.AuftragFilterCombobox.Settings);
-            criteriaList.Add(new Suchkriterium("AuftragsfilterCombobox", afci));
+            var auftragsfilterItem = new SerializableAuftragsfilterItem(GEObüroMain.gbform.AuftragFilterCombobox.Settings);
+            criteriaList.Add(new Suchkriterium("AuftragsfilterCombobox", auftragsfilterItem));
 
             var selectStatement = buildselect();
             var sqlStatement = suchObjekt.Name == "SQL" && SQL_Statement.Text != null
                 ? SQL_Statement.Text.ToString()
                 : selectStatement;
 
-            SuchAbfrage sa = new SuchAbfrage(name, suchObjekt.Name, criteriaList, sqlStatement, true.Equals(checkBoxEinfacheSuche.Checked));
+            SuchAbfrage suchAbfrage = new SuchAbfrage(name, suchObjekt.Name, criteriaList, sqlStatement, true.Equals(checkBoxEinfacheSuche.Checked));
             // The built select is always stored as the calculated statement, even when a
             // hand-written SQL text was saved.
-            sa.CalculatedSQLStatement = selectStatement;
+            suchAbfrage.CalculatedSQLStatement = selectStatement;
 
-            suchAbfragenContainer.addSuchabfrage(sa);
+            suchAbfragenContainer.addSuchabfrage(suchAbfrage);
 
             // After saving under a new name, the user may delete the query it was loaded from. The
             // default answer is no.
