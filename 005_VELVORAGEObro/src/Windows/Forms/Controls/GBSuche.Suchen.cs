@@ -433,13 +433,13 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
         page.Name = page.Text;
         page.HelpName = "Suchmöglichkeiten";
 
-        Universalsuche c = new Universalsuche(suchObjekt.TabName, false, checkBoxEinfacheSuche);
-        c.EnableUmbruch = true;
-        c.Dock = DockStyle.Fill;
-        SelectEventArgs a = new SelectEventArgs(page.Text, null);
-        c.SetSelect(a);
-        c.SetDefaultValues(args);
-        page.Controls.Add(c);
+        Universalsuche universalsuche = new Universalsuche(suchObjekt.TabName, false, checkBoxEinfacheSuche);
+        universalsuche.EnableUmbruch = true;
+        universalsuche.Dock = DockStyle.Fill;
+        SelectEventArgs pageArgs = new SelectEventArgs(page.Text, null);
+        universalsuche.SetSelect(pageArgs);
+        universalsuche.SetDefaultValues(args);
+        page.Controls.Add(universalsuche);
 
         return page;
     }
