@@ -629,8 +629,7 @@ public partial class GBSuche : GBControl, IAuftragControl, IExecutor
     private bool AskForSucheWithUnlimitedResults()
     {
         string message = "Es werden nicht alle Ergebnisse der Suchabfrage angezeigt, da die zu durchsuchenden Daten sehr umfangreich sind.\r\n\t\tMöchten Sie die Suche jetzt ohne Ergebnis-Berenzung durchführen?";
-        var result = userCommunicator.Question("Suche", message);
-        return result;
+        return userCommunicator.Question("Suche", message);
     }
 
     private bool eingabenPrüfen(Control c)
