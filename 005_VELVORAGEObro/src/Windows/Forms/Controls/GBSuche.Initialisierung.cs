@@ -379,7 +379,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             Tagebuch_Tätigkeitsart.Multiselect = true;
         }
 
-        private void addControls(Control parent, Core.Forms.Components.ContextMenuItem m)
+        private void addControls(Control parent, Core.Forms.Components.ContextMenuItem menu)
         {
             foreach (Control c in parent.Controls)
             {
@@ -397,11 +397,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     item.Checked = c == this.DefaultFocusObject;
                     item.Tag = c;
 
-                    m.MenuItems.Add(item);
+                    menu.MenuItems.Add(item);
                 }
                 else if (c.Controls.Count > 0)
                 {
-                    addControls(c, m);
+                    addControls(c, menu);
                 }
             }
         }
@@ -425,9 +425,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if (c.Name == name)
                     return c;
 
-                Control f = this.getControl(c, name);
-                if (f != null)
-                    return f;
+                Control found = this.getControl(c, name);
+                if (found != null)
+                    return found;
             }
 
             return null;
