@@ -527,8 +527,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 {
                     var adressenmgr = new AdressDataManager();
                     // The phone number is normalised first so it matches the stored format.
-                    var w = adressenmgr.GetFormatedNumber(c.Text);
-                    addwhere(s, w);
+                    var telefonnummer = adressenmgr.GetFormatedNumber(c.Text);
+                    addwhere(s, telefonnummer);
                 }
                 else if (c == Dokument_Volltext)
                 {
@@ -538,20 +538,20 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     string wherebedingung = "";
                     for (int i = 0; i < strings.Length; i++)
                     {
-                        string str = "";
+                        string bedingung = "";
                         if (i > 0)
                             wherebedingung += " or ";
 
-                        string st = strings[i];
+                        string suchbegriff = strings[i];
                         // Only single-word terms get the inflectional CONTAINS branch and the
                         // wildcard suffix; quoted phrases with spaces are substituted into the
                         // condition as they are.
-                        if (st.Split(' ').Length == 1)
+                        if (suchbegriff.Split(' ').Length == 1)
                         {
                             // An empty term counts as not letters-only, so no CONTAINS clause is
                             // emitted for it.
-                            bool onlyCharacters = (st.Length > 0);
-                            foreach (char ch in st)
+                            bool onlyCharacters = (suchbegriff.Length > 0);
+                            foreach (char ch in suchbegriff)
                             {
                                 if (!char.IsLetter(ch))
                                 { onlyCharacters = false; }
@@ -560,16 +560,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                             // The letter-only check keeps the term free of quotes and other
                             // characters before it is placed unescaped inside the FORMSOF string.
                             if (onlyCharacters)
-                                str = $" CONTAINS(_FSDATEN,'FORMSOF(INFLECTIONAL,{st})') or ";
+                                bedingung = $" CONTAINS(_FSDATEN,'FORMSOF(INFLECTIONAL,{suchbegriff})') or ";
 
                             if (true.Equals(checkBoxEinfacheSuche.Checked))
-                                st += "*";
+                                suchbegriff += "*";
                         }
 
                         // Single quotes are doubled here because this path builds the condition
                         // itself and bypasses CreateWherePart's escaping.
-                        str += s.where.Replace("$", st.Replace("'", "''"));
-                        wherebedingung += str;
+                        bedingung += s.where.Replace("$", suchbegriff.Replace("'", "''"));
+                        wherebedingung += bedingung;
                     }
                     // Each term contributes one or-group, and the whole set is wrapped in
                     // parentheses so it combines with the other criteria as a single and-term.
@@ -1114,13 +1114,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         public int GetID()
         {
             var id = -1;
-            var v = gridViewErgebnisse;
+            var gridView = gridViewErgebnisse;
             // With no selection the focused row is used; an id is returned only for exactly one
             // row.
-            var ids = v.SelectedRowsCount > 0 ? v.GetSelectedRows() : [v.FocusedRowHandle];
+            var ids = gridView.SelectedRowsCount > 0 ? gridView.GetSelectedRows() : [gridView.FocusedRowHandle];
             if (ids.Length == 1)
             {
-                DataRow row = v.GetDataRow(ids[0]);
+                DataRow row = gridView.GetDataRow(ids[0]);
                 if (row != null)
                 {
                     if (row.Table.Columns.Contains("#Auftrag"))
