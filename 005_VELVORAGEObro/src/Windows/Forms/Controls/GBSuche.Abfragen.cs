@@ -952,162 +952,162 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             selbst_gesetzt = true;
         }
 
-        private void setStoreValues(Control c, SuchAbfrage a)
+        private void setStoreValues(Control c, SuchAbfrage abfrage)
         {
             if (suchObjekt.Name == "SQL")
-                SQL_Statement.Text = a.SQLStatement;
+                SQL_Statement.Text = abfrage.SQLStatement;
             else
             {
                 if (c == gridControlBearbeitungsstand)
                 {
-                    if (a.getControlValue(c.Name) is string dataSetString)
+                    if (abfrage.getControlValue(c.Name) is string dataSetString)
                     {
                         controller.BearbeitungsstandController.LoadFromDataSetString(dataSetString);
                     }
                 }
 
-                foreach (Control i in c.Controls)
+                foreach (Control child in c.Controls)
                 {
-                    object o = a.getControlValue(i.Name);
-                    if (o != null)
+                    object wert = abfrage.getControlValue(child.Name);
+                    if (wert != null)
                     {
-                        if (i is VELVORA.Core.Forms.Controls.GBCheckBox)
+                        if (child is VELVORA.Core.Forms.Controls.GBCheckBox)
                         {
                             // A stored null skips the control, so the Indeterminate branch is not
                             // reached from a null value; saved indeterminate boxes keep the state
                             // set by clearControl.
-                            if ((bool)o == true)
+                            if ((bool)wert == true)
                             {
-                                (i as VELVORA.Core.Forms.Controls.GBCheckBox).CheckState = CheckState.Checked;
+                                (child as VELVORA.Core.Forms.Controls.GBCheckBox).CheckState = CheckState.Checked;
                             }
-                            else if ((bool)o == false)
+                            else if ((bool)wert == false)
                             {
-                                (i as VELVORA.Core.Forms.Controls.GBCheckBox).CheckState = CheckState.Unchecked;
-                            }
-                            else
-                            {
-                                (i as VELVORA.Core.Forms.Controls.GBCheckBox).CheckState = CheckState.Indeterminate;
-                            }
-                        }
-                        else if (i is CheckBox)
-                        {
-                            if ((bool)o == true)
-                            {
-                                (i as CheckBox).CheckState = CheckState.Checked;
-                            }
-                            else if ((bool)o == false)
-                            {
-                                (i as CheckBox).CheckState = CheckState.Unchecked;
+                                (child as VELVORA.Core.Forms.Controls.GBCheckBox).CheckState = CheckState.Unchecked;
                             }
                             else
                             {
-                                (i as CheckBox).CheckState = CheckState.Indeterminate;
+                                (child as VELVORA.Core.Forms.Controls.GBCheckBox).CheckState = CheckState.Indeterminate;
                             }
                         }
-                        else if (i is VELVORA.Core.Forms.Controls.BaseComboBox)
+                        else if (child is CheckBox)
                         {
-                            VELVORA.Core.Forms.Controls.GEObüroComboBox combobox = i as VELVORA.Core.Forms.Controls.GEObüroComboBox;
+                            if ((bool)wert == true)
+                            {
+                                (child as CheckBox).CheckState = CheckState.Checked;
+                            }
+                            else if ((bool)wert == false)
+                            {
+                                (child as CheckBox).CheckState = CheckState.Unchecked;
+                            }
+                            else
+                            {
+                                (child as CheckBox).CheckState = CheckState.Indeterminate;
+                            }
+                        }
+                        else if (child is VELVORA.Core.Forms.Controls.BaseComboBox)
+                        {
+                            VELVORA.Core.Forms.Controls.GEObüroComboBox combobox = child as VELVORA.Core.Forms.Controls.GEObüroComboBox;
                             // A non-int value is text typed in the combo: it is searched and
                             // requeried before the text is set so the matching items load.
-                            if (combobox != null && !(o is int))
+                            if (combobox != null && !(wert is int))
                             {
-                                combobox.SearchText = o.ToString();
+                                combobox.SearchText = wert.ToString();
                                 combobox.Requery();
-                                combobox.Text = o.ToString();
+                                combobox.Text = wert.ToString();
                             }
                             else
                             {
-                                (i as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue = o;
+                                (child as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue = wert;
                             }
                         }
-                        else if (i is GBUmkreissuche)
+                        else if (child is GBUmkreissuche)
                         {
-                            (i as GBUmkreissuche).Umkreis = (UmkreisObjekt)o;
+                            (child as GBUmkreissuche).Umkreis = (UmkreisObjekt)wert;
                         }
-                        else if (i is VELVORA.Core.Forms.Controls.GBCurrencyTextBox)
+                        else if (child is VELVORA.Core.Forms.Controls.GBCurrencyTextBox)
                         {
-                            (i as VELVORA.Core.Forms.Controls.GBCurrencyTextBox).Value = Convert.ToDecimal(o);
+                            (child as VELVORA.Core.Forms.Controls.GBCurrencyTextBox).Value = Convert.ToDecimal(wert);
                         }
 
-                        else i.Text = o.ToString();
+                        else child.Text = wert.ToString();
                     }
 
-                    if (i.Controls.Count > 0)
-                        setStoreValues(i, a);
+                    if (child.Controls.Count > 0)
+                        setStoreValues(child, abfrage);
                 }
             }
         }
 
-        private void getStoreValues(Control c, ArrayList arr)
+        private void getStoreValues(Control c, ArrayList kriterien)
         {
             if (c == gridControlBearbeitungsstand)
             {
-                arr.Add(new Suchkriterium(c.Name, controller.BearbeitungsstandController.SaveToDataSetString()));
+                kriterien.Add(new Suchkriterium(c.Name, controller.BearbeitungsstandController.SaveToDataSetString()));
             }
 
-            foreach (Control i in c.Controls)
+            foreach (Control child in c.Controls)
             {
-                if (i.Tag != null)
+                if (child.Tag != null)
                 {
-                    if (i.Name != string.Empty)
+                    if (child.Name != string.Empty)
                     {
-                        if (i is CheckBox)
+                        if (child is CheckBox)
                         {
                             // Indeterminate is stored as null, which setStoreValues skips, leaving
                             // the box at its cleared state.
-                            if ((i as CheckBox).CheckState == CheckState.Indeterminate)
-                                arr.Add(new Suchkriterium(i.Name, null));
+                            if ((child as CheckBox).CheckState == CheckState.Indeterminate)
+                                kriterien.Add(new Suchkriterium(child.Name, null));
                             else
-                                arr.Add(new Suchkriterium(i.Name, (i as CheckBox).Checked));
+                                kriterien.Add(new Suchkriterium(child.Name, (child as CheckBox).Checked));
                         }
-                        else if (i is VELVORA.Core.Forms.Controls.GBCheckBox)
+                        else if (child is VELVORA.Core.Forms.Controls.GBCheckBox)
                         {
-                            if ((i as VELVORA.Core.Forms.Controls.GBCheckBox).Checked is DBNull)
-                                arr.Add(new Suchkriterium(i.Name, null));
+                            if ((child as VELVORA.Core.Forms.Controls.GBCheckBox).Checked is DBNull)
+                                kriterien.Add(new Suchkriterium(child.Name, null));
                             else
-                                arr.Add(new Suchkriterium(i.Name, (bool)(i as VELVORA.Core.Forms.Controls.GBCheckBox).Checked));
+                                kriterien.Add(new Suchkriterium(child.Name, (bool)(child as VELVORA.Core.Forms.Controls.GBCheckBox).Checked));
                         }
-                        else if (i is GBDateTimePicker)
+                        else if (child is GBDateTimePicker)
                         {
-                            if ((i as GBDateTimePicker).Value is System.DateTime)
-                                arr.Add(new Suchkriterium(i.Name, (i as GBDateTimePicker).Value));
+                            if ((child as GBDateTimePicker).Value is System.DateTime)
+                                kriterien.Add(new Suchkriterium(child.Name, (child as GBDateTimePicker).Value));
                         }
-                        else if (i is GBComboBoxAdresse)
+                        else if (child is GBComboBoxAdresse)
                         {
-                            if ((i as GBComboBoxAdresse).SelectedValue != null)
+                            if ((child as GBComboBoxAdresse).SelectedValue != null)
                             {
-                                arr.Add(new Suchkriterium(i.Name, (i as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue));
+                                kriterien.Add(new Suchkriterium(child.Name, (child as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue));
                             }
-                            else if (i.Text.Length > 0)
+                            else if (child.Text.Length > 0)
                             {
-                                arr.Add(new Suchkriterium(i.Name, (i as ComboBox).Text));
+                                kriterien.Add(new Suchkriterium(child.Name, (child as ComboBox).Text));
                             }
                         }
 
-                        else if (i is VELVORA.Core.Forms.Controls.BaseComboBox && (i as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue != null && !DBNull.Value.Equals((i as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue))
+                        else if (child is VELVORA.Core.Forms.Controls.BaseComboBox && (child as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue != null && !DBNull.Value.Equals((child as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue))
                         {
-                            arr.Add(new Suchkriterium(i.Name, (i as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue));
+                            kriterien.Add(new Suchkriterium(child.Name, (child as VELVORA.Core.Forms.Controls.BaseComboBox).SelectedValue));
                         }
-                        else if (i is GBUmkreissuche)
+                        else if (child is GBUmkreissuche)
                         {
-                            UmkreisObjekt u = (i as GBUmkreissuche).Umkreis;
+                            UmkreisObjekt umkreis = (child as GBUmkreissuche).Umkreis;
                             // A radius at the origin (both coordinates not positive) counts as
                             // unset and is not saved.
-                            if (u.Rechtswert > 0.0d || u.Hochwert > 0.0d)
-                                arr.Add(new Suchkriterium(i.Name, u));
+                            if (umkreis.Rechtswert > 0.0d || umkreis.Hochwert > 0.0d)
+                                kriterien.Add(new Suchkriterium(child.Name, umkreis));
                         }
-                        else if (i is VELVORA.Core.Forms.Controls.GBCurrencyTextBox && i.Text != "")
+                        else if (child is VELVORA.Core.Forms.Controls.GBCurrencyTextBox && child.Text != "")
                         {
-                            arr.Add(new Suchkriterium(i.Name, (i as VELVORA.Core.Forms.Controls.GBCurrencyTextBox).Value));
+                            kriterien.Add(new Suchkriterium(child.Name, (child as VELVORA.Core.Forms.Controls.GBCurrencyTextBox).Value));
                         }
-                        else if (i.Text != string.Empty)
+                        else if (child.Text != string.Empty)
                         {
-                            arr.Add(new Suchkriterium(i.Name, i.Text));
+                            kriterien.Add(new Suchkriterium(child.Name, child.Text));
                         }
                     }
                 }
-                if (i.Controls.Count > 0)
-                    getStoreValues(i, arr);
+                if (child.Controls.Count > 0)
+                    getStoreValues(child, kriterien);
             }
         }
 
