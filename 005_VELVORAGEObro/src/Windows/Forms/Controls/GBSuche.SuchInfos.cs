@@ -331,7 +331,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             gridControlErgebnisse.CreateOrGetContextMenu();
 
             var parameter = new AddSelectedRowsParameter(
-                f => new GridViewSelectableRows((GridView)gridViewErgebnisse),
+                f => new GridViewSelectableRows(gridViewErgebnisse),
                 () => ergebnisViewModel.DataSource,
                 gridViewErgebnisse);
             parameter.Add("IsFibuVorgang", _ => GBVorgangsliste.IsFibuVorgangAusgewählt(parameter));
