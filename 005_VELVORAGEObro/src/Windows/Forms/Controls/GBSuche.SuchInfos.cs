@@ -295,9 +295,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
         }
 
-        private string NormalizeColumnName(System.Windows.Forms.Control c2)
+        private string NormalizeColumnName(System.Windows.Forms.Control control)
         {
-            return c2.Name.Replace(" ", "_");
+            return control.Name.Replace(" ", "_");
         }
 
         private void ControllerOnDataSourceChanged(object sender, EventArgs e)
