@@ -126,13 +126,13 @@ where abschnitt is not null and #Auftrag#Hauptauftrag={auftragId}";
             // printout.
             if (c == tabErgebnis) return;
 
-            foreach (Control c2 in c.Controls)
+            foreach (Control child in c.Controls)
             {
                 // Lists and grids are results, not criteria, and would print as plain pairs.
-                if (c2 is GBBasisListe || c2 is GridControl) continue;
+                if (child is GBBasisListe || child is GridControl) continue;
 
-                rp.WritePaar(c2, true);
-                if (c2.Controls.Count > 0) WriteSuchkriterien(c2, rp);
+                rp.WritePaar(child, true);
+                if (child.Controls.Count > 0) WriteSuchkriterien(child, rp);
             }
         }
 
