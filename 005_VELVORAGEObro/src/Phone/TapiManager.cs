@@ -92,16 +92,16 @@ namespace VELVORA.GEObüro.Phone {
 			if (m_Tapi != null) ShutDown();
 			// A TAPI address stored on the user wins over the one stored on the computer; with no
 			// row or an empty address, TAPI stays off.
-			string sqlGuh = string.Format(@"
+			string sql = string.Format(@"
 select ISNULL(GBBenutzer.TapiAddress,GBComputer.TapiAddress) 'TapiAddress' 
 from GBComputer, GBBenutzer
 where GBComputer.ID={0} and GBBenutzer.ID = {1}", GEObüroMain.ComputerID, GBForm.UserID);
-			using(OleDbCommand cmGuh = connector.CreateCommand(sqlGuh))
-			using(OleDbDataReader readerGuh = cmGuh.ExecuteReader())
+			using(OleDbCommand command = connector.CreateCommand(sql))
+			using(OleDbDataReader reader = command.ExecuteReader())
 			{
-				if (readerGuh.Read())
+				if (reader.Read())
 				{
-					string tapiAddress = readerGuh["TapiAddress"] as string;
+					string tapiAddress = reader["TapiAddress"] as string;
 
 					// init TAPI when address name is valid
 					if (!string.IsNullOrEmpty(tapiAddress))
@@ -286,15 +286,15 @@ where GBComputer.ID={0} and GBBenutzer.ID = {1}", GEObüroMain.ComputerID, GBFor
 			// An empty candidate list still gets one empty parameter, so the IN clause never ends
 			// up as "IN()".
 			if (values.Count == 0) values.Add(string.Empty);
-			string strPnolist = string.Join(",", values.Select(v => "?"));
+			string platzhalter = string.Join(",", values.Select(v => "?"));
 			string joins = string.Empty;
-			string where2 = string.Empty;
+			string whereMitarbeiter = string.Empty;
 
 			// With this right set, addresses that belong to employees are left out of the search.
 			if (GEObüroMain.meineRechte.Mitarbeiteradressen_sperren)
 			{
 				joins = "left join gbmitarbeiter on gbmitarbeiter.#adresse=GBAdresse.ID";
-				where2 = " and GBMitarbeiter.ID IS NULL";
+				whereMitarbeiter = " and GBMitarbeiter.ID IS NULL";
 			}
 
 			string strSQL = @"
@@ -302,7 +302,7 @@ where GBComputer.ID={0} and GBBenutzer.ID = {1}", GEObüroMain.ComputerID, GBFor
 	from GBAdresseKommunikation
 	join GBAdresse on GBAdresse.ID=#Adresse
 	" + joins + @"
-	where _wert IN(" + strPnolist + ")" + where2 + @"
+	where _wert IN(" + platzhalter + ")" + whereMitarbeiter + @"
 	order by archiviert";
 			using (var connection = connector.CreateConnection())
 			{
