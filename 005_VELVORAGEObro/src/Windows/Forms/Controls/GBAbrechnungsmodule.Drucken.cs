@@ -71,10 +71,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 var rowhandle = gridViewLeistungen.FindRow(firstFittedLeistung);
                 // The parent of a data row is its inner group; its parent in turn is the outer
                 // group.
-                var şecondRowHandle = gridViewLeistungen.GetParentRowHandle(rowhandle);
-                gridViewLeistungen.SetRowExpanded(şecondRowHandle, true);
+                var secondRowHandle = gridViewLeistungen.GetParentRowHandle(rowhandle);
+                gridViewLeistungen.SetRowExpanded(secondRowHandle, true);
 
-                var firstRowHandle = gridViewLeistungen.GetParentRowHandle(şecondRowHandle);
+                var firstRowHandle = gridViewLeistungen.GetParentRowHandle(secondRowHandle);
                 gridViewLeistungen.SetRowExpanded(firstRowHandle, true);
                 return true;
             }
@@ -245,12 +245,12 @@ union ALL
         {
             // The form name is swapped for the draft label only while the base message is built,
             // then restored.
-            string tempName = base.FindForm().Name;
+            string formName = base.FindForm().Name;
             base.FindForm().Name = (string.IsNullOrEmpty(AnsatzKonfigurationen.Ansatzname)
                 ? string.Format(ml.ml_string(4632, "Ansatz-Nr. {0}"), AnsatzKonfigurationen.Ansatznummer)
                 : String.Format(ml.ml_string(4633, "{0} [Ansatz-Nr. {1}]"), AnsatzKonfigurationen.Ansatzname, AnsatzKonfigurationen.Ansatznummer));
             string returnValue = base.GetLöschenMessage();
-            base.FindForm().Name = tempName;
+            base.FindForm().Name = formName;
 
             return returnValue;
         }
