@@ -273,7 +273,7 @@ union ALL
             }
             else
             {
-                CoreFactory.CreateUserCommunicator((Control)base.FindForm()).Stop(ml.ml_string(137, "Ausgabe"), fehlerMessage);
+                CoreFactory.CreateUserCommunicator(base.FindForm()).Stop(ml.ml_string(137, "Ausgabe"), fehlerMessage);
             }
         }
 
