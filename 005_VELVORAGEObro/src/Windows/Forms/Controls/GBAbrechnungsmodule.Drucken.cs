@@ -352,17 +352,17 @@ union ALL
 
             if (fehlerMessage == null)
             {
-                var rechngsAusgabe = (comboBoxAusgabe.SelectedValue as RechnungsAusgabe);
+                var rechnungsAusgabe = (comboBoxAusgabe.SelectedValue as RechnungsAusgabe);
                 // No checks on postings or modules for the "Nix" and ON_Frankfurt outputs.
-                if (rechngsAusgabe.Rechnungsart != RechnungsArten.Nix
-                    && rechngsAusgabe.Rechnungsart != RechnungsArten.ON_Frankfurt)
+                if (rechnungsAusgabe.Rechnungsart != RechnungsArten.Nix
+                    && rechnungsAusgabe.Rechnungsart != RechnungsArten.ON_Frankfurt)
                 {
                     CheckPostentyp(ref fehlerMessage); //Ist nur bei Schlussrechnungen oder Abschlagsrechnungen relevant.
                     if (fehlerMessage == null)
                     {
-                        if (rechngsAusgabe.Rechnungsart == RechnungsArten.Schlußrechnung
-                            || rechngsAusgabe.Rechnungsart == RechnungsArten.Abschlagsrechnung
-                            || rechngsAusgabe.Rechnungsart == RechnungsArten.Nebenrechnung)
+                        if (rechnungsAusgabe.Rechnungsart == RechnungsArten.Schlußrechnung
+                            || rechnungsAusgabe.Rechnungsart == RechnungsArten.Abschlagsrechnung
+                            || rechnungsAusgabe.Rechnungsart == RechnungsArten.Nebenrechnung)
                         {
                             // Preview stays allowed without the right to write invoices.
                             if (GEObüroMain.meineRechte.Keine_Rechnungen && !voransicht)
