@@ -603,15 +603,15 @@ WHERE GBAuftrag.ID={AuftragsID};
 
                     // The element id is a draft id; its order is looked up and set before loading
                     // the article stock.
-                    var auftragId = string.IsNullOrEmpty(e.ElementId) ? -1 : Convert.ToInt32(e.ElementId);
+                    var ansatzId = string.IsNullOrEmpty(e.ElementId) ? -1 : Convert.ToInt32(e.ElementId);
 
                     int[] selectedArtikelstammIds = GetArtikelstammIdsFromSelection();
-                    if (auftragId > -1)
+                    if (ansatzId > -1)
                     {
-                        this.SetAuftragsId(GetAuftragsIdFrom(auftragId));
+                        this.SetAuftragsId(GetAuftragsIdFrom(ansatzId));
                     }
 
-                    ArtikelstammLoader.Load(auftragId);
+                    ArtikelstammLoader.Load(ansatzId);
 
                     comboBoxAusgabe.Requery();
                     comboBoxKostenträger.SelectedValue = null;
