@@ -768,9 +768,9 @@ ORDER BY GBRechnung.Datum
                     // A -1 Buchungsart is counted as a payment, and with no invoice IDs the query
                     // is skipped.
                     if (RechnungsIDs.Length != 0) {
-                        string query2 = string.Format
+                        string query = string.Format
                             ("SELECT count(GBBuchung.#Buchungsart) from GBBuchung WHERE #buchungsart=-1 AND #Rechnung IN ({0})", GBDB.GetIdAuflistung(RechnungsIDs));
-                        alreadyPayed = System.Convert.ToInt32(GBDB.Instance.CreateCommand(query2).ExecuteScalar()) > 0;
+                        alreadyPayed = System.Convert.ToInt32(GBDB.Instance.CreateCommand(query).ExecuteScalar()) > 0;
                     }
 
                     string payedInfo = alreadyPayed ? ml.ml_string(4643, "bereits bezahlte ") : String.Empty;
