@@ -784,8 +784,7 @@ ORDER BY GBRechnung.Datum
                 } else if (someKtgrNonSet && !someKtgrSet) {
                     // A fresh combobox reloads the Auftrag's current Kostenträger. Comparing
                     // addresses in both directions detects items that were added or removed.
-                    GBComboBoxKostenträger box = new GBComboBoxKostenträger { AuftragsID = comboBoxKostenträger.AuftragsID, KostenträgerItems = null };
-                    using (GBComboBoxKostenträger gbComboBoxKostenträger = box) {
+                    using (GBComboBoxKostenträger gbComboBoxKostenträger = new GBComboBoxKostenträger { AuftragsID = comboBoxKostenträger.AuftragsID, KostenträgerItems = null }) {
 
                         bool IsModified = false;
                         foreach (GBComboBoxKostenträger.KostenträgerItem item in gbComboBoxKostenträger.KostenträgerItems) {
