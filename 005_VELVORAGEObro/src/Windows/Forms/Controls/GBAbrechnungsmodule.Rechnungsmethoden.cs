@@ -423,7 +423,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 			}
 		}
 		((_Document)document).Close();
-		Marshal.ReleaseComObject((object)document);
+		Marshal.ReleaseComObject(document);
 		document = null;
 	}
 
@@ -464,7 +464,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 		((_Application)wordHelper.WordInstance).Selection.WholeStory();
 		((_Application)wordHelper.WordInstance).Selection.Copy();
 		((_Document)document).Close();
-		Marshal.ReleaseComObject((object)document);
+		Marshal.ReleaseComObject(document);
 	}
 
 	private bool FindInWord(Selection selection, string findText)
