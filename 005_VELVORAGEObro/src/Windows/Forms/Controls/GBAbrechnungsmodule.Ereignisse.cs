@@ -629,7 +629,7 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 			HtmlEditControl edit=(HtmlEditControl) form.Controls[0];
 			if(edit.IsModified)
 			{
-				if (CoreFactory.CreateUserCommunicator(this).Question(((Form)sender).Text,
+				if (CoreFactory.CreateUserCommunicator(this).Question(form.Text,
 						ml.ml_string(4637, "Soll die Datei gespeichert werden?"), true))
 							edit.SaveDocumentAs((string) form.Tag);
 			}
