@@ -44,11 +44,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			DataTable ansatzTable = dataSet.Tables["Ansatz"];
 			// Assumes the Ansatz table holds at least one row; an empty table throws here.
-			DataRow ans = ansatzTable.Rows[0];
+			DataRow ansatzRow = ansatzTable.Rows[0];
 			//
 			// set ID
 			ansatzTable.Columns["ID"].ReadOnly = false;
-			ans["ID"] = id;
+			ansatzRow["ID"] = id;
 			//
 			// get all additional columns (= Konfiguration + Eigenschaften),
 			// remove columns that are not defined for the table Rechnungsdaten
@@ -80,7 +80,7 @@ WHERE ID={1};", spaltenAuswahl, id);
 				{
 					if (column.ColumnName != "ID")
 					{
-						object rowValue = ans[column];
+						object rowValue = ansatzRow[column];
 						var param = DataBase.CreateParameter(rowValue);
 						updateAnsatz.Parameters.Add(param);
 					}
@@ -100,7 +100,7 @@ WHERE ID={1};", spaltenAuswahl, id);
 		{
 			DataTable artikelStammTable = dataSet.Tables["Artikel"];
 			// This list of all column names is built but not used further on.
-			string artikelIDs = artikelStammTable.Columns.Cast<DataColumn>().
+			string artikelSpalten = artikelStammTable.Columns.Cast<DataColumn>().
 				Select(column => column.ColumnName).
 				Aggregate((a, b) => a + "," + b);
 			foreach (DataRow artikelRow in artikelStammTable.Rows)
@@ -152,12 +152,12 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 		}
 
 
-		private int GetArtikelstammIdFor(string str)
+		private int GetArtikelstammIdFor(string guid)
 		{
 			string sql="SELECT ID FROM GBArtikelstamm WHERE [Guid]=?;";
 			using (OleDbCommand sqlCom=GBDB.CreateCommand(sql))
 			{
-				sqlCom.Parameters.Add(DataBase.CreateParameter(str));
+				sqlCom.Parameters.Add(DataBase.CreateParameter(guid));
 				return Convert.ToInt32(sqlCom.ExecuteScalar());
 			}
 		}
