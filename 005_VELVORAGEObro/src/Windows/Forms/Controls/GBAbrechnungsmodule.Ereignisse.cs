@@ -303,16 +303,16 @@ WHERE #Rechnungsdaten={1};", spaltenAuswahl, id);
 		private string GetGebührFilter(AnsatzKonfigurationen.Automatik automatik,
 			string koGebührSpaltenName, string neKoGebührSpaltenName)
 		{
-			string berecnungKoGebähren = koGebührSpaltenName + "=0";
-			string berecnungNekoGebühren = neKoGebührSpaltenName + "=0";
+			string koGebührFilter = koGebührSpaltenName + "=0";
+			string neKoGebührFilter = neKoGebührSpaltenName + "=0";
 			switch (automatik)
 			{
 				case AnsatzKonfigurationen.Automatik.Nebenkosten:
-					return berecnungKoGebähren;
+					return koGebührFilter;
 				case AnsatzKonfigurationen.Automatik.Kostenordnung:
-					return berecnungNekoGebühren;
+					return neKoGebührFilter;
 				default:
-					return string.Format("{0} AND {1}", berecnungKoGebähren, berecnungNekoGebühren);
+					return string.Format("{0} AND {1}", koGebührFilter, neKoGebührFilter);
 			}
 		}
 
