@@ -872,8 +872,7 @@ WHERE #Rechnungsdaten={rechnungsdatenId};";
         private string CompareResults(DataTable dataTable)
         {
             var results = dataTable.Rows[0][0] as AnsatzResults;
-            var log = VerifyAnsatz(results);
-            return log;
+            return VerifyAnsatz(results);
         }
 
         private string VerifyAnsatz(AnsatzResults fileResults)
