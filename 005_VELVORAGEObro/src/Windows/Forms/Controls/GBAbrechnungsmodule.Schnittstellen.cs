@@ -58,14 +58,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             get
             {
-                var besrechnungsList = new List<AbrechnungsartBerechnung>();
+                var berechnungsList = new List<AbrechnungsartBerechnung>();
 
                 foreach (DataRow dataRow in abrechnungsartenListe.AbrechnungsHelper.TableAbrechnungsarten.Rows)
                 {
-                    besrechnungsList.Add((AbrechnungsartBerechnung)dataRow["_AusgabeBerechnung"]);
+                    berechnungsList.Add((AbrechnungsartBerechnung)dataRow["_AusgabeBerechnung"]);
                 }
 
-                return besrechnungsList.ToArray();
+                return berechnungsList.ToArray();
             }
         }
 
@@ -403,10 +403,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // Checked rows come first in table order; with takeUncheckedFromView the unchecked
             // rows follow in the view's current sort order.
             var rows = table.Select("Auswahl=true");
-            var ints = new List<int>();
+            var ids = new List<int>();
             foreach (var row in rows)
             {
-                ints.Add((int)row["ID"]);
+                ids.Add((int)row["ID"]);
             }
 
             if (takeUncheckedFromView)
@@ -416,11 +416,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     // false.Equals leaves DBNull values out, so rows whose Auswahl is null are in
                     // neither group.
                     if (false.Equals(drv["Auswahl"]))
-                        ints.Add((int)drv["ID"]);
+                        ids.Add((int)drv["ID"]);
                 }
             }
 
-            return ints.ToArray();
+            return ids.ToArray();
         }
 
         private static void ResetSorting(DevExpress.XtraGrid.Views.Grid.GridView view)
