@@ -699,7 +699,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                 if (AufteilungsManager.AufteilungsArt == AufteilungsManager.AUFTEILUNGSART.Gesamtsumme)
                 {
-                    var gab = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung("9d860ba8-8704-4e62-882f-7da1ee534a7b");
+                    var gab = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung(StandardAbrechnungsmodul.GesamtsummeGuid);
                     var aufteilungsReport = new AufteilungsReport(((Abrechnungsmodule.Standard.GesamtSummenBerechnung)(object)gab).AufteilungsBerechnung.Aufteilung);
                     reportData.Add(aufteilungsReport);
                 }

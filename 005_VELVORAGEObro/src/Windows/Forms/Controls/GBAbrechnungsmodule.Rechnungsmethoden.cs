@@ -216,7 +216,7 @@ public partial class GBAbrechnungsmodule : AbrechnungsmodulGBObjekt, IBerechnung
 		string übernahmegebühr = (AnsatzKonfigurationen.ÜbernahmegebührenAutomatik == AnsatzKonfigurationen.Automatik.Nein) ? "" : betrag.ToString("C");
 		rechnungsOptionen.VariablenHash.Add("uebernahmegeb", übernahmegebühr);
 		rechnungsOptionen.VariablenHash.Add("feeforassumption", übernahmegebühr);
-		GesamtSummenBerechnung gesamtSummenBerechnung = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung("9d860ba8-8704-4e62-882f-7da1ee534a7b") as GesamtSummenBerechnung;
+		GesamtSummenBerechnung gesamtSummenBerechnung = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung(StandardAbrechnungsmodul.GesamtsummeGuid) as GesamtSummenBerechnung;
 		// The cast uses as, so any other result type leaves null and this line throws.
 		rechnungsOptionen.VariablenHash.Add("sumörfnet", gesamtSummenBerechnung.SummeHoheitlich.ToString("C"));
 		rechnungsOptionen.VariablenHash.Add("sumsonnet", gesamtSummenBerechnung.SummeSonstiges.ToString("C"));

@@ -352,7 +352,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // identifier selects the standard calculation, which is cast to SummenBerechnung.
             if (KostenträgerItems.Length > 1)
             {
-                var aufteilungBerechnung = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung("9d860ba8-8704-4e62-882f-7da1ee534a7b");
+                var aufteilungBerechnung = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung(StandardAbrechnungsmodul.GesamtsummeGuid);
                 return (aufteilungBerechnung as SummenBerechnung).AufteilungsBerechnung.Aufteilung;
             }
             else
