@@ -635,11 +635,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                     // Requery reloads the bearer list. The index is restored only if it still
                     // exists so the multi-bearer loop goes on from the same place.
-                    int ix = comboBoxKostenträger.SelectedIndex;
+                    int kostenträgerIndex = comboBoxKostenträger.SelectedIndex;
                     Requery();
-                    if (ix < comboBoxKostenträger.Items.Count)
+                    if (kostenträgerIndex < comboBoxKostenträger.Items.Count)
                     {
-                        comboBoxKostenträger.SelectedIndex = ix;
+                        comboBoxKostenträger.SelectedIndex = kostenträgerIndex;
                     }
                 }
             }
@@ -699,8 +699,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                 if (AufteilungsManager.AufteilungsArt == AufteilungsManager.AUFTEILUNGSART.Gesamtsumme)
                 {
-                    var gab = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung(StandardAbrechnungsmodul.GesamtsummeGuid);
-                    var aufteilungsReport = new AufteilungsReport(((Abrechnungsmodule.Standard.GesamtSummenBerechnung)(object)gab).AufteilungsBerechnung.Aufteilung);
+                    var gesamtsumme = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung(StandardAbrechnungsmodul.GesamtsummeGuid);
+                    var aufteilungsReport = new AufteilungsReport(((Abrechnungsmodule.Standard.GesamtSummenBerechnung)(object)gesamtsumme).AufteilungsBerechnung.Aufteilung);
                     reportData.Add(aufteilungsReport);
                 }
 
