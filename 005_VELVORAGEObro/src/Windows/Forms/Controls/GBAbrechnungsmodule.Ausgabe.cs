@@ -700,7 +700,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 if (AufteilungsManager.AufteilungsArt == AufteilungsManager.AUFTEILUNGSART.Gesamtsumme)
                 {
                     var gesamtsumme = abrechnungsartenListe.AbrechnungsHelper.GetStandardBerechnung(StandardAbrechnungsmodul.GesamtsummeGuid);
-                    var aufteilungsReport = new AufteilungsReport(((Abrechnungsmodule.Standard.GesamtSummenBerechnung)(object)gesamtsumme).AufteilungsBerechnung.Aufteilung);
+                    var aufteilungsReport = new AufteilungsReport(((Abrechnungsmodule.Standard.GesamtSummenBerechnung)gesamtsumme).AufteilungsBerechnung.Aufteilung);
                     reportData.Add(aufteilungsReport);
                 }
 
