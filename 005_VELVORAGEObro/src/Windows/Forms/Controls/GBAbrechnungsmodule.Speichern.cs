@@ -339,10 +339,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         private void ShowBuchungen(IList<ISchriftverkehrsBuchung> buchungen)
         {
-            using (var frm = new BuchungsForm())
+            using (var buchungsForm = new BuchungsForm())
             {
-                frm.SetBuchungen(abrechnungsartenListe.AbrechnungsHelper.BuchungsListe, buchungen);
-                frm.ShowDialog();
+                buchungsForm.SetBuchungen(abrechnungsartenListe.AbrechnungsHelper.BuchungsListe, buchungen);
+                buchungsForm.ShowDialog();
             }
         }
 
