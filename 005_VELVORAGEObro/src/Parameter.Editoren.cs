@@ -458,11 +458,11 @@ namespace VELVORA.GEObüro
 							// Entries are trimmed and empty ones skipped; every path gets a
 							// trailing backslash, e.g. "C:\Daten ; D:\X\" gives "C:\Daten\" and
 							// "D:\X\".
-							string str = split[i].Trim();
-							if (str.Length > 0)
+							string pfad = split[i].Trim();
+							if (pfad.Length > 0)
 							{
-								if (str[str.Length-1] != '\\') datenPfad.Add(new TechnischerDatenPfad(str + "\\"));
-								else datenPfad.Add(new TechnischerDatenPfad(str));
+								if (pfad[pfad.Length-1] != '\\') datenPfad.Add(new TechnischerDatenPfad(pfad + "\\"));
+								else datenPfad.Add(new TechnischerDatenPfad(pfad));
 							}
 						}
 					}
@@ -1105,13 +1105,13 @@ namespace VELVORA.GEObüro
 				{
 					if (value is string)
 					{
-						decimal intres;
+						decimal betrag;
 						// Blank or unparsable input gives null rather than an exception. Parsing
 						// follows the current culture's currency format, e.g. "1.234,50 €" under
 						// German.
-						if (string.IsNullOrWhiteSpace((string)value) || !decimal.TryParse((string)value, NumberStyles.Currency, CultureInfo.CurrentCulture, out intres))
+						if (string.IsNullOrWhiteSpace((string)value) || !decimal.TryParse((string)value, NumberStyles.Currency, CultureInfo.CurrentCulture, out betrag))
 							return null;
-						return intres;
+						return betrag;
 					}
 					return base.ConvertFrom(context, culture, value);
 				}
@@ -1151,29 +1151,29 @@ namespace VELVORA.GEObüro
 				{
 					if (value is string)
 					{
-						string str = (string)value;
+						string zeitText = (string)value;
 						// Times are floats whose fractional digits are minutes. "8:30" is read as
 						// 8.30 in the current culture's decimal format before being split into
 						// hours and minutes.
-						float num = float.Parse(str.Replace(":", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
-						int num1 = GBTimeTextBox.ConvertFloat2Minuten(num);
+						float zeit = float.Parse(zeitText.Replace(":", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
+						int minuten = GBTimeTextBox.ConvertFloat2Minuten(zeit);
 						// Minutes are clamped to 0..59 and hours to 0..23. Anything beyond 23
 						// hours becomes 23:59.
-						if (num1 > 59)
-							num1 = 59;
-						if (num1 < 0)
-							num1 = 0;
-						int num2 = GBTimeTextBox.ConvertFloat2Stunden(num);
-						if (num2 < 0)
-							num2 = 0;
-						if (num2 > 23)
+						if (minuten > 59)
+							minuten = 59;
+						if (minuten < 0)
+							minuten = 0;
+						int stunden = GBTimeTextBox.ConvertFloat2Stunden(zeit);
+						if (stunden < 0)
+							stunden = 0;
+						if (stunden > 23)
 						{
-							num2 = 23;
-							num1 = 59;
+							stunden = 23;
+							minuten = 59;
 						}
 						// The float is rebuilt from the text "hours<separator>minutes". Example: 8
 						// and 5 give "8,5", i.e. 8.5, which shows as "8:50" rather than 8:05.
-						return float.Parse(string.Format("{0}{1}{2}", (object)num2, (object)CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, (object)num1));
+						return float.Parse(string.Format("{0}{1}{2}", stunden, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, minuten));
 					}
 					return base.ConvertFrom(context, culture, value);
 				}
@@ -1228,14 +1228,14 @@ namespace VELVORA.GEObüro
 						// The string is written into the existing PfadInfo of the grid item, and
 						// that same object is returned. Without a grid item holding a PfadInfo,
 						// the base converter handles the value.
-						GridItem intres = context as GridItem;
-						if (intres != null)
+						GridItem gridItem = context as GridItem;
+						if (gridItem != null)
 						{
-							PfadInfo value2 = intres.Value as PfadInfo;
-							if (value2 != null)
+							PfadInfo pfadInfo = gridItem.Value as PfadInfo;
+							if (pfadInfo != null)
 							{
-								value2.Pfad = value.ToString();
-								return value2;
+								pfadInfo.Pfad = value.ToString();
+								return pfadInfo;
 							}
 						}
 					}
@@ -1285,7 +1285,7 @@ namespace VELVORA.GEObüro
 					CultureInfo culture,
 					object value)
 				{
-					int num = 0;
+					int monat = 0;
 					// Month names are matched case-insensitively in the current culture and give
 					// 0-based indexes. Example: "März" under German gives 2. Unmatched input,
 					// including null, returns 12.
@@ -1294,8 +1294,8 @@ namespace VELVORA.GEObüro
 						// MonthNames has 13 entries, the last being empty, so an empty string
 						// matches it and also yields 12.
 						if (string.Compare(monthName, value as string, true) == 0)
-							return num;
-						++num;
+							return monat;
+						++monat;
 					}
 					return 12;
 				}
@@ -1308,10 +1308,10 @@ namespace VELVORA.GEObüro
 				{
 					if (destinationType == typeof(string) && value is int)
 					{
-						int num = (int)value;
+						int monat = (int)value;
 						// Only 0..11 map to a month name. Other values, including the 12 returned
 						// for unknown input, are shown empty.
-						if (num < 0 || num > 11)
+						if (monat < 0 || monat > 11)
 							return string.Empty;
 						return DateTimeFormatInfo.CurrentInfo.MonthNames[(int)value];
 					}
@@ -1326,7 +1326,7 @@ namespace VELVORA.GEObüro
 				public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 				{
 					// The list offered in the grid includes the culture's empty 13th month name.
-					return new TypeConverter.StandardValuesCollection((ICollection)DateTimeFormatInfo.CurrentInfo.MonthNames);
+					return new TypeConverter.StandardValuesCollection(DateTimeFormatInfo.CurrentInfo.MonthNames);
 				}
 			}
 			#endregion
