@@ -323,8 +323,7 @@ namespace VELVORA.GEObüro
                 da.UpdateCommand.Transaction = VELVORA.Core.Data.DataBase.Transaction;
             }
             da.Update(table);
-            int id = GBDB.Instance.ExecuteScalar<int> ("Select coalesce(Scope_Identity(),@@IDENTITY)");
-            return id;
+            return GBDB.Instance.ExecuteScalar<int> ("Select coalesce(Scope_Identity(),@@IDENTITY)");
         }
 
         private void SaveKommunikationsDaten(Adressdaten Adresse, int adressID)

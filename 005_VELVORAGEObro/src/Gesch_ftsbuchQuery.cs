@@ -582,8 +582,7 @@ namespace VELVORA.GEObüro
 			const char tabname = 'v';
 
 			string spaltenWertDefinition = GetMinMaxSpaltenDefinition(v, tabname);
-			string spaltendefinition = GetSpaltenDefinition(v, tabname, spaltenWertDefinition);
-			return spaltendefinition;
+			return GetSpaltenDefinition(v, tabname, spaltenWertDefinition);
 		}
 
 		private string GetSpaltenDefinition(VorgangsartGeschäftsbuch v, char tabname, string spaltenWertDefinition)

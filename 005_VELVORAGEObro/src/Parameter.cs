@@ -458,8 +458,7 @@ WHERE Name IN ({0})
 					var serializer = VELVORA.Core.Xml.Serializer.CreateXmlSerializerByObject(this);
 					string xmlString = serialize(serializer, this);
 
-					Konfiguration k = deserialize(serializer, xmlString) as Konfiguration;
-					return k;
+					return deserialize(serializer, xmlString) as Konfiguration;
 				}
 				else
 					return MemberwiseClone() as Konfiguration;

@@ -572,8 +572,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         public object GetHistoryItem()
         {
             var accessToSelected = SelectedValue;
-            var item = new Core.Forms.Controls.BaseComboBox.ComboItem(Text, accessToSelected);
-            return item;
+            return new Core.Forms.Controls.BaseComboBox.ComboItem(Text, accessToSelected);
         }
 
         protected void SetNeuerEintrag()

@@ -40,8 +40,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 
         public int GetDruckAuftrag(string text, string dateiEndung)
         {
-            var dokument = GEObüro.Dokumente.DokumentenManagement.Instance.DokumentRepository.Add(text, dateiEndung);
-            return dokument;
+            return GEObüro.Dokumente.DokumentenManagement.Instance.DokumentRepository.Add(text, dateiEndung);
         }
 
         public void AddDruckAuftrag(int doc, string fileName)

@@ -92,8 +92,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
         {
             var htmlModules = GetModule(html);
             var lizenzierteModules = lizenzModulRepository.GetModule(true);
-            var result = CompareModuleData(htmlModules, lizenzierteModules);
-            return result;
+            return CompareModuleData(htmlModules, lizenzierteModules);
         }
 
         private bool HasGuidChanged(string html)

@@ -117,8 +117,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Initializer
 		private string GetMitarbeiteradressenStatus()
 		{
 			// Reads the user's rights, not the filter controls, so it reflects permissions only.
-			var mitarbeiteradressenStatus = GEObüroMain.meineRechte.Mitarbeiteradressen_sperren ? "ausblenden" : "anzeigen";
-			return mitarbeiteradressenStatus;
+			return GEObüroMain.meineRechte.Mitarbeiteradressen_sperren ? "ausblenden" : "anzeigen";
 		}
 
 		private void SetFilterButtonIcon()
