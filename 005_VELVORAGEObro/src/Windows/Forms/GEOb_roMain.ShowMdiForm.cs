@@ -93,10 +93,10 @@ namespace VELVORA.GEObüro.Windows.Forms
         private bool CheckAbrechnungsmodule(SelectEventArgs args)
         {
             LogWriter.Info(Logger, this, (string)null, null, "CheckAbrechnungsmodule");
-            string str = args.ElementTyp.ToLower();
+            string elementTyp = args.ElementTyp.ToLower();
             // Only these three dialogs depend on the billing modules. For them the automatic
             // module import must have succeeded before they open.
-            if ((str == "abrechnungsmodule") || (str == "artikelstamm") || (str == "einstellungen"))
+            if ((elementTyp == "abrechnungsmodule") || (elementTyp == "artikelstamm") || (elementTyp == "einstellungen"))
             {
                 IAbrechnungsmodul[] module = Abrechnungsmodul.CreateDBAbrechnungsmodule();
                 if ((module == null) || Abrechnungsmodul.ErrorDuringUpdate)
@@ -183,32 +183,32 @@ namespace VELVORA.GEObüro.Windows.Forms
         {
             string typeNameOrAlias = UiFinder.GetTypeName(typ);
             System.Type type = UiFinder.FindUiType(typeNameOrAlias, true);
-            string str3 = null;
+            string dialogName = null;
             if (type != null)
             {
                 // The first two characters of the found type name are dropped, so a type named
                 // GBAuftrag yields the dialog name "Auftrag".
-                str3 = type.Name.Substring(2);
+                dialogName = type.Name.Substring(2);
             }
             else if (char.IsLower(typeNameOrAlias[0]))
             {
-                str3 = typeNameOrAlias.ToUpper()[0].ToString() + typeNameOrAlias.Substring(1);
+                dialogName = typeNameOrAlias.ToUpper()[0].ToString() + typeNameOrAlias.Substring(1);
             }
             else
             {
-                str3 = typeNameOrAlias;
+                dialogName = typeNameOrAlias;
             }
             // These two aliases override whatever was derived above, because both open a dialog
             // under a different name.
             if (typeNameOrAlias.Equals("Terminkalender", StringComparison.OrdinalIgnoreCase))
             {
-                str3 = "Termin";
+                dialogName = "Termin";
             }
             else if (typeNameOrAlias.Equals("rechnungsdaten", StringComparison.OrdinalIgnoreCase))
             {
-                str3 = "Abrechnungsmodule";
+                dialogName = "Abrechnungsmodule";
             }
-            return str3;
+            return dialogName;
         }
 
         private bool NeedsDialogFirmenAuswahl(string dialogName)
@@ -221,7 +221,6 @@ namespace VELVORA.GEObüro.Windows.Forms
 
         public FormDetail ShowMdiForm(string dialogName, string id, DX.BarItem item, Func<FormDetail> createForm = null, SelectEventArgs selectEventArgs = null, bool onlyOpen = false)
         {
-            FormDetail detail2;
             string name = this.KorrigiereTypName(dialogName);
             // The dialogs listed in NeedsDialogFirmenAuswahl are not opened when the company
             // selection check stops them.
@@ -244,8 +243,8 @@ namespace VELVORA.GEObüro.Windows.Forms
                 if (name == "Termin")
                 {
                     LogToTrimbleEventOpen(name);
-                    int isoOrInternalInvariantIdInPart = Convert.ToInt32(id ?? "-1");
-                    ProcessMessageManager.PushOpenTerminkalender(isoOrInternalInvariantIdInPart);
+                    int terminId = Convert.ToInt32(id ?? "-1");
+                    ProcessMessageManager.PushOpenTerminkalender(terminId);
                 }
                 else if (name.Equals("Einsatzplanung", StringComparison.OrdinalIgnoreCase))
                 {
@@ -271,7 +270,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                     SelectEventArgs args = selectEventArgs ?? this.CreateSelectEventArgs(name, id);
                     if ((args != null) && this.CheckAbrechnungsmodule(args))
                     {
-                        form = (FormDetail)this.FindFormDetail(name, false);
+                        form = this.FindFormDetail(name, false);
                         form?.BringToFront();
                         // A new form is created when none is open, when the flag requests it, or
                         // when Shift is held for a dialog that allows several instances. Otherwise
@@ -325,8 +324,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             {
                 this.userCommunicator.Value.Error(name, exception);
             }
-            detail2 = form;
-            return detail2;
+            return form;
         }
 
         private void LoadData(FormDetail form, SelectEventArgs args)
@@ -526,9 +524,9 @@ namespace VELVORA.GEObüro.Windows.Forms
             {
                 return item;
             }
-            foreach (BarItem item2 in barManager1.Items)
+            foreach (BarItem candidate in barManager1.Items)
             {
-                item = FindItem(name, item2);
+                item = FindItem(name, candidate);
                 if (item != null)
                 {
                     break;
@@ -539,27 +537,27 @@ namespace VELVORA.GEObüro.Windows.Forms
 
         private BarItem FindItem(string name, BarItem item)
         {
-            BarItem item2 = null;
+            BarItem foundItem = null;
             string zugriffsrechtName = this.modulExtender.GetZugriffsrechtName(item);
             if (zugriffsrechtName != null)
             {
                 zugriffsrechtName = FormDetail.GetClassName(zugriffsrechtName);
                 if (zugriffsrechtName == name)
                 {
-                    item2 = item;
+                    foundItem = item;
                 }
             }
-            return item2;
+            return foundItem;
         }
 
         private BarItem FindItemByBarItemId(int id)
         {
             BarItem item = null;
-            foreach (BarItem item2 in barManager1.Items)
+            foreach (BarItem barItem in barManager1.Items)
             {
-                if (item2.Id == id)
+                if (barItem.Id == id)
                 {
-                    item = item2;
+                    item = barItem;
                     break;
                 }
             }
@@ -652,8 +650,8 @@ namespace VELVORA.GEObüro.Windows.Forms
                                               let comboItem = item as BaseComboBox.ComboItem
                                               where (comboItem != null) && (comboItem.Name != "Neuer Eintrag")
                                               select item).Cast<BaseComboBox.ComboItem>().ToArray<BaseComboBox.ComboItem>();
-            int num = items.Length > 2 ? 2 : items.Length;
-            for (int i = 0; i < num; i++)
+            int count = items.Length > 2 ? 2 : items.Length;
+            for (int i = 0; i < count; i++)
             {
                 BaseComboBox.ComboItem item = items[i];
                 JumpListItemTask task = new JumpListItemTask(item.Name);
@@ -808,7 +806,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             // The last line of the bookmark text becomes one task field, and all lines before it
             // become the other. For "Erhalten von/am: A\r\nL1\r\nL2", the last line is "L2" and
             // the rest is "Erhalten von/am: A\r\nL1".
-            string text1 = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Last();
+            string lastLine = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Last();
             int lastIndex = Math.Max(0, text.Split(new[] { Environment.NewLine }, StringSplitOptions.None).Length - 1);
             var mittel = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None)
                 .Take(lastIndex);
@@ -816,7 +814,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             string mitteltext = string.Join(Environment.NewLine, mittel);
 
             // A message without an id is stored with -1.
-            controller.AddAufgabe(1, mitteltext, GBForm.UserID, message.Id ?? -1, text1);
+            controller.AddAufgabe(1, mitteltext, GBForm.UserID, message.Id ?? -1, lastLine);
         }
         private void AddToBookmark(AlertButtonClickEventArgs e)
         {
