@@ -71,10 +71,10 @@ namespace VELVORA.GEObüro.Windows.Forms
             {
                 if (item is BarLargeButtonItem)
                 {
-                    BarLargeButtonItem item2 = (BarLargeButtonItem) item;
+                    BarLargeButtonItem largeButtonItem = (BarLargeButtonItem) item;
                     // -1 removes the large image. The stored index puts it back when large icons
                     // are enabled again.
-                    item2.LargeImageIndex = largeIcons ? this.largeIconDict[item2] : -1;
+                    largeButtonItem.LargeImageIndex = largeIcons ? this.largeIconDict[largeButtonItem] : -1;
                 }
             }
             this.largeIcons = largeIcons;
