@@ -73,15 +73,15 @@ namespace VELVORA.GEObüro.Windows.Forms
             // Starts false for an item with no links, so such an item is never treated as
             // Standard. Main-menu links are skipped, so an item linked only in the main menu
             // counts as Standard.
-            bool flag = barLargeButtonItem.Links.Count > 0;
+            bool isStandard = barLargeButtonItem.Links.Count > 0;
             foreach (BarLargeButtonItemLink link in barLargeButtonItem.Links)
             {
                 if (!ReferenceEquals(link.Bar, this.barManager.MainMenu))
                 {
-                    flag = flag && (link.UserPaintStyle == BarItemPaintStyle.Standard);
+                    isStandard = isStandard && (link.UserPaintStyle == BarItemPaintStyle.Standard);
                 }
             }
-            return flag;
+            return isStandard;
         }
 
         /// <summary>
