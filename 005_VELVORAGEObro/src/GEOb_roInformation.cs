@@ -350,14 +350,14 @@ namespace VELVORA.GEObüro
             foreach (ManagementObject processor in processorSearcher.Get())
             {
                 builder.Append("CPU: ");
-                object o = processor["Family"];
+                object family = processor["Family"];
                 // Win32_Processor reports Family as an unsigned 16-bit value. It is converted to
                 // int because the Hashtable compares boxed keys by type, and a boxed ushort would
                 // never match the int keys added in the constructor. A code with no entry gives
                 // null, which appends nothing.
-                if (o != null)
-                    o = Convert.ToInt32(o);
-                builder.Append(ProcessorFamilyHash[o]);
+                if (family != null)
+                    family = Convert.ToInt32(family);
+                builder.Append(ProcessorFamilyHash[family]);
                 builder.Append(" ");
                 builder.Append("Speed: ");
                 builder.Append(processor["CurrentClockSpeed"]);
