@@ -690,10 +690,10 @@ namespace VELVORA.GEObüro
                     _t1 = 15;
                     _t2 = 30;
                     _t3 = 5;
-                    string val = ReadInstallation("Stechuhr", false);
-                    if (val != null && val.Length > 0)
+                    string eintrag = ReadInstallation("Stechuhr", false);
+                    if (eintrag != null && eintrag.Length > 0)
                     {
-                        string[] parts = val.Split();
+                        string[] parts = eintrag.Split();
                         // Only an entry with exactly three whitespace-separated parts is taken.
                         // Any other count leaves all three defaults of 15, 30 and 5 minutes in
                         // place.
