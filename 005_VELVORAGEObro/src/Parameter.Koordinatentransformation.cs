@@ -423,14 +423,14 @@ WHERE Rechtswert IS NOT NULL and Hochwert IS NOT NULL";
                             _datevBSMULTI.FirmaID !=
                             (int)VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue)
                         {
-                            object o = GBDB.Instance.CreateCommand("select _datevXML from GBFirma where GBFirma.ID = " + VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue.ToString())
+                            object datevXml = GBDB.Instance.CreateCommand("select _datevXML from GBFirma where GBFirma.ID = " + VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue.ToString())
                                                     .ExecuteScalar();
                             // A null or empty _datevXML column clears the cache, so the block
                             // below replaces it with a default Datev tagged with the selected
                             // company's ID.
-                            if(!string.IsNullOrEmpty(o as string))
+                            if(!string.IsNullOrEmpty(datevXml as string))
                             {
-                                _datevBSMULTI = (Datev)VELVORA.Core.Xml.Serializer.XmlTo(o as string,typeof(Datev));
+                                _datevBSMULTI = (Datev)VELVORA.Core.Xml.Serializer.XmlTo(datevXml as string,typeof(Datev));
                                 _datevBSMULTI.FirmaID = (int)VELVORA.GEObüro.Windows.Forms.GEObüroMain.gbform.FirmaFilterCombobox.SelectedValue;
                             }
                             else
