@@ -557,8 +557,8 @@ WHERE Name IN ({0})
 			{
 				if (OnSaving())
 				{
-					String str = serialize(VELVORA.Core.Xml.Serializer.CreateXmlSerializerByObject(this), this);
-					WriteStringParameter(KonfigurationsName, str);
+					String xml = serialize(VELVORA.Core.Xml.Serializer.CreateXmlSerializerByObject(this), this);
+					WriteStringParameter(KonfigurationsName, xml);
 					OnSaved();
 				}
 			}
