@@ -625,9 +625,9 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		if (cmb != null && cmb.Wert is int)
 		{
 			int id = (int)cmb.Wert;
-			object val = Core.Data.DbConnectorExtension.CreateCommand(GBDB.Instance, "select Nummer from GBAuftrag where ID=" + id).ExecuteScalar();
-			if (val is string)
-				auftrNr = val.ToString();
+			object nummer = Core.Data.DbConnectorExtension.CreateCommand(GBDB.Instance, "select Nummer from GBAuftrag where ID=" + id).ExecuteScalar();
+			if (nummer is string)
+				auftrNr = nummer.ToString();
 		}
 
 		if (this.FirmaFilterCombobox != null)
