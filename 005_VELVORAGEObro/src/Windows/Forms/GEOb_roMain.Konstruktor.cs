@@ -113,7 +113,7 @@ namespace VELVORA.GEObüro.Windows.Forms
             noValidLizenz = null;
             Logger = NLog.LogManager.GetCurrentClassLogger();
             DokumentenMonitorMillisecondsInterval = DefaultDokumentenMonitorMillisecondsInterval;
-            fpy = null;
+            databaseSizeInM = null;
 
             // In the designer the static setup stops here: no culture switch and no UserIdPolicy,
             // since both need application parameters and the database.

@@ -73,11 +73,11 @@ namespace VELVORA.GEObüro.Windows.Forms
         {
             get
             {
-                return fpy;
+                return databaseSizeInM;
             }
             private set
             {
-                fpy = value;
+                databaseSizeInM = value;
             }
         }
 

@@ -287,7 +287,7 @@ namespace VELVORA.GEObüro.Windows.Forms {
         private static object[] adressHistorieWindowsUser;
         private static object[] auftragHistorieWindowsUser;
         private ErinnerungenMonitor erinnerungenMonitor;
-        private static int? fpy;
+        private static int? databaseSizeInM;
         private readonly Lazy<IProcessMessageManager> processMessageManagerFactory;
         private ProcessMessageMonitor processMessageMonitor;
         private SkinMenuInitializer skinMenuManager;
