@@ -66,12 +66,12 @@ namespace VELVORA.GEObüro.Windows.Forms
             // sending process is released before dialogs or database work start.
             switch (m.Msg)
             {
-                case 0x622:
+                case MSG_PRINTJOB_PROCESSED:
                     // The work is posted with BeginInvoke and not run here, so the sender returns
                     // at once.
                     BeginInvoke(new MethodInvoker(ShowActivate_ResultFileRead));
                     break;
-                case 0x660://ClientMsg
+                case MSG_SET_EMAIL://ClientMsg
                     // Mail reading is only triggered when the licence module BSOUT is enabled;
                     // otherwise the message is dropped without a result.
                     if(LizenzManager.Module.BSOUT)
@@ -82,7 +82,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                 // LParam points to a COPYDATASTRUCT: a pointer-sized dwData, then a 32-bit cbData,
                 // then the lpData pointer. The offsets IntPtr.Size and IntPtr.Size * 2 follow that
                 // layout; on 64-bit that is 8 and 16, on 32-bit 4 and 8.
-                case 0x4A: // WM_COPYDATA
+                case WM_COPYDATA:
                     var buffer = new byte[Marshal.ReadInt32(m.LParam, IntPtr.Size)];
                     // The bytes must be copied out before the handler returns, because the
                     // sender's buffer is only valid for the duration of WM_COPYDATA.
@@ -93,25 +93,25 @@ namespace VELVORA.GEObüro.Windows.Forms
                     entryID = s;
                     BeginInvoke(new MethodInvoker(() => OutlookDrop(entryID)));
                     break;
-                case 0x0670://ClientMsg ShowMail
+                case MSG_MAIL_SENT://ClientMsg ShowMail
                     // The handle is captured in a local so the deferred lambda does not read from
                     // the Message struct after it has been reused.
                     mailHandle = m.WParam;
                     BeginInvoke(new MethodInvoker(() => ShowOutlookMail(mailHandle)));
                     break;
-                case 0x640://ClientMsg 
+                case MSG_FILE_TO_PRINTQ://ClientMsg 
                     // This is the only client message answered synchronously, because the sender
                     // reads the return value of AddPrintfileToDruckliste from m.Result.
                     m.Result = AddPrintfileToDruckliste((int)m.WParam, (int)m.LParam);
                     break;
-                case 0x620://ClientMsg
+                case MSG_GG_OpenAuftragID://ClientMsg
                     id = (int)m.WParam;
                     BeginInvoke(new MethodInvoker(() => ShowItemForId(id)));
                     // Result 1 confirms receipt only; ShowItemForId runs later and its outcome is
                     // not reported back.
                     m.Result = new IntPtr(1);
                     break;
-                case 0x621://ClientMsg
+                case MSG_GG_SaveDokumente://ClientMsg
                     // WParam must point to an ANSI string that stays valid until this call
                     // returns; it is converted here, before BeginInvoke, for the same lifetime
                     // reason as WM_COPYDATA.
