@@ -153,9 +153,9 @@ namespace VELVORA.GEObüro.Windows.Forms
                 // Inserts at position 0 by position (0x0400) as a popup (0x10) whose handle is the
                 // context menu's own menu handle. The menu's items therefore appear in the system
                 // menu.
-                InsertMenu(systemMenuHandle, 0, 0x0400 + 0x10, benutzerEinstellungenMenu.Handle, "Benutzereinstellungen");
+                InsertMenu(systemMenuHandle, 0, MF_BYPOSITION + MF_POPUP, benutzerEinstellungenMenu.Handle, "Benutzereinstellungen");
                 // Position 1 with 0x0800 inserts a separator directly below the settings entry.
-                InsertMenu(systemMenuHandle, 1, 0x0400 + 0x0800, IntPtr.Zero, null); // separator
+                InsertMenu(systemMenuHandle, 1, MF_BYPOSITION + MF_SEPARATOR, IntPtr.Zero, null); // separator
                 appended = true;
             }
         }
