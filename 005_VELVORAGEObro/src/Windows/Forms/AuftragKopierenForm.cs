@@ -1111,7 +1111,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 				{
 					// A given number gets its check digit appended here; when nummer is null the
 					// source number is kept as is.
-					nummer = new AuftragsNummernPrüfziffer().Build((string)nummer, null);
+					nummer = new AuftragsNummernPrüfziffer().Build(nummer, null);
 				}
 				else
 				{
@@ -1393,7 +1393,7 @@ where #auftrag=?";
 
 					if (copyAuftrag)
 					{
-						GEObüroMain.GBEinstellungen.VorgangsartKopie.SetVorgang(auftragID, (string)nummer);
+						GEObüroMain.GBEinstellungen.VorgangsartKopie.SetVorgang(auftragID, nummer);
 					}
 
 					// The counter advances only when the final number still equals the suggested
