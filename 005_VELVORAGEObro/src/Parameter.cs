@@ -828,7 +828,7 @@ WHERE Name IN ({0})
 			/// Null means the 2000 ms default. Otherwise seconds become milliseconds, e.g. 5 gives
 			/// 5000.
 			/// </summary>
-			void SetDokumentMonitorInterval(int? value) => GEObüroMain.DokumentenMonitorMillisecondsInterval = value is null ? 2000 : value.Value * 1000;
+			void SetDokumentMonitorInterval(int? value) => GEObüroMain.DokumentenMonitorMillisecondsInterval = value is null ? GEObüroMain.DefaultDokumentenMonitorMillisecondsInterval : value.Value * 1000;
 
 			[ml_Category(674, "Allgemein")]
 			[DisplayName("Google API-Schlüssel für Geocoding")]
