@@ -304,7 +304,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		return generator;
 	}
 
-	private void Generator_QueringSettingsItems(Dictionary<string, Core.Contracts.Settings.ISettingsItem> obj)
+	private void Generator_QueringSettingsItems(Dictionary<string, Core.Contracts.Settings.ISettingsItem> settingsItems)
 	{
 		Type type = this.barCheckItemArchivAktiv.GetType();
 		var item = new Core.Forms.Settings.RelaySettingsItem("Archivauswahl", type.Name, (restore) =>
@@ -313,7 +313,7 @@ public partial class GEObüroMain : GEObüroIconForm, IExecutor, IExecutable, IF
 		}, () => AuftragFilterCombobox.ShowAlleAufträge, () => true);
                 // The fixed key identifies this setting across sessions; changing it loses stored
                 // values, and Add throws if the key is already present.
-                obj.Add("2995EF07-3F37-47E3-A114-ECB3EE3172F6", item);
+                settingsItems.Add("2995EF07-3F37-47E3-A114-ECB3EE3172F6", item);
         }
 
         private void SetMindestbreiteForSchnellstartEdit()
