@@ -602,12 +602,12 @@ namespace VELVORA.GEObüro.Windows.Forms
             }
         }
 
-        private void History_HistorieChanged(string obj)
+        private void History_HistorieChanged(string art)
         {
             // The handler unsubscribes itself. SetTaskbarItems subscribes again through
             // CacheHistorie, but only while the login matches the Windows user.
             History.HistorieChanged -= new Action<string>(this.History_HistorieChanged);
-            if ((obj == "Adresse") || (obj == "Auftrag"))
+            if ((art == "Adresse") || (art == "Auftrag"))
             {
                 this.SetTaskbarItems();
             }
