@@ -283,8 +283,8 @@ namespace VELVORA.GEObüro.Windows.Forms
 
 			bool showDruckenBarItem;
 			var showDruckenBarItemValue = o[23];
-			if (showDruckenBarItemValue is bool item1) {
-				showDruckenBarItem = item1;
+			if (showDruckenBarItemValue is bool storedValue) {
+				showDruckenBarItem = storedValue;
 			} else {
 				return;
 			}
