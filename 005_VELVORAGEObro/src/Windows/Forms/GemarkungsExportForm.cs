@@ -175,16 +175,16 @@ namespace VELVORA.GEObüro.Windows.Forms
       string inputFile = GetXmlFile();
       if (inputFile != null)
       {
-        DialogResult dlgR1 = MessageBox.Show(GEObüroMain.gbform, ml.ml_string(2094, "Möchten Sie neben den Gemarkungen auch Adressen und deren Zuordnung importieren?"), ml.ml_string(1158, "Import"), MessageBoxButtons.YesNoCancel);
+        DialogResult adressenAntwort = MessageBox.Show(GEObüroMain.gbform, ml.ml_string(2094, "Möchten Sie neben den Gemarkungen auch Adressen und deren Zuordnung importieren?"), ml.ml_string(1158, "Import"), MessageBoxButtons.YesNoCancel);
         // Yes imports addresses and their assignments too, No imports only the districts, Cancel
         // stops.
-        if (dlgR1 != DialogResult.Cancel)
+        if (adressenAntwort != DialogResult.Cancel)
         {
-          DialogResult dlgR2 = MessageBox.Show(GEObüroMain.gbform, "Achtung: eventuell vorhandene, 4-stellige Gemarkungsschlüssel des Landes werden jetzt auf 6 Stellen erweitert.", ml.ml_string(2028, "Hinweis"), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
+          DialogResult warnungAntwort = MessageBox.Show(GEObüroMain.gbform, "Achtung: eventuell vorhandene, 4-stellige Gemarkungsschlüssel des Landes werden jetzt auf 6 Stellen erweitert.", ml.ml_string(2028, "Hinweis"), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk);
           // Nothing is imported unless the key-widening warning is confirmed.
-          if (dlgR2 == DialogResult.OK)
+          if (warnungAntwort == DialogResult.OK)
           {
-            IO.GemarkungsImport gemarkungsImport = new IO.GemarkungsImport(inputFile, (dlgR1 == DialogResult.Yes));
+            IO.GemarkungsImport gemarkungsImport = new IO.GemarkungsImport(inputFile, (adressenAntwort == DialogResult.Yes));
             gemarkungsImport.Process();
           }
         }
