@@ -115,7 +115,7 @@ namespace VELVORA.GEObüro.Windows.Forms
 			string selBezeichnung;
 			// Enum value 0 reads the Datum column, Frist reads Frist, and any other value reads
 			// Ende. The isnull in the query falls back to Datum when the chosen column is null.
-			if( (int)kalenderData.datum == 0 )
+			if( kalenderData.datum == KalenderForm.KalenderData.VorgangDatum.Start )
 			{
 				selBezeichnung = "Datum";
 			}
@@ -128,10 +128,10 @@ namespace VELVORA.GEObüro.Windows.Forms
 			}
 
             sql = "select isnull("+selBezeichnung+",Datum) from GBVorgang where ID="+vorgangID.ToString();
-			object obj = connector.CreateCommand(sql).ExecuteScalar();		
-			if(obj is DateTime)
+			object datumWert = connector.CreateCommand(sql).ExecuteScalar();		
+			if(datumWert is DateTime)
 			{
-				DateTime dt = (DateTime)obj;
+				DateTime dt = (DateTime)datumWert;
 				gbDateTimePicker.Value = dt;
 
 				if( dt.TimeOfDay != TimeSpan.Zero )
