@@ -115,37 +115,37 @@ namespace VELVORA.GEObüro.Windows.Forms.Components
 					Type type = bindObject.GetType();
 					string prop = valProps[0];
 
-					object obj = type.GetProperty(prop).GetValue(bindObject, null);
-					bindControl(control, obj, valProps[1]);
+					object propValue = type.GetProperty(prop).GetValue(bindObject, null);
+					bindControl(control, propValue, valProps[1]);
 				}
 				else
 					if(!propName.StartsWith("#"))
 					{
-						Binding b = null;
+						Binding binding = null;
 						// Order matters: specific types are tested before broader ones such as
 						// BaseEdit, so the first match picks the bound property.
 						if(control is ComboBox)
-							b = control.DataBindings.Add("SelectedValue", bindObject, propName);
+							binding = control.DataBindings.Add("SelectedValue", bindObject, propName);
 						else if(control is CheckEdit)
-							b =new CheckEditBinder((CheckEdit)control, true).AddBinding(bindObject, propName);
+							binding =new CheckEditBinder((CheckEdit)control, true).AddBinding(bindObject, propName);
 						else if (control is DateEdit)
-							b = control.DataBindings.Add("Value", bindObject, propName, true);
+							binding = control.DataBindings.Add("Value", bindObject, propName, true);
 						else if (control is TrackBarControl || control is GBDateTimePicker)
-							b = control.DataBindings.Add("Value", bindObject, propName);
+							binding = control.DataBindings.Add("Value", bindObject, propName);
 						else if(control is BaseEdit)
-							b = control.DataBindings.Add("EditValue", bindObject, propName, true);					
+							binding = control.DataBindings.Add("EditValue", bindObject, propName, true);					
 						else if(control is IAutoBindControl)
-							b = control.DataBindings.Add("BindValue", bindObject, propName);
+							binding = control.DataBindings.Add("BindValue", bindObject, propName);
 						else if(control is GBIntegerTextBox)
-							b = control.DataBindings.Add("Value", bindObject, propName);
+							binding = control.DataBindings.Add("Value", bindObject, propName);
 						else if (control is TextCompletionComboBox || (control is TextBox && !(control is TabPage)))
-							b = control.DataBindings.Add("Text", bindObject, propName);
+							binding = control.DataBindings.Add("Text", bindObject, propName);
 						else if (control is DevExpress.XtraGrid.GridControl)
-							b = control.DataBindings.Add("DataSource", bindObject, propName);
+							binding = control.DataBindings.Add("DataSource", bindObject, propName);
 
 						// Writing back a null value stores null in the data source.
-						if(b!=null)
-							b.DataSourceNullValue = null;
+						if(binding!=null)
+							binding.DataSourceNullValue = null;
 					}
 		}
 	}
