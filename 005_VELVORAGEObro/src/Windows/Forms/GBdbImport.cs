@@ -494,25 +494,25 @@ namespace VELVORA.GEObüro.Windows.Forms
                         {
                             // Matching ignores case. When several rows share a key, the first one
                             // read wins.
-                            string tmp = r[0].ToString().ToLower();
-                            if (!newEntries.Contains(tmp))
+                            string eintragKey = r[0].ToString().ToLower();
+                            if (!newEntries.Contains(eintragKey))
                             {
-                                newEntries.Add(tmp, r[1]);
+                                newEntries.Add(eintragKey, r[1]);
                             }
                         }
                     }
                     for(int i =0;i<t.Rows.Count;i++)
                     {
                         DataRow row = t.Rows[i];
-                        object o = newEntries[row[key].ToString().ToLower()];
+                        object vorhandeneId = newEntries[row[key].ToString().ToLower()];
                         // A matching row, or a row protected in gbschreibschutz, is not inserted.
                         // Its old ID maps to the existing ID, or to null when only protection
                         // applies.
-                        if (o != null || IsFesteId(t.TableName, row["ID"]))
+                        if (vorhandeneId != null || IsFesteId(t.TableName, row["ID"]))
                         {
 							//Eintrag findet sich bereits in der neuen Datenbank,
 							//dann wird der Import hinzugefgt!
-							dict.Add(row["ID"], o);
+							dict.Add(row["ID"], vorhandeneId);
 							//Eintrag aus Importtabelle entfernen
 							row.Delete();
 							// Row.Delete on an added row removes it from the collection, so the
