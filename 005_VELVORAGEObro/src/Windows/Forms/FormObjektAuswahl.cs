@@ -177,11 +177,11 @@ namespace VELVORA.GEObüro.Windows.Forms
     }
     private bool preSelectEntry(object wert)
     {
-      foreach (string valu in _checkedWerte)
+      foreach (string checkedWert in _checkedWerte)
       {
         // object.Equals compares type as well as value, so an int ID never matches a string;
         // pre-checking only works when the returned column holds strings.
-        if (wert.Equals(valu))
+        if (wert.Equals(checkedWert))
         {
           return true;
         }
@@ -190,17 +190,17 @@ namespace VELVORA.GEObüro.Windows.Forms
     }
     public override string ToString()
     {
-      string rtc = string.Empty;
+      string result = string.Empty;
       foreach(ElementEntry ent in ResultArray)
       {
         // Blank values are skipped; each kept value is followed by "; ", e.g. "A; B; ". An empty
         // string means nothing is checked.
         if (ent._wert.ToString().Trim().Length > 0)
         {
-          rtc = rtc + ent._wert.ToString() + "; ";
+          result = result + ent._wert.ToString() + "; ";
         }
       }
-      return rtc;
+      return result;
     }
     private void btnClose_Click(object sender, EventArgs e)
     {
