@@ -1235,12 +1235,12 @@ namespace VELVORA.GEObüro.Windows.Forms
 		private void Convert59()
 		{
 			// Hauptbenutzeranmeldung schützen
-			object o = GBDB.Instance.CreateCommand("select id from gbBenutzer where name='velvora'").ExecuteScalar();
+			object benutzerId = GBDB.Instance.CreateCommand("select id from gbBenutzer where name='velvora'").ExecuteScalar();
 			// ExecuteScalar returns null when there is no such user, and then nothing is
 			// protected.
-			if( o is int )
+			if( benutzerId is int )
 			{
-				doSQL( "INSERT INTO GBSchreibschutz (Tabelle, Spalte, Zeile) VALUES ('GBBenutzer', 'Name', " + ((int)o).ToString() + ")" );
+				doSQL( "INSERT INTO GBSchreibschutz (Tabelle, Spalte, Zeile) VALUES ('GBBenutzer', 'Name', " + ((int)benutzerId).ToString() + ")" );
 			}
 		}
 
@@ -2945,9 +2945,9 @@ namespace VELVORA.GEObüro.Windows.Forms
 				{
 					// tja in IIS oder SQLServer fehlerhafte Umwandlung in DB
 					byte[]	bytes = Encoding.UTF8.GetBytes(xmlString);
-					Encoding w1 = Encoding.GetEncoding("windows-1252");
-					bytes = Encoding.Convert(Encoding.UTF8, w1, bytes);
-					xmlString = w1.GetString(bytes);
+					Encoding windows1252 = Encoding.GetEncoding("windows-1252");
+					bytes = Encoding.Convert(Encoding.UTF8, windows1252, bytes);
+					xmlString = windows1252.GetString(bytes);
 
 					XmlDocument d = new XmlDocument();
 					d.LoadXml(xmlString);
