@@ -572,7 +572,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                         // well.
                         if (idHash.ContainsKey(item.Id) && item.Id != -1) // original item -1
                         {
-                            int id = (int)item.Id;
+                            int id = item.Id;
                             foreach (object[] o_item in (ArrayList)idHash[id])
                             {
                                 if (o_item[0] is BarLinksHolder)
