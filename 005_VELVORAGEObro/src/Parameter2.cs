@@ -157,11 +157,11 @@ namespace VELVORA.GEObüro
                     string s = ReadInstallation("TAGEWARN", false);
                     if (s.Length > 0)
                     {
-                        var x = s.Split(" ".ToCharArray());
-                        if (x.Length > 0)
-                            ueberstundenToleranz = float.Parse(x[0], NumberFormatInfo.InvariantInfo);
-                        if (x.Length > 1)
-                            fehlstundentoleranz = float.Parse(x[1], NumberFormatInfo.InvariantInfo);
+                        var toleranzen = s.Split(" ".ToCharArray());
+                        if (toleranzen.Length > 0)
+                            ueberstundenToleranz = float.Parse(toleranzen[0], NumberFormatInfo.InvariantInfo);
+                        if (toleranzen.Length > 1)
+                            fehlstundentoleranz = float.Parse(toleranzen[1], NumberFormatInfo.InvariantInfo);
                     }
                 }
                 catch
@@ -416,24 +416,24 @@ namespace VELVORA.GEObüro
                     int lastAuftragID = AuftragsMenuItem.GetLastAuftragsID();
                     tempPath = TechnischeDatenWrapper.ersetzer.Konvertiere(tempPath, lastAuftragID);
                 }
-                var l = tempPath.Split(";".ToCharArray());
+                var pfade = tempPath.Split(";".ToCharArray());
                 StringBuilder resultBuilder = new StringBuilder();
 
-                foreach (string item in l)
+                foreach (string item in pfade)
                 {
-                    string p = item.Trim();
-                    if (p.Length > 2)
+                    string pfad = item.Trim();
+                    if (pfad.Length > 2)
                     {
                         // An entry counts as rooted if it starts with '\' (a network or root path)
                         // or has a drive colon at index 1. Only entries that are neither get the
                         // base folder in front.
-                        if (p[0] != '\\' && p[1] != ':')
+                        if (pfad[0] != '\\' && pfad[1] != ':')
                             resultBuilder.Append(basispfad);
-                        resultBuilder.Append(p);
+                        resultBuilder.Append(pfad);
 
                         // Folders get a trailing backslash so callers can append file names. File
                         // paths, recognised by a dot in the last segment, are left as they are.
-                        if (!p.EndsWith("\\") && !IsFilePath(p))
+                        if (!pfad.EndsWith("\\") && !IsFilePath(pfad))
                             resultBuilder.Append("\\");
                         resultBuilder.Append(';');
                     }
