@@ -147,14 +147,14 @@ namespace VELVORA.GEObüro
             if (DisableMigration)
                 return;
 
-            bool a = _parameter.Value.Admin;
+            bool admin = _parameter.Value.Admin;
 
             // A failed conversion or migration throws SilentException, so startup stops without
             // the message text used by the other checks.
-            if (!GBConvert.CheckConvert(a))
+            if (!GBConvert.CheckConvert(admin))
                 throw new SilentException();
 
-            if (!GEObüroMain.Migrate(a))
+            if (!GEObüroMain.Migrate(admin))
                 throw new SilentException();
 
             ImportExternesProgrammFromRegistry();
