@@ -253,8 +253,8 @@ namespace VELVORA.GEObüro.Windows.Forms
                 {
                     if (this.bar2.LinksPersistInfo[i].Item is BarSubItem mainMenuItem)
                     {
-                        string x = mainMenuItem.Caption.Replace("&", "");
-                        barManager1.Categories[n].Name = x;
+                        string caption = mainMenuItem.Caption.Replace("&", "");
+                        barManager1.Categories[n].Name = caption;
                         n++;
                     }
                 }
