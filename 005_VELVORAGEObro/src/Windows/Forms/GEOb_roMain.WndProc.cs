@@ -89,8 +89,7 @@ namespace VELVORA.GEObüro.Windows.Forms
                     Marshal.Copy(Marshal.ReadIntPtr(m.LParam, IntPtr.Size * 2), buffer, 0, buffer.Length);
                     // The payload is read as ASCII, so it is expected to be a plain-text Outlook
                     // entry ID; any trailing terminator byte in cbData ends up in the string.
-                    string s = System.Text.Encoding.ASCII.GetString(buffer);
-                    entryID = s;
+                    entryID = System.Text.Encoding.ASCII.GetString(buffer);
                     BeginInvoke(new MethodInvoker(() => OutlookDrop(entryID)));
                     break;
                 case MSG_MAIL_SENT://ClientMsg ShowMail
