@@ -23,7 +23,7 @@ namespace VELVORA.Core.IO
       {
         // The native component receives the path quoted so that paths containing spaces stay one
         // argument.
-        this.zipArchive.ZIPFile = string.Format("\"{0}\"", (object) value);
+        this.zipArchive.ZIPFile = string.Format("\"{0}\"", value);
       }
     }
 
@@ -37,7 +37,7 @@ namespace VELVORA.Core.IO
       }
       private set
       {
-        this.zipArchive.Destination = string.Format("\"{0}\"", (object) value);
+        this.zipArchive.Destination = string.Format("\"{0}\"", value);
       }
     }
 
@@ -98,7 +98,7 @@ namespace VELVORA.Core.IO
       {
         StringBuilder stringBuilder = new StringBuilder();
         foreach (string str in this.Filter)
-          stringBuilder.Append(!string.IsNullOrEmpty(str) ? string.Format("\"{0}\" ", (object) str) : string.Empty);
+          stringBuilder.Append(!string.IsNullOrEmpty(str) ? string.Format("\"{0}\" ", str) : string.Empty);
         this.zipArchive.Filespec = stringBuilder.Length > 0 ? stringBuilder.ToString() : "*.*";
       }
       else
@@ -116,16 +116,16 @@ namespace VELVORA.Core.IO
       bool flag1 = false;
       // Reading Files lists the archive's entries before extraction so missing names can be
       // reported as UZRE_NOENTRY.
-      List<string> source = new List<string>((IEnumerable<string>)this.Files);
+      List<string> source = new List<string>(this.Files);
       // True when the filter has no non-empty name, meaning the whole archive is extracted without
       // checking names.
-      bool flag2 = ((IEnumerable<string>) this.Filter).Count<string>((Func<string, bool>) (o => !string.IsNullOrEmpty(o))) == 0;
+      bool flag2 = this.Filter.Count(o => !string.IsNullOrEmpty(o)) == 0;
       // Filter is null only if ExtractTo was called with a null array; then this loop throws.
       foreach (string fileInFilter in this.Filter)
       {
         // Names are compared case-insensitively; a null or empty filter entry never matches, so it
         // also counts as missing here.
-        string str = source.Find((Predicate<string>) (file => string.Compare(file, fileInFilter, true) == 0));
+        string str = source.Find(file => string.Compare(file, fileInFilter, true) == 0);
         flag1 |= str == null;
       }
       // Extraction runs only when every named file exists in the archive or no name was given.
@@ -135,7 +135,7 @@ namespace VELVORA.Core.IO
       }
       else
       {
-        throw new UnzipException(string.Format(MultiLang.ml.ml_string(1037, "Beim Dekomprimieren von '{0}':{1} trat ein Fehler auf."), (object) this.zipArchive.ZIPFile, (object) this.zipArchive.Filespec), UNZIPRESPONSE.UZRE_NOENTRY);
+        throw new UnzipException(string.Format(MultiLang.ml.ml_string(1037, "Beim Dekomprimieren von '{0}':{1} trat ein Fehler auf."), this.zipArchive.ZIPFile, this.zipArchive.Filespec), UNZIPRESPONSE.UZRE_NOENTRY);
       }
     }
 
@@ -160,7 +160,7 @@ namespace VELVORA.Core.IO
     {
       // First throws InvalidOperationException when no entry has exactly this name; the match is
       // case-sensitive, unlike in Decompress.
-      ZipInfo zipInfo = ((IEnumerable<ZipInfo>) this.GetZipInfos()).First<ZipInfo>((Func<ZipInfo, bool>) (o => o.FileName == fileName));
+      ZipInfo zipInfo = this.GetZipInfos().First(o => o.FileName == fileName);
       // An empty entry returns at once without extracting anything.
       if (zipInfo.FileSize == 0 && zipInfo.FileSizeH == 0)
         return new byte[0];
@@ -254,7 +254,7 @@ namespace VELVORA.Core.IO
     {
       if (this.zipArchive.ErrorCode != UNZIPRESPONSE.UZRE_OK)
       {
-        throw new UnzipException(string.Format(MultiLang.ml.ml_string(1037, "Beim Dekomprimieren von '{0}':{1} trat ein Fehler auf."), (object) this.zipArchive.ZIPFile, (object) this.zipArchive.Filespec), this.zipArchive.ErrorCode);
+        throw new UnzipException(string.Format(MultiLang.ml.ml_string(1037, "Beim Dekomprimieren von '{0}':{1} trat ein Fehler auf."), this.zipArchive.ZIPFile, this.zipArchive.Filespec), this.zipArchive.ErrorCode);
       }
     }
 
