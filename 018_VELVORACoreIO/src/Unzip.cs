@@ -113,23 +113,23 @@ namespace VELVORA.Core.IO
       this.zipArchive.OverwriteFlag = true;
       this.zipArchive.QuietFlag = false;
       this.ExtractionPath = destinationPath;
-      bool flag1 = false;
+      bool anyMissing = false;
       // Reading Files lists the archive's entries before extraction so missing names can be
       // reported as UZRE_NOENTRY.
-      List<string> source = new List<string>(this.Files);
+      List<string> archiveFiles = new List<string>(this.Files);
       // True when the filter has no non-empty name, meaning the whole archive is extracted without
       // checking names.
-      bool flag2 = this.Filter.Count(o => !string.IsNullOrEmpty(o)) == 0;
+      bool noNameGiven = this.Filter.Count(o => !string.IsNullOrEmpty(o)) == 0;
       // Filter is null only if ExtractTo was called with a null array; then this loop throws.
       foreach (string fileInFilter in this.Filter)
       {
         // Names are compared case-insensitively; a null or empty filter entry never matches, so it
         // also counts as missing here.
-        string str = source.Find(file => string.Compare(file, fileInFilter, true) == 0);
-        flag1 |= str == null;
+        string match = archiveFiles.Find(file => string.Compare(file, fileInFilter, true) == 0);
+        anyMissing |= match == null;
       }
       // Extraction runs only when every named file exists in the archive or no name was given.
-      if (flag2 || !flag1)
+      if (noNameGiven || !anyMissing)
       {
         this.Perform(DUZACTION.DUZ_EXTRACT);
       }
@@ -143,17 +143,16 @@ namespace VELVORA.Core.IO
     {
       this.zipArchive.AllQuiet = true;
       this.zipArchive.QuietFlag = true;
-      List<string> stringList = new List<string>();
+      List<string> fileNames = new List<string>();
       int count = this.GetCount();
       // Each DUZ_GETITEM call advances the component to the next entry, so the loop relies on that
       // call order and on the count.
       for (int index = 0; index < count; ++index)
       {
         this.Perform(DUZACTION.DUZ_GETITEM);
-        string zfileName = this.zipArchive.zi_FileName;
-        stringList.Add(zfileName);
+        fileNames.Add(this.zipArchive.zi_FileName);
       }
-      return stringList.ToArray();
+      return fileNames.ToArray();
     }
 
     public byte[] ToByteArray(string fileName)
@@ -227,8 +226,7 @@ namespace VELVORA.Core.IO
       for (int i = 0; i < count; ++i)
       {
         this.Perform(DUZACTION.DUZ_GETITEM);
-        ZipInfo zipInfo = new ZipInfo(this.zipArchive.zi_FileName, this.zipArchive.zi_oSize, this.zipArchive.zi_oSizeHighPart);
-        yield return zipInfo;
+        yield return new ZipInfo(this.zipArchive.zi_FileName, this.zipArchive.zi_oSize, this.zipArchive.zi_oSizeHighPart);
       }
     }
 
