@@ -21,10 +21,10 @@ namespace VELVORA.Core.Forms
         private bool msgfilter = false;
         private ArrayList pics = (ArrayList)null;
         private ArrayList capabilities = new ArrayList();
-        private TwCapability xResCap = (TwCapability)null;
-        private TwCapability yResCap = (TwCapability)null;
-        private TwCapability ssCap = (TwCapability)null;
-        private TwCapability ptCap = (TwCapability)null;
+        private TwCapability xResCap = null;
+        private TwCapability yResCap = null;
+        private TwCapability ssCap = null;
+        private TwCapability ptCap = null;
         private bool showTwainDialog = true;
 
         [DllImport("user32.dll", ExactSpelling = true)]
@@ -175,8 +175,8 @@ namespace VELVORA.Core.Forms
         /// </summary>
         public void RemoveResolution()
         {
-            this.xResCap = (TwCapability)null;
-            this.yResCap = (TwCapability)null;
+            this.xResCap = null;
+            this.yResCap = null;
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace VELVORA.Core.Forms
         /// <summary>
         /// Entfernt den Scanbereich aus dem TwCapability Container
         /// </summary>
-        public void RemoveScanBereich() => this.ssCap = (TwCapability)null;
+        public void RemoveScanBereich() => this.ssCap = null;
 
         /// <summary>
         /// Setzen des Farbspektrums für den kommenden Scan
@@ -199,7 +199,7 @@ namespace VELVORA.Core.Forms
         /// <summary>
         /// enfernt das Farbspektrum aus den TwCapabilities
         /// </summary>
-        public void RemovePixelType() => this.ptCap = (TwCapability)null;
+        public void RemovePixelType() => this.ptCap = null;
 
         /// <summary>
         /// Initialisieren der Twain API
@@ -238,21 +238,21 @@ namespace VELVORA.Core.Forms
                 if (!this.msgfilter)
                 {
                     this.msgfilter = true;
-                    Application.AddMessageFilter((IMessageFilter)this);
+                    Application.AddMessageFilter(this);
                 }
                 // The list is rebuilt for every scan. Settings cleared by the Remove methods are
                 // added as null entries.
                 this.tw.Capabilities.Clear();
-                this.tw.Capabilities.Add((object)this.ptCap);
-                this.tw.Capabilities.Add((object)this.xResCap);
-                this.tw.Capabilities.Add((object)this.yResCap);
-                this.tw.Capabilities.Add((object)this.ssCap);
+                this.tw.Capabilities.Add(this.ptCap);
+                this.tw.Capabilities.Add(this.xResCap);
+                this.tw.Capabilities.Add(this.yResCap);
+                this.tw.Capabilities.Add(this.ssCap);
                 // True means the session continues through messages. False means it already ended,
                 // so cleanup and TwainFinished happen here.
                 if (this.tw.Acquire(this.showTwainDialog))
                     return;
                 this.msgfilter = false;
-                Application.RemoveMessageFilter((IMessageFilter)this);
+                Application.RemoveMessageFilter(this);
                 this.OnTwainFinished();
             }
             else
@@ -263,7 +263,7 @@ namespace VELVORA.Core.Forms
         {
             if (!this.msgfilter)
                 return;
-            Application.RemoveMessageFilter((IMessageFilter)this);
+            Application.RemoveMessageFilter(this);
             this.msgfilter = false;
             this.OnTwainFinished();
         }
@@ -294,7 +294,7 @@ namespace VELVORA.Core.Forms
             // * 4 = 1064 bytes past the header.
             IntPtr bmiptr = new IntPtr(source.ToInt64() + num * 4 + structure.biSize);
             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height);
-            System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage((Image)bitmap);
+            System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
             IntPtr hdc = graphics.GetHdc();
             // The last argument 0 is DIB_RGB_COLORS. The pixel pointer is passed before the header
             // pointer, as the declared parameter order requires.
