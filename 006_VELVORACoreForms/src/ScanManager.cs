@@ -285,14 +285,14 @@ namespace VELVORA.Core.Forms
             rect.Height = structure.biHeight;
             if (structure.biSizeImage == 0)
                 structure.biSizeImage = (int)(((structure.biWidth * (int)structure.biBitCount + 31 & -32) >> 3) * structure.biHeight);
-            int num = structure.biClrUsed;
+            int paletteEntries = structure.biClrUsed;
             // A DIB of 8 bpp or less without biClrUsed has a full palette, for example 1 << 8 =
             // 256 entries.
-            if (num == 0 && (int)structure.biBitCount <= 8)
-                num = 1 << (int)structure.biBitCount;
+            if (paletteEntries == 0 && (int)structure.biBitCount <= 8)
+                paletteEntries = 1 << (int)structure.biBitCount;
             // Pixel data follows the header and the 4-byte palette entries. For example, 40 + 256
             // * 4 = 1064 bytes past the header.
-            IntPtr bmiptr = new IntPtr(source.ToInt64() + num * 4 + structure.biSize);
+            IntPtr bmiptr = new IntPtr(source.ToInt64() + paletteEntries * 4 + structure.biSize);
             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height);
             System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap);
             IntPtr hdc = graphics.GetHdc();
