@@ -13,8 +13,8 @@ namespace VELVORA.Core
             // Works on the magnitude, e.g. -1536 gives place 1 and "-1.5 KB". The decimal
             // separator follows the current culture.
             int place = Convert.ToInt32(Math.Floor(Math.Log(bytes, 1024)));
-            double num = Math.Round(bytes / Math.Pow(1024, place), 1);
-            return string.Format("{0} {1}", Math.Sign(value) * num, SizeSuffixes[place]);
+            double scaled = Math.Round(bytes / Math.Pow(1024, place), 1);
+            return string.Format("{0} {1}", Math.Sign(value) * scaled, SizeSuffixes[place]);
         }
     }
 }
