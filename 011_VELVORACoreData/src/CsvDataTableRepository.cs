@@ -55,14 +55,14 @@ namespace VELVORA.Core.Data
                 // BODY
                 foreach (DataRow row in dt.Rows)
                 {
-                    object[] array = row.ItemArray;
-                    for (int i = 0; i < array.Length; i++)
+                    object[] values = row.ItemArray;
+                    for (int i = 0; i < values.Length; i++)
                     {
                         // Add separator if this isn't the first value
                         if (i > 0)
                             sw.Write(delimeter);
 
-                        object value = array[i];
+                        object value = values[i];
                         if (value is string field && (field.Contains(Environment.NewLine) || field.IndexOf(delimeter) >= 0 || field.Contains("\"")))
                         {
                             // Values that contain a line break, the delimiter or a quote are quoted,
