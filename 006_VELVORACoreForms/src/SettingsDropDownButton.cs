@@ -29,21 +29,21 @@ namespace VELVORA.Core.Forms
                 if (Designer.DesignMode)
                     return;
                 // At runtime, values outside 0–5 (including -1) throw ArgumentOutOfRangeException.
-                this.Image = (Image)this.smallButtonImages[value];
+                this.Image = this.smallButtonImages[value];
             }
         }
 
         [DefaultValue(-1)]
         public object Settings
         {
-            get => (object)this.ImageIndex;
+            get => this.ImageIndex;
             set
             {
                 // Values that are not int are ignored. -1, the default, selects the first entry.
                 if (!(value is int))
                     return;
                 if ((int)value == -1)
-                    value = (object)0;
+                    value = 0;
                 this.ImageIndex = (int)value;
             }
         }
@@ -67,7 +67,7 @@ namespace VELVORA.Core.Forms
             PopupMenu popupMenu = new PopupMenu();
             popupMenu.Manager = this.manager;
             popupMenu.BeforePopup += new CancelEventHandler(this.menu_BeforePopup);
-            this.DropDownControl = (IDXDropDownControl)popupMenu;
+            this.DropDownControl = popupMenu;
             // The small images must exist before ImageIndex is set below, because its setter reads
             // smallButtonImages.
             this.InitSmallImageLists();
@@ -82,7 +82,7 @@ namespace VELVORA.Core.Forms
             if (!disposing || this.DropDownControl == null)
                 return;
             ((PopupMenu)this.DropDownControl).Dispose();
-            this.DropDownControl = (IDXDropDownControl)null;
+            this.DropDownControl = null;
         }
 
         private void InitLargeImageList()
@@ -92,14 +92,14 @@ namespace VELVORA.Core.Forms
             // This list holds five images against six small ones, so index 5 has no large image.
             this.largeImages.Images.AddRange(new Image[5]
             {
-        (Image) Icons32.Visualisieren_32x32,
-        (Image) Icons32.Airbrush_32x32,
-        (Image) Icons32.CD_Search_32x32,
-        (Image) Icons32.CD_Permission_32x32,
-        (Image) Icons32.GEOgraf_32
+        Icons32.Visualisieren_32x32,
+        Icons32.Airbrush_32x32,
+        Icons32.CD_Search_32x32,
+        Icons32.CD_Permission_32x32,
+        Icons32.GEOgraf_32
             });
-            this.manager.LargeImages = (object)this.largeImages;
-            this.ImageList = (object)this.smallImages;
+            this.manager.LargeImages = this.largeImages;
+            this.ImageList = this.smallImages;
         }
 
         private void InitSmallImageLists()
@@ -117,7 +117,7 @@ namespace VELVORA.Core.Forms
             this.smallImages = new ImageList();
             this.smallImages.ImageSize = new Size(16, 16);
             this.smallImages.Images.AddRange(this.smallButtonImages.ToArray());
-            this.manager.Images = (object)this.smallImages;
+            this.manager.Images = this.smallImages;
         }
 
         protected BarCheckItem addCheckItem(int imageIndex, string caption)
@@ -129,7 +129,7 @@ namespace VELVORA.Core.Forms
             barCheckItem.ImageIndex = imageIndex;
             barCheckItem.LargeImageIndex = imageIndex;
             barCheckItem.Caption = caption;
-            ((PopupMenu)this.DropDownControl).AddItem((BarItem)barCheckItem);
+            ((PopupMenu)this.DropDownControl).AddItem(barCheckItem);
             return barCheckItem;
         }
 
@@ -142,7 +142,7 @@ namespace VELVORA.Core.Forms
             // The selection is stored first, so overrides of DropDownButton_Click see the new
             // index.
             this.ImageIndex = e.Item.ImageIndex;
-            this.DropDownButton_Click((object)this, EventArgs.Empty);
+            this.DropDownButton_Click(this, EventArgs.Empty);
         }
 
         private void menu_BeforePopup(object sender, CancelEventArgs e)
