@@ -41,7 +41,7 @@ namespace VELVORA.Core.Forms.Behaviors
         {
             var view = (GridView)sender;
             // The grid raises Click with DXMouseEventArgs, which carries the location.
-            var args = (DXMouseEventArgs)(object)e;
+            var args = (DXMouseEventArgs)e;
             var info = view.CalcHitInfo(args.Location);
             // A single click on a cell of the new item row focuses that cell and opens its editor
             // directly.
