@@ -584,7 +584,7 @@ namespace VELVORA.Core.Forms
 
         private object GetDataSourceFrom(ColumnView view) {
             // When a view has no DataSource, its Tag is used as the data source.
-            var dataSource = (object)view.DataSource ?? view.Tag;
+            var dataSource = view.DataSource ?? view.Tag;
             var (source, dataMember) = GetSource(dataSource);
             return DataSourceManager.GetDataViewOrSource(source, dataMember) ?? dataSource;
         }
