@@ -166,7 +166,7 @@ namespace VELVORA.Core.Forms {
         private void SetColumnReadOnlyForButtonEdit(GridColumn gridColumn, bool value) {
             // The caller only passes columns whose editor is a button edit with more than one
             // button, so this cast and Buttons[0] hold.
-            RepositoryItemButtonEdit edit = (RepositoryItemButtonEdit)(object)gridColumn.ColumnEdit;
+            RepositoryItemButtonEdit edit = (RepositoryItemButtonEdit)gridColumn.ColumnEdit;
             // Editing stays allowed so the remaining option buttons still react; read-only is
             // enforced by ReadOnly and hiding the first button.
             gridColumn.OptionsColumn.AllowEdit = true;
@@ -178,7 +178,7 @@ namespace VELVORA.Core.Forms {
             button.Appearance.BackColor = gridColumn.AppearanceCell.BackColor;
             button.Appearance.BorderColor = gridColumn.AppearanceCell.BackColor;
 
-            GridView gridView = (GridView)(object)gridColumn.View;
+            GridView gridView = (GridView)gridColumn.View;
             // Unsubscribing first keeps the handler attached once even when read-only is set
             // repeatedly.
             gridView.CustomRowCellEditForEditing -= DefaultGridColumnManager_CustomRowCellEditForEditing;
@@ -193,7 +193,7 @@ namespace VELVORA.Core.Forms {
                 // read-only column, and hidden again when the editor is left.
                 bool toggleDropDown = e.RowHandle == GridControl.AutoFilterRowHandle
                     || e.RowHandle == GridControl.NewItemRowHandle;
-                RepositoryItemButtonEdit item = (RepositoryItemButtonEdit)(object)e.Column.ColumnEdit;
+                RepositoryItemButtonEdit item = (RepositoryItemButtonEdit)e.Column.ColumnEdit;
                 if (toggleDropDown) {
                     // Removed before being added, so repeated edits do not stack Leave handlers.
                     item.Leave -= edit_Leave;
