@@ -128,7 +128,7 @@ namespace VELVORA.Core.Forms
             EventHandler editValueChanged = this.EditValueChanged;
             if (editValueChanged == null)
                 return;
-            editValueChanged((object)this, e);
+            editValueChanged(this, e);
         }
 
         protected override void Dispose(bool disposing)
@@ -156,7 +156,7 @@ namespace VELVORA.Core.Forms
             this.toolBar1 = new ToolBar();
             this.imageList = new ImageList(this.components);
             this.SuspendLayout();
-            componentResourceManager.ApplyResources((object)this.richTextBox1, "richTextBox1");
+            componentResourceManager.ApplyResources(this.richTextBox1, "richTextBox1");
             this.richTextBox1.BorderStyle = BorderStyle.None;
             this.richTextBox1.ContextMenu = this.contextMenu;
             this.richTextBox1.Name = "richTextBox1";
@@ -175,40 +175,40 @@ namespace VELVORA.Core.Forms
       });
             this.contextMenu.Popup += new EventHandler(this.contextMenu_Popup);
             this.menuItemUndo.Index = 0;
-            componentResourceManager.ApplyResources((object)this.menuItemUndo, "menuItemUndo");
+            componentResourceManager.ApplyResources(this.menuItemUndo, "menuItemUndo");
             this.menuItemUndo.Click += new EventHandler(this.menuItemUndo_Click);
             this.menuItem1.Index = 1;
-            componentResourceManager.ApplyResources((object)this.menuItem1, "menuItem1");
+            componentResourceManager.ApplyResources(this.menuItem1, "menuItem1");
             this.menuItemCut.Index = 2;
-            componentResourceManager.ApplyResources((object)this.menuItemCut, "menuItemCut");
+            componentResourceManager.ApplyResources(this.menuItemCut, "menuItemCut");
             this.menuItemCut.Click += new EventHandler(this.menuItemCut_Click);
             this.menuItemCopy.Index = 3;
-            componentResourceManager.ApplyResources((object)this.menuItemCopy, "menuItemCopy");
+            componentResourceManager.ApplyResources(this.menuItemCopy, "menuItemCopy");
             this.menuItemCopy.Click += new EventHandler(this.menuItemCopy_Click);
             this.menuItemInsert.Index = 4;
-            componentResourceManager.ApplyResources((object)this.menuItemInsert, "menuItemInsert");
+            componentResourceManager.ApplyResources(this.menuItemInsert, "menuItemInsert");
             this.menuItemInsert.Click += new EventHandler(this.menuItemInsert_Click);
             this.menuItemInsertAsText.Index = 5;
-            componentResourceManager.ApplyResources((object)this.menuItemInsertAsText, "menuItemInsertAsText");
+            componentResourceManager.ApplyResources(this.menuItemInsertAsText, "menuItemInsertAsText");
             this.menuItemInsertAsText.Click += new EventHandler(this.menuItemInsertAsText_Click);
             this.menuItemDelete.Index = 6;
-            componentResourceManager.ApplyResources((object)this.menuItemDelete, "menuItemDelete");
+            componentResourceManager.ApplyResources(this.menuItemDelete, "menuItemDelete");
             this.menuItemDelete.Click += new EventHandler(this.menuItemDelete_Click);
             this.menuItem3.Index = 7;
-            componentResourceManager.ApplyResources((object)this.menuItem3, "menuItem3");
+            componentResourceManager.ApplyResources(this.menuItem3, "menuItem3");
             this.menuItemSelectAll.Index = 8;
-            componentResourceManager.ApplyResources((object)this.menuItemSelectAll, "menuItemSelectAll");
+            componentResourceManager.ApplyResources(this.menuItemSelectAll, "menuItemSelectAll");
             this.menuItemSelectAll.Click += new EventHandler(this.menuItemSelectAll_Click);
-            componentResourceManager.ApplyResources((object)this.toolBar1, "toolBar1");
+            componentResourceManager.ApplyResources(this.toolBar1, "toolBar1");
             this.toolBar1.ImageList = this.imageList;
             this.toolBar1.Name = "toolBar1";
             this.toolBar1.ButtonClick += new ToolBarButtonClickEventHandler(this.toolBar1_ButtonClick);
             this.imageList.ColorDepth = ColorDepth.Depth8Bit;
-            componentResourceManager.ApplyResources((object)this.imageList, "imageList");
+            componentResourceManager.ApplyResources(this.imageList, "imageList");
             this.imageList.TransparentColor = Color.Transparent;
-            componentResourceManager.ApplyResources((object)this, "$this");
-            this.Controls.Add((Control)this.richTextBox1);
-            this.Controls.Add((Control)this.toolBar1);
+            componentResourceManager.ApplyResources(this, "$this");
+            this.Controls.Add(this.richTextBox1);
+            this.Controls.Add(this.toolBar1);
             this.Name = nameof(RtfTextBox);
             this.ResumeLayout(false);
         }
