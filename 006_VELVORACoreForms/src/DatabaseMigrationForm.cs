@@ -196,8 +196,7 @@ namespace VELVORA.Core.Forms {
         private string CreateErrorText() {
             // Placeholders 0 to 3 are filled with Guid, Name, Info and InnerException in that
             // order by SetErrorText.
-            string errorText = "\r\nGuid: {0}\r\nName: {1}\r\nInfo: {2}\r\nFehler: {3}";
-            return errorText;
+            return "\r\nGuid: {0}\r\nName: {1}\r\nInfo: {2}\r\nFehler: {3}";
         }
 
         private void ShowErrorText() {

@@ -386,8 +386,7 @@ namespace VELVORA.Core.Forms.Html
         private string CreateHtml()
         {
             var styleSheetLink = CreateStyleSheetLink();
-            var result = "<HTML><HEAD>" + styleSheetLink + "</HEAD><BODY>" + BodyHtml + "</BODY></HTML>";
-            return result;
+            return "<HTML><HEAD>" + styleSheetLink + "</HEAD><BODY>" + BodyHtml + "</BODY></HTML>";
         }
 
         private string CreateStyleSheetLink()

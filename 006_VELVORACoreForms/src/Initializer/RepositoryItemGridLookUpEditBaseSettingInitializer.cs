@@ -52,8 +52,7 @@ namespace VELVORA.Core.Forms.Initializer
 
         RepositoryItemGridLookUpEditBase GetLookUpEdit(object sender)
         {
-            var lookUpEdit = sender is DevExpress.XtraEditors.GridLookUpEditBase baseEdit ? baseEdit.Properties : (RepositoryItemGridLookUpEditBase)sender;
-            return lookUpEdit;
+            return sender is DevExpress.XtraEditors.GridLookUpEditBase baseEdit ? baseEdit.Properties : (RepositoryItemGridLookUpEditBase)sender;
         }
 
         void PresetGenerator(ISettingsController controller, RepositoryItemGridLookUpEditBase lookUpEdit)

@@ -192,8 +192,7 @@ namespace VELVORA.Core.Forms.Initializer
             input += "__";
             // The literal "__" is turned into zeros only when the mask placeholder is '_'.
             input = ReplaceSpaceholdersWith0(input, placeholder);
-            var editValue = input.Substring(0, 5);
-            return editValue;
+            return input.Substring(0, 5);
         }
 
         private static char GetPlaceHolder(TextEdit edit)
