@@ -279,11 +279,10 @@ namespace VELVORA.Core.Data {
 		}
 
 		private DataView CreateSortedView(DataTable dataTable, List<string> visibleAndExistingColumns) {
-			DataView dataView = new DataView(dataTable) {
+			return new DataView(dataTable) {
 				Sort =
 			"[" + string.Join("] desc,[", visibleAndExistingColumns) + "] desc"
 			};
-			return dataView;
 		}
 
 		private List<string> GetVisibleAndExistingColumns(IEnumerable<string> visibleColumns, DataTable dataTable) {

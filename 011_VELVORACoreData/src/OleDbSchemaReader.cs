@@ -35,8 +35,7 @@ namespace VELVORA.Core.Data
             try
             {
                 SetSelectCommandTextForSchemaQuery(da, select);
-                var result = GetSchemaTable(da);
-                return result;
+                return GetSchemaTable(da);
             }
             catch (Exception e)
             {

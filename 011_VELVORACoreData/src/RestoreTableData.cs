@@ -176,8 +176,7 @@ SELECT {QuoteName(foreignKey.ColumnName)} fk_column
 FROM {QuoteName(srcDatabase)}..{QuoteName(foreignKey.Table)}
 WHERE ID={id}
 ";
-            var result = dbConnector.ExecuteScalar<int?>(sql);
-            return result;
+            return dbConnector.ExecuteScalar<int?>(sql);
         }
 
         /// <summary>
