@@ -104,8 +104,7 @@ namespace SchriftNET
 		/// </summary>
 		public int DoRtfFile(string infile, string outfile)
 		{
-			int erg = DoRtfFile(infile, outfile, null);
-			return erg;
+			return DoRtfFile(infile, outfile, null);
 		}
 
 		public int IncludeFile(string infile, string outfile)
@@ -216,8 +215,7 @@ namespace SchriftNET
 		/// </summary>
 		public int DoDialog(DialogEventParameters e)
 		{
-			int erg = raise_Dialog(e);
-			return erg;
+			return raise_Dialog(e);
         }
 
         /// <summary>
