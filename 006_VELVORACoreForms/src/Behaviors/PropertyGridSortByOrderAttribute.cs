@@ -18,11 +18,11 @@ namespace VELVORA.Core.Forms.Behaviors
 
         private void PropertyGridControl_CustomPropertyDescriptors_OrderProperties(object sender, CustomPropertyDescriptorsEventArgs e)
         {
-            object obj = e.Source;
+            object source = e.Source;
             // The converter belongs to the runtime type of the object being described, not to a declared
             // type.
-            TypeConverter converter = TypeDescriptor.GetConverter(obj.GetType());
-            PropertyDescriptorCollection properties = converter.GetProperties(obj);
+            TypeConverter converter = TypeDescriptor.GetConverter(source.GetType());
+            PropertyDescriptorCollection properties = converter.GetProperties(source);
             if (properties != null)
                 e.Properties = properties;
         }

@@ -455,18 +455,18 @@ namespace VELVORA.Core.Forms.Html
             Marshal.QueryInterface(ptrUnknown,
                 ref IMarkupContainer2GUID, out ptrUnknownxx);
 
-            object obj = null;
+            object markupContainer = null;
 
             if (ptrUnknownxx != IntPtr.Zero)
             {
                 // GetUniqueObjectForIUnknown holds its own reference, so the QueryInterface
                 // reference can be released right away.
-                obj = Marshal.GetUniqueObjectForIUnknown(ptrUnknownxx);
+                markupContainer = Marshal.GetUniqueObjectForIUnknown(ptrUnknownxx);
                 Marshal.Release(ptrUnknownxx);
             }
             else
             {
-                obj = browser.Document.DomDocument as IMarkupContainer2;
+                markupContainer = browser.Document.DomDocument as IMarkupContainer2;
             }
 
 
@@ -477,7 +477,7 @@ namespace VELVORA.Core.Forms.Html
                 Marshal.Release(ptrUnknown);
             }
 
-            return (IMarkupContainer2) obj;
+            return (IMarkupContainer2) markupContainer;
         }
 
 

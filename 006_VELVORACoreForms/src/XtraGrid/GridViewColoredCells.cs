@@ -43,9 +43,9 @@ public class GridViewColoredCells : IDisposable
     {
         // Only views present at construction get the handler. The cast throws if any view is not a
         // GridView.
-        foreach (object obj in gridControl.Views)
+        foreach (object baseView in gridControl.Views)
         {
-            GridView view = (GridView)obj;
+            GridView view = (GridView)baseView;
 
             view.RowCellStyle += View_RowCellStyle_Color;
         }
@@ -53,9 +53,9 @@ public class GridViewColoredCells : IDisposable
 
     private void UnsubscribeEvents()
     {
-        foreach (object obj in gridControl.Views)
+        foreach (object baseView in gridControl.Views)
         {
-            GridView view = (GridView)obj;
+            GridView view = (GridView)baseView;
 
             view.RowCellStyle -= View_RowCellStyle_Color;
         }
@@ -65,8 +65,8 @@ public class GridViewColoredCells : IDisposable
     {
         if (e.Column.FieldName == columnNameColor)
         {
-            object obj = ((GridView)sender).GetRow(e.RowHandle);
-            object value = dataSourceValue.GetValue(obj, columnNameColor);
+            object row = ((GridView)sender).GetRow(e.RowHandle);
+            object value = dataSourceValue.GetValue(row, columnNameColor);
             SetAppearanceColor(e.Appearance, value);
         }
     }

@@ -150,7 +150,7 @@ namespace VELVORA.Core.Forms.XtraGrid
         private void Execute(GridView view, GridHitInfo info)
         {
             DataRow row = view.GetDataRow(info.RowHandle);
-            object obj = view.GetRow(info.RowHandle);
+            object rowObject = view.GetRow(info.RowHandle);
 
             if (row != null)
             {
@@ -161,16 +161,16 @@ namespace VELVORA.Core.Forms.XtraGrid
                 object value = row[idFieldname];
                 Execute(tableName, value);
             }
-            else if (obj != null)
+            else if (rowObject != null)
             {
                 // Only public properties whose name matches the field name exactly are read; if
                 // none matches, nothing runs.
-                IEnumerable<PropertyInfo> readablePropertyInfos = obj.GetType().GetProperties().Where(o => o.CanRead && o.Name == info.Column.FieldName);
+                IEnumerable<PropertyInfo> readablePropertyInfos = rowObject.GetType().GetProperties().Where(o => o.CanRead && o.Name == info.Column.FieldName);
 
                 if (readablePropertyInfos.Count() > 0)
                 {
                     PropertyInfo readablePropertyInfo = readablePropertyInfos.First();
-                    object value = readablePropertyInfo.GetValue(obj, null);
+                    object value = readablePropertyInfo.GetValue(rowObject, null);
                     string tableName = GetTableNameFrom(info.Column.ColumnEditName, info.Column.FieldName);
                     Execute(tableName, value);
                 }
