@@ -88,25 +88,25 @@ namespace VELVORA.Core.Forms {
                     control = control.Parent;
             if (control != null)
                 if (control is TextBox || control is Button || control is ComboBox || control is IToolTipData || control is ButtonEdit) {
-                    string str = "";
+                    string toolTipText = "";
                     Size size = control.Size;
-                    str = control.Text;
-                    if (str != null)
-                        str = str.Replace("&", "");
+                    toolTipText = control.Text;
+                    if (toolTipText != null)
+                        toolTipText = toolTipText.Replace("&", "");
                     IToolTipData toolTipData = control as IToolTipData ?? control.Parent as IToolTipData;
                     if (toolTipData != null) {
                         try {
-                            str = toolTipData.GetToolTipText(position);
+                            toolTipText = toolTipData.GetToolTipText(position);
                             size = toolTipData.GetSize(position);
                         } catch (Exception ex) {
-                            str = ex.Message;
+                            toolTipText = ex.Message;
                         }
                     }
-                    if (str?.Length > 0) {
-                        str = wrapText(str);
+                    if (toolTipText?.Length > 0) {
+                        toolTipText = wrapText(toolTipText);
                         SizeF sizeF;
                         using (Graphics graphics = Graphics.FromHwnd(control.Handle))
-                            sizeF = graphics.MeasureString(str, ToolTip.Font);
+                            sizeF = graphics.MeasureString(toolTipText, ToolTip.Font);
                         // Shows only when the text would be cut off in width or height. Size from
                         // IToolTipData replaces the control size.
                         if (sizeF.Width > size.Width || sizeF.Height > size.Height) {
@@ -121,7 +121,7 @@ namespace VELVORA.Core.Forms {
                                 if (position.Y + ToolTip.Size.Height > bounds.Y + bounds.Height)
                                     position.Y = bounds.Y + bounds.Height - ToolTip.Size.Height;
                                 ToolTip.Location = position;
-                                ToolTip.Text = str;
+                                ToolTip.Text = toolTipText;
                                 ToolTip.ShowFloating();
                             }
                         }
@@ -142,16 +142,16 @@ namespace VELVORA.Core.Forms {
             int maxLineLength = 50;
             StringWriter stringWriter = new StringWriter();
             StringReader stringReader = new StringReader(text);
-            string str;
-            while ((str = stringReader.ReadLine()) != null)
-                if (str.Length < maxLineLength)
-                    stringWriter.WriteLine(str);
+            string line;
+            while ((line = stringReader.ReadLine()) != null)
+                if (line.Length < maxLineLength)
+                    stringWriter.WriteLine(line);
                 else {
-                    int lineCount = str.Length / maxLineLength;
+                    int lineCount = line.Length / maxLineLength;
                     for (int index = 0; index < lineCount; ++index)
-                        stringWriter.WriteLine(str.Substring(index * maxLineLength, maxLineLength));
-                    if (lineCount * maxLineLength < str.Length)
-                        stringWriter.WriteLine(str.Substring(lineCount * maxLineLength));
+                        stringWriter.WriteLine(line.Substring(index * maxLineLength, maxLineLength));
+                    if (lineCount * maxLineLength < line.Length)
+                        stringWriter.WriteLine(line.Substring(lineCount * maxLineLength));
                 }
             StringBuilder stringBuilder = stringWriter.GetStringBuilder();
             // Drops the last line break, which WriteLine writes as two characters.

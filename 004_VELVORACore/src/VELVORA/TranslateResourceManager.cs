@@ -74,14 +74,14 @@ namespace VELVORA
 			// The assembly of the direct caller is searched, so this must be called from the
 			// assembly that owns the resources.
 			Assembly callingassembly = Assembly.GetCallingAssembly();
-			string[] strings = callingassembly.GetManifestResourceNames();
+			string[] resourceNames = callingassembly.GetManifestResourceNames();
 
 			string name = null;
-			foreach (string str in strings) {
+			foreach (string resourceName in resourceNames) {
 				// The first resource with this ending is used. Its base name drops ".resources",
 				// as ResourceManager expects.
-				if (str.EndsWith(".TranslateResources.resources")) {
-					name = str.Replace(".resources", "");
+				if (resourceName.EndsWith(".TranslateResources.resources")) {
+					name = resourceName.Replace(".resources", "");
 					break;
 				}
 			}

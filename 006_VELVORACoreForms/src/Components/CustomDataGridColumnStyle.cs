@@ -966,10 +966,10 @@ namespace VELVORA.Core.Forms.Components
             {
                 // Only string display values are returned. Other types give null, and so no
                 // tooltip.
-                object obj = this.GetDisplayValue(row) as string;
-                if (obj != null)
+                object displayText = this.GetDisplayValue(row) as string;
+                if (displayText != null)
                 {
-                    return obj.ToString();
+                    return displayText.ToString();
                 }
             }
             return null;

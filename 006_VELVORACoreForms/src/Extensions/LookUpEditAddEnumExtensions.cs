@@ -25,9 +25,9 @@ public static class LookUpEditAddEnumExtensions {
         var enumValues = Enum.GetValues(enumType);
         var typeConverter = System.ComponentModel.TypeDescriptor.GetConverter(enumType);
         foreach (T value in enumValues) {
-            var str = typeConverter.ConvertToString(value);
+            var displayText = typeConverter.ConvertToString(value);
             // Convert.ToInt32 throws for enum values outside the int range.
-            lines.Add(new KeyValuePair<int, string>(Convert.ToInt32(value), str));
+            lines.Add(new KeyValuePair<int, string>(Convert.ToInt32(value), displayText));
         }
         edit.DataSource = lines;
         edit.DisplayMember = "Value";
