@@ -29,7 +29,7 @@ namespace VELVORA.Core.Forms
         private MenuItem menuItem3;
         private MenuItem menuItemSelectAll;
         private MenuItem menuItemInsertAsText;
-        private IContainer components = (IContainer)null;
+        private IContainer components = null;
         private bool? showToolbarOnEnter = new bool?();
 
         /// <summary>Es steht immer das Feld Rtf drin</summary>

@@ -17,9 +17,9 @@ namespace VELVORA.Core.Forms
     /// </summary>
     public class ScanManager : IDisposable, IMessageFilter
     {
-        private Twain tw = (Twain)null;
+        private Twain tw = null;
         private bool msgfilter = false;
-        private ArrayList pics = (ArrayList)null;
+        private ArrayList pics = null;
         private ArrayList capabilities = new ArrayList();
         private TwCapability xResCap = null;
         private TwCapability yResCap = null;
@@ -121,10 +121,10 @@ namespace VELVORA.Core.Forms
                 // Returns null before any transfer. Only the first transferred picture is
                 // converted.
                 if (this.pics == null || this.pics.Count <= 0)
-                    return (System.Drawing.Bitmap)null;
+                    return null;
                 IntPtr pic = (IntPtr)this.pics[0];
                 if (pic == IntPtr.Zero)
-                    return (System.Drawing.Bitmap)null;
+                    return null;
                 return this.getBitMap(this.pics);
             }
         }

@@ -445,7 +445,7 @@ namespace VELVORA.Core.Forms.Components
                     }
                     edit.RightToLeft = DataGridTableStyle.DataGrid.RightToLeft;
                     if (edit is ComboBox comboBox)
-                        ((ComboBox)comboBox).Visible = cellIsVisible;
+                        comboBox.Visible = cellIsVisible;
                     else
                         edit.Visible = cellIsVisible;
                 }
