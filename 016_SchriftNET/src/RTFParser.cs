@@ -188,17 +188,17 @@ namespace SchriftNET
 		#endregion
 		#region Properties
 
-		protected int raise_Dialog(DialogEventParameters value0)
+		protected int raise_Dialog(DialogEventParameters parameters)
 		{
 
 			// Copying to a local first means a handler removed at the same moment cannot make the
 			// call fail on null.
-			DialogEventHandler handler1 = null;
-		    handler1 = this.dialogHandler;
-			if (handler1 != null)
+			DialogEventHandler handler = null;
+		    handler = this.dialogHandler;
+			if (handler != null)
 			{
 				int erg;
-                erg  = handler1(value0);
+                erg  = handler(parameters);
 				GC.KeepAlive(this);
 				return erg;
 			}
