@@ -86,7 +86,7 @@ namespace VELVORA.Core.Forms
             this.imageList.TransparentColor = Color.FromArgb(192, 192, 192);
             // The tooltip at position i belongs to image i of the strip. A strip with more than 12
             // images throws IndexOutOfRangeException in the loop below.
-            string[] strArray = new string[12]
+            string[] toolTipTexts = new string[12]
             {
         ml.ml_string(895, "Schriftart"),
         ml.ml_string(898, "Fett"),
@@ -105,7 +105,7 @@ namespace VELVORA.Core.Forms
             for (int index = 0; index < this.imageList.Images.Count; ++index)
             {
                 ToolBarButton toolBarButton = new ToolBarButton();
-                toolBarButton.ToolTipText = strArray[index];
+                toolBarButton.ToolTipText = toolTipTexts[index];
                 toolBarButton.ImageIndex = index;
                 // Strikethrough (image 11) is shown after underline and before font colour. Its
                 // ImageIndex stays 11, because clicks are dispatched by image index.

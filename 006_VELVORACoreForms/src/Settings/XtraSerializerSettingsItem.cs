@@ -93,9 +93,9 @@ public class XtraSerializerSettingsItem : ISettingsItem
             }
             if (visible == null)
             {
-                if (this.serializationSupporter is Control control2)
+                if (this.serializationSupporter is Control supporterControl)
                 {
-                    visible = control2.Visible;
+                    visible = supporterControl.Visible;
                 }
                 if (visible == null)
                 {

@@ -55,12 +55,12 @@ namespace VELVORA.Core.Forms.Views
 				// A SilentException ends the run without a message. Otherwise only the innermost
 				// exception's message is shown, with that exception passed along.
 				if(!(ex is SilentException)) {
-					var ex2 = ex;
-					while(ex2.InnerException != null) { ex2 = ex2.InnerException; }
-					var baseError = ex2.Message;
+					var innermost = ex;
+					while(innermost.InnerException != null) { innermost = innermost.InnerException; }
+					var baseError = innermost.Message;
 					context.Resolve<IUserCommunicator>().Error(
 						$"{Application.ProductName} Programmabbruch",
-						baseError, ex2
+						baseError, innermost
 					);
 				}
 			}
