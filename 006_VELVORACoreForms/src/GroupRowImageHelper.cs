@@ -60,8 +60,8 @@ namespace VELVORA.Core.Forms
 
             GridGroupRowInfo info = e.Info as GridGroupRowInfo;
 
-            Brush brush = info.Appearance.GetBackBrush(info.Cache);
-            Brush brush2 = info.Appearance.GetForeBrush(info.Cache);
+            Brush backBrush = info.Appearance.GetBackBrush(info.Cache);
+            Brush foreBrush = info.Appearance.GetForeBrush(info.Cache);
 
             Image image = null;
             bool disposeImage = false;
@@ -90,7 +90,7 @@ namespace VELVORA.Core.Forms
 
             // The whole row is filled first so that button, icon and text draw over a clean
             // background.
-            e.Graphics.FillRectangle(brush, info.DataBounds);
+            e.Graphics.FillRectangle(backBrush, info.DataBounds);
 
             DrawExpandButton(e, info, view);
 

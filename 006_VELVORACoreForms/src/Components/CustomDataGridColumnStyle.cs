@@ -695,10 +695,10 @@ namespace VELVORA.Core.Forms.Components
             FieldInfo fiField = DataGridTableStyle.GetType().GetField("BackBrush");
             // Reads public fields named BackBrush and ForeBrush by reflection. The FieldInfo
             // itself is passed as the target, which works only if the fields are static.
-            Brush brush = (Brush)fiField.GetValue(fiField);
+            Brush backBrush = (Brush)fiField.GetValue(fiField);
             fiField = DataGridTableStyle.GetType().GetField("ForeBrush");
-            Brush brush2 = (Brush)fiField.GetValue(fiField);
-            Paint(g, bounds, source, rowNum, brush, brush2, false);
+            Brush foreBrush = (Brush)fiField.GetValue(fiField);
+            Paint(g, bounds, source, rowNum, backBrush, foreBrush, false);
         }
 
         private string OnPaintCellText(string text, CurrencyManager source, int rowNum)
@@ -813,11 +813,11 @@ namespace VELVORA.Core.Forms.Components
                 // SolidBrush would make s null here.
                 lastPaintedBackColor = (!ReferenceEquals(backBrush, null) ? s.Color : SystemColors.Window);
                 g.FillRectangle(backBrush, bounds);
-                Rectangle bounds1 = new Rectangle(bounds.Left + this.xMarginLeft, bounds.Top + this.yMargin, bounds.Width - this.xMarginLeft - xMarginRight, bounds.Height - 2 * this.yMargin);
+                Rectangle textBounds = new Rectangle(bounds.Left + this.xMarginLeft, bounds.Top + this.yMargin, bounds.Width - this.xMarginLeft - xMarginRight, bounds.Height - 2 * this.yMargin);
                 if (stringValue != null)
                 {
                     stringValue = this.OnPaintCellText(stringValue, source, rowNum);
-                    g.DrawString(stringValue, this.DataGridTableStyle.DataGrid.Font, foreBrush, bounds1, format);
+                    g.DrawString(stringValue, this.DataGridTableStyle.DataGrid.Font, foreBrush, textBounds, format);
                 }
                 // The frame is drawn only in the current row, one pixel smaller so it stays within
                 // the cell.
