@@ -58,10 +58,10 @@ namespace VELVORA.Core.Data
         private void SetSelectCommandTextForSchemaQuery(OleDbDataAdapter da, string select)
         {
             var parameterList = new List<string>();
-            var select2 = FillParameterList(select, parameterList);
+            var selectWithNewParameters = FillParameterList(select, parameterList);
 
             var parameterValues = CreateParameterString(da.SelectCommand, parameterList);
-            da.SelectCommand.CommandText = GetCommandTextForSchemaQuery(select2, parameterValues);
+            da.SelectCommand.CommandText = GetCommandTextForSchemaQuery(selectWithNewParameters, parameterValues);
         }
 
         private string GetCommandTextForSchemaQuery(string selectWithNewParameters, string parameterValues)

@@ -146,13 +146,13 @@ where {QuoteName(fk.ColumnName)}={id}
                     {
                         // The row already exists, so only its reference column is pointed back at
                         // the restored ID.
-                        var sql2 = $@"
+                        var updateSql = $@"
 UPDATE {QuoteName(fk.Table)}
 Set {QuoteName(fk.ColumnName)} = {id}
 where ID={verweisId};
 ";
-                        messageTrigger.Execute(sql2);
-                        dbConnector.ExecuteNonQuery(sql2);
+                        messageTrigger.Execute(updateSql);
+                        dbConnector.ExecuteNonQuery(updateSql);
                     }
                 }
             }
