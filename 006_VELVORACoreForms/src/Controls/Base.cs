@@ -289,10 +289,10 @@ namespace VELVORA.Core.Forms.Controls
 			{
 				foreach (DictionaryEntry e in _displaytable)
 				{
-					if (e.Value is ComboItem item1)
+					if (e.Value is ComboItem comboItem)
 					{
-						if (item1.Name.Equals(val))
-							return item1.Wert;
+						if (comboItem.Name.Equals(val))
+							return comboItem.Wert;
 					}
 				}
 			}

@@ -94,10 +94,10 @@ public class XtraSerializationHelper
         var gridView = gridcontrol.MainView;
 
         // sonst gehen die Share-Status der Columns verloren!
-        var xs2 = new PrintableXmlSerializer();
+        var serializer = new PrintableXmlSerializer();
         // The grid is serialized with PrintableXmlSerializer; the save and restore paths must use
         // the same serializer so the format matches.
-        xs2.SerializeObject( gridView, stream, "View", gridView.OptionsLayout );
+        serializer.SerializeObject( gridView, stream, "View", gridView.OptionsLayout );
     }
 
     /// <summary>
@@ -134,8 +134,8 @@ public class XtraSerializationHelper
                 // siehe StoreLayoutToStream()!
                 this.StoreOnlyUserSettings( gridcontrol );
 
-                var xs2 = new PrintableXmlSerializer(); // sonst gehen die Share-Status der Columns verloren!
-                this.DeserializeWithPrintableOption( stream, xs2, gridcontrol ); // stream enthält den Text
+                var serializer = new PrintableXmlSerializer(); // sonst gehen die Share-Status der Columns verloren!
+                this.DeserializeWithPrintableOption( stream, serializer, gridcontrol ); // stream enthält den Text
             }
             else if( serializationSupporter is DockManager dockManager )
             {
