@@ -39,7 +39,7 @@ namespace VELVORA.Core.Forms.Behaviors
             {
                 e.Info = new ToolTipControlInfo("Filter", "Definieren sie für eine oder mehrere Spalten einen Filter\num die Ergebnismenge einzuschränken.", "Filter");
             }
-            else if (hitInfo.HitTest == (GridHitTest)8 && hitInfo.RowHandle == -2147483646)
+            else if (hitInfo.HitTest == (GridHitTest)8 && hitInfo.RowHandle == GridControl.AutoFilterRowHandle)
             {
                 // The column name is part of the id, so each filter cell gets its own tooltip
                 // instance.
