@@ -62,7 +62,7 @@ namespace VELVORA.Core.Forms
             // stays unset.
             if (Designer.DesignMode)
                 return;
-            this.manager.Form = (Control)this;
+            this.manager.Form = this;
             this.Click += new EventHandler(this.DropDownButton_Click);
             PopupMenu popupMenu = new PopupMenu();
             popupMenu.Manager = this.manager;
