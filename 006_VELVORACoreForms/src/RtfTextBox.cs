@@ -82,7 +82,7 @@ namespace VELVORA.Core.Forms
         {
             this.InitializeComponent();
             Bitmap bmp = new Bitmap(System.Reflection.Assembly.GetAssembly(typeof(Icons32)).GetManifestResourceStream("VELVORA.Ressource.RtfTextBox.bmp"));
-            this.imageList.Images.AddStrip((Image)bmp);
+            this.imageList.Images.AddStrip(bmp);
             this.imageList.TransparentColor = Color.FromArgb(192, 192, 192);
             // The tooltip at position i belongs to image i of the strip. A strip with more than 12
             // images throws IndexOutOfRangeException in the loop below.
