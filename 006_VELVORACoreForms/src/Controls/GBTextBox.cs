@@ -265,7 +265,7 @@ namespace VELVORA.Core.Forms.Controls
         protected override void WndProc(ref Message m)
         {
             // Mausrad an das Parent weiterreichen
-            if (m.Msg == 0x20A)
+            if (m.Msg == WMessages.WM_MOUSEWHEEL)
             {
                 // 0x20A is the mouse wheel message. The box never handles it itself.
                 APIsUser32.SendMessage(this.Parent.Handle, m.Msg, m.WParam, m.LParam);
