@@ -451,18 +451,18 @@ namespace VELVORA.Core.Forms.Html
             IntPtr ptrUnknown =
                 Marshal.GetIUnknownForObject(browser.Document.DomDocument);
 
-            IntPtr ptrUnknownxx = IntPtr.Zero;
+            IntPtr ptrMarkupContainer = IntPtr.Zero;
             Marshal.QueryInterface(ptrUnknown,
-                ref IMarkupContainer2GUID, out ptrUnknownxx);
+                ref IMarkupContainer2GUID, out ptrMarkupContainer);
 
             object markupContainer = null;
 
-            if (ptrUnknownxx != IntPtr.Zero)
+            if (ptrMarkupContainer != IntPtr.Zero)
             {
                 // GetUniqueObjectForIUnknown holds its own reference, so the QueryInterface
                 // reference can be released right away.
-                markupContainer = Marshal.GetUniqueObjectForIUnknown(ptrUnknownxx);
-                Marshal.Release(ptrUnknownxx);
+                markupContainer = Marshal.GetUniqueObjectForIUnknown(ptrMarkupContainer);
+                Marshal.Release(ptrMarkupContainer);
             }
             else
             {
