@@ -52,11 +52,11 @@ namespace VELVORA.Core.Forms.Behaviors
                 return;
             }
 
-            var toolStripMenuItem = new DevExpress.Utils.Menu.DXMenuItem("Als Standardwert hinzufügen", toolStripMenuItemStandardwertHinzufügen_Click);
-            e.Menu.Items.Add(toolStripMenuItem);
+            var addDefaultItem = new DevExpress.Utils.Menu.DXMenuItem("Als Standardwert hinzufügen", toolStripMenuItemStandardwertHinzufügen_Click);
+            e.Menu.Items.Add(addDefaultItem);
 
-            var toolStripMenuItem1 = new DevExpress.Utils.Menu.DXMenuItem("Standardwert löschen", toolStripMenuItemStandardwertEntfernen_Click);
-            e.Menu.Items.Add(toolStripMenuItem1);
+            var deleteDefaultItem = new DevExpress.Utils.Menu.DXMenuItem("Standardwert löschen", toolStripMenuItemStandardwertEntfernen_Click);
+            e.Menu.Items.Add(deleteDefaultItem);
         }
 
         private bool IsAllowedToSave(BaseRow row)

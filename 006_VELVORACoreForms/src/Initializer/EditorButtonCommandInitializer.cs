@@ -30,7 +30,7 @@ namespace VELVORA.Core.Forms.Initializer {
                 equalsButtons = (button1, button2) => button1 == button2;
             }
             edit.ButtonClick += (sender, e) => {
-                var e2 = (ButtonEdit)sender;
+                var buttonEdit = (ButtonEdit)sender;
                 if (equalsButtons(e.Button, button)) {
                     command.Execute(GetExecutionObject(sender));
                 }

@@ -75,12 +75,12 @@ namespace VELVORA.Core.Forms.Initializer {
             var l = layoutControl.Parent;
             var lc = layoutControl.Location;
             var loc = form.PointToClient(l.PointToScreen(lc));
-            var lc2 = new Point(lc.X + layoutControl.Width, lc.Y + layoutControl.Height);
-            var loc2 = form.PointToClient(l.PointToScreen(lc2));
+            var lcBottomRight = new Point(lc.X + layoutControl.Width, lc.Y + layoutControl.Height);
+            var locBottomRight = form.PointToClient(l.PointToScreen(lcBottomRight));
             var xdiff = loc.X;
             var ydiff = loc.Y;
-            var dw = form.Width - loc2.X;
-            var dh = form.Height - loc2.Y;
+            var dw = form.Width - locBottomRight.X;
+            var dh = form.Height - locBottomRight.Y;
             // Zero limits mean unlimited in WinForms, so old limits cannot clamp the form during
             // measuring.
             form.MinimumSize = zeroSize;
