@@ -80,83 +80,83 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 			private void addNamen(StringBuilder s, OleDbDataReader dr)
 			{
-				string text = dr["Vorname"].ToString();
+				string vorname = dr["Vorname"].ToString();
 				// Without a first name the salutation enum is shown instead, e.g. the ANREDE value
 				// for the stored int.
-				if (text.Length == 0 && dr["#PAnrede"] is int)
+				if (vorname.Length == 0 && dr["#PAnrede"] is int)
 				{
-					text = ((ANREDE)(int)dr["#PAnrede"]).ToString();
+					vorname = ((ANREDE)(int)dr["#PAnrede"]).ToString();
 				}
-				string text2 = dr["Nachname"].ToString();
+				string nachname = dr["Nachname"].ToString();
 
-				string text3 = dr["Vorname2"].ToString();
-				if (text3.Length == 0 && dr["#PAnrede#PAnrede2"] is int)
+				string vorname2 = dr["Vorname2"].ToString();
+				if (vorname2.Length == 0 && dr["#PAnrede#PAnrede2"] is int)
 				{
-					text3 = ((ANREDE)(int)dr["#PAnrede#PAnrede2"]).ToString();
+					vorname2 = ((ANREDE)(int)dr["#PAnrede#PAnrede2"]).ToString();
 				}
-				string text4 = dr["Nachname2"].ToString();
+				string nachname2 = dr["Nachname2"].ToString();
 
 				// When the first person has no surname, the second person's surname is used for
 				// the shared surname.
-				if (string.IsNullOrWhiteSpace(text2))
+				if (string.IsNullOrWhiteSpace(nachname))
 				{
-					text2 = text4;
+					nachname = nachname2;
 				}
 
-				string text5 = dr["firma"].ToString().Replace(Environment.NewLine, ", ");
-				string text6 = dr["Abteilung"].ToString();
-				bool flag = text5.Length > 0;
+				string firma = dr["firma"].ToString().Replace(Environment.NewLine, ", ");
+				string abteilung = dr["Abteilung"].ToString();
+				bool hatFirma = firma.Length > 0;
 				// The setting decides whether the company comes before or after the person names;
 				// the department follows the company in both orders.
-				if (flag && !GEObüroMain.GBEinstellungen.AdressenComboboxPersonZuerst)
+				if (hatFirma && !GEObüroMain.GBEinstellungen.AdressenComboboxPersonZuerst)
 				{
-					s.Append(text5);
+					s.Append(firma);
 					s.Append(", ");
-					if (text6.Length > 0)
+					if (abteilung.Length > 0)
 					{
-						s.Append(text6);
+						s.Append(abteilung);
 						s.Append(", ");
 					}
 				}
-				if (text2.Length == 0)
+				if (nachname.Length == 0)
 				{
-					s.Append(text + ", ");
+					s.Append(vorname + ", ");
 				}
 				else
 				{
-					s.Append(text2);
+					s.Append(nachname);
 					s.Append(", ");
-					if (text.Length > 0)
+					if (vorname.Length > 0)
 					{
-						s.Append(text);
+						s.Append(vorname);
 					}
-					if (text4.Length > 0)
+					if (nachname2.Length > 0)
 					{
 						s.Append(ml.ml_string(2013, " und "));
 						// The second surname is written only when it differs, so a couple with one
 						// surname shows it once.
-						if (text2 != text4)
+						if (nachname != nachname2)
 						{
-							s.Append(text4);
+							s.Append(nachname2);
 							s.Append(", ");
 						}
 					}
-					if (text3.Length > 0)
+					if (vorname2.Length > 0)
 					{
-						s.Append(text3);
+						s.Append(vorname2);
 					}
 					s.Append(", ");
 				}
-				if (flag && GEObüroMain.GBEinstellungen.AdressenComboboxPersonZuerst)
+				if (hatFirma && GEObüroMain.GBEinstellungen.AdressenComboboxPersonZuerst)
 				{
-					s.Append(text5);
+					s.Append(firma);
 					s.Append(", ");
 				}
-				if (!flag || GEObüroMain.GBEinstellungen.AdressenComboboxPersonZuerst)
+				if (!hatFirma || GEObüroMain.GBEinstellungen.AdressenComboboxPersonZuerst)
 				{
-					if (text6.Length > 0)
+					if (abteilung.Length > 0)
 					{
-						s.Append(text6);
+						s.Append(abteilung);
 						s.Append(", ");
 					}
 				}
