@@ -282,13 +282,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						stammDokumentId = this.StammDokumentId;
 						if (stammDokumentId.HasValue && !codeImageParser.FoundIds)
 						{
-							IdModelReader obj = new IdModelReader(GBDB.Instance, "GBVorgang join gbvorgangsart ON gbvorgangsart.ID = GBVorgang.#vorgangsart", "GBVorgang.#Dokument");
-							IdModelReader idModelReader = obj;
+							IdModelReader idModelReader = new IdModelReader(GBDB.Instance, "GBVorgang join gbvorgangsart ON gbvorgangsart.ID = GBVorgang.#vorgangsart", "GBVorgang.#Dokument");
 							stammDokumentId = this.StammDokumentId;
 							idModelReader.Load(stammDokumentId.Value);
-							this.VorgangsartId = this.GetInt(obj, "#Vorgangsart#Folgevorgang");
-							this.AuftragsId = this.GetInt(obj, "#Auftrag");
-							this.AdresseId = this.GetInt(obj, "#Adresse");
+							this.VorgangsartId = this.GetInt(idModelReader, "#Vorgangsart#Folgevorgang");
+							this.AuftragsId = this.GetInt(idModelReader, "#Auftrag");
+							this.AdresseId = this.GetInt(idModelReader, "#Adresse");
 						}
 					}
 				}
@@ -1021,16 +1020,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				base.BulkNewActive = false;
 				FormDetail formDetail = (FormDetail)base.FindForm();
 				// Computed before base.SetSelect, because loading the record may move the focus.
-				bool flag = e.ElementId.Length > 0 && !this.ContainsFocus;
+				bool shouldFocus = e.ElementId.Length > 0 && !this.ContainsFocus;
 				base.SetSelect(e);
 				this.Vorgang_Dok.Text = "";
-				bool flag2 = this.ds.Tables[0].Rows.Count == 0;
-				if (!flag2)
+				bool isNewVorgang = this.ds.Tables[0].Rows.Count == 0;
+				if (!isNewVorgang)
 				{
-					object obj = this.ds.Tables[0].Rows[0]["Geplant"];
-					object obj2 = this.ds.Tables[0].Rows[0]["Datum"];
+					object geplant = this.ds.Tables[0].Rows[0]["Geplant"];
+					object datum = this.ds.Tables[0].Rows[0]["Datum"];
 					// A set Datum (start) takes precedence; otherwise the planned date is shown.
-					this.StartOderGeplant.Value = ((obj2 is System.DateTime) ? obj2 : obj);
+					this.StartOderGeplant.Value = ((datum is System.DateTime) ? datum : geplant);
 					GBComboBoxVorgang gBComboBoxVorgang = this.navigator as GBComboBoxVorgang;
 					if (gBComboBoxVorgang != null && ((System.Windows.Forms.ComboBox)gBComboBoxVorgang).SelectedItem == null)
 					{
@@ -1063,7 +1062,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						this.zippen.Refresh();
 					}
 				}
-				this.SetLayout(flag2);
+				this.SetLayout(isNewVorgang);
 				this.RefreshEditStates();
 				// Loading sets values in the row; accepting them keeps them from counting as user
 				// changes.
@@ -1073,7 +1072,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				{
 					((DevExpress.XtraEditors.CheckEdit)this.löschen).CheckState = checkState.Value;
 				}
-				if (flag)
+				if (shouldFocus)
 				{
 					if (((DevExpress.XtraEditors.CheckEdit)this.GeplantCheckbox).CheckState == CheckState.Checked)
 					{
@@ -1100,13 +1099,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private void SetVorgangsartFilter()
 		{
-			int? num = ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Auftrag).SelectedValue as int?;
-			if (num.HasValue)
+			int? auftragId = ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Auftrag).SelectedValue as int?;
+			if (auftragId.HasValue)
 			{
 				// The order ID is an int that comes from the combo box and is put straight into
 				// the SQL. The query picks the kinds that are not listed for the order's order
 				// kind.
-				string selectCommand = $"select ID from GBVorgangsart\r\n\t\t\t\t\t\t\t\t\t\t\t\t\twhere ID not in (select #Vorgangsart from GBAuftragsartVorgangsart where #Auftragsart = (select #Auftragsart from GBAuftrag where ID = {num.Value}))";
+				string selectCommand = $"select ID from GBVorgangsart\r\n\t\t\t\t\t\t\t\t\t\t\t\t\twhere ID not in (select #Vorgangsart from GBAuftragsartVorgangsart where #Auftragsart = (select #Auftragsart from GBAuftrag where ID = {auftragId.Value}))";
 				DataTable dataTable = new DataTable();
 				using (OleDbDataAdapter oleDbDataAdapter = GBDB.Instance.CreateDataAdapter(selectCommand))
 				{
@@ -1140,12 +1139,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			try
 			{
 				base.SuspendDrawing();
-				DevExpress.XtraLayout.Utils.LayoutVisibility visibility = forNewVorgang ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
-				DevExpress.XtraLayout.Utils.LayoutVisibility visibility2 = forNewVorgang ? DevExpress.XtraLayout.Utils.LayoutVisibility.Never : DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
-				this.layoutControlItemAuftragslisteRadio.Visibility = visibility;
-				this.layoutControlItemAuftragsliste.Visibility = visibility;
-				this.layoutControlItemAuftragRadio.Visibility = visibility;
-				this.layoutControlGroup4.Visibility = visibility2;
+				DevExpress.XtraLayout.Utils.LayoutVisibility visibilityForNew = forNewVorgang ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+				DevExpress.XtraLayout.Utils.LayoutVisibility visibilityForExisting = forNewVorgang ? DevExpress.XtraLayout.Utils.LayoutVisibility.Never : DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
+				this.layoutControlItemAuftragslisteRadio.Visibility = visibilityForNew;
+				this.layoutControlItemAuftragsliste.Visibility = visibilityForNew;
+				this.layoutControlItemAuftragRadio.Visibility = visibilityForNew;
+				this.layoutControlGroup4.Visibility = visibilityForExisting;
 				this.layoutControlItemAuftrag.TextVisible = !forNewVorgang;
 				this.layoutControlItemAuftrag.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 			}
@@ -1470,9 +1469,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			// Dates may be reset only when the kind can be planned (or none is chosen) and the
 			// start is unset or in the future.
-			bool flag = !(((VELVORA.Core.Forms.Controls.BaseComboBox)this.Vorgangsart).SelectedValue is int num) || new VorgangsartRepository(GBDB.Instance).GetPlanbar(num);
-			bool flag2 = !(this.StartOderGeplant.Value is System.DateTime dateTime) || dateTime > System.DateTime.Now;
-			if (flag && flag2)
+			bool planbar = !(((VELVORA.Core.Forms.Controls.BaseComboBox)this.Vorgangsart).SelectedValue is int vorgangsartId) || new VorgangsartRepository(GBDB.Instance).GetPlanbar(vorgangsartId);
+			bool startOffen = !(this.StartOderGeplant.Value is System.DateTime dateTime) || dateTime > System.DateTime.Now;
+			if (planbar && startOffen)
 			{
 				return true;
 			}
@@ -1502,19 +1501,19 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private void SetDatum()
 		{
-			int? num = ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Vorgangsart).SelectedValue as int?;
+			int? vorgangsartId = ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Vorgangsart).SelectedValue as int?;
 			// Planning is allowed only for kinds that can be planned. A start in the future then
 			// turns into a planned date; otherwise it is stored as Datum and the planned flag is
 			// cleared.
-			bool flag = !num.HasValue || VELVORA.GEObüro.Windows.Forms.Controls.Vorgang.IsPlanbar(num.Value);
+			bool planbar = !vorgangsartId.HasValue || VELVORA.GEObüro.Windows.Forms.Controls.Vorgang.IsPlanbar(vorgangsartId.Value);
 			if (this.ds.Tables[0].Rows.Count != 0)
 			{
-				if (true.Equals(this.GeplantCheckbox.Checked) && flag)
+				if (true.Equals(this.GeplantCheckbox.Checked) && planbar)
 				{
 					this.ds.Tables[0].Rows[0]["Datum"] = System.DBNull.Value;
 					this.ds.Tables[0].Rows[0]["Geplant"] = this.StartOderGeplant.Value;
 				}
-				else if (this.StartOderGeplant.Value is System.DateTime dateTime && dateTime > System.DateTime.Now && flag)
+				else if (this.StartOderGeplant.Value is System.DateTime dateTime && dateTime > System.DateTime.Now && planbar)
 				{
 					this.ds.Tables[0].Rows[0]["Datum"] = System.DBNull.Value;
 					this.ds.Tables[0].Rows[0]["Geplant"] = this.StartOderGeplant.Value;
@@ -1527,7 +1526,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					this.GeplantCheckbox.Checked = false;
 				}
 			}
-			else if (this.StartOderGeplant.Value is System.DateTime dateTime2 && dateTime2 > System.DateTime.Now && flag)
+			else if (this.StartOderGeplant.Value is System.DateTime dateTime2 && dateTime2 > System.DateTime.Now && planbar)
 			{
 				this.GeplantCheckbox.Checked = true;
 			}
@@ -1665,51 +1664,51 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem comboItem = ((System.Windows.Forms.ComboBox)this.AuswahlComboBox).SelectedItem as VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem;
 			bool newRow = (this.ds == null || this.ds.Tables[0].Rows.Count == 0) && comboItem == null;
-			// flag means editing is open: a selected placeholder with value -1, or a selected item
+			// editOpen means editing is open: a selected placeholder with value -1, or a selected item
 			// that has no loaded row.
-			bool flag = !newRow && comboItem != null && (int)comboItem.Wert == -1 || this.IsItemWithoutData(comboItem, this.ds);
-			DataRow dataRow = ((!newRow && !flag) ? this.ds.Tables[0].Rows[0] : null);
-			int? num = ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Vorgangsart).SelectedValue as int?;
-			bool flag2 = !num.HasValue || VELVORA.GEObüro.Windows.Forms.Controls.Vorgang.IsPlanbar(num.Value);
-			bool allowEditPlanned = flag2 && !newRow && !flag && dataRow["Datum"] is System.DBNull;
-			bool allowSetDokument = !newRow && !flag && !(dataRow["#Dokument"] is System.DBNull);
+			bool editOpen = !newRow && comboItem != null && (int)comboItem.Wert == -1 || this.IsItemWithoutData(comboItem, this.ds);
+			DataRow dataRow = ((!newRow && !editOpen) ? this.ds.Tables[0].Rows[0] : null);
+			int? vorgangsartId = ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Vorgangsart).SelectedValue as int?;
+			bool planbar = !vorgangsartId.HasValue || VELVORA.GEObüro.Windows.Forms.Controls.Vorgang.IsPlanbar(vorgangsartId.Value);
+			bool allowEditPlanned = planbar && !newRow && !editOpen && dataRow["Datum"] is System.DBNull;
+			bool allowSetDokument = !newRow && !editOpen && !(dataRow["#Dokument"] is System.DBNull);
 			// Kinds 2 to 5 show the invoice block; here and in CheckAll and Delete they are
 			// treated as invoices.
-			bool flag3 = !newRow && !flag && (int)dataRow["#Vorgangsart"] >= 2 && (int)dataRow["#Vorgangsart"] <= 5;
-			bool flag4 = ((DevExpress.XtraEditors.CheckEdit)this.AuftragRadio).Checked;
-			bool flag5 = true.Equals(this.GetFromVorgangsart("AdresseEditierbar"));
-			bool flag6 = true.Equals(this.GetFromVorgangsart("AuftragEditierbar"));
-			this.SetLayout(flag);
-			((DevExpress.XtraLayout.BaseLayoutItem)this.layoutControlGroupRechnungsdaten).Visibility = (flag3 && !GEObüroMain.meineRechte.Keine_Geldbeträge) ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
-			((System.Windows.Forms.Control)this.Vorgangsart).TabStop = flag;
-			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Vorgangsart).ReadOnly = !flag;
-			((System.Windows.Forms.Control)this.GeplantCheckbox).Enabled = flag || (allowEditPlanned && flag2);
-			this.GeplantCheckbox.TabStop = flag || allowEditPlanned;
-			((System.Windows.Forms.Control)this.Benutzer_Bearbeiter).TabStop = flag || allowEditPlanned;
-			((System.Windows.Forms.Control)this.StartOderGeplant).Enabled = flag || (allowEditPlanned && !newRow);
-			this.StartOderGeplant.TabStop = flag || allowEditPlanned;
-			((System.Windows.Forms.Control)this.Auftrag).TabStop = flag && flag4;
-			((System.Windows.Forms.Control)this.Auftragsliste).TabStop = flag && !flag4;
-			this.AuftragslisteRadio.TabStop = flag && flag4;
-			this.AuftragRadio.TabStop = flag && !flag4;
-			this.AllowAddDokument(flag || (!newRow && !allowEditPlanned && !allowSetDokument));
-			((System.Windows.Forms.Control)this.Benutzer_Bearbeiter).TabStop = flag || allowEditPlanned;
-			((System.Windows.Forms.Control)this.Adresse).TabStop = flag || allowEditPlanned;
+			bool isRechnung = !newRow && !editOpen && (int)dataRow["#Vorgangsart"] >= 2 && (int)dataRow["#Vorgangsart"] <= 5;
+			bool auftragRadioChecked = ((DevExpress.XtraEditors.CheckEdit)this.AuftragRadio).Checked;
+			bool adresseEditierbar = true.Equals(this.GetFromVorgangsart("AdresseEditierbar"));
+			bool auftragEditierbar = true.Equals(this.GetFromVorgangsart("AuftragEditierbar"));
+			this.SetLayout(editOpen);
+			((DevExpress.XtraLayout.BaseLayoutItem)this.layoutControlGroupRechnungsdaten).Visibility = (isRechnung && !GEObüroMain.meineRechte.Keine_Geldbeträge) ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+			((System.Windows.Forms.Control)this.Vorgangsart).TabStop = editOpen;
+			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Vorgangsart).ReadOnly = !editOpen;
+			((System.Windows.Forms.Control)this.GeplantCheckbox).Enabled = editOpen || (allowEditPlanned && planbar);
+			this.GeplantCheckbox.TabStop = editOpen || allowEditPlanned;
+			((System.Windows.Forms.Control)this.Benutzer_Bearbeiter).TabStop = editOpen || allowEditPlanned;
+			((System.Windows.Forms.Control)this.StartOderGeplant).Enabled = editOpen || (allowEditPlanned && !newRow);
+			this.StartOderGeplant.TabStop = editOpen || allowEditPlanned;
+			((System.Windows.Forms.Control)this.Auftrag).TabStop = editOpen && auftragRadioChecked;
+			((System.Windows.Forms.Control)this.Auftragsliste).TabStop = editOpen && !auftragRadioChecked;
+			this.AuftragslisteRadio.TabStop = editOpen && auftragRadioChecked;
+			this.AuftragRadio.TabStop = editOpen && !auftragRadioChecked;
+			this.AllowAddDokument(editOpen || (!newRow && !allowEditPlanned && !allowSetDokument));
+			((System.Windows.Forms.Control)this.Benutzer_Bearbeiter).TabStop = editOpen || allowEditPlanned;
+			((System.Windows.Forms.Control)this.Adresse).TabStop = editOpen || allowEditPlanned;
 			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Benutzer_Bearbeiter).ReadOnly = !((System.Windows.Forms.Control)this.Adresse).TabStop;
-			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Adresse).ReadOnly = (!flag5 && !((System.Windows.Forms.Control)this.Adresse).TabStop);
-			((System.Windows.Forms.Control)this.Korrespondenznr).TabStop = flag;
-			((System.Windows.Forms.TextBoxBase)this.Korrespondenznr).ReadOnly = !flag;
-			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Auftrag).ReadOnly = (!flag6 && (!flag || !flag4));
-			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Auftragsliste).ReadOnly = (!flag || flag4);
+			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Adresse).ReadOnly = (!adresseEditierbar && !((System.Windows.Forms.Control)this.Adresse).TabStop);
+			((System.Windows.Forms.Control)this.Korrespondenznr).TabStop = editOpen;
+			((System.Windows.Forms.TextBoxBase)this.Korrespondenznr).ReadOnly = !editOpen;
+			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Auftrag).ReadOnly = (!auftragEditierbar && (!editOpen || !auftragRadioChecked));
+			((VELVORA.Core.Forms.Controls.ReadOnlyComboBox)this.Auftragsliste).ReadOnly = (!editOpen || auftragRadioChecked);
 			((System.Windows.Forms.TextBoxBase)this.Bemerkung).ReadOnly = newRow;
 			((System.Windows.Forms.Control)this.Frist).Enabled = !newRow;
 			this.Frist.TabStop = !newRow;
 			this.GeplantCheckbox.Checked = (!newRow && allowEditPlanned);
-			if (flag)
+			if (editOpen)
 			{
 				this.RefreshStandardSettings();
 			}
-			((System.Windows.Forms.Control)this.GeplantCheckbox).Enabled = allowEditPlanned || (flag && flag2);
+			((System.Windows.Forms.Control)this.GeplantCheckbox).Enabled = allowEditPlanned || (editOpen && planbar);
 		}
 
 		private object GetFromVorgangsart(string fieldName)
@@ -1741,10 +1740,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		public override bool CheckAll()
 		{
 			// Here true means the check failed; the method returns true to block the save.
-			bool num = base.CheckNotEmpty(this.AuswahlComboBox) || base.CheckNotEmpty(this.Vorgangsart);
-			if (num)
+			bool checkFailed = base.CheckNotEmpty(this.AuswahlComboBox) || base.CheckNotEmpty(this.Vorgangsart);
+			if (checkFailed)
 			{
-				return num;
+				return checkFailed;
 			}
 			if (this.p != null && !this.p.HasExited)
 			{
@@ -1754,7 +1753,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			GBComboBoxVorgang.ComboItemVorgang comboItemVorgang = ((System.Windows.Forms.ComboBox)this.AuswahlComboBox).SelectedItem as GBComboBoxVorgang.ComboItemVorgang;
 			if (comboItemVorgang != null && comboItemVorgang.Ende != System.DateTime.MinValue)
 			{
-				num |= !this.ConfirmMessage(ml.ml_string(2580, "Vorgang bereits geschlossen. Ändern?"), true);
+				checkFailed |= !this.ConfirmMessage(ml.ml_string(2580, "Vorgang bereits geschlossen. Ändern?"), true);
 			}
 			if (((VELVORA.Core.Forms.Controls.BaseComboBox)this.Auftrag).SelectedValue == null && ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Auftragsliste).SelectedValue == null && ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Adresse).SelectedValue == null && ((VELVORA.Core.Forms.Controls.BaseComboBox)this.Benutzer_Bearbeiter).SelectedValue == null)
 			{
@@ -1833,20 +1832,20 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			{
 				return true;
 			}
-			if (num)
+			if (checkFailed)
 			{
-				return num;
+				return checkFailed;
 			}
 			return base.CheckAll();
 		}
 
 		private bool ShouldIgnoreEmptyFrist()
 		{
-			string text = "Es wurde keine Frist eingetragen. Trotzdem speichern?";
-			string text2 = "Vorgang speichern";
+			string message = "Es wurde keine Frist eingetragen. Trotzdem speichern?";
+			string caption = "Vorgang speichern";
 			MessageBoxButtons buttons = MessageBoxButtons.YesNo;
 			MessageBoxIcon icon = MessageBoxIcon.Asterisk;
-			return System.Windows.Forms.MessageBox.Show(text, text2, buttons, icon) == DialogResult.Yes;
+			return System.Windows.Forms.MessageBox.Show(message, caption, buttons, icon) == DialogResult.Yes;
 		}
 
 		protected override void rejectChanges()
@@ -1904,65 +1903,65 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					}
 				}
 			}
-			int val = 0;
+			int savedId = 0;
 			foreach (DataRow dataRow in this.ds.Tables[0].Rows)
 			{
-				int num = (int)dataRow["ID"];
-				Vorgang vorgang = ((num < 0) ? new Vorgang(null) : new Vorgang(num, null));
-				object obj = dataRow["#Auftrag"];
-				if (obj is int)
+				int vorgangId = (int)dataRow["ID"];
+				Vorgang vorgang = ((vorgangId < 0) ? new Vorgang(null) : new Vorgang(vorgangId, null));
+				object value = dataRow["#Auftrag"];
+				if (value is int)
 				{
-					int auftragId = (int)obj;
+					int auftragId = (int)value;
 					vorgang.AuftragId = auftragId;
 				}
-				obj = dataRow["#Adresse"];
-				if (obj is int)
+				value = dataRow["#Adresse"];
+				if (value is int)
 				{
-					int adresseId = (int)obj;
+					int adresseId = (int)value;
 					vorgang.AdresseId = adresseId;
 				}
-				obj = dataRow["#Vorgangsart"];
-				if (obj is int)
+				value = dataRow["#Vorgangsart"];
+				if (value is int)
 				{
-					int vorgangsartId = (int)obj;
+					int vorgangsartId = (int)value;
 					vorgang.VorgangsartId = vorgangsartId;
 				}
-				obj = dataRow["#Benutzer#Bearbeiter"];
-				if (obj is int)
+				value = dataRow["#Benutzer#Bearbeiter"];
+				if (value is int)
 				{
-					int bearbeiterId = (int)obj;
+					int bearbeiterId = (int)value;
 					vorgang.BenutzerId = bearbeiterId;
 				}
 				else
 				{
 					vorgang.BenutzerId = -1;
 				}
-				obj = dataRow["Geplant"];
-				if (obj is System.DateTime)
+				value = dataRow["Geplant"];
+				if (value is System.DateTime)
 				{
-					System.DateTime planned = (System.DateTime)obj;
+					System.DateTime planned = (System.DateTime)value;
 					vorgang.Geplant = planned;
 				}
-				obj = dataRow["Datum"];
-				if (obj is System.DateTime)
+				value = dataRow["Datum"];
+				if (value is System.DateTime)
 				{
-					System.DateTime datum = (System.DateTime)obj;
+					System.DateTime datum = (System.DateTime)value;
 					vorgang.SetDatumMitZeit(datum);
 				}
-				obj = dataRow["Frist"];
-				if (obj is System.DateTime)
+				value = dataRow["Frist"];
+				if (value is System.DateTime)
 				{
-					System.DateTime frist = (System.DateTime)obj;
+					System.DateTime frist = (System.DateTime)value;
 					vorgang.Frist = frist;
 				}
 				else
 				{
 					vorgang.Frist = VELVORA.GEObüro.Windows.Forms.Controls.Vorgang.DateTimeNotSet;
 				}
-				obj = dataRow["Ende"];
-				if (obj is System.DateTime)
+				value = dataRow["Ende"];
+				if (value is System.DateTime)
 				{
-					System.DateTime ende = (System.DateTime)obj;
+					System.DateTime ende = (System.DateTime)value;
 					vorgang.Ende = ende;
 				}
 				else
@@ -1974,10 +1973,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				{
 					vorgang.Bemerkung = bemerkung;
 				}
-				obj = dataRow["Korrespondenznr"];
-				if (obj is long)
+				value = dataRow["Korrespondenznr"];
+				if (value is long)
 				{
-					long korrespondenznr = (long)obj;
+					long korrespondenznr = (long)value;
 					vorgang.Korrespondenznr = korrespondenznr;
 				}
 				if (this.Vorgang_Dok.Enabled && this.Vorgang_Dok.Text != "")
@@ -1989,7 +1988,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					try
 					{
 						// Runs after the file has been moved into the archive. Only then is the
-						// document ID known and the Vorgang saved; val is set from inside this
+						// document ID known and the Vorgang saved; savedId is set from inside this
 						// callback.
 						Action<int?> saveActionAfterMovingIntoTheAblage = delegate(int? docId)
 						{
@@ -1998,7 +1997,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 								vorgang.DokumentId = Convert.ToInt32(docId);
 							}
 							vorgang.DokumentablageAktiv = true;
-							val = this.SaveVorgang(dataRow, vorgang);
+							savedId = this.SaveVorgang(dataRow, vorgang);
 						};
 						bool deleteAfterScan = (bool)this.löschen.Checked;
 						GBDB.Instance.CommitTransaction();
@@ -2013,10 +2012,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				}
 				else
 				{
-					val = vorgang.Save(dataRow, base.GetCaption());
+					savedId = vorgang.Save(dataRow, base.GetCaption());
 				}
 				// Writes the ID from the database back over the temporary negative ID.
-				dataRow["ID"] = val;
+				dataRow["ID"] = savedId;
 			}
 			this.AllowAddDokument(allow: false);
 			this.ds.Tables[0].AcceptChanges();
@@ -2039,10 +2038,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private void SendGEOgrafAuftragsId()
 		{
 			// Assumes an order is selected. A null here throws on the unboxing cast.
-			int num = (int)((VELVORA.Core.Forms.Controls.BaseComboBox)this.Auftrag).SelectedValue;
+			int auftragId = (int)((VELVORA.Core.Forms.Controls.BaseComboBox)this.Auftrag).SelectedValue;
 			// The order ID goes in wParam and the CAD-side ID in lParam of the registered window
 			// message.
-			GBVorgang.PostThreadMessage(this.geografThreadId, this.WM_GEOGRAFMSG, num, this.geografId);
+			GBVorgang.PostThreadMessage(this.geografThreadId, this.WM_GEOGRAFMSG, auftragId, this.geografId);
 		}
 
 		protected override bool Delete()
