@@ -119,8 +119,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private int GetModulId()
 		{
-			var ansichtId = (int)editorWrapperControlAbrechnungsmodule.Edit.EditValue;
-			return ansichtId;
+			return (int)editorWrapperControlAbrechnungsmodule.Edit.EditValue;
 		}
 
 		private void ExportToFile()
@@ -133,8 +132,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		private string GetSelectedModulname()
 		{
 			var modulId = GetModulId();
-			var modulname = this.repository.GetModulName(modulId);
-			return modulname;
+			return this.repository.GetModulName(modulId);
 		}
 
 		private void saveFileDialogAbrechnungsmodul_FileOk(object sender, CancelEventArgs e)

@@ -609,15 +609,13 @@ where ID=?";
             private string GetRtfNotizenDest(int destId)
             {
                 var select = GetSelectFor(notizenColumnName, destId);
-                var notiz = dbConnector.ExecuteScalar<string>(select);
-                return notiz;
+                return dbConnector.ExecuteScalar<string>(select);
             }
 
             private string GetRtfNotizenSource()
             {
                 var select = GetSelectFromCurrentElementFor(notizenColumnName);
-                var notiz = dbConnector.ExecuteScalar<string>(select);
-                return notiz;
+                return dbConnector.ExecuteScalar<string>(select);
             }
 
             private string GetCopyUpdateWithSelectFromCurrentElement(int newID, string columnName)
@@ -628,23 +626,20 @@ where ID=?";
 
             private string GetCopyUpdate(int newID, string columnName, string selectFromCurrentElementFor)
             {
-                var setSql = string.Format(@"
+                return string.Format(@"
 update GBAdresse
 set {0}=({1})
 where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnName, newID);
-                return setSql;
             }
 
             private string GetSelectFromCurrentElementFor(string columnName)
             {
-                var selectNotizSql = GetSelectFor(columnName, ElementID);
-                return selectNotizSql;
+                return GetSelectFor(columnName, ElementID);
             }
 
             private string GetSelectFor(string columnName, int id)
             {
-                var sql = string.Format("select {0} from GBAdresse where ID={1}", columnName, id);
-                return sql;
+                return string.Format("select {0} from GBAdresse where ID={1}", columnName, id);
             }
         }
 

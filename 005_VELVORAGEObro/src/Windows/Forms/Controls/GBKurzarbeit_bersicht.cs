@@ -107,8 +107,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
          double abw = Convert.ToDouble(valAbw);
          double soll = Convert.ToDouble(valSoll);
-         var result = KurzarbeitInProzent.Calculate(abw, soll);
-         return result;
+         return KurzarbeitInProzent.Calculate(abw, soll);
       }
 
       private object? GetGroupSummaryItemValue(CustomSummaryEventArgs e, GridView view, GridGroupSummaryItem summaryItem)
