@@ -2449,7 +2449,7 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
         {
             if (_currentelem == null)
                 _currentelem = CreateNewElement();
-            ReadOnly = false; // Bugfix #12256: Layout-Objekte werden nach OnNeu disabled (readOnly)
+            ReadOnly = false; // Layout-Objekte werden nach OnNeu disabled (readOnly)
             _bm?.AddNew();
         }
 

@@ -91,7 +91,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			if (LizenzManager.Module.BSMULTIN) this.summenAuswahl.Items.Add(ml.ml_string(1151, "Firma"));	// Auswertung je Firma?
 			this.summenAuswahl.SelectedIndex = 0;
 			StandardQuer = true;
-			// #596
 			// Bereits beim Start wird der SelectedIndex auf die Firmengruppe gesetzt
 			// Dieser Event wird daher gebraucht, falls man den Selector nachträglich betätigt (kann passieren, da man beim Reter "Rechnungsbuch" nicht die Firma wechseln kann
 			if (GEObüroMain.gbform.FirmaFilterCombobox != null)
@@ -111,7 +110,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			if (disposing)
 			{
-				// #596
 				if (GEObüroMain.gbform.FirmaFilterCombobox != null)
 				{
 					GEObüroMain.gbform.FirmaFilterCombobox.BarEditItem.EditValueChanged -= FirmaFilterCombobox_SelectedIndexChanged;
@@ -860,7 +858,7 @@ drop table #rechnungsbuch";
 				}
 			}
 
-			// *** Auswertung bei BS-Multi und Auswahl "Gesamt" nicht möglich, sofern mehrere Firmen vorhanden sind, #596
+			// *** Auswertung bei BS-Multi und Auswahl "Gesamt" nicht möglich, sofern mehrere Firmen vorhanden sind
 			if (!@return)
 			{
 				if (IsBSMULTINOhneFirmenauswahl(true))
