@@ -16,7 +16,7 @@ public class DynamicSearchComboBox : GBComboBox
 	{
 		if(DynamicSearchActive)
 		{
-			String tmp = text;
+			String plainText = text;
 
 			// The search prefix is joined by a tab to build the item text, then the shown text is
 			// set back to the plain value, with the part after the typed search selected.
@@ -25,9 +25,9 @@ public class DynamicSearchComboBox : GBComboBox
 
 			base.SetEditText(text);
 
-			if(Text != tmp)
+			if(Text != plainText)
 			{
-				Text = tmp;
+				Text = plainText;
 				int l = Text.Length;
 				int s = Math.Min(search.Length, l);
 				SelectionStart = s;

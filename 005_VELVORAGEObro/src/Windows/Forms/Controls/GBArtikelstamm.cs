@@ -200,9 +200,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
       this.gridView1.OptionsBehavior.AllowDeleteRows = (((object)policyBy != null) && policyBy.IsDeletable(null) && this.artikelstammRecht.Löschen.Erlaubt) ? DefaultBoolean.True : DefaultBoolean.False;
       // Adding rows needs both the New and the Save right, because a new row is useless if it
       // cannot be stored.
-      bool flag = (object)policyBy != null && policyBy.AllowAdd() && this.artikelstammRecht.Neu.Erlaubt && this.artikelstammRecht.Speichern.Erlaubt;
-      this.gridView1.OptionsBehavior.AllowAddRows = flag ? DefaultBoolean.True : DefaultBoolean.False;
-      this.gridView1.OptionsView.NewItemRowPosition = flag ? NewItemRowPosition.Bottom : NewItemRowPosition.None;
+      bool allowAdd = (object)policyBy != null && policyBy.AllowAdd() && this.artikelstammRecht.Neu.Erlaubt && this.artikelstammRecht.Speichern.Erlaubt;
+      this.gridView1.OptionsBehavior.AllowAddRows = allowAdd ? DefaultBoolean.True : DefaultBoolean.False;
+      this.gridView1.OptionsView.NewItemRowPosition = allowAdd ? NewItemRowPosition.Bottom : NewItemRowPosition.None;
     }
 
     private void ExpandHaupteintrag()
@@ -294,21 +294,21 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
     private RepositoryItemSearchLookUpEdit SetFormatForUmsatzsteuer(RepositoryInfoArgs e)
     {
-      RepositoryItemSearchLookUpEdit obj = (RepositoryItemSearchLookUpEdit)e.Item;
+      RepositoryItemSearchLookUpEdit repositoryItem = (RepositoryItemSearchLookUpEdit)e.Item;
       // An empty tax value is shown as "<automatisch>" instead of a blank cell.
-      obj.NullValuePrompt = "<automatisch>";
-      return obj;
+      repositoryItem.NullValuePrompt = "<automatisch>";
+      return repositoryItem;
     }
 
     private void InitDragAndDrop()
     {
-      ArtikelMoveController obj = this.IoC.Resolve<ArtikelMoveController>();
-      obj.ItemMoved += delegate(object sender, EventArgs e)
+      ArtikelMoveController moveController = this.IoC.Resolve<ArtikelMoveController>();
+      moveController.ItemMoved += delegate(object sender, EventArgs e)
       {
         this.gridView1.RefreshData();
       };
-      new GridDragNDropInitializer(this.gridView1, obj);
-      new TreeDragNDropInitializer(this.treeList1, obj);
+      new GridDragNDropInitializer(this.gridView1, moveController);
+      new TreeDragNDropInitializer(this.treeList1, moveController);
     }
 
     /// <summary>

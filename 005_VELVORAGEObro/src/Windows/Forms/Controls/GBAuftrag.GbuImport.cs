@@ -90,9 +90,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			// the row as modified.
 			if (!textboxFestpreis.ReadOnly)
 			{
-				object obj = textboxFestpreis.Text ?? DBNull.Value;
-				if (!this.ds.Tables[0].Rows[0]["Festpreis"].Equals(obj))
-					this.ds.Tables[0].Rows[0]["Festpreis"] = obj;
+				object festpreis = textboxFestpreis.Text ?? DBNull.Value;
+				if (!this.ds.Tables[0].Rows[0]["Festpreis"].Equals(festpreis))
+					this.ds.Tables[0].Rows[0]["Festpreis"] = festpreis;
 			}
 		}
 
@@ -102,9 +102,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			{
 				// Keeps the estimate list's sum in step with the fixed price once the field is
 				// left.
-				decimal num = textboxFestpreis.Value;
-				if ((this.schätzliste.Summe != num))
-					this.schätzliste.Summe = num;
+				decimal festpreis = textboxFestpreis.Value;
+				if ((this.schätzliste.Summe != festpreis))
+					this.schätzliste.Summe = festpreis;
 			}
 		}
 

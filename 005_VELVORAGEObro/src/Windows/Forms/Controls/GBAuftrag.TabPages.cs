@@ -270,7 +270,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         public override VELVORA.GEObüro.Contracts.IGBZugriffsrecht GetZugriffsrecht()
         {
             var recht = base.GetZugriffsrecht();
-            var tmp = recht;
+            var baseRecht = recht;
 
             // Page index 0 is the master data page, which keeps the rights from the base class;
             // other pages look up rights under "<control name>_<page name>", with two pages using
@@ -292,8 +292,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // The looked-up rights object is cloned so that overwriting Neu and Verschmelzen
                 // does not change the shared instance.
                 recht = GEObüroMain.getZugriffsRecht(Name + "_" + pageName, true).Clone() as IGBZugriffsrecht;
-                recht.Neu = tmp.Neu;
-                recht.Verschmelzen = tmp.Verschmelzen;
+                recht.Neu = baseRecht.Neu;
+                recht.Verschmelzen = baseRecht.Verschmelzen;
             }
             return recht;
         }

@@ -95,12 +95,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         // plain base delete.
                         if (rows[0].Table.Columns.Contains("ID"))
                         {
-                            var tmp = _currentelem;
+                            var previousElem = _currentelem;
                             // The selected row is swapped in as current element only for the base
                             // delete, then the earlier element is restored.
                             _currentelem = new(_elementTyp, (int)rows[0]["ID"]);
                             var r = base.Delete(); // try to delete
-                            _currentelem = tmp;
+                            _currentelem = previousElem;
                             // The list is requeried even when the delete fails, so it shows the
                             // stored state.
                             Requery();  // refresh anyway

@@ -736,12 +736,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         #region Private Member
         private int GetCurrentEingangsrechnungsId()
         {
-            object obj = gridView1.GetRowCellValue(gridView1.FocusedRowHandle, gridColumnEingangsRechnung);
+            object cellValue = gridView1.GetRowCellValue(gridView1.FocusedRowHandle, gridColumnEingangsRechnung);
             // Returns -1 when no row is focused or the cell is not an int, for example on an empty
             // list.
-            if (!(obj is int))
+            if (!(cellValue is int))
                 return -1;
-            return (int)obj;
+            return (int)cellValue;
         }
 
         /// <summary>

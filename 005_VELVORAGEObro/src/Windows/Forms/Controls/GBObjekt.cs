@@ -394,8 +394,8 @@ public class GBObjekt : GBControl
     private static bool CheckAll( Control ctrl )
     {
         ArrayList arrayList = new ArrayList( ctrl.Controls );
-        int num = arrayList.Count - 1;
-        for ( int i = 0; i <= num; i++ )
+        int lastIndex = arrayList.Count - 1;
+        for ( int i = 0; i <= lastIndex; i++ )
         {
             Control minTabIndexControl = getMinTabIndexControl( arrayList );
             arrayList.Remove( minTabIndexControl );
@@ -728,9 +728,9 @@ public class GBObjekt : GBControl
         Stream stream = new MemoryStream();
         bitmap.Save( stream, ImageFormat.Bmp );
         stream.Position = 0L;
-        byte[] array = new byte[stream.Length];
-        stream.Read( array, 0, ( int ) stream.Length );
-        ce.Value = array;
+        byte[] bytes = new byte[stream.Length];
+        stream.Read( bytes, 0, ( int ) stream.Length );
+        ce.Value = bytes;
     }
 
     public class TabComparer : IComparer

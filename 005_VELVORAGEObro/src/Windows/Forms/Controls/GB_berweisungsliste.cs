@@ -368,13 +368,13 @@ WHERE Rate IS NOT NULL
                 // text is added to the message.
                 this.ds.RejectChanges();
 
-                string tmp = ex.Message;
+                string message = ex.Message;
 
                 if (ex.InnerException != null)
                 {
-                    tmp += System.Environment.NewLine + ex.InnerException.Message;
+                    message += System.Environment.NewLine + ex.InnerException.Message;
                 }
-                ErrorMessage(tmp);
+                ErrorMessage(message);
             }
         }
 

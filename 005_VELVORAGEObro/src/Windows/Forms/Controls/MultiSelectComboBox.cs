@@ -145,12 +145,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 					{
 						// Single quotes are stripped so the value produced by SelectedValue can be
 						// assigned back as text.
-						string tmp = s.Replace("'", "");
-						if(tmp != "")
+						string wert = s.Replace("'", "");
+						if(wert != "")
 						{
 							foreach (ComboItem cbi in Items)
 							{
-								if (cbi.Wert.ToString() == tmp)
+								if (cbi.Wert.ToString() == wert)
 								{
 									selectedItems.Add(cbi);
 									break;
@@ -268,25 +268,25 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 				using Font f = new Font(e.Font, FontStyle.Bold);
 				Rectangle r = new Rectangle(new Point(e.Bounds.Location.X + drawStringOffsetX, e.Bounds.Location.Y + drawStringOffsetY), new Size(e.Bounds.Size.Width - drawStringOffsetX, e.Bounds.Size.Height - drawStringOffsetY));
 
-				string tmp = string.Empty;
+				string itemText = string.Empty;
 				if (this.DisplayMember.Length > 0)
 				{
 					PropertyInfo pi = cbi.GetType().GetProperty(DisplayMember);
 					if (pi != null)
 					{
-						tmp = pi.GetValue(cbi,null).ToString();
+						itemText = pi.GetValue(cbi,null).ToString();
 					}
 				}
 				else
 				{
-					tmp = cbi.ToString();
+					itemText = cbi.ToString();
 				}
 
 				// Selected items are drawn again in bold on top of the normal rendering.
 				if (selectedItems.Contains(cbi))
 				{
 					e.DrawBackground();
-					e.Graphics.DrawString(tmp, f, Brushes.Black, r, stringFormat);
+					e.Graphics.DrawString(itemText, f, Brushes.Black, r, stringFormat);
 				}
 			}
 		}

@@ -680,10 +680,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             {
                 // FocusSelect is switched on only for this focus call so the text is selected,
                 // then restored.
-                bool tmp = id.FocusSelect;
+                bool focusSelect = id.FocusSelect;
                 id.FocusSelect = true;
                 id.Focus();
-                id.FocusSelect = tmp;
+                id.FocusSelect = focusSelect;
             }
         }
 

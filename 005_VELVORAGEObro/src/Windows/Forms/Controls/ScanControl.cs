@@ -20,7 +20,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         protected string scan(GBButton scannen)
         {
-            string tmp = null;
+            string fileName = null;
             scannen.Enabled = false;
 
             FormDetail fd = null;
@@ -38,11 +38,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 GBScan gbscan = (GBScan)fd.ObjektControl;
                 if (gbscan.FileName != null)
                 {
-                    tmp = gbscan.FileName;
+                    fileName = gbscan.FileName;
                 }
             }
             scannen.Enabled = true;
-            return tmp;
+            return fileName;
         }
 	}
 }

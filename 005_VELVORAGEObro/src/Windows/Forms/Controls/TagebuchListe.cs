@@ -101,13 +101,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         protected override string checkAllExceptionMeldung(Exception ex)
         {
-            string tmp = base.checkAllExceptionMeldung(ex);
+            string meldung = base.checkAllExceptionMeldung(ex);
             if (ex is NoNullAllowedException)
             {
                 //sonderbehandlung für Stundenerfassung: Das interne Feld (read only) enthält die berechnete Stunde und nicht den eingegebenen Wert (ist bislang einmalig dieses Sonderverhalten)
-                tmp = tmp.Replace("_Soll#Dauer", "Stunden");
+                meldung = meldung.Replace("_Soll#Dauer", "Stunden");
             }
-            return tmp;
+            return meldung;
         }
 
         /// <summary>

@@ -92,9 +92,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         {
             // Loads the rows for one element; the group and "Privat KFZ" columns are placeholders
             // that the query always fills with null and false.
-            string tmp = "select ID, #Mitarbeiter, Abfahrt, Rückkehr, TGsteuerfrei, TGsteuerpflichtig, Zulage1, Zulage2, Zulage3, Auslagen, cast(null as int) #Mitarbeitergruppe#abrechnen_als, cast(0 as bit) [Privat KFZ] from GBTagestamm where ID=" + e.ElementId;
+            string selectCommand = "select ID, #Mitarbeiter, Abfahrt, Rückkehr, TGsteuerfrei, TGsteuerpflichtig, Zulage1, Zulage2, Zulage3, Auslagen, cast(null as int) #Mitarbeitergruppe#abrechnen_als, cast(0 as bit) [Privat KFZ] from GBTagestamm where ID=" + e.ElementId;
 
-            base.SetSelect(new SelectEventArgs(tmp));
+            base.SetSelect(new SelectEventArgs(selectCommand));
         }
 
         protected override CustomDataGridColumnStyle CreateColumnStyle(DataColumn c, VELVORA.Core.Forms.Components.CustomDataGridColumnStyle cs)

@@ -253,12 +253,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         private void erweitert_CheckedChanged(object sender, System.EventArgs e)
         {
-            bool tmp = (sender as GBCheckBox).CheckState == System.Windows.Forms.CheckState.Checked;
+            bool erweiterteSuche = (sender as GBCheckBox).CheckState == System.Windows.Forms.CheckState.Checked;
             // Only direct SuchPanel children of the first child control are switched.
             foreach (Control c in this.Controls[0].Controls)
             {
                 if (c as SuchPanel != null)
-                    (c as SuchPanel).ErweiterteSuche = tmp;
+                    (c as SuchPanel).ErweiterteSuche = erweiterteSuche;
             }
         }
 
