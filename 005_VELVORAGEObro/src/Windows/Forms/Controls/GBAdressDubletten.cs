@@ -77,12 +77,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     ArrayList nameWörterList = new ArrayList(nameWörter);
 
                     int emNameWörterCount = getAnzahlZuErkenenderWörter(nameWörter, namensUnschärfe);
-                    foreach (DataRow row1 in this.Rows)
+                    foreach (DataRow vergleichRow in this.Rows)
                     {
-                        if (row == row1)
+                        if (row == vergleichRow)
                             continue;
 
-                        string[] vergleichNameWörter = ((string)row1["Name"]).Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                        string[] vergleichNameWörter = ((string)vergleichRow["Name"]).Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                         gemeinsamesteWörter.Clear();
                         foreach (string wort in vergleichNameWörter)
                             if (nameWörterList.Contains(wort))
@@ -109,10 +109,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                             }
                             // Keyed by ID so a row with several matching words is listed once per
                             // sub-group.
-                            if (!übereinstimmungsHash.Contains(row1["ID"]))
+                            if (!übereinstimmungsHash.Contains(vergleichRow["ID"]))
                             {
-                                übereinstimmungsHash.Add(row1["ID"], string.Join(" ", (string[])gemeinsamesteWörter.ToArray(typeof(string))));
-                                rows.Add(row1);
+                                übereinstimmungsHash.Add(vergleichRow["ID"], string.Join(" ", (string[])gemeinsamesteWörter.ToArray(typeof(string))));
+                                rows.Add(vergleichRow);
                             }
                         }
                     }

@@ -641,13 +641,13 @@ WHERE Tagebuchpflicht=1;
         string selectstring = ((comboMitarbeiter.SelectedValue is int) && ((int)comboMitarbeiter.SelectedValue != -1)) ? ("and ID=" + comboMitarbeiter.SelectedValue?.ToString()) : string.Empty;
         string sqlStatement = pka.GetMitarbeiterSqlStatement(selectstring, startDatum, endeDatum);
 
-        GBBasisListe tmp = new GBBasisListe
+        GBBasisListe stundenListe = new GBBasisListe
         {
             ReadOnly = true
         };
-        tmp.SetSelect(new SelectEventArgs(sqlStatement));
+        stundenListe.SetSelect(new SelectEventArgs(sqlStatement));
 
-        DataTable tabelleStdSum = tmp.DataSet!.Tables[0];
+        DataTable tabelleStdSum = stundenListe.DataSet!.Tables[0];
         pka.CalcZuschussStunden(tabelleStdSum, startDatum, endeDatum, auchAusgewertete: true);
 
         DataSet dsMitarbeiterTagesstunden = new();

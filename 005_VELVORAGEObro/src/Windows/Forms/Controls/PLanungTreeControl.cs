@@ -513,15 +513,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             this.ForceReFocus();
             bool ret = base.HasChanges();
 
-            DataTable dt1 = PlanungHelper.XmlToTable(planungstring);
-            int count1 = dt1.Rows.Count;
-            DataTable dt2 = tree.Table;
+            DataTable savedTable = PlanungHelper.XmlToTable(planungstring);
+            int savedCount = savedTable.Rows.Count;
+            DataTable treeTable = tree.Table;
             // Counts differing means rows were added or removed; any row not in Unchanged state
             // means an edit. Both rely on AcceptChanges having been called after the last load or
             // save.
             if (
-                count1 != dt2.Rows.Count
-                || dt2.Select("", "", DataViewRowState.Unchanged).Length != dt2.Rows.Count
+                savedCount != treeTable.Rows.Count
+                || treeTable.Select("", "", DataViewRowState.Unchanged).Length != treeTable.Rows.Count
                 )
                 ret = true;
             return ret;
