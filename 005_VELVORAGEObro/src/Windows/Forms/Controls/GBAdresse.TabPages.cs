@@ -86,12 +86,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // page.
             if (tab.SelectedTabPageIndex != 0) //0 = Page Adresse
             {
-                var recht2 = recht;
+                var baseRecht = recht;
                 recht = GEObüroMain.getZugriffsRecht(Name + "_" + tab.SelectedTabPage.Name).Clone()
                     as VELVORA.GEObüro.Contracts.IGBZugriffsrecht;
 
-                recht.Neu = recht2.Neu; //hier werden die Rechte das neue Onjekt anlegen zu können von der Grandpage übernommen
-                recht.Verschmelzen = recht2.Verschmelzen;
+                recht.Neu = baseRecht.Neu; //hier werden die Rechte das neue Onjekt anlegen zu können von der Grandpage übernommen
+                recht.Verschmelzen = baseRecht.Verschmelzen;
 
                 if (tab.SelectedTabPage == Extras)
                 {

@@ -129,10 +129,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         public int CompareTo(object obj)
         {
-          var o1 = cbo.GetText(ToString());
-          var o2 = cbo.GetText(obj.ToString());
+          var text = cbo.GetText(ToString());
+          var otherText = cbo.GetText(obj.ToString());
 
-          return o1.CompareTo(o2);
+          return text.CompareTo(otherText);
         }
 
         #endregion

@@ -79,11 +79,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				{
 					// The date shown is the start date, or the planned date when there is no
 					// start.
-					string value = ((start == DateTime.MinValue) ? geplant.ToShortDateString() : start.ToShortDateString());
-					string value2 = GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBVorgangsart") ? vorgangsartKurz : vorgangsartLang;
+					string datum = ((start == DateTime.MinValue) ? geplant.ToShortDateString() : start.ToShortDateString());
+					string vorgangsart = GEObüroMain.GBEinstellungen.ShouldShowKurznameFor("GBVorgangsart") ? vorgangsartKurz : vorgangsartLang;
 					// Tab-separated columns: correspondence number (empty when -1), date, kind,
 					// name.
-					return $"{((korrespondenzNr > -1) ? korrespondenzNr.ToString() : "")}\t{value}\t{value2}\t{name1}";
+					return $"{((korrespondenzNr > -1) ? korrespondenzNr.ToString() : "")}\t{datum}\t{vorgangsart}\t{name1}";
 				}
 			}
 

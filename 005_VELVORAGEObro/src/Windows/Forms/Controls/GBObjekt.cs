@@ -737,9 +737,9 @@ public class GBObjekt : GBControl
     {
         public int Compare( object a, object b )
         {
-            Control val = ( Control ) a;
-            Control val2 = ( Control ) b;
-            return val.TabIndex - val2.TabIndex;
+            Control controlA = ( Control ) a;
+            Control controlB = ( Control ) b;
+            return controlA.TabIndex - controlB.TabIndex;
         }
     }
 

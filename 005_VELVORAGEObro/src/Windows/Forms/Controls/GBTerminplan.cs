@@ -96,7 +96,7 @@ public class GBTerminplan : GridControlView<TerminplanViewModel>
 
     public override bool WriteReport(Reports.ReportWriter rp)
     {
-        var form1 = GEObüroMain.gbform;
+        var mainForm = GEObüroMain.gbform;
         rp.WriteSubTitel("Kriterien");
 
         rp.OpenTag("table");
@@ -111,14 +111,14 @@ public class GBTerminplan : GridControlView<TerminplanViewModel>
 
         rp.WritePaar("Vorgangsart:", terminplanControl.VorgangsArt.Edit);
 
-        var settings = (object[])form1.AuftragFilterCombobox.Settings;
+        var settings = (object[])mainForm.AuftragFilterCombobox.Settings;
 
         // Index 2 of the filter settings selects the label: 0 or -2 prints it as an order list, 2
         // as a project, any other value prints no line.
         if ((int)settings[2] == 0 || (int)settings[2] == -2)
-            rp.WritePaar("Auftragsliste: ", form1.AuftragFilterCombobox.Text);
+            rp.WritePaar("Auftragsliste: ", mainForm.AuftragFilterCombobox.Text);
         else if ((int)settings[2] == 2)
-            rp.WritePaar("Projekt: ", form1.AuftragFilterCombobox.Text);
+            rp.WritePaar("Projekt: ", mainForm.AuftragFilterCombobox.Text);
 
         rp.CloseTag();
 

@@ -1891,15 +1891,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					// With an order list chosen, the single edited row is replaced by one copy per
 					// order in that list. Each copy keeps every field except #Auftrag and ID.
 					this.ds.Tables[0].Rows.Remove(dataRow);
-					foreach (DataRow dataRow2 in dataTable.Rows)
+					foreach (DataRow auftragRow in dataTable.Rows)
 					{
-						DataRow dataRow3 = this.ds.Tables[0].NewRow();
-						dataRow3.ItemArray = itemArray;
-						dataRow3["#Auftrag"] = dataRow2["#Auftrag"];
+						DataRow copyRow = this.ds.Tables[0].NewRow();
+						copyRow.ItemArray = itemArray;
+						copyRow["#Auftrag"] = auftragRow["#Auftrag"];
 						// Expanded rows get IDs -2, -3, -4 and so on. A negative ID makes the save
 						// loop below create a new Vorgang instead of loading an existing one.
-						dataRow3["ID"] = -dataTable.Rows.IndexOf(dataRow2) - 2;
-						this.ds.Tables[0].Rows.Add(dataRow3);
+						copyRow["ID"] = -dataTable.Rows.IndexOf(auftragRow) - 2;
+						this.ds.Tables[0].Rows.Add(copyRow);
 					}
 				}
 			}
