@@ -305,7 +305,7 @@ join (
                 if (max != 0)
                     row[column] = 100.0 * (double)((decimal)row["Summe"] / max);
             // The total row is always shown as 100, even when the total is 0.
-            t.Rows[t.Rows.Count - 1][column] = (double)100.0;
+            t.Rows[t.Rows.Count - 1][column] = 100.0;
         }
 
         #endregion
