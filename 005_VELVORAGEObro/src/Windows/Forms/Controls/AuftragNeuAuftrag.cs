@@ -324,7 +324,7 @@ VALUES(?,?,?,?,?,?,?,?,?,?,?,?,?,?, (SELECT #Firma FROM GBAuftragsart WHERE ID=?
         {
             Vorgang v = new Vorgang(null)
             {
-                VorgangsartId = 1,
+                VorgangsartId = (int)Contracts.Vorgangsart.AuftragAngelegt,
                 AuftragId = AuftragNeu.AuftragID,
                 Datum = (DateTime)Datum.Value,
                 BenutzerId = GBForm.UserID

@@ -826,7 +826,7 @@ order by datum desc";
 
             Vorgang VORGANG = new Vorgang(DbConnector)
             {
-                VorgangsartId = 1,
+                VorgangsartId = (int)Contracts.Vorgangsart.AuftragAngelegt,
                 AuftragId = (int)r["ID"],
                 Datum = DateTime.Today,
                 BenutzerId = GBForm.UserID

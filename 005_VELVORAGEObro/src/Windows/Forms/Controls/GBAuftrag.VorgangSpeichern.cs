@@ -235,7 +235,7 @@ where datum>='{0}' and datum<dateadd(dd,1,'{1}') and #buchungsart=4
                     }
                     catch { }
                 }
-                else if ((int)row["#Vorgangsart", DataRowVersion.Original] == 256)
+                else if ((int)row["#Vorgangsart", DataRowVersion.Original] == (int)Contracts.Vorgangsart.Angebot)
                 {//abgelaufene Angebote
                     string commandText = "delete gbangebot where #vorgang=" + vorgangsId.ToString();
                     GBDB.Instance.ExecuteNonQuery(commandText);

@@ -777,12 +777,12 @@ left join GBGEOgrafHistorie ON t.#GEOgrafHistorie=GBGEOgrafHistorie.ID";
 
 			private bool IsNasVorgangsart(int vorgangsartID)
 			{
-				return vorgangsartID == 10000;
+				return vorgangsartID == (int)Contracts.Vorgangsart.NAS;
 			}
 
 			private bool IsERechnungVorgangsart(int vorgangsartID)
 			{
-				return vorgangsartID == 10005 || vorgangsartID == 10006;
+				return vorgangsartID == (int)Contracts.Vorgangsart.XRechnung || vorgangsartID == (int)Contracts.Vorgangsart.ZUGFeRD;
 			}
 
 			private bool IsRechnungsVorgangsart(int vorgangsartID)

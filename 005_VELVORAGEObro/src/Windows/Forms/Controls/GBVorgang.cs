@@ -2069,7 +2069,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					command.ExecuteNonQuery();
 				}
 			}
-			if ((int)dataRow["#Vorgangsart"] == 256)
+			if ((int)dataRow["#Vorgangsart"] == (int)Contracts.Vorgangsart.Angebot)
 			{
 				string commandText2 = "DELETE FROM GBAngebot WHERE #Vorgang=?;";
 				using (OleDbCommand command2 = GBDB.Instance.CreateCommand(commandText2))

@@ -279,7 +279,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			vorsch = new GEObüro.Data.RTF.Symbols.Vorschuss(this.Betrag.Value, this.is_Netto.CheckState == CheckState.Checked, this.ustSatz);
 
 			v = new Vorgang(null);
-			v.VorgangsartId = 2;
+			v.VorgangsartId = (int)Contracts.Vorgangsart.Vorschussanforderung;
 			vorsch.RechFrist = v.Frist;
 		}
 
