@@ -383,16 +383,16 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		protected override string ProcessSearch(string search)
 		{
-			string text = GBAdresse.createAdressJoinKlausel(search);
+			string klausel = GBAdresse.createAdressJoinKlausel(search);
 			// A search that produces a join clause filters through the join and needs no where
 			// text.
-			if (text.StartsWith("join"))
+			if (klausel.StartsWith("join"))
 			{
-				join = text;
+				join = klausel;
 				return null;
 			}
 			join = null;
-			return text;
+			return klausel;
 		}
 
 		public override string buildSelect(string idauswahl)

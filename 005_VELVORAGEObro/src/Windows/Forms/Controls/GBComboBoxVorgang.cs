@@ -255,8 +255,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				}
 				base.ImageList = new ImageList();
 				ImageList.ImageCollection images = base.ImageList.Images;
-				Image[] value = new Bitmap[5] { Icons16.Warning_16x16, Icons16.Tick_16x16, Icons16.Information_red_16x16, Icons16.status_einfach_16x16, Icons16.Task_Schedule_16x16 };
-				images.AddRange(value);
+				Image[] icons = new Bitmap[5] { Icons16.Warning_16x16, Icons16.Tick_16x16, Icons16.Information_red_16x16, Icons16.status_einfach_16x16, Icons16.Task_Schedule_16x16 };
+				images.AddRange(icons);
 				base.ShowIcons = true;
 				HideContextMenuHistory = true;
 			}

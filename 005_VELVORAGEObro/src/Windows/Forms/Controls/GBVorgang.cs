@@ -1400,13 +1400,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			}
 			try
 			{
-				string text = Path.GetTempPath() + "Dokument.zip";
+				string zipPath = Path.GetTempPath() + "Dokument.zip";
 				// Creates an empty zip and opens it with the shell's handler. When that program
 				// exits, the zip becomes the document and is marked for deletion after it is
 				// filed.
-				File.Create(text).Close();
-				this.p = Process.Start(text);
-				this.zipName = text;
+				File.Create(zipPath).Close();
+				this.p = Process.Start(zipPath);
+				this.zipName = zipPath;
 				this.p.Exited += new System.EventHandler(this.p_Exited);
 				this.p.EnableRaisingEvents = true;
 			}
@@ -1429,10 +1429,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private void scannen_Click(object sender, System.EventArgs e)
 		{
-			string text = base.scan(this.scannen);
-			if (text != null)
+			string fileName = base.scan(this.scannen);
+			if (fileName != null)
 			{
-				this.Vorgang_Dok.Text = text;
+				this.Vorgang_Dok.Text = fileName;
 			}
 		}
 
@@ -1631,23 +1631,23 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private string CreateFilter()
 		{
-			string text = "";
+			string filter = "";
 			if (((VELVORA.Core.Forms.Controls.BaseComboBox)this.AuftragFilter).SelectedValue != null)
 			{
-				text += $"#Auftrag={((VELVORA.Core.Forms.Controls.BaseComboBox)this.AuftragFilter).SelectedValue} AND ";
+				filter += $"#Auftrag={((VELVORA.Core.Forms.Controls.BaseComboBox)this.AuftragFilter).SelectedValue} AND ";
 			}
 			if (((VELVORA.Core.Forms.Controls.BaseComboBox)this.VorgangsartFilter).SelectedValue != null)
 			{
-				text += $"#Vorgangsart={((VELVORA.Core.Forms.Controls.BaseComboBox)this.VorgangsartFilter).SelectedValue} AND ";
+				filter += $"#Vorgangsart={((VELVORA.Core.Forms.Controls.BaseComboBox)this.VorgangsartFilter).SelectedValue} AND ";
 			}
 			if (((VELVORA.Core.Forms.Controls.BaseComboBox)this.AdresseFilter).SelectedValue != null)
 			{
-				text += $"#Adresse={((VELVORA.Core.Forms.Controls.BaseComboBox)this.AdresseFilter).SelectedValue} AND ";
+				filter += $"#Adresse={((VELVORA.Core.Forms.Controls.BaseComboBox)this.AdresseFilter).SelectedValue} AND ";
 			}
-			if (text != "")
+			if (filter != "")
 			{
 				// Cuts off the trailing " AND" that each clause appends; its trailing space stays.
-				return text.Remove(text.Length - 4, 4);
+				return filter.Remove(filter.Length - 4, 4);
 			}
 			return string.Empty;
 		}
@@ -2120,8 +2120,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 					this.OnNeu();
 					return;
 				}
-				string text = (string.IsNullOrEmpty(GEObüroMain.GBEinstellungen.VerzeichnisDokumentImport) ? "Es wurde kein Verzeichnis für den Auto-Import hinterlegt." : "Es konnten keine Dateien zum importieren gefunden werden.");
-				CoreFactory.CreateUserCommunicator(this).Info("Dokument Auto-Import", text);
+				string message = (string.IsNullOrEmpty(GEObüroMain.GBEinstellungen.VerzeichnisDokumentImport) ? "Es wurde kein Verzeichnis für den Auto-Import hinterlegt." : "Es konnten keine Dateien zum importieren gefunden werden.");
+				CoreFactory.CreateUserCommunicator(this).Info("Dokument Auto-Import", message);
 			}
 			finally
 			{
