@@ -160,21 +160,21 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             {
                 menuPLZAutomatik.Checked = b;
             }
-            else if (value is object[] array)
+            else if (value is object[] settingsArray)
             {
-                if (array.Length >= 2)
+                if (settingsArray.Length >= 2)
                 {
-                    menuPLZAutomatik.Checked = (bool)array[0];
+                    menuPLZAutomatik.Checked = (bool)settingsArray[0];
                 }
-                if (array.Length >= 3)
+                if (settingsArray.Length >= 3)
                 {
-                    var layout = (string)array[1];
+                    var layout = (string)settingsArray[1];
                     dockPanelSerializationHelper.RestoreLayout(dockManager, layout);
 
                     dockManager.DockingOptions.HideImmediatelyOnAutoHide = true;
                 }
                 // Index Length - 1 needs at least one element.
-                base.Settings = array[array.Length - 1];
+                base.Settings = settingsArray[settingsArray.Length - 1];
             }
         }
 

@@ -1316,12 +1316,12 @@ WHERE [GUID]=?;
                   GEObüroMain.GBEinstellungen.EnaioRestKonfiguration.EnaioUsername,
                   GEObüroMain.GBEinstellungen.EnaioRestKonfiguration.EnaioPasswort);
 
-                var str = requester.UpdateVermessungsantrag(bwPortalID, BwEnaioREST.Json.BwPortal.StatusWorkflow.storniert, null);
+                var antwort = requester.UpdateVermessungsantrag(bwPortalID, BwEnaioREST.Json.BwPortal.StatusWorkflow.storniert, null);
 
                 AddVorgangToAuftrag(auftragsId, GEObüroMain.GBEinstellungen.EnaioRestKonfiguration.AntragAbgebrochenVorgangsart.ID);
                 // Vorgang is added whatever the portal returns. Success is judged only by the
                 // absence of "error" in the response text, regardless of case.
-                if (!str.ToLower().Contains("error"))
+                if (!antwort.ToLower().Contains("error"))
                 {
                     userCommunicator.Value.Info("Service BW Portal-Antrag stornieren",
                         "Der Antrag wurde in enaio abgebrochen.");
@@ -1329,7 +1329,7 @@ WHERE [GUID]=?;
                 else
                 {
                     userCommunicator.Value.Error("Service BW Portal-Antrag stornieren",
-                        $"Beim Abbrechen des Antrags ist ein Fehler aufgetreten.\n\n{str}");
+                        $"Beim Abbrechen des Antrags ist ein Fehler aufgetreten.\n\n{antwort}");
                 }
             }
             catch (Exception ex)

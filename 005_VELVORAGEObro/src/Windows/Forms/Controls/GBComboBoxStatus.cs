@@ -91,30 +91,30 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         public string GetStatusFilterExpression(string tablename)
         {
-            string str = string.Empty;
-            List<string> l = new List<string>();
+            string filter = string.Empty;
+            List<string> conditions = new List<string>();
             if (Multiselect)
             {
                 foreach (VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem c in SelectedItems)
-                    l.Add(" " + SqlVorgangsStatus.GetConditionFor(tablename, (VorgangsStatus)c.Wert) + " ");
+                    conditions.Add(" " + SqlVorgangsStatus.GetConditionFor(tablename, (VorgangsStatus)c.Wert) + " ");
             }
             // The single SelectedItem is ORed in even in multiselect mode, alongside
             // SelectedItems.
             if (SelectedItem is VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem)
-                l.Add(" " + SqlVorgangsStatus.GetConditionFor(tablename, (VorgangsStatus)((BaseComboBox.ComboItem)SelectedItem).Wert) + " ");
+                conditions.Add(" " + SqlVorgangsStatus.GetConditionFor(tablename, (VorgangsStatus)((BaseComboBox.ComboItem)SelectedItem).Wert) + " ");
 
-            str = string.Join(" or ", l.ToArray());
-            if (str == "") str = "(1=1)";
-            else str = "(" + str + ")";
+            filter = string.Join(" or ", conditions.ToArray());
+            if (filter == "") filter = "(1=1)";
+            else filter = "(" + filter + ")";
 
-            l.Clear();
+            conditions.Clear();
             if (hiddenStatus != null)
                 foreach (VorgangsStatus s in hiddenStatus)
-                    l.Add(" (not" + SqlVorgangsStatus.GetConditionFor(tablename, s) + ") ");
-            if (l.Count > 0)
-                str += " and (" + string.Join(" and ", l.ToArray()) + ")";
+                    conditions.Add(" (not" + SqlVorgangsStatus.GetConditionFor(tablename, s) + ") ");
+            if (conditions.Count > 0)
+                filter += " and (" + string.Join(" and ", conditions.ToArray()) + ")";
 
-            return "(" + str + ")";
+            return "(" + filter + ")";
         }
 
         protected override void GetNextItems()

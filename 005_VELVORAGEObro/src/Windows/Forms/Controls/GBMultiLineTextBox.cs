@@ -125,14 +125,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             if (mi.Tag is string)
             {
                 // Snippet files are read in the system ANSI code page.
-                StreamReader str = new StreamReader((string)mi.Tag,Encoding.Default);
-                string strTemp = str.ReadToEnd();
-                str.Close();
+                StreamReader reader = new StreamReader((string)mi.Tag,Encoding.Default);
+                string snippet = reader.ReadToEnd();
+                reader.Close();
                 // Empty files are skipped because Clipboard.SetText rejects empty strings.
                 // Inserting via the clipboard replaces whatever the user had copied.
-                if (!string.IsNullOrEmpty(strTemp))
+                if (!string.IsNullOrEmpty(snippet))
                 {
-                    Clipboard.SetText(strTemp);
+                    Clipboard.SetText(snippet);
                     Paste();
                 }
             }

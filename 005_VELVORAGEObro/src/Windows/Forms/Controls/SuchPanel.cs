@@ -414,24 +414,24 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 //Hier können auch Integer-Parameter enthalten sein
                 if (((GBTextBox)control).Text is string)
                 {
-                    var str = control.Text.ToString();
+                    var suchText = control.Text.ToString();
                     //Wenn in der Suche ein * oder ? gesetzt ist, werden diese automatisch umgewandelt in %+_ für den SQL-Teil
-                    str = str.Replace('?', '_').Replace('*', '%');
+                    suchText = suchText.Replace('?', '_').Replace('*', '%');
 
                     //wenn EinfacheSuche gewählt ist und noch kein % am Anfang steht, wird dies noch gesetzt
                     if (EinfacheSuche)
                     {
-                        if (!str.StartsWith("%"))
+                        if (!suchText.StartsWith("%"))
                         {
-                            str = "%" + str;
+                            suchText = "%" + suchText;
                         }
-                        if (!str.EndsWith("%"))
+                        if (!suchText.EndsWith("%"))
                         {
-                            str = str + "%";
+                            suchText = suchText + "%";
                         }
                     }
 
-                    value = "'" + str.Replace("'", "''") + "'";
+                    value = "'" + suchText.Replace("'", "''") + "'";
                 }
                 else
                 {
