@@ -272,15 +272,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
       this.autoGridColumnInitializer1.AutoGridColumnManager.CustomConfigureColumn += new Action<GridColumn>(this.AutoGridColumnManager_CustomConfigureColumn_SetPrecisionForBetrag);
     }
 
-    private void AutoGridColumnManager_CustomConfigureColumn_SetPrecisionForBetrag(GridColumn obj)
+    private void AutoGridColumnManager_CustomConfigureColumn_SetPrecisionForBetrag(GridColumn column)
     {
-      string fieldName = obj.FieldName;
+      string fieldName = column.FieldName;
       // The edit mask follows the configured money precision, while the designer display format
       // stays fixed at "c2"; with a precision of 4, editing shows four decimals but display shows
       // two.
       if (fieldName == "Einzelpreis" || fieldName == "Einkaufspreis")
       {
-        (obj.ColumnEdit as RepositoryItemTextEdit).Mask.EditMask = $"c{MoneyNachkommastellenKommandoAttribute.PrecisionForMoney}";
+        (column.ColumnEdit as RepositoryItemTextEdit).Mask.EditMask = $"c{MoneyNachkommastellenKommandoAttribute.PrecisionForMoney}";
       }
     }
 

@@ -69,13 +69,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			SettingsControlManager.QueryItems += SettingsControlManager_QueryItems;
 		}
 
-		private void SettingsControlManager_QueryItems(ISettingItemProvider obj)
+		private void SettingsControlManager_QueryItems(ISettingItemProvider provider)
 		{
 				var checkDurchgeführt = new RelaySettingsItem(STR_Speichern, Name,
 					o => ViewModel.SofortSpeichern = (bool)o, () => ViewModel.SofortSpeichern, () => Visible);
-				obj.AddSettingItem("2DF4C121-E872-412D-A78E-8B192610795D", checkDurchgeführt);
+				provider.AddSettingItem("2DF4C121-E872-412D-A78E-8B192610795D", checkDurchgeführt);
 
-				obj.Add(aufgabenControl.PopupContainerControl, "E34316E3-AB87-4D26-B504-D803245ACF25");
+				provider.Add(aufgabenControl.PopupContainerControl, "E34316E3-AB87-4D26-B504-D803245ACF25");
 		}
 
 		protected override void OnFirstLoad()

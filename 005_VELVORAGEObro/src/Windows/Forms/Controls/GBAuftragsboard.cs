@@ -92,7 +92,7 @@ public class GBAuftragsboard : GridControlView<AuftragsboardViewModel>
         }
     }
 
-    private void SettingsControlManager_QueryItems(ISettingItemProvider obj)
+    private void SettingsControlManager_QueryItems(ISettingItemProvider provider)
     {
         // sorter is assigned in the constructor before this handler is subscribed, so the setter
         // and getter never see it null.
@@ -100,13 +100,13 @@ public class GBAuftragsboard : GridControlView<AuftragsboardViewModel>
             new("SortTyp", aufgabenboardControl.popupContainerControl1.Name,
                 o => { sorter.SortTyp = (AuftragsboardVorgangSortingInitializer.SORTTYP)o; }, () => sorter.SortTyp, () => Visible);
 
-        obj.AddSettingItem("4F6FBE90-6573-41E4-AF87-330E4459F9ED", sortTyp);
+        provider.AddSettingItem("4F6FBE90-6573-41E4-AF87-330E4459F9ED", sortTyp);
 
         RelaySettingsItem sortOrder = new("SortOrder",
             aufgabenboardControl.popupContainerControl1.Name, o => { sorter.SortierRichtung = (AuftragsboardVorgangSortingInitializer.SORTRICHTUNG)o; },
             () => sorter.SortierRichtung, () => Visible);
 
-        obj.AddSettingItem("B0E0D4D2-0EC7-4CE3-AB9C-86DCD36F5E80", sortOrder);
+        provider.AddSettingItem("B0E0D4D2-0EC7-4CE3-AB9C-86DCD36F5E80", sortOrder);
 
         // Restores the saved search by name; an empty name leaves the current selection untouched.
         RelaySettingsItem suchabfrageSetting = new("SuchAbfrage", aufgabenboardControl.searchLookUpEditAuftragssuchabfrage.Name, name =>
@@ -126,9 +126,9 @@ public class GBAuftragsboard : GridControlView<AuftragsboardViewModel>
             }, () => ViewModel.SuchAbfrageFilter?.ToString(),
             () => Visible
         );
-        obj.AddSettingItem("A8DD3E20-E965-44B7-BAA5-CFBA988DE5C1", suchabfrageSetting);
+        provider.AddSettingItem("A8DD3E20-E965-44B7-BAA5-CFBA988DE5C1", suchabfrageSetting);
 
-        obj.Add(aufgabenboardControl.popupContainerControlFilter,
+        provider.Add(aufgabenboardControl.popupContainerControlFilter,
             "2A366884-7030-467F-A850-73E4A49BC65B", "Filtercontrol");
     }
 

@@ -40,14 +40,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             dienstplanControl.AutoGridColumnManager.CustomConfigureColumn += AutoGridColumnManager_CustomConfigureColumn_SetDateEditMaskForDatum;
         }
 
-        private void AutoGridColumnManager_CustomConfigureColumn_SetDateEditMaskForDatum(DevExpress.XtraGrid.Columns.GridColumn obj)
+        private void AutoGridColumnManager_CustomConfigureColumn_SetDateEditMaskForDatum(DevExpress.XtraGrid.Columns.GridColumn column)
         {
-            if (obj.FieldName != DatumSpaltenName)
+            if (column.FieldName != DatumSpaltenName)
             {
                 return;
             }
 
-            ((RepositoryItemGBDateTimePicker)obj.ColumnEdit).SetMaskForAbbreviatedWeekdayCommaDate();
+            ((RepositoryItemGBDateTimePicker)column.ColumnEdit).SetMaskForAbbreviatedWeekdayCommaDate();
         }
 
         private void ConfigureColumns()

@@ -141,18 +141,18 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             dienstreiseControl.AutoGridColumnManagerTeilnehmer.CustomConfigureColumn += AutoGridColumnManagerTeilnehmer_CustomConfigureColumn;
         }
 
-        private void AutoGridColumnManagerTeilnehmer_CustomConfigureColumn(GridColumn obj)
+        private void AutoGridColumnManagerTeilnehmer_CustomConfigureColumn(GridColumn column)
         {
-            switch (obj.FieldName)
+            switch (column.FieldName)
             {
                 case "KmPrivat":
                 case "KmUnbefestigteStraßen":
                     // Both mileage columns use a km format with 2 decimals, the same as the
                     // single-trip text edits.
-                    new TextEditLängeKmFormatInitializer(obj.ColumnEdit as RepositoryItemTextEdit, 2);
+                    new TextEditLängeKmFormatInitializer(column.ColumnEdit as RepositoryItemTextEdit, 2);
                     break;
                 case "Auslagen":
-                    new TextEditCurrencyFormatInitializer(obj.ColumnEdit as RepositoryItemTextEdit);
+                    new TextEditCurrencyFormatInitializer(column.ColumnEdit as RepositoryItemTextEdit);
                     break;
             }
         }

@@ -285,7 +285,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				controller.SetBelegNr();
 			};
 		}
-		private void Firma_FirmaIdSelected(int? obj)
+		private void Firma_FirmaIdSelected(int? firmaId)
 		{
 			controller.SetBelegNr();
 		}

@@ -566,7 +566,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         # region Methoden des Container-Vertrages
 
-        private void Firma_FirmaIdSelected(int? obj)
+        private void Firma_FirmaIdSelected(int? firmaId)
         {
             Requery();
         }

@@ -72,12 +72,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             GemarkungsControl.AutoGridColumnManager.PrepareColumn += AutoGridColumnManager_PrepareColumn_MakeNutzungsartWordWrap;
         }
 
-        private void AutoGridColumnManager_PrepareColumn_MakeNutzungsartWordWrap(GridColumn obj)
+        private void AutoGridColumnManager_PrepareColumn_MakeNutzungsartWordWrap(GridColumn column)
         {
-            if (obj.FieldName == "Nutzungsart")
+            if (column.FieldName == "Nutzungsart")
             {
                 // A memo editor lets long Nutzungsart text wrap inside its cell.
-                obj.ColumnEdit = new RepositoryItemMemoEdit();
+                column.ColumnEdit = new RepositoryItemMemoEdit();
             }
         }
 

@@ -47,11 +47,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         #region events
 
-        private void AutoGridColumnManager_CustomConfigureColumn_SpalteSortierungUmbenennen(DevExpress.XtraGrid.Columns.GridColumn obj)
+        private void AutoGridColumnManager_CustomConfigureColumn_SpalteSortierungUmbenennen(DevExpress.XtraGrid.Columns.GridColumn column)
         {
             // Adds the missing space to the caption that is otherwise taken from the field name.
-            if (obj.FieldName == "SortierungAuftragsübersicht")
-                obj.Caption = "Sortierung Auftragsübersicht";
+            if (column.FieldName == "SortierungAuftragsübersicht")
+                column.Caption = "Sortierung Auftragsübersicht";
         }            
 
         #endregion
