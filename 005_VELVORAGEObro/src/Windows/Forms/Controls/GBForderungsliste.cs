@@ -407,7 +407,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             var gridViewMain = control.GridViewMain;
             var abcp = GridContextMenuExtensions.CreateOrGetContextMenu(GridControl);
             abcp.AddRowHeaderMonitor()
-                .AddResetPasswords(gridViewMain, gsx, gsy);
+                .AddResetPasswords(gridViewMain, GetRows, ResetPasswords);
         }
 
         private void InitExecutor()
@@ -448,7 +448,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// Supplies the rows and the reset action to the password-reset menu entry; the selected
         /// objects are passed straight to the reset command.
         /// </summary>
-        private object gsx() => ViewModel.DataSource;
-        private void gsy(object[] o) => ViewModel.ResetPasswordsCommand.Execute(o);
+        private object GetRows() => ViewModel.DataSource;
+        private void ResetPasswords(object[] selectedObjects) => ViewModel.ResetPasswordsCommand.Execute(selectedObjects);
     }
 }
