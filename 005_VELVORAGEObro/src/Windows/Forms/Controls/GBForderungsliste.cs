@@ -261,19 +261,19 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         public override bool WriteReport(ReportWriter rp)
         {
-            bool b = false;
+            bool written = false;
             // The finally block guarantees the wait dialog closes even when report generation
             // throws; the exception still propagates.
             WaitController.Show("Forderungsliste Druckansicht", "Die Druckansicht der Forderungsliste wird geladen ...");
             try
             {
-                b = WriteForderungslisteReport(rp);
+                written = WriteForderungslisteReport(rp);
             }
             finally
             {
                 WaitController.Hide();
             }
-            return b;
+            return written;
         }
 
         private bool WriteForderungslisteReport(ReportWriter rp)

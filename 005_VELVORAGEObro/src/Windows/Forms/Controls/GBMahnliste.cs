@@ -82,13 +82,13 @@ public class GBMahnliste : GridControlView<MahnlisteViewModel>
    {
       // The list is written only when the base report was written, and the base result is passed
       // back.
-      bool b = base.WriteReport(rp);
-      if (b)
+      bool written = base.WriteReport(rp);
+      if (written)
       {
          rp.WriteSubTitel("Liste der Mahnungen");
          rp.Write(GridControl, false);
       }
-      return b;
+      return written;
    }
 
    private void InitRepositoryFilter()

@@ -754,8 +754,8 @@ WHERE Tagebuchpflicht=1;
                     listeÜbersicht.mitarbeiter.Select(mitarbeiterID);
 
                     SetÜberschrift();
-                    bool b = reportFür1Mit(rp, tabelleStdSum, (int)mitarbeiterID, dsTagestamm);
-                    datenAusgebenGesamt |= b;
+                    bool datenAusgegeben = reportFür1Mit(rp, tabelleStdSum, (int)mitarbeiterID, dsTagestamm);
+                    datenAusgebenGesamt |= datenAusgegeben;
                 }
             }
         }

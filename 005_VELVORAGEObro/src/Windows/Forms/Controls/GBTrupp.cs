@@ -236,12 +236,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         protected override bool Delete()
         {
-            bool b = base.Delete();
+            bool deleted = base.Delete();
 
             // Turns off the selector after deletion so it no longer queries the removed crew.
             listItemSelectorControl1.Active = false;
 
-            return b;
+            return deleted;
         }
 
         #endregion

@@ -1268,7 +1268,7 @@ from GBTagezeile";
         private void UpdategbButtonNebenkosten()
         {
             CurrencyManager cm = Grid.CurrencyManager;
-            bool b = false;
+            bool hatAuftrag = false;
             if (cm != null && cm.Position >= 0)
             {
                 DataRowView row = cm.Current as DataRowView;
@@ -1276,13 +1276,13 @@ from GBTagezeile";
                 {
                     if (row["#Auftrag"] is int)
                     {
-                        b = true;
+                        hatAuftrag = true;
                     }
 
                 }
 
             }
-            gbButtonNebenkosten.Enabled = b;
+            gbButtonNebenkosten.Enabled = hatAuftrag;
         }
 
         private void gbButtonEingabeWiederholen_Click(object sender, EventArgs e)
