@@ -651,7 +651,7 @@ join GBMitarbeitergruppeStundensatz
           return false;
         }
 
-        bool b = base.CheckAll();
+        bool hatFehler = base.CheckAll();
 
 
         if (_currentelem != null)
@@ -659,7 +659,7 @@ join GBMitarbeitergruppeStundensatz
           if (DataSet != null)
           {
             CreateSumme();
-            if (!b)
+            if (!hatFehler)
             {
               foreach (DataRow row in DataSet.Tables[0].Rows)
               {
@@ -668,7 +668,7 @@ join GBMitarbeitergruppeStundensatz
                   if (row["#Mitarbeitergruppe"] is DBNull)
                   {
                     ErrorMessage(ml.ml_string(2181, "Eine Mitarbeitergruppe wurde nicht angegeben."));
-                    b = true;
+                    hatFehler = true;
                     break;
                   }
                 }
@@ -676,7 +676,7 @@ join GBMitarbeitergruppeStundensatz
             }
           }
         }
-        return b;
+        return hatFehler;
       }
 
 
@@ -881,15 +881,15 @@ join GBMitarbeitergruppeStundensatz
             // outer check skips it.
             double x = (100.0*getDouble(summenRow["Auftragstunden"]))/value;
             double y = getDouble(summenRow["Planstunden"]);
-            int b = 0;
+            int anzahlGruppen = 0;
             foreach (DataRow row in DataSet.Tables[0].Rows)
             {
               if ((row.RowState != DataRowState.Deleted) && ((int) row["#mitarbeitergruppe"] > -1))
               {
-                b++;
+                anzahlGruppen++;
               }
             }
-            if (b != 0)
+            if (anzahlGruppen != 0)
             {
               foreach (DataRow row in DataSet.Tables[0].Rows)
               {
@@ -897,7 +897,7 @@ join GBMitarbeitergruppeStundensatz
                 {
                   // subtrahieren der bereits geleisteten Stunden von der Stunden die erledigt sein sollen, dies mach aber nur sinn, wenn
                   // es mehr als die bereits geleisteten Stunden sind deswegen Division durch Null gibt sonst einen Fehler
-                  row["Planstunden"] = getDouble(row["Planstunden"]) + (x - y)/b;
+                  row["Planstunden"] = getDouble(row["Planstunden"]) + (x - y)/anzahlGruppen;
 
                   rowCalc(row);
                 }

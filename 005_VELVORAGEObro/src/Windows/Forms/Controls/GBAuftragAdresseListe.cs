@@ -252,14 +252,14 @@ where #Auftrag in (select #Auftrag#Hauptauftrag from GBAuftrag where ID in ({0})
                         && currentrow["_readonly"].Equals(r["_readonly"]))
                     {
                         ((Adresstyp)currentrow["Adresstypen"]).Add((int)r["#Adresstyp"]);
-                        string b = r["Bemerkung"].ToString();
-                        if (b.Length > 0)
+                        string bemerkung = r["Bemerkung"].ToString();
+                        if (bemerkung.Length > 0)
                         {
                             if (currentrow["Bemerkung"].ToString().Length > 0)
                             {
-                                b = " " + b;
+                                bemerkung = " " + bemerkung;
                             }
-                            currentrow["Bemerkung"] = currentrow["Bemerkung"].ToString() + b;
+                            currentrow["Bemerkung"] = currentrow["Bemerkung"].ToString() + bemerkung;
                         }
                         r.Delete();
                         // Deleting the row removes it from the DefaultView, so the index is

@@ -673,9 +673,9 @@ values(?,?,?,?,?,?,?,?,?,?,?,?,?)", transaction.Connection, transaction))
 
         private void radio_CheckedChanged(object sender, EventArgs e)
         {
-            bool b = radioLastschrift.Checked;
+            bool lastschrift = radioLastschrift.Checked;
 
-            layoutControlItemEmpfängerPflichtiger.Text = b ? ml.ml_string(4849, "Zahlungspflichtiger:") : ml.ml_string(1070, "Zahlungsempfänger:");
+            layoutControlItemEmpfängerPflichtiger.Text = lastschrift ? ml.ml_string(4849, "Zahlungspflichtiger:") : ml.ml_string(1070, "Zahlungsempfänger:");
             Eingangsrechnung.SelectedValue = null;
 
             EnableControls();
