@@ -952,10 +952,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
                     // Forcen
                     // bzw. akzeptieren
-                    string val = dr["Kurzname"].ToString().ToUpper();
-                    if (val != dr["Kurzname"].ToString())
+                    string kurzname = dr["Kurzname"].ToString().ToUpper();
+                    if (kurzname != dr["Kurzname"].ToString())
                     {
-                        dr["Kurzname"] = val;
+                        dr["Kurzname"] = kurzname;
                     }
                     // falls mit den Spaltennamen was geschieht, muß auch diese Abfrage angepasst werden!!!
                     AdressDataManager m = new AdressDataManager();

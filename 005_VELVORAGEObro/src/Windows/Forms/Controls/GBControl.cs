@@ -1748,17 +1748,17 @@ where {2} is null and ID={3}", columnName, selectFromCurrentElementFor, columnNa
 
         protected virtual bool Delete()
         {
-            bool res = false;
+            bool deleted = false;
             if (CurrentElem != null && CurrentElem.ElementTyp != null && CurrentElem.ElementId != null)
             {
                 int id = Convert.ToInt32(CurrentElem.ElementId);
 
-                res = DelObjekt.Delete(CurrentElem.ElementTyp, id, DbConnector);
+                deleted = DelObjekt.Delete(CurrentElem.ElementTyp, id, DbConnector);
 
-                if (res) Reset();
+                if (deleted) Reset();
             }
 
-            return res;
+            return deleted;
         }
 
         protected virtual void Merge()
