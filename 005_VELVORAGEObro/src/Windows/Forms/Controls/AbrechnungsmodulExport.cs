@@ -100,9 +100,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			var baseEdit = (BaseEdit)sender;
 			// A null value keeps the service list of the previous module.
-			var val = (int?)baseEdit.EditValue;
-			if (val.HasValue)
-				this.repository.LoadArtikelDataByModulID(val.Value);
+			var modulId = (int?)baseEdit.EditValue;
+			if (modulId.HasValue)
+				this.repository.LoadArtikelDataByModulID(modulId.Value);
 		}
 
 		private void radioGroup1_SelectedIndexChanged(object sender, EventArgs e)

@@ -186,15 +186,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
 		/// </summary>
 		private string GetTabellenPrefix()
 		{
-			string tmpTable = this.from;
-			if (!string.IsNullOrWhiteSpace(tmpTable))
+			string tabelle = this.from;
+			if (!string.IsNullOrWhiteSpace(tabelle))
 			{
-				int tmpIndex = tmpTable.IndexOf(" ");
-				if (tmpIndex > -1)
+				int spaceIndex = tabelle.IndexOf(" ");
+				if (spaceIndex > -1)
 				{
-					tmpTable = tmpTable.Substring(0, tmpIndex);
+					tabelle = tabelle.Substring(0, spaceIndex);
 				}
-				return tmpTable + ".";
+				return tabelle + ".";
 			}
 			return string.Empty;
 		}

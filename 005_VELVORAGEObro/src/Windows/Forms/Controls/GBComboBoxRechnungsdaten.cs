@@ -87,9 +87,9 @@ where #Rechnungsdaten is not null AND gbrechnung.ID NOT IN (select #RECHNUNG fro
     public void SetFilter()
     {
       // Throws if AuftragCombobox has not been set.
-      object val = AuftragCombobox.SelectedValue;
-      if (val is int)
-        where = "#auftrag = " + val;
+      object auftragId = AuftragCombobox.SelectedValue;
+      if (auftragId is int)
+        where = "#auftrag = " + auftragId;
       else
         where = "#auftrag is null";
       Requery();

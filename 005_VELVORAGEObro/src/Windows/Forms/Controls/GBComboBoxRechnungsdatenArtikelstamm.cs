@@ -54,9 +54,9 @@ INNER JOIN {from} ON a.#Artikelstamm=GBRechnungsdatenartikelstamm.#Artikelstamm)
       if (Designer.DesignMode) return;
 
       // Throws if ComboBoxRechnungsdaten has not been set.
-      object val = ComboBoxRechnungsdaten.SelectedValue;
-      if (val is int)
-        where = "#Rechnungsdaten = " + val + " AND #Rechnungsmodul=" + RechnungsmodulID;
+      object rechnungsdatenId = ComboBoxRechnungsdaten.SelectedValue;
+      if (rechnungsdatenId is int)
+        where = "#Rechnungsdaten = " + rechnungsdatenId + " AND #Rechnungsmodul=" + RechnungsmodulID;
       else
         where = "ID=-1";
 
