@@ -486,8 +486,8 @@ join GBMitarbeitergruppeStundensatz
         }
 
         // With no staff groups at all the grid becomes read-only.
-        object o = GBDB.Instance.CreateCommand("select top 1 (id) from gbmitarbeitergruppe").ExecuteScalar();
-        ReadOnly = o is DBNull;
+        object ersteGruppe = GBDB.Instance.CreateCommand("select top 1 (id) from gbmitarbeitergruppe").ExecuteScalar();
+        ReadOnly = ersteGruppe is DBNull;
 
         base.SetSelect(e);
         // The read-only state is lifted while setting up columns, constraints and helper rows, and

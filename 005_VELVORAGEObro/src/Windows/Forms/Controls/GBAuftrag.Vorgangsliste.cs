@@ -233,8 +233,8 @@ where #Mitarbeitergruppe = {gruppenID} AND #Stundensatz = {stundensatzId}";
 			/// </summary>
 			private void SetVorbelegung(int stundensatzId, DataRow dr, bool aussen)
 			{
-				object o = (aussen) ? dr["StundenAussen"] : dr["StundenInnen"];
-				if (o is double)
+				object stunden = (aussen) ? dr["StundenAussen"] : dr["StundenInnen"];
+				if (stunden is double)
 				{
 					DataRow found = null;
 					// Deleted rows still match Select by value and are skipped, so a deleted row
@@ -256,7 +256,7 @@ where #Mitarbeitergruppe = {gruppenID} AND #Stundensatz = {stundensatzId}";
 						DataSet.Tables[0].Rows.Add(found);
 					}
 
-					found["Planstunden"] = o;
+					found["Planstunden"] = stunden;
 					found["Stundensatz"] = GetStundensatzFor((int)dr["#Mitarbeitergruppe"], stundensatzId, aussen);
 					found["Auftragstunden"] = getAuftragstunden((int)found["#Mitarbeitergruppe"]);
 					rowCalc(found);
@@ -297,10 +297,10 @@ where #auftrag={_auftragsID} and a.#mitarbeitergruppe={mitarbeiterGruppeID}";
 					// The current rate starts equal to the original rate; the user may override
 					// Stundensatz later, while urspr._Stundensatz stays read-only.
 					dr["Stundensatz"] = dr["urspr._Stundensatz"];
-					object o = getAuftragstunden((int)dr["#Mitarbeitergruppe"]);
-					if (!(o is DBNull))
+					object auftragstunden = getAuftragstunden((int)dr["#Mitarbeitergruppe"]);
+					if (!(auftragstunden is DBNull))
 					{
-						dr["Auftragstunden"] = o;
+						dr["Auftragstunden"] = auftragstunden;
 						rowCalc(dr);
 					}
 				}
