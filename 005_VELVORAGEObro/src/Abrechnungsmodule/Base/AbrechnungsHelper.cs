@@ -2137,16 +2137,16 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
         private void SetAnzahl(DataRow row)
         {
             AbrechnungsartBerechnung berechnung = row["_AbrechnungsartBerechnung"] as AbrechnungsartBerechnung;
-            var obj = row["Anzahl"];
+            var anzahl = row["Anzahl"];
 
-            if (obj is float)
+            if (anzahl is float)
             {
                 foreach (DataRow r in TableAbrechnungsarten.Rows)
                 {
                     // Both sides are typed as object, so this compares references. It matches
                     // every row showing the same calculation instance.
                     if (r["_AbrechnungsartBerechnung"] == berechnung)
-                        r["Anzahl"] = obj;
+                        r["Anzahl"] = anzahl;
                 }
             }
         }
