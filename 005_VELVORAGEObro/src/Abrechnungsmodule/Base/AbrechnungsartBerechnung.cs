@@ -1530,12 +1530,12 @@ WHERE a.#Konto IS NOT NULL;
                     // Adds one row per HTML line. Each new row starts from the item array of the
                     // row before it, so every added row carries the same base values and only the
                     // HTML column differs.
-                    foreach (ArrayList array in htmlZeilenListe)
+                    foreach (ArrayList htmlZeile in htmlZeilenListe)
                     {
                         DataRow newRow = table.NewRow();
                         newRow.ItemArray = row.ItemArray;
 
-                        row[HTMLSpaltenName] = array;
+                        row[HTMLSpaltenName] = htmlZeile;
                         table.Rows.Add(row);
 
                         row = newRow;
