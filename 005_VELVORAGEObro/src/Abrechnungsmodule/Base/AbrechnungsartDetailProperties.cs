@@ -491,16 +491,16 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
 			foreach (PropertyDescriptor pd in baseProps)
 			{
-				bool flag = true;
+				bool browsable = true;
 				foreach (Attribute att in pd.Attributes)
 				{
 					if (att is GEObüro.ComponentModel.DynamicBrowsableAttribute)
 					{
-						flag = ((GEObüro.ComponentModel.DynamicBrowsableAttribute)att).Enabled(this, pd);
+						browsable = ((GEObüro.ComponentModel.DynamicBrowsableAttribute)att).Enabled(this, pd);
 						break;
 					}
 				}
-				if (flag) newProps.Add(pd);
+				if (browsable) newProps.Add(pd);
 			}
 			return newProps;
 		}

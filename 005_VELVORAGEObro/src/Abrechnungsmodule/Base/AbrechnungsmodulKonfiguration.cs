@@ -503,18 +503,18 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 
 				foreach (PropertyDescriptor pd in baseProps)
 				{
-					bool flag = true;
+					bool browsable = true;
 
 					foreach (Attribute att in pd.Attributes)
 					{
 						if (att is DynamicBrowsableAttribute)
 						{
-							flag = ((DynamicBrowsableAttribute)att).Enabled(this, pd);
+							browsable = ((DynamicBrowsableAttribute)att).Enabled(this, pd);
 							break;
 						}
 					}
 
-					if (flag)
+					if (browsable)
 						filteredProps.Add(pd);
 				}
 
