@@ -40,13 +40,13 @@ internal class AdresseController
     {
         var plz = Trim(Adresse.Plz);
         var ort = Trim(Adresse.Ort);
-        var str = Trim(Adresse.Strasse ?? string.Empty);
+        var strasse = Trim(Adresse.Strasse ?? string.Empty);
 
-        if (Find(ref ort, ref plz, ref str, ref ortsteil))
+        if (Find(ref ort, ref plz, ref strasse, ref ortsteil))
         {
             Adresse.Plz = plz;
             Adresse.Ort = ort;
-            Adresse.Strasse = str;
+            Adresse.Strasse = strasse;
             return true;
         }
 
@@ -99,9 +99,9 @@ internal class AdresseController
         string? ortsteil = null;
         var postfachOrt = Trim(Adresse.PostfachOrt);
         var postfachPlz = Trim(Adresse.PostfachPlz);
-        var str = Trim(Adresse.Strasse ?? string.Empty);
+        var strasse = Trim(Adresse.Strasse ?? string.Empty);
 
-        if (Find(ref postfachOrt, ref postfachPlz, ref str, ref ortsteil))
+        if (Find(ref postfachOrt, ref postfachPlz, ref strasse, ref ortsteil))
         {
             Adresse.PostfachPlz = postfachPlz;
             Adresse.PostfachOrt = postfachOrt;
