@@ -133,9 +133,9 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.KoStat
                 NullValueHandling = NullValueHandling.Ignore
             };
 
-            foreach (AbrechnungsartBerechnung obj in kostatParameter.Berechnungen)
+            foreach (AbrechnungsartBerechnung berechnung in kostatParameter.Berechnungen)
             {
-                AbrechnungsartBaseDefault[] kodaten = obj.GetKoStatDaten();
+                AbrechnungsartBaseDefault[] kodaten = berechnung.GetKoStatDaten();
 
                 if (kodaten?.Length > 0)
                 {
@@ -144,7 +144,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.KoStat
                     var ab = kodaten[0];
                    
                     var ansatz = this.CreateAnsatz();
-                    ansatz.Ident = obj.Ident;
+                    ansatz.Ident = berechnung.Ident;
                     MapAbrechnung(mapper, ab, ansatz);
 
                     var content = JsonConvert.SerializeObject(ansatz, jsonSetting);
