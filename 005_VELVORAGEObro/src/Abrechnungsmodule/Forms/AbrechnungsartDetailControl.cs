@@ -1068,7 +1068,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 		/// </summary>
 		public string StripTags(string source)
 		{
-			char[] array = new char[source.Length];
+			char[] result = new char[source.Length];
 			int index = 0;
 			bool inside = false;
 
@@ -1087,11 +1087,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 				}
 				if (!inside)
 				{
-					array[index] = let;
+					result[index] = let;
 					index++;
 				}
 			}
-			return new string(array, 0, index);
+			return new string(result, 0, index);
 		}
 
 		internal void TableHelper_DatenChanged(object sender, EventArgs e)
