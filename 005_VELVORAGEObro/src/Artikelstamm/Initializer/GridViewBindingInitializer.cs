@@ -79,13 +79,13 @@ namespace VELVORA.GEObüro.Artikelstamm.Initializer
             var result = new List<IArtikel>();
 
             int[] selectedRows = gridView.GetSelectedRows();
-            foreach (var item in selectedRows)
+            foreach (var rowHandle in selectedRows)
             {
-                var item2 = gridView.GetRow(item) as IArtikel;
+                var artikel = gridView.GetRow(rowHandle) as IArtikel;
 
-                if (item2 != null)
+                if (artikel != null)
                 {
-                    result.Add(item2);
+                    result.Add(artikel);
                 }
             }
 
