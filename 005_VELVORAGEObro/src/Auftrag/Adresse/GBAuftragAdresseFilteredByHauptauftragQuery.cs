@@ -24,10 +24,10 @@ namespace VELVORA.GEObüro.Auftrag.Adresse
             QueryCreated += OnQueryCreated;
         }
 
-        private void OnQueryCreated(Query obj)
+        private void OnQueryCreated(Query query)
         {
             // Without a builder, the join and the Abschnitt columns are skipped.
-            auftragQueryBuilder?.AddAuftragsJoinAndAbschnittColumns(obj, "t");
+            auftragQueryBuilder?.AddAuftragsJoinAndAbschnittColumns(query, "t");
         }
 
         protected override void AddWhere(Query query)
