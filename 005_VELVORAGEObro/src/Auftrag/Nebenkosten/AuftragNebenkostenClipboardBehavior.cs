@@ -40,9 +40,9 @@ namespace VELVORA.GEObüro.Auftrag.Nebenkosten
             autoGridColumnInitializer.Clipboard.PrepareDataObject -= Clipboard_PrepareDataObject;
         }
 
-        private void Clipboard_PrepareDataObject(object obj)
+        private void Clipboard_PrepareDataObject(object dataObject)
         {
-            var data = obj as DataObject;
+            var data = dataObject as DataObject;
 
             // Only row-array data is changed; any other clipboard format is left as it is.
             if (data.GetData(typeof(List<object[]>)) is List<object[]> rowObjectsList)
