@@ -58,13 +58,13 @@ namespace VELVORA.GEObüro.ComponentModel
 			{
 				if (attribute is DisplayInLineObjectsAttribute)
 				{
-					Object obj = descr.GetValue(SelectedObject);
+					Object propertyValue = descr.GetValue(SelectedObject);
 
 					// A marked property whose value is not a collection disappears without adding
 					// rows.
-					if (obj is ICollection)
+					if (propertyValue is ICollection)
 					{
-						foreach (Object o in (ICollection) obj)
+						foreach (Object o in (ICollection) propertyValue)
 						{
 							if (o is cPropertyItem)
 							{
