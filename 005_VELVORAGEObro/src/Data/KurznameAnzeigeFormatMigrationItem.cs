@@ -28,12 +28,12 @@ namespace VELVORA.GEObüro.Data
 					var arrKurzname = kurzname.Split(new[] { ',' });
 
 					string user = string.Empty;
-					foreach (string str in arrKurzname)
+					foreach (string teil in arrKurzname)
 					{
-						if (str.Contains("Artikelstamm"))
+						if (teil.Contains("Artikelstamm"))
 							continue;
 
-						user = string.Format("{0}{1} ", user, str.Trim());
+						user = string.Format("{0}{1} ", user, teil.Trim());
 					}
 					kurznameAnzeigen.SetValue(user);
 				}
