@@ -396,12 +396,12 @@ INNER JOIN
 		/// <returns>id1,id2,...</returns>
 		public static string GetIdAuflistung(int[] ids)
 		{
-			string str;
+			string idAuflistung;
 			lock (idListLock)
 			{
 				if (ids == null || ids.Length == 0)
 				{
-					str = "-1";
+					idAuflistung = "-1";
 				}
 				else
 				{
@@ -413,10 +413,10 @@ INNER JOIN
 					}
 					// Drops the trailing comma that the loop appended.
 					builder.Length--;
-					str = builder.ToString();
+					idAuflistung = builder.ToString();
 				}
 			}
-			return str;
+			return idAuflistung;
 		}
 
 #endregion
