@@ -1016,12 +1016,12 @@ left join GBTitel titel2 on titel2.ID=GBAdresse.#Titel#Titel2 ";
 			// With "+", "Herr" in the name or salutation becomes the accusative "Herrn", using the
 			// localised texts.
 			if ( c == 'n' || c == 't' ) {
-				var str = value as string;
-				if ( str != null && opts.IndexOf('+') >= 0 ) {
-					if ( str == ml.ml_string( 1964, "Herr" ) )
+				var text = value as string;
+				if ( text != null && opts.IndexOf('+') >= 0 ) {
+					if ( text == ml.ml_string( 1964, "Herr" ) )
 						value = ml.ml_string( 4572, "Herrn" );
-					else if ( str.StartsWith( ml.ml_string( 4573, "Herr " ) ) )
-						value = str.Replace( ml.ml_string( 4573, "Herr " ), ml.ml_string( 4574, "Herrn " ) );
+					else if ( text.StartsWith( ml.ml_string( 4573, "Herr " ) ) )
+						value = text.Replace( ml.ml_string( 4573, "Herr " ), ml.ml_string( 4574, "Herrn " ) );
 				}
 			}
 			return value;

@@ -55,8 +55,8 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 			if (s.GetParameter(2) == null)
 				return string.Empty;
 			try {
-				var str = s.GetParameter(0).ToString();
-				var res = str.Split(s.GetParameter(1).ToString()[0]);
+				var text = s.GetParameter(0).ToString();
+				var res = text.Split(s.GetParameter(1).ToString()[0]);
 				var r = (int)s.GetParameter(2);
 				return res[r - 1].ToString();
 			} catch (Exception) {
