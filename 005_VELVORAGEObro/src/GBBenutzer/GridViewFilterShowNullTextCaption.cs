@@ -29,9 +29,9 @@ namespace VELVORA.GEObüro.GBBenutzer
                 // on this column first.
                 string newCaption = e.Column.ColumnEdit.NullText;
 
-                foreach (object obj in itemCollection)
+                foreach (object entry in itemCollection)
                 {
-                    if (obj is FilterItem filterItem)
+                    if (entry is FilterItem filterItem)
                     {
                         // These captions are the German grid texts; "(Alle)" stays, "(Leer)" is
                         // renamed, any other bracketed special entry is dropped.
