@@ -159,10 +159,10 @@ SELECT GBRechnung.ID
 FROM GBRechnung 
 WHERE Nummer=" + nummer;
 			var cmd = connector.CreateCommand(sql);
-			var obj = cmd.ExecuteScalar();
-			if (!(obj is DBNull) && (obj != null))
+			var rechnungsId = cmd.ExecuteScalar();
+			if (!(rechnungsId is DBNull) && (rechnungsId != null))
 			{
-				return Convert.ToInt32(obj);
+				return Convert.ToInt32(rechnungsId);
 			}
 			return DBNull.Value;
 		}
@@ -174,10 +174,10 @@ SELECT #Auftrag
 FROM GBRechnung 
 WHERE ID={rechnungsId}";
 			var cmd = connector.CreateCommand(sql);
-			var obj = cmd.ExecuteScalar();
-			if (!(obj is DBNull) && (obj != null))
+			var auftragsId = cmd.ExecuteScalar();
+			if (!(auftragsId is DBNull) && (auftragsId != null))
 			{
-				return Convert.ToInt32(obj);
+				return Convert.ToInt32(auftragsId);
 			}
 			return DBNull.Value;
 		}
@@ -190,10 +190,10 @@ FROM GBRechnung
 join GBVorgang ON GBVorgang.ID=#Vorgang 
 WHERE GBRechnung.ID={rechnungsId}";
 			var cmd = connector.CreateCommand(sql);
-			var obj = cmd.ExecuteScalar();
-			if (!(obj is DBNull) && (obj != null))
+			var adressId = cmd.ExecuteScalar();
+			if (!(adressId is DBNull) && (adressId != null))
 			{
-				return Convert.ToInt32(obj);
+				return Convert.ToInt32(adressId);
 			}
 			return DBNull.Value;
 		}
@@ -204,14 +204,14 @@ SELECT Sum(Betrag)
 FROM GBBuchung 
 WHERE #rechnung={rechnungsId}";
 			var cmd = connector.CreateCommand(sql);
-			var obj = cmd.ExecuteScalar();
+			var soll = cmd.ExecuteScalar();
 			// With no bookings Sum yields DBNull, which is returned unchanged, so Soll stays
 			// empty.
-			if (!(obj is DBNull))
+			if (!(soll is DBNull))
 			{
-				return Convert.ToDecimal(obj);
+				return Convert.ToDecimal(soll);
 			}
-			return obj;
+			return soll;
 		}
 
 		private string[] GetRechnungsNummernFrom(string text)
