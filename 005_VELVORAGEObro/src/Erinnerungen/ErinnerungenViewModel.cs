@@ -98,7 +98,7 @@ namespace VELVORA.GEObüro.Erinnerungen
             ExecuteAbfragenCommand.RaiseCanExecuteChanged();
         }
 
-        private void ExecuteAbfragen(object obj)
+        private void ExecuteAbfragen(object parameter)
         {
             controller.Execute(SelectedAbfrage);
         }

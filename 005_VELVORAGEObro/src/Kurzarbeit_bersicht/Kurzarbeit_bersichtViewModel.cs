@@ -101,9 +101,9 @@ namespace VELVORA.GEObüro.Kurzarbeitübersicht
 			}
 		}
 
-		private void ExecuteTagebuch(object obj)
+		private void ExecuteTagebuch(object parameter)
 		{
-			var row = (DataRow) obj;
+			var row = (DataRow) parameter;
 
             // Rows in Added or Detached state never open the diary.
             if (IsNewRow(row)) return;
