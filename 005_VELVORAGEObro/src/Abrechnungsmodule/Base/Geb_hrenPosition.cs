@@ -36,8 +36,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 		}
 
 		protected override bool isEmpty() {
-			var ret = Anzahl == 0 || Gebühr == 0 || !Abrechnen;
-			return ret;
+			return Anzahl == 0 || Gebühr == 0 || !Abrechnen;
 		}
 
 		protected override ICalculator CreateCalculator() {
