@@ -56,8 +56,7 @@ SELECT #Auftrag, ?, Ansatzname, Konfig, IsVorlage
 FROM GBRechnungsdaten
 WHERE Id=?; select coalesce(Scope_Identity(),@@IDENTITY);";
 
-      var result = dbConnector.ExecuteScalar<int>(sqlInsert, nächsteAnsatznummer, ansatzId);
-      return result;
+      return dbConnector.ExecuteScalar<int>(sqlInsert, nächsteAnsatznummer, ansatzId);
     }
 
     /// <summary>
