@@ -540,8 +540,7 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
             var adresstypId = rowAccessor.GetAdresstypIdFromRow(row);
             var fkId = rowAccessor.GetForeignKeyIdFromRow(row);
 
-            var result = detailsColumnId == fkId && !adresstypIds.Contains(adresstypId);
-            return result;
+            return detailsColumnId == fkId && !adresstypIds.Contains(adresstypId);
         }
 
         private bool AdresstypIsMissingInAuftragAdresseDetailsTable(int adresstypId, int detailsColumnId)

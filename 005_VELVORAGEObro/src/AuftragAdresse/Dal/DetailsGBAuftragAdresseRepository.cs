@@ -44,8 +44,7 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
                 return -1;
             }
 
-            var result = (int)row["#adresse"];
-            return result;
+            return (int)row["#adresse"];
         }
     }
 }

@@ -69,14 +69,12 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
             // empty selection gives "IN ()", which is not valid SQL.
             var auftragIds = GetAuftragIds();
 
-            var result = GetCountFromVorgänge(adresseId, auftragIds) + GetCountFromAuftragGemarkung(adresseId, auftragIds);
-            return result;
+            return GetCountFromVorgänge(adresseId, auftragIds) + GetCountFromAuftragGemarkung(adresseId, auftragIds);
         }
 
         private string GetAuftragIds()
         {
-            var result = string.Join(",", idSelections.Value.Ids);
-            return result;
+            return string.Join(",", idSelections.Value.Ids);
         }
 
         private int GetCountFromAuftragGemarkung(object adresseId, string auftragIds)
@@ -86,8 +84,7 @@ SELECT COUNT(*)
 FROM GBAuftragGemarkung
 WHERE #Auftrag IN ({auftragIds}) AND #Adresse={Convert.ToInt32(adresseId)}
 ";
-            var result = connector.ExecuteScalar<int>(sql);
-            return result;
+            return connector.ExecuteScalar<int>(sql);
         }
 
         private int GetCountFromVorgänge(object adresseId, string auftragIds)
