@@ -575,8 +575,7 @@ namespace VELVORA.GEObüro.Data
          {
             // Expands %NAME% entries in the whole text. Unknown names stay as they are, so the
             // inherited name lookup is not used.
-            var result = Environment.ExpandEnvironmentVariables(s);
-            return result;
+            return Environment.ExpandEnvironmentVariables(s);
          }
          protected override string GetErsetzungsWert(int auftragsId)
          {

@@ -765,8 +765,7 @@ FROM (
 
 ) a order by Exist DESC
 ";
-			var result = connector.ExecuteScalar<bool?>(select);
-			return result;
+			return connector.ExecuteScalar<bool?>(select);
 		}
 
 		private bool IsLast(int docId, string signature)

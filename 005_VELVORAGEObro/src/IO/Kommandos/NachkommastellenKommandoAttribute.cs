@@ -31,8 +31,7 @@ namespace VELVORA.GEObüro.IO.Kommandos
 
             NachkommastellenKommandoProcessor p = new NachkommastellenKommandoProcessor();
             Kommando c = new Kommando("decimals", new object[] { value, precision });
-            object o = p.Process(c);
-            return o;
+            return p.Process(c);
         }
 
         protected virtual Nullable<int> GetPrecision()
