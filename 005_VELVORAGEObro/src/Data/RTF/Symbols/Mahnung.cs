@@ -160,7 +160,6 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 			return wert is System.DateTime?((DateTime)wert).ToShortDateString():"";
 		}
 
-		// #4046
 		// Mahnzins nach § 288 BGB. wenn im Brief das Symbol {SYMBOL=MAHNZINSERHEBUNG} vorkommt
 		private string ErhebeMahnzinen(Objekt.ObjektSymbol s)
 		{
@@ -198,7 +197,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 						    dMahngeb = 5;
 
 						break;
-					case "HE"://#3948 // nicht angepasst 17.07.2009 wenn unbedingt gebraucht und richtig, wäre besser aus RVG extern berechnen
+					case "HE":// nicht angepasst 17.07.2009 wenn unbedingt gebraucht und richtig, wäre besser aus RVG extern berechnen
 						if (rest <= 500)
 							dMahngeb = 11;
 						else if (rest <= 1000)
@@ -306,7 +305,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 		{
 			decimal mahngeb = 6.0m;
 			if (RestForderung > 50.0m)
-				mahngeb += (decimal)(((int)RestForderung - 50) / 100); //#4143 auf volle € abgerundet
+				mahngeb += (decimal)(((int)RestForderung - 50) / 100); // auf volle € abgerundet
 
 			// The cap of 52 applies only once interest has been calculated, so it depends on
 			// MAHNZINS coming earlier in the letter.
@@ -359,19 +358,19 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 			if (s.ParameterDefined(1)) mahnstufe= (int) s.GetParameter(1);
 			
 			int tage=DateTime.Today.Subtract(start).Days;
-			decimal rest = RestForderung; //#4143
+			decimal rest = RestForderung;
 			bool berechnungLand = false;
 
 			if (örf)
 			{
 				// Counts started 30-day periods, e.g. 45 days gives 2, and 0 days still gives 1.
-				int maxtage = (tage/30)+1; //#4375
+				int maxtage = (tage/30)+1;
 				berechnungLand = true;
 
 				switch (land)
 				{
 					case "HE":
-						#region Hessen //#3948
+						#region Hessen
 						// HE: 1 per started 30-day period for each full 100 of the claim; e.g.
 						// 1250 over 45 days gives 12 × 2 = 24.
 						rest = (int)(rest / 100) * 100;
