@@ -1104,9 +1104,9 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
             if (mitarbeiterGruppen.Count > 0)
             {
                 // aussen selects the outside rate column, otherwise the inside rate is used.
-                string o = aussen ? "StundensatzAussen" : "StundensatzInnen";
+                string spaltenName = aussen ? "StundensatzAussen" : "StundensatzInnen";
 
-                decimal stundensatz = (decimal)mitarbeiterGruppen[mitarbeiterGruppenId][o];
+                decimal stundensatz = (decimal)mitarbeiterGruppen[mitarbeiterGruppenId][spaltenName];
                 // Example: 2.5 hours at a rate of 60.00 gives 150.00.
                 return (decimal)hours * stundensatz;
             }
