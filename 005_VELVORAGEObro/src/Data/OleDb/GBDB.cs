@@ -105,10 +105,10 @@ INNER JOIN
 		{
 			get
 			{
-				object o = CreateCommand("select IS_SRVROLEMEMBER('sysadmin')").ExecuteScalar();
+				object istMitglied = CreateCommand("select IS_SRVROLEMEMBER('sysadmin')").ExecuteScalar();
 				// IS_SRVROLEMEMBER returns an int, so this compares against a boxed int 1. Both
 				// NULL and 0 yield false.
-				return 1.Equals(o);
+				return 1.Equals(istMitglied);
 			}
 		}
 
