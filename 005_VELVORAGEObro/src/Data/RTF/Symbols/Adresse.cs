@@ -228,9 +228,9 @@ left join GBTitel titel2 on titel2.ID=GBAdresse.#Titel#Titel2 ";
 		/// </summary>
 		private void append(StringBuilder sb, string name, bool appendKomma)
 		{
-			var o = dr[ name ] as string;
-			if ( o != null && o.Length > 0 ) {
-				sb.Append( o );
+			var wert = dr[ name ] as string;
+			if ( wert != null && wert.Length > 0 ) {
+				sb.Append( wert );
 				if ( appendKomma )
 					sb.Append( ", " );
 			}

@@ -256,11 +256,11 @@ left join GBAdresse votadr on vot.#Adresse=votadr.ID
                         break;
                     case "a":
                         sqlCmd = @"select top 1 gbabteilung.name from gbabteilung join gbauftragsart on gbauftragsart.#abteilung = gbabteilung.id where gbauftragsart.id = " + dr["#Auftragsart"];
-                        object o = GBDB.Instance.CreateCommand(sqlCmd).ExecuteScalar();
-                        if (o == null)
+                        object abteilung = GBDB.Instance.CreateCommand(sqlCmd).ExecuteScalar();
+                        if (abteilung == null)
                             result = String.Empty;
                         else
-                            result = o.ToString();
+                            result = abteilung.ToString();
                         break;
                 }
             }

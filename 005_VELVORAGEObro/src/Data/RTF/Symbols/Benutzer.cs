@@ -88,14 +88,14 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 
 			// A staff member without their own branch address falls back to the office address
 			// from the settings; if that is not an int either, nothing is printed.
-			object o = dr["#Adresse#Niederlassung"];
-			if(o == DBNull.Value) 
-				o = VELVORA.GEObüro.Windows.Forms.GEObüroMain.GBEinstellungen.Büroadresse;
+			object adressId = dr["#Adresse#Niederlassung"];
+			if(adressId == DBNull.Value) 
+				adressId = VELVORA.GEObüro.Windows.Forms.GEObüroMain.GBEinstellungen.Büroadresse;
 
-			if(! (o is int))
+			if(! (adressId is int))
 				return string.Empty;
 
-			a.ID = (int)o;
+			a.ID = (int)adressId;
 			return a.AdresseVarIntern(s);
 		}
 
@@ -132,16 +132,16 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 		public string MaAdresse(ObjektSymbol s)
 		{
 			Adresse a = new Adresse();
-			object o = dr["#Adresse"];
+			object adressId = dr["#Adresse"];
 
 			// DBNull, as for a user without a staff record, yields an empty string rather than a
 			// cast failure.
-			if (!(o is int))
+			if (!(adressId is int))
 			{
 				return string.Empty;
 			}
 
-			a.ID = (int)o;
+			a.ID = (int)adressId;
 			return a.AdresseVarIntern(s);
 		}
 

@@ -471,8 +471,8 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols {
 		/// </summary>
 		public string RechnungsFrist(ObjektSymbol s) {
 			if (s.ParameterDefined(0)) {
-				object o = s.GetParameter(0);
-				rechvorgang.Frist = (o is DateTime ? (DateTime)o : rechvorgang.Datum.AddDays(Convert.ToInt32(o)));
+				object frist = s.GetParameter(0);
+				rechvorgang.Frist = (frist is DateTime ? (DateTime)frist : rechvorgang.Datum.AddDays(Convert.ToInt32(frist)));
 			}
 			return rechvorgang.Frist.ToShortDateString();
 		}

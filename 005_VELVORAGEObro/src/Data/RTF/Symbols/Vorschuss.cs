@@ -89,8 +89,8 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
 		{
 			if (s.ParameterDefined(0))
 			{
-				object o = s.GetParameter(0);
-				RechFrist = o is DateTime datum ? datum : DateTime.Today.AddDays(Convert.ToInt32(o));
+				object frist = s.GetParameter(0);
+				RechFrist = frist is DateTime datum ? datum : DateTime.Today.AddDays(Convert.ToInt32(frist));
 			}
 			return RechFrist.ToShortDateString();
 		}
