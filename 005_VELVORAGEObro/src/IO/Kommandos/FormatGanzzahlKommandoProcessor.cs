@@ -25,11 +25,11 @@ namespace VELVORA.GEObüro.IO.Kommandos
             // grouping.
             bool IsDecimal = kommando.Parameter[0] is decimal;
             // Convert.ToDecimal throws on text that cannot be parsed, for example "abc".
-            decimal o = IsDecimal ? (decimal)kommando.Parameter[0] : Convert.ToDecimal(kommando.Parameter[0]);
+            decimal zahl = IsDecimal ? (decimal)kommando.Parameter[0] : Convert.ToDecimal(kommando.Parameter[0]);
 
-            if (this.IsOhneNachkommastellen(o))
+            if (this.IsOhneNachkommastellen(zahl))
             {
-                return this.FormatZahlOhneNachkommastellen(o, IsDecimal);
+                return this.FormatZahlOhneNachkommastellen(zahl, IsDecimal);
             }
             else
             {
