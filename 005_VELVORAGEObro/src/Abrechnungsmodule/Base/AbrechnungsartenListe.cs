@@ -186,13 +186,13 @@ SELECT
 
 			ToolStripButton kopieren = new ToolStripButton();
 			kopieren.Text = ClipboardCopy.Text;
-			kopieren.Image = (Image)ClipboardCopy.Icon;
+			kopieren.Image = ClipboardCopy.Icon;
 			kopieren.Click += (_, __) => this.OnKopieren();
 			this.contextMenuStrip1.Items.Add(kopieren);
 
 			ToolStripButton einfuegen = new ToolStripButton();
 			einfuegen.Text = ClipboardPaste.Text;
-			einfuegen.Image = (Image)ClipboardPaste.Icon;
+			einfuegen.Image = ClipboardPaste.Icon;
 			einfuegen.Click += (_, __) => this.OnEinfuegen();
 			this.contextMenuStrip1.Items.Add(einfuegen);
 		}

@@ -150,7 +150,7 @@ public partial class MitarbeitergruppenListe : GBBasisListe, IBerechnungControl,
 	{
 		Grid.AllowDelete = false;
 		Grid.AllowNew = false;
-		((DataGrid)Grid).AllowSorting = false;
+		Grid.AllowSorting = false;
 	}
 
 

@@ -157,7 +157,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
             {
                 // Memberwise clone of the template, so children from the template are cleared and
                 // the parent is relinked.
-                newPosition = (AbrechnungsartBerechnung)((IZeitBerechnung)berechnung).CloneBerechnungMemberwise();
+                newPosition = ((IZeitBerechnung)berechnung).CloneBerechnungMemberwise();
                 newPosition.VirtualChildren = null;
                 newPosition.Parent = berechnung;
 

@@ -186,15 +186,15 @@ JOIN GBRechnungsmodul ON GBRechnungsmodul.ID=a.#Rechnungsmodul;";
       var rows = new DataRow[table.Rows.Count - rowCount];
       if (table.Rows.Count > rowCount) {
         for (int i = rowCount; i < table.Rows.Count; i++) {
-          rows[i - rowCount] = table.Rows[i] as DataRow;
+          rows[i - rowCount] = table.Rows[i];
         }
 
         foreach (var artikelstammRow in rows) {
-          AddRowToIndex(artikelstammRow as DataRow);
+          AddRowToIndex(artikelstammRow);
         }
       }
 
-      return rows  as DataRow[];
+      return rows;
     }
 
     private DataRow GetDataRow(Guid guid) {

@@ -229,7 +229,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 
 			abrechnungsartControl.Init(AbrechnungsartAdded, GBAbrechnungsmodule.Instance.AbrechnungsartenListe.AbrechnungsHelper.CurrentBerechnungen);
 
-			var formx = (Form)FindForm();
+			var formx = FindForm();
 			// Removing the handler before adding it keeps form_Shown from being attached twice
 			// when the control is set again.
 			formx.Shown -= form_Shown;
