@@ -42,7 +42,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
                     {
                         // Reordering rebuilds the rows of the table the grid already shows, so it
                         // runs before the base settings are applied.
-                        ReOrderTable(((CustomDataGrid)DataGrid).DataView.Table);
+                        ReOrderTable(DataGrid.DataView.Table);
                     }
                     base.Settings = settings.Settings;
                 }
@@ -64,12 +64,12 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
             // The group id column stays in the table because saving and restoring the order read
             // it, but it is hidden from the user.
             HiddenColumns = new string[] { "#Mitarbeitergruppe" };
-            ((CustomDataGrid)DataGrid).AllowDelete = false;
-            ((CustomDataGrid)DataGrid).AllowNew = false;
+            DataGrid.AllowDelete = false;
+            DataGrid.AllowNew = false;
             // Sorting is off because the row order is set by moving rows and saved as the order of
             // the list.
             DataGrid.AllowSorting = false;
-            ((MoveableRowDataGrid)DataGrid).AllowRowMoving = true;
+            DataGrid.AllowRowMoving = true;
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         public void SaveOrderToSettings()
         {
             settings.MitarbeiterGruppenIdOrder = new List<int>();
-            foreach (var row in ((CustomDataGrid)DataGrid).DataView)
+            foreach (var row in DataGrid.DataView)
             {
                 int id = (int)((DataRowView)row)["#Mitarbeitergruppe"];
                 settings.MitarbeiterGruppenIdOrder.Add(id);

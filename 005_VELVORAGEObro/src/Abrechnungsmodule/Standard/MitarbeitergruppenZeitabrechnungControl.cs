@@ -86,8 +86,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         {
             // An empty filter shows all groups. Both lists always get the same filter.
             string filter = true.Equals(this.gbCheckBoxNurMitarbeitergruppenMitStundensatz.Checked) ? "Stundensatz > 0" : string.Empty;
-            ((CustomDataGrid)this.basisListeAussen.DataGrid).DataView.RowFilter = filter;
-            ((CustomDataGrid)this.basisListeInnen.DataGrid).DataView.RowFilter = filter;
+            this.basisListeAussen.DataGrid.DataView.RowFilter = filter;
+            this.basisListeInnen.DataGrid.DataView.RowFilter = filter;
         }
 
         private int GetStundensatz()
@@ -198,8 +198,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
         private void fillListe(Dictionary<int, float> stundenDict, GBBasisListe liste)
         {
-            ((CustomDataGrid)liste.DataGrid).CurrencyManager.EndCurrentEdit();
-            foreach (DataRowView drv in ((CustomDataGrid)liste.DataGrid).DataView)
+            liste.DataGrid.CurrencyManager.EndCurrentEdit();
+            foreach (DataRowView drv in liste.DataGrid.DataView)
             {
                 int mitarbeitergruppeId = (int)drv["#Mitarbeitergruppe"];
                 // Only rows visible in the filtered view are written. With the rate filter on,
@@ -207,7 +207,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
                 // cleared to DBNull.
                 drv["Dauer"] = (stundenDict.TryGetValue(mitarbeitergruppeId, out float wert)) ? (object)wert : DBNull.Value;
             }
-            ((CustomDataGrid)liste.DataGrid).CurrencyManager.EndCurrentEdit();
+            liste.DataGrid.CurrencyManager.EndCurrentEdit();
         }
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
