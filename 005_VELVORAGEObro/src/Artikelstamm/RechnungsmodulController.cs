@@ -175,7 +175,7 @@ namespace VELVORA.GEObüro.Artikelstamm
             // Deleting and Deleted fire even when the user declines the confirmation.
             OnDeleting();
 
-            string message = string.Format(ml.ml_string(5475, "Wollen sie \"{0}\" wirklich löschen?"), (object)name);
+            string message = string.Format(ml.ml_string(5475, "Wollen sie \"{0}\" wirklich löschen?"), name);
             if (userCommunicator.Question(ml.ml_string(5476, "Löschvorgang"), message))
             {
                 try

@@ -216,7 +216,7 @@ namespace VELVORA.GEObüro.Aufgaben {
 		/// Groups load before the tasks so the columns exist when the tasks are bound to them.
 		/// </summary>
 		protected override void Load() {
-			((DefaultController)aufgabenGruppeController).Load();
+			aufgabenGruppeController.Load();
 			// Set to null first so that OnPropertyChanged fires even if the controller returns the
 			// same list instance as before.
 			Gruppen = null;

@@ -38,7 +38,7 @@ namespace VELVORA.GEObüro.Artikelstamm.Initializer
                 && tree.ActiveEditor != null 
                 && !string.IsNullOrEmpty(tree.ActiveEditor.Properties.Name))
             {
-                string name = (string)tree.ActiveEditor.Properties.Name;
+                string name = tree.ActiveEditor.Properties.Name;
                 // Reloaded on every opening so the lookup reflects the current filter.
                 manager.LoadDataWithFilter(name);
                 if (tree.ActiveEditor is LookUpEditBase)

@@ -46,17 +46,17 @@ namespace VELVORA.GEObüro.Auftrag.Initializer
 		private DXMenuItem CreateGeografMenuItem(BeforeShowMenuEventArgs e) =>
 			new DXMenuItem(geografPasteCaption, new EventHandler(PasteFromClipboard), Ressource.Icons16.GEOgraf_16)
 			{
-				BeginGroup = ((DXSubMenuItem)e.Menu).Items.Count > 0
+				BeginGroup = e.Menu.Items.Count > 0
 			};
 
-		private void AddMenuItem( BeforeShowMenuEventArgs e, DXMenuItem item ) => ((DXSubMenuItem)e.Menu).Items.Add(item);
+		private void AddMenuItem( BeforeShowMenuEventArgs e, DXMenuItem item ) => e.Menu.Items.Add(item);
 
 		private void RemoveExistingGeografMenuItem(BeforeShowMenuEventArgs e)
 		{
-			var item = ((DXSubMenuItem)e.Menu).Items[geografPasteCaption];
+			var item = e.Menu.Items[geografPasteCaption];
 			if (item is null)
 				return;
-			((DXSubMenuItem)e.Menu).Items.Remove(item);
+			e.Menu.Items.Remove(item);
 		}
 
 		/// <summary>

@@ -110,7 +110,7 @@ namespace VELVORA.GEObüro.Auskunft.Behaviors
         /// </summary>
         bool GetActiveValue(string propertyName)
         {
-            return (bool)((object)viewModel).GetType().GetProperty(propertyName)
+            return (bool)viewModel.GetType().GetProperty(propertyName)
                 .GetValue(viewModel);
         }
 
