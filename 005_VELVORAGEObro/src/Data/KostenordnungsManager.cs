@@ -347,7 +347,7 @@ namespace VELVORA.GEObüro.Data
 
 		private void OpenAuftragNebenkosten(int auftragsId, object newDate)
 		{
-			FormDetail auftragForm = (FormDetail)OpenAuftrag(auftragsId, "Nebenkosten", newDate);
+			FormDetail auftragForm = OpenAuftrag(auftragsId, "Nebenkosten", newDate);
 			if (auftragForm == null)
 				return;
 

@@ -112,7 +112,7 @@ namespace VELVORA.GEObüro.Editors
             if (e.KeyCode == Keys.Tab)
             {
                 // Close the popup and let the focus move naturally
-                ((PopupBaseEdit)popupContainer.OwnerEdit).ClosePopup();
+                popupContainer.OwnerEdit.ClosePopup();
                 return;
             }
 

@@ -41,7 +41,7 @@ namespace VELVORA.GEObüro.Drawing.Design
 				if (attrib != null)
 				{
 					attrib.Value = value;
-					((VELVORAForm)GEObüroMain.gbform).FocusedControl.FindForm();
+					GEObüroMain.gbform.FocusedControl.FindForm();
 
 					// The wrapper form is borderless and not top-level so it can sit inside the
 					// drop-down. Its Closed event closes the drop-down.

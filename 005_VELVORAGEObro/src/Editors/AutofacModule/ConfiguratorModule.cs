@@ -325,7 +325,7 @@ namespace VELVORA.GEObüro.Editors.AutofacModule
                 // ImageGridLookUpEditConfigurator wrapping one. For any other type the helper
                 // returns null and setting FindFilter throws.
                 var configurator = c.ResolveNamed<IRepositoryItemConfigurator>("BaseGBMitarbeiter");
-                ((DefaultLookUpEditConfigurator)CastToDefaultConfigurator(configurator)).FindFilter = new ÖbviMitarbeiterFilter(c.Resolve<IFirmaSelection>());
+                CastToDefaultConfigurator(configurator).FindFilter = new ÖbviMitarbeiterFilter(c.Resolve<IFirmaSelection>());
                 return configurator;
             }).Named<IRepositoryItemConfigurator>("GBMitarbeiter#VorOrtTermin").Named<IRepositoryItemConfigurator>("BaseGBMitarbeiter#VorOrtTermin");
 

@@ -456,7 +456,7 @@ where GBMitarbeiter.ID = " + dr[gbAuftragsSpaltenName];
 			else
 			{
                 string cmd = string.Format(@"SELECT Name from GBLagerort inner join GBAuftrag on GBAuftrag.#Lagerort = GBLagerort.ID where GBAuftrag.ID = ISNULL((select #Auftrag#Hauptauftrag from GBAuftrag where ID = {0} and Abschnitt is not null),{1})", auftragId, auftragId);
-				if ((int?)DataRowExtension.GetValue<int?>(dr, "Abschnitt", DataRowVersion.Default) is int) // Abschnitt
+				if (DataRowExtension.GetValue<int?>(dr, "Abschnitt", DataRowVersion.Default) is int) // Abschnitt
 				{
 					//bei Abschnitten muss der Lagerort des Hauptauftrags ermittelt werden
                     result = Convert.ToString(GBDB.Instance.CreateCommand(cmd).ExecuteScalar());

@@ -169,7 +169,7 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
       protected virtual void OnIdChanged(EventArgs e)
       {
         if (this.IdChanged != null)
-          this.IdChanged((object) this, e);
+          this.IdChanged(this, e);
       }
       public string GetVariable(string name)
       {
