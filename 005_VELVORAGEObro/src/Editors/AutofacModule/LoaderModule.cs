@@ -53,9 +53,9 @@ namespace VELVORA.GEObüro.Editors.AutofacModule
             // Every "GBAuftrag#Projekt" loader adds one summary row per distinct project after
             // each load. The handler casts the instance to both RepositoryItemLoader and
             // DataTableLoader, so DefaultLookUpEditLoader must stay compatible with both.
-            builder.RegisterType<DefaultLookUpEditLoader>().Named<IRepositoryItemLoader>("GBAuftrag#Projekt").OnActivated(c => ((RepositoryItemLoader)c.Instance).Model.Loaded += (sender, e) =>
+            builder.RegisterType<DefaultLookUpEditLoader>().Named<IRepositoryItemLoader>("GBAuftrag#Projekt").OnActivated(c => c.Instance.Model.Loaded += (sender, e) =>
             {
-                var table = ((DataTableLoader)c.Instance).Table;
+                var table = c.Instance.Table;
                 // The summary rows leave columns empty and reuse key values, so constraints and
                 // non-null rules are dropped before rows are inserted.
                 RelaxConstraints(table);
@@ -146,18 +146,18 @@ namespace VELVORA.GEObüro.Editors.AutofacModule
             builder.RegisterType<DefaultLookUpEditLoader>().WithParameter("editorName", "GBAbschlagskonto").Named<IRepositoryItemLoader>("GBAbschlagskonto");
             // After each load, an "<Standard>" entry with a null ID is placed at the top. ID must
             // accept null first, or assigning DBNull would throw.
-            builder.RegisterType<DefaultLookUpEditLoader>().As<IRepositoryItemLoader>().Named<IRepositoryItemLoader>("GBArtikelLabel").OnActivated(c => ((RepositoryItemLoader)c.Instance).Model.Loaded += (_, __) =>
+            builder.RegisterType<DefaultLookUpEditLoader>().As<IRepositoryItemLoader>().Named<IRepositoryItemLoader>("GBArtikelLabel").OnActivated(c => c.Instance.Model.Loaded += (_, __) =>
             {
-                ((DataTableLoader)c.Instance).Table.Columns["ID"].AllowDBNull = true;
-                var row = ((DataTableLoader)c.Instance).Table.NewRow();
+                c.Instance.Table.Columns["ID"].AllowDBNull = true;
+                var row = c.Instance.Table.NewRow();
                 row["Name"] = "<Standard>";
                 row["ID"] = DBNull.Value;
-                ((DataTableLoader)c.Instance).Table.Rows.InsertAt(row, 0);
+                c.Instance.Table.Rows.InsertAt(row, 0);
             });
             // Sets ID as the primary key after every load, so rows can be found by ID, for example
             // with Rows.Find. If IDs are duplicated, setting the key throws.
-            builder.RegisterType<DefaultLookUpEditLoader>().As<IRepositoryItemLoader>().Named<IRepositoryItemLoader>("GBGemarkung").OnActivated(c => ((RepositoryItemLoader)c.Instance).Model.Loaded += (_, __) =>
-                ((DataTableLoader)c.Instance).Table.PrimaryKey = new[] { ((DataTableLoader)c.Instance).Table.Columns["ID"] });
+            builder.RegisterType<DefaultLookUpEditLoader>().As<IRepositoryItemLoader>().Named<IRepositoryItemLoader>("GBGemarkung").OnActivated(c => c.Instance.Model.Loaded += (_, __) =>
+                c.Instance.Table.PrimaryKey = new[] { c.Instance.Table.Columns["ID"] });
             // Fallback loader, resolvable by its own type, as the plain interface, or keyed by the
             // interface type. The registrations for "GBArtikelLabel" and "GBGemarkung" also expose
             // IRepositoryItemLoader, and in Autofac the last registration wins for a plain
