@@ -437,14 +437,14 @@ namespace VELVORA.GEObüro.IO
       {
         ausgabeKommandoErkannt = true;
 
-        if (args.Kommando.Parameter == null || ((object[])args.Kommando.Parameter).Length == 0)
+        if (args.Kommando.Parameter == null || args.Kommando.Parameter.Length == 0)
         {
           // Yields "J" when no name is set or no matching named \Ausgabe has been seen yet in this
           // pass.
           args.Result = ((ausgabeName == null) || (!richtigesAusgabeKommandoErkannt)) ? "J" : "N";
           defaultFormatErkannt = true;
         }
-        else if (ausgabeName != null && ausgabeName.Equals(((object[])args.Kommando.Parameter)[0]))
+        else if (ausgabeName != null && ausgabeName.Equals(args.Kommando.Parameter[0]))
         {
           args.Result = ausgabeNegieren ? "N" : "J";
           richtigesAusgabeKommandoErkannt = true;

@@ -102,7 +102,7 @@ namespace VELVORA.GEObüro.IO
           {
             if (tableHandler.IsOpen())
             {
-              string temp = tableHandler.GetSpalte(Convert.ToInt32(((object[])kommando.Parameter)[0]),
+              string temp = tableHandler.GetSpalte(Convert.ToInt32(kommando.Parameter[0]),
                                                    kommando.StringParameter);
 
               AbrechnungsTableDataReader tableReader = ((SchriftTableHandler)tableHandler).Reader as AbrechnungsTableDataReader;
@@ -127,14 +127,14 @@ namespace VELVORA.GEObüro.IO
         case "dynspalte":
             // Expects two numeric parameters, column and span. A missing or non-numeric one
             // throws.
-            htmlKommandoParser.DynSpalte = Convert.ToInt32(((object[])kommando.Parameter)[0]);
-            htmlKommandoParser.DynSpan = Convert.ToInt32(((object[])kommando.Parameter)[1]);          
+            htmlKommandoParser.DynSpalte = Convert.ToInt32(kommando.Parameter[0]);
+            htmlKommandoParser.DynSpan = Convert.ToInt32(kommando.Parameter[1]);          
             result = "";
             break;
         case "details":
           // Any casing of "J" turns details on, and every other value turns it off. The flag is
           // static and stays set until the next DoRtfFile.
-          value = ((string)((object[])kommando.Parameter)[0]).ToUpper();
+          value = ((string)kommando.Parameter[0]).ToUpper();
           AbrechnungsTableDataReader.Details = ("J".Equals(value));
           result = "";
           break;
