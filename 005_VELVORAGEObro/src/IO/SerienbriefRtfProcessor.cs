@@ -53,7 +53,7 @@ namespace VELVORA.GEObüro.IO
             {
                 // Close comes before Dispose.
                 ass.Close();
-                ((IDisposable)ass).Dispose();
+                ass.Dispose();
                 ass = null;
             }
         }

@@ -12,7 +12,7 @@ namespace VELVORA.GEObüro.Kontoauszüge
 	{
 	    private readonly VorgangsRepository vorgangsRepository;
 
-	    public object VorgangsDataSource => (object)vorgangsRepository.DataTable;
+	    public object VorgangsDataSource => vorgangsRepository.DataTable;
 
 		public BuchungsVerteilungsController(BuchungsSignRepository repository, VorgangsRepository vorgangsRepository)
 			: base(repository, -1, null)

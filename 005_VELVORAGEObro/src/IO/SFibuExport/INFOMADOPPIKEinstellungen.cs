@@ -328,7 +328,7 @@ public class INFOMADOPPIKEinstellungen : BaseEinstellungen, IINFOMADOPPIKEinstel
   /// without regard to case cannot tell the two apart.
   /// </summary>
   [Browsable(false)]
-  public IInfomaEinstellungStammdaten Stammdaten => (IInfomaEinstellungStammdaten) this.StammDaten;
+  public IInfomaEinstellungStammdaten Stammdaten => this.StammDaten;
 
   /// <summary>
   /// Finanzbuchhaltungssatz Feld 13: Wenn ja wird im Feld 13 Finanzbuchhaltungssatz keine Mwst ausgegeben.
