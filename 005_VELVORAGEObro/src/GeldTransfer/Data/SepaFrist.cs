@@ -12,7 +12,7 @@ namespace VELVORA.GEObüro.GeldTransfer.Data
 			{
 				result = 2;
 			}
-			else if ((int)sequenceType == 0 || sequenceType == SepaSequenceType.OOFF)
+			else if (sequenceType == SepaSequenceType.FRST || sequenceType == SepaSequenceType.OOFF)
 			{
 				result = 6;
 			}

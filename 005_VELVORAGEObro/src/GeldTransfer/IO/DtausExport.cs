@@ -141,7 +141,7 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
       //Diskettenkopf
     {
       LogBuffer.Append(ml.ml_string(4612, "**** DTAUS-Diskette ")
-                       + ((int) transferArt == 0
+                       + (transferArt == GeldTransferArten.Überweisung
                           ? ml.ml_string(1232, "Überweisungen")
                           : ml.ml_string(4613, "Lastschriften"))
                        + ml.ml_string(4614, " Nr. {0} vom ")
@@ -149,7 +149,7 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
 
       // The A record is 128 bytes: length 0128, type A, then GK for transfers or LK for debits.
       buffer.Append("0128A");
-      if ((int) transferArt == 0)
+      if (transferArt == GeldTransferArten.Überweisung)
       {
         buffer.Append("GK");
       }
@@ -235,7 +235,7 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
           ml.ml_string(2043, "Die Kontodaten des Kunden sind fehlerhaft.Bitte überprüfen sie diese."), e);
       }
       //Interne Kundennummer des Zahlungsempfängers
-      buffer.Append(((int) transferArt == 0 ? "51000" : "05000") + " 00000000000");
+      buffer.Append((transferArt == GeldTransferArten.Überweisung ? "51000" : "05000") + " 00000000000");
 
       //BLZ der Einzugsstelle
       //Kontonummer des Auftraggebers
@@ -336,7 +336,7 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
       return ml.ml_string(12468, "Begleitzettel\r\n")
              + ml.ml_string(12469, "Belegloser Datenträgeraustausch\r\n\r\n")
              + ml.ml_string(12470, "Sammel")
-             + ((int) transferArt == 0
+             + (transferArt == GeldTransferArten.Überweisung
                 ? ml.ml_string(12471, "überweisungs")
                 : ml.ml_string(12472, "lastschrift"))
              + ml.ml_string(12473, "auftrag in Euro\r\n\r\n")
