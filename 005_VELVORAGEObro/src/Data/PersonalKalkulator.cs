@@ -443,7 +443,7 @@ order by Name
                         feiertagszeitZuschlag = (Single)zeile["Dauer"];
                         zuschlagsstunden += feiertagszeitZuschlag;
                     }
-                    else if((int)d.DayOfWeek==0)
+                    else if(d.DayOfWeek==DayOfWeek.Sunday)
                     {
                         sonnzeitZuschlag = (Single)zeile["Dauer"];
                         sonnFeiertagsstunden += sonnzeitZuschlag;

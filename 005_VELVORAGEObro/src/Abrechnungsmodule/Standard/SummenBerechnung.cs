@@ -249,7 +249,7 @@ public class SummenBerechnung : RowListBerechnung, INettoUstBetrag
             foreach (CalculateItem item in itemList)
             {
                 // UstAbrechnung_ value 0 counts every item regardless of VAT rate.
-                if (item.Umsatzsteuer == this.UstSatz || (int)BerechnungsInfo.UstAbrechnung_ == 0)
+                if (item.Umsatzsteuer == this.UstSatz || BerechnungsInfo.UstAbrechnung_ == UstAbrechnung.keine)
                     buchungsSumme += item.Buchungsbetrag;
             }
 
