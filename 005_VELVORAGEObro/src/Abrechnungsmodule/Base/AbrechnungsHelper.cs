@@ -1703,19 +1703,19 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
                 this.SetFirstLast(this.standardBerechnungen["4e529120-40d0-4e87-bf6f-d7bbf4f25205"], true);
                 this.SetFirstLast(this.standardBerechnungen["916538db-fe18-49d1-b126-fc44576f4e8b"], true);
 
-                DataRow row2 = this.AddStandardRowToList("4e529120-40d0-4e87-bf6f-d7bbf4f25205", Umsatzsteuer.Normal, rowList);
-                DataRow row3 = this.AddStandardRowToList("916538db-fe18-49d1-b126-fc44576f4e8b", Umsatzsteuer.Verringert, rowList);
+                DataRow normalRow = this.AddStandardRowToList("4e529120-40d0-4e87-bf6f-d7bbf4f25205", Umsatzsteuer.Normal, rowList);
+                DataRow verringertRow = this.AddStandardRowToList("916538db-fe18-49d1-b126-fc44576f4e8b", Umsatzsteuer.Verringert, rowList);
                 // After the gross rows are created, the returned list holds only them. AddFooter
                 // then passes them on to the final sum.
                 rowList.Clear();
-                if (row2 != null)
-                    rowList.Add(row2);
-                if (row3 != null)
+                if (normalRow != null)
+                    rowList.Add(normalRow);
+                if (verringertRow != null)
                 {
-                    rowList.Add(row3);
+                    rowList.Add(verringertRow);
                     // Same first/last rule as AddUstBerechnungenToList: when both gross rows exist
                     // they form one block, Normal first and Verringert last.
-                    if (row2 != null)
+                    if (normalRow != null)
                     {
                         this.standardBerechnungen["4e529120-40d0-4e87-bf6f-d7bbf4f25205"].Last = false;
                         this.standardBerechnungen["916538db-fe18-49d1-b126-fc44576f4e8b"].First = false;
