@@ -169,12 +169,12 @@ JOIN GBTätigkeitsart ON GBTätigkeitsart.ID=#Tätigkeitsart AND GBTätigkeitsar
                             // group in the configuration can still claim them.
                             if (truppmitglieder.Length == g.Anzahl)
                             {
-                                foreach (DataRow row2 in truppmitglieder)
+                                foreach (DataRow truppmitglied in truppmitglieder)
                                 {
                                     // The current row matches its own filter when its group is in
                                     // ids, so it becomes its own master and is counted among the
                                     // members.
-                                    row2["_Master"] = row["ID"];
+                                    truppmitglied["_Master"] = row["ID"];
                                 }
                             }
                         }
