@@ -331,9 +331,9 @@ namespace VELVORA.GEObüro.IO
 
             if (destTable.Select(tableSelect).Length == 0)
             {
-                var row1 = destTable.NewRow();
-                TransferData(row, row1);
-                destTable.Rows.Add(row1);
+                var newRow = destTable.NewRow();
+                TransferData(row, newRow);
+                destTable.Rows.Add(newRow);
             }
         }
 

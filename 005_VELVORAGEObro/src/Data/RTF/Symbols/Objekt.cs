@@ -762,8 +762,8 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
         {
           if (s[0] == '~')
           {
-            var s2 = s.Substring(1);
-            notInArtListe.Add(s2);
+            var art = s.Substring(1);
+            notInArtListe.Add(art);
           }
         }
       }
