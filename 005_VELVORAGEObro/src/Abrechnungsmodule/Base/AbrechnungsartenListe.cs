@@ -566,7 +566,7 @@ SELECT
 				string artikelGuidValue = artikelGuid != null ? string.Format("'{0}'", artikelGuid) : "NULL";
 				additionalDatabaseValues = ", _AbrechnungsartGUID = " + artikelGuidValue;
 
-				// Bug R1494 - sicherszustellen, das auch ein gebuchter Arbeitsvorgang von einem Schulungsdatensatz erkannt wird
+				// Stellt sicher, dass auch ein gebuchter Arbeitsvorgang von einem Schulungsdatensatz erkannt wird
 				row["_Master"] = row["_Master", DataRowVersion.Original];
 			}
 
