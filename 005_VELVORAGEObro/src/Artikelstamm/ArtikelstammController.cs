@@ -88,12 +88,12 @@ namespace VELVORA.GEObüro.Artikelstamm
         {
             get
             {
-                var tmp = new List<int>();
+                var indexes = new List<int>();
 
                 // An absent selection yields an empty list rather than null, so callers can
                 // enumerate without a check.
                 if (SelectedArtikel is null)
-                    return tmp;
+                    return indexes;
 
                 foreach (var item in SelectedArtikel)
                 {
@@ -105,10 +105,10 @@ namespace VELVORA.GEObüro.Artikelstamm
                     // An article missing from the data source still adds -1 to the result.
                     var index = GetDataSourceIndex(item);
 
-                    tmp.Add(index);
+                    indexes.Add(index);
                 }
 
-                return tmp;
+                return indexes;
             }
         }
 
