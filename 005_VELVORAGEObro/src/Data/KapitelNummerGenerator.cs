@@ -97,8 +97,8 @@ namespace VELVORA.GEObüro.Data
 		{
 			if (ebenenListe.Count > 0)
 			{
-				int temp = ebenenListe[ebenenListe.Count - 1];
-				ebenenListe[ebenenListe.Count - 1] =  temp + 1;
+				int letzteNummer = ebenenListe[ebenenListe.Count - 1];
+				ebenenListe[ebenenListe.Count - 1] =  letzteNummer + 1;
 			}
 		}
 	}

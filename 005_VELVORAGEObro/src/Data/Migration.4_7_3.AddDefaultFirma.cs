@@ -53,12 +53,12 @@ namespace VELVORA.GEObüro.Data
             {
                 string query="select Wert from GBParameter WHERE Name='{0}'";
 
-                object temp = GBDB.Instance.CreateCommand(string.Format(query,"Rechnungsnummer")).ExecuteScalar();
+                object wert = GBDB.Instance.CreateCommand(string.Format(query,"Rechnungsnummer")).ExecuteScalar();
                 // A missing parameter row starts the numbering at 1.
-                rechnungsNr = temp == null ? "1" : temp.ToString();
+                rechnungsNr = wert == null ? "1" : wert.ToString();
 
-                temp = GBDB.Instance.CreateCommand(string.Format(query, "Angebotsnummer")).ExecuteScalar();
-                angebotsNr = temp == null ? "1" : temp.ToString();
+                wert = GBDB.Instance.CreateCommand(string.Format(query, "Angebotsnummer")).ExecuteScalar();
+                angebotsNr = wert == null ? "1" : wert.ToString();
             }
 
             bool IsFirmaInAuftragsartNull()
