@@ -74,13 +74,13 @@ namespace VELVORA.GEObüro.ExtentionMethods
         /// </summary>
         public static string RemoveDuplicate(this String s, string str)
         {
-            string tmp = s;
-            while (tmp.IndexOf(str + str) > -1)
+            string result = s;
+            while (result.IndexOf(str + str) > -1)
             {
-                tmp = tmp.Replace(str + str, str);
+                result = result.Replace(str + str, str);
             }
 
-            return tmp;
+            return result;
         }
     }
 }

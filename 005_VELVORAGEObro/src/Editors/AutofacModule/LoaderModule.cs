@@ -223,11 +223,11 @@ namespace VELVORA.GEObüro.Editors.AutofacModule
             {
                 // The copy has to be taken before Clear, because Clear removes the rows the reader
                 // needs.
-                var tmp = dataTable.Copy();
+                var tableCopy = dataTable.Copy();
                 dataTable.Rows.Clear();
                 foreach (var projektRow in projektRows)
                     dataTable.Rows.Add(projektRow);
-                using var reader = tmp.CreateDataReader();
+                using var reader = tableCopy.CreateDataReader();
                 // Load merges by primary key. RelaxConstraints has already cleared the key, so
                 // every copied row is appended.
                 dataTable.Load(reader);

@@ -20,13 +20,13 @@ namespace VELVORA.GEObüro.GeldTransfer.Data
 			Konto = adr[1];
 			Blz = string.Empty;
 			// Split always yields at least one element, so an empty field leaves Blz empty.
-			string[] tmpArray = adr[2].Split(' ');
-			if (tmpArray.Length > 0)
+			string[] teile = adr[2].Split(' ');
+			if (teile.Length > 0)
 			{
-				string tmp = tmpArray[0].Trim();
-				if (!string.IsNullOrEmpty(tmp))
+				string blz = teile[0].Trim();
+				if (!string.IsNullOrEmpty(blz))
 				{
-					Blz = tmp;
+					Blz = blz;
 				}
 			}
 		}
