@@ -228,10 +228,10 @@ namespace VELVORA.GEObüro.IO
         /// </summary>
         private void ConvertOldAdressFormat(DataTable t)
         {
-            var temp = new DataTable();
+            var adressTable = new DataTable();
             using (var da = GBDB.Instance.CreateDataAdapter("SELECT * FROM GBAdresse WHERE ID=-1"))
-                da.Fill(temp);
-            foreach (DataColumn c in temp.Columns)
+                da.Fill(adressTable);
+            foreach (DataColumn c in adressTable.Columns)
                 if (!t.Columns.Contains(c.ColumnName))
                     t.Columns.Add(c.ColumnName, c.DataType);
 

@@ -102,7 +102,7 @@ namespace VELVORA.GEObüro.IO
           {
             if (tableHandler.IsOpen())
             {
-              string temp = tableHandler.GetSpalte(Convert.ToInt32(kommando.Parameter[0]),
+              string spaltenWert = tableHandler.GetSpalte(Convert.ToInt32(kommando.Parameter[0]),
                                                    kommando.StringParameter);
 
               AbrechnungsTableDataReader tableReader = ((SchriftTableHandler)tableHandler).Reader as AbrechnungsTableDataReader;
@@ -110,7 +110,7 @@ namespace VELVORA.GEObüro.IO
               // The cell value is parsed again so commands inside it are resolved. No
               // unknown-command handler is attached, so an unresolved command there does not
               // throw.
-              Parser localParser = htmlKommandoParser.CreateParser(temp);
+              Parser localParser = htmlKommandoParser.CreateParser(spaltenWert);
               htmlKommandoParser.AddKommandoEvents(localParser);
               localParser.Parse();
               result = htmlKommandoParser.ParserManager.GetWriterString(localParser.writer);
