@@ -1237,7 +1237,7 @@ AND GBNebenkosten.#Abrechnungsart=3", abschnittIDs);
 				Buchung buchung = (Buchung)buchungInterface;
 				// Type 200 and advance VAT and net bookings are not stored here. Their
 				// counter-bookings come from AbschlagAnrechnen.
-				if ((int)buchung.Buchungsart != 200 && buchung.Buchungsart != BuchungsArt_V2.Umsatzsteuer_angerechnet && buchung.Buchungsart != BuchungsArt_V2.Abschlag_angerechnet_netto) {
+				if (buchung.Buchungsart != BuchungsArt_V2.Abschlag_angerechnet && buchung.Buchungsart != BuchungsArt_V2.Umsatzsteuer_angerechnet && buchung.Buchungsart != BuchungsArt_V2.Abschlag_angerechnet_netto) {
 					if (buchung.KontoID < 0) { //noch kein Konto gesetzt
 						// Bookings without an account use the template's revenue account, or else
 						// the order type's revenue account. If neither is set, saving aborts.
