@@ -288,7 +288,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 				// Banker's rounding to two places: 2.345 becomes 2.34 and 2.355 becomes 2.36.
 				this.gesamtBetrag = decimal.Round(gesamtBetrag, 2, MidpointRounding.ToEven);
 				float gesamtAnteilsGröße = GetGesamtAnteilsWert();
-				decimal gesamtBetrag2 = 0;
+				decimal summeGerundet = 0;
 				foreach (Anteil anteil in anteilsHash.Values)
 				{
 					Anteil kt = GetHashAnteilFor(anteil.KostenträgerID);
@@ -307,10 +307,10 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
 					}
 					else
 						anteil.Betrag = decimal.Zero;
-					gesamtBetrag2 += anteil.Betrag;
+					summeGerundet += anteil.Betrag;
 
 				}
-				decimal diff = this.gesamtBetrag - gesamtBetrag2;
+				decimal diff = this.gesamtBetrag - summeGerundet;
 				List<Anteil> list = new List<Anteil>(anteilsHash.Values);
 
 				if (diff != decimal.Zero)
