@@ -663,12 +663,12 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
                         isReadOnly = berechnung is SummenBerechnung;
                         break;
                     case "Gesamtpreis":
-                        string guid2 = berechnung.GUID.ToString();
+                        string berechnungsGuid = berechnung.GUID.ToString();
                         // Gesamtpreis is editable for the four sum GUIDs that IsNettoSumme and
                         // IsBruttoSumme accept, and for item rows without ForceBetrag.
                         // SetFestpreis handles exactly these cases.
-                        isReadOnly = !(guid2 == "b2b6ebc9-376c-4598-ac5d-727bcf3da81a" || guid2 == "25d85dd2-4641-4c1a-a81a-3686bcd1f3f4"
-                            || guid2 == "4e529120-40d0-4e87-bf6f-d7bbf4f25205" || guid2 == "916538db-fe18-49d1-b126-fc44576f4e8b") && (!(berechnung is ArtikelBerechnung) || IsForceBetrag(berechnung));
+                        isReadOnly = !(berechnungsGuid == "b2b6ebc9-376c-4598-ac5d-727bcf3da81a" || berechnungsGuid == "25d85dd2-4641-4c1a-a81a-3686bcd1f3f4"
+                            || berechnungsGuid == "4e529120-40d0-4e87-bf6f-d7bbf4f25205" || berechnungsGuid == "916538db-fe18-49d1-b126-fc44576f4e8b") && (!(berechnung is ArtikelBerechnung) || IsForceBetrag(berechnung));
                         break;
                 }
             }
