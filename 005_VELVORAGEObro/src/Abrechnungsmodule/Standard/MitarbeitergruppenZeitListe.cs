@@ -162,21 +162,21 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         /// </summary>
         private void ReOrderTable(DataTable table)
         {
-            var table2 = table.Copy();
+            var tableCopy = table.Copy();
             table.Rows.Clear();
             foreach (var id in settings.MitarbeiterGruppenIdOrder)
             {
-                DataRow[] rows = table2.Select($"[#Mitarbeitergruppe]={id}");
+                DataRow[] rows = tableCopy.Select($"[#Mitarbeitergruppe]={id}");
                 if (rows != null && rows.Length > 0)
                 {
                     var row = rows[0];
                     table.ImportRow(row);
                     // Removing the row from the copy keeps it from being added a second time by
                     // the loop that follows.
-                    table2.Rows.Remove(row);
+                    tableCopy.Rows.Remove(row);
                 }
             }
-            foreach (DataRow row in table2.Rows)
+            foreach (DataRow row in tableCopy.Rows)
             {
                 table.ImportRow(row);
             }
