@@ -259,10 +259,10 @@ namespace VELVORA.GEObüro.AuftragAdresse.Dal
 
         private string[] GetGesperrteAdresstypen(string adresstypen)
         {
-            var adresstypen2 = ExtractAdresstypenFrom(adresstypen);
+            var adresstypNamen = ExtractAdresstypenFrom(adresstypen);
 
             var gesperrteKurznamen = gesperrteAdresstypenKurznamen.Value;
-            var result = adresstypen2.Where(name => gesperrteKurznamen.Contains(name, System.StringComparer.OrdinalIgnoreCase)).ToArray();
+            var result = adresstypNamen.Where(name => gesperrteKurznamen.Contains(name, System.StringComparer.OrdinalIgnoreCase)).ToArray();
 
             return result;
         }
