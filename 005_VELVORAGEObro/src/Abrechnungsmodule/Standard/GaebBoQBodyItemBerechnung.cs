@@ -102,10 +102,10 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
             AnzeigeName = RemoveHtmlTags(xOutlineText.ToString())?.Trim();
         }
 
-        private string RemoveHtmlTags(string str)
+        private string RemoveHtmlTags(string html)
         {
             // Matches '<' followed by a letter or '/', up to the nearest '>'.
-            return Regex.Replace(str, "<[a-zA-Z/].*?>", string.Empty);
+            return Regex.Replace(html, "<[a-zA-Z/].*?>", string.Empty);
         }
 
         //Fall 2: Item mit DetailTxt

@@ -366,27 +366,27 @@ namespace VELVORA.GEObüro.GeldTransfer.IO
     /// Returns the 27-character slice number fieldnumber (1-based), padded with blanks, or all
     /// blanks past the end. For "ABC" and field 1 the result is "ABC" plus 24 blanks.
     /// </summary>
-    string getStringField(string str, int fieldnumber)
+    string getStringField(string text, int fieldnumber)
       //holt den passenden Teilstring
     {
-      if (str.Length >= fieldnumber*27)
+      if (text.Length >= fieldnumber*27)
       {
-        str = str.Substring((fieldnumber - 1)*27, 27);
+        text = text.Substring((fieldnumber - 1)*27, 27);
       }
-      else if (str.Length >= (fieldnumber - 1)*27)
+      else if (text.Length >= (fieldnumber - 1)*27)
       {
-        str = str.Substring((fieldnumber - 1)*27);
-        while (str.Length < 27)
+        text = text.Substring((fieldnumber - 1)*27);
+        while (text.Length < 27)
         {
-          str += " ";
+          text += " ";
         }
       }
       else
       {
-        str = "                           ";
+        text = "                           ";
       }
 
-      return str;
+      return text;
     }
   }
 }
