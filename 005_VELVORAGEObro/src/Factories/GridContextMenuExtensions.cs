@@ -476,8 +476,7 @@ public static class GridContextMenuExtensions {
     /// </summary>
     private static bool IsAuftragContext(VELVORAForm velvoraForm) {
         XtraUserControl control = (velvoraForm as FormDetail)?.ObjektControl;
-        var ist = control is GBSuche or GBAuftragsliste || control?.Name == "ObjektIndividuelle_Statistik";
-        return ist;
+        return control is GBSuche or GBAuftragsliste || control?.Name == "ObjektIndividuelle_Statistik";
     }
 
     private static ContextMenuItem CreateTechnischeDatenMenuItem() {
