@@ -229,11 +229,11 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Forms
 
 			abrechnungsartControl.Init(AbrechnungsartAdded, GBAbrechnungsmodule.Instance.AbrechnungsartenListe.AbrechnungsHelper.CurrentBerechnungen);
 
-			var formx = FindForm();
+			var form = FindForm();
 			// Removing the handler before adding it keeps form_Shown from being attached twice
 			// when the control is set again.
-			formx.Shown -= form_Shown;
-			formx.Shown += form_Shown;
+			form.Shown -= form_Shown;
+			form.Shown += form_Shown;
 
 		}
 
