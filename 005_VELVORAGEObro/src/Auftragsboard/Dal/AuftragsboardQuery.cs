@@ -135,12 +135,12 @@ namespace VELVORA.GEObüro.Auftragsboard.Dal
 		{
 			// -1 is unioned in so the IN list is never empty even when the employee has no
 			// department; the current user's own steps stay visible through the OR.
-			var query1 = new Query()
+			var abteilungenQuery = new Query()
 				.SelectRaw("-1 [#Abteilung]")
 				.Union(q => q.Select("#Abteilung").From("GBMitarbeiter").Where("ID", geobüroParameter.MitarbeiterID), false);
 
 			var bearbeiterQuery = new Query().Select("#Benutzer").From("GBMitarbeiter")
-				.WhereIn("#Abteilung", query1);
+				.WhereIn("#Abteilung", abteilungenQuery);
 
 			query.Where(q => q.WhereIn("#Benutzer#Bearbeiter", bearbeiterQuery).OrWhere("#Benutzer#Bearbeiter", geobüroParameter.UserID));
 		}
