@@ -29,11 +29,11 @@ namespace VELVORA.GEObüro.Data.OleDb
         {
             string sql = string.Format("alter table {0} add _{1} XML", tableName, columnName);
             GBDB.Instance.CreateCommand(sql).ExecuteNonQuery();
-            string sql2 = string.Format("SELECT ID,{0}, _{0} FROM {1};", columnName, tableName);
-            string sql3;
+            string selectSql = string.Format("SELECT ID,{0}, _{0} FROM {1};", columnName, tableName);
+            string renameSql;
             // The source column is excluded from the generated update commands, so only the new
             // _column is written back.
-            using (OleDbDataAdapter adapter = GBDB.Instance.CreateDataAdapter(sql2, (d) =>
+            using (OleDbDataAdapter adapter = GBDB.Instance.CreateDataAdapter(selectSql, (d) =>
               {
                   new CommandBuilder(d).ColumnExceptions.Add(columnName);
               }))
@@ -76,10 +76,10 @@ namespace VELVORA.GEObüro.Data.OleDb
             // The drop and rename run only after every row has been written back; a parse error
             // above leaves the _column in place.
             sql = string.Format("alter table {0} drop column {1};", tableName, columnName);
-            sql3 = string.Format("sp_rename '{0}._{1}', '{1}','COLUMN'", tableName, columnName);
+            renameSql = string.Format("sp_rename '{0}._{1}', '{1}','COLUMN'", tableName, columnName);
 
             GBDB.Instance.CreateCommand(sql).ExecuteNonQuery();
-            GBDB.Instance.CreateCommand(sql3).ExecuteNonQuery();
+            GBDB.Instance.CreateCommand(renameSql).ExecuteNonQuery();
         }
 
         private XmlDocument ChangeXmlEncoding(XmlDocument xmlDoc, string newEncoding)
