@@ -514,11 +514,11 @@ WHERE #Rechnungsmodul = ?";
                         modulKürzel = abrechnungsmodulKurzname.Substring(0, 2);
                     }
                     DataTable erlösartTable = new DataTable();
-                    using (var dataAdapter2 = GBDB.Instance.CreateDataAdapter("SELECT * FROM GBErlösart WHERE Kapitel = ? OR Kapitel = 'GLOBAL'", da => new CommandBuilder(da)))
+                    using (var erlösartAdapter = GBDB.Instance.CreateDataAdapter("SELECT * FROM GBErlösart WHERE Kapitel = ? OR Kapitel = 'GLOBAL'", da => new CommandBuilder(da)))
                     {
-                        dataAdapter2.SelectCommand.Parameters.Add(GBDB.Instance.CreateParameter(modulKürzel));
-                        dataAdapter2.MissingSchemaAction = MissingSchemaAction.AddWithKey;
-                        dataAdapter2.Fill(erlösartTable);
+                        erlösartAdapter.SelectCommand.Parameters.Add(GBDB.Instance.CreateParameter(modulKürzel));
+                        erlösartAdapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
+                        erlösartAdapter.Fill(erlösartTable);
                     }
 
 
