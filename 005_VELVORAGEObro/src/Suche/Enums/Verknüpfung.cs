@@ -1,24 +1,30 @@
+using System.ComponentModel;
+using VELVORA.Core.ComponentModel;
+
 namespace VELVORA.GEObüro.Suche.Enums
 {
-    public static class VerknüpfungExtensions
+    /// <summary>
+    /// How a search condition joins the next one.
+    /// </summary>
+    [TypeConverter(typeof(GenericEnumConverter))]
+    public enum Verknüpfung
     {
         /// <summary>
-        /// Links that are not listed map to an empty string. OderInKlammer gives the literal text
-        /// "(OR)", not a bare operator.
+        /// Fertig ends the chain of conditions.
         /// </summary>
-        public static string ToSql(this Verknüpfung verknüpfung)
-        {
-            switch (verknüpfung)
-            {
-                case Verknüpfung.Und:
-                    return "AND";
-                case Verknüpfung.Oder:
-                    return "OR";
-                case Verknüpfung.OderInKlammer:
-                    return "(OR)";
-                default:
-                    return string.Empty;
-            }
-        }
+        [Description("Fertig")]
+        Fertig = 0,
+
+        [Description("UND")]
+        Und = 1,
+
+        [Description("ODER")]
+        Oder = 2,
+
+        /// <summary>
+        /// OR inside brackets, shown in the list as "(ODER)".
+        /// </summary>
+        [Description("(ODER)")]
+        OderInKlammer = 3
     }
 }
