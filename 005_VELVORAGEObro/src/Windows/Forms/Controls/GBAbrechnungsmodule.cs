@@ -349,7 +349,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             get { return AbrechnungsartenListe.AbrechnungsHelper.StundenTableHelper; }
         }
 
-        [DefaultValue((string)null)]
+        [DefaultValue(null)]
         [Browsable(false)]
         public string XMLKonfiguration
         {
@@ -468,7 +468,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// <summary>
         /// Liefert/übernimmt eine Liste der von der Datenbankschicht ausgelesenen Abrechnungsmoduldaten und -optionen.
         /// </summary>
-        [DefaultValue((string)null)]
+        [DefaultValue(null)]
         [Browsable(false)]
         public IAbrechnungsmodul[] DBAbrechnungsmodule
         {
@@ -486,7 +486,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             get { return abrechnungsartenListe.DataTable; }
         }
 
-        [DefaultValue((string)null)]
+        [DefaultValue(null)]
         [Browsable(false)]
         public bool IsAddingAuswahlToList { get; set; } //Because controller is replaced the flag gets lost.
     }
