@@ -255,8 +255,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			get
 			{
-				var items = comboBoxKostenträger.KostenträgerItems;
-				return items;
+				return comboBoxKostenträger.KostenträgerItems;
             }
 		} 
 
