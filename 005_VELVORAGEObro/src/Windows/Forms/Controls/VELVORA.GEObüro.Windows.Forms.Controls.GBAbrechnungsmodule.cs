@@ -91,7 +91,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         private void buttonGEOgrafObjekteEinfügen_Click(object sender, EventArgs e)
         {
-            (((sender as System.Windows.Forms.Control).Parent.Parent as PopupContainerControl).OwnerEdit as PopupContainerEdit).ClosePopup();
+            ((sender as System.Windows.Forms.Control).Parent.Parent as PopupContainerControl).OwnerEdit.ClosePopup();
             this.AddGEOgrafVermessungenToÜbersicht();
         }
 
@@ -207,7 +207,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         public void ImportGeograf(int auftragId, string filePath)
         {
-            this.comboboxAuftrag.SelectedValue = (int)auftragId;
+            this.comboboxAuftrag.SelectedValue = auftragId;
             this.Addnew();
             // Only the first record read from the file is used; if the reader returns an empty
             // array, indexing it throws.
