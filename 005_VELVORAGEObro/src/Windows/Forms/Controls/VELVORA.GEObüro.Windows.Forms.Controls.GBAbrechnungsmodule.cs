@@ -444,18 +444,18 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// <summary>
         /// Returns null when no e-invoice configuration is present.
         /// </summary>
-        private string GetNullText(string o)
+        private string GetNullText(string fieldName)
         {
-            return xrechnungKonfigration?.GetNullTextForFieldName(o);
+            return xrechnungKonfigration?.GetNullTextForFieldName(fieldName);
         }
 
         /// <summary>
         /// Does nothing when no e-invoice configuration is present; otherwise passes the current
         /// order and cost-bearer address along with the field name.
         /// </summary>
-        private void ExecuteForFieldName(string o)
+        private void ExecuteForFieldName(string fieldName)
         {
-            xrechnungKonfigration?.ExecuteForFieldName(o, this.AuftragsID, this.KostenträgerAdressID);
+            xrechnungKonfigration?.ExecuteForFieldName(fieldName, this.AuftragsID, this.KostenträgerAdressID);
         }
     }
 }
