@@ -115,8 +115,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 foreach (BaseLeistung flurstücksVermessung in flurstücksVermessungen)
                 {
                     string text = flurstücksVermessung.Beschreibung;
-                    CheckedListBoxItem item1 = new CheckedListBoxItem(flurstücksVermessung, text);
-                    this.checkedListBoxControlGEOgrafObjekte.Items.Add(item1);
+                    CheckedListBoxItem item = new CheckedListBoxItem(flurstücksVermessung, text);
+                    this.checkedListBoxControlGEOgrafObjekte.Items.Add(item);
                 }
             }
         }
