@@ -212,11 +212,11 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // Only the first record read from the file is used; if the reader returns an empty
             // array, indexing it throws.
             var daten = ReadGeografXml(new string[] { System.IO.File.ReadAllText(filePath) });
-            var daten1 = daten[0];
+            var ersteDaten = daten[0];
             // The generator is chosen by the fee schedule named in the file, matched against the
             // short names of the billing modules; an unknown name shows an error instead of
             // importing.
-            var factory = GetGeneratorFactory(daten1.KOBundesland);
+            var factory = GetGeneratorFactory(ersteDaten.KOBundesland);
             if (factory != null)
             {
                 var generator = factory.CreatePositionsGenerator();
@@ -225,7 +225,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
             else
             {
-                ShowErrorMessage(this, string.Format(VELVORA.GEObüro.ML.ml.ml_string(4652, "Daten können nicht importiert werden. Die Kostenordnung '{0}' wird derzeit nicht unterstützt."), daten1.KOBundesland));
+                ShowErrorMessage(this, string.Format(VELVORA.GEObüro.ML.ml.ml_string(4652, "Daten können nicht importiert werden. Die Kostenordnung '{0}' wird derzeit nicht unterstützt."), ersteDaten.KOBundesland));
             }
         }
 
