@@ -354,17 +354,17 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             /// </summary>
             public string UnterlagenInfo(ObjektSymbol s)
             {
-                decimal nutzungsrechtbetrag = 0;
+                decimal unterlagenbetrag = 0;
                 List<Abrechnungsart> arts = new List<Abrechnungsart>();
                 foreach (VELVORA.GEObüro.Abrechnungsmodule.Base.Abrechnungsart art in control.abrechnungsartenListe.AbrechnungsHelper.CurrentBerechnungen)
                 {
                     if (art is IUnterlagenInfo && !arts.Contains(art))
                     {
-                        nutzungsrechtbetrag += (art as IUnterlagenInfo).UnterlagenInfoBetrag;
+                        unterlagenbetrag += (art as IUnterlagenInfo).UnterlagenInfoBetrag;
                         arts.Add(art);
                     }
                 }
-                return nutzungsrechtbetrag.ToString("C");
+                return unterlagenbetrag.ToString("C");
             }
             public string Rechnungsart(ObjektSymbol s)
             {
