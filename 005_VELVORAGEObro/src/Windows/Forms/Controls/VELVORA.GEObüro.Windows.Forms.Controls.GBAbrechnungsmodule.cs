@@ -165,8 +165,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         private List<VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung> GenerateAbrechnungsarten(List<Zerlegung> zerlegungsList, List<Grenzfeststellung> grenzfeststellungList, List<Gebäudeaufnahme> gebäudeaufnahmeList, List<Umlegung> umlegungsList, List<LanggestreckteAnlage> langgestreckteAnlageList)
         {
-            List<VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung> abrechnungsarten = new List<VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung>();
-            return abrechnungsarten;
+            return new List<VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung>();
         }
 
         /// <summary>
