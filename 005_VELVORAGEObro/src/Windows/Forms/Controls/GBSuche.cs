@@ -437,8 +437,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         string name = arr[0] as string;
                         // The focus control is searched for by name below panel1. Whatever this
                         // lookup returns, including null, overwrites DefaultFocusObject.
-                        System.Windows.Forms.Control control = getControl(panel1, name);
-                        DefaultFocusObject = control;
+                        DefaultFocusObject = getControl(panel1, name);
 
                         value = arr[1];
                     }
