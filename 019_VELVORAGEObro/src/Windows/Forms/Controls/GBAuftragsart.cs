@@ -1046,13 +1046,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 					InfoMessage(ml.ml_string(2202, "Achtung: überprüfen Sie bitte die Einstellung für die nächste Rechnungsnummer"));
 				}
-				catch(Exception ms)
+				catch(Exception ex)
 				{
 					GBDB.Instance.RollbackTransaction();
 
-					if(ms is ApplicationException)
+					if(ex is ApplicationException)
 					{
-						ErrorMessage(ms.Message);
+						ErrorMessage(ex.Message);
 						// id holds the row being processed when the error occurred and is used to
 						// reselect that order type after the Requery below.
 						_currentelem = new VELVORA.Core.Forms.Controls.SelectEventArgs("Auftragsart", id.ToString());
