@@ -1143,7 +1143,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 			schätz.Nebenkosten = this.Nebenkosten.Value;
 			// Reads the table back through the grid's currency manager, so the grid must be bound
 			// to a DataView of that table.
-			DataView dv = (liste.DataGrid as CustomDataGrid).CurrencyManager.List as DataView;
+			DataView dv = liste.DataGrid.CurrencyManager.List as DataView;
 			schätz.Vorbelegungen = dv.Table.DataSet;
             Schätzungsstring = CreateSchätzungString(schätz);
 		}
