@@ -91,7 +91,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 		{
 			IAbrechnungsmodul[] abrechnungsmodule = Abrechnungsmodul.GetAbrechnungsmoduleFromAssemblies();
 
-			StringBuilder wb = new StringBuilder();
+			StringBuilder whereBuilder = new StringBuilder();
 			string klassenname = "";
 
 			foreach (IAbrechnungsmodul modul in abrechnungsmodule)
@@ -102,9 +102,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 				// names exactly one class.
 				if (modul is ICloneable && klassenname.IndexOf("LVAbrechnungsmodul") > -1)
 				{
-					wb.Append("_Klassenname='");
-					wb.Append(klassenname);
-					wb.Append("'");
+					whereBuilder.Append("_Klassenname='");
+					whereBuilder.Append(klassenname);
+					whereBuilder.Append("'");
 
 					break;
 				}
@@ -112,8 +112,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 			// If no module matched, the filter "ID = -1" returns no rows, and the list is made
 			// read-only.
-			if (wb.Length > 0)
-				where = wb.ToString();
+			if (whereBuilder.Length > 0)
+				where = whereBuilder.ToString();
 			else
 			{
 				where = "ID = -1";
