@@ -470,12 +470,12 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
         /// </summary>
         public override bool CheckAll()
         {
-            bool flag = base.CheckAll();
-            if (!flag)
+            bool checkFailed = base.CheckAll();
+            if (!checkFailed)
             {
-                flag = (!this.IsVorlageAusgewählt() || !this.IsAdressListeAusgewählt() || (this.radioAuftragsliste.Checked && (!this.IsAuftragsListeAusgewählt() || !this.IsAdresstypAusgewählt()))) ? true : false;
+                checkFailed = (!this.IsVorlageAusgewählt() || !this.IsAdressListeAusgewählt() || (this.radioAuftragsliste.Checked && (!this.IsAuftragsListeAusgewählt() || !this.IsAdresstypAusgewählt()))) ? true : false;
             }
-            return flag;
+            return checkFailed;
         }
 
         protected override void DoPrint(bool voransicht)
