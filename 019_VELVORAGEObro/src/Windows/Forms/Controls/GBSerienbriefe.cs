@@ -88,8 +88,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             this.comboVorlagen.Suchmuster = "*.rtf";
             // Every checkbox change is mirrored into settings.EinzelAusgabe, which the Settings
             // getter reads.
-            new BaseEditStandardSettingInitializer<bool?>(this.checkEditAdressenEinzeln, delegate (bool? o) {
-                this.settings.EinzelAusgabe = o;
+            new BaseEditStandardSettingInitializer<bool?>(this.checkEditAdressenEinzeln, delegate (bool? einzelAusgabe) {
+                this.settings.EinzelAusgabe = einzelAusgabe;
             });
         }
 
