@@ -542,13 +542,13 @@ namespace VELVORA.GEObüro.Windows.Forms
 				gridControl1.BeginUpdate();
 				// Captured before DataSource is cleared on the next line, because clearing it
 				// would make every load look like the first one.
-				var init = IsFirstLoad();
+				var isFirstLoad = IsFirstLoad();
 				gridControl1.DataSource = null;
 
 				// On the first binding after HandleCreated has already filled the table, the query
 				// is not run a second time; every later call reruns it.
 				if (
-					(!init)
+					(!isFirstLoad)
 					|| (!loadedData)
 				)
 				{
