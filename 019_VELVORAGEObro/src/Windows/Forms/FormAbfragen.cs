@@ -184,9 +184,9 @@ namespace VELVORA.GEObüro.Windows.Forms
 
 					formAbfragenSettings.Save(this);
 					return formAbfragenSettings;
-				}, o =>
+				}, settings =>
 				{
-					formAbfragenSettings = o as FormAbfragenSettings;
+					formAbfragenSettings = settings as FormAbfragenSettings;
 					formAbfragenSettings?.Restore(this);
 				});
 			SettingsController.SettingItemProvider.AddSettingItem(settingsGuidAbfragenSpezifisch, dataSettingsItem);
