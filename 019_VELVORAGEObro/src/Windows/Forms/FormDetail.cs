@@ -1096,8 +1096,8 @@ public partial class FormDetail : GBForm
 	public static object GetLastHistoryItem(GBComboBox cbo)
 	{
 		object returnValue = null;
-		VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem it = GEObüroMain.History.GetLast(cbo.Typ) as VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem;
-		if (it != null && int.TryParse(Convert.ToString(it.Wert), out int wertId)
+		VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem historyItem = GEObüroMain.History.GetLast(cbo.Typ) as VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem;
+		if (historyItem != null && int.TryParse(Convert.ToString(historyItem.Wert), out int wertId)
 			&& System.Text.RegularExpressions.Regex.IsMatch(cbo.Typ ?? string.Empty, @"^\w+$"))
 		{
 			string SQLStatement = "if exists (select * from sysobjects where name='GB" + cbo.Typ +
@@ -1115,7 +1115,7 @@ public partial class FormDetail : GBForm
 
 			//Überprüfung, ob das zuletzt bearbeitete Objekt tatsächlich existiert
 			if (GBDB.Instance.CreateCommand(SQLStatement).ExecuteScalar() != null)
-				returnValue = it.Wert;
+				returnValue = historyItem.Wert;
 		}
 
 		return returnValue;
