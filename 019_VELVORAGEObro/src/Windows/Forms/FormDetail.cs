@@ -1483,12 +1483,12 @@ public partial class FormDetail : GBForm
 
 	private void AddSelectedItemToHistory()
 	{
-		var help = AuswahlCombo.SelectedItem as BaseComboBox.ComboItem;
-		if (help != null)
+		var selectedItem = AuswahlCombo.SelectedItem as BaseComboBox.ComboItem;
+		if (selectedItem != null)
 		{
-			if (help != null && !IsNewItem(help))
+			if (selectedItem != null && !IsNewItem(selectedItem))
 			{
-				BaseComboBox.ComboItem clone = new VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem(help);
+				BaseComboBox.ComboItem clone = new VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem(selectedItem);
 				GEObüroMain.History.Add(AuswahlCombo.Typ, clone);
 			}
 		}
@@ -1669,9 +1669,9 @@ public partial class FormDetail : GBForm
 		}
 		set
 		{
-			var help = AddSpaceForEveryUpperChar(value);
-			label1.Text = help;
-			base.Text = help;
+			var caption = AddSpaceForEveryUpperChar(value);
+			label1.Text = caption;
+			base.Text = caption;
 		}
 	}
 
@@ -1871,20 +1871,20 @@ public partial class FormDetail : GBForm
 
 	private void itemLöschen_Click(object sender, EventArgs e)
 	{
-		var help = sender as ContextMenuItem;
-		if (help != null)
+		var menuItem = sender as ContextMenuItem;
+		if (menuItem != null)
 		{
-			help.Checked = !help.Checked;
-			ObjektController.SofortLöschen = help.Checked;
+			menuItem.Checked = !menuItem.Checked;
+			ObjektController.SofortLöschen = menuItem.Checked;
 		}
 	}
 
 	private void itemDruckart_Click(object sender, EventArgs e)
 	{
-		var help = sender as ContextMenuItem;
-		if (help != null)
+		var menuItem = sender as ContextMenuItem;
+		if (menuItem != null)
 		{
-			ObjektController.DruckArt = help.Text;
+			ObjektController.DruckArt = menuItem.Text;
 		}
 	}
 }
