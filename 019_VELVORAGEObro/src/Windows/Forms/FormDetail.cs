@@ -1289,12 +1289,12 @@ public partial class FormDetail : GBForm
 			return false;
 
 		BringToFront();
-		var helpUserInput = AskUserForSavingChanges();
-		if(!helpUserInput.HasValue)
+		var userInput = AskUserForSavingChanges();
+		if(!userInput.HasValue)
 			return null;
 
 		// Answering no discards the changes and counts as leavable.
-		if(!helpUserInput.Value)
+		if(!userInput.Value)
 		{
 			RejectObjekt();
 			return true;
