@@ -1342,7 +1342,7 @@ public partial class FormDetail : GBForm
 		base.OnFormClosing(e);
 	}
 
-	private void OnSelected(object o, SelectEventArgs e)
+	private void OnSelected(object sender, SelectEventArgs e)
 	{
 		GEObüroMain.gbform.ShowMdiForm(e.ElementTyp, e.ElementId, null, null, e, false);
 	}
