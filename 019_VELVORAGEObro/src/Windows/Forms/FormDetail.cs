@@ -602,44 +602,44 @@ public partial class FormDetail : GBForm
 	/// or denied Aufrufen rejects it; the form is then disposed and null returned, so callers must
 	/// handle null.
 	/// </summary>
-	private static FormDetail GiveFormIfAllowed(FormDetail f, string dialogName, bool modal, bool rightCheck)
+	private static FormDetail GiveFormIfAllowed(FormDetail formDetail, string dialogName, bool modal, bool rightCheck)
 	{
 	    GBZugriffsrecht right = null;
 		if (rightCheck)
-			right = GEObüroMain.getZugriffsRecht(f.ObjektController.Name, true);
+			right = GEObüroMain.getZugriffsRecht(formDetail.ObjektController.Name, true);
 
         if (!rightCheck || right != null && right.Aufrufen != null && right.Aufrufen.Erlaubt)
         {
-			ShowForm(f, modal);
-            return f;
+			ShowForm(formDetail, modal);
+            return formDetail;
         }
 
         // This view is denied without showing a message.
-        if (f.ObjektController?.Name != "ObjektAktuelleTermine")
-            f.Communicator.Error(dialogName, VELVORA.GEObüro.ML.ml.ml_string(2740, "Keine Zugriffsberechtigung für diesen Dialog!"));
+        if (formDetail.ObjektController?.Name != "ObjektAktuelleTermine")
+            formDetail.Communicator.Error(dialogName, VELVORA.GEObüro.ML.ml.ml_string(2740, "Keine Zugriffsberechtigung für diesen Dialog!"));
 
-        f.Dispose();
+        formDetail.Dispose();
         return null;
 	}
 
-	private static void ShowForm(FormDetail f, bool modal)
+	private static void ShowForm(FormDetail formDetail, bool modal)
 	{
-		if(f.ObjektController != null)
+		if(formDetail.ObjektController != null)
         {
-	        f.ObjektController.TrimbleAnalyticsGroupName = f.TrimbleAnalyticsGroupName;
+	        formDetail.ObjektController.TrimbleAnalyticsGroupName = formDetail.TrimbleAnalyticsGroupName;
         }
 
 		if (modal)
 		{
-			f.ShowDialog(GEObüroMain.gbform);
+			formDetail.ShowDialog(GEObüroMain.gbform);
 			return;
 		}
 		try
 		{
-			WaitController.Show(f.Text, "Öffnen...");
-			f.MdiParent = GEObüroMain.gbform;
-			f.Show();
-			f.BringToFront();
+			WaitController.Show(formDetail.Text, "Öffnen...");
+			formDetail.MdiParent = GEObüroMain.gbform;
+			formDetail.Show();
+			formDetail.BringToFront();
 		}
 		finally
 		{
