@@ -1523,10 +1523,9 @@ public partial class FormDetail : GBForm
 	    string auswahlName = GetAuswahlName();
 	    string auswahlText = GetAuswahlText();
 
-	    string auswahlInfo = string.IsNullOrEmpty(auswahlText)
+	    return string.IsNullOrEmpty(auswahlText)
 		    ? auswahlName
 		    : auswahlName + @":" + Environment.NewLine + auswahlText;
-		return auswahlInfo;
     }
 
     private string GetAuswahlText()
