@@ -1244,8 +1244,7 @@ public partial class FormDetail : GBForm
 		var wasSaved = SaveObjekt();
 		// With global AutoSave on, a failed save offers to discard the changes so the form can
 		// still be left.
-		wasSaved = AskForRejectChanges(wasSaved);
-		return wasSaved;
+		return AskForRejectChanges(wasSaved);
 	}
 
 	private bool SaveObjekt()
