@@ -100,7 +100,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     if (value == null)
                         value = string.Empty;
 
-                    System.Collections.ArrayList al = new System.Collections.ArrayList(
+                    System.Collections.ArrayList checkedNames = new System.Collections.ArrayList(
                         value.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries));
                     for (int i = 0; i < Items.Count; i++)
                     {
@@ -108,7 +108,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         // items named in it. A list with nothing checked reads back as a single
                         // space, so an all-unchecked selection is not turned into "all checked" on
                         // the next load.
-                        CheckState state = (value.Length > 0 && !(al.Contains(Items[i].ToString()))
+                        CheckState state = (value.Length > 0 && !(checkedNames.Contains(Items[i].ToString()))
                             ? CheckState.Unchecked : CheckState.Checked);
                         SetItemCheckState(i, state);
                     }
