@@ -1029,14 +1029,14 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 						foreach(DataRow row in t.Rows)
 						{
 							id = row["ID"];
-							string inc = row["Inkrement_je_jahr"].ToString();
+							string inkrementFormat = row["Inkrement_je_jahr"].ToString();
 							// Every order type with a yearly increment is shifted inside one
 							// transaction; a failure on any row rolls back all rows.
-							row["erste_Nummer"] = Inkrement(row["erste_Nummer"].ToString(), inc);
-							row["letzte_Nummer"] = Inkrement(row["letzte_Nummer"].ToString(), inc);
+							row["erste_Nummer"] = Inkrement(row["erste_Nummer"].ToString(), inkrementFormat);
+							row["letzte_Nummer"] = Inkrement(row["letzte_Nummer"].ToString(), inkrementFormat);
                             // With löschen the next number is reset to the already incremented
                             // first number, so this must stay after the erste_Nummer assignment.
-                            row["nächste_Nummer"] = (löschen ? row["erste_Nummer"] : Inkrement(row["nächste_Nummer"].ToString(), inc));
+                            row["nächste_Nummer"] = (löschen ? row["erste_Nummer"] : Inkrement(row["nächste_Nummer"].ToString(), inkrementFormat));
 						}
 
 						da.Update(t);
