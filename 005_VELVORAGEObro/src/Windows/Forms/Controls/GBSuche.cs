@@ -426,35 +426,35 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 }
                 // A value that is not an object array, including null, skips all slot handling and
                 // goes to the base class unchanged.
-                object[] arr = value as object[];
-                if (arr != null)
+                object[] slots = value as object[];
+                if (slots != null)
                 {
                     // An array with two or more slots is unwrapped. Slot 0 restores the focus
                     // control and slot 1 replaces value, so the base class gets only its own part.
                     // An array with exactly one slot is passed to the base class as it is.
-                    if (arr.Length > 1)
+                    if (slots.Length > 1)
                     {
-                        string name = arr[0] as string;
+                        string name = slots[0] as string;
                         // The focus control is searched for by name below panel1. Whatever this
                         // lookup returns, including null, overwrites DefaultFocusObject.
                         DefaultFocusObject = getControl(panel1, name);
 
-                        value = arr[1];
+                        value = slots[1];
                     }
                     // Settings saved with only two slots leave the current toolbar layout
                     // untouched.
-                    if (arr.Length > 2)
+                    if (slots.Length > 2)
                     {
                         // This is a direct cast, so slot 2 must be a Dictionary<string, object> or
                         // null. Any other type throws InvalidCastException and the rest of the
                         // setter, including base.Settings, is not applied.
-                        barsettingsDict = (Dictionary<string, object>)arr[2];
+                        barsettingsDict = (Dictionary<string, object>)slots[2];
                     }
-                    if (arr.Length > 3)
+                    if (slots.Length > 3)
                     {
                         // This is a direct cast, so slot 3 must be a string or null. The restore
                         // runs right away, before base.Settings is assigned below.
-                        bearbeitungsstandSettings = (string)arr[3];
+                        bearbeitungsstandSettings = (string)slots[3];
                         RestoreBearbeitungsstandSettings();
                     }
                 }
