@@ -494,7 +494,7 @@ namespace VELVORA.GEObüro.Windows.Forms
         	// that is AuftragsRechte equals 0.
         	if (o.Length > 6 && o[6] is int 
                 && firmaFilterCombobox != null 
-                && meineRechte.AuftragsRechte == VELVORA.GEObüro.Rechtegruppe.Enums.Auftrags_Rechte.alle)
+                && meineRechte.AuftragsRechte == Rechtegruppe.Enums.Auftrags_Rechte.alle)
         	{
         	    firmaFilterCombobox.SelectedIndex = (int)o[6];
             }
