@@ -93,7 +93,7 @@ END;
         public string GetUserdefined(int adresseId, string name)
         {
             name = name.Replace(".", "").Replace(" ", "_");
-            string query = $@"SELECT [{name.Replace("]", "]]")}]
+            string query = $@"SELECT CAST([{name.Replace("]", "]]")}] AS nvarchar(max))
   FROM GBAdresseUserdaten
   WHERE _#Adresse = {adresseId}";
             // This returns null when the address has no row in GBAdresseUserdaten.
