@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Data.Entity;
 using System.Data.OleDb;
@@ -70,6 +71,26 @@ END;
             // text.
             var columnIdentifier = name.Replace("]", "]]");
 
+            // A narrower existing varchar column is widened first, or the value would not fit.
+            if (value is string)
+            {
+                string widenStatement = $@"
+IF EXISTS(
+  SELECT TOP 1 1
+  FROM INFORMATION_SCHEMA.COLUMNS
+  WHERE 
+    [TABLE_NAME] = 'GBAdresseUserdaten'
+    AND [COLUMN_NAME] = @p0
+    AND [DATA_TYPE] = 'varchar'
+    AND [CHARACTER_MAXIMUM_LENGTH] BETWEEN 1 AND @p1)
+BEGIN
+  ALTER TABLE [GBAdresseUserdaten]
+    ALTER COLUMN [{columnIdentifier}] {dbType} NULL
+END;
+";
+                this.context.Database.ExecuteSqlCommand(widenStatement, name, ((string)value).Length - 1);
+            }
+
             // Update if there is already a row, Insert, if not
             string statement = $@"
 IF EXISTS(
@@ -108,7 +129,8 @@ END;
                 return $"varchar({Math.Max(50, value.ToString().Length)})";
             else if (value is int)
                 return "INT";
-            return null;
+            // Types other than bool, string and int are stored as invariant text.
+            return "varchar(max)";
         }
 
         private string GetDbValue(object value)
@@ -117,7 +139,7 @@ END;
                 return ((bool) value) == false ? "0" : "1";
             else if (value is string || value is int)
                 return value.ToString();
-            return null;
+            return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
         public GBAdresse Create(string vorname, string nachname, string firma, string straße, string hausnr, string plz,
