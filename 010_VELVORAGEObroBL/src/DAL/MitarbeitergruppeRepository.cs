@@ -49,6 +49,9 @@ namespace VELVORA.GEObüro.DAL
 		{
 			// Reset before saving. Each insert then overwrites the value instead of adding to it.
 			NewMitarbeitergruppeStundensatzRows = 0;
+			// Added after the base handler that reads the new identity, so an inserted group's rows
+			// get its database ID.
+			adapter.RowUpdated += this.OnRowUpdated;
 			base.OnSaving(adapter);
 		}
 
@@ -56,13 +59,16 @@ namespace VELVORA.GEObüro.DAL
 		{
 			switch (e.StatementType) 
 			{
-				case StatementType.Insert:
-					AddStundensatzRowsForMitarbeitergruppe(e); 
-					break;
 				case StatementType.Delete:
 					DeleteStundensatzRowsFromMitarbeitergruppe(e); 
 					break;
 			}
+		}
+
+		private void OnRowUpdated(object sender, OleDbRowUpdatedEventArgs e)
+		{
+			if (e.StatementType == StatementType.Insert && e.Status == UpdateStatus.Continue)
+				AddStundensatzRowsForMitarbeitergruppe(e);
 		}
 
 		private void DeleteStundensatzRowsFromMitarbeitergruppe(OleDbRowUpdatingEventArgs e)
@@ -73,7 +79,7 @@ where #Mitarbeitergruppe={e.Row["ID", DataRowVersion.Original]}";
 			this.connector.ExecuteNonQuery(sql);
 		}
 
-		private void AddStundensatzRowsForMitarbeitergruppe(OleDbRowUpdatingEventArgs e)
+		private void AddStundensatzRowsForMitarbeitergruppe(OleDbRowUpdatedEventArgs e)
 		{
 			// Adds one row per GBStundensatz entry for the new group, with both rates set to 0.
 			var sql = $@"
