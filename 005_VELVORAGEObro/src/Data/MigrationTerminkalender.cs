@@ -809,7 +809,7 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                     // The month number comes from the position in the list, January being 1, not
                     // from the enum's underlying value.
                     info.Month = info.Month = new List<Month>(new Month[] { Month.Januar, Month.Februar, Month.März, Month.April, Month.Mai,
-                    Month.Juni, Month.Juli, Month.August, Month.September, Month.Oktober, Month.November, Month.Dezember }).IndexOf(Monat1) + 1;
+                    Month.Juni, Month.Juli, Month.August, Month.September, Month.Oktober, Month.November, Month.Dezember }).IndexOf(Monat2) + 1;
                 }
                 else if (Jeden)
                 {

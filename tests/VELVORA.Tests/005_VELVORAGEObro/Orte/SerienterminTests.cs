@@ -74,5 +74,20 @@ namespace VELVORA.Tests.GEObuero.Orte
             if (jährlich)
                 Assert.Equal(5, info.Month);
         }
+
+        /// <summary>
+        /// "On the first Sunday of May" with January still in the other option's month: the old
+        /// series went on in Monat2, so the recurrence must too.
+        /// </summary>
+        [Fact]
+        public void AYearlyOrdinalWeekday_KeepsTheMonthOfTheOldSeries()
+        {
+            var muster = new JährlichSerienmuster { Am = true, Monat1 = Month.Januar, Monat2 = Month.Mai, ComboBoxTag = 3 };
+
+            var info = new Serientyp(muster, new Seriendauer()).GetRecurrenceInfo(new DateTime(2024, 3, 13));
+
+            Assert.Equal(new DateTime(2024, 5, 5), info.Start);
+            Assert.Equal(5, info.Month);
+        }
     }
 }
