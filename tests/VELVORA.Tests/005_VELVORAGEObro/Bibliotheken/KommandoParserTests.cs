@@ -153,5 +153,20 @@ namespace VELVORA.Tests.GEObuero.Bibliotheken
                 Assert.Contains(@"Unbekanntes Kommando: \gibtsnicht", File.ReadAllText(Path.Combine(dir, "brief.log")));
             }
         }
+
+        [Fact]
+        public void Rtf_AGroupedAmountIsReadWithItsLastSeparatorAsTheDecimalOne()
+        {
+            // An invoice made without its constructor, as GegebenerAuftrag: \_dm reads only its
+            // amount, here a thousand Mark as written in German, and converts it to euro.
+            var rechnung = (Rechnung)FormatterServices.GetUninitializedObject(typeof(Rechnung));
+            GC.SuppressFinalize(rechnung);
+            using (var parser = Verdrahten(new RTFKommandoParser(), null, rechnung))
+            {
+                string brief = Ausfüllen(parser, @"{\rtf1\ansi \\_dm(""1.000,00"")\par}", ".rtf");
+
+                Assert.Equal(@"{\rtf1\ansi 1955,83 DM\par}", brief);
+            }
+        }
     }
 }

@@ -426,15 +426,15 @@ namespace VELVORA.GEObüro.Data.RTF.Symbols
         }
 
         /// <summary>
-        /// Turns a decimal point into the given separator, using the position of the last point in
-        /// the input as it was before commas were replaced. With separator "," the input "1.5"
-        /// becomes "1,5". If the input has no point, or its only point is at position 0, it is
-        /// returned unchanged and its commas stay as typed.
+        /// Reads commas as points, turns the last of them into the given separator and drops the
+        /// others. With separator "," the inputs "1.5" and "1,5" become "1,5", and "1.000,00"
+        /// becomes "1000,00". If the input has neither, or its only one is at position 0, it is
+        /// returned unchanged.
         /// </summary>
         private string replaceSeparator(string s, string separator)
         {
           var stringBuilder = new StringBuilder(s.Replace(",", "."));
-          int lastPointIDX = s.LastIndexOf('.');
+          int lastPointIDX = stringBuilder.ToString().LastIndexOf('.');
           if (lastPointIDX > 0)
           {
             stringBuilder[lastPointIDX] = separator[0];
