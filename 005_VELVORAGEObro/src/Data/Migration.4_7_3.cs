@@ -112,7 +112,7 @@ set #firma=GBAuftragsart.#firma
 from gbrechnung
 join GBAuftrag ON GBAuftrag.id= gbrechnung.#auftrag
 join GBAuftragsart ON GBAuftragsart.ID=GBAuftrag.#auftragsart
-where gbrechnung.#Firma is null;
+where gbrechnung.#Firma is null or gbrechnung.#Firma <> GBAuftragsart.#firma;
 ",@"
 update GBBuchung
 set #firma=GBRechnung.#firma
