@@ -39,6 +39,11 @@ namespace VELVORA.GEObüro.Data
 
       private const string ReconfigureSql = "RECONFIGURE; ";
 
+      private const string SelectOleAutomationInUseSql = "SELECT CONVERT(int, value_in_use) FROM sys.configurations WHERE name = 'Ole Automation Procedures';";
+      private const string SelectCmdShellInUseSql = "SELECT CONVERT(int, value_in_use) FROM sys.configurations WHERE name = 'xp_cmdshell';";
+      private const string DeactivateOleAutomationProcedureSql = "sp_configure 'Ole Automation Procedures', 0; ";
+      private const string DeactivateCmdShellSql = "sp_configure 'xp_cmdshell', 0;";
+
       private const string CreateTempDirSql = "EXEC master..xp_cmdshell 'MKDIR \"{0}\"'";
       /// <summary>
       /// #Temp lives only in the session that created it. Every step that touches it must therefore
@@ -97,6 +102,13 @@ WHILE @@FETCH_STATUS = 0
 CLOSE FILEPATH_CURSOR
 DEALLOCATE FILEPATH_CURSOR
 ";
+      /// <summary>
+      /// Whether each option was off before this step switched it on; only those are switched off
+      /// again after the migration.
+      /// </summary>
+      private bool oleAutomationWasOff;
+      private bool cmdShellWasOff;
+
       public TransferFileToDbMigration(Guid guid, string migrationName)
          : base(guid, migrationName)
       {
@@ -119,6 +131,8 @@ DEALLOCATE FILEPATH_CURSOR
             {
                using (OleDbCommand directCmd = connection.CreateCommand())
                {
+                  oleAutomationWasOff = IsOff(directCmd, SelectOleAutomationInUseSql);
+                  cmdShellWasOff = IsOff(directCmd, SelectCmdShellInUseSql);
                   // 'show advanced options' must be active and applied with RECONFIGURE before the
                   // two advanced options can be set. The second RECONFIGURE then applies those
                   // options.
@@ -134,6 +148,34 @@ DEALLOCATE FILEPATH_CURSOR
             WriteFilesToFolder(cmd);
             DropTempTable(cmd);
          }
+      }
+
+      /// <summary>
+      /// Runs once the migration transaction has ended, so also after the later steps that still
+      /// use xp_cmdshell (the PLZ import removes the copied files with it).
+      /// </summary>
+      protected override void ProcessMigrationAfterTransaction(bool commit)
+      {
+         if (!oleAutomationWasOff && !cmdShellWasOff)
+            return;
+
+         using (OleDbConnection connection = GBDB.CreateNewConnection())
+         {
+            using (OleDbCommand directCmd = connection.CreateCommand())
+            {
+               if (oleAutomationWasOff)
+                  ExecuteInTransaction(connection, directCmd, DeactivateOleAutomationProcedureSql);
+               if (cmdShellWasOff)
+                  ExecuteInTransaction(connection, directCmd, DeactivateCmdShellSql);
+               Reconfigure(directCmd);
+            }
+         }
+      }
+
+      private static bool IsOff(OleDbCommand directCmd, string sqlStatement)
+      {
+         directCmd.CommandText = sqlStatement;
+         return 0.Equals(directCmd.ExecuteScalar());
       }
 
       private void Reconfigure(OleDbCommand cmd)
