@@ -573,8 +573,8 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                 }
                 else if (Am2)
                 {
-                    // ComboBoxNummer 0 to 3 selects the first to fourth week. Any other value maps
-                    // to None.
+                    // ComboBoxNummer 0 to 3 selects the first to fourth week and 4 the last. Any
+                    // other value maps to None.
                     switch (ComboBoxNummer)
                     {
                         case 0:
@@ -589,16 +589,21 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                         case 3:
                             info.WeekOfMonth = WeekOfMonth.Fourth;
                             break;
+                        case 4:
+                            info.WeekOfMonth = WeekOfMonth.Last;
+                            break;
                         default:
                             info.WeekOfMonth = WeekOfMonth.None;
                             break;
                     }
-                    // ComboBoxTag 3 to 9 names Sunday to Saturday, as in GetNextDate: 4 gives index 0
-                    // (Monday), 9 gives Saturday and 3 wraps round to Sunday.
+                    // ComboBoxTag 0 to 2 names a day, a working day and a weekend day, and 3 to 9
+                    // Sunday to Saturday, as in GetNextDate: 4 gives index 0 (Monday), 9 gives
+                    // Saturday and 3 wraps round to Sunday.
                     var tagindex = ComboBoxTag - 4;
                     if (tagindex < 0)
                         tagindex += 7;
-                    info.WeekDays = new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Saturday, WeekDays.Sunday }[tagindex];
+                    info.WeekDays = ComboBoxTag < 3 ? new WeekDays[] { WeekDays.EveryDay, WeekDays.WorkDays, WeekDays.WeekendDays }[ComboBoxTag]
+                        : new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Saturday, WeekDays.Sunday }[tagindex];
                     info.Periodicity = JedesXMonats2;
                 }
                 else
@@ -798,6 +803,9 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                         case 3:
                             info.WeekOfMonth = WeekOfMonth.Fourth;
                             break;
+                        case 4:
+                            info.WeekOfMonth = WeekOfMonth.Last;
+                            break;
                         default:
                             info.WeekOfMonth = WeekOfMonth.None;
                             break;
@@ -805,7 +813,8 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                     int tagindex = ComboBoxTag - 4;
                     if (tagindex < 0)
                         tagindex += 7;
-                    info.WeekDays = new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Saturday, WeekDays.Sunday }[tagindex];
+                    info.WeekDays = ComboBoxTag < 3 ? new WeekDays[] { WeekDays.EveryDay, WeekDays.WorkDays, WeekDays.WeekendDays }[ComboBoxTag]
+                        : new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Saturday, WeekDays.Sunday }[tagindex];
                     // The month number comes from the position in the list, January being 1, not
                     // from the enum's underlying value.
                     info.Month = info.Month = new List<Month>(new Month[] { Month.Januar, Month.Februar, Month.März, Month.April, Month.Mai,

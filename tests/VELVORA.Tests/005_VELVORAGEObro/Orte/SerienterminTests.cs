@@ -76,6 +76,26 @@ namespace VELVORA.Tests.GEObuero.Orte
         }
 
         /// <summary>
+        /// "On the last Friday / the first working day of every month": GetNextDate reads
+        /// ComboBoxNummer 4 as the last and ComboBoxTag 0 to 2 as a day, a working day and a
+        /// weekend day. From Wednesday 13.03.2024 the old series' first dates were Friday 29.03.
+        /// and Monday 01.04.2024.
+        /// </summary>
+        [Theory]
+        [InlineData(4, 8, WeekOfMonth.Last, WeekDays.Friday, "2024-03-29")]
+        [InlineData(0, 1, WeekOfMonth.First, WeekDays.WorkDays, "2024-04-01")]
+        public void AMonthlyOrdinal_KeepsThePositionAndKindOfDayOfTheOldSeries(int comboBoxNummer, int comboBoxTag, WeekOfMonth woche, WeekDays tag, string erster)
+        {
+            var muster = new MonatlichSerienmuster { Am2 = true, ComboBoxNummer = comboBoxNummer, ComboBoxTag = comboBoxTag };
+
+            var info = new Serientyp(muster, new Seriendauer()).GetRecurrenceInfo(new DateTime(2024, 3, 13));
+
+            Assert.Equal(DateTime.Parse(erster), info.Start);
+            Assert.Equal(woche, info.WeekOfMonth);
+            Assert.Equal(tag, info.WeekDays);
+        }
+
+        /// <summary>
         /// "On the first Sunday of May" with January still in the other option's month: the old
         /// series went on in Monat2, so the recurrence must too.
         /// </summary>
