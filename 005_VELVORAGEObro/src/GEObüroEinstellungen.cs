@@ -620,10 +620,9 @@ public partial class Parameter
         {
             if (dokumentAblageZielAlt != null && dokumentAblageZielAlt != dokumentAblageZiel)
             {
-                // This branch runs when the new target is the database, although the warning text
-                // speaks of leaving the database. Without confirmation the target becomes
-                // D3 instead.
-                if (dokumentAblageZiel == AblageMedium.Datenbank)
+                // This branch runs when the old target is the database, as the warning text speaks
+                // of leaving the database. Without confirmation the target stays the database.
+                if (dokumentAblageZielAlt == AblageMedium.Datenbank)
                 {
                     var r = CoreFactory.CreateUserCommunicator(null)
                         .WarningWithConfirmation(
@@ -636,7 +635,7 @@ public partial class Parameter
                     // as an explicit "no".
                     if (r.HasValue == false || r.Value == false)
                     {
-                        dokumentAblageZiel = AblageMedium.D3;
+                        dokumentAblageZiel = AblageMedium.Datenbank;
                     }
                 }
 

@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using VELVORA.Core.Data;
 using VELVORA.Core.Xml;
+using VELVORA.GEObüro.Contracts.Dokumente;
 using Xunit;
 using static VELVORA.GEObüro.Parameter;
 
@@ -61,5 +66,41 @@ namespace VELVORA.Tests.GEObuero.Backbone
 
             Assert.True(einstellungen.ShouldShowKurznameFor("GBMitarbeiter"));
         }
+
+        /// <summary>
+        /// Saving a new document storage target warns (GoBD) when the documents leave the database;
+        /// the test confirms each warning it sees.
+        /// </summary>
+        [Theory]
+        [InlineData(AblageMedium.Datenbank, AblageMedium.Directory, true)]
+        [InlineData(AblageMedium.Directory, AblageMedium.Datenbank, false)]
+        public void LeavingTheDatabaseAsDocumentStorageIsWarnedOf(AblageMedium alt, AblageMedium neu, bool gewarnt)
+        {
+            var einstellungen = new GEObüroEinstellungen(false);
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            typeof(GEObüroEinstellungen).GetField("dokumentAblageZielAlt", flags).SetValue(einstellungen, alt);
+            typeof(GEObüroEinstellungen).GetField("dokumentAblageZiel", flags).SetValue(einstellungen, neu);
+            var warnungen = new List<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (_, __) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired).ToList())
+                    {
+                        warnungen.Add(box.Text);
+                        Controls(box).OfType<CheckEdit>().Single().Checked = true;
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                Assert.True((bool)typeof(GEObüroEinstellungen).GetMethod("WarnungVorDatenbankWechsel", flags).Invoke(einstellungen, null));
+            }
+
+            Assert.Equal(gewarnt ? new[] { "Dokument-Ablage" } : new string[0], warnungen);
+            Assert.Equal(neu, typeof(GEObüroEinstellungen).GetField("dokumentAblageZiel", flags).GetValue(einstellungen));
+        }
+
+        private static IEnumerable<Control> Controls(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
     }
 }
