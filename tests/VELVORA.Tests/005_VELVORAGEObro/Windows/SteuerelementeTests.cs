@@ -130,5 +130,19 @@ namespace VELVORA.Tests.GEObuero.Windows
                 tabelle.SetValue(null, vorher);
             }
         }
+
+        /// <summary>
+        /// The order screen (GBAuftrag) gives its form's settings their predefined values when it is
+        /// put on a form; taken off its form, it has no settings to give.
+        /// </summary>
+        [Fact]
+        public void AnOrderScreenTakenOffItsFormSetsNoSettings()
+        {
+            var auftrag = (GBAuftrag)FormatterServices.GetUninitializedObject(typeof(GBAuftrag));
+            GC.SuppressFinalize(auftrag);
+            var handler = typeof(GBAuftrag).GetMethod("GBAuftrag_ParentChanged_SetDefaultSettings", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            Assert.Null(Record.Exception(() => handler.Invoke(auftrag, new object[] { auftrag, EventArgs.Empty })));
+        }
     }
 }

@@ -388,7 +388,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
 		private void GBAuftrag_ParentChanged_SetDefaultSettings(object? sender, EventArgs e)
 		{
-            ISettingsController settingsController = ((FormDetail)FindForm()).SettingsController;
+            ISettingsController? settingsController = ((FormDetail)FindForm())?.SettingsController;
+			if (settingsController is null)
+				return;
 
 			new PredefinedStoreSettings(settingsController);
 		}
