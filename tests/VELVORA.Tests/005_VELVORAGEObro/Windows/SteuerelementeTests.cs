@@ -144,5 +144,42 @@ namespace VELVORA.Tests.GEObuero.Windows
 
             Assert.Null(Record.Exception(() => handler.Invoke(auftrag, new object[] { auftrag, EventArgs.Empty })));
         }
+
+        /// <summary>A translation of the program's texts that names the positive label otherwise.</summary>
+        private class Übersetzung : System.Resources.ResourceManager
+        {
+            private readonly System.Resources.ResourceManager deutsch;
+            public Übersetzung(System.Resources.ResourceManager deutsch) => this.deutsch = deutsch;
+            public override string GetString(string name) => name == "_136" ? "positive" : deutsch.GetString(name);
+        }
+
+        /// <summary>
+        /// A cell of the order backlog (AuftragsBestandPivotTableListe) adds the query's Positiv
+        /// column to its positive sum, in whatever language the program runs.
+        /// </summary>
+        [Fact]
+        public void ABacklogCellAddsThePositiveColumnInAnotherLanguage()
+        {
+            var ml = typeof(AuftragsBestandPivotTableListe).Assembly.GetType("MultiLang.ml");
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(ml.TypeHandle);
+            var resMgr = ml.GetField("ResMgr", BindingFlags.NonPublic | BindingFlags.Static);
+            var übersetzen = ml.GetField("translationActive", BindingFlags.NonPublic | BindingFlags.Static);
+            var (deutsch, vorher) = (resMgr.GetValue(null), übersetzen.GetValue(null));
+            var zelle = Activator.CreateInstance(typeof(AuftragsBestandPivotTableListe).GetNestedType("AuftragsBestandZelle", BindingFlags.NonPublic), true);
+            resMgr.SetValue(null, new Übersetzung((System.Resources.ResourceManager)deutsch));
+            übersetzen.SetValue(null, true);
+            try
+            {
+                zelle.GetType().GetMethod("AddObject").Invoke(zelle, new object[] { new DataColumn("Positiv", typeof(double)), 12.5 });
+                zelle.GetType().GetMethod("AddObject").Invoke(zelle, new object[] { new DataColumn("Negativ", typeof(double)), -3.0 });
+            }
+            finally
+            {
+                resMgr.SetValue(null, deutsch);
+                übersetzen.SetValue(null, vorher);
+            }
+
+            Assert.Equal("12,50\n-3,00", zelle.GetType().GetProperty("Value").GetValue(zelle));
+        }
     }
 }

@@ -167,9 +167,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             }
             public override object AddObject(DataColumn valueColumn, object val)
             {
-                // The column name is compared with a translated string, so the match depends on
-                // the active language.
-                if (valueColumn.ColumnName.ToLower() == MultiLang.ml.ml_string(136, "positiv")) positiv = (double)addObject(valueColumn.DataType, val, positiv);
+                // The column name is the query's fixed name, so it is compared untranslated.
+                if (valueColumn.ColumnName.ToLower() == "positiv") positiv = (double)addObject(valueColumn.DataType, val, positiv);
                 else negativ = (double)addObject(valueColumn.DataType, val, negativ);
                 return Value;
             }
