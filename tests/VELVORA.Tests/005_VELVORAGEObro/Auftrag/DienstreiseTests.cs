@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using VELVORA.GEObüro.Contracts;
@@ -150,6 +151,36 @@ namespace VELVORA.Tests.GEObuero.Auftrag
 
             Assert.Equal(vorname, args[1]);
             Assert.Equal(zuname, args[2]);
+        }
+
+        /// <summary>
+        /// The daily allowance certificate (GBTagegeldbescheinigung) merges the rows of a day; a
+        /// line comes back once per cadastral district of its order, and counts once.
+        /// </summary>
+        [Fact]
+        public void Tagegeldbescheinigung_ZähltBeifahrerkmEinerZeileEinmal()
+        {
+            var table = new DataTable();
+            table.Columns.Add("#Mitarbeiter", typeof(int));
+            table.Columns.Add("Datum", typeof(DateTime));
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("km", typeof(int));
+            table.Columns.Add("Beifahrerkm", typeof(int));
+            table.Columns.Add("gemarkung", typeof(string));
+            table.Columns.Add("Entfernung", typeof(double));
+            var tag = new DateTime(2024, 3, 4);
+            table.Rows.Add(3, tag, 7, 40, 40, "Nord", 5.0);
+            table.Rows.Add(3, tag, 7, 40, 40, "Süd", 8.0);
+            table.Rows.Add(3, tag, 8, 10, 10, DBNull.Value, -1.0);
+            table.AcceptChanges();   // as filled from the database
+            var bescheinigung = (GBTagegeldbescheinigung)FormatterServices.GetUninitializedObject(typeof(GBTagegeldbescheinigung));
+            GC.SuppressFinalize(bescheinigung);
+
+            typeof(GBTagegeldbescheinigung).GetMethod("zusammenfassen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bescheinigung, new object[] { table });
+
+            var row = Assert.Single(table.Rows.Cast<DataRow>());
+            Assert.Equal(50, row["km"]);
+            Assert.Equal(50, row["Beifahrerkm"]);
         }
     }
 }

@@ -272,14 +272,15 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
               lastRow["gemarkung"] = row["gemarkung"];
             }
           }
-          // Several district rows of the same day line carry the same km, so km are added only
-          // when the line ID changes; otherwise they would be counted once per district.
+          // Several district rows of the same day line carry the same km and passenger km, so
+          // they are added only when the line ID changes; otherwise they would be counted once
+          // per district.
           if (!row["ID"].Equals(last_ID)) {   // Entfernung wird nicht aufsummiert, falls ein GEOgrafauftrag mit Gemarkung und GBTagezeile jeweiligem Zeitraum zuordbar wäre
             lastRow["km"] = (int)lastRow["km"] + (int)row["km"];
             last_ID = row["ID"];
-          }
-          if (!row.IsNull("Beifahrerkm")) {
-            lastRow["Beifahrerkm"] = (int)lastRow["Beifahrerkm"] + (int)row["Beifahrerkm"];
+            if (!row.IsNull("Beifahrerkm")) {
+              lastRow["Beifahrerkm"] = (int)lastRow["Beifahrerkm"] + (int)row["Beifahrerkm"];
+            }
           }
           row.Delete();
         }
