@@ -104,8 +104,7 @@ FROM ({select}) a";
 
     public override void Requery()
     {
-      base.Requery();
-
+      // Read before base.Requery, whose initItem names the items from this table.
       // where is appended without a prefix, so its columns must resolve in this join; "#auftrag =
       // 5" relies on GBRechnungsdaten.#auftrag.
       string sqlKostenordnungen = $@"select GBRechnungsdaten.ID, GBRechnungsmodul.Kurzname
@@ -120,6 +119,8 @@ where GBRechnungsmodul.Kurzname <> 'Standard' AND " + where;
         tableKostenordnungen.Clear();
         adapter.Fill(tableKostenordnungen);
       }
+
+      base.Requery();
     }
 
     public override void initItem(ComboItem item)
