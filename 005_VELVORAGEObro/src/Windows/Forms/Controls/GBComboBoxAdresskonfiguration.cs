@@ -20,10 +20,10 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             // The third column read by ComboItemAdresskonfiguration must be Konfiguration, so it
             // is appended after ID and name.
             what += ", Konfiguration";
+            comboItemClass = typeof(ComboItemAdresskonfiguration);
             // The query runs once here; sqlActive is switched off afterwards so the loaded items
             // stay as they are.
             Requery();
-            comboItemClass = typeof(ComboItemAdresskonfiguration);
             sqlActive = false;
             // New values may be typed in, and SetWert lets such an item receive its value later.
             AllowNewValue = true;
