@@ -17,6 +17,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             {
                 return;
             }
+            Typ = "Adresskonfiguration";
             // The third column read by ComboItemAdresskonfiguration must be Konfiguration, so it
             // is appended after ID and name.
             what += ", Konfiguration";
