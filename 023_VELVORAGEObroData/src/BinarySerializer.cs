@@ -117,7 +117,56 @@ namespace VELVORA.GEObüro.Data
                                            type);
             }
 
+            if (!IsAllowed(retval))
+            {
+                throw new SerializationException("Unerwarteter Typ: " + type);
+            }
+
             return retval;
+        }
+
+        /// <summary>
+        /// The types that the program writes into stored settings: its own classes (none of which
+        /// serializes itself), primitives, enums and the framework types below, together with the
+        /// member types that the formatter names for them. Interfaces occur only as declared member
+        /// types. Every other type is refused.
+        /// </summary>
+        private static readonly string[] allowedFrameworkTypes =
+        {
+            "System.Object", "System.String", "System.Decimal", "System.DateTime", "System.TimeSpan", "System.Guid",
+            "System.UnitySerializationHolder", "System.Nullable`1",
+            "System.Collections.Hashtable", "System.Collections.ArrayList", "System.Collections.SortedList",
+            "System.Collections.SortedList+KeyList", "System.Collections.SortedList+ValueList",
+            "System.Collections.Comparer", "System.Globalization.CompareInfo", "System.Globalization.SortVersion",
+            "System.Collections.Generic.List`1", "System.Collections.Generic.Dictionary`2",
+            "System.Collections.Generic.KeyValuePair`2", "System.Collections.Generic.GenericEqualityComparer`1",
+            "System.Drawing.Point", "System.Drawing.Size", "System.Drawing.Rectangle", "System.Drawing.Color"
+        };
+
+        private static bool IsAllowed(Type t)
+        {
+            if (t is null)
+            {
+                return false;
+            }
+            if (t.IsArray)
+            {
+                return IsAllowed(t.GetElementType());
+            }
+            if (t.IsGenericType && !t.IsGenericTypeDefinition)
+            {
+                return IsAllowed(t.GetGenericTypeDefinition()) && t.GetGenericArguments().All(IsAllowed);
+            }
+
+            var assemblyName = t.Assembly.GetName().Name;
+            if (assemblyName == "GEObüro" || assemblyName.StartsWith("VELVORA."))
+            {
+                return !typeof(ISerializable).IsAssignableFrom(t);
+            }
+
+            return t.IsPrimitive || t.IsEnum || t.IsInterface
+                   || ((t.Assembly == typeof(object).Assembly || t.Assembly == typeof(System.Drawing.Point).Assembly)
+                       && allowedFrameworkTypes.Contains(t.FullName));
         }
 
         private Type GetTypeOfAssembly(string assem,
