@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using VELVORA.GEObüro.Data;
 using VELVORA.Core.Contracts.Settings;
 using Core.Forms.Settings;
 
@@ -52,7 +53,7 @@ public class BinaryFileStore : ISettingsStore
         try
         {
             using var fs = new FileStream(path, FileMode.Open);
-            var f = new BinaryFormatter();
+            var f = new BinaryFormatter { Binder = new AdjustAssemblyBinder() };
             return f.Deserialize(fs) ?? DefaultSettings;
         }
         catch
