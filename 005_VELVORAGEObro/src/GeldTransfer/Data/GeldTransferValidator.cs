@@ -187,10 +187,8 @@ namespace VELVORA.GEObüro.GeldTransfer.Data
 				ValidateSequenceType(r);
 				ValidateB2B(r);
 				ValidateAusführungsTermin(r);
-				// The error flag is taken before the signature check, so a missing signature alone
-				// still lets Validate return true.
-				error = !string.IsNullOrEmpty(r.RowError);
 				ValidateSepaSignature(r);
+				error = !string.IsNullOrEmpty(r.RowError);
 			}
 			return !error;
 		}

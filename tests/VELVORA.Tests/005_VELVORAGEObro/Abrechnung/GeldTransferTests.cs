@@ -127,5 +127,19 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             Assert.Equal(fehler != "", Controller().Validate());
             Assert.Equal(fehler, zeile.RowError.Trim());
         }
+
+        [Fact]
+        public void Validate_ReportsADirectDebitWhoseOnlyGapIsTheMandateDate()
+        {
+            DataRow zeile = Zeile("Müller GmbH", "DE89370400440532013000", "COBADEFFXXX", 150m, new DateTime(2024, 6, 10), "Rechnung 4711");
+            zeile["AusführungsTermin"] = new DateTime(2024, 6, 3);
+            zeile["SequenceType"] = "OOFF";
+            zeile["B2B"] = false;
+            tabelle.AcceptChanges();
+            var info = Fake<IGeldTransferInfo>.Of(("TransferArt", GeldTransferArten.Lastschrift), ("GetTransferTable", tabelle));
+
+            Assert.True(new GeldTransferValidator(info).ValidateRows());
+            Assert.Equal("Die SEPA-Lastschrift Zustimmung fehlt.", zeile.RowError.Trim());
+        }
     }
 }
