@@ -38,8 +38,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
         private string GetErlöseGuid()
         {
-            return umsatzsteuer.Equals(Umsatzsteuer.Normal) ? "e6567f9f-61f3-44d2-bdc3-54265a4a4b3e"
-                                                            : "d82c331e-2db6-4b7e-a958-d14558afd567";
+            return umsatzsteuer.Equals(Umsatzsteuer.Normal) ? "d82c331e-2db6-4b7e-a958-d14558afd567"
+                                                            : "e6567f9f-61f3-44d2-bdc3-54265a4a4b3e";
         }
     }
 }

@@ -88,6 +88,15 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             Assert.Equal("0010", position.Paragraph);
             Assert.Contains("Grenzpunkt abmarken", position.Format);
         }
+
+        [Fact]
+        public void UnterlagenGebühr_TakesTheGuidOfItsVatRateAndBookingType()
+        {
+            string Guid(Umsatzsteuer ust, Buchungsart buchungsart) => new UnterlagenGebührenNebenkostenFinder(null, ust, buchungsart).GetGuid();
+
+            Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenErlöseUstGuid, Guid(Umsatzsteuer.Normal, Buchungsart.Erlös));
+            Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenErlöseFreiGuid, Guid(Umsatzsteuer.Frei, Buchungsart.Erlös));
+        }
     }
 
     [CollectionDefinition(nameof(Abrechnungsmodule), DisableParallelization = true)]
