@@ -33,7 +33,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
         {
             // Any VAT rate other than Frei gives the second GUID.
             return umsatzsteuer.Equals(Umsatzsteuer.Frei) ? "d5aeb08b-5599-4182-942e-5e8f2c99205e" //Auslagen Umsatzsteuer Frei
-                                                          : "1c697bbb-075f-4fea-bdc9-feb09d8ca246"; //Auslagen Umsatzsteuer Normal
+                                                          : "ebd9bc6b-07eb-4377-a542-974d5396a0b9"; //Auslagen Umsatzsteuer Normal
         }
 
         private string GetErlöseGuid()
