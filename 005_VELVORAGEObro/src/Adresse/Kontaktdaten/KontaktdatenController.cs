@@ -180,12 +180,11 @@ namespace VELVORA.GEObüro.Adresse.Kontaktdaten
 		}
 
 		/// <summary>
-		/// The formatted value is cleared before the split. If the parts cannot be matched, the row
-		/// keeps its old Wert without a formatted copy.
+		/// The formatted value is cleared only when parts were changed. If the parts cannot be
+		/// matched, the row stays as it is.
 		/// </summary>
 		private void ChangeTeilEmailAdresse( object wertAlt, object wertNeu, DataRow row )
 		{
-			row[ "_Wert" ] = null;
 			var salt = wertAlt.ToString( ).Split( "@".ToCharArray( ) );
 			var sneu = wertNeu.ToString( ).Split( "@".ToCharArray( ) );
 			var aktuell = row[ "Wert" ].ToString( ).Split( "@".ToCharArray( ) );
@@ -226,6 +225,7 @@ namespace VELVORA.GEObüro.Adresse.Kontaktdaten
 			{
 				row[ "Wert" ] = string.Join( "@",
 				                             aktuell );
+				row[ "_Wert" ] = null;
 			}
 		}
 
