@@ -28,13 +28,13 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Initializer
         }
 
         /// <summary>
-        /// Closing the editor after setting commits the new value to the row, so the open editor
-        /// does not overwrite it.
+        /// The editor is closed before setting, so its old text is posted first and does not
+        /// overwrite the new value.
         /// </summary>
         private static void SetValueToColumn(GridColumn column, object value)
         {
-            column.View.SetFocusedRowCellValue(column, value);
             column.View.CloseEditor();
+            column.View.SetFocusedRowCellValue(column, value);
         }
 
         private static object GetValueFromColumn(GridColumn column)

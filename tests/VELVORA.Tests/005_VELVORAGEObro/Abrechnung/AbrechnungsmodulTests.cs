@@ -1,8 +1,15 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml.Linq;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
 using VELVORA.GEObüro.Abrechnungsmodule.Base;
 using VELVORA.GEObüro.Abrechnungsmodule.Data;
+using VELVORA.GEObüro.Abrechnungsmodule.Initializer;
 using VELVORA.GEObüro.Abrechnungsmodule.Standard;
 using Xunit;
 using CalculateItem = VELVORA.GEObüro.Abrechnungsmodule.Base.AbrechnungsartBerechnung.CalculateItem;
@@ -97,6 +104,31 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenErlöseUstGuid, Guid(Umsatzsteuer.Normal, Buchungsart.Erlös));
             Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenErlöseFreiGuid, Guid(Umsatzsteuer.Frei, Buchungsart.Erlös));
             Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenAuslagenUstGuid, Guid(Umsatzsteuer.Normal, Buchungsart.Auslagen));
+        }
+
+        [Fact]
+        public void AuftragsstammdatenInitializer_ValueLoadedIntoAnOpenCellEditorStays()
+        {
+            var tabelle = new DataTable();
+            tabelle.Columns.Add("Bemerkung", typeof(string));
+            tabelle.Rows.Add("alt");
+            var view = new GridView();
+            var spalte = new GridColumn { FieldName = "Bemerkung", Visible = true };
+            view.Columns.Add(spalte);
+            var grid = new GridControl { MainView = view, DataSource = tabelle, Dock = DockStyle.Fill };
+            using var form = new Form();
+            form.Controls.Add(grid);
+            form.Show();
+            view.FocusedRowHandle = 0;
+            view.ShowEditor();
+            grid.Controls.OfType<DataGridView>().Single().EditingControl.Text = "getippt";
+
+            // What the menu item "aus Auftragsstammdaten aktualisieren" does with the value that it
+            // reads from the order (reading it needs the database).
+            typeof(RepositoryItemTextEditAuftragsstammdatenInitializer).GetMethod("SetValueToColumn", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { spalte, "aus dem Auftrag" });
+
+            Assert.Equal("aus dem Auftrag", tabelle.Rows[0]["Bemerkung"]);
         }
     }
 
