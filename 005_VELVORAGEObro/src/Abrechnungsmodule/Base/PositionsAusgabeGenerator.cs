@@ -12,20 +12,17 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Base
         public abstract T[] Generate();
         
         /// <summary>
-        /// Call this before adding position. The previous tail becomes Last, and an only element is
-        /// both First and Last.
+        /// Call this before adding position. Only the first element is First; the previous tail
+        /// stops being Last and the new position becomes Last, so an only element is both.
         /// </summary>
         protected void SetFirstAndLast(List<T> list, T position)
         {
-            position.First = true;
+            position.First = list.Count == 0;
             if (list.Count > 0)
             {
-                list[list.Count - 1].Last = true;
+                list[list.Count - 1].Last = false;
             }
-            else
-            {
-                position.Last = true;
-            }
+            position.Last = true;
         }
 
         /// <summary>

@@ -96,6 +96,29 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             Assert.Contains("Grenzpunkt abmarken", position.Format);
         }
 
+        private class Ausgabe : PositionsAusgabeGenerator<EinzelPositionsBerechnung>
+        {
+            public override EinzelPositionsBerechnung[] Generate()
+            {
+                var vorlage = new EinzelPositionsBerechnung();
+                var positionen = new List<EinzelPositionsBerechnung>();
+                for (int i = 0; i < 3; i++)
+                {
+                    var position = ClonePosition(vorlage);
+                    SetFirstAndLast(positionen, position);
+                    positionen.Add(position);
+                }
+                return positionen.ToArray();
+            }
+        }
+
+        [Fact]
+        public void PositionsAusgabe_FlagsOnlyTheFirstPositionFirstAndOnlyTheLastLast()
+        {
+            Assert.Equal(new[] { (true, false), (false, false), (false, true) },
+                new Ausgabe().Generate().Select(p => (p.First, p.Last)));
+        }
+
         [Fact]
         public void UnterlagenGebühr_TakesTheGuidOfItsVatRateAndBookingType()
         {
