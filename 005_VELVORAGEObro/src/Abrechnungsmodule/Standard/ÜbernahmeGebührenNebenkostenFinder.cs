@@ -41,7 +41,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
         private string GetErlöseGuid()
         {
-            return umsatzsteuer.Equals(Umsatzsteuer.Normal) ? "8357e485-7dc9-4384-a83a-1c8358441842" : "e037250b-b47c-41fa-86e3-99524e4da863";
+            return umsatzsteuer.Equals(Umsatzsteuer.Normal) ? "e037250b-b47c-41fa-86e3-99524e4da863" : "8357e485-7dc9-4384-a83a-1c8358441842";
         }
         #endregion
     }

@@ -127,6 +127,7 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenErlöseUstGuid, Guid(Umsatzsteuer.Normal, Buchungsart.Erlös));
             Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenErlöseFreiGuid, Guid(Umsatzsteuer.Frei, Buchungsart.Erlös));
             Assert.Equal(StandardAbrechnungsmodul.UnterlagenGebührenNebenkostenAuslagenUstGuid, Guid(Umsatzsteuer.Normal, Buchungsart.Auslagen));
+            Assert.Equal(StandardAbrechnungsmodul.ÜbernahmeGebührenNebenkostenErlöseUstGuid, new ÜbernahmeGebührenNebenkostenFinder(null, Umsatzsteuer.Normal, Buchungsart.Erlös).GetGuid());
         }
 
         [Fact]
