@@ -145,6 +145,36 @@ namespace VELVORA.Tests.GEObuero.Windows
             Assert.Null(Record.Exception(() => handler.Invoke(auftrag, new object[] { auftrag, EventArgs.Empty })));
         }
 
+        /// <summary>
+        /// The cost bearer list (KostenträgerListe) renumbers its rows after a delete; accepting
+        /// then marks the cost bearers invalid, also when only an inactive row was deleted.
+        /// </summary>
+        [Fact]
+        public void DeletingAnInactiveCostBearerRowInvalidatesTheRenumberedItems()
+        {
+            var liste = (KostenträgerListe)FormatterServices.GetUninitializedObject(typeof(KostenträgerListe));
+            GC.SuppressFinalize(liste);
+            var art = typeof(KostenträgerListe);
+            var tabelle = (DataTable)art.GetMethod("CreateTable", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(liste, null);
+            var items = new System.Collections.Generic.List<GBComboBoxKostenträger.KostenträgerItem>();
+            foreach (var (nr, adresse) in new[] { (1, 10), (3, 30) })
+            {
+                var item = new GBComboBoxKostenträger.KostenträgerItem("", "", nr, adresse, null) { Valid = true };
+                items.Add(item);
+                tabelle.Rows.Add((DataRow)art.GetMethod("CreateRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(liste, new object[] { tabelle, item }));
+            }
+            tabelle.Rows.Add(false, 4, 40);
+            tabelle.AcceptChanges();
+            art.GetField("kostenträgerListe", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(liste, items);
+            typeof(GBBasisListe).GetField("Grid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(liste, new GBGrid { DataSource = tabelle });
+
+            tabelle.Rows[2].Delete();
+            liste.AcceptToArrayList();
+
+            Assert.Equal(new[] { 1, 2 }, items.Select(i => i.KostenträgerID));
+            Assert.All(items, i => Assert.False(i.Valid));
+        }
+
         /// <summary>A translation of the program's texts that names the positive label otherwise.</summary>
         private class Übersetzung : System.Resources.ResourceManager
         {

@@ -485,10 +485,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                 // Old count, so a change in the number of active items marks every item invalid.
                 int counter = kostenträgerListe.Count;
                 kostenträgerListe.Clear();
-                // Commits the pending deletes and clears Added states before the loop; deleted
-                // rows drop out of Rows and every remaining row is Unchanged, so later Deleted and
-                // Added checks no longer match.
-                table.AcceptChanges();
                 bool isInvalid = false;
 
                 foreach (DataRow row in table.Rows)
@@ -530,6 +526,9 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         }
                     }
                 }
+                // Commits the pending deletes and clears Added states only after the loop has
+                // checked them.
+                table.AcceptChanges();
                 if (isInvalid || (counter != kostenträgerListe.Count))
                 {
                     invalidateItems();
