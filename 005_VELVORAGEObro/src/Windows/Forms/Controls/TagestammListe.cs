@@ -325,7 +325,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                         row["TGsteuerfrei"] = (decimal)Math.Min(betrag, bundBetrag);
                         row["TGsteuerpflichtig"] = (decimal)betrag - (decimal)row["TGsteuerfrei"];
                     }
-                    catch (ArgumentException)
+                    catch (Exception ex) when (ex is ArgumentException || ex is FormatException || ex is IndexOutOfRangeException)
                     {
                         // A malformed formula leaves the amounts unchanged.
                         MessageBox.Show(GEObüroMain.gbform, ML.ml.ml_string(2722, "Die Definition des Tagegeldtarifs ist nicht korrekt."), ML.ml.ml_string(1255, "Tagegeldtarif"), MessageBoxButtons.OK, MessageBoxIcon.Error);
