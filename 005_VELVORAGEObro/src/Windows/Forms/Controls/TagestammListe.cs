@@ -237,7 +237,8 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     eventRow["Abfahrt"] = tab.Rows[0]["Abfahrt"];
                     eventRow["Rückkehr"] = tab.Rows[0]["Rückkehr"];
                 }
-                SetTagegeld((int)eventRow["#Mitarbeiter"], eventRow);
+                if (eventRow["#Mitarbeiter"] is int)
+                    SetTagegeld((int)eventRow["#Mitarbeiter"], eventRow);
             }
         }
 
