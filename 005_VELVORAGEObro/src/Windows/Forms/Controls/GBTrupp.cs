@@ -224,12 +224,13 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     foreach (System.Data.OleDb.OleDbError dberr in dbe.Errors)
                     {
                         // SQLSTATE class 23 is an integrity constraint violation, reported here as
-                        // duplicate rows. Other OleDb errors are caught and not thrown again.
+                        // duplicate rows. Other OleDb errors are thrown again as they are.
                         if (dberr.SQLState.StartsWith("23"))
                         {
                             throw new DataBaseException(VELVORA.GEObüro.ML.ml.ml_string(2569, "Gleiche Zeilen existieren in einer Tabelle, die dies nicht erlaubt."), dbe, this);
                         }
                     }
+                    throw;
                 }
             }
         }
