@@ -212,7 +212,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
                     }
                     //Spezialbehandlung zur Auftragsuche
                     var bldr = new ConditionBuilder(GEObüroMain.gbform.AuftragFilterCombobox.GetAuftragFilterExpression(ColumnName, true, false));
-                    if (item.RequiredParameters == 0) bldr.AddBedingung("#Auftrag is NULL");
+                    if (item == null || item.RequiredParameters == 0) bldr.AddBedingung("#Auftrag is NULL");
                     bedingung += bldr.ToConditionWithOR(true);
                 }
             }
