@@ -36,10 +36,6 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
 
         void Properties_BeforeShowMenu(object sender, DevExpress.XtraEditors.Controls.BeforeShowMenuEventArgs e)
         {
-            // The handler unhooks itself, so the two entries are added only the first time the
-            // menu opens; later menus keep the same items.
-            edit.Properties.BeforeShowMenu -= new DevExpress.XtraEditors.Controls.BeforeShowMenuEventHandler(Properties_BeforeShowMenu);
-
             DXMenuItem item = new DXMenuItem(ML.ml.ml_string(4520, "Aus Auftragsstammdaten laden"), new EventHandler(laden_Click));
             // A separator is drawn only when the editor's built-in menu already has entries.
             item.BeginGroup = ((DXSubMenuItem)e.Menu).Items.Count > 0;
