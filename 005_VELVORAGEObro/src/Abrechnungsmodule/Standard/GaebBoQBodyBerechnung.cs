@@ -90,8 +90,8 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
 
         /// <summary>
         /// Sums GesamtBetrag from this entry onward, including itself, and stops at the first entry
-        /// with a lower Ebene. For example, with levels 2,3,3,2,1 starting at the first 2, the
-        /// first four amounts are summed.
+        /// with a lower Ebene or at the next category on the same Ebene. For example, with levels
+        /// 2,3,3,2,1 starting at the first 2, the first three amounts are summed.
         /// </summary>
         private decimal GetBetragFromBerechnungenAufSelberEbene()
         {
@@ -102,7 +102,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
                 if (ber == this) begin = true;
                 if (begin)
                 {
-                    if (ber.Ebene < this.Ebene) break;
+                    if (ber.Ebene < this.Ebene || ber != this && ber.Ebene == this.Ebene && ber is GaebBoQBodyBerechnung) break;
                     sum += ber.GesamtBetrag;
                 }
             }

@@ -96,6 +96,24 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             Assert.Contains("Grenzpunkt abmarken", position.Format);
         }
 
+        [Fact]
+        public void GaebKategorie_TotalsOnlyItsOwnPositions()
+        {
+            var titel1 = new GaebBoQBodyBerechnung { ID = "T1", RNoPart = "01", Ebene = 1 };
+            var titel2 = new GaebBoQBodyBerechnung { ID = "T2", RNoPart = "02", Ebene = 1 };
+            AbrechnungsartBerechnung.BerechnungsInfo = Fake<IBerechnungsInfo>.Of(("Berechnungen", new AbrechnungsartBerechnung[]
+            {
+                titel1, new GaebBoQBodyItemBerechnung { Ebene = 2, GesamtBetrag = 100m },
+                titel2, new GaebBoQBodyItemBerechnung { Ebene = 2, GesamtBetrag = 40m },
+            }));
+            var gaeb = XElement.Parse("<GAEB><Award><BoQ><BoQBody/></BoQ></Award></GAEB>");
+
+            titel1.Export(gaeb);
+            titel2.Export(gaeb);
+
+            Assert.Equal(new[] { "100", "40" }, gaeb.Descendants("Total").Select(t => t.Value));
+        }
+
         private class Ausgabe : PositionsAusgabeGenerator<EinzelPositionsBerechnung>
         {
             public override EinzelPositionsBerechnung[] Generate()
