@@ -84,7 +84,7 @@ namespace VELVORA.GEObüro.Drucken.Forms
                     CreateToolStripItem(ml.ml_string(1154, "Drucken"), controller.DruckCommand, Icons16.Print_gelb_16x16),
                     CreateToolStripItem("Alle bereiten drucken", controller.DruckAllCommand, Icons16.Print_rot_16x16),
                     new ToolStripSeparator(),
-                    CreateToolStripItem(ml.ml_string(1154, "Stopp"), controller.DruckStopCommand, Icons16.Timer_Stop_16x16),
+                    CreateToolStripItem("Stopp", controller.DruckStopCommand, Icons16.Timer_Stop_16x16),
                     CreateToolStripItem("Aktualisieren", controller.AktualisierenCommand, Icons16.Aktualisieren_16x16),
                     CreateToolStripItem("Druckliste", controller.ShowDrucklisteCommand, Icons16.Print_Details_16x16),
                     new ToolStripSeparator(),

@@ -1,11 +1,17 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 using DevExpress.Utils.Taskbar;
+using DevExpress.XtraEditors.Repository;
 using VELVORA.Core.Contracts;
 using VELVORA.Core.Forms.Components;
 using VELVORA.GEObüro;
+using VELVORA.GEObüro.BL.Drucken;
+using VELVORA.GEObüro.Drucken.Forms;
+using VELVORA.GEObüro.Rechtegruppe.Data;
 using VELVORA.GEObüro.Windows.Forms;
 using Xunit;
 using ComboItem = VELVORA.Core.Forms.Controls.BaseComboBox.ComboItem;
@@ -130,6 +136,29 @@ namespace VELVORA.Tests.GEObuero.Windows
         public void TheDialogNameComesFromTheScreenClass(string typ, string dialog)
         {
             Assert.Equal(dialog, Rufe(Hauptfenster(), "KorrigiereTypName", typ));
+        }
+
+        [Fact]
+        public void ThePrintJobMenuNamesItsStopEntryStopInATranslatedLanguage()
+        {
+            var controller = (DruckController)FormatterServices.GetUninitializedObject(typeof(DruckController));
+            typeof(DruckController).GetMethod("InitCommands", Alle).Invoke(controller, null);
+            // Rights of a user who sees only their own print jobs (reading rights needs the database).
+            typeof(GEObüroMain).GetField("_meineRechte", Alle).SetValue(null, new Rechtekonfiguration { OwnedPrintjobsOnly = true });
+            typeof(GEObüroMain).GetField("rechteTimeout", Alle).SetValue(null, DateTime.Now.AddHours(1));
+            VELVORA.GEObüro.ML.ml.ml_UseCulture(new CultureInfo("en"));
+            try
+            {
+                var initializer = new DruckControllerButtonContextMenuInitializer(new RepositoryItemLookUpEdit(), controller);
+                var menü = (ContextMenuStrip)typeof(DruckControllerButtonContextMenuInitializer).GetField("contextMenu", Alle).GetValue(initializer);
+
+                Assert.Equal(new[] { "Drucken", "Stopp" }, new[] { menü.Items[1].Text, menü.Items[4].Text });
+            }
+            finally
+            {
+                VELVORA.GEObüro.ML.ml.ml_UseCulture(new CultureInfo("de-DE"));
+                typeof(GEObüroMain).GetField("_meineRechte", Alle).SetValue(null, null);
+            }
         }
     }
 }
