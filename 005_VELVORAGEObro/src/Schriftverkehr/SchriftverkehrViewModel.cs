@@ -97,10 +97,10 @@ namespace VELVORA.GEObüro.Schriftverkehr
             this.vorlagenRechte = vorlagenRechte;
             this.schriftverkehrRechte = schriftverkehrRechte;
             EditTemplateCommand = new DefaultCommand(EditTemplate, CanEditTemplate);
-            // After each load the command states are refreshed and the multi-selection cleared, so
-            // printing cannot act on rows from the previous load.
-            LoadCommand.Executed += (_, __) => NotifyExecuteChanged();
+            // After each load the multi-selection is cleared and then the command states are
+            // refreshed, so printing cannot act on rows from the previous load.
             LoadCommand.Executed += (_, __) => SelectedRows = null;
+            LoadCommand.Executed += (_, __) => NotifyExecuteChanged();
         }
 
         public bool ButtonsEnabled
