@@ -153,11 +153,11 @@ public class GridControlSetFocusByTabKeyInitializer
 
     private void SetDetailViewColumnAndRow(GridView view)
     {
+        // The master row is expanded before the detail view is fetched, so the detail view exists
+        // and is shown.
+        view.SetMasterRowExpandedEx(view.FocusedRowHandle, 0, true);
         if (view.GetDetailView(view.FocusedRowHandle, 0) is GridView detailView)
         {
-            // The master row is expanded before focus moves, so the detail view exists and is
-            // shown.
-            view.SetMasterRowExpandedEx(view.FocusedRowHandle, 0, true);
             gridControl.FocusedView = detailView;
             detailView.FocusedColumn = detailView.Columns[0];
             detailView.FocusedRowHandle = 0;
