@@ -121,14 +121,14 @@ namespace VELVORA.Core.Forms
                 {
                     link.Item.ItemClick += delegate
                     {
-                        ShowItemText(false);
+                        ShowItemText(true);
                     };
                 }
                 else if (link.Item.Tag?.Equals(BarItemHelper.BarItemType.TextOff) == true)
                 {
                     link.Item.ItemClick += delegate
                     {
-                        ShowItemText(true);
+                        ShowItemText(false);
                     };
                 }
             }
