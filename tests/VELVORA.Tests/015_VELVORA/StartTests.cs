@@ -64,6 +64,20 @@ namespace VELVORA.Tests.AuftragsexportSN
             Assert.True(initialisiert[seite]);
         }
 
+        [Fact]
+        public void Weiter_InitialisiertDieNeueSeiteEinmal()
+        {
+            var aufrufe = Enum.GetValues(typeof(WizardPage)).Cast<WizardPage>().ToDictionary(p => p, p => 0);
+            var seiten = aufrufe.Keys.ToDictionary(p => p, p => (Action)(() => aufrufe[p]++));
+            var navigation = new NavigationViewModel(new Lazy<IPageController>(() => new PageController()),
+                new Lazy<WizardPageDescisions>(() => new WizardPageDescisions(null, null, null, null)), null, seiten, null);
+            navigation.CurrentPage = WizardPage.Start;
+
+            navigation.NextCommand.Execute(null);
+
+            Assert.Equal((WizardPage.GEObüroIntegration, 1), (navigation.CurrentPage, aufrufe[WizardPage.GEObüroIntegration]));
+        }
+
         [Theory]
         [InlineData(new[] { false, false }, false)]
         [InlineData(new[] { false, true }, true)]

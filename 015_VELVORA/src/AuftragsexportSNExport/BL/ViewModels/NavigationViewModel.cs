@@ -53,6 +53,9 @@ namespace VELVORA.AuftragsexportSNExport.BL.ViewModels
         }
 
         private WizardPage hn;
+        // Notified by hand; DoNotNotify keeps a second notification and init call from being
+        // woven in.
+        [PropertyChanged.DoNotNotify]
         public WizardPage CurrentPage
         {
             get => hn;
@@ -63,9 +66,6 @@ namespace VELVORA.AuftragsexportSNExport.BL.ViewModels
                 // first page load.
                 var before = CurrentPage;
                 hn = value;
-                // The init action runs here and again in OnPropertyChanged, so a page's init
-                // action may run twice per change.
-                OnCurrentPageChanged();
                 var after = CurrentPage;
                 OnPropertyChanged(nameof(CurrentPage), before, after);
             }
