@@ -350,7 +350,7 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls
             GBBenutzereinstellungenController controller,
             IMergeService mergeService,
             Lazy<IUserCommunicator> userCommunicator,
-            [KeyFilter(Zugriffsrechte.LieferantenSuchhilfe)] IGBZugriffsrecht zugriffsrecht,
+            [KeyFilter(Zugriffsrechte.Benutzereinstellungen)] IGBZugriffsrecht zugriffsrecht,
             IWaitController waitController)
             : base(controller, mergeService, userCommunicator, zugriffsrecht, waitController)
         {
