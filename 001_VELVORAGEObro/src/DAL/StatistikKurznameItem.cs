@@ -77,6 +77,7 @@ namespace VELVORA.GEObüro.DAL
 		/// </summary>
 		public void OnPropertyChanged(string propertyName, object before, object after)
 		{
+			OnPropertyChanged(propertyName);
 			// Setting Id runs the Id setter, which notifies "Id". That name triggers no further
 			// reset, so there is no loop. The -1 fails the Id check below until a real id is
 			// chosen.
