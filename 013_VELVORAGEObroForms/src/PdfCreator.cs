@@ -84,6 +84,7 @@ namespace VELVORA.GEObüro.Forms
 
             WaitForPdfCreator(destFilePath);
             StopCancelTimer();
+            registry.Value.ResetProfile();
 
             return conversionCompleted;
         }

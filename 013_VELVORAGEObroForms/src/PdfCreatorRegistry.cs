@@ -81,7 +81,7 @@ namespace VELVORA.GEObüro.Forms
         /// <summary>
         /// Setzt das Profil des primären Druckers in der Registry auf das Standardprofil zurück.
         /// </summary>
-        private void ResetProfile()
+        public void ResetProfile()
         {
             SetPrimaryPrinterProfile(DefaultProfileGuid);
         }
