@@ -37,15 +37,13 @@ namespace VELVORA.Core.Forms.Controls
             ItemSetDefault = new DXMenuItem(ml.ml_string(1034, "Standardwert einfügen"), ItemSetDefault_Click);
             ItemRemoveDefault = new DXMenuItem(ml.ml_string(1035, "Standardwert löschen"), ItemRemoveDefault_Click);
             PropertyChanged += TextBoxSettingsController_PropertyChanged;
-            // The items already exist but are only added to the editor's menu when it is first
+            // The items already exist but are only added to the editor's menu each time it is
             // shown.
             edit.Properties.BeforeShowMenu += Properties_BeforeShowMenu;
         }
 
         private void Properties_BeforeShowMenu(object sender, BeforeShowMenuEventArgs e)
         {
-            // The handler detaches itself, so the three items are added only once.
-            edit.Properties.BeforeShowMenu -= Properties_BeforeShowMenu;
             // A separator is drawn only when the editor menu already holds items above.
             ItemSaveDefault.BeginGroup = ((DXSubMenuItem)e.Menu).Items.Count > 0;
             ((DXSubMenuItem)e.Menu).Items.Add(ItemSaveDefault);

@@ -1,4 +1,9 @@
+using System.Linq;
+using System.Reflection;
+using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
 using VELVORA.Core.Contracts.Data;
 using VELVORA.Core.Forms.Controls;
 using Xunit;
@@ -28,6 +33,20 @@ namespace VELVORA.Tests.Forms
             controller.RestoreSettings();
 
             Assert.Equal(42, record.Anzahl);
+        }
+
+        [Fact]
+        public void EachOpeningOfTheEditorsMenuGetsTheDefaultValueEntries()
+        {
+            using var edit = new TextEdit();
+            new TextEditSettingsController(edit, "Test");
+            var beforeShowMenu = typeof(RepositoryItemTextEdit).GetField("BeforeShowMenu", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (var öffnung in new[] { 1, 2 })
+            {
+                var menu = new DXPopupMenu();
+                ((BeforeShowMenuEventHandler)beforeShowMenu.GetValue(edit.Properties))?.Invoke(edit, new BeforeShowMenuEventArgs(menu));
+                Assert.Equal(3, menu.Items.Cast<DXMenuItem>().Count());
+            }
         }
     }
 }
