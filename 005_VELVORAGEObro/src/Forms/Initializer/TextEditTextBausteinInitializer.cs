@@ -35,9 +35,9 @@ namespace VELVORA.GEObüro.Forms.Initializer
         }
 
         /// <summary>
-        /// The submenu is created and added to the menu only on the first opening and then reused.
-        /// Later openings clear its items and rebuild them, so files added or removed on disk show
-        /// up without duplicate entries.
+        /// The submenu is created on the first opening and then reused; each opening adds it to the
+        /// newly built menu. Later openings clear its items and rebuild them, so files added or
+        /// removed on disk show up without duplicate entries.
         /// </summary>
         void Properties_BeforeShowMenu(object sender, BeforeShowMenuEventArgs e)
         {
@@ -50,6 +50,7 @@ namespace VELVORA.GEObüro.Forms.Initializer
             else
             {
                 menuItemTextBausteine.Items.Clear();
+                e.Menu.Items.Add(menuItemTextBausteine);
             }
             var directoryInfo = new DirectoryInfo(textBauPath);
             // If the folder is missing, the submenu stays empty instead of throwing.

@@ -4,6 +4,7 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
+using VELVORA.GEObüro.Forms.Initializer;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using Xunit;
 
@@ -11,7 +12,7 @@ namespace VELVORA.Tests.GEObuero.Auftrag
 {
     /// <summary>
     /// The editor builds its context menu anew for each opening; the provider puts its load and
-    /// save entries into each of them.
+    /// save entries, the snippet initializer its submenu, into each of them.
     /// </summary>
     public class TextEditAuftragDataProviderTests
     {
@@ -27,6 +28,22 @@ namespace VELVORA.Tests.GEObuero.Auftrag
                     var menu = new DXPopupMenu();
                     ((BeforeShowMenuEventHandler)beforeShowMenu.GetValue(edit.Properties))?.Invoke(edit, new BeforeShowMenuEventArgs(menu));
                     Assert.Equal(new[] { "Aus Auftragsstammdaten laden", "In Auftragsstammdaten speichern" }, menu.Items.Cast<DXMenuItem>().Select(i => i.Caption));
+                }
+            }
+        }
+
+        [Fact]
+        public void EachOpeningOfTheEditorsMenuGetsTheSnippetSubmenu()
+        {
+            using (var edit = new TextEdit())
+            {
+                new TextEditTextBausteinInitializer(edit, System.IO.Path.GetTempPath());
+                var beforeShowMenu = typeof(RepositoryItemTextEdit).GetField("BeforeShowMenu", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (var öffnung in new[] { 1, 2 })
+                {
+                    var menu = new DXPopupMenu();
+                    ((BeforeShowMenuEventHandler)beforeShowMenu.GetValue(edit.Properties))?.Invoke(edit, new BeforeShowMenuEventArgs(menu));
+                    Assert.Single(menu.Items.Cast<DXMenuItem>());
                 }
             }
         }
