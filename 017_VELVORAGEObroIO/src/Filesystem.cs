@@ -114,6 +114,9 @@ namespace VELVORA.GEObüro.IO
 
         private static bool TestPathsForEquality( string path1, string path2 )
         {
+            if ( ( IsFilePath( path1 ) || IsFilePath( path2 ) ) && !String.Equals( System.IO.Path.GetFileName( path1 ), System.IO.Path.GetFileName( path2 ), StringComparison.OrdinalIgnoreCase ) )
+                return false;
+
             var testFileName = Guid.NewGuid().ToString();
             var path1AsFilePath = CreateFilePath( path1, testFileName );
             var path2AsFilePath = CreateFilePath( path2, testFileName );
