@@ -90,7 +90,7 @@ public class SFibuBW : AutoBuchzeichen
         base.write(buffer);
         base.write(new string('?',maxlen - buffer.Length));
         base.write("F");
-        base.writeLineFeed();
+        base.write(Environment.NewLine);
         buffer = string.Empty;
     }
 

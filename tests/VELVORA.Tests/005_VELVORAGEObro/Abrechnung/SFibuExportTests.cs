@@ -89,6 +89,40 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
             }, liste.Skip(4).Where(felder => felder.Length > 1));
         }
 
+        /// <summary>
+        /// Exports one invoice to the Benda (SFibuBW) layout: its 19 % booking is offset by a
+        /// correction at the same rate, so only the 7 % booking is left.
+        /// </summary>
+        private string[] BendaExport()
+        {
+            var table = new DataTable();
+            foreach (var (name, typ) in new[] { ("nummer", typeof(long)), ("StornoNummer", typeof(long)), ("ustSatz", typeof(float)),
+                         ("betrag", typeof(decimal)), ("Ust", typeof(decimal)), ("buchungszeichen", typeof(string)), ("datum", typeof(DateTime)),
+                         ("frist", typeof(DateTime)), ("betreff", typeof(string)), ("Firma", typeof(string)), ("haushaltsstelle", typeof(string)) })
+                table.Columns.Add(name, typ);
+            foreach (var (ust, betrag) in new[] { (19f, 100m), (19f, -100m), (7f, 50m) })
+                table.Rows.Add(4711L, DBNull.Value, ust, betrag, DBNull.Value, "5.2000.000001.3", new DateTime(2024, 2, 14), new DateTime(2024, 3, 15),
+                    "Vermessung", "Berg GmbH", "");
+            var bw = Fake<IBWEinstellungen>.Of(("Dbs", "DBS"), ("DatenArt", "DA"), ("DatenTrägerNummer", "1"), ("Ags", "123456"),
+                ("Ortskennziffer", "1234"), ("ErfassungsArt", "ERF"));
+            var sfibu = new SFibuBW(Fake<ISFibuParameter>.Of(("TempVerzeichnis", dir)), bw, Fake<ISFibuData>.Of(("CreateTable", table)),
+                Fake<IAdressDataManager>.Of(("IsFirmaRow", true)), Fake<IAdresse>.Of());
+
+            sfibu.Export(new DateTime(2024, 2, 29), false);
+
+            return File.ReadAllLines(Directory.GetFiles(dir, "*.SFI").Single());
+        }
+
+        [Fact]
+        public void BendaExport_WritesEachRecordOnItsOwnLine()
+        {
+            string[] sätze = BendaExport();
+
+            // Two header records, the 7 % booking in two records, and the two trailers.
+            Assert.Equal(6, sätze.Length);
+            Assert.All(sätze, satz => Assert.Matches("^0128.{123}F$", satz));
+        }
+
         [Fact]
         public void InfomaDoppik_UstSchlüssel_EinUmsatzsteuersatzVonNullStartetDieRegistrierung()
         {
