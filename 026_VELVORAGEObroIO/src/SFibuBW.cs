@@ -353,10 +353,9 @@ public class SFibuBW : AutoBuchzeichen
 
                 kontrolliste.Add(kRow);
 
+                // Counts the entries that wrote a record. The trailer records use this count.
+                anzPosten++;
             }
-            // Counts every entry, including those with a zero amount that wrote no record. The
-            // trailer records use this count.
-            anzPosten++;
             // Only the first entry of an invoice is booked as "create" (100). Further VAT rates of
             // the same invoice are "increase" (400). Cancellations stay "reduce" (410).
             if(buchungsSchlüssel==BuchungsSchlüssel.BS_ANLEGEN)

@@ -124,6 +124,16 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
         }
 
         [Fact]
+        public void BendaExport_TrailersCountOnlyTheWrittenEntries()
+        {
+            string[] sätze = BendaExport();
+
+            // One entry; the type 4 trailer adds the four header and trailer records.
+            Assert.StartsWith("01283F10ERF   0001  !", sätze[4]);
+            Assert.StartsWith("012840005DBSDA      !", sätze[5]);
+        }
+
+        [Fact]
         public void InfomaDoppik_UstSchlüssel_EinUmsatzsteuersatzVonNullStartetDieRegistrierung()
         {
             // A firm without VAT: regular rate 0, reduced rate 7. The settings' fields are set
