@@ -358,7 +358,7 @@ public class SFibuBW : AutoBuchzeichen
             }
             // Only the first entry of an invoice is booked as "create" (100). Further VAT rates of
             // the same invoice are "increase" (400). Cancellations stay "reduce" (410).
-            if(buchungsSchlüssel==BuchungsSchlüssel.BS_ANLEGEN)
+            if(buchungsSchlüssel==BuchungsSchlüssel.BS_ANLEGEN && sfp.betrag != 0)
             {
                 buchungsSchlüssel=BuchungsSchlüssel.BS_ERHOEHEN;
             }

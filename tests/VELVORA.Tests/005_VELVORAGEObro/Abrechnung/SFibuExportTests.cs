@@ -134,6 +134,15 @@ namespace VELVORA.Tests.GEObuero.Abrechnung
         }
 
         [Fact]
+        public void BendaExport_BooksTheFirstWrittenEntryAsCreate()
+        {
+            string[] sätze = BendaExport();
+
+            // Record number 1 with booking key 100, not 400 for a further entry.
+            Assert.Contains("*990000001100", sätze[2]);
+        }
+
+        [Fact]
         public void InfomaDoppik_UstSchlüssel_EinUmsatzsteuersatzVonNullStartetDieRegistrierung()
         {
             // A firm without VAT: regular rate 0, reduced rate 7. The settings' fields are set
