@@ -169,7 +169,7 @@ namespace VELVORA.GEObüro.IO
 
             try
             {
-                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(subPath))
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(subPath))
                 {
                     return (T)key.GetValue(name, null);
                 }
