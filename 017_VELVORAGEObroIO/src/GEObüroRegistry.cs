@@ -209,7 +209,7 @@ namespace VELVORA.GEObüro.IO
         {
             try
             {
-                using (RegistryKey regKey = Registry.LocalMachine.CreateSubKey(GEObüroRegistrySubPath))
+                using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(GEObüroRegistrySubPath))
                 {
                     return (T)regKey.GetValue(name);
                 }
