@@ -26,17 +26,17 @@ public class FulltextIndex
 ";
 
     /// <summary>
-    /// Runs AddVolltextIndexOn only when that procedure exists and the column is already part of a
-    /// full-text index.
+    /// Runs AddVolltextIndexOn only when that procedure exists; the procedure skips a column that
+    /// is already part of the full-text index.
     /// </summary>
     public static string TryToAddToFulltextIndex(string tablename, string columnname, string typSpalte)
     {
-        return ExecOnlyWithFulltextIndex(tablename, columnname,$@"
+        return $@"
 IF OBJECT_ID('dbo.AddVolltextIndexOn', 'P') IS NOT NULL
 BEGIN
 EXEC dbo.AddVolltextIndexOn '{tablename}', '{columnname}', '{typSpalte}';
 END
-");
+";
     }
 
     public static string RemoveFromFulltextIndex(string tablename, string columnname)
