@@ -37,8 +37,7 @@ namespace VELVORA.Core.Forms.Controls
             ItemSetDefault = new DXMenuItem(ml.ml_string(1034, "Standardwert einfügen"), ItemSetDefault_Click);
             ItemRemoveDefault = new DXMenuItem(ml.ml_string(1035, "Standardwert löschen"), ItemRemoveDefault_Click);
             PropertyChanged += TextBoxSettingsController_PropertyChanged;
-            // The items already exist but are only added to the editor's menu each time it is
-            // shown.
+            // The items already exist and are added to the editor's menu each time it is shown.
             edit.Properties.BeforeShowMenu += Properties_BeforeShowMenu;
         }
 

@@ -102,7 +102,7 @@ namespace VELVORA.GEObüro.Abrechnungsmodule.Standard
                 if (ber == this) begin = true;
                 if (begin)
                 {
-                    if (ber.Ebene < this.Ebene || ber != this && ber.Ebene == this.Ebene && ber is GaebBoQBodyBerechnung) break;
+                    if (ber.Ebene < this.Ebene || (ber != this && ber.Ebene == this.Ebene && ber is GaebBoQBodyBerechnung)) break;
                     sum += ber.GesamtBetrag;
                 }
             }
