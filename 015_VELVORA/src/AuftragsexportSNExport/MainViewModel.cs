@@ -246,7 +246,10 @@ namespace VELVORA.AuftragsexportSNExport
         private void SetZusätzlichedatenAuftragId()
         {
             logger.Debug($"SetZusätzlichedatenAuftragId: AuftragId={SelectedAuftragId}");
-            // .Value throws InvalidOperationException when SelectedAuftragId is null.
+            // A null id leaves the controller's AuftragID as it is.
+            if (SelectedAuftragId == null)
+                return;
+
             ZusätzlichedatenController.Value.AuftragID = SelectedAuftragId.Value;
         }
 
