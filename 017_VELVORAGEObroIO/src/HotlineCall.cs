@@ -72,7 +72,7 @@ namespace VELVORA.GEObüro.IO
 
         private ProcessStartInfo CreateProcessStartInfo( string systemInfoPath )
         {
-            return new ProcessStartInfo( HotlineExe, systemInfoPath )
+            return new ProcessStartInfo( HotlineExe, $"\"{systemInfoPath}\"" )
             {
                 WorkingDirectory = GetHotlineExeDirectoryPath()
             };
