@@ -31,7 +31,7 @@ namespace VELVORA.Core.IO
         /// <returns></returns>
         public static bool CanCompress(string path)
         {
-            return HasReadAccess(path) && IsCompressedRecursively(path) && HasWriteAccess(path);
+            return HasReadAccess(path) && HasWriteAccess(path);
         }
 
         /// <summary>
