@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Security.AccessControl;
-using System.Security.Permissions;
 
 namespace VELVORA.GEObüro.IO
 {
@@ -47,8 +46,7 @@ namespace VELVORA.GEObüro.IO
             {
                 var pathToDir = Directory.Exists( path ) ? path : System.IO.Path.GetDirectoryName( path );
 
-                var permission = new FileIOPermission( FileIOPermissionAccess.Write, pathToDir );
-                permission.Demand();
+                using ( File.Create( System.IO.Path.Combine( pathToDir, Guid.NewGuid().ToString() ), 1, FileOptions.DeleteOnClose ) ) { }
                 return true;
             }
             catch
