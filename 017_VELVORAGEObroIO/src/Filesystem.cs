@@ -169,7 +169,7 @@ namespace VELVORA.GEObüro.IO
         {
             DirectoryInfo dInfo = new DirectoryInfo(dataFileDir);
             DirectorySecurity dSecurity = dInfo.GetAccessControl();
-            dSecurity.AddAccessRule(new FileSystemAccessRule("Users",
+            dSecurity.AddAccessRule(new FileSystemAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.BuiltinUsersSid, null),
                                                               FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None,
                                                               AccessControlType.Allow));
             dInfo.SetAccessControl(dSecurity);
