@@ -58,6 +58,14 @@ public class FieldDescriptorConverter<T> : TypeConverter
         foreach (var tuple in FieldDescriptionRepository.GetFieldDescriptionQuery(target))
         {
             var field = tuple.Item1;
+            var token = elements[i];
+            var wrapText = tuple.Item2.WrapText;
+            if (!string.IsNullOrEmpty(wrapText) && token.StartsWith(wrapText))
+            {
+                while (token.Length < 2 * wrapText.Length || !token.EndsWith(wrapText))
+                    token += TrennZeichen + elements[++i];
+                token = token.Substring(wrapText.Length, token.Length - 2 * wrapText.Length);
+            }
 
             if (field.IsInitOnly)
             {
@@ -65,7 +73,6 @@ public class FieldDescriptorConverter<T> : TypeConverter
                 continue;
             }
 
-            var token = elements[i];
             if (field.FieldType != typeof(string) && token.Length <= 0)
             {
                 i++;

@@ -54,9 +54,16 @@ namespace VELVORA.GEObüro.IO
             foreach (var tuple in fieldDescriptionQuery)
             {
                 FieldInfo field = tuple.Item1;
+                string currValue = separatedValues[i];
+                var wrapText = tuple.Item2.WrapText;
+                if (!string.IsNullOrEmpty(wrapText) && currValue.StartsWith(wrapText))
+                {
+                    while (currValue.Length < 2 * wrapText.Length || !currValue.EndsWith(wrapText))
+                        currValue += TrennZeichen + separatedValues[++i];
+                    currValue = currValue.Substring(wrapText.Length, currValue.Length - 2 * wrapText.Length);
+                }
                 if (!field.IsInitOnly)
                 {
-                    string currValue = separatedValues[i];
                     if (field.FieldType == typeof(string) || currValue.Length > 0)
                     {
                         var converter = TypeDescriptor.GetConverter(field.FieldType);
