@@ -87,8 +87,10 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                     adapter.Fill(table);
                     foreach (DataRow row in table.Rows)
                     {
-                        // GetSerientyp returns null for an empty string, so a row with empty
-                        // SerienInfo would fail on the GetRecurrenceInfo call.
+                        // An empty SerienInfo holds no series (GetSerientyp returns null for it), so
+                        // such a row stays a single appointment.
+                        if (((string)row["SerienInfo"]).Length == 0)
+                            continue;
                         RecurrenceInfo ri = Serientyp.GetSerientyp((string)row["SerienInfo"]).GetRecurrenceInfo((DateTime)row["datum_von"]);
                         // GetRecurrenceInfo moves Start to the first matching date and drops the
                         // time. This restores the stored start with its time of day.
