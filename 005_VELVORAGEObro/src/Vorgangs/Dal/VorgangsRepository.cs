@@ -470,7 +470,7 @@ where datum>='{datum}' and datum<dateadd(dd,1,'{datum}') and #buchungsart=4
                 }
                 else
                 {
-                    controlVorgang.Geplant = vorgang.Geplant.Value;
+                    controlVorgang.Geplant = vorgang.Geplant ?? Windows.Forms.Controls.Vorgang.DateTimeNotSet;
                 }
                 controlVorgang.Frist = vorgang.Frist ?? Windows.Forms.Controls.Vorgang.DateTimeNotSet;
                 controlVorgang.Ende = vorgang.Ende ?? Windows.Forms.Controls.Vorgang.DateTimeNotSet;
