@@ -847,7 +847,9 @@ GROUP BY #termin) AS grouped ON grouped.ter = gbtermin.id",
                     Monat2 = Monat2,
                     Jeden = Jeden,
                     Am = Am,
-                    Nummer = Nummer
+                    Nummer = Nummer,
+                    ComboBoxNummer = ComboBoxNummer,
+                    ComboBoxTag = ComboBoxTag
                 };
             }
 

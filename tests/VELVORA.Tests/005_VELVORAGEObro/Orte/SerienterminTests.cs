@@ -109,5 +109,19 @@ namespace VELVORA.Tests.GEObuero.Orte
             Assert.Equal(new DateTime(2024, 5, 5), info.Start);
             Assert.Equal(5, info.Month);
         }
+
+        /// <summary>
+        /// A copy of "on the first Sunday of May" must still name the first Sunday, not the first day.
+        /// </summary>
+        [Fact]
+        public void ACopiedYearlyOrdinal_KeepsItsWeekAndDay()
+        {
+            var muster = new JährlichSerienmuster { Am = true, Monat2 = Month.Mai, ComboBoxTag = 3 };
+
+            var info = new Serientyp(new Serientyp(muster, new Seriendauer())).GetRecurrenceInfo(new DateTime(2024, 3, 13));
+
+            Assert.Equal(new DateTime(2024, 5, 5), info.Start);
+            Assert.Equal(WeekDays.Sunday, info.WeekDays);
+        }
     }
 }
