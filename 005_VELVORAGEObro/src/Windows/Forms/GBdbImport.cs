@@ -367,13 +367,15 @@ namespace VELVORA.GEObüro.Windows.Forms
 					{
 						int id;
 						// Only entries whose file name is a number that maps to an imported
-						// GBDokument row are copied. Other entries are skipped.
+						// GBDokument row are copied, under the row's new ID. Other entries are
+						// skipped.
 						if (Int32.TryParse(Path.GetFileNameWithoutExtension(z.FileName),out id))
 						{
-							if (((Hashtable)umsetzungsTabellen["GBDokument"])[id]!=null)
+							object neueId = ((Hashtable)umsetzungsTabellen["GBDokument"])[id];
+							if (neueId!=null)
 							{
 								byte[] a = u.ToByteArray(z.FileName);
-								zip.AddByteArray(a,z);
+								zip.AddByteArray(a,new ZipInfo(neueId+Path.GetExtension(z.FileName),z.FileSize,z.FileSizeH));
 							}
 						}
 					}
