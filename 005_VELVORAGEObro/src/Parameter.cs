@@ -576,9 +576,8 @@ WHERE Name IN ({0})
 			}
 
 			/// <summary>
-			/// The Encoding.Default output is decoded with that same encoding; a byte order mark
-			/// that the writer put first (Mono's default encoding is UTF-8 with one) is no part of
-			/// the text.
+			/// The UTF-8 output, which holds every character, is decoded as UTF-8; the byte order
+			/// mark that the writer puts first is no part of the text.
 			/// </summary>
 			private static String serialize(XmlSerializer serializer, object klassenObjekt)
 			{
@@ -586,12 +585,12 @@ WHERE Name IN ({0})
 				// only if Serialize does not throw.
 				saving = true;
 				MemoryStream memStream = new MemoryStream();
-				TextWriter writer = new StreamWriter(memStream, System.Text.Encoding.Default);
+				TextWriter writer = new StreamWriter(memStream, System.Text.Encoding.UTF8);
 				serializer.Serialize(writer, klassenObjekt);
 				writer.Close();
 				saving = false;
 				byte[] mund = memStream.ToArray();
-				return Encoding.Default.GetString(mund).TrimStart('\uFEFF');
+				return Encoding.UTF8.GetString(mund).TrimStart('\uFEFF');
 			}
 
 			protected static bool saving = false;
