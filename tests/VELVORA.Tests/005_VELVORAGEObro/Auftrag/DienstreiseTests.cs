@@ -1,10 +1,17 @@
 using System;
+using System.Collections;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using VELVORA.Core.Forms.Components;
 using VELVORA.GEObüro.Contracts;
 using VELVORA.GEObüro.Dienstreisen.Data;
+using VELVORA.GEObüro.Reports;
 using VELVORA.GEObüro.Windows.Forms;
 using VELVORA.GEObüro.Windows.Forms.Controls;
 using Xunit;
@@ -181,6 +188,76 @@ namespace VELVORA.Tests.GEObuero.Auftrag
             var row = Assert.Single(table.Rows.Cast<DataRow>());
             Assert.Equal(50, row["km"]);
             Assert.Equal(50, row["Beifahrerkm"]);
+        }
+
+        /// <summary>A list that writes no grid into the report.</summary>
+        private class Liste : GBBasisListe
+        {
+            public override bool WriteReport(ReportWriter rp) => true;
+        }
+
+        /// <summary>A grid on no form (Mono's grid would else look for its list again and again).</summary>
+        private class Gitter : GBGrid
+        {
+            protected override void OnDataSourceChanged(EventArgs e) { }
+        }
+
+        /// <summary>
+        /// The daily allowance certificate (GBTagegeldbescheinigung) names its totals of
+        /// allowances and expenses with their own texts, also with the program's texts translated.
+        /// </summary>
+        [Fact]
+        public void Tagegeldbescheinigung_BenenntZulagenUndAuslagenÜbersetztMitIhremText()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Datum", typeof(DateTime));
+            table.Columns.Add("Stunden", typeof(double));
+            foreach (var name in new[] { "TGsteuerfrei", "TGsteuerpflichtig", "Zulage1", "Zulage2", "Zulage3", "Auslagen" })
+                table.Columns.Add(name, typeof(decimal));
+            table.Columns.Add("km", typeof(int));
+            table.Columns.Add("Formel", typeof(string));
+            table.Rows.Add(new DateTime(2024, 3, 4), 9.0, 6m, 0m, 1m, 2m, 3m, 4m, 40, "8:6;14:12");
+            var anzeige = new DataTable("Anzeige");
+            anzeige.Columns.Add("Stunden", typeof(float));
+            foreach (var name in new[] { "steuerfrei", "steuerpflichtig", "Zulage1", "Zulage2", "Zulage3", "Auslagen" })
+                anzeige.Columns.Add(name, typeof(decimal));
+            anzeige.Columns.Add("Privat Kfz(km)", typeof(int));
+            anzeige.Rows.Add(9f, 6m, 0m, 1m, 2m, 3m, 4m, 40);
+            var grid = new Gitter();
+            grid.TableStyles.Add(new DataGridTableStyle { MappingName = "Anzeige" });
+            foreach (DataColumn spalte in anzeige.Columns)
+                grid.TableStyles[0].GridColumnStyles.Add(new CustomDataGridColumnStyle(new TextBox()) { MappingName = spalte.ColumnName });
+            grid.BindingContext = new BindingContext();
+            grid.DataSource = anzeige;
+            var liste = (Liste)FormatterServices.GetUninitializedObject(typeof(Liste));
+            var bescheinigung = (GBTagegeldbescheinigung)FormatterServices.GetUninitializedObject(typeof(GBTagegeldbescheinigung));
+            GC.SuppressFinalize(liste);
+            GC.SuppressFinalize(bescheinigung);
+            typeof(GBBasisListe).GetField("Grid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(liste, grid);
+            var rp = (ReportWriter)FormatterServices.GetUninitializedObject(typeof(ReportWriter));
+            var bericht = new MemoryStream();
+            typeof(ReportWriter).GetField("writer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rp, new StreamWriter(bericht));
+            typeof(ReportWriter).GetField("openTags", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rp, new Stack());
+            var ml = typeof(GBTagegeldbescheinigung).Assembly.GetType("VELVORA.GEObüro.ML.ml");
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(ml.TypeHandle);
+            var übersetzen = ml.GetField("translationActive", BindingFlags.NonPublic | BindingFlags.Static);
+            var vorher = übersetzen.GetValue(null);
+            // The settings' defaults read the database; the private car rate is set here.
+            GEObüroMain.GBEinstellungenStatic = new Einstellungen(false) { Priv_Km = 0.3m };
+            übersetzen.SetValue(null, true);
+            try
+            {
+                typeof(GBTagegeldbescheinigung).GetMethod("writeAuswertungsEnde", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bescheinigung, new object[] { rp, liste, table, table.Rows[0] });
+                rp.Writer.Flush();
+            }
+            finally
+            {
+                übersetzen.SetValue(null, vorher);
+                GEObüroMain.GBEinstellungenStatic = null;
+            }
+
+            var text = Encoding.UTF8.GetString(bericht.ToArray());
+            Assert.Single(Regex.Matches(text, "ohne Lohnsteuerabzug gezahltes Tagegeld:"));
         }
     }
 }

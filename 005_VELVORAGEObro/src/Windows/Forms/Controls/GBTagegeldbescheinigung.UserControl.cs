@@ -544,25 +544,25 @@ namespace VELVORA.GEObüro.Windows.Forms.Controls {
         DataTable zulage1sumTable = dsHelper.SelectGroupByInto("zulage1", stundenSumTable,
           "sum(zulage1) zulage1", "", "");
         decimal z1sum = getDecimal(zulage1sumTable);
-        teile = [ml.ml_string(1847, "Zulage1:"), z1sum.ToString("C")];
+        teile = [ml.ml_string(1776, "Zulage1:"), z1sum.ToString("C")];
         rp.WriteRow("TD", teile);
 
         DataTable zulage2sumTable = dsHelper.SelectGroupByInto("zulage2", stundenSumTable,
           "sum(zulage2) zulage2", "", "");
         decimal z2sum = getDecimal(zulage2sumTable);
-        teile = [ml.ml_string(1847, "Zulage2:"), z2sum.ToString("C")];
+        teile = [ml.ml_string(1777, "Zulage2:"), z2sum.ToString("C")];
         rp.WriteRow("TD", teile);
 
         DataTable zulage3sumTable = dsHelper.SelectGroupByInto("zulage3", stundenSumTable,
           "sum(zulage3) zulage3", "", "");
         decimal z3sum = getDecimal(zulage3sumTable);
-        teile = [ml.ml_string(1847, "Zulage3:"), z3sum.ToString("C")];
+        teile = [ml.ml_string(1778, "Zulage3:"), z3sum.ToString("C")];
         rp.WriteRow("TD", teile);
 
         DataTable auslagenSumTable = dsHelper.SelectGroupByInto("auslagen", stundenSumTable,
           "sum(auslagen) auslagen", "", "");
         decimal auslagensumm = getDecimal(auslagenSumTable);
-        teile = [ml.ml_string(1847, "Auslagen:"), auslagensumm.ToString("C")];
+        teile = [ml.ml_string(1553, "Auslagen:"), auslagensumm.ToString("C")];
         rp.WriteRow("TD", teile);
 
         // Begleitpersonen (Person x km) schreiben (sofern gesetzt)
